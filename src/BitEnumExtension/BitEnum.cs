@@ -1,0 +1,85 @@
+namespace BitEnumExtension
+{
+  /// <summary>
+  /// Helpers that treat enum values as bit flags.
+  /// </summary>
+  public static class BitEnum
+  {
+    public static string GetEnumFlagString<T>(this T self) where T : struct
+    {
+      if (!self.GetType().IsEnum)
+        return (string) null;
+      // Binary digits of the value with no leading zeros, for example 5 gives "101". Returns null
+      // for non-enum structs.
+      return System.Convert.ToString(System.Convert.ToInt32(self), 2);
+    }
+
+    public static int GetEnumFlagCount<T>(this T self) where T : struct
+    {
+      if (!self.GetType().IsEnum)
+        return -1;
+      // Counts the set bits by removing the zeros, for example 5 gives "101", then "11", so 2.
+      return System.Convert.ToString(System.Convert.ToInt32(self), 2).Replace("0", string.Empty).Length;
+    }
+
+    public static T[] ToEnumArray_enum64<T>(this T self) where T : struct
+    {
+      if (!self.GetType().IsEnum)
+        return (T[]) null;
+      long num1 = System.Convert.ToInt64(self);
+      string str = System.Convert.ToString(num1, 2);
+      // The array size is the binary length once outer zeros are trimmed, not the number of set
+      // bits. For 5, "101" stays length 3 while only 2 members match, so the trailing slots keep
+      // default(T).
+      int length = str.Trim(new char[] { '0' }).Length;
+      T[] objArray = new T[length];
+      int index1 = 0;
+      System.Array values = global::System.Enum.GetValues(typeof (T));
+      int index2 = 0;
+      for (int length1 = values.Length; index2 < length1; ++index2)
+      {
+        // Each declared member that shares any bit with the value is added. Multi-bit members, or
+        // zero-valued ones that never match, make the count differ from the bit count.
+        if (((long) values.GetValue(index2) & num1) != 0L)
+        {
+          objArray[index1] = (T) values.GetValue(index2);
+          ++index1;
+        }
+      }
+      return objArray;
+    }
+
+    public static T[] ToEnumArray_enum32<T>(this T self) where T : struct
+    {
+      if (!self.GetType().IsEnum)
+        return (T[]) null;
+      int num1 = System.Convert.ToInt32(self);
+      string str = System.Convert.ToString(num1, 2);
+      int length = str.Trim(new char[] { '0' }).Length;
+      T[] objArray = new T[length];
+      int index1 = 0;
+      System.Array values = global::System.Enum.GetValues(typeof (T));
+      int index2 = 0;
+      for (int length1 = values.Length; index2 < length1; ++index2)
+      {
+        if (((int) values.GetValue(index2) & num1) != 0)
+        {
+          objArray[index1] = (T) values.GetValue(index2);
+          ++index1;
+        }
+      }
+      return objArray;
+    }
+
+    public static bool HasFlag(this System.Enum self, System.Enum flag)
+    {
+      if (self.GetType() != flag.GetType())
+        return false;
+      int num1 = System.Convert.ToInt32(self);
+      int num2 = System.Convert.ToInt32(flag);
+      // True only when every bit of flag is set in self. A flag of 0 is always true, and enums of
+      // different types always return false.
+      return (num1 & num2) == num2;
+    }
+  }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members; it only serves as a component to attach.
+/// </summary>
+public class BtlDebugDraw : MonoBehaviour {
+}

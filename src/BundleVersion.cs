@@ -1,0 +1,6 @@
+/// <summary>
+/// Singleton type with no members of its own here.
+/// </summary>
+public class BundleVersion : SingletonBase<BundleVersion>
+{
+}

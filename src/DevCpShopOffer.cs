@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Add to a GameObject as a component; Unity forbids constructing MonoBehaviours with new.
+/// </summary>
+public class DevCpShopOffer : MonoBehaviour
+{
+	private void Start() {
+	}
+}

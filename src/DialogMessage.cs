@@ -1,0 +1,90 @@
+using System;
+
+public class DialogMessage : DialogBase
+{
+	/// <summary>
+	/// Looks the dialog row up by kind and returns null, opening nothing, when the table has no row
+	/// for it; callers must check for null.
+	/// </summary>
+	public static DialogBase Open(DIALOG_KIND kind, Action opened, Action<WindowResponse.Reply> closed)
+	{
+		UIDialogData data = DataTableManager.GetData<UIDialogData>((int)kind);
+		if (data == null)
+		{
+			return null;
+		}
+		return Open(data, opened, closed, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
+	}
+
+	public static DialogBase Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	{
+		// The deny label stays empty when the row has none, and it is always localized, even when
+		// localize is false.
+		string text = string.Empty;
+		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
+		{
+			text = Localization.Get(dialog_data.btn_txt_deny);
+		}
+		string text2 = dialog_data.context;
+		string text3 = dialog_data.title;
+		string text4 = dialog_data.btn_txt_accept;
+		// With localize false the context, title and accept text are used as stored in the row, so
+		// the row must already hold display text.
+		if (localize)
+		{
+			text2 = Localization.Get(text2);
+			text3 = Localization.Get(text3);
+			text4 = Localization.Get(text4);
+		}
+		return Open(dialog_data.dialog_type, text2, text3, text4, text, opened, closed, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
+	}
+
+	/// <summary>
+	/// Builds the dialog from the shared prefab. The delegates and texts are set before Open so
+	/// that the opened callback and the first frame see them.
+	/// </summary>
+	public static DialogBase Open(DialogBase.Type dialog_type, string context, string title, string btn_accept, string btn_deny, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(NGUIText.Alignment.Left)] NGUIText.Alignment alignment, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	{
+		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog.prefab";
+		DialogBase dialogBase = WindowBase.Create<DialogBase>(path, panel, side, "dialog_");
+		dialogBase.SetDelegate(opened, closed);
+		dialogBase.SetTexts(dialog_type, context, title, btn_accept, btn_deny, alignment);
+		// With open_default false the dialog is returned built but not shown, and the caller must
+		// call Open on it.
+		if (open_default)
+		{
+			dialogBase.Open();
+		}
+		return dialogBase;
+	}
+
+	/// <summary>
+	/// Same text rules as Open, but it uses the mini prefab and the "mini_dialog_" name prefix.
+	/// </summary>
+	public static DialogBase OpenMini(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	{
+		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog_mini.prefab";
+		string text = string.Empty;
+		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
+		{
+			text = Localization.Get(dialog_data.btn_txt_deny);
+		}
+		string text2 = dialog_data.context;
+		string text3 = dialog_data.title;
+		string text4 = dialog_data.btn_txt_accept;
+		if (localize)
+		{
+			text2 = Localization.Get(text2);
+			text3 = Localization.Get(text3);
+			text4 = Localization.Get(text4);
+		}
+		DialogBase dialogBase = WindowBase.Create<DialogBase>(path, panel, side, "mini_dialog_");
+		dialogBase.SetDelegate(opened, closed);
+		dialogBase.SetTexts(dialog_data.dialog_type, text2, text3, text4, text, (NGUIText.Alignment)dialog_data.alignment);
+		if (open_default)
+		{
+			dialogBase.Open();
+		}
+		return dialogBase;
+	}
+}

@@ -1,0 +1,30 @@
+namespace Drama
+{
+	/// <summary>
+	/// コマンド：メッセージウィンドウフレーム表示
+	/// </summary>
+	public class FrameVisibleCommand : ICommand
+	{
+		public FrameVisibleCommand() {}
+		public string Branch { get; private set; }
+		public COMMAND CmdType { get { return COMMAND.FRAME_VISIBLE; } }
+		public bool isOn { get; private set; }
+		public ASSET AssetRequierment { get { return ASSET.NONE; } }
+
+		public void Parse( string[] datas )
+		{
+			Branch = datas[0];
+
+			var index = 1;
+			// Column 2 holds the switch. Empty text or "-1" means off, and any other text means
+			// on.
+			var text = datas[++index];//オンオフ
+
+			if( string.IsNullOrEmpty( text ) || text == "-1" )
+			{
+				isOn = false;
+			}
+			else isOn = true;
+		}
+	}
+}

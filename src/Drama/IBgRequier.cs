@@ -1,0 +1,10 @@
+namespace Drama
+{
+	/// <summary>
+	/// The name is read-only here: implementers supply it and callers only read it.
+	/// </summary>
+	public interface IBgRequier
+	{
+		string BgName { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Drama
+{
+	/// <summary>
+	/// This is the read-only name of the drama text.
+	/// </summary>
+	public interface ITextRequier
+	{
+		string DramaTextName { get; }
+	}
+}

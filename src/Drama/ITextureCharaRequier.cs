@@ -1,0 +1,10 @@
+namespace Drama
+{
+	/// <summary>
+	/// The character texture is chosen by an integer id, not by name.
+	/// </summary>
+	public interface ITextureCharaRequier
+	{
+		int IdCharacter { get; }
+	}
+}

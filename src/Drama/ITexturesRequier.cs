@@ -1,0 +1,10 @@
+namespace Drama
+{
+	/// <summary>
+	/// This returns several texture names together as one array.
+	/// </summary>
+	public interface ITexturesRequier
+	{
+		string[] TexNames { get; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Drama
+{
+	/// <summary>
+	/// The voice is chosen by an integer id, not by name.
+	/// </summary>
+	public interface IVoiceRequier
+	{
+		int IdVoice { get; }
+	}
+}

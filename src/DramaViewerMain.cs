@@ -1,0 +1,9 @@
+using UnityEngine;
+using Resources;
+
+/// <summary>
+/// Empty component.
+/// </summary>
+public class DramaViewerMain : MonoBehaviour
+{
+}

@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Loads landmark data for one user_landmark_id.
+/// </summary>
+public class GameGetUserLandmarkRequest : ServerWebRequestFunctions
+{
+	public Int64 user_landmark_id = 0;
+	
+	private GameGetUserLandmarkRequest(Int64 user_landmark_id)
+	:base()
+	{
+		ReqFactoryDelegate = new ServerWebRequestFactoryDelegate(RequestFactory);
+		RespFactoryDelegate = new ServerResponseFactoryDelegate(ResponseFactory);
+	
+		this.user_landmark_id = user_landmark_id;
+	}
+	
+	public static GameGetUserLandmarkRequest Create(Int64 user_landmark_id)
+	{
+		return new GameGetUserLandmarkRequest(user_landmark_id);
+	}
+	/// <summary>
+	/// The 64-bit id is posted as its decimal string.
+	/// </summary>
+	public ServerWebRequest RequestFactory_Common (ServerResponseDelegate rspDelegate , ServerResponseDelegate rspErrDelegate , ServerWebAccessManager.ErrorMessageHandler errmsgHandler , ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal , ServerWebRequestFunctions funcs, string stBaseURL)
+	{
+		string url = stBaseURL + "game/GetUserLandmark.do";
+		WWWForm wwwform = new WWWForm();
+		wwwform.AddField("user_landmark_id", this.user_landmark_id.ToString());
+		ServerWebRequest req = new ServerWebRequest(url, wwwform, rspDelegate, rspErrDelegate, errmsgHandler, errmsgHandlerFatal, "GameGetUserLandmark", funcs);
+		// This call needs an existing session.
+		req.sessionExist = true;
+		req.ServerType = SERVER_TYPE.SIM;
+		
+		return req;
+	}
+	/// <summary>
+	/// The base URL is always NetworkContext.commonURL.
+	/// </summary>
+	public ServerWebRequest RequestFactory(ServerResponseDelegate rspDelegate , ServerResponseDelegate rspErrDelegate , ServerWebAccessManager.ErrorMessageHandler errmsgHandler , ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal , ServerWebRequestFunctions funcs)
+	{
+		return RequestFactory_Common(rspDelegate, rspErrDelegate, errmsgHandler, errmsgHandlerFatal, funcs, NetworkContext.commonURL);
+	}
+	public static ServerWebResponse ResponseFactory()
+	{
+		return new GameGetUserLandmarkResponse();
+	}
+}

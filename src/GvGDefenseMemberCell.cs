@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// A row showing one guild member's defence fleet at a base.
+/// </summary>
+public class GvGDefenseMemberCell : MonoBehaviour
+{
+	[SerializeField]
+	protected UILabel m_member_name;
+
+	[SerializeField]
+	protected GameObject[] m_ship_icons;
+
+	public void SetUp(SvShipAllData[] member_deck, string member_name, GvGDefenseSettingWindow window)
+	{
+		if (member_deck != null)
+		{
+			for (int i = 0; i < member_deck.Length; i++)
+			{
+				// Ships beyond the number of icon slots are dropped, and null entries leave their
+				// slot as it was.
+				if (i >= this.m_ship_icons.Length)
+				{
+					break;
+				}
+				SvShipAllData svShipAllData = member_deck[i];
+				if (svShipAllData == null)
+				{
+					continue;
+				}
+				ShipIcon shipIcon = ShipIcon.Create();
+				shipIcon.SetShip(svShipAllData, false);
+				shipIcon.SetHeroIcon(svShipAllData);
+				Transform transform = shipIcon.transform;
+				Transform transform2 = this.m_ship_icons[i].transform;
+				this.m_ship_icons[i].SetActive(true);
+				transform.parent = transform2;
+				transform.localPosition = Vector3.zero;
+				transform.localRotation = Quaternion.identity;
+				transform.localScale = Vector3.one;
+			}
+		}
+		this.m_member_name.text = member_name;
+	}
+}

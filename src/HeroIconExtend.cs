@@ -1,0 +1,6 @@
+/// <summary>
+/// Hero-specific base for icon extensions; it adds no members.
+/// </summary>
+public abstract class HeroIconExtend : IconExtend
+{
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+
+public class HeroInfoSkillMiniWindowJobChange : MonoBehaviour
+{
+	[SerializeField]
+	private UILabel m_skill_name;
+	[SerializeField]
+	private UILabel m_skill_interval;
+	[SerializeField]
+	private UICustomLabel m_skill_caption;
+	[SerializeField]
+	private UILabel m_jc_skill_name;
+	[SerializeField]
+	private UILabel m_jc_skill_interval;
+	[SerializeField]
+	private UICustomLabel m_jc_skill_caption;
+	[SerializeField]
+	private UISprite m_bg;
+	[SerializeField]
+	private GameObject m_close_button;
+	[SerializeField]
+	private GameObject m_fade;
+
+	/// <summary>
+	/// A null hero leaves the window unchanged. The first entry of skill_data is shown as the
+	/// active skill.
+	/// </summary>
+	public void SetSkillInfo(SvUserHeroData hero_data, bool close_button_enable)
+	{
+		if (hero_data == null)
+		{
+			return;
+		}
+		SvHeroData svHeroData = BaseDataManager.GetBaseData().heroList[hero_data.hero_id];
+		SkillOneData skillOneData = svHeroData.skill_data[0];
+		this.SetActiveSkill(skillOneData.skill_id);
+		// The define value is 1-based and converted to an index, so a value of 3 selects
+		// job_change_skills[2].
+		int num = (int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL) - 1;
+		this.SetJCSkill(svHeroData.job_change_skills[num]);
+		this.SetCloseButton(close_button_enable);
+	}
+
+	private void SetActiveSkill(int skill_id)
+	{
+		SvHeroSkillData svSkillData = this.GetSvSkillData(skill_id);
+		this.m_skill_name.text = svSkillData.name;
+		this.m_skill_caption.SetTagText(svSkillData.explanation);
+		this.SetInterval(svSkillData.first_wait_time);
+	}
+
+	private void SetJCSkill(int jc_skill_id)
+	{
+		SvHeroSkillData svSkillData = this.GetSvSkillData(jc_skill_id);
+		this.m_jc_skill_name.text = svSkillData.name;
+		this.m_jc_skill_caption.SetTagText(svSkillData.explanation);
+		// Only the active skill shows an interval. The job change interval label is blanked.
+		this.m_jc_skill_interval.text = string.Empty;
+	}
+
+	/// <summary>
+	/// The client table entry supplies the key id used to look up the server skill data.
+	/// </summary>
+	private SvHeroSkillData GetSvSkillData(int skill_id)
+	{
+		ClHeroSkillData data = DataTableManager.GetData<ClHeroSkillData>(skill_id);
+		SvHeroSkillData result = BaseDataManager.GetBaseData().heroSkillList[data.key.id];
+		return result;
+	}
+
+	private void SetInterval(float time)
+	{
+		string text = Localization.Get("HERO_INFO_SKILL_INTERVAL");
+		string text2 = string.Empty;
+		if (time > 0f)
+		{
+			string format = Localization.Get("HERO_INFO_INTERVAL_TIME");
+			text2 = string.Format(format, (int)time);
+		}
+		else
+		{
+			text2 = Localization.Get("HERO_INFO_USUALLY");
+		}
+		this.m_skill_interval.text = string.Format(text, text2);
+	}
+
+	/// <summary>
+	/// The close button and fade are shown or hidden together. The click handler is assigned, not
+	/// added, so repeated calls keep a single handler.
+	/// </summary>
+	private void SetCloseButton(bool close_button_enable)
+	{
+		this.m_close_button.SetActive(close_button_enable);
+		this.m_fade.SetActive(close_button_enable);
+		UIEventListener uIEventListener = UIEventListener.Get(this.m_close_button);
+		uIEventListener.onClick = new UIEventListener.VoidDelegate(this.OnClickCloseButton);
+	}
+
+	private void OnClickCloseButton(GameObject go)
+	{
+		UIManager.DestroyUIObject(base.gameObject);
+	}
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Groups one hero's personal data with its awakening quests and heroes.
+/// </summary>
+public class HeroPersonalData {
+	public SvHeroPersonalData	       m_personal_data;
+	public List<SvQuestData>	       m_awakening_quests = new List<SvQuestData>();
+	public List<SvHeroData>		       m_heroes = new List<SvHeroData>();
+}

@@ -1,0 +1,11 @@
+public class JobChangeUtil {
+	/// <summary>
+	/// Only the JOB_CHANGE category counts as a job-change item.
+	/// </summary>
+	public static bool IsJobChangeItem(int item_category) {
+		switch(item_category) {
+		case (int)ITEM_CATEGORY.JOB_CHANGE : return true;
+		}
+		return false;
+	}
+}

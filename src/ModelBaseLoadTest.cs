@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder test that passes as soon as it starts.
+/// </summary>
+public class ModelBaseLoadTest : MonoBehaviour {
+	CModelBase model_base;
+	GameObject go;
+	GameObject commonAnimation;
+
+	// Use this for initialization
+	void Start () {
+		IntegrationTest.Pass (gameObject);
+	}
+}

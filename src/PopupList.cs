@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class PopupList : SortButton
+{
+	protected override void SetTitle( int sort_count )
+	{
+		string title = string.Empty;
+		// An index past the list gives an empty title instead of throwing.
+		if( sort_count < m_filter_button_list.Length )
+		{
+			title = m_filter_button_list[ sort_count ].m_name.text;
+		}
+		m_sort_title.text = title;
+	}
+}

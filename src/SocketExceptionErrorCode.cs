@@ -1,0 +1,11 @@
+/// <summary>
+/// These are the Winsock socket error numbers for network unreachable, timed out, host unreachable
+/// and host not found.
+/// </summary>
+public class SocketExceptionErrorCode
+{
+	public const int WSAENETUNREACH = 10051;
+	public const int WSAETIMEDOUT = 10060;
+	public const int WSAEHOSTUNREACH = 10065;
+	public const int WSAHOST_NOT_FOUND = 11001;
+}

@@ -1,0 +1,31 @@
+public class SortListDojoMember {
+	public enum DojoMemberSortCondition {
+		DOJO_MEMBER_SORT_LEVEL = 0,      // レベル順
+		DOJO_MEMBER_SORT_LOGIN,          // ログイン順
+	};
+
+	public DojoMemberSortCondition m_dojo_member_sort_condition;
+
+    public SortListDojoMember() {
+	}
+
+	public void Sort(int condition) {
+		m_dojo_member_sort_condition = (DojoMemberSortCondition)condition;
+	}
+	
+    //ソート関数  
+	public int CompareFunc(int a, int b) {
+		// Both conditions return -1 whatever the inputs, so only an out-of-range condition reaches
+		// the id comparison.
+		switch(m_dojo_member_sort_condition) {
+		case DojoMemberSortCondition.DOJO_MEMBER_SORT_LEVEL:
+			return -1;
+
+		case DojoMemberSortCondition.DOJO_MEMBER_SORT_LOGIN:
+			return -1;
+		}
+		
+		// user_id 順をデフォルトソート
+		return (a - b);
+	}
+}

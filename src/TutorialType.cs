@@ -1,0 +1,9 @@
+/// <summary>
+/// Intro is 0, so a zeroed value means Intro.
+/// </summary>
+public enum TutorialType
+{
+	Intro,
+	Ingame,
+	Ingame2
+}

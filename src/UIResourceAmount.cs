@@ -1,0 +1,83 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows gold and food for one side of the battle and follows resource changes.
+/// </summary>
+public class UIResourceAmount : BtlUIComponent
+{
+	[System.Serializable]
+	public class LabelDef
+	{
+		public RESOURCE_TYPE type;
+
+		public UILabel label;
+	}
+
+	public PLAYER_TYPE playerType;
+
+	public LabelDef[] labels;
+
+	private BtlPlayer player;
+
+	private int[] crntNums;
+
+	public override void Init()
+	{
+		player = BtlMain.GetBtlMain().GetBtlPlayer(playerType);
+		BtlMain.GetBtlMain().m_game_param.eventResGet += OnResouceNumChanged;
+		if (playerType == PLAYER_TYPE.PLAYER0)
+		{
+			// Index 0 is gold and 1 is food, matching the RESOURCE_TYPE casts used below.
+			crntNums = new int[2];
+			crntNums[0] = UserDataManager.Param.gold;
+			crntNums[1] = UserDataManager.Param.food;
+		}
+		else
+		{
+			crntNums = player.CalcMaxReource();
+		}
+		ApplyLabels();
+	}
+
+	private void OnDestroy()
+	{
+		BtlMain btlMain = BtlMain.GetBtlMain();
+		// The handler is detached only while the battle main object still exists.
+		if (!(btlMain == null))
+		{
+			btlMain.m_game_param.eventResGet -= OnResouceNumChanged;
+		}
+	}
+
+	public override void Exec()
+	{
+	}
+
+	private void ApplyLabels()
+	{
+		LabelDef[] array = labels;
+		foreach (LabelDef labelDef in array)
+		{
+			// Labels whose resource type falls outside the tracked array are skipped.
+			if (crntNums.Length > (int)labelDef.type)
+			{
+				labelDef.label.text = SimFunc.GetResourcesStr(crntNums[(int)labelDef.type]);
+			}
+		}
+	}
+
+	private void OnResouceNumChanged(int playerIdx, RESOURCE_TYPE type, int addValue)
+	{
+		if (playerType == PLAYER_TYPE.PLAYER0)
+		{
+			// The same added amount raises the player's count but lowers the enemy's; other player
+			// types only refresh the labels.
+			crntNums[(int)type] += addValue;
+		}
+		else if (playerType == PLAYER_TYPE.ENEMY)
+		{
+			crntNums[(int)type] -= addValue;
+		}
+		ApplyLabels();
+	}
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// NONE is -1, so SWORD is 0 and MAX is 12, the count of real roles.
+/// </summary>
+public enum UNIT_TYPE
+{
+	NONE = -1,
+	SWORD,
+	GUNNER,
+	GIANT,
+	THIEF,
+	FLY,
+	CASTER,
+	HEALER,
+	KNIGHT,
+	SHIELD,
+	CANNONEER,
+	SUPPORT,
+	BOXER,
+	MAX
+}
