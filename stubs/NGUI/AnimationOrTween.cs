@@ -1,3 +1,4 @@
+// Stands in for the NGUI toolkit: the AnimationOrTween enums (moved here from src/AnimationOrTween/).
 namespace AnimationOrTween
 {
 	/// <summary>
@@ -22,5 +23,11 @@ namespace AnimationOrTween
 		DisableAfterReverse = -1,
 		DoNotDisable = 0,
 		DisableAfterForward = 1
+	}
+
+	public enum Trigger
+	{
+		OnClick,
+		OnActivate,
 	}
 }

@@ -1,0 +1,72 @@
+// Stands in for the NGUI toolkit: UILabel, a text widget. It keeps its text and style and measures the
+// text with NGUIText's plain metrics; nothing is drawn.
+using UnityEngine;
+
+public class UILabel : UIWidget
+{
+	public enum Effect { None, Shadow, Outline }
+	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+
+	string mText = string.Empty;
+	int mFontSize = 16;
+
+	public Color gradientTop = Color.white;
+	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
+	public Color effectColor = Color.black;
+	public Effect effectStyle = Effect.None;
+	public Overflow overflowMethod = Overflow.ShrinkContent;
+	public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
+	public int maxLineCount = 0;
+
+	public string text
+	{
+		get { return mText; }
+		set
+		{
+			mText = value ?? string.Empty;
+			if (overflowMethod == Overflow.ResizeFreely) MakePixelPerfect();
+		}
+	}
+
+	public Vector2 printedSize
+	{
+		get
+		{
+			UpdateNGUIText();
+			return NGUIText.CalculatePrintedSize(mText);
+		}
+	}
+
+	/// <summary>Loads this label's settings into NGUIText, which measures with the last settings loaded.</summary>
+	public void UpdateNGUIText()
+	{
+		NGUIText.fontSize = mFontSize;
+	}
+
+	/// <summary>Moves printed positions (laid out from the top-left) to the label's pivot; returns the offset.</summary>
+	public Vector2 ApplyOffset(BetterList<Vector3> verts, int start)
+	{
+		Vector2 po = pivotOffset;
+		float fx = -po.x * mWidth;
+		float fy = (1f - po.y) * mHeight;
+		for (int i = start; i < verts.size; ++i)
+		{
+			Vector3 v = verts[i];
+			v.x += fx;
+			v.y += fy;
+			verts[i] = v;
+		}
+		return new Vector2(fx, fy);
+	}
+
+	public override void MakePixelPerfect()
+	{
+		if (overflowMethod == Overflow.ResizeFreely)
+		{
+			Vector2 size = printedSize;
+			mWidth = Mathf.Max(Mathf.RoundToInt(size.x), minWidth);
+			mHeight = Mathf.Max(Mathf.RoundToInt(size.y), minHeight);
+		}
+		base.MakePixelPerfect();
+	}
+}
