@@ -1,0 +1,35 @@
+// Stands in for the Unity engine: Debug (log to the console; Application.logMessageReceived sees every line).
+using System;
+
+namespace UnityEngine
+{
+	public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { Write(LogType.Log, message); }
+		public static void Log(object message, Object context) { Write(LogType.Log, message); }
+		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
+		public static void LogWarning(object message) { Write(LogType.Warning, message); }
+		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
+		public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
+		public static void LogError(object message) { Write(LogType.Error, message); }
+		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
+		public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
+		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
+		public static void Break() { }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+
+		static void Write(LogType type, object message, string stack = null)
+		{
+			string text = message == null ? "Null" : message.ToString();
+			var line = type == LogType.Log ? text : (type == LogType.Exception ? "Exception: " : type + ": ") + text;
+			if (type == LogType.Log || type == LogType.Warning) Console.Out.WriteLine(line); else Console.Error.WriteLine(line + (stack != null ? "\n" + stack : ""));
+			Application.RaiseLog(text, stack ?? "", type);
+		}
+	}
+}

@@ -1,0 +1,149 @@
+// Stands in for the Unity engine: Transform (hierarchy and local/world placement with real math).
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum Space { World = 0, Self = 1 }
+
+	public class Transform : Component, IEnumerable
+	{
+		internal Transform m_parent;
+		internal readonly List<Transform> m_children = new List<Transform>();
+		Vector3 m_localPosition;
+		Quaternion m_localRotation = Quaternion.identity;
+		Vector3 m_localScale = Vector3.one;
+
+		internal Transform() { }
+
+		// ---- local
+		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
+		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
+		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
+		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+
+		// ---- world
+		public Matrix4x4 localToWorldMatrix
+		{
+			get
+			{
+				var m = Matrix4x4.TRS(m_localPosition, m_localRotation, m_localScale);
+				return m_parent == null ? m : m_parent.localToWorldMatrix * m;
+			}
+		}
+		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+		public Vector3 position
+		{
+			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
+			set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+		}
+		public Quaternion rotation
+		{
+			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
+			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+		}
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
+		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+		public Vector3 right { get { return rotation * Vector3.right; } }
+		public Vector3 up { get { return rotation * Vector3.up; } }
+
+		public Vector3 TransformPoint(Vector3 p) { return localToWorldMatrix.MultiplyPoint3x4(p); }
+		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
+		public Vector3 InverseTransformPoint(Vector3 p) { return worldToLocalMatrix.MultiplyPoint3x4(p); }
+		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+		public Vector3 TransformVector(Vector3 v) { return localToWorldMatrix.MultiplyVector(v); }
+		public Vector3 InverseTransformVector(Vector3 v) { return worldToLocalMatrix.MultiplyVector(v); }
+
+		public void Translate(Vector3 t) { Translate(t, Space.Self); }
+		public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.World ? t : TransformDirection(t); }
+		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
+		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
+		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+		public void Rotate(Vector3 eulers, Space relativeTo)
+		{
+			var q = Quaternion.Euler(eulers);
+			if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
+			else rotation = rotation * (Quaternion.Inverse(rotation) * q * rotation);
+		}
+		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
+		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
+		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
+		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		{
+			if (relativeTo == Space.Self) m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		}
+		public void RotateAround(Vector3 point, Vector3 axis, float angle)
+		{
+			var q = Quaternion.AngleAxis(angle, axis);
+			position = point + q * (position - point);
+			rotation = q * rotation;
+		}
+		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
+		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
+		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		{
+			var d = worldPosition - position;
+			if (d != Vector3.zero) rotation = Quaternion.LookRotation(d, worldUp);
+		}
+
+		// ---- hierarchy
+		public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
+		public void SetParent(Transform p) { SetParent(p, true); }
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == m_parent) return;
+			Vector3 pos = position, scale = lossyScale;
+			Quaternion rot = rotation;
+			bool was = m_gameObject.activeInHierarchy;
+			SetParentRaw(p);
+			if (worldPositionStays)
+			{
+				position = pos;
+				rotation = rot;
+				var ps = m_parent == null ? Vector3.one : m_parent.lossyScale;
+				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+			}
+			if (was != m_gameObject.activeInHierarchy) EngineHost.ActivationChanged(m_gameObject, !was);
+		}
+		static float Div(float a, float b) { return b == 0f ? a : a / b; }
+		internal void SetParentRaw(Transform p)
+		{
+			m_parent?.m_children.Remove(this);
+			m_parent = p;
+			p?.m_children.Add(this);
+		}
+		public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
+		public int childCount { get { return m_children.Count; } }
+		public Transform GetChild(int index) { return m_children[index]; }
+		public Transform Find(string name)
+		{
+			var t = this;
+			foreach (var part in name.Split('/'))
+			{
+				Transform found = null;
+				foreach (var c in t.m_children) if (c.name == part) { found = c; break; }
+				if (found == null) return null;
+				t = found;
+			}
+			return t;
+		}
+		public Transform FindChild(string name) { return Find(name); }
+		public void DetachChildren() { foreach (var c in m_children.ToArray()) c.SetParent(null, true); }
+		public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.m_parent) if (t == p) return true; return false; }
+		public int GetSiblingIndex() { return m_parent == null ? 0 : m_parent.m_children.IndexOf(this); }
+		public void SetSiblingIndex(int index)
+		{
+			if (m_parent == null) return;
+			var l = m_parent.m_children;
+			l.Remove(this);
+			l.Insert(Mathf.Clamp(index, 0, l.Count), this);
+		}
+		public void SetAsFirstSibling() { SetSiblingIndex(0); }
+		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+		public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }
+	}
+}

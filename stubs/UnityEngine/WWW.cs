@@ -1,0 +1,145 @@
+// Stands in for the Unity engine: WWW (real HTTP through HttpClient on a worker thread, file:// reads)
+// and WWWForm (url-encoded fields). A downloaded texture or asset bundle is a blank placeholder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient s_client = new HttpClient();
+		readonly CancellationTokenSource m_cancel = new CancellationTokenSource();
+		readonly Task m_task;
+		byte[] m_bytes = new byte[0];
+		string m_error;
+		long m_total = -1, m_received;
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
+		{
+			this.url = url;
+			Interlocked.Increment(ref EngineHost.PendingIO);
+			m_task = Task.Run(() => Fetch(postData, headers)).ContinueWith(t => Interlocked.Decrement(ref EngineHost.PendingIO));
+		}
+
+		async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+		{
+			try
+			{
+				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+				{
+					var path = url.Substring(7);
+					while (path.StartsWith("//")) path = path.Substring(1);
+					if (path.Length > 2 && path[0] == '/' && path[2] == ':') path = path.Substring(1);
+					if (!File.Exists(path)) { m_error = "Couldn't open file " + path; return; }
+					m_bytes = File.ReadAllBytes(path);
+					m_received = m_total = m_bytes.Length;
+					return;
+				}
+				var req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
+				if (postData != null) req.Content = new ByteArrayContent(postData);
+				if (headers != null)
+					foreach (var h in headers)
+					{
+						if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase) && req.Content != null)
+							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+						else if (!h.Key.Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
+							req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+					}
+				using (var resp = await s_client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, m_cancel.Token))
+				{
+					m_total = resp.Content.Headers.ContentLength ?? -1;
+					var ms = new MemoryStream();
+					using (var s = await resp.Content.ReadAsStreamAsync())
+					{
+						var buf = new byte[16384];
+						int n;
+						while ((n = await s.ReadAsync(buf, 0, buf.Length, m_cancel.Token)) > 0) { ms.Write(buf, 0, n); m_received += n; }
+					}
+					m_bytes = ms.ToArray();
+					if (!resp.IsSuccessStatusCode) m_error = (int)resp.StatusCode + " " + resp.ReasonPhrase;
+				}
+			}
+			catch (Exception e)
+			{
+				m_error = e is OperationCanceledException ? "Aborted" : e.Message;
+			}
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return m_task.IsCompleted; } }
+		public float progress { get { return isDone ? 1f : m_total > 0 ? (float)m_received / m_total : 0f; } }
+		public int bytesDownloaded { get { return (int)m_received; } }
+		// The results wait for the download, as they cannot be read before it ends.
+		public string error { get { m_task.Wait(); return m_error; } }
+		public byte[] bytes { get { m_task.Wait(); return m_bytes; } }
+		public string text
+		{
+			get
+			{
+				var b = bytes;
+				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
+				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
+			}
+		}
+		public Texture2D texture { get { return error == null ? new Texture2D(8, 8) : null; } }
+		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { m_bytes = m_bytes } : null; } }
+		public void Dispose() { m_cancel.Cancel(); }
+
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
+	}
+
+	public class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
+
+		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
+		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+		public Dictionary<string, string> headers
+		{
+			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
+		}
+		public byte[] data
+		{
+			get
+			{
+				var sb = new StringBuilder();
+				foreach (var f in m_fields)
+				{
+					if (sb.Length > 0) sb.Append('&');
+					sb.Append(WebUtility.UrlEncode(f.Key)).Append('=').Append(WebUtility.UrlEncode(f.Value));
+				}
+				return Encoding.ASCII.GetBytes(sb.ToString());
+			}
+		}
+	}
+
+	public class TextAsset : Object
+	{
+		readonly byte[] m_bytes;
+		public TextAsset() : this("") { }
+		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text); }
+		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
+		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
+		public byte[] bytes { get { return m_bytes; } }
+		public override string ToString() { return text; }
+	}
+
+	// The engine's bundle format is not read: a bundle keeps its bytes and holds no assets.
+	public class AssetBundle : Object
+	{
+		internal byte[] m_bytes;
+		public Object LoadAsset(string name) { return null; }
+		public T LoadAsset<T>(string name) where T : Object { return null; }
+		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
+	}
+}
