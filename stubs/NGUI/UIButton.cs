@@ -125,6 +125,8 @@ public class UIButton : UIButtonColor
 
 public class UIButtonScale : MonoBehaviour
 {
+	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
 }
 
 public class UIToggle : MonoBehaviour

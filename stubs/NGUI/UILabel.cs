@@ -65,7 +65,7 @@ public class UILabel : UIWidget
 		{
 			Vector2 size = printedSize;
 			mWidth = Mathf.Max(Mathf.RoundToInt(size.x), minWidth);
-			mHeight = Mathf.Max(Mathf.RoundToInt(size.y), minHeight);
+			mHeight = Mathf.Max(Mathf.RoundToInt(size.y), 2);
 		}
 		base.MakePixelPerfect();
 	}

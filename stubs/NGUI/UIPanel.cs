@@ -97,9 +97,15 @@ public class UIRoot : MonoBehaviour
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 720;
+	public int minimumHeight = 320;
+	public int maximumHeight = 1536;
 
-	/// <summary>Height of the screen in UI units.</summary>
-	public int activeHeight { get { return scalingStyle == Scaling.PixelPerfect ? Screen.height : manualHeight; } }
+	/// <summary>Height of the screen in UI units: the screen's pixels (kept within minimumHeight and
+	/// maximumHeight) for PixelPerfect, else manualHeight.</summary>
+	public int activeHeight
+	{
+		get { return scalingStyle == Scaling.PixelPerfect ? Mathf.Clamp(Screen.height, minimumHeight, maximumHeight) : manualHeight; }
+	}
 
 	/// <summary>UI units per screen pixel.</summary>
 	public float pixelSizeAdjustment { get { return (float)activeHeight / Mathf.Max(1, Screen.height); } }
@@ -153,4 +159,6 @@ public class UIAnchor : MonoBehaviour
 
 	public Camera uiCamera;
 	public Side side = Side.Center;
+	/// <summary>Anchored to the whole screen rather than its safe area.</summary>
+	public bool excludeSafeArea = false;
 }

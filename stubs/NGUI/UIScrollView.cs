@@ -169,7 +169,6 @@ public class UIScrollView : MonoBehaviour
 	bool canMoveHorizontally { get { return movement != Movement.Vertical; } }
 	bool canMoveVertically { get { return movement != Movement.Horizontal; } }
 
-	public bool shouldMoveHorizontally { get { return bounds.size.x > panel.finalClipRegion.z - panel.clipSoftness.x * 2f; } }
 	public bool shouldMoveVertically { get { return bounds.size.y > panel.finalClipRegion.w - panel.clipSoftness.y * 2f; } }
 
 	/// <summary>Moves the content by relative while the clip region stays where it is on screen.</summary>
@@ -200,6 +199,24 @@ public class UIScrollView : MonoBehaviour
 		Vector3 move = new Vector3(canMoveHorizontally ? clip.x - ox : 0f, canMoveVertically ? clip.y - oy : 0f, 0f);
 		Move(move);
 		if (updateScrollbars) UpdateScrollbars();
+	}
+
+	/// <summary>Keeps the scrolled place (the bars' values) after the content has changed.</summary>
+	public void UpdatePosition()
+	{
+		Vector2 pv = NGUIMath.GetPivotOffset(contentPivot);
+		float x = horizontalScrollBar != null ? horizontalScrollBar.value : pv.x;
+		float y = verticalScrollBar != null ? verticalScrollBar.value : 1f - pv.y;
+		SetDragAmount(x, y, false);
+		UpdateScrollbars();
+	}
+
+	/// <summary>A wheel turn: moves the content by delta along its axis, within bounds.</summary>
+	public void Scroll(float delta)
+	{
+		if (delta == 0f) return;
+		MoveRelative(canMoveVertically ? new Vector3(0f, delta, 0f) : new Vector3(delta, 0f, 0f));
+		if (restrictWithinPanel) RestrictWithinBounds(true);
 	}
 
 	public void ResetPosition()
@@ -274,7 +291,7 @@ public class UIDragScrollView : MonoBehaviour
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public float springStrength = 8f;
+	const float springStrength = 8f;
 	/// <summary>Told the index of the page a flick brings to the centre (no touch input is read here).</summary>
 	public System.Action<int> onPageSend;
 

@@ -14,6 +14,12 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract Vector3[] GetSides(Transform relativeTo);
 
+	/// <summary>The nearest UIRect above this one.</summary>
+	public UIRect parent
+	{
+		get { Transform p = cachedTransform.parent; return p != null ? NGUITools.FindInParents<UIRect>(p) : null; }
+	}
+
 	public virtual void ParentHasChanged() { }
 
 	// ----
@@ -46,10 +52,9 @@ public class UIWidget : UIRect
 	public virtual int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(value, minWidth); } }
-	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, minHeight); } }
+	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
 
-	public virtual int minWidth { get { return 2; } }
-	public virtual int minHeight { get { return 2; } }
+	public int minWidth { get { return 2; } }
 
 	public virtual Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
@@ -71,7 +76,7 @@ public class UIWidget : UIRect
 	}
 
 	/// <summary>Offset of the pivot inside the rectangle: (0,1) is top-left, (1,0) is bottom-right.</summary>
-	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
+	protected Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
 
 	/// <summary>Bottom-left, top-left, top-right, bottom-right, in the widget's own space.</summary>
 	public virtual Vector3[] localCorners
