@@ -53,7 +53,8 @@ public static class NGUITools
 			box.isTrigger = true;
 		}
 		UIWidget w = go.GetComponent<UIWidget>();
-		Bounds b = w != null ? w.CalculateBounds() : NGUIMath.CalculateRelativeWidgetBounds(go.transform, go.transform);
+		if (w != null) { w.ResizeCollider(); return box; }
+		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform, go.transform);
 		box.center = b.center;
 		box.size = new Vector3(b.size.x, b.size.y, 0f);
 		return box;

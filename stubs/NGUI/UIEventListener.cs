@@ -1,6 +1,6 @@
 // Stands in for the NGUI toolkit: UIEventListener, kept on a GameObject; the OnClick/OnPress/OnHover/
 // OnDrag/OnScroll messages sent to that GameObject (by UICamera in NGUI, by SendMessage here) reach
-// the delegates the project set.
+// the delegates the project set, unless the object's collider is switched off (a touch could not hit it).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
@@ -18,11 +18,13 @@ public class UIEventListener : MonoBehaviour
 	public FloatDelegate onScroll;
 	public VectorDelegate onDrag;
 
-	void OnClick() { if (onClick != null) onClick(gameObject); }
-	void OnHover(bool isOver) { if (onHover != null) onHover(gameObject, isOver); }
-	void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-	void OnScroll(float delta) { if (onScroll != null) onScroll(gameObject, delta); }
-	void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+	bool isColliderEnabled { get { Collider c = GetComponent<Collider>(); return c == null || c.enabled; } }
+
+	void OnClick() { if (isColliderEnabled && onClick != null) onClick(gameObject); }
+	void OnHover(bool isOver) { if (isColliderEnabled && onHover != null) onHover(gameObject, isOver); }
+	void OnPress(bool isPressed) { if (isColliderEnabled && onPress != null) onPress(gameObject, isPressed); }
+	void OnScroll(float delta) { if (isColliderEnabled && onScroll != null) onScroll(gameObject, delta); }
+	void OnDrag(Vector2 delta) { if (isColliderEnabled && onDrag != null) onDrag(gameObject, delta); }
 
 	public static UIEventListener Get(GameObject go)
 	{

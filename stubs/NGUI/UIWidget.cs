@@ -127,6 +127,16 @@ public class UIWidget : UIRect
 		return b;
 	}
 
+	/// <summary>Fits the BoxCollider of the widget's object (if any) to the widget.</summary>
+	public void ResizeCollider()
+	{
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null) return;
+		Bounds b = CalculateBounds();
+		box.center = b.center;
+		box.size = new Vector3(b.size.x, b.size.y, 0f);
+	}
+
 	public void SetDimensions(int w, int h)
 	{
 		width = w;
