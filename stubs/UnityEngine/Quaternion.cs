@@ -34,7 +34,7 @@ namespace UnityEngine
 			}
 			set { this = Euler(value); }
 		}
-		static float Wrap(float a) { a %= 360f; return a < 0f ? a + 360f : a; }
+		static float Wrap(float a) { a %= 360f; return (a < 0f ? a + 360f : a) + 0f; }
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
