@@ -17,10 +17,11 @@ namespace UnityEngine
 		internal Transform() { }
 
 		// ---- local
-		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
-		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; } }
-		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
-		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { m_localRotation = Quaternion.Euler(value); } }
+		public bool hasChanged { get; set; } = true;
+		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; hasChanged = true; } }
+		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; hasChanged = true; } }
+		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; hasChanged = true; } }
+		public Vector3 localEulerAngles { get { return m_localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		// ---- world
 		public Matrix4x4 localToWorldMatrix
@@ -35,12 +36,12 @@ namespace UnityEngine
 		public Vector3 position
 		{
 			get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
-			set { m_localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
+			set { localPosition = m_parent == null ? value : m_parent.InverseTransformPoint(value); }
 		}
 		public Quaternion rotation
 		{
 			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
-			set { m_localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
+			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); } }
@@ -64,7 +65,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulers, Space relativeTo)
 		{
 			var q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self) m_localRotation = m_localRotation * q;
+			if (relativeTo == Space.Self) localRotation = m_localRotation * q;
 			else rotation = rotation * (Quaternion.Inverse(rotation) * q * rotation);
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
@@ -72,7 +73,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
 		public void Rotate(Vector3 axis, float angle, Space relativeTo)
 		{
-			if (relativeTo == Space.Self) m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
+			if (relativeTo == Space.Self) localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
 			else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
 		}
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
@@ -100,12 +101,13 @@ namespace UnityEngine
 			Quaternion rot = rotation;
 			bool was = m_gameObject.activeInHierarchy;
 			SetParentRaw(p);
+			hasChanged = true;
 			if (worldPositionStays)
 			{
 				position = pos;
 				rotation = rot;
 				var ps = m_parent == null ? Vector3.one : m_parent.lossyScale;
-				m_localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+				localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
 			}
 			if (was != m_gameObject.activeInHierarchy) EngineHost.ActivationChanged(m_gameObject, !was);
 		}

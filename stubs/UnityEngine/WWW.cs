@@ -91,6 +91,7 @@ namespace UnityEngine
 			}
 		}
 		public Texture2D texture { get { return error == null ? new Texture2D(8, 8) : null; } }
+		public Texture2D textureNonReadable { get { return texture; } }
 		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { m_bytes = m_bytes } : null; } }
 		public void Dispose() { m_cancel.Cancel(); }
 
