@@ -24,7 +24,7 @@ public class UIButtonColor : MonoBehaviour
 		set { Init(); mDefaultColor = value; }
 	}
 
-	public State state { get { return mState; } set { SetState(value, false); } }
+	public State state { get { return mState; } }
 
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 

@@ -24,7 +24,7 @@ public class UILabel : UIWidget
 		set
 		{
 			mText = value ?? string.Empty;
-			if (overflowMethod == Overflow.ResizeFreely) MakePixelPerfect();
+			if (overflowMethod == Overflow.ResizeFreely) FitToText();
 		}
 	}
 
@@ -61,12 +61,15 @@ public class UILabel : UIWidget
 
 	public override void MakePixelPerfect()
 	{
-		if (overflowMethod == Overflow.ResizeFreely)
-		{
-			Vector2 size = printedSize;
-			mWidth = Mathf.Max(Mathf.RoundToInt(size.x), minWidth);
-			mHeight = Mathf.Max(Mathf.RoundToInt(size.y), 2);
-		}
+		if (overflowMethod == Overflow.ResizeFreely) FitToText();
 		base.MakePixelPerfect();
+	}
+
+	/// <summary>Takes the printed size of the text as the label's size.</summary>
+	void FitToText()
+	{
+		Vector2 size = printedSize;
+		width = Mathf.RoundToInt(size.x);
+		height = Mathf.RoundToInt(size.y);
 	}
 }

@@ -49,14 +49,14 @@ public class UIWidget : UIRect
 
 	public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 
-	public virtual int depth { get { return mDepth; } set { mDepth = value; } }
+	public int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(value, minWidth); } }
 	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
 
 	public int minWidth { get { return 2; } }
 
-	public virtual Pivot pivot { get { return mPivot; } set { mPivot = value; } }
+	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
