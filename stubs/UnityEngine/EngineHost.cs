@@ -159,7 +159,6 @@ namespace UnityEngine
 				if (disable) Deactivate(b, true);
 				StopCoroutines(b, x => true);
 				CancelInvoke(b, null);
-				c.m_destroyed = true;
 				if (b.m_awoken) Send(b, "OnDestroy");
 			}
 			c.m_destroyed = true;
@@ -358,7 +357,6 @@ namespace UnityEngine
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (!engine && (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false) || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false)))) continue;
-					if (engine && f.IsInitOnly) continue;
 					if (TryConvert(f.GetValue(src), map, depth, engine, out var v)) f.SetValue(dst, v);
 				}
 			}
@@ -386,8 +384,10 @@ namespace UnityEngine
 				return true;
 			}
 			if (vt.IsValueType) return true;
-			if (!vt.IsDefined(typeof(SerializableAttribute), false) || vt.Assembly == typeof(object).Assembly || depth > 7) return any;
-			r = CloneShallow(v);
+			if (vt.Assembly == s_engine) { r = CloneShallow(v); return true; }
+			if (v is Delegate || !vt.IsDefined(typeof(SerializableAttribute), false) || vt.Assembly == typeof(object).Assembly || depth > 7) return any;
+			r = vt.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(vt, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
 			CopyFields(v, r, map, depth + 1);
 			return true;
 		}
