@@ -65,8 +65,7 @@ public class BaseDataConnectMain : SingletonBase<BaseDataConnectMain> {
 		m_Connector.Request(
 								GameGetBaseDataRequest.Create(),
 								CallbackBaseData,
-								silent_fail: false,
-								show_busy_indicator: true
+								indicator: true
 							);
 		// Clearing Func makes the request go out only once.
 		m_Proc.Func = null;

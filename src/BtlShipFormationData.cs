@@ -24,14 +24,14 @@ public class BtlShipFormationOneData : BinaryData {
 		y = _y;
 	}
 
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		tw.WriteInt32( file_id );
 		tw.WriteInt32( placement_id );
 		tw.WriteFloat( x );
 		tw.WriteFloat( y );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		file_id = tr.ReadInt32();
 		placement_id = tr.ReadInt32();
 		x = tr.ReadFloat();
@@ -64,7 +64,7 @@ public class BtlShipFormationData : IdRecord {
 		victory_conditions = _victory_conditions;
 	}
 
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteString( code_name );
 		tw.WriteFloat( init_x );
@@ -82,7 +82,7 @@ public class BtlShipFormationData : IdRecord {
 		}
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		code_name = tr.ReadString();
 		init_x = tr.ReadFloat();

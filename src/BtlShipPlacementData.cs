@@ -24,12 +24,12 @@ public class BtlShipPlacementOneData : BinaryData {
 		lv = _lv;
 	}
 	
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		tw.WriteInt32( ship_id );
 		tw.WriteInt32( lv );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		ship_id = tr.ReadInt32();
 		lv = tr.ReadInt32();
 	}
@@ -45,12 +45,12 @@ public class BtlShipObjPlacementOneData : BinaryData {
 		lv = _lv;
 	}
 	
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		tw.WriteInt32( ship_obj_id );
 		tw.WriteInt32( lv );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		ship_obj_id = tr.ReadInt32();
 		lv = tr.ReadInt32();
 	}
@@ -80,7 +80,7 @@ public class BtlShipPlacementData : LevelRecord {
 		ex_id = _ex_id;
 	}
 	
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		// The strings come first and in this order; TextRead reads them back positionally, so
 		// swapping two swaps their values.
@@ -103,7 +103,7 @@ public class BtlShipPlacementData : LevelRecord {
 		tw.WriteInt32( ex_id );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		set_name = tr.ReadString();
 		template_id = tr.ReadString();

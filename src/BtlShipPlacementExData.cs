@@ -27,7 +27,7 @@ public class BtlShipPlacementExData : LevelRecord {
 		unit_id = _unit_id;
 	}
 	
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteInt32( quest_id );
 		tw.WriteString( code_name );
@@ -42,7 +42,7 @@ public class BtlShipPlacementExData : LevelRecord {
 		}
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		quest_id = tr.ReadInt32();
 		code_name = tr.ReadString();

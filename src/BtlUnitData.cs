@@ -51,7 +51,7 @@ public class BtlUnitOneData : BinaryData {
 	/// <summary>
 	/// user_hero_data is not written, so it does not survive a write/read round trip.
 	/// </summary>
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		tw.WriteInt32( id );
 		tw.WriteInt32( lv );
 		tw.WriteInt32( job_lv );
@@ -63,7 +63,7 @@ public class BtlUnitOneData : BinaryData {
 		tw.WriteFloat( ship_atk_speed );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		id = tr.ReadInt32();
 		lv = tr.ReadInt32();
 		job_lv = tr.ReadInt32();
@@ -90,7 +90,7 @@ public class BtlUnitData : LevelRecord {
 		unit_follower = _unit_follower;
 	}
 
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		// unit_leader must be non-null; it is written with no count or presence flag, and TextRead
 		// always reads one.
@@ -102,7 +102,7 @@ public class BtlUnitData : LevelRecord {
 		}
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		unit_leader = new BtlUnitOneData();
 		unit_leader.TextRead( tr );

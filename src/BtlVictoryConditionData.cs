@@ -23,7 +23,7 @@ public class BtlVictoryConditionData : BinaryData {
 		index = _index;
 	}
 
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		// The enum is stored as its Int32 value, so renumbering VICTORY_CONDITION_TGT_TYPE changes
 		// the meaning of existing files.
 		tw.WriteInt32( (int)tgt_type );
@@ -31,7 +31,7 @@ public class BtlVictoryConditionData : BinaryData {
 		tw.WriteInt32( index );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		tgt_type = (VICTORY_CONDITION_TGT_TYPE)tr.ReadInt32();
 		ship_index = tr.ReadInt32();
 		index = tr.ReadInt32();

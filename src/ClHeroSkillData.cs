@@ -91,7 +91,7 @@ public class ClHeroSkillData : IdRecord
 	}
 
 	/// テキストファイル用の読み・書き
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteInt32( (int)skill_type );
 		tw.WriteInt32( (int)necessary_condition );
@@ -147,7 +147,7 @@ public class ClHeroSkillData : IdRecord
 		tw.WriteInt32( (int)hero_voice_id );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		skill_type = (BTL_SKILL_TYPE)tr.ReadInt32();
 		necessary_condition = (SKILL_NECESSARY_CONDITION)tr.ReadInt32();

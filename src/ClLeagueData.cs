@@ -36,7 +36,7 @@ public class ClLeagueData : IdRecord
 	}
 
 	/// テキストファイル用の読み・書き
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteInt32( (int)type );
 		tw.WriteInt32( order );
@@ -47,7 +47,7 @@ public class ClLeagueData : IdRecord
 		tw.WriteInt32( btn_log ? 1 : 0 );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		// The enum is cast from the raw int, so the League.Type numbering is part of the file
 		// format.

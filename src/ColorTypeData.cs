@@ -35,7 +35,7 @@ public class ColorTypeData : IdRecord
 	}
 
 	/// テキストファイル用の読み・書き
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteInt32( attack_power.Length );
 		for ( int i = 0; i < attack_power.Length; i++ ) {
@@ -51,7 +51,7 @@ public class ColorTypeData : IdRecord
 		tw.WriteString( sortie_ship_select_name );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		var loop_num = 0;
 		loop_num = tr.ReadInt32();

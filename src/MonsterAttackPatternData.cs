@@ -42,7 +42,7 @@ public class MonsterAttackPatternData : IdRecord
 	}
 
 	/// テキストファイル用の読み・書き
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		// All four arrays must be non-null; use empty arrays when there is no entry.
 		tw.WriteInt32( weapon_id.Length );
@@ -70,7 +70,7 @@ public class MonsterAttackPatternData : IdRecord
 		tw.WriteInt32( attack_stop_time );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		var loop_num = 0;
 		loop_num = tr.ReadInt32();

@@ -29,5 +29,8 @@ public enum Scene
 	third_map,
 	third_hard_map,
 	conquest_battles_attack,
-	conquest_battles_defense
+	conquest_battles_defense,
+	gvg,
+	shipyard,
+	ship_exchange_store
 }

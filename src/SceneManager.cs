@@ -539,7 +539,7 @@ public class SceneManager : SingletonBase<SceneManager>
 		}
 	}
 
-	public static void ChangeScene( string scene, Type type, bool user_data, bool stack, bool use_loading=false, bool fadein=true, bool fadeout=true, params KeyValuePair<string, object>[] args )
+	public static void ChangeScene( string scene, Type type=Type.Object, bool user_data=false, bool stack=true, bool use_loading=false, bool fadein=true, bool fadeout=true, params KeyValuePair<string, object>[] argv )
 	{
 		// Only one transition at a time; a request made while one is pending is dropped silently.
 		if( m_NextScene != null )
@@ -567,7 +567,7 @@ public class SceneManager : SingletonBase<SceneManager>
 
 		//*** データ取得
 
-		m_NextScene = new Scene( scene, type, stack, args );
+		m_NextScene = new Scene( scene, type, stack, argv );
 
 		m_FadeTime = CHANGE_SCENE_FADE_DEFAULT_TIME;
 		m_Fadein = fadein;

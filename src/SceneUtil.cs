@@ -97,6 +97,10 @@ public class SceneUtil
 				return new ChangeSceneParam("conquest_battles_attack_map", SceneManager.Type.Object, true, true, true, true, true);
 			case Scene.conquest_battles_defense:
 				return new ChangeSceneParam("conquest_battles_defense_map", SceneManager.Type.Object, true, true, true, true, true);
+			case Scene.shipyard:
+				return new ChangeSceneParam("shipyard", SceneManager.Type.Object, false, true, false, true, true);
+			case Scene.ship_exchange_store:
+				return new ChangeSceneParam("ship_exchange_store", SceneManager.Type.Object, false, true, false, true, true);
 		}
 		// A Scene value with no case here returns null, so callers must check for it.
 		return null;

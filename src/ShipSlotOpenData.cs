@@ -28,7 +28,7 @@ public class ShipSlotOpenData : BinaryData
 	/// <summary>
 	/// 書き込み
 	/// </summary>
-	public override void TextWrite(System.IO.TextWriter tw)
+	public override void TextWrite(TextWriter tw)
 	{
 		// Write order must match the read order in TextRead.
 		tw.WriteInt32(enable_level);
@@ -39,7 +39,7 @@ public class ShipSlotOpenData : BinaryData
 	/// <summary>
 	/// 読み出し
 	/// </summary>
-	public override void TextRead(System.IO.TextReader tr)
+	public override void TextRead(TextReader tr)
 	{
 		enable_level = tr.ReadInt32();
 		item_id = tr.ReadInt32();

@@ -38,7 +38,7 @@ public class StageEffectData : IdRecord
 	}
 
 	/// テキストファイル用の読み・書き
-	public override void TextWrite( System.IO.TextWriter tw ) {
+	public override void TextWrite( TextWriter tw ) {
 		base.TextWrite( tw );
 		tw.WriteInt32( time );
 		tw.WriteInt32( gap );
@@ -54,7 +54,7 @@ public class StageEffectData : IdRecord
 		tw.WriteString( icon );
 	}
 	/// テキストファイル用の読み・書き
-	public override void TextRead( System.IO.TextReader tr ) {
+	public override void TextRead( TextReader tr ) {
 		base.TextRead( tr );
 		time = tr.ReadInt32();
 		gap = tr.ReadInt32();

@@ -254,22 +254,6 @@ public enum RECOVER_TYPE
     MAX
 }
 
-/// <summary>
-/// NONE is -1, so RAND_SEED is 0. CHARA_SKILL_EXT is last, at 6. If these values are written into
-/// replays as integers, reordering changes how saved data reads.
-/// </summary>
-public enum REPLAY_CMD_TYPE
-{
-    NONE = -1,
-    RAND_SEED,
-    SHIP_CANNON,
-    CHARA_SKILL,
-    COMMAND_END,
-    BATTLE_START,
-    BATTLE_END,
-    CHARA_SKILL_EXT,
-}
-
 
 /// <summary>
 /// NONE is -1, so a zeroed field reads as RECORD, not NONE.
@@ -400,16 +384,6 @@ public enum SELECT_TAB_MENU_TYPE
     HERO,       // 英雄
     SHIP,       // 船
     HERO_SET,   // 英雄セット
-}
-
-/// <summary>
-/// MAX is 2, the number of server kinds.
-/// </summary>
-public enum SERVER_TYPE
-{
-    SIM,    // シミュレータ
-    CHAT,
-    MAX
 }
 
 /// <summary>
