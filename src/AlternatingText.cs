@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using KCV.Display;
 
 /// <summary>
 ///テキストを切り替えながら演出を行うためのクラス

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using KolmiTypes;
 
 /// <summary>
 /// Battle screen UI singleton. It wires the start, auto, speed and end buttons for each battle

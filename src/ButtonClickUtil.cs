@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using KCV;
-using KCV.Scene.Sortie;
-using BRIDAFEN;
 
 public class ButtonClickUtil
 {

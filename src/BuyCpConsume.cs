@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Network;
-using SM = ServerDataManager;
 
 /// <summary>
 /// CP消費.

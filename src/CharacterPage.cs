@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Network.Http;
-using Network.Http.Cgi.DramaCollection;
 
 /// <summary> キャラクターページ
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using InputUtil;
 
 /// <summary>
 /// Guild invitation input panel. Text is trimmed and escaped on every change and sent through

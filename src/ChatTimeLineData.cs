@@ -1,5 +1,4 @@
 using UnityEngine;
-using RUL = CommonRightsUnit.UNIT_LEVEL;
 
 /// <summary>
 /// Time line data define

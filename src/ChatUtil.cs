@@ -4,8 +4,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using SPECIAL_QUEST_TYPE = CommonQuestType.SPECIAL_QUEST_TYPE;
-using STYPE = CommonRarityType.STYPE;
-using CAT = CommonCategoryType.CATEGORY_TYPE;
 
 /// <summary>
 /// 便利メソッド

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SimpleJSON;
-using Message;
 using UnityEngine;
 
 /// <summary>

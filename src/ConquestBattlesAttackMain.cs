@@ -1,4 +1,3 @@
-using ConquestBattlesMainState;
 using GvG;
 using System.Collections.Generic;
 using System;

@@ -1,5 +1,3 @@
-using ConquestBattlesMainState;
-using GvG.Address;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TestResourceState = ResourceConsumeTestEntity.ResourceState;
 
 /// <summary>
 /// 食料不足時に補填を承諾し、ショップを開かなかった場合のテスト

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using TestResourceState = ResourceConsumeTestEntity.ResourceState;
 
 /// <summary>
 /// 食料もジェムも不足している時にショップでジェムを購入して補填する場合のテスト

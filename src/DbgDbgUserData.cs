@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Debug request that posts a column name, two integers and a command string to the user-data debug

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Debug request that sends an empty form to the debug item-list endpoint. It needs no parameters.

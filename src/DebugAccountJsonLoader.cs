@@ -1,5 +1,4 @@
 using UnityEngine;
-using Resources;
 
 /// <summary>
 /// Serializable for Unity's JSON and Inspector tools.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TutorialConst;
 using BitEnumExtension;
 
 public class DebugTutorialMenu : AbstractDebugMenu

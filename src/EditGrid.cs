@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using ExtensionMethods;
-using TownMap;
 
 /// <summary>
 /// 船のグリッド編集用.

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Network;
-using SM = ServerDataManager;
 
 /// <summary>
 /// Spends GA cost; on shortage it offers a gem or potion refill like the stamina consumer.

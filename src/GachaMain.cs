@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJSON;
 using System.Security.Cryptography;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Scene root for the draw shop. It loads the background, builds the UI and then requests the pack

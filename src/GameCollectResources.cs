@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Posts a resource collection. The ids and values are passed as single pre-joined strings, so the

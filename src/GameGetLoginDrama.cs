@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Asks the server for the login scene identified by op_drama_id.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Fetches the session user's own data. The form is empty and the server identifies the user from

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Fetches a reduced data set for another user, identified by user_id.

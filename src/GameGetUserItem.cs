@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Fetches the current user's item list. The form is empty and the session identifies the user.

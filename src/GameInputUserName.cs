@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Submits a player name for the current user.

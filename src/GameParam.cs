@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MiniJSON;
-using Boss;
-using TALVORA.Mst;
 
 public class GameParam
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SmartLocalization;
 
 /// <summary>
 /// Marks the notice identified by info_id as dismissed.

@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SMVC.HandleMessage;
-using SMVC.ViewMessage;
-using Message = ViewMessage.MessageData;
-using MANAGER;
 
 /// <summary>
 /// Root of the guild screen. It holds one tab content at a time and swaps it through

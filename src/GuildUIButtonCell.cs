@@ -75,7 +75,7 @@ public class GuildUIButtonCell : MonoBehaviour
     // type.
     if (m_toggle.value)
     {
-      MANAGER.SeManager.PlaySelect();
+      SeManager.PlaySelect();
       OnChangeDelegate(m_type);
     }
   }

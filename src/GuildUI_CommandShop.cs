@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using MANAGER;
-using ViewController;
 
 public class GuildUI_CommandShop : GuildUIContentBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValraLix;
 
 /// <summary>
 /// ステータス情報下部（クルー、バッジ、スキル）

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValraLix;
 
 /// <summary>
 /// ステータス情報上部（名前、星）

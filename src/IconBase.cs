@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using KCV.Display;
 
 public abstract class IconBase : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using KCV.Display;
-using Common.Enum;
 
 public class IconExtend_UnableSelect : IconExtend
 {

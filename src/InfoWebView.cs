@@ -1,7 +1,5 @@
-using Solnedex;
 using UnityEngine;
 using UnityEngine.UI;
-using Network;
 
 /// <summary>
 /// WebView制御

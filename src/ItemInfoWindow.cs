@@ -1,5 +1,4 @@
 using UnityEngine;
-using ShelperAPI;
 
 /// <summary>
 /// Dialog with an item or ship icon, name, description and held count. One icon at a time; a new

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GameDataDefine;
 
 /// <summary>
 /// ログイン画面.

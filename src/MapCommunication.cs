@@ -1,7 +1,4 @@
 using UnityEngine;
-using Torvorio.App;
-using Torvorio.App.GUI;
-using Torvorio.Network;
 using System;
 using System.Collections.Generic;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Development;
 using System.Collections.Generic;
 using System.Collections;
 using System;

@@ -1,4 +1,3 @@
-using SDcard;
 using UnityEngine;
 
 public class MapSecond : MapNormal {

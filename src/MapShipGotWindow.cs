@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TownUtility;
-using SERVER_DEFINE;
 
 public class MapShipGotWindow : WindowContentBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SERVER_DEFINE;
 
 public class MapSpecialEventAreaCell : MonoBehaviour
 {

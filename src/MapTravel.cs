@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using SERVER;
-using Privirel;
-using SERVER_DEFINE;
 
 public class MapTravel : MapBase
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Neko;
 
 public class ModelViewerMain : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Resources;
 
 /// <summary>
 /// Empty singleton.

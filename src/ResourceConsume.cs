@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Server.Common.Web;
 
 /// <summary>
 ///		資材消費のベースクラス。

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Network;
-using SM = ServerDataManager;
 
 /// <summary>
 /// Creates a consumer per request and keeps it alive in s_consumes until it reports finished.

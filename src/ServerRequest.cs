@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using CommonLogic;
 
 /// <summary>DBG DbgGetRtsFormation</summary>
 public class DbgDbgGetRtsFormationRequest : ServerWebRequestFunctions

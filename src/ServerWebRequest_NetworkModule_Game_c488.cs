@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using sheetsDataBase;
-using systemBase;
 
 /// <summary>
 /// Builds the request for game/ConsumePvPCost.do with a single opponent id. Instances are made only

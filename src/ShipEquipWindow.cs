@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
-using DragonSystemKit;
-using SimpleJSON;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Message;
 
 /// <summary>
 /// Info window for one fleet ship and its commander; a single instance is kept in Instance, and

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 
-using Message;
 
 /// <summary>
 /// Commander panel: shows the hero on the selected ship and lets the player swap it through a

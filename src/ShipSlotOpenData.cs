@@ -1,5 +1,4 @@
 using System.IO;
-using DragonSystemKit;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.IO;
-using DragonSystemKit;
 using UnityEngine;
 
 /// <summary>

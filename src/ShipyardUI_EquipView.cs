@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WelbelorPostMessageListener;
 
 public class ShipyardUI_EquipView : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using CountryDef;
 
 /// <summary>
 /// 簡易的なキャラクター情報ウィンドウ。

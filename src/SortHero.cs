@@ -1,5 +1,4 @@
 using UnityEngine;
-using XML_DATA;
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,5 +1,3 @@
-using GameDataEnum;
-using Network;
 
 public partial class SortieSelectWindow : WindowContentBase
 {

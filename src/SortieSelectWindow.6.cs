@@ -1,4 +1,3 @@
-using Dummy;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

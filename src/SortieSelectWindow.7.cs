@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using ConnectEnum;
 using System.Text.RegularExpressions;
 
 public partial class SortieSelectWindow : WindowContentBase

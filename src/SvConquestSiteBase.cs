@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 using UnityEngine;
 
 //占拠戦基地情報マスタ

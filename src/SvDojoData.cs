@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 /// <summary>
 /// Guild (dojo) data with its header, members, and event ids.

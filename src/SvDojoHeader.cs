@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 // ギルドの情報およびステータスの情報
 [Serializable]

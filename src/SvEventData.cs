@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 /// <summary>
 /// One event row. It lists the areas and series it covers, with its term times.

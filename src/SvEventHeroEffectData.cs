@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 /// <summary>
 /// Per-hero modifiers for one event. Each float coefficient defaults to 0 when its key is missing.

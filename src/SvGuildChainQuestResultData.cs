@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 // ギルドチェーンクエストリザルト発送データ
 [Serializable]

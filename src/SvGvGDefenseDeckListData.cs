@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 // GvG ロケーション別デフェンスデッキデータ
 [Serializable]

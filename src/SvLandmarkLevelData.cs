@@ -1,6 +1,4 @@
 using System;
-using LitJson;
-using CommonCalc;
 
 /// <summary>
 /// One landmark level: cost, time, and a float coefficient alongside an int additional value.

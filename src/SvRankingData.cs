@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 /// <summary>
 /// One ranking entry. The start and end fields are marked unused.

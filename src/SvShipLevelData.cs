@@ -1,6 +1,4 @@
 using System;
-using LitJson;
-using CommonCalc;
 
 /// <summary>
 /// One level entry of a ship: upgrade cost, requirements, and resource caps.

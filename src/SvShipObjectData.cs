@@ -1,5 +1,4 @@
 using System;
-using CommonCalc;
 
 /// <summary>
 /// One ship object row with its per-level data.

@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 
 /// <summary>
 /// One unit commu row. It links a serif set, a progress threshold, and an item reward.

@@ -1,4 +1,3 @@
-using Tapjoy;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using SMVC.Client;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using SMVC.Client;
 
 /// <summary>
 /// RTS 2 チュートリアル

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using OniApi.ClientAPI;
 
 /// <summary>
 /// Shows short notices stacked in a grid; each notice stays for a time set by its length, then

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using SMVD;
 
 /// <summary>
 /// Result panel for simulated matches. The data source (PvP or Grand Arena) decides the win state,
