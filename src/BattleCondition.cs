@@ -603,7 +603,7 @@ public static class BattleCondition
     /// </summary>
     private static bool CheckHeroColor(int hero_id, int color)
     {
-        return (HeroUtil.GetHeroColorType(hero_id) == (HeroColor.COLOR)color);
+        return (HeroUtil.GetHeroColorType(hero_id) == (ColorTypeDef)color);
     }
 
     /// <summary>

@@ -190,7 +190,7 @@ public class BtlDamageLabel : BtlSpriteBase {
 
 
 			// Shaking is frozen while the battle is paused.
-			if( BtlMain.GetBtlMain().m_stop_mode == BtlStopMode.NOT_STOP ){
+			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP ){
 				// The sign pattern cycles through four diagonal corners, and the size shrinks as
 				// m_count counts down, so the shake dies out.
 				switch( ( this.m_count ) % 4 ){

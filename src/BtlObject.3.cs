@@ -790,7 +790,7 @@ public abstract partial class BtlObject : MonoBehaviour
         // an attack object.
         if (btl_object is ShipObject) {
             ShipObject ship_object = (ShipObject)btl_object;
-            if (ship_object.m_cl_ship_obj_data.ship_obj_type != ShipObjTypeDef.OBJECT) {
+            if (ship_object.m_cl_ship_obj_data.ship_obj_type != SHIP_OBJ_TYPE.OBJECT) {
                 return false;
             }
         }

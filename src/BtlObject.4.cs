@@ -250,7 +250,7 @@ public abstract partial class BtlObject : MonoBehaviour
 			return false;
 		}
 
-		if (st_data.con_type != STATUS_CHANGE_CON_TYPE.NONE) {
+		if (st_data.con_type != ST_CONDITION_TYPE.NONE) {
 			// val = TH、TD HP残量r%
 			// r = st_con値調整
 			int check_value = (int)((st_data.val + CalcStConditionValue(st_data)) * 100.0f);

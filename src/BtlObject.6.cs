@@ -520,7 +520,7 @@ public abstract partial class BtlObject : MonoBehaviour
         }
 
         //自分
-        if (hit_data.hit_target == HIT_TARGET.SELF)
+        if (hit_data.hit_target == HIT_TGT.MYSELF)
         {
             AddBtlObjectList(obj_list, this);
         }

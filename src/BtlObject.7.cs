@@ -7,7 +7,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 	//演出停止しているときに効果計算されるか
 	//ハリケーンは独自処理する場合があるので,オーバーライドがあるかもしれない
 	public virtual bool IsCalcAttackHit() {
-		if (BtlMain.GetBtlMain().m_stop_mode == BTL_STOP_TYPE.BAYONET_GUN) {//銃剣攻撃中
+		if (BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.BAYONET_GUN) {//銃剣攻撃中
 			return true;
 		}
 		if (IsNoTimeStop()) { //タイムストップ無視

@@ -417,7 +417,7 @@ public class BtlPlayer {
                 // Only effects that target ALL are pushed onto the current live soldiers. For
                 // other target types the slot and timer are still recorded, and characters that
                 // board later get the effect through AddGlobalStatusChange.
-                if( data.st_tgt_type == STATUS_TARGET_TYPE.ALL ){
+                if( data.st_tgt_type == STATUS_CHANGE_TARGET_TYPE.ALL_UNIT ){
                     int soldier_idx = 0;
                     foreach( CharaBase soldier in m_soldier ) {
                         if( soldier.IsLive() ) {

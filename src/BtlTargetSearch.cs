@@ -914,7 +914,7 @@ public class BtlTargetSearch
 		main_tgt_obj = hit_get_data.tgt_object;
 
 		// 自分自身が対象の場合はそのまま処理
-		if ( hit_get_data.hit_data.hit_target == HIT_TGT.SELF ) {
+		if ( hit_get_data.hit_data.hit_target == HIT_TGT.MYSELF ) {
 			main_tgt_obj = hit_get_data.my_object;
 
 			// A SELF hit skips all filters and range checks; the attacker is the only entry.

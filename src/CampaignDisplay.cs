@@ -59,7 +59,7 @@ public class CampaignDisplay : MonoBehaviour
     if (TutorialManager.IsIntroDone == true)
     {
       // 全てのキャンペーンを取得する
-      m_campaigns = CampaignUtil.GetCurrentCampaigns(CampaignType.NONE);
+      m_campaigns = CampaignUtil.GetCurrentCampaigns();
 
       // キャンペーンリストから表示指定のないキャンペーンを取り除く
       ClearNoDisplayCampaign();
@@ -182,7 +182,7 @@ public class CampaignDisplay : MonoBehaviour
       // クランド専用キャンペーン（渡り鳥が来たよ！、地味子ちゃんからの頼みごと！）の場合
       if (SingletonBase<MapMain>.Instance.m_map_func.GetMapSeries() == 5 || SingletonBase<MapMain>.Instance.m_map_func.GetMapSeries() == 10)
       {
-        if ((dat.type == (int)CampaignType.AREA_TRAVEL_OPEN) || (dat.type == (int)CampaignType.AREA_CHEST_EVENT_OPEN))
+        if ((dat.type == (int)CampaignTypeDef.AREA_TRAVEL_OPEN) || (dat.type == (int)CampaignTypeDef.AREA_CHEST_EVENT_OPEN))
         {
           // 走らないように表示しない
           return true;
@@ -206,9 +206,9 @@ public class CampaignDisplay : MonoBehaviour
     {
       switch (dat.type)
       {
-        case (int)CampaignType.AREA_TRAVEL_OPEN:    // 渡り鳥マップ開放
-        case (int)CampaignType.GUILD_CHAIN:         // 依頼のまとめ買い
-        case (int)CampaignType.AREA_CHEST_EVENT_OPEN:  // 宝箱チャレンジ開放
+        case (int)CampaignTypeDef.AREA_TRAVEL_OPEN:    // 渡り鳥マップ開放
+        case (int)CampaignTypeDef.GUILD_CHAIN:         // 依頼のまとめ買い
+        case (int)CampaignTypeDef.AREA_CHEST_EVENT_OPEN:  // 宝箱チャレンジ開放
           // ボタンを設定する
           isButton = SetButtonEvent(dat);
           break;
@@ -234,7 +234,7 @@ public class CampaignDisplay : MonoBehaviour
 
     switch (dat.type)
     {
-      case (int)CampaignType.AREA_TRAVEL_OPEN:
+      case (int)CampaignTypeDef.AREA_TRAVEL_OPEN:
         // 渡り鳥が来た！キャンペーンの場合のチェック（キャンペーンは有効かつ渡り鳥マップは開放になっている）
         if (CampaignUtil.IsCampaignValid(CampaignTypeDef.AREA_TRAVEL_OPEN))
         {
@@ -256,7 +256,7 @@ public class CampaignDisplay : MonoBehaviour
         }
         break;
 
-      case (int)CampaignType.AREA_CHEST_EVENT_OPEN:
+      case (int)CampaignTypeDef.AREA_CHEST_EVENT_OPEN:
         // 宝箱チャレンジキャンペーン
         if (CampaignUtil.IsCampaignValid(CampaignTypeDef.AREA_CHEST_EVENT_OPEN))
         {
@@ -276,7 +276,7 @@ public class CampaignDisplay : MonoBehaviour
         }
         break;
 
-      case (int)CampaignType.GUILD_CHAIN:  // 依頼のまとめ買い
+      case (int)CampaignTypeDef.GUILD_CHAIN:  // 依頼のまとめ買い
         if (CampaignUtil.IsCampaignValid(CampaignTypeDef.GUILD_CHAIN) == true)
         {
           SvGuildChainData chain_data = BaseDataManager.GetGuildChainData(dat.param1);
@@ -339,7 +339,7 @@ public class CampaignDisplay : MonoBehaviour
     if (m_index == m_campaigns.Count)
     {
       // キャンペーンのリストを更新する
-      m_campaigns = CampaignUtil.GetCurrentCampaigns(CampaignType.NONE);
+      m_campaigns = CampaignUtil.GetCurrentCampaigns();
       ClearNoDisplayCampaign();
       m_index = 0;
     }
@@ -405,7 +405,7 @@ public class CampaignDisplay : MonoBehaviour
     if (m_index == m_campaigns.Count)
     {
       // キャンペーンのリストを更新する
-      m_campaigns = CampaignUtil.GetCurrentCampaigns(CampaignType.NONE);
+      m_campaigns = CampaignUtil.GetCurrentCampaigns();
       ClearNoDisplayCampaign();
       m_index = 0;
     }

@@ -2102,7 +2102,7 @@ public abstract class CharaBase : BtlObject
 				{
 					if (CheckAttackCondition() && CheckAttackRange(my_pos, tgt_pos, tgt_radius))
 					{
-						if (m_motion_data.prio <= BTL_MOT_PRIO.NORMAL)
+						if (m_motion_data.prio <= BTL_MOT_PRIO.MOVE)
 						{
 							Vector3 rel_pos = tgt_pos - my_pos;
 							float rad = BtlFunc.BtlATan2(rel_pos.x, rel_pos.z);
@@ -2126,7 +2126,7 @@ public abstract class CharaBase : BtlObject
 
 	public override bool IsCalcAttackHit()
 	{
-		if (BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NONE)
+		if (BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP)
 		{
 			return (true);
 		}

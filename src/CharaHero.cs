@@ -1736,7 +1736,7 @@ public class CharaHero : CharaBase
 		if( IsNotAiStop() == false || IsSKillStop() == true ) { return false; }
 
 		// モーション優先度がスキル以上なので戻る
-		if( m_motion_data.prio >= BTL_MOTION_PRIO.SKILL ){ return false; }
+		if( m_motion_data.prio >= BTL_MOT_PRIO.ATTACK ){ return false; }
 
 		// 艦スキル兵器
 		ClHeroSkillData skill_data = m_skill_controller.m_soldier_skill_data[ 0 ];

@@ -103,7 +103,7 @@ public class CharaMoveControllerFly : CharaMoveController {
 	// 帆を破壊に向かっているか？
 	private bool IsMastMove() {
 		if ( m_owner.m_tgt_object != null
-			&& m_owner.m_tgt_object.m_obj_mast_data.mast_state != BTL_MAST_STATE.NONE )
+			&& m_owner.m_tgt_object.m_obj_mast_data.mast_state != MAST_STATE.NONE )
 		{
 			return true;
 		}

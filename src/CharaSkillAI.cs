@@ -168,7 +168,7 @@ public class CharaSkillAI
             if( BtlFunc.IsPlayer( m_owner.m_pl_idx ) )
             {
                 // プレイヤー
-                if( BtlMain.GetBtlMain().m_stop_mode == BtlDef.STOP_MODE.NONE )
+                if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP )
                 {
                     // Both flags are set before the tap so the tap is treated as an AI-requested
                     // skill use.
@@ -826,7 +826,7 @@ public class CharaSkillAI
         // プレイヤーの時
         if( BtlFunc.IsPlayer( m_owner.m_pl_idx ) )
         {
-            if( BtlMain.GetBtlMain().m_stop_mode == BtlDef.STOP_MODE.NONE )
+            if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP )
             {
                 BtlMain.GetBtlMain().m_skill_manager.m_skill_auto_req  = true;
                 BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai   = true;

@@ -1337,12 +1337,12 @@ public class CharaSkillController {
 		Ship ship = m_owner.GetMyShip();
 
 		if( skill_data.necessary_condition == SKILL_NECESSARY_CONDITION.BTL_SHIP_TYPE ){
-			if( ship.m_cl_ship_data.ship_type != (SHIP_TYPE)skill_data.necessary_val ){
+			if( ship.m_cl_ship_data.ship_type != (BTL_SHIP_TYPE)skill_data.necessary_val ){
 				check = false;
 			}
 		}
 		else if( skill_data.necessary_condition == SKILL_NECESSARY_CONDITION.BTL_SHIP_NAME ){
-			if( ship.m_cl_ship_data.ship_name != (SHIP_NAME)skill_data.necessary_val ){
+			if( ship.m_cl_ship_data.ship_name != (BTL_SHIP_NAME)skill_data.necessary_val ){
 				check = false;
 			}
 		}else if( skill_data.necessary_condition == SKILL_NECESSARY_CONDITION.SHIP_COLOR ){

@@ -330,7 +330,7 @@ public class HeroInfoSkillData
 				string name;
 				// Item id 0 on a wanted-poster item stands for the whole legend-unit group, so it
 				// uses a generic name in place of an item lookup.
-				if (effect_data.item_type == ItemTypeDef.HERO_WANTED_POSTER && effect_data.item_id == 0)
+				if (effect_data.item_type == ItemDef.HERO_WANTED_POSTER && effect_data.item_id == 0)
 				{
 					name = Localization.Get("ITEM_HERO_WANTED_POSTER_LEGEND_UNIT");
 				} 
@@ -354,7 +354,7 @@ public class HeroInfoSkillData
 				string text = Localization.Get("HERO_INFO_EVENT_SPECIAL_LEGEND_RATE_CONTEXT");
 
 				string name;
-				if (effect_data.item_type == ItemTypeDef.HERO_WANTED_POSTER && effect_data.item_id == 0)
+				if (effect_data.item_type == ItemDef.HERO_WANTED_POSTER && effect_data.item_id == 0)
 				{
 					name = Localization.Get("ITEM_HERO_WANTED_POSTER_LEGEND_UNIT");
 				} 

@@ -43,7 +43,7 @@ public class MapJobChangeVortex : MapBase
         foreach (SvQuestData quest in QuestUtil.GetBaseQuestsByAreaAndHub(area_id, hub_id))
         {
             // 条件が曜日で
-            if (quest.activate_condition == (int)QuestActivateCondition.WEEK
+            if (quest.activate_condition == (int)QUEST_CONDITION.WEEK
               // 挑戦可能なのだが挑戦していないなら追加表示
               && QuestUtil.GetUserQuestByID(quest.id) == null
               )

@@ -331,7 +331,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
             // ボタンが見えるようにする
             if (quest.cultivate_map_id != 0)
             {
-                SvClMapData cl_map = BaseDataManager.GetMapData(quest.cultivate_map_id);
+                SvMapData cl_map = BaseDataManager.GetMapData(quest.cultivate_map_id);
                 int base_area      = cl_map.base_area;          // 基底エリア名
 
                 // 裏マップでここを通る場合があるので、一応対処

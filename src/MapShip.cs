@@ -383,7 +383,7 @@ public class MapShip
 			m_cl_ship_data= DataTableManager.GetData<ClShipData>(svShip.ship_id);
 			// Only the first ship of MOTHER type is used as the map flagship; with none, null is
 			// returned and no paths are set.
-			if(m_cl_ship_data.ship_type == eShipType.MOTHER)
+			if(m_cl_ship_data.ship_type == BTL_SHIP_TYPE.MOTHER)
 			{
 				s_data = svShip;
 				break;

@@ -132,7 +132,7 @@ public class OptionContents01 : MonoBehaviour
 			{
 				continue;
 			}
-			if( csdata.ship_type == ShipType.MOTHER_SHIP)
+			if( csdata.ship_type == BTL_SHIP_TYPE.MOTHER)
 			{
 				if (value.soldiers == null)
 				{

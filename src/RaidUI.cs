@@ -262,7 +262,7 @@ public class RaidUI : MonoBehaviour
 
         if (UserDataManager.Items.ContainsKey(item_type))
         {
-            Dictionary<int, UserItemData> item = UserDataManager.Items[item_type];
+            Dictionary<int, SvItemData> item = UserDataManager.Items[item_type];
             if (item.ContainsKey(item_id))
             {
                 return item[item_id].num;

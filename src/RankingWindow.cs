@@ -266,7 +266,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 		/// Guild rankings never use expandable cells. Player rankings use them only for the PVP
 		/// count type, since only that type has party data to show.
 		/// </summary>
-		public SelectRakingData(SvRankingData rank_data, bool is_guild) : this(rank_data.id, rank_data.name, rank_data.ct_type, rank_data.ct_id, rank_data.start, rank_data.end, is_guild, is_guild ? false : (rank_data.ct_type == RankingCountType.PVP))
+		public SelectRakingData(SvRankingData rank_data, bool is_guild) : this(rank_data.id, rank_data.name, rank_data.ct_type, rank_data.ct_id, rank_data.start, rank_data.end, is_guild, is_guild ? false : (rank_data.ct_type == (int)RankingCountTypeDef.PVP_POINT))
 		{ }
 
 		public SelectRakingData(int id, string name, int ct_type, int ct_id, long start, long end, bool is_guild, bool use_strech)
@@ -870,13 +870,13 @@ public class RankingWindow : MonoBehaviour, IClosable
 		{
 			// PVP and Grand Arena rankings are hidden while their league versions are enabled.
 			// Regulation PVP is never listed.
-			if (r.ct_type == RankingCountType.PVP && GameFunction.IsEnabled(GameFunction.EnableType.LEAGUE_PVP))
+			if (r.ct_type == (int)RankingCountTypeDef.PVP_POINT && GameFunction.IsEnabled(GameFunction.EnableType.LEAGUE_PVP))
 				continue;
 
-			if (r.ct_type == RankingCountType.GRAND_ARENA && GameFunction.IsEnabled(GameFunction.EnableType.LEAGUE_GA))
+			if (r.ct_type == (int)RankingCountTypeDef.GRAND_ARENA && GameFunction.IsEnabled(GameFunction.EnableType.LEAGUE_GA))
 				continue;
 
-			if (r.ct_type == RankingCountType.REGULATION_PVP)
+			if (r.ct_type == (int)RankingCountTypeDef.REGULATION_PVP)
 				continue;
 
 			if (IsOpenedRanking(r.start, r.end))
@@ -987,7 +987,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 
 			if (ranking_data != null)
 			{
-				if(SelectRankingType == RankingCountType.TOWER_EVNET_POINT)
+				if(SelectRankingType == (int)RankingCountTypeDef.TOWER_EVNET_POINT)
 				{
 					ranking_data.points[ 0 ] = CurrentMyRankData.points [ 0 ];
 					ranking_data.points[ 1 ] = CurrentMyRankData.points [ 1 ];
@@ -1289,7 +1289,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 		{
 			GetGuildRankingData(select_ranking_data.ID);
 		}
-		else if (select_ranking_data.CtType == RankingCountType.TOWER_EVNET_POINT)
+		else if (select_ranking_data.CtType == (int)RankingCountTypeDef.TOWER_EVNET_POINT)
 		{
 			GetUserTowerRankingData(select_ranking_data.ID);
 		}

@@ -5,5 +5,6 @@ public enum STOP_MODE
 {
 	NO_STOP,
 	STOP_SKILL_MOTION,
-	STOP
+	STOP,
+	BAYONET_GUN
 }

@@ -265,8 +265,8 @@ public class Ship : ShipBase
 			ExecShipObject();
 			BtlFunc.PROFILE_END( BtlFunc.PROFILE_LV_CATEGORY );
 
-			// Cannons are not run in SKIP mode or later.
-			if( BtlMain.GetBtlMain().m_mode < BTL_MODE.SKIP )
+			// Cannons are not run in PRODUCT mode or later.
+			if( BtlMain.GetBtlMain().m_mode < BATTLE_MODE.PRODUCT )
 			{
 				BtlFunc.PROFILE_START( "SHIP CANNON", BtlFunc.PROFILE_LV_CLASS );
 				m_ship_cannon_manager.Exec();
@@ -293,8 +293,8 @@ public class Ship : ShipBase
 		if( !gameObject.activeSelf )				return;			// 非表示なら処理しない
 		if( IsSinked() )							return;			// 沈没したら処理しない
 
-		// Automatic mode only fires cannons, and only while the mode is below SKIP.
-		if( IsLive()  && BtlMain.GetBtlMain().m_mode < BTL_MODE.SKIP )
+		// Automatic mode only fires cannons, and only while the mode is below PRODUCT.
+		if( IsLive()  && BtlMain.GetBtlMain().m_mode < BATTLE_MODE.PRODUCT )
 		{
 			m_ship_cannon_manager.ExecAuto();
 		}
@@ -1729,8 +1729,8 @@ public class Ship : ShipBase
 		eventStoped									+= ()=>
 		{
 			// The battle restarts and boarding AI resumes only after any ship stops, and only once
-			// the mode has reached BATTLE_START.
-			if( BtlMain.GetBtlMain().m_mode >= BTL_MODE.BATTLE_START )
+			// the mode has reached BATTLE.
+			if( BtlMain.GetBtlMain().m_mode >= BATTLE_MODE.BATTLE )
 			{
 				for( int i = 0; i < BtlDef.PLAYER_MAX; ++i )
 				{

@@ -211,7 +211,7 @@ public class ShipClashPattern
 		int pattern_idx	= m_pattern_dict[en_ship_index];
 		var pattern = CLASH_PATTERN;
 
-		if( m_owner.GetShipType() == BTL_SIDE_TYPE.MOTHER )
+		if( m_owner.GetShipType() == BTL_SHIP_TYPE.MOTHER )
 			pattern = CLASH_PATTERN_MOTHER;
 
 		// Three enemies give pattern_max 2; the one with lowest z gets rank 2, which is Left plus

@@ -656,8 +656,8 @@ public class ShipManager
     // AI戦を実行
     private void ExecAI()
     {
-        // The AI runs only in modes up to BTL; later modes skip it, and the timer freezes.
-        if ( BtlMain.GetBtlMain().m_mode > BTL_MODE.BTL ) {
+        // The AI runs only in modes up to BATTLE; later modes skip it, and the timer freezes.
+        if ( BtlMain.GetBtlMain().m_mode > BATTLE_MODE.BATTLE ) {
             return;
         }
 

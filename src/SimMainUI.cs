@@ -421,7 +421,7 @@ public class SimMainUI : MonoBehaviour
 		{
 			int key = id.id;
 			//OfferWallのみの仕様
-			if (DataTableManager.GetData<TapjoySettingsData>(key).tapjoy_type != TapjoyType.OFFER_WALL) continue;
+			if (DataTableManager.GetData<TapjoySettingsData>(key).tapjoy_type != TAPJOY_SETTINGS_TYPE.OFFER_WALL) continue;
 
 			TapjoySettingsData data = DataTableManager.GetData<TapjoySettingsData>(key);
 			hasTapjoyOfferWall = data.is_active;

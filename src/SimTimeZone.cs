@@ -67,7 +67,7 @@ public static class SimTimeZone
 	/// <summary> 現在を有効期間に持つエージトモデルを取得 </summary>
 	public static SvAgitoModel GetCurrentAgito()
 	{
-        SvBaseData data = BaseDataManager.GetBaseData();
+        BaseData data = BaseDataManager.GetBaseData();
 
         SvAgitoModel[] all = data.agitoModelList;
 		// The first model whose period includes now wins, so list order decides between

@@ -754,7 +754,7 @@ public class SkillManager : MonoBehaviour {
 		hero.m_skill_controller.SetSkillReq(m_selected_skill_tgt);
 
 		// AUTOの場合はカットインをスキップ
-		if (BtlMain.GetBtlMain().m_auto_mode == BTL_AUTO_MODE.NORMAL) {
+		if (BtlMain.GetBtlMain().m_auto_mode == AUTO_MODE.OFF) {
 		
 			// スキルカットイン
 			int anim_type = 0;

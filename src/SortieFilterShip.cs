@@ -94,31 +94,31 @@ public class SortieFilterShip {
         // and colours that are checked or disabled never reject.
         for (int i = 1; i < (int)FilterCategoryColor.MAX; ++i) {
             if (m_filter_color[i].enable == true && m_filter_color[i].value == false) {
-                // The FilterCategoryColor values are mapped one by one to FilterColor values, so
+                // The FilterCategoryColor values are mapped one by one to ColorTypeDef values, so
                 // the two enums do not need to share numbers.
                 switch ((FilterCategoryColor)i) {
                     case FilterCategoryColor.MSHIP:
-                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)FilterColor.MSHIP) {
+                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)ColorTypeDef.ALL) {
                             return false;
                         }
                         break;
                     case FilterCategoryColor.GREEN:
-                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)FilterColor.GREEN) {
+                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)ColorTypeDef.GREEN) {
                             return false;
                         }
                         break;
                     case FilterCategoryColor.BLUE:
-                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)FilterColor.BLUE) {
+                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)ColorTypeDef.BLUE) {
                             return false;
                         }
                         break;
                     case FilterCategoryColor.RED:
-                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)FilterColor.RED) {
+                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)ColorTypeDef.RED) {
                             return false;
                         }
                         break;
                     case FilterCategoryColor.WHIHT:
-                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)FilterColor.WHITE) {
+                        if (BaseDataManager.GetBaseData().shipList[ship.ship_id].color == (int)ColorTypeDef.WHITE) {
                             return false;
                         }
                         break;

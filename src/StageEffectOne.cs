@@ -254,7 +254,7 @@ class StageEffectOne : BtlObject
 						break;
 					default:
 						//ターゲットが"攻撃対象"でない場合のみ  船の状態異常付与はここに下がってきてくれるように
-						if( hit_data.hit_target == BTL_HIT_TGT_TYPE.HIT_DEFAULT )
+						if( hit_data.hit_target == HIT_TGT.MYSELF )
 							SetStatusChange(hit_data.status_change, this);
 						break;
 					}

@@ -261,7 +261,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 		case 9:	// BtlShip_Layer
 		case 12:	// BtlShipObject_Layer
 			// 戦場滞留中のみ発動可能
-			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.PLAY &&
+			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP &&
 				BtlMain.GetBtlMain().IsTimerStarted() )
 			{
 				// 弾数0
@@ -447,7 +447,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 	public bool TapChara(CharaHero hero, bool one_tap)
 	{
 		bool request = false;
-		if( BtlMain.GetBtlMain().m_stop_mode != STOP_MODE.PLAY )
+		if( BtlMain.GetBtlMain().m_stop_mode != STOP_MODE.NO_STOP )
 		{
 			request = TapCharaStopMode(hero);
 		}
@@ -788,7 +788,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 			BtlMain.GetBtlMain().m_skill_manager.SetSkillRotYSub( hero, m_command_chara_skill.tmp_pos.x );
 
 			//非停止モードならスキルにターゲットが存在してて終了できていないことがあるので終わらせてやる
-			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.PLAY )
+			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP )
 			{
 				//もしAI移動中にタップされても移動中止なのでフラグを戻してやる。
 				bool play_ai = BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai;

@@ -1118,7 +1118,7 @@ public class UIResult : MonoBehaviour
             if (mother_suvive)
             {
                 ClShipData src_ship = DataTableManager.GetData<ClShipData>(ship.m_ship_id);
-                if (all_hp == 0 && src_ship.ship_type == ShipData.ShipType.MOTHER)
+                if (all_hp == 0 && src_ship.ship_type == BTL_SHIP_TYPE.MOTHER)
                 {
                     // If every facility of a mother ship is at 0 HP, the first basic facility is
                     // saved with 1 HP, so a ship that must survive is never stored as fully
