@@ -111,7 +111,7 @@ public class FleetSetControllerBase : MonoBehaviour
         {
             SimTapObject tap_obj = touchHit.collider.gameObject.GetComponent<SimTapObject>();
 
-            if(tap_obj != null && tap_obj.m_obj_type == SimTapObject.TAP_OBJECT_TYPE.SHIP){
+            if(tap_obj != null && tap_obj.m_obj_type == TAP_OBJ_TYPE.SHIP){
                 ship = (SimShip)tap_obj;
             }
         }

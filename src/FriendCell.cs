@@ -83,6 +83,11 @@ public class FriendCell : MonoBehaviour {
   private const string BTM_SPRITE_NAME_ENTER    = "common_button_enter";
   private const string BTM_SPRITE_SHARE_QUEST   = "common_button_friendquest";
 
+  // m_buttons の番号
+  public static class ButtonType {
+    public const int Main = 0;
+  }
+
   [SerializeField] private FriendCellButton[]         m_buttons;            //!< ボタンのハンドル
   [SerializeField] private UILabel                m_friend_name;        //!< 友達の名前
   [SerializeField] private UILabel                m_friend_level;       //!< 友達のレベル

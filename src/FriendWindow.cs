@@ -167,7 +167,7 @@ public class FriendWindow : MonoBehaviour
 
         if (SingletonBase<SimNewBadgeManager>.Instance != null)
         {
-            SimNewBadgeManager.Instance.InvalidateBadge(SimNewBadgeManager.BadgeTab.TAB_FRIEND);
+            SimNewBadgeManager.Instance.InvalidateBadge(GameDef.BADGE_FRIEND);
         }
 
         UIManager.DestroyUIObject(m_tab_window.m_full_window.gameObject);

@@ -52,7 +52,7 @@ public class GAMenu : MonoBehaviour
 
     void Update()
     {
-        bool badge_valid = UserDataManager.IsBadgeValid(UserBadge.BadgeBits.PVP);
+        bool badge_valid = UserDataManager.IsBadgeValid(GameDef.BADGE_GA_LOG);
         // SetActive is called only when the badge state changes, not on every frame.
         if (badge_valid != prev_badge_pvp)
         {

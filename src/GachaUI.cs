@@ -338,7 +338,7 @@ public class GachaUI : MonoBehaviour
         }
 
         // Only box gachas show the reset notice; a reset message on any other type is ignored.
-        bool is_box_reset = !string.IsNullOrEmpty(res.auto_box_reset_msg) && pack.gacha_type == (int)GachaTypeDef.Type.BOX_GACHA;  // ハーレムガチャがリセットされた場合
+        bool is_box_reset = !string.IsNullOrEmpty(res.auto_box_reset_msg) && pack.gacha_type == (int)GachaTypeDef.Box;  // ハーレムガチャがリセットされた場合
         if (is_box_reset)
         {
             // Waits for the reset dialog and lineup window to close before showing won heroes.

@@ -32,7 +32,7 @@ public static class GachaUtil
             num = pack.state_2.multi_num;
 
             // ハーレムガチャの場合、残り回数で上限を決める
-            if (pack.gacha_type == (int)GachaTypeDef.Type.BOX_GACHA && num > pack.box_gacha.left_num)
+            if (pack.gacha_type == (int)GachaTypeDef.Box && num > pack.box_gacha.left_num)
             {
                 num = pack.box_gacha.left_num;
             }

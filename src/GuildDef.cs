@@ -77,6 +77,24 @@ public class GuildDef
 	}
 
 	/// <summary>
+	/// guild_gvg_phase
+	/// </summary>
+	public enum GuildGvGPhase
+	{
+		PREPARATION = 1,
+		ENTRY,
+		BATTLE,
+	}
+
+	/// <summary>
+	/// is_gvg_rookie
+	/// </summary>
+	public enum GuildGvGRooki
+	{
+		ROLE_ROOKIE = 1,
+	}
+
+	/// <summary>
 	/// 文字数
 	/// </summary>
 	public class MaxLength

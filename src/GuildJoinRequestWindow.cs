@@ -66,7 +66,7 @@ public class GuildJoinRequestWindow : WindowContentBase
 	/// </summary>
 	private void Setup(GuildProfileBase guild_profile)
 	{
-		m_guild_cell.Setup( guild_profile, GuildSearchResultCell.STYLE.REQUEST );
+		m_guild_cell.Setup( guild_profile, GuildUtil.AccessStatus.REQUESTED );
 		m_guild_profile.SetGuildProfile(guild_profile);
 
 		// メンバーのHeroIcon設定（リーダーの情報）

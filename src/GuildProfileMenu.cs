@@ -15,12 +15,12 @@ public class GuildProfileMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Leader menus cover every role value up to DEPUTY, which means lower values rank higher.
+	/// Leader menus cover every role value up to SUB_LEADER, which means lower values rank higher.
 	/// </summary>
 	public static GuildProfileMenu Create(int roll_status)
 	{
 		GuildProfileMenu_base menu_base = null;
-		if(roll_status <= (int)SvGuildMember.RollStatus.DEPUTY){
+		if(roll_status <= GameDef.GUILD_MEMBER_STATUS_SUB_LEADER){
 			// リーダー.
 			menu_base = GuildProfileMenu_Leader.Create();
 		}

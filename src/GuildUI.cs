@@ -460,7 +460,7 @@ public class GuildUI : MonoBehaviour
   }
 
   /// <summary>
-  /// Returns true when the back press was used to step the search back one state. In the View state
+  /// Returns true when the back press was used to step the search back one state. In the Input state
   /// it returns false.
   /// </summary>
   private bool BackSearchResult()
@@ -470,7 +470,7 @@ public class GuildUI : MonoBehaviour
       var guild_info_tab = (GuildUI_Info)m_current;
       if ((guild_info_tab.SearchMenu != null) && guild_info_tab.SearchMenu.gameObject.activeSelf)
       {
-        if (guild_info_tab.SearchMenu.Search.CurrentState == GuildSearchMenu.State.View)
+        if (guild_info_tab.SearchMenu.Search.CurrentState == GuildSearch.State.Input)
         {
           return false;
         }

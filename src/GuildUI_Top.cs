@@ -351,9 +351,9 @@ public class GuildUI_Top : GuildUIContentBase
     /// </summary>
     private bool IsInSessionGvG()
     {
-        if(Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.PREPARATION ||
-            Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.ENTRY ||
-             Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.BATTLE)
+        if(Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.PREPARATION ||
+            Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.ENTRY ||
+             Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.BATTLE)
         {
             return true;
         }
@@ -362,7 +362,7 @@ public class GuildUI_Top : GuildUIContentBase
     }
     private bool CanParticipateGvG()
     {
-        if(Guild.MyGuildMemberData.is_gvg_rookie == (int)GuildDefine.GuildGvGRooki.ROLE_ROOKIE)
+        if(Guild.MyGuildMemberData.is_gvg_rookie == (int)GuildDef.GuildGvGRooki.ROLE_ROOKIE)
         {
             return false;
         }

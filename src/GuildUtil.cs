@@ -3,6 +3,14 @@ using LinqWrapper;
 
 public class GuildUtil
 {
+    // guild_status of a searched guild
+    public static class AccessStatus
+    {
+        public const int NORMAL = 0;
+        public const int APPROVAL = 1;
+        public const int REQUESTED = 2;
+    }
+
     /// <summary>
     /// Sum of every member's hero plus ship power; an empty array gives 0.
     /// </summary>
@@ -23,7 +31,7 @@ public class GuildUtil
     {
         foreach (SvGuildMember member in members)
         {
-            if (member.roll_status == (int)GuildDefine.MemberRollStatus.LEADER)
+            if (member.roll_status == GameDef.GUILD_MEMBER_STATUS_LEADER)
             {
                 return GetMemberPower(member);
             }
@@ -58,7 +66,7 @@ public class GuildUtil
     /// </summary>
     public static SvGuildMember GetLeader(SvGuildMember[] members)
     {
-        SvGuildMember[] ary = GetMemberByRollStatus(members, (int)GuildDefine.MemberRollStatus.LEADER);
+        SvGuildMember[] ary = GetMemberByRollStatus(members, GameDef.GUILD_MEMBER_STATUS_LEADER);
         if (ary != null && ary.Length > 0)
         {
             return ary.First();
@@ -78,7 +86,7 @@ public class GuildUtil
     {
         bool can_select = true;
 
-        if( roll_status == (int)GuildDefine.MemberRollStatus.DEFAULT )
+        if( roll_status == GameDef.GUILD_MEMBER_STATUS_NORMAL )
         {
             can_select = false;
         }
@@ -93,15 +101,15 @@ public class GuildUtil
     {
         string roll_text = string.Empty;
         switch (roll_status){
-        case (int)GuildDefine.MemberRollStatus.LEADER:
+        case GameDef.GUILD_MEMBER_STATUS_LEADER:
             roll_text = Localization.Get("GUILD_WINDOW_TOP_OFFICER_EDIT_LEADER");
             break;
 
-        case (int)GuildDefine.MemberRollStatus.SUB_LEADER:
+        case GameDef.GUILD_MEMBER_STATUS_SUB_LEADER:
             roll_text =  Localization.Get("GUILD_WINDOW_TOP_OFFICER_EDIT_SUB_LEADER");
             break;
 
-        case (int)GuildDefine.MemberRollStatus.DEFAULT:
+        case GameDef.GUILD_MEMBER_STATUS_NORMAL:
             roll_text = Localization.Get("GUILD_WINDOW_TOP_OFFICER_EDIT_NORMAL");
             break;
         }

@@ -276,13 +276,13 @@ public class GvGBattleActionLogCell : OpenAjustCell
     }
 
     /// <summary>
-    /// The base name is shown only when the selected log list is of type ATTACK; otherwise the
+    /// The base name is shown only when the selected log list is of type Total; otherwise the
     /// label is cleared.
     /// </summary>
     private void SetBaseName(bool attack, int location_id)
     {
         string text = string.Empty;
-        if (this.m_window.SelectedLog != null && this.m_window.SelectedLog.log_type == GvGLogWindow.LOG_TYPE.ATTACK)
+        if (this.m_window.SelectedLog != null && this.m_window.SelectedLog.log_type == GvGLogWindow.LogType.Total)
         {
             text = this.BaseName(attack, location_id);
         }

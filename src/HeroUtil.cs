@@ -1940,6 +1940,12 @@ public static class HeroUtil
 		return 0;
 	}
 
+	// job_level given to GetHeroTypeIconName
+	public enum MODE
+	{
+		NONE
+	}
+
 	public enum EventEffectValueType
 	{
 		DEFAULT,

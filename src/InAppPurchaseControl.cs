@@ -554,7 +554,7 @@ public class InAppPurchaseControl : SingletonBase<InAppPurchaseControl>
                 // A first-purchase-only limited offer in the list turns on the new badge for the
                 // limited offer.
                 UserData data = new UserData();
-                data.new_badge_flags |= (int)UserData.NEW_BADGE_FLAGS.LMT_OFFERWALL_CASH;
+                data.new_badge_flags |= (int)GameDef.BADGE_CP_SHOP;
                 UserDataManager.SetUserData(data, false);
             }
         }

@@ -69,7 +69,7 @@ public class InAppPurchaseControlJack : InAppPurchaseControl
             if (pif.limitedItem != null && pif.limitedItem.is_first_only == 1)
             {
                 SingletonBase<InAppPurchaseControl>.Instance.RemoveProduct(pif.group_id);
-                UserDataManager.InvalidateBadge((int)UserData.NEW_BADGE_FLAGS.LMT_OFFERWALL_CASH);
+                UserDataManager.InvalidateBadge((int)GameDef.BADGE_CP_SHOP);
             }
 
             // 再入荷時間が設定されていない場合はリストから削除

@@ -237,7 +237,7 @@ public class PresentBoxWindow : ScrollListWithTabWindow
 		var new_list = m_sv_present_draw_messages.FindAll(i => i.is_new == 1);
 		if (0 == new_list.Count && SingletonBase<SimNewBadgeManager>.Instance != null)
 		{
-			SingletonBase<SimNewBadgeManager>.Instance.InvalidateBadge(SimNewBadgeManager.BADGE_TYPE.PRESENT_BOX);
+			SingletonBase<SimNewBadgeManager>.Instance.InvalidateBadge(GameDef.BADGE_MAIL_BOX);
 		}
 
 		base.OnClose();

@@ -117,10 +117,10 @@ public class PvPBattleSelectWindow : WindowContentBase
 			OnClickLeagueReplayLog(League.Type.PvP, 1001);
 			break;
 		case League.Event.REPLAY_LOG.GA_Defence:
-			GrandArenaLogWindow.CreateAndOpen(GrandArenaLogWindow.TYPE.DEFENCE);
+			GrandArenaLogWindow.CreateAndOpen(GrandArenaLogWindow.TabType.Defence);
 			break;
 		case League.Event.REPLAY_LOG.GA_Attack:
-			GrandArenaLogWindow.CreateAndOpen(GrandArenaLogWindow.TYPE.ATTACK);
+			GrandArenaLogWindow.CreateAndOpen(GrandArenaLogWindow.TabType.Attack);
 			break;
 		case League.Event.REPLAY_LOG.GA_Top:
 			// Same as the PvP case, with 6001 as the grand arena fallback league id.

@@ -58,7 +58,7 @@ public class PvPMenu : MonoBehaviour
 		}
 		// Only toggles the badge object when the value changes; regulation PvP never shows the
 		// league badge.
-		bool badge_pvp = UserDataManager.IsBadgeValid(UserDataManager.BadgeCategory.LEAGUE_PVP);
+		bool badge_pvp = UserDataManager.IsBadgeValid(GameDef.BADGE_PVP_LOG);
 		if (badge_pvp != prev_badge_pvp)
 		{
 			m_log_badge.SetActive(badge_pvp);

@@ -329,8 +329,8 @@ public class QuestItemListWindow : WindowContentBase
 		foreach (var item in hero_wanted_poster_items )
 		{
 			var cell = AddCell();
-			cell.Setup(item, (int)SvQuestRewardData.TYPE_VAL.NORMAL);
-			cell.SetRewardCategory_Done((int)SvQuestRewardData.TYPE_VAL.NORMAL);
+			cell.Setup(item, (int)GameDef.QUEST_REWARD_TYPE_NONE);
+			cell.SetRewardCategory_Done((int)GameDef.QUEST_REWARD_TYPE_NONE);
 		}
 	}
 
@@ -352,7 +352,7 @@ public class QuestItemListWindow : WindowContentBase
 				continue;
 
 			var cell = AddCell();
-			cell.Setup(item, (int)SvQuestRewardData.TYPE_VAL.NORMAL);
+			cell.Setup(item, (int)GameDef.QUEST_REWARD_TYPE_NONE);
 		}
 
 		// The grid only lays out new cells on its next update after this flag is set.
@@ -428,7 +428,7 @@ public class QuestItemListWindow : WindowContentBase
 	{
 		List<SvQuestRewardClearBonus>	item_list = new List<SvQuestRewardClearBonus>();
 
-		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries( DataTableManager.GetData<MapSeries>( (int)MapSeries.VAL.NORMAL ).GetIds() );
+		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries( DataTableManager.GetData<MapSeries>( (int)GameDef.MAP_SERIES_NORMAL ).GetIds() );
 		foreach (var quest in base_quests)
 		{
 			if (IsClearedQuest(quest.boss_quest_id) == true)

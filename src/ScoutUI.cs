@@ -55,8 +55,8 @@ public class ScoutUI : PubShopUIBase
 	/// </summary>
 	private SvItemData[] GetWantedPosters()
 	{
-		Dictionary<int, SvItemData> wanted_colum		= UserDataManager.GetItemDatas(ItemDef.Group.BONUS_POINT_EASY);
-		Dictionary<int, SvItemData> wanted_colum_cy		= UserDataManager.GetItemDatas(ItemDef.Group.BONUS_POINT_CYRL);
+		Dictionary<int, SvItemData> wanted_colum		= UserDataManager.GetItemDatas(ItemDef.HERO_WANTED_POSTER);
+		Dictionary<int, SvItemData> wanted_colum_cy		= UserDataManager.GetItemDatas(ItemDef.HERO_WANTED_POSTER_LEGEND);
 
 		if (wanted_colum == null && wanted_colum_cy == null)
 		{
@@ -75,7 +75,7 @@ public class ScoutUI : PubShopUIBase
 		{
 			foreach (KeyValuePair<int, SvItemData> cy_wanted_colum in wanted_colum_cy)
 			{
-				// When an id is in both groups, the BONUS_POINT_EASY entry is kept.
+				// When an id is in both groups, the HERO_WANTED_POSTER entry is kept.
 				if(!tmp_wanted_colum.ContainsKey(cy_wanted_colum.Key))
 				{
 					tmp_wanted_colum.Add(cy_wanted_colum.Key, cy_wanted_colum.Value);

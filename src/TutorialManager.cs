@@ -686,7 +686,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.SIM_EarnResource:
         // クエストをクリアしたか？
         if (UserDataManager.Quests.ContainsKey(202) &&
-            0 < SimFunc.UpdateUserResource((int)SimFunc.UpdateUserResourceRet.Result.Fitting)) {
+            0 < SimFunc.UpdateUserResource(SimFunc.GOLD_RESOURCE)) {
           check = 0 < UserDataManager.Quests[202].is_cleared;
         }
         break;
@@ -905,7 +905,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
 
       case TutorialIngameDef.MAP_ShareQuest:
         // クエストが入っているか
-        if (QuestUtil.GetUserQuestsByKind((int)QuestUtil.QUEST_KIND.JOINT) .Count != 0) {
+        if (QuestUtil.GetUserQuestsByKind((int)GameDef.QUEST_FRIEND_SHARE) .Count != 0) {
           check = true;
         }
         break;
