@@ -74,7 +74,7 @@ public class HeroModel : CharaModel
             weapons[0] = (GameObject)SceneManager.Instantiate(weapon_obj);
             // Weapons hang off the model's hand nodes, so the model must already be loaded when
             // this runs.
-            weapons[0].transform.parent = m_node_trans[(int)CModelBase.NODE_TYPE.WEAPON_RIGHT];
+            weapons[0].transform.parent = m_node_trans[(int)BTL_NODE.BUKI_R];
             weapons[0].transform.localPosition = Vector3.zero;
             weapons[0].transform.localScale = Vector3.one;
             weapons[0].transform.localRotation = Quaternion.identity;
@@ -86,7 +86,7 @@ public class HeroModel : CharaModel
             string weapon_path = CharaHero.GetBukiMdlPath(sv_data, BUKI_TYPE.LEFT, job_level);
             GameObject weapon_obj = (GameObject)ResourceLoader.Load(weapon_path);
             weapons[1] = (GameObject)SceneManager.Instantiate(weapon_obj);
-            weapons[1].transform.parent = m_node_trans[(int)CModelBase.NODE_TYPE.WEAPON_LEFT];
+            weapons[1].transform.parent = m_node_trans[(int)BTL_NODE.BUKI_L];
             weapons[1].transform.localPosition = Vector3.zero;
             weapons[1].transform.localScale = Vector3.one;
             weapons[1].transform.localRotation = Quaternion.identity;

@@ -118,10 +118,10 @@ public class RTSOpenCheck : RTSOpenCheckUtil
                 foreach(var ship in player.m_ship)
                 {
                     // Handlers are added for each quest's battle; a clash only counts as an error
-                    // before the result mode.
+                    // before the PRODUCT mode.
                     ship.eventClashed += (obj) =>
                     {
-                        if (BtlMain.GetBtlMain().m_mode < BtlMain.MODE.BEF_RESULT)
+                        if (BtlMain.GetBtlMain().m_mode < BATTLE_MODE.PRODUCT)
                         {
                             this.isSccess = false;
                             Debug.LogError($">>>>>>>>> 船が衝突しています. quest_id:{target_quest_id}");

@@ -120,7 +120,7 @@ public class ScoutListWindow_Drawing : MonoBehaviour
 
 	SvItemData[] GetWantedPosters()
 	{
-		Dictionary<int, SvItemData> items = UserDataManager.GetItemDatas(UserDataManager.ItemCategory.GET_ITEM);
+		Dictionary<int, SvItemData> items = UserDataManager.GetItemDatas(ItemDef.HERO_WANTED_POSTER);
 
 		if(items == null){
 			return new SvItemData[0];

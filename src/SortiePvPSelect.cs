@@ -336,7 +336,7 @@ public class SortiePvPSelect : SortieSelectAddOnBase
 			GameWork.s_btl_start_data.pvp_leader_data = data.leader;
 			
 			string enemy_player_name = param.user_name + Localization.Get("BTL_LBL_PIRATES");
-			BtlStart.SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)BtlDef.SIDE.ENEMY], new_ships, enemy_player_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+			BtlStart.SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], new_ships, enemy_player_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 		}
 		else       // 巨大海賊
 		{
@@ -359,9 +359,9 @@ public class SortiePvPSelect : SortieSelectAddOnBase
 			for (int i = 0; i < BtlDef.GA_ROUND_MAX; i++)
 			{
 				string enemy_player_name = param.user_name + Localization.Get("BTL_LBL_PIRATES");
-				BtlStart.SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)BtlDef.SIDE.ENEMY], BtlStart.SortOpponentShips(data.round_data[i].party), enemy_player_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+				BtlStart.SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY], BtlStart.SortOpponentShips(data.round_data[i].party), enemy_player_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 				GameWork.s_btl_start_data.replay_rand_seed[i] = data.round_data[i].rand_seed;
-				BtlStart.CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)BtlDef.SIDE.ENEMY]);
+				BtlStart.CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY]);
 			}
 			GameWork.s_btl_start_data.pvp_point_data = data.points;
 			GameWork.s_btl_start_data.pvp_leader_data = data.leader;

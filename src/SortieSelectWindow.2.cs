@@ -13,9 +13,9 @@ public partial class SortieSelectWindow : WindowContentBase
 		//--------------------
 		m_ship_filter = new SortieFilterShip();
 		m_ship_filter.Init ();
-		// Turns on every ship-type filter from BAT to AV. This assumes the enum values are
+		// Turns on every colour filter from RED to MSHIP. This assumes the enum values are
 		// contiguous and within the bounds of m_filter_color.
-		for(int i = (int)ClShipData.SHIP_TYPE.BAT; i <= (int)ClShipData.SHIP_TYPE.AV; ++i)
+		for(int i = (int)FilterCategoryColor.RED; i <= (int)FilterCategoryColor.MSHIP; ++i)
 		{
 			m_ship_filter.m_filter_color[i].set_enable(true);
 		}
@@ -293,9 +293,9 @@ public partial class SortieSelectWindow : WindowContentBase
             for (var i = 0; i < selected_ships.Count; i++)
             {
                 var shipData = DataTableManager.GetData<ClShipData>(selected_ships[i].ship_id);
-                // AMAGI ships count as flagships; exactly one is required, and the checks below
+                // MOTHER ships count as flagships; exactly one is required, and the checks below
                 // reject zero or two or more.
-                if (shipData.ship_type == ClShipData.SHIP_TYPE.AMAGI)
+                if (shipData.ship_type == BTL_SHIP_TYPE.MOTHER)
                 {
                     motherShipNum++;
                 }
