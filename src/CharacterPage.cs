@@ -173,7 +173,7 @@ public class CharacterPage : DramaCollectionPageBase
 	{
 		available_place.Deactivate( );
 
-		var unlock_list = UserDataManager.GetUnlockDatas( UnlockData.TYPE.CHARA );
+		var unlock_list = UserDataManager.GetUnlockDatas( ItemDef.HERO );
 		int posessssss = 0;
 
 		m_heros = new System.Collections.Generic.List<Hero>( BaseDataManager.GetBaseData().heroList.Count );

@@ -153,7 +153,7 @@ public class ExchangeStoreCell : MonoBehaviour
 
 		// A crew reward is shown with a CrewIcon that is created on first use and then reused;
 		// without crew data it falls back to the item icon.
-		if (m_lineup.item_type == (int)SvItem.CATEGORY.CREW)
+		if (m_lineup.item_type == ItemDef.CREW)
 		{
 			if (m_lineup.crew != null)
 			{

@@ -225,7 +225,7 @@ public class ExchangeStoreUI : MonoBehaviour
 		{
 			switch (lineup.item_type)
 			{
-				case (int)SvItem.CATEGORY.CREW:
+				case ItemDef.CREW:
 					{
 						// A crew reward without crew data opens no window, so it cannot be
 						// exchanged.

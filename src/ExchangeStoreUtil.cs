@@ -85,9 +85,9 @@ public class ExchangeStoreUtil
 	{
 		switch (lineup.item_type)
 		{
-			case (int)SvItem.CATEGORY.CREW:
-			case (int)SvItem.CATEGORY.SPECIAL_MATERIAL:
-			case (int)SvItem.CATEGORY.RARITY_1_MATERIAL:
+			case ItemDef.CREW:
+			case ItemDef.UNIQ_CREW:
+			case ItemDef.CREW_LEGEND:
 				// These rewards take roster space; with 48 unset crew, a cap of 50 and item_num 3
 				// the exchange is refused.
 				return CrewUtil.GetUnsetCrewCount() + lineup.item_num <= UserDataManager.Param.crew_max;

@@ -431,7 +431,7 @@ public class GachaDirection_Premium : SingletonBase<GachaDirection_Premium>
 			SvUnlockData unlock_data = print.m_unlock_data;
 
 			// Marked as pickup only if the unlock entry is a hero entry for this same hero.
-			if (unlock_data != null && unlock_data.item_category == (int)SvItem.ItemCategory.HERO && unlock_data.item_id == hero_data.hero_id) {
+			if (unlock_data != null && unlock_data.item_category == ItemDef.HERO && unlock_data.item_id == hero_data.hero_id) {
 				is_pickup = true;
 			}
 

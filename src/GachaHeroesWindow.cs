@@ -55,7 +55,7 @@ public class GachaHeroesWindow : WindowContentBase {
 			var is_pickup_hero	= false;
 			if (m_new_flags != null) {
 				foreach (var data in m_new_flags) {
-					if (data.item_category == (int)SvItem.ItemCategory.HERO && data.item_id == m_heroesData[i].hero_id) {
+					if (data.item_category == ItemDef.HERO && data.item_id == m_heroesData[i].hero_id) {
 						is_pickup_hero = true;
 					}
 				}

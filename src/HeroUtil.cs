@@ -255,21 +255,21 @@ public static class HeroUtil
 	}
 
 	/// <summary>
-	/// Returns the hero of this personal id whose unlock record is marked QuestPlaying. If none is
+	/// Returns the hero of this personal id whose unlock record is marked AwakeningQuest. If none is
 	/// marked, it returns the first hero in the list, so m_heroes must not be empty.
 	/// </summary>
 	static public int GetUnderAwakeningQuestPlayingHeroId( int personal_id ){
 		HeroPersonalData personal_data = BaseDataManager.GetHeroPersonalData(personal_id);
 
 		foreach ( SvHeroData hero in personal_data.m_heroes ) {
-			SvUnlockData unlock = UserDataManager.GetUnlockData(UnlockDataType.HERO, hero.id);
+			SvUnlockData unlock = UserDataManager.GetUnlockData(ItemDef.HERO, hero.id);
 
 			if (unlock == null)
 				continue;
 
 			// param_0 holds the awakening state as a decimal string, so the enum value is compared
 			// in its string form.
-			if (unlock.param_0 != ((int)HeroAwakeningTypeDef.QuestPlaying).ToString())
+			if (unlock.param_0 != ((int)HeroAwakeningTypeDef.AwakeningQuest).ToString())
 				continue;
 
 			// クエスト中の覚醒仲間はこれだけ
@@ -367,7 +367,7 @@ public static class HeroUtil
 		// Every hero with the same personal id is checked, because awakening one form counts for
 		// all of them.
 		foreach ( SvHeroData hero_data in personal_data.m_heroes ) { //全員分のUnlockDataを調べて
-			SvUnlockData unlock_data = UserDataManager.GetUnlockData( UnlockDataType.HERO, hero_data.id );
+			SvUnlockData unlock_data = UserDataManager.GetUnlockData( ItemDef.HERO, hero_data.id );
 			if ( unlock_data == null ) {
 				continue;
 			}
@@ -392,7 +392,7 @@ public static class HeroUtil
 	//! IS 新しい！
 	static public bool IsNew( int hero_id ) {
 		// A hero counts as new until the user has an unlock record for it.
-		return ( UserDataManager.GetUnlockData( UnlockDataType.HERO, hero_id ) == null );
+		return ( UserDataManager.GetUnlockData( ItemDef.HERO, hero_id ) == null );
 	}
 
 	/// <summary>

@@ -111,7 +111,7 @@ public class HeroWork
         if( !HasData() )
         {
             sv_data = BaseDataManager.GetBaseData().heroList[hero_id];
-            unlock_data = UserDataManager.GetUnlockData( (int)UnlockData.UNLOCK_TYPE.HERO_STEP_UP, hero_id );
+            unlock_data = UserDataManager.GetUnlockData( ItemDef.HERO, hero_id );
             personal_data = BaseDataManager.GetBaseData().heroPersonalList[sv_data.personal_id];
 
 			name = HeroUtil.GetName(sv_data.id);
@@ -122,7 +122,7 @@ public class HeroWork
         {
 			// param_0 must hold an integer, or int.Parse throws.
 			int param = int.Parse( unlock_data.param_0 );
-            is_awoken = (param == (int)UnlockData.BLACK_STEP_UP_FORM.MAX); // 完全体=限界突破
+            is_awoken = (param == (int)HeroAwakeningTypeDef.Awakening); // 完全体=限界突破
 		}
 
 		this.atk = atk;

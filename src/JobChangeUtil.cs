@@ -4,7 +4,7 @@ public class JobChangeUtil {
 	/// </summary>
 	public static bool IsJobChangeItem(int item_category) {
 		switch(item_category) {
-		case (int)ITEM_CATEGORY.JOB_CHANGE : return true;
+		case (int)ItemDef.JOB_CHANGE_MATERIAL : return true;
 		}
 		return false;
 	}
