@@ -384,3 +384,9 @@ public class CampaignUtil
 		return target_area_id;
 	}
 }
+
+// SvCampaignData.is_guild_cmd
+public static class IS_GUILD_CMD_CAMPAIGN
+{
+	public const int ON = 1;
+}

@@ -44,16 +44,16 @@ public class CharacterPage : DramaCollectionPageBase
 			if( HeroUtil.IsLegendByHeroId( hero_id ) )
 			{
 				// 伝説
-				wanted_poster = UserDataManager.GetItemData( ItemCategory.KEY_OF_HERO, icon.SvData.id );
+				wanted_poster = UserDataManager.GetItemData( ItemDef.HERO_WANTED_POSTER_LEGEND, icon.SvData.id );
 			} else {
 				// 通常
-				wanted_poster = UserDataManager.GetItemData( ItemCategory.WANTED_POSTER, icon.SvData.id );
+				wanted_poster = UserDataManager.GetItemData( ItemDef.HERO_WANTED_POSTER, icon.SvData.id );
 			}
 			// Heroes the user holds none of get a placeholder with num 0 so the count and obtain
 			// text can still show.
 			if( wanted_poster == null ){
 				wanted_poster = new SvItemData();
-				wanted_poster.category = ItemCategory.WANTED_POSTER;
+				wanted_poster.category = ItemDef.HERO_WANTED_POSTER;
 				wanted_poster.id = icon.SvData.id;
 				wanted_poster.num = 0;
 				wanted_poster.max = icon.SvData.wanted_poster;

@@ -81,7 +81,7 @@ public class GachaPage_Tutorial : MonoBehaviour
 					for (int i = 0; i < unlock.Length; i++)
 					{
 						unlock[i] = new SvUnlockData();
-						unlock[i].item_category = (int)ModeType.HERO;
+						unlock[i].item_category = ItemDef.HERO;
 						unlock[i].item_id = heroes[i].hero_id;
 						unlock[i].param_0 = (-1).ToString();
 					}

@@ -417,7 +417,7 @@ public class GuildUI_Top : GuildUIContentBase
 
         foreach( SvCampaignData campaign_data in UserDataManager.Campaign )
         {
-            if( campaign_data.is_guild_cmd == (int)CampaignData.GuildCmdFlag.Guild )
+            if( campaign_data.is_guild_cmd == IS_GUILD_CMD_CAMPAIGN.ON )
             {
                 // Remaining time; campaigns already ended (zero or less) are skipped, so expired
                 // ones never show.

@@ -371,7 +371,7 @@ public class MapArea : IdRecord
 						{
 							icons = new SvItemData[1];
 							icons[0] = new SvItemData();
-							icons[0].category = (int)ITEM_KIND.HERO;
+							icons[0].category = ItemDef.HERO;
 							icons[0].id = hero.id;
 							clear_bonus_check = false;
 							view_string = null;
@@ -389,14 +389,14 @@ public class MapArea : IdRecord
 						(user_quest.is_cleared == 0))
 					{
 						if ((icons == null) ||
-							(icons[0].category != (int)ITEM_KIND.HERO))
+							(icons[0].category != ItemDef.HERO))
 						{
 							if (quest.win_ship_list != null)
 							{
 								for (int i = 0; i < quest.win_ship_list.Length; ++i)
 								{
 									SvItemData item = new SvItemData();
-									item.category = (int)ITEM_KIND.SHIP;
+									item.category = ItemDef.SHIP;
 									item.id = quest.win_ship_list[i];
 									remaining_icons.Add(item);
 								}
@@ -406,7 +406,7 @@ public class MapArea : IdRecord
 							if ((quest.win_landmark != 0) && (quest.type != 3))
 							{
 								SvItemData item = new SvItemData();
-								item.category = (int)ITEM_KIND.BUILDING;
+								item.category = ItemDef.LANDMARK;
 								item.id = quest.win_landmark;
 								remaining_icons.Add(item);
 							}
@@ -431,13 +431,13 @@ public class MapArea : IdRecord
 						// A gem never replaces a hero, ship or building icon that is already
 						// chosen.
 						if ((icons == null) ||
-							((icons[0].category != (int)ITEM_KIND.HERO) &&
-							 (icons[0].category != (int)ITEM_KIND.SHIP) &&
-							 (icons[0].category != (int)ITEM_KIND.BUILDING)))
+							((icons[0].category != ItemDef.HERO) &&
+							 (icons[0].category != ItemDef.SHIP) &&
+							 (icons[0].category != ItemDef.LANDMARK)))
 						{
 							icons = new SvItemData[1];
 							icons[0] = new SvItemData();
-							icons[0].category = (int)ITEM_KIND.GEM;
+							icons[0].category = ItemDef.CP;
 							icons[0].id = quest.win_gem;
 							clear_bonus_check = false;
 							view_string = null;
@@ -485,33 +485,33 @@ public class MapArea : IdRecord
 						icons = bonus_items.ToArray();
 					}
 				}
-				else if (quest.win_sp_item_kind == (int)ITEM_KIND.POSTER && clear_bonuses == null)
+				else if (quest.win_sp_item_kind == ItemDef.HERO_WANTED_POSTER && clear_bonuses == null)
 				{
 					var item_num = UserDataManager.GetItemData(quest.win_sp_item_kind, quest.win_sp_item_id);
 					var hero = CharaHero.GetSvHeroData(quest.win_sp_item_id);
 					var hpd = BaseDataManager.GetHeroPersonalData(hero.personal_id);
 					// An event-type hero whose poster count has already reached the wanted amount
 					// shows no poster balloon.
-					var is_event_hero = item_num != null && item_num.total_num >= hero.wanted_poster && hpd.m_personal_data.is_story_chara == (int)CHARA_TYPE.EVENT;
+					var is_event_hero = item_num != null && item_num.total_num >= hero.wanted_poster && hpd.m_personal_data.is_story_chara == (int)IS_STORY_CHARA.YES;
 					// Poster balloons only appear after the area is done and never replace a hero,
 					// ship, gem or building icon.
 					if (!is_event_hero && area_done)
 					{
-						if ((icons == null) || ((icons[0].category != (int)ITEM_KIND.HERO) && (icons[0].category != (int)ITEM_KIND.SHIP) && (icons[0].category != (int)ITEM_KIND.GEM) && (icons[0].category != (int)ITEM_KIND.BUILDING)))
+						if ((icons == null) || ((icons[0].category != ItemDef.HERO) && (icons[0].category != ItemDef.SHIP) && (icons[0].category != ItemDef.CP) && (icons[0].category != ItemDef.LANDMARK)))
 						{
 							icons = new SvItemData[1];
 							icons[0] = new SvItemData();
-							icons[0].category = (int)ITEM_KIND.POSTER;
+							icons[0].category = ItemDef.HERO_WANTED_POSTER;
 							icons[0].id = quest.win_sp_item_id;
 							view_string = null;
 						}
 					}
 				}
-				else if (quest.win_sp_item_kind == (int)ITEM_KIND.SHIP_POSTER && clear_bonuses == null && area_done && icons == null)
+				else if (quest.win_sp_item_kind == ItemDef.SHIP_DESIGN_DRAWING && clear_bonuses == null && area_done && icons == null)
 				{
 					icons = new SvItemData[1];
 					icons[0] = new SvItemData();
-					icons[0].category = (int)ITEM_KIND.SHIP_POSTER;
+					icons[0].category = ItemDef.SHIP_DESIGN_DRAWING;
 					icons[0].id = quest.win_sp_item_id;
 					view_string = null;
 				}

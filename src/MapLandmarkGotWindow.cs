@@ -76,7 +76,7 @@ public class MapLandmarkGotWindow : WindowContentBase
     public void SetupInfo(int landmark_id)
     {
         //名前
-        m_name.text = ItemUtil.GetItemName((int)ObtainedItemIcon.ICON_ID.SIDESTORY_LANDMARK, landmark_id);
+        m_name.text = ItemUtil.GetItemName(ItemDef.LANDMARK, landmark_id);
 
         //画像
         ClLandmarkLevelData landmark_level = DataTableManager.GetLevelData<ClLandmarkLevelData>(landmark_id, 1);

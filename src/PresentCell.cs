@@ -274,9 +274,9 @@ public class PresentCell : MonoBehaviour
 		default:
 			// Rental heroes take their name from the hero category, since ItemUtil is called with
 			// the hero category in their place.
-			if(category == (int)DIV_CATEGORY.RENTAL_HERO_ITEM)
+			if(category == ItemDef.RENTAL_HERO)
 			{
-				category = (int)DIV_CATEGORY.HERO_ITEM;
+				category = ItemDef.HERO;
 			}
 
 			string format = Localization.Get("MAIL_BOX_ITEM");
@@ -319,11 +319,11 @@ public class PresentCell : MonoBehaviour
 
 			switch(category)
 			{
-			case (int)DIV_CATEGORY.HERO_ITEM:
+			case ItemDef.HERO:
 				hero_value += m_present.reward_list[i].num;
 				is_hero = true;
 				break;
-			case (int)DIV_CATEGORY.CREW_ITEM:
+			case ItemDef.CREW:
 				crew_value += m_present.reward_list[i].num;
 				is_crew = true;
 				break;
@@ -373,11 +373,11 @@ public class PresentCell : MonoBehaviour
 
 			switch(category)
 			{
-			case (int)DIV_CATEGORY.GOLD_ITEM:
+			case ItemDef.GOLD:
 				gold_value += m_present.reward_list[i].num;
 				is_gold = true;
 				break;
-			case (int)DIV_CATEGORY.FOOD_ITEM:
+			case ItemDef.FOOD:
 				food_value += m_present.reward_list[i].num;
 				is_food = true;
 				break;
@@ -518,7 +518,7 @@ public class PresentCell : MonoBehaviour
 			return;
 		}
 
-		if(m_present.reward_list.Length > 0 && m_present.reward_list[0].category == (int)DIV_CATEGORY.HERO_ITEM)
+		if(m_present.reward_list.Length > 0 && m_present.reward_list[0].category == ItemDef.HERO)
 		{
 			// キャラクター
 			m_hero_icon = HeroIcon.Create();
@@ -531,7 +531,7 @@ public class PresentCell : MonoBehaviour
 			m_hero_icon.gameObject.transform.localPosition = Vector3.zero;
 			m_hero_icon.SetDepth(5);
 		}
-		else if(m_present.reward_list.Length > 0 && m_present.reward_list[0].category == (int)DIV_CATEGORY.RENTAL_HERO_ITEM)
+		else if(m_present.reward_list.Length > 0 && m_present.reward_list[0].category == ItemDef.RENTAL_HERO)
 		{
 			// レンタル
 			m_hero_icon = HeroIcon.Create();
@@ -633,4 +633,23 @@ public class PresentCell : MonoBehaviour
 		}
 	}
 
+}
+
+// SvPresent.is_received
+public enum MAIL_BOX_ITEM_GET_STATE
+{
+	ALREADY_GEST = 1,
+}
+
+// SvPresent.is_new
+public enum MAIL_BOX_PRESENT_STATE
+{
+	READ = 0,
+	UNREAD = 1,
+}
+
+// is_delete of GameReceivePresentRequest
+public enum PRESENT_TYPE
+{
+	RECEIVE_AND_DELETE = 1,
 }

@@ -202,8 +202,8 @@ public class StringTagProcessor {
 				replaced_str = "0";
 				if(UserDataManager.IsReady == true) {
 					SvItemData item = UserDataManager.GetItemData(
-										(int)MasterDataDefineLabel.ItemCategory.SPECIAL,
-										(int)MasterDataDefineLabel.ItemId.SUMMON_CHECK);
+										ItemDef.GACHA_TICKET,
+										0);
 					if(item != null) {
 						replaced_str = item.num.ToString();
 					}

@@ -14,3 +14,9 @@ public class SvHeroPersonalData
 	public string description;					// 個人毎説明
 	public int is_story_chara;					// ストーリーに登場するキャラかどうか
 }
+
+// is_story_chara
+public enum IS_STORY_CHARA
+{
+	YES = 1,
+}

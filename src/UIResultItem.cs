@@ -117,7 +117,7 @@ public class UIResultItem : MonoBehaviour
 
 		for( int ii = 0; ii < reward_array.Length; ii++ )
 		{
-			LibDefine.DataItemDetail.ClItemData item_data = DataTableManager.GetData<LibDefine.DataItemDetail.ClItemData>( reward_array[ ii ].reward_data.category );
+			ClItemData item_data = DataTableManager.GetData<ClItemData>( reward_array[ ii ].reward_data.category );
 			// Only rewards whose detail type is ITEM go to the item list; crews arrive through
 			// result_data.crews instead.
 			if( RESULT_ITEM_TYPE.ITEM == item_data.result_item_type )
@@ -277,7 +277,7 @@ public class UIResultItem : MonoBehaviour
 				// Reads the data back from the component after SetItemData has stored it.
 				switch( m_get_item_obj_list[ ii ].m_sv_reward_data.reward_data.category )
 				{
-					case ( int )CATEGORY.JOB_CHANGE_MATERIAL:
+					case ItemDef.JOB_CHANGE_MATERIAL:
 						// 対象のアイテムがあって、データが入ってたら対象になる
 						if( false == string.IsNullOrEmpty( reward_array[ ii ].reward_data.param ) )
 						{
@@ -390,7 +390,7 @@ public class UIResultItem : MonoBehaviour
 		if( CampaignUtil.IsBattleCampaign( out m_campaign_data_item[campaign_count], CampaignTypeDef.QUEST_SHIP_DRAWING_DROP_RATE ) )
 		{
 			SvQuestData quest_data = QuestUtil.GetLastBaseQuest();
-			if( IsQuestRewardItem( quest_data, ( int )CATEGORY.SHIP_DRAWING ) || IsQuestRewardItem( quest_data, ( int )CATEGORY.SPLIT_SHIP_DRAWING ) || IsQuestRewardItem( quest_data, ( int )CATEGORY.SHIP_DROP_TREASURE ) )
+			if( IsQuestRewardItem( quest_data, ItemDef.SHIP_DESIGN_DRAWING ) || IsQuestRewardItem( quest_data, ItemDef.SHIP_ADVANCED_DESIGN_DRAWING ) || IsQuestRewardItem( quest_data, ItemDef.SHIP_SUPER_DESIGN_DRAWING ) )
 			{
 				campaign_count++;
 			}
@@ -398,7 +398,7 @@ public class UIResultItem : MonoBehaviour
 		if( CampaignUtil.IsBattleCampaign( out m_campaign_data_item[campaign_count], CampaignTypeDef.QUEST_HERO_WANTED_POSTER_DROP_RATE ) )
 		{
 			SvQuestData quest_data = QuestUtil.GetLastBaseQuest();
-			if( IsQuestRewardItem( quest_data, ( int )CATEGORY.CREW_DROP_TREASURE ) || IsQuestRewardItem( quest_data, ( int )CATEGORY.HERO_WANTED_POSTER ) )
+			if( IsQuestRewardItem( quest_data, ItemDef.HERO_WANTED_POSTER_LEGEND ) || IsQuestRewardItem( quest_data, ItemDef.HERO_WANTED_POSTER ) )
 			{
 				campaign_count++;
 			}
@@ -410,7 +410,7 @@ public class UIResultItem : MonoBehaviour
 		{
 			SvQuestData quest_data = QuestUtil.GetLastBaseQuest();
 			// クエスト報酬が転職素材で
-			if( IsQuestRewardItem( quest_data, ( int )CATEGORY.JOB_CHANGE_MATERIAL ) )
+			if( IsQuestRewardItem( quest_data, ItemDef.JOB_CHANGE_MATERIAL ) )
 			{
 				// クエストの報酬で転職素材が「実際の付与用データ」に入ってるデータは表示対象にする
 				if( true == is_campaign_applied_jobchange )	// 報酬でセットしてある値
