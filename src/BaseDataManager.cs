@@ -238,7 +238,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
 
         // Only awakening quests that name a hero personal id start a chain. A zero id means the
         // quest belongs to no hero.
-        SvQuestData[] awakes = questList.Values.Where(i => i.type == (int)QuestType.AWAKE && i.awaken_hero_personal_id != 0).ToArray();
+        SvQuestData[] awakes = questList.Values.Where(i => i.type == GameDef.QUEST_CHARACTER && i.awaken_hero_personal_id != 0).ToArray();
         foreach(SvQuestData awake in awakes)
         {
             // Awakening quests for heroes missing from the personal table are skipped.
@@ -252,7 +252,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
             // This follows the chain of "clear quest X first" prerequisites backwards from the
             // awakening quest and appends each prerequisite in turn. The indexer throws if a
             // prerequisite id is not in questList.
-            while (start.activate_condition == (int)QuestActionType.ClearQuest)	//	2
+            while (start.activate_condition == (int)QUEST_CONDITION.QUEST)	//	2
             {
                 int old_id = start.activate_parameter;
 
@@ -1500,11 +1500,11 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
         hard_quest.end_drama_name = string.Empty;
         hard_quest.activate_condition = normal_quest.activate_condition;
         hard_quest.activate_parameter = normal_quest.activate_parameter;
-        if (hard_quest.activate_condition == (int)QuestActionType.ClearStage
-        || hard_quest.activate_condition == (int)QuestActionType.AreaStage)
+        if (hard_quest.activate_condition == (int)QUEST_CONDITION.PORT
+        || hard_quest.activate_condition == (int)QUEST_CONDITION.AREA)
         {
-            // Only ClearStage and AreaStage prerequisites move into the hard id range, so a hard
-            // quest unlocks from its hard counterpart. Every other condition, ClearQuest included,
+            // Only PORT and AREA prerequisites move into the hard id range, so a hard
+            // quest unlocks from its hard counterpart. Every other condition, QUEST included,
             // still points at the normal-range parameter.
             hard_quest.activate_parameter += 1000000;
         }
@@ -1555,12 +1555,12 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
         foreach (SvQuestData quest in basedata.questList.Values)
         {
             AddQuest2QuestPerMap(quest);
-            if (   quest.type == (int)QuestType.NORMAL
-                || quest.type == (int)QuestType.CLOSED
-                || quest.type == (int)QuestType.EVENT
-                || quest.type == (int)QuestType.RAID
-                || quest.type == (int)QuestType.HOME
-                || quest.type == (int)QuestType.AWAKE
+            if (   quest.type == GameDef.QUEST_MAIN
+                || quest.type == GameDef.QUEST_SUB
+                || quest.type == GameDef.QUEST_EVENT
+                || quest.type == GameDef.QUEST_RAID
+                || quest.type == GameDef.QUEST_SPECIAL
+                || quest.type == GameDef.QUEST_CHARACTER
                 )
             {
                 SvQuestData hard = CreateHardQuest(quest);

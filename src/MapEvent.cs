@@ -28,7 +28,7 @@ public class MapEvent : MapBase
 		// マップ更新時に受注していないエクストラクエストを取得できたら受注していなくても受けていると判定する
 		foreach( var q in QuestUtil.GetBaseQuestsByAreaAndHub( area_id, hub_id ) ) {
 			// サーバ更新で受けていないクエストも受けた判定にする
-			if( q.activate_condition == QuestCondition.BIT_WEEKLY && QuestUtil.GetUserQuestByID( q.id ) == null ) {
+			if( q.activate_condition == (int)QUEST_CONDITION.WEEK && QuestUtil.GetUserQuestByID( q.id ) == null ) {
 				// ユーザークエストを詰めておく
 				var add_quest = new SvQuestAllData();
 				add_quest.quest_id = q.id;
@@ -69,8 +69,8 @@ public class MapEvent : MapBase
 				}
 			}
 
-			// Invasion quests count as current even without a user quest or past expiry.
-			if( is_now || base_quest.type == SbQuestType.INVASION ) {
+			// Event quests count as current even without a user quest or past expiry.
+			if( is_now || base_quest.type == GameDef.QUEST_EVENT ) {
 				if( q == null ) {
 					// A board with only untaken current quests keeps its area id so it is greyed
 					// out; a taken quest sets it to 0.

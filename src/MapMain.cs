@@ -365,7 +365,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
         SvQuestData quest = QuestUtil.GetLastBaseQuest();
 
         // 転職バトルの場合は戦うキャラではなく、過去のキャラがドラマに表示されるように
-        if (quest.type == (int)QuestType.MAGIC)
+        if (quest.type == GameDef.QUEST_VORTEX)
         {
             var q = BaseDataManager.GetHeroPersonalDataFromQuestID(quest.id);
             

@@ -123,14 +123,14 @@ public class MapUI : MonoBehaviour
 	{
 		var window = MapEventAreaSelectWindow.Open();
 		// The event info is shown only when the event area is opened or has been announced.
-		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(AreaType.EVENT));
+		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}
 
 	public MapEventAreaSelectWindow ForceOpenQuestButton()
 	{
 		var window = MapEventAreaSelectWindow.Open();
-		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(AreaType.EVENT));
+		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}
 	// ~Ver.3.0.0 MapUIRoot_2用

@@ -135,7 +135,7 @@ public class Raid {
 			{
 				var enemy_data = raid_enemies[i];
 
-				if (enemy_data.area_id == (int)AreaType.EventBillBoardRaid)
+				if (enemy_data.area_id == GameDef.RAID_AREA_700_OUT_MAP)
 				{
 					var event_list = BaseDataManager.GetBaseData().raidEventList;
 					for (var j = 0; j < event_list.Length; j++)

@@ -728,7 +728,7 @@ public partial class SortieSelectWindow : WindowContentBase
 	{
 		var last_base = QuestUtil.GetLastBaseQuest();
 		if(last_base != null && 
-		   (last_base.type == (int)QuestManager.Type.Event01 || last_base.type == (int)QuestManager.Type.Event02) )
+		   (last_base.type == GameDef.QUEST_EVENT || last_base.type == GameDef.QUEST_CHEST_EVENT) )
 		{
 			SvDeckData deck = null;
 			if(UserDataManager.DeckList.ContainsKey((int)BattleFormationDeckType.EVENT))

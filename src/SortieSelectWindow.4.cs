@@ -147,7 +147,7 @@ public partial class SortieSelectWindow : WindowContentBase
             m_friend_level.text = string.Empty;
             m_friend_name.text = string.Empty;
 
-			if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == QuestDef.QUEST_TYPE.EXPEDITION )
+			if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_EXPEDITION )
             {
 				m_is_expedition = true;
 
@@ -187,7 +187,7 @@ public partial class SortieSelectWindow : WindowContentBase
 					isShowLoadingLayer	: false
 				);
             }
-			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == QuestDef.QUEST_TYPE.GUILD_CHAIN)
+			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_GUILD_CHAIN)
 			{
 				// ギルド連戦
 				m_connector.Request(
@@ -253,8 +253,8 @@ public partial class SortieSelectWindow : WindowContentBase
 					,onError : Guild.GuildErrorHandler
 					);
 			}
-			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == QuestDef.QUEST_TYPE.RAID ||
-					 QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == QuestDef.QUEST_TYPE.RAID_OPEN)
+			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_RAID ||
+					 QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_RAID_EVNET)
 			{
 				// レイド
 				m_connector.Request(
@@ -303,7 +303,7 @@ public partial class SortieSelectWindow : WindowContentBase
  #endif							
 					);
 			}
-			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == QuestDef.QUEST_TYPE.TOWER )
+			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_TOWER )
 			{
 				// タワー
 				m_connector.Request(
@@ -354,7 +354,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			}
 			else
 			{
-				if( QuestUtil.GetLastBaseQuest().type == QuestDef.QUEST_TYPE.STORY )
+				if( QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_MAIN )
 				{
 					SvQuestAllData qd = QuestUtil.GetUserQuestByID( QuestUtil.GetLastBaseQuest().id );
 					if( qd != null && qd.is_cleared == 1 )

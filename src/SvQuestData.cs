@@ -92,3 +92,12 @@ public class SvQuestData
 	/// </summary>
 	public string unlock_condition_text = null;
 }
+
+// SvQuestData.can_continue
+public class MstQuestStructure
+{
+	public enum CANCONTINUE
+	{
+		DISABLE = 0,
+	}
+}

@@ -104,7 +104,7 @@ public class UIResult : MonoBehaviour
         {
             StartCoroutine(StartGvGBattle());
         }
-        else if (QuestUtil.GetLastBaseQuest().type == QuestData.Type.RAID || QuestUtil.GetLastBaseQuest().type == QuestData.Type.RAID_EVENT)
+        else if (QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_RAID || QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_RAID_EVNET)
         {
             StartCoroutine(StartRaid());
         }
@@ -757,11 +757,11 @@ public class UIResult : MonoBehaviour
             {
                 switch (quest_data.type)
                 {
-                    case QuestData.Type.RAID:
-                    case QuestData.Type.RAID_EVENT:
+                    case GameDef.QUEST_RAID:
+                    case GameDef.QUEST_RAID_EVNET:
                         is_raid = true;
                         break;
-                    case QuestData.Type.TOWER:
+                    case GameDef.QUEST_TOWER:
                         is_tower = true;
                         break;
                 }
@@ -905,7 +905,7 @@ public class UIResult : MonoBehaviour
     {
         // The expedition check uses the last quest id's base data. That is separate from the
         // RAID/TOWER split made by the caller.
-        if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == QuestData.Type.EXPEDITION)
+        if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == GameDef.QUEST_EXPEDITION)
         {
             // A give-up counts only when the battle was also lost. A given-up loss skips saving
             // ship and hero state but still sends the previously saved state.
