@@ -617,6 +617,7 @@ public class GameDef
 	public const int EVENT_TYPE_CONDITIONAL_PVP											= 5;
 	public const int EVENT_TYPE_CONDITIONAL_GA											= 6;
 	public const int EVENT_TYPE_TOWER													= 7;
+	public const int EVENT_TYPE_EXPEDITION												= 8;
 	public const int EVENT_TYPE_EVENT_FREE1												= 10;
 	public const int EVENT_TYPE_EVENT_FREE2												= 11;
 	public const int EVENT_TYPE_EVENT_FREE3												= 12;

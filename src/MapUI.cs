@@ -211,7 +211,7 @@ public class MapUI : MonoBehaviour
 			if ( UserDataManager.Expedition.available_reset_num == 0 )
 			{
 				m_obj_expedition_reset_button.GetComponent<UIButton>().isEnabled = false;
-				if ( EventUtil.IsEventOnSessionAfter(EventType.EXPEDITION, (long)span.TotalMilliseconds) )
+				if ( EventUtil.IsEventOnSessionAfter(GameDef.EVENT_TYPE_EXPEDITION, (long)span.TotalMilliseconds) )
 				{
 					m_expedition_next_reset_date.gameObject.SetActive(true);
 					m_expedition_next_reset_date.text = Localization.Get("MAP_UI_EXPEDITION_RESET_DATE") + nextResetDate.ToString("M/d h:mm");

@@ -135,7 +135,7 @@ public class RaidTopMain : SceneObject
 
         // エリアごとのアセット設定
         SvQuestData qd_base = QuestUtil.GetBaseQuestByID(RaidWork.Data.SelectedQuestID);
-        if (qd_base != null && qd_base.effect_type != (int)EffectType.None)
+        if (qd_base != null && qd_base.effect_type != 0)
         {
             StageEffectData sed = DataTableManager.GetData<StageEffectData>(qd_base.effect_type);
             if (!string.IsNullOrEmpty(sed.top_ocean_prefab))

@@ -30,7 +30,7 @@ public class SimQusetEventBadgeManager : SingletonBase<SimQusetEventBadgeManager
 		var active = false;
 		var text = string.Empty;
 
-		var tower_list = EventUtil.GetCurrentEventData_ByEvenType((int)EventDef.Type.Tower);
+		var tower_list = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_TOWER);
 
 		if(tower_list != null && tower_list.Count > 0)
 		{

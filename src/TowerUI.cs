@@ -191,7 +191,7 @@ public class TowerUI : MonoBehaviour {
 		}
 
 		// タイトル
-		var event_datas = EventUtil.GetCurrentEventData_ByEvenType(EventState.Type.TOWER);
+		var event_datas = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_TOWER);
 		// The title comes from the event whose id equals the reward pack id; with no match it
 		// stays empty.
 		foreach(var event_data in event_datas) {

@@ -10,7 +10,7 @@ public class TowerUtil {
 
     // 開催中でかつ開催終了していないものを返す. 
 	public static SvEventData GetHoldEvent() {
-		var event_datas = EventUtil.GetCurrentEventData_ByEvenType(EventState.Type.TOWER);
+		var event_datas = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_TOWER);
 		foreach(var tmp_data in event_datas) {
 			if(TimeUtil.IsBetweenNow(tmp_data.term_start, tmp_data.term_end)) {
 				return tmp_data;

@@ -913,7 +913,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.MAP_Expedition2:
         // 遠征が開催されているか
         int expeditionId = 304;
-        if (EventUtil.GetCurrentEventData_ByEvenType((int)EventData.TYPE.Expedition).Count > 0 &&
+        if (EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_EXPEDITION).Count > 0 &&
             UserDataManager.Quests.ContainsKey(expeditionId) &&
             0 < UserDataManager.Quests[expeditionId].is_cleared) {
           check = true;
@@ -1152,7 +1152,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngame2Def.SIM_GloryLine:
         // グローリーラインが開催されているか
         int glorylineId = 304;
-        if (EventUtil.GetCurrentEventData_ByEvenType((int)EventData.TYPE.GloryLine).Count > 0 &&
+        if (EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_GLORY_LINE).Count > 0 &&
             UserDataManager.Quests.ContainsKey(glorylineId) &&
             0 < UserDataManager.Quests[glorylineId].is_cleared) {
           check = true;
