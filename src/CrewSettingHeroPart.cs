@@ -417,7 +417,7 @@ public class CrewSettingHeroPart : MonoBehaviour
 			crew_data = CrewUtil.GetUserCrewData (user_crew_id);
 			if (crew_data != null) {
 				// 最大レベルを取得する
-				int crew_max_level = CrewUtil.GetCrewMaxLevel(SvParamDef.CrewMaxLevelType.BASE_DATA);
+				int crew_max_level = CrewUtil.GetCrewMaxLevel(1);
 
 				if (crew_data.level < crew_max_level) {
 					is_enabled = true;

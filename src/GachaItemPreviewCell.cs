@@ -36,7 +36,7 @@ public class GachaItemPreviewCell : MonoBehaviour {
 		
 		//ヒーローステータス
 		if (heroStatus != null) {
-			int max_rarity = (int)SvHero.Rarity.PLATINUM;
+			int max_rarity = GameDef.RARITY_6;
 			SvHeroRarityData rarityData = BaseDataManager.GetBaseData().heroRarityList[max_rarity];
 			// Shows the stats at the platinum level cap, with the promotion count from the hero's
 			// initial rarity.

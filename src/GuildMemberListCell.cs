@@ -91,7 +91,7 @@ public class GuildMemberListCell : MonoBehaviour
 			m_hero_icon.SetDepth(m_icon_bg);				// しっかり深度を合わせる.
 		}
 
-		m_hero_icon.SetHeroGuild(member.hero_id, member.hero_level, member.hero_rarity, member.hero_job_level, member.hero_awakening_type == (int)HeroDefine.AwakeningType.JobChange, member.roll_status, HeroUtil.GetEventEffectValue_ItemDrop(member.hero_id, false), HeroUtil.GetEventEffectValue_Exp(member.hero_id, false), false);
+		m_hero_icon.SetHeroGuild(member.hero_id, member.hero_level, member.hero_rarity, member.hero_job_level, member.hero_awakening_type == (int)HeroAwakeningTypeDef.Awakening, member.roll_status, HeroUtil.GetEventEffectValue_ItemDrop(member.hero_id, false), HeroUtil.GetEventEffectValue_Exp(member.hero_id, false), false);
 	}
 
 	/// <summary>

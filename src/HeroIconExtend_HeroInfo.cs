@@ -80,7 +80,7 @@ public class HeroIconExtend_HeroInfo
 		else
 		{
 			HeroInfoWindow.Instance.OpenWindow(target.UserData.hero_id,
-				target.UserData.awakening_type == (int)UserHeroAwakening.TYPE.AWAKENED,
+				target.UserData.awakening_type == (int)HeroAwakeningTypeDef.Awakening,
 				target.UserData.job_level,
 				target.UserData.level,
 				target.UserData.rarity,

@@ -587,8 +587,8 @@ public static class HeroUtil
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
 		// The bonus is a percentage summed across all valid crew skills. For example, 20 on
 		// cannon_skill 150 adds floor(30) for 180.
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_CANNON_SKILL ) ){
-			value = bonus_dic[(int)CrewModule.SkillLavel.STATUS_CANNON_SKILL];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CANNONEER_ATK ) ){
+			value = bonus_dic[GameDef.CREW_SPECIALIST_CANNONEER_ATK];
 		}
 
 		int cannon_skill = UserDataManager.Heroes[user_hero_id].cannon_skill;
@@ -604,8 +604,8 @@ public static class HeroUtil
 	static public int GetHeroCannonIntervalCalcCrewSpecialist( long user_hero_id ){
 		float value = 0;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL ) ){
-			value = bonus_dic[(int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED ) ){
+			value = bonus_dic[GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED];
 		}
 
 		// This reads cannon_interval despite the local's name. The same percentage rule and the
@@ -774,8 +774,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistHP( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_HP_UP ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.STATUS_HP_UP];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_HP_CHANGE ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_HP_CHANGE];
 		}
 		return result;
 	}
@@ -820,8 +820,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistATK( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_ATTACK_UP ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.STATUS_ATTACK_UP];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_ATK_CHANGE ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_ATK_CHANGE];
 		}
 		return result;
 	}
@@ -865,8 +865,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistCannonSkill( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_CANNON_SKILL ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.STATUS_CANNON_SKILL];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CANNONEER_ATK ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_CANNONEER_ATK];
 		}
 		return result;
 	}
@@ -915,8 +915,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistCannonInterval( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED];
 		}
 		return result;
 	}
@@ -943,8 +943,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistCrewStatus( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.STATUS_CREW_STATUS_UP ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.STATUS_CREW_STATUS_UP];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CREW_STATUS_UP ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_CREW_STATUS_UP];
 		}
 		return result;
 	}
@@ -952,8 +952,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistCONVERT_FROM_ATK_TO_CANNONEER_ATK( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.CONVERT_FROM_ATK_TO_CANNONEER_ATK ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.CONVERT_FROM_ATK_TO_CANNONEER_ATK];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CONVERT_FROM_ATK_TO_CANNONEER_ATK ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_CONVERT_FROM_ATK_TO_CANNONEER_ATK];
 		}
 		return result;
 	}
@@ -961,8 +961,8 @@ public static class HeroUtil
 	static public float GetCrewSpecialistCONVERT_FROM_CANNONEER_ATK_TO_ATK( long user_hero_id ){
 		float result = 0f;
 		Dictionary<int,float> bonus_dic = GetCrewBonusDictinary( user_hero_id );
-		if( bonus_dic.ContainsKey( (int)CrewModule.SkillLavel.CONVERT_FROM_CANNONEER_ATK_TO_ATK ) ){
-			result = bonus_dic[(int)CrewModule.SkillLavel.CONVERT_FROM_CANNONEER_ATK_TO_ATK];
+		if( bonus_dic.ContainsKey( GameDef.CREW_SPECIALIST_CONVERT_FROM_CANNONEER_ATK_TO_ATK ) ){
+			result = bonus_dic[GameDef.CREW_SPECIALIST_CONVERT_FROM_CANNONEER_ATK_TO_ATK];
 		}
 		return result;
 	}
@@ -1006,7 +1006,7 @@ public static class HeroUtil
 
 		foreach( var skill_data in hero_data.skill_data )
 		{
-			if ( skill_data.skill_id == (int)HeroSkillTypeDef.NONE ) {
+			if ( skill_data.skill_id == 0 ) {
 				continue;
 			}
 
@@ -1167,21 +1167,21 @@ public static class HeroUtil
 		switch( skill_effect_id ){
 			// Effect id 0 means an empty slot and produces no text, not even the percent suffix.
 			case 0:		return string.Empty;
-			case (int)CrewModule.SkillLavel.STATUS_HP_UP :				ret = Localization.Get("CREW_SET_HP_UP");break;						//体力アップ
-			case (int)CrewModule.SkillLavel.STATUS_ATTACK_UP:			ret = Localization.Get("CREW_SET_ATK_UP");break;					//攻撃力アップ
-			case (int)CrewModule.SkillLavel.STATUS_CANNON_SKILL:		ret = Localization.Get("CREW_SET_CANNON_SKILL_UP");break;			//大砲特技アップ
-			case (int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL:		ret = Localization.Get("CREW_SET_CANNON_INTERVAL_UP");break;		//大砲クールタイム短縮
+			case GameDef.CREW_SPECIALIST_HP_CHANGE :				ret = Localization.Get("CREW_SET_HP_UP");break;						//体力アップ
+			case GameDef.CREW_SPECIALIST_ATK_CHANGE:			ret = Localization.Get("CREW_SET_ATK_UP");break;					//攻撃力アップ
+			case GameDef.CREW_SPECIALIST_CANNONEER_ATK:		ret = Localization.Get("CREW_SET_CANNON_SKILL_UP");break;			//大砲特技アップ
+			case GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED:		ret = Localization.Get("CREW_SET_CANNON_INTERVAL_UP");break;		//大砲クールタイム短縮
 			case 5:		ret = Localization.Get("CREW_SET_SHIP_ATTACK_UP");break;					//シップに対して攻撃力アップ
 			case 6:		ret = Localization.Get("CREW_SET_SOLDIER_ATTACK_UP");break;					//兵士に対して攻撃力アップ
 			case 7:		ret = Localization.Get("CREW_SET_MONSTER_ATTACK_UP");break;					//モンスターに対して攻撃力アップ
 			case 8:		ret = Localization.Get("CREW_SET_SHIP_DEFENSE_UP");break;					//シップから受けるダメージを下げる
 			case 9:		ret = Localization.Get("CREW_SET_SOLDIER_DEFENSE_UP");break;				//兵士から受けるダメージを下げる
 			case 10:	ret = Localization.Get("CREW_SET_MONSTER_DEFENSE_UP");break;				//モンスターから受けるダメージを下げる
-			case (int)CrewModule.SkillLavel.STATUS_SKILL_INTERVAL_UP:	ret = Localization.Get("CREW_SET_SKILL_INTERVAL_UP");break;			//キャラスキルの発動回数が増える
-			case (int)CrewModule.SkillLavel.STATUS_MOVE_SPEED_UP:		ret = Localization.Get("CREW_SET_MOVE_SPEED_UP");break;				//移動速度上昇
-			case (int)CrewModule.SkillLavel.STATUS_SWIM_SPEED_UP:		ret = Localization.Get("CREW_SET_SWIM_SPEED_UP");break;				//泳ぐ速さをアップ
-			case (int)CrewModule.SkillLavel.STATUS_CRITICAL_UP:			ret = Localization.Get("CREW_SET_CRITICAL_UP");break;				//確率でダメージ１．５倍
-			case (int)CrewModule.SkillLavel.STATUS_EXP_UP:				ret = Localization.Get("CREW_SET_EXP_UP");break;					//取得経験値アップ
+			case GameDef.CREW_SPECIALIST_SKILL_RELOAD:	ret = Localization.Get("CREW_SET_SKILL_INTERVAL_UP");break;			//キャラスキルの発動回数が増える
+			case GameDef.CREW_SPECIALIST_MOVE_SPEED:		ret = Localization.Get("CREW_SET_MOVE_SPEED_UP");break;				//移動速度上昇
+			case GameDef.CREW_SPECIALIST_SWIM_SPEED:		ret = Localization.Get("CREW_SET_SWIM_SPEED_UP");break;				//泳ぐ速さをアップ
+			case GameDef.CREW_SPECIALIST_CRITICAL:			ret = Localization.Get("CREW_SET_CRITICAL_UP");break;				//確率でダメージ１．５倍
+			case GameDef.CREW_SPECIALIST_EXP_CHANGE:				ret = Localization.Get("CREW_SET_EXP_UP");break;					//取得経験値アップ
 			case 16:	ret = Localization.Get("CREW_SET_PARALYSIS_RESIST");break;					//しびれ異常にかからない
 			case 17:	ret = Localization.Get("CREW_SET_POISON_RESIST");break;						//毒
 			case 18:	ret = Localization.Get("CREW_SET_DEBUFF_RESIST");break;						//狂い
@@ -1201,9 +1201,9 @@ public static class HeroUtil
 			case 32:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE_CUT");break;
 			case 33:	ret = Localization.Get("CREW_SET_HP_BARRIER_UP");break;
 			case 34:	ret = Localization.Get("CREW_SET_ALL_SPPED_UP");break;
-			case (int)CrewModule.SkillLavel.STATUS_CREW_STATUS_UP:		ret = Localization.Get("CREW_SET_CREW_STATUS_UP");break;			//クルー性能を変化させる。
-			case (int)CrewModule.SkillLavel.CONVERT_FROM_ATK_TO_CANNONEER_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_ATK_TO_CANNONEER_ATK");break;//戦闘ステータスとして使用する本体の攻撃値を特定ステータス分排出してその分を大砲特技値に上乗せ
-			case (int)CrewModule.SkillLavel.CONVERT_FROM_CANNONEER_ATK_TO_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_CANNONEER_ATK_TO_ATK");break;	//戦闘ステータスとして使用する本体の大砲特技値を特定ステータス分排出してその分を攻撃値に上乗せ
+			case GameDef.CREW_SPECIALIST_CREW_STATUS_UP:		ret = Localization.Get("CREW_SET_CREW_STATUS_UP");break;			//クルー性能を変化させる。
+			case GameDef.CREW_SPECIALIST_CONVERT_FROM_ATK_TO_CANNONEER_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_ATK_TO_CANNONEER_ATK");break;//戦闘ステータスとして使用する本体の攻撃値を特定ステータス分排出してその分を大砲特技値に上乗せ
+			case GameDef.CREW_SPECIALIST_CONVERT_FROM_CANNONEER_ATK_TO_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_CANNONEER_ATK_TO_ATK");break;	//戦闘ステータスとして使用する本体の大砲特技値を特定ステータス分排出してその分を攻撃値に上乗せ
 			case 38:	ret = Localization.Get("CREW_SET_HP_UP_SHIP");break;
 			case 39:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE");break;
 			case 40:	ret = Localization.Get("CREW_SET_ATK_SPEED_UP");break;
@@ -1230,7 +1230,7 @@ public static class HeroUtil
 			return false;
 		}
 		
-		if (hero_id == (int)HERO_ID.INVALID) {
+		if (hero_id == 0) {
 			return false;
 		}
 		

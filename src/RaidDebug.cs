@@ -302,7 +302,7 @@ public class RaidDebug
             }
             resp.decks = new SvDeckData[]
             {
-                new SvDeckData() { type = (int)SvDeck.DeckType.RAID, index = 1, deck = sortie_decks },
+                new SvDeckData() { type = GameDef.DECK_TYPE_RAID, index = 1, deck = sortie_decks },
             };
 
             // This matches SELECTED in GetQuests, so the selected quest is in the dummy quest

@@ -161,91 +161,91 @@ public class SortieFilterCrew
                     return CrewUtil.IsLegendCrew(crew.user_crew_id);
                 }
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_HP_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.SHIP_HP_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_HP_CHANGE);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_ATTACK_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.ATTACK_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_ATK_CHANGE);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_ATK_SPEED_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.ATK_SPEED_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_ATK_SPEED_CHANGE);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_HEALED_RATE_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.HEALED_RATE_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_HEALED_RATE_UP);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CANNON_SKILL_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CANNON_SKILL_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CANNONEER_ATK);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CANNON_INTERVAL_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CANNON_INTERVAL_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_SHIP_ATTACK_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.MAIN_ATTACK_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_DAMAGE_CHANGE_SHIP);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_SOLDIER_ATTACK_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.ATTACK_ALLY_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_DAMAGE_CHANGE_HERO);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_SHIP_DEFENSE_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.MAIN_DEFENSE_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_DAMAGE_CUT_SHIP);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_SOLDIER_DEFENSE_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.DEFENSE_ALLY_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_DAMAGE_CUT_HERO);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_SKILL_INTERVAL_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.INTERVAL_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_SKILL_RELOAD);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CRITICAL_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CRITICAL_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CRITICAL);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_EXP_UP:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.EXP_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_EXP_CHANGE);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CHAIN_HEAL:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CHAIN_HEAL);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CHAIN_HEAL);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_PERCENT_DAMAGE_CUT:   //被ダメさ軽減%
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.PERCENT_DAMAGE_CUT);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_PERCENT_DAMAGE_CUT);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_PARALYSIS_RESIST:    //麻痺耐性
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.PARALYSIS_RESIST);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_PARALYSIS_RESIST);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_POISON_RESIST:  //毒
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.POISON_RESIST);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_POISON_RESIST);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_BURN_RESIST:  //炎上
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.BURN_RESIST);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_BURN_RESIST);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_LIFE_DRAIN:                   //HPドレイン
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.LIFE_DRAIN);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_LIFE_DRAIN);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_PERCENT_DAMAGE_ADD:			   //パーセント被ダメージ増加
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.PERCENT_DAMAGE_ADD);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_PERCENT_DAMAGE_ADD);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_AUTO_HEAL:					  //オート回復
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.AUTO_HEAL);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_AUTO_HEAL);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CRITICAL_DAMAGE:				  //会心攻撃力
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CRITICAL_DAMAGE);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CRITICAL_DAMAGE);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CRITICAL_DAMAGE_CUT:			  //会心被ダメージ軽減
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CRITICAL_DAMAGE_CUT);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CRITICAL_DAMAGE_CUT);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_HP_BARRIER_UP:				  //バリアHPアップ
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.BARRIER_HP_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_HP_BARRIER_UP);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_ALL_SPPED:
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.ALL_SPEED_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_ALL_SPPED);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CREW_STATUS_UP:			      //クルーステータスアップ
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CREW_STATUS_UP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CREW_STATUS_UP);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CONVERT_FROM_ATK_TO_CANNONEER_ATK:		//船の攻撃を大砲兵の攻撃に
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CONVERT_FROM_ATK_TO_CANNONEER_ATK);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CONVERT_FROM_ATK_TO_CANNONEER_ATK);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_CONVERT_FROM_CANNONEER_ATK_TO_ATK:		//大砲兵の攻撃を船の攻撃に
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.CONVERT_FROM_CANNONEER_ATK_TO_ATK);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_CONVERT_FROM_CANNONEER_ATK_TO_ATK);
                 break;
             case FilterCategoryCrewType.FILTER_CONDITION_CREW_HP_CHANGE_SHIP:			      //海域開始時HPを船へ
-                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, (int)SkillPlusTypeConstant.HP_CHANGE_SHIP);
+                skillEffectParam = CrewUtil.GetCrewSkillEffectParam(crew.user_crew_id, GameDef.CREW_SPECIALIST_HP_CHANGE_SHIP);
                 break;
             default:
                 break;

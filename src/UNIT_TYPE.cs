@@ -18,3 +18,11 @@ public enum UNIT_TYPE
 	BOXER,
 	MAX
 }
+
+/// <summary>
+/// Ids of entries in BaseData.unitTypeList that the code names.
+/// </summary>
+public enum UNIT_TYPE_ID
+{
+	RED_CANNONEER = 13,
+}
