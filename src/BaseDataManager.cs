@@ -964,7 +964,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
         // Only banners for the native platform or the current platform value are kept. Filtering
         // builds a new list, so the cached list is never changed.
         result = result.Where(x => {
-            if(x.mode == (int)ROTATION_BANNER_MODE.MODE_ROTATION && platform == 0)
+            if(x.mode == (int)SimBannerList.BANNER_MODE.CROPRO && platform == 0)
             { 
                 return false;
             }

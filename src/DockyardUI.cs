@@ -328,7 +328,7 @@ public class DockyardUI : PubShopUIBase
 			if (cell.data.PurchaseCategory == Scout.PurchaceCategory.PremiumItem)
 			{
 				Scout.PremiumShopItem premium = cell.data as Scout.PremiumShopItem;
-				if (premium.ItemType == (int)MasterDataTable.CommonRewardType.ship)
+				if (premium.ItemType == ItemDef.SHIP)
 				{
 					this.m_item_window.SetShip(premium.ItemId, premium.Level, true);
 				}
@@ -341,7 +341,7 @@ public class DockyardUI : PubShopUIBase
 			else if (cell.data.PurchaseCategory == Scout.PurchaceCategory.Dockyard)
 			{
 				Scout.DockyardItem dockyard = cell.data as Scout.DockyardItem;
-				if (dockyard.ItemType == (int)MasterDataTable.CommonRewardType.ship)
+				if (dockyard.ItemType == ItemDef.SHIP)
 				{
 					this.m_item_window.SetShip((int)dockyard.ItemId, dockyard.Level, true);
 				}

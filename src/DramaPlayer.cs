@@ -254,7 +254,7 @@ public class DramaPlayer : MonoBehaviour
 
 		if( SingletonBase<FingerGestureHandler>.Instance != null )
 		{
-			FingerGestureHandler.Events[(int)Finger.TAP].Enabled = false;
+			FingerGestureHandler.Events[(int)FingerGestureHandler.Event.Type.TapPoint].Enabled = false;
 		}
 
 		if(m_skip_btn != null)
@@ -353,7 +353,7 @@ public class DramaPlayer : MonoBehaviour
 		this.Unload();
 		if(null != SingletonBase<FingerGestureHandler>.Instance)
 		{
-			FingerGestureHandler.Events[(int)Finger.TAP].Enabled = true;
+			FingerGestureHandler.Events[(int)FingerGestureHandler.Event.Type.TapPoint].Enabled = true;
 		}
 
 		if(this.eventFinished != null)

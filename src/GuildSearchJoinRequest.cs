@@ -197,14 +197,14 @@ public class GuildSearchJoinRequest : GuildSearchState
                 // confirm dialog open.
                 switch(result.accept_status)
                 {
-                    case GuildMemberStatus.SENT:
+                    case GameDef.GUILD_INVITE_STATUS_SEND_REQUEST:
                     {
                         OpenJoinRequestSentDialog(Localization.Get("GUILD_JOIN_REQUEST_SENT_DIALOG_CONTEXT_SENT"), callback);
 
                         break;
                     }
 
-                    case GuildMemberStatus.ALREADY_ADD:
+                    case GameDef.GUILD_INVITE_STATUS_AUTO_ACCEPT:
                     {
                         // When the player has already joined, Guild.Check runs instead of the
                         // return callback, so this screen does not go back.
@@ -212,7 +212,7 @@ public class GuildSearchJoinRequest : GuildSearchState
                         break;
                     }
 
-                    case GuildMemberStatus.MAX_MEMBER:
+                    case GameDef.GUILD_INVITE_STATUS_SEND_REQUEST_CAUSE_MEMBER_MAX:
                     {
                         OpenJoinRequestSentDialog(Localization.Get("GUILD_JOIN_REQUEST_SENT_DIALOG_CONTEXT_MEMBER_MAX"), callback);
                         break;

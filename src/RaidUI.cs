@@ -177,7 +177,7 @@ public class RaidUI : MonoBehaviour
             m_many_boss_msg.SetActive(is_many);
         }
 
-        bool is_event = RaidWork.Data.IsEvent == (int)RAID_IS_EVENT.ON;
+        bool is_event = RaidWork.Data.IsEvent == 1;
         m_raid_ranking_info.SetActive(is_event);
 
         if (m_raid_hint_event_button != null && m_raid_hint_event_button.isActiveAndEnabled)

@@ -18,3 +18,9 @@ public class SvRaidEventData
 
 	public int release_value;
 }
+
+// SvRaidEventData.release_type
+public enum RaidHeroReleaseType
+{
+	LEVEL = 1,
+}

@@ -34,3 +34,9 @@ public class SvRotationBanner
 
     public int platform; //プラットフォーム（1：全プラットフォーム、2: iOSのみ、3: Androidのみ）
 }
+
+// SvRotationBanner.platform
+public enum BANNER_LINK_PLATFORM
+{
+    PLATFORM_NATIVE = 1, // 全プラットフォーム
+}
