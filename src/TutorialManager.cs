@@ -1,4 +1,3 @@
-using Tapjoy;
 using System;
 using System.Collections.Generic;
 
@@ -687,7 +686,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.SIM_EarnResource:
         // クエストをクリアしたか？
         if (UserDataManager.Quests.ContainsKey(202) &&
-            0 < SimFunc.UpdateUserResource((int)SimFunc.UpdateUserResourceRet.Result.Fitting)) {
+            0 < SimFunc.UpdateUserResource(SimFunc.GOLD_RESOURCE)) {
           check = 0 < UserDataManager.Quests[202].is_cleared;
         }
         break;
@@ -906,7 +905,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
 
       case TutorialIngameDef.MAP_ShareQuest:
         // クエストが入っているか
-        if (QuestUtil.GetUserQuestsByKind((int)QuestUtil.QUEST_KIND.JOINT) .Count != 0) {
+        if (QuestUtil.GetUserQuestsByKind((int)GameDef.QUEST_FRIEND_SHARE) .Count != 0) {
           check = true;
         }
         break;
@@ -914,7 +913,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.MAP_Expedition2:
         // 遠征が開催されているか
         int expeditionId = 304;
-        if (EventUtil.GetCurrentEventData_ByEvenType((int)EventData.TYPE.Expedition).Count > 0 &&
+        if (EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_EXPEDITION).Count > 0 &&
             UserDataManager.Quests.ContainsKey(expeditionId) &&
             0 < UserDataManager.Quests[expeditionId].is_cleared) {
           check = true;
@@ -1153,7 +1152,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngame2Def.SIM_GloryLine:
         // グローリーラインが開催されているか
         int glorylineId = 304;
-        if (EventUtil.GetCurrentEventData_ByEvenType((int)EventData.TYPE.GloryLine).Count > 0 &&
+        if (EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_GLORY_LINE).Count > 0 &&
             UserDataManager.Quests.ContainsKey(glorylineId) &&
             0 < UserDataManager.Quests[glorylineId].is_cleared) {
           check = true;
