@@ -13,7 +13,7 @@ public class GameEvolveRequest : ServerWebRequestFunctions {
 	private GameEvolveRequest(long base_user_hero_id, long[] material_user_hero_id, int[] material_item_ids)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.base_user_hero_id = base_user_hero_id;
 		this.material_user_hero_id = material_user_hero_id;
 		this.material_item_ids = material_item_ids;

@@ -16,7 +16,7 @@ public class GameCombineRequest : ServerWebRequestFunctions {
 	private GameCombineRequest(long base_user_hero_id, long[] material_user_hero_id, int[] material_item_ids, int[] material_crew_item_ids, int is_tutorial, int campaign_id)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.base_user_hero_id = base_user_hero_id;
 		this.material_user_hero_id = material_user_hero_id;
 		this.material_item_ids = material_item_ids;

@@ -30,7 +30,7 @@ public class DbgDbgUserHeroRequest : ServerWebRequestFunctions {
 	private DbgDbgUserHeroRequest(long id, int hero_id, long user_ship_id, long defense_user_ship_id, int level, int rarity, int evolve_count, int exp, int slot_num, int is_locked, string update)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.id = id;
 		this.hero_id = hero_id;
 		this.user_ship_id = user_ship_id;

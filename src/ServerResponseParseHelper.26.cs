@@ -850,4 +850,81 @@ public partial class ServerResponseParseHelper
 
 	}
 
+	public static System.Collections.IEnumerator ParseClass_GameGuildBattleMapResponse(System.Collections.Generic.Dictionary<string,System.Object> dictionary, GameGuildBattleMapResponse target)
+	{
+	    System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+		ParseClass_ServerWebResponse(dictionary, target, ref stringBuilder);
+		yield return null;
+
+		ParseInt(dictionary, "phase_id", ref target.phase_id, ref stringBuilder );
+		yield return null;
+
+		ParseLong(dictionary, "end_time", ref target.end_time, ref stringBuilder );
+		yield return null;
+
+		ParseStruct_SvGvGGuild(dictionary, "my_guild", ref target.my_guild, ref stringBuilder );
+		yield return null;
+
+		ParseStruct_SvGvGGuild(dictionary, "enmy_guild", ref target.enmy_guild, ref stringBuilder );
+		yield return null;
+
+		ParseString(dictionary, "defence_map_name", ref target.defence_map_name, ref stringBuilder );
+		yield return null;
+
+		ParseString(dictionary, "attack_map_name", ref target.attack_map_name, ref stringBuilder );
+		yield return null;
+
+	}
+
+	public static System.Collections.IEnumerator ParseClass_GameShipSkillSetResponse(System.Collections.Generic.Dictionary<string,System.Object> dictionary, GameShipSkillSetResponse target)
+	{
+	    System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+		ParseClass_ServerWebResponse(dictionary, target, ref stringBuilder);
+		yield return null;
+
+		ParseStructArray_SvShipAllData(dictionary, "ships", ref target.ships, ref stringBuilder );
+		yield return null;
+
+		ParseStructArray_SvShipEquipNumData(dictionary, "ship_skills", ref target.ship_skills, ref stringBuilder );
+		yield return null;
+
+	}
+
+	public static System.Collections.IEnumerator ParseClass_GameShipSkillUnlockResponse(System.Collections.Generic.Dictionary<string,System.Object> dictionary, GameShipSkillUnlockResponse target)
+	{
+	    System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
+		ParseClass_ServerWebResponse(dictionary, target, ref stringBuilder);
+		yield return null;
+
+		ParseStructArray_SvShipAllData(dictionary, "ships", ref target.ships, ref stringBuilder );
+		yield return null;
+
+	}
+
+	private static void ParseStruct_SvShipEquipNumData_Core(Dictionary<string, object> dictionary, ref SvShipEquipNumData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
+		ParseInt(dictionary, "num", ref target.num, ref stringBuilder);
+	}
+	public static void ParseStructArray_SvShipEquipNumData(Dictionary<string, object> dictionary, string stName, ref SvShipEquipNumData[] target, ref StringBuilder stringBuilder)
+	{
+		if(dictionary.ContainsKey(stName))
+		{
+			var tempList = (List<object>)dictionary[stName];
+			target = new SvShipEquipNumData[tempList.Count];
+			int count = 0;
+			foreach (var childDic in tempList)
+			{
+				target[count] = new SvShipEquipNumData();
+				var tempChild = (Dictionary<string, object>)(childDic);
+				ParseStruct_SvShipEquipNumData_Core(tempChild, ref (target[count]), ref stringBuilder);
+				count++;
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
 }

@@ -614,6 +614,15 @@ public partial class ServerResponseParseHelper
 		}
 	}
 	
+	// 指定名称のDateTimeを取得
+	private static void ParseDateTime_Core( object item, string stName, ref System.DateTime fieldDateTime, ref StringBuilder stringBuilder )
+	{
+		if( System.DateTime.TryParse( item.ToString(), out fieldDateTime ) == false )
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+	
 	// 指定名称のDateTimeの配列を取得
 	public static void ParseDateTimeArray( Dictionary<string,object> dictionary, string stName, ref System.DateTime[] fieldDateTimeArray, ref StringBuilder stringBuilder )
 	{

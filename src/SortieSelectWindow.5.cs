@@ -778,13 +778,13 @@ public partial class SortieSelectWindow : WindowContentBase {
 				//GvG上でのボーナス反映前の戦力を出しておく・・・
 				int pow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray());
 				//ボーナス込み戦力
-				int bonusPow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(),((MapStartResponse)GameWork.s_map_start_data).m_color_bonus);
+				int bonusPow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(),((MapStartData)GameWork.s_map_start_data).m_color_bonus);
 				
 				if(bonusPow > pow){
 					m_power.gameObject.SetActive(false);
 					m_color_bonus_obj.SetActive(true);
 					//ボーナスのアイコンとテキスト
-					string spriteName = GetColorBonusIconName(((MapStartResponse)GameWork.s_map_start_data).m_bonus_color_type);
+					string spriteName = GetColorBonusIconName(((MapStartData)GameWork.s_map_start_data).m_bonus_color_type);
 					if(spriteName != null && spriteName.Length > 0){
 						m_color_bonus_icon.gameObject.SetActive(true);
 						m_color_bonus_icon.spriteName = spriteName;
@@ -813,7 +813,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 					m_power.gameObject.SetActive(false);
 					m_color_bonus_obj.SetActive(true);
 					//ボーナスのアイコンとテキスト
-					string spriteName = GetColorBonusIconName(((MapStartResponse)GameWork.s_map_start_data).m_bonus_color_type);
+					string spriteName = GetColorBonusIconName(((MapStartData)GameWork.s_map_start_data).m_bonus_color_type);
 					if(spriteName != null && spriteName.Length > 0){
 						m_color_bonus_icon.gameObject.SetActive(true);
 						m_color_bonus_icon.spriteName = spriteName;

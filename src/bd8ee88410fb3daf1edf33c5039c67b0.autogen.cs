@@ -11,7 +11,7 @@ public class GameFireUserHerosRequest : ServerWebRequestFunctions {
 	private GameFireUserHerosRequest(long[] user_hero_id)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.user_hero_id = user_hero_id;
 	}
 

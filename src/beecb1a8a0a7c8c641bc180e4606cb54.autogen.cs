@@ -10,7 +10,7 @@ public class GameGetFormationTeamListRequest : ServerWebRequestFunctions {
 	private GameGetFormationTeamListRequest()
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 	}
 
 	public static GameGetFormationTeamListRequest Create(

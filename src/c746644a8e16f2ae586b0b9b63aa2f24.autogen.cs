@@ -17,7 +17,7 @@ public class GameSetUserFormationRequest : ServerWebRequestFunctions {
 		// The delegates are bound to this instance, so the request and response factories later
 		// use the fields captured below.
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.user_ship_id = user_ship_id;
 		this.user_hero_id = user_hero_id;
 		this.sortie_index = sortie_index;

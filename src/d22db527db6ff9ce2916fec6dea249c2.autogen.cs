@@ -15,7 +15,7 @@ public class GameUpgradeUserShipRequest : ServerWebRequestFunctions {
 	private GameUpgradeUserShipRequest(long user_ship_id, int pos_x, int pos_y, int placement_id, int ship_level)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.user_ship_id = user_ship_id;
 		this.pos_x = pos_x;
 		this.pos_y = pos_y;

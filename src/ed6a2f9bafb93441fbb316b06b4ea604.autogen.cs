@@ -18,7 +18,7 @@ public class GameUpgradeUserShipObjRequest : ServerWebRequestFunctions {
 	private GameUpgradeUserShipObjRequest(long user_ship_obj_id, int obj_level, int level)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.user_ship_obj_id = user_ship_obj_id;
 		this.obj_level = obj_level;
 		this.level = level;

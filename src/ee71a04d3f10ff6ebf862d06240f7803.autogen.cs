@@ -11,7 +11,7 @@ public class GameFireUserCrewsRequest : ServerWebRequestFunctions {
 	private GameFireUserCrewsRequest(long[] user_crew_id)
 	{
 		ReqFactoryDelegate = new ServerWebRequestFunctions.ServerWebRequestFactoryDelegate (this.RequestFactory);
-		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (this.ResponseFactory);
+		RespFactoryDelegate = new ServerWebRequestFunctions.ServerResponseFactoryDelegate (ResponseFactory);
 		this.user_crew_id = user_crew_id;
 	}
 
