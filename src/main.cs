@@ -403,16 +403,6 @@ public enum SELECT_TAB_MENU_TYPE
 }
 
 /// <summary>
-/// MAX is 2, the number of server kinds.
-/// </summary>
-public enum SERVER_TYPE
-{
-    SIM,    // シミュレータ
-    CHAT,
-    MAX
-}
-
-/// <summary>
 /// These values are positions 0 to 2, so changing their order changes which slot is read.
 /// </summary>
 public enum SHIP_CANNON_IDX
