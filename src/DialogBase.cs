@@ -197,6 +197,30 @@ public abstract class DialogBase : WindowContentBase
 			SeManager.PlaySelect();
 			eventReply(WindowResponse.Reply.Accept);
 		}
+
+		/// <summary>
+		/// A system message on the system layer with an ok and a cancel button; a button without
+		/// text is left out, and a single button uses this layout. With stay_open_on_cancel the
+		/// message comes back after the cancel button's action.
+		/// </summary>
+		public static void Open(string message, Action opened, Action closed, Action okButton, string okText, Action cancelButton, string cancelText, bool stay_open_on_cancel)
+		{
+			bool has_ok = !string.IsNullOrEmpty(okText);
+			bool has_cancel = !string.IsNullOrEmpty(cancelText);
+			Type type = (has_ok && has_cancel) ? Type.NoYes : Type.NoCancel;
+			DialogMessage.Open(type, message, string.Empty, has_ok ? okText : cancelText, has_ok ? cancelText : string.Empty, opened, (WindowResponse.Reply rep) =>
+			{
+				bool cancel = (rep == WindowResponse.Reply.Deny) || (rep == WindowResponse.Reply.Accept && !has_ok);
+				if (rep == WindowResponse.Reply.Accept && has_ok && okButton != null) okButton();
+				if (cancel && cancelButton != null) cancelButton();
+				if (cancel && stay_open_on_cancel)
+				{
+					Open(message, opened, closed, okButton, okText, cancelButton, cancelText, stay_open_on_cancel);
+					return;
+				}
+				if (closed != null) closed();
+			}, NGUIText.Alignment.Center, UIAnchor.Side.Center, PANEL_TYPE.UI_SYSTEM, true);
+		}
 	}
 
 	public NoYesDialog m_noYes;

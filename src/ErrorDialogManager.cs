@@ -82,7 +82,7 @@ public class ErrorDialogManager
 			// Closed is chained after the caller's closed callback so that the next queued request
 			// opens once this one is dismissed.
 			data.closed = (Action)Delegate.Combine(data.closed, new Action(Closed));
-			SystemDialog.Open(data.message, data.opened, data.closed, data.okButton, data.okText, data.cancelButton, data.cancelText, false);
+			DialogBase.SystemDialog.Open(data.message, data.opened, data.closed, data.okButton, data.okText, data.cancelButton, data.cancelText, false);
 			// The flag is set after SystemDialog.Open. If the dialog closed synchronously inside
 			// that call, the flag would stay true and the queue would stall.
 			m_Opened = true;

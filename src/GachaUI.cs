@@ -532,7 +532,7 @@ public class GachaUI : MonoBehaviour
     // スカウトボタン押下
     private void OnClicked_GoScout(GameObject btn)
     {
-        SceneChangeParameter param = SceneUtil.GetSceneChangeParam(Scene.scout);
+        ChangeSceneParam param = SceneUtil.GetSceneChangeParam(Scene.scout);
         SceneManager.ChangeScene(param);
     }
 

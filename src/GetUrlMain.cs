@@ -85,7 +85,7 @@ public class GetUrlMain : SingletonBase<GetUrlMain>
 				// A non-empty update_url other than the literal text "null" means an update is
 				// required. The button opens that link, and this step ends with isDone still
 				// false.
-				SystemDialog.Open(Localization.Get("ERROR_NETWORK_VERSION_MISMATCH"),
+				DialogBase.SystemDialog.Open(Localization.Get("ERROR_NETWORK_VERSION_MISMATCH"),
 				                  null,
 				                  null,
 				                  null,

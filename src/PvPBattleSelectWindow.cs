@@ -481,7 +481,7 @@ public class PvPBattleSelectWindow : WindowContentBase
 
         if (isBetweenNow && IsIngameTutorialDone)
         {
-            SceneChangeParam param = SceneUtil.GetSceneChangeParam(Scene.conquest_battles_defense);
+            ChangeSceneParam param = SceneUtil.GetSceneChangeParam(Scene.conquest_battles_defense);
             SceneManager.ChangeScene(param);
         }
         else

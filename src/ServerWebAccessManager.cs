@@ -288,7 +288,7 @@ public class ServerWebAccessManager : MonoBehaviour
 	 */
 	void ProcessingErrorDialogFatal()
 	{
-		SystemDialog.Open(
+		DialogBase.SystemDialog.Open(
 			NetworkExceptionDialog.GetMessage(
 				NetworkExceptionDialog.CALLER_ID.WEBACCESS_FATAL,
 				m_Exception), null, null,
@@ -311,7 +311,7 @@ public class ServerWebAccessManager : MonoBehaviour
 	 */
 	void ProcessingErrorDialogMaintenance(string url)
 	{
-		SystemDialog.Open(
+		DialogBase.SystemDialog.Open(
 			m_Exception.Message, null, null,
 			()=>{
 				m_Proc.FuncExec = ErrorPhase;
