@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The window prefabs are not here, so the tests build the objects a prefab would hold (inactive,
+// so Awake runs once the references are set, as when Unity instantiates a prefab) and hand the
+// frame to the content as WindowBase.Create does.
+[Collection("Engine")]
+public class WindowTests : IDisposable
+{
+	public WindowTests() { EngineHost.Reset(); }
+	public void Dispose() { EngineHost.Reset(); }
+
+	static void SetField(object target, string name, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new ArgumentException(name);
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	[Fact]
+	public void DialogReplyReachesTheOpenersCallback()
+	{
+		GameObject root = new GameObject("dialog_");
+		root.SetActive(false);
+
+		// Frame.
+		WindowBase window = root.AddComponent<WindowBase>();
+		SetField(window, "m_TitleLabel", Child<UILabel>(root, "title"));
+		SetField(window, "m_WindowSprite", Child<UISprite>(root, "window"));
+		SetField(window, "m_ColliderButton", Child<BoxCollider>(root, "close"));
+		UISprite wall = Child<UISprite>(root, "wall");
+		wall.gameObject.AddComponent<BoxCollider>();
+		SetField(window, "m_Wall", wall);
+
+		// Content: the common dialog.
+		DialogMessage dialog = root.AddComponent<DialogMessage>();
+		UIScrollView scroll = Child<UIScrollView>(root, "scroll");
+		scroll.gameObject.AddComponent<UIPanel>().SetRect(0f, 0f, 400f, 300f);
+		SetField(dialog, "m_scroll_view", scroll);
+		dialog.m_text = Child<UICustomLabel>(scroll.gameObject, "text");
+		dialog.m_text_frame = Child<UISprite>(root, "frame");
+		dialog.m_position_node = new GameObject("position").transform;
+		dialog.m_buttons = new GameObject("buttons").transform;
+		dialog.m_buttons.parent = root.transform;
+		dialog.m_window_size = new Vector2(500f, 400f);
+		dialog.m_noYes = new DialogBase.NoYesDialog();
+		dialog.m_noYes.m_button_accept = Child<UIEventListener>(dialog.m_buttons.gameObject, "accept");
+		dialog.m_noYes.m_text_accept = Child<UICustomLabel>(dialog.m_noYes.m_button_accept.gameObject, "label");
+		dialog.m_noYes.m_button_deny = Child<UIEventListener>(dialog.m_buttons.gameObject, "deny");
+		dialog.m_noYes.m_text_deny = Child<UICustomLabel>(dialog.m_noYes.m_button_deny.gameObject, "label");
+		root.SetActive(true);
+		dialog.SetWindow(window);
+
+		// The opener's registration, as DialogMessage.Open does it.
+		List<WindowResponse.Reply> replies = new List<WindowResponse.Reply>();
+		bool opened = false;
+		dialog.SetDelegate(() => opened = true, rep => replies.Add(rep));
+		dialog.SetTexts(DialogBase.Type.NoYes, "Leave the guild?", "Guild", "Yes", "No");
+		dialog.Open();
+		Assert.True(EngineHost.RunUntil(() => opened, 10));
+		Assert.Equal("Guild", window.TitleText);
+		Assert.Empty(replies);
+
+		// The player taps the deny button.
+		UIEventListener deny = dialog.m_noYes.m_button_deny;
+		deny.onClick(deny.gameObject);
+		Assert.True(EngineHost.RunUntil(() => replies.Count > 0, 10));
+		EngineHost.RunFrames(2);
+
+		Assert.Equal(new[] { WindowResponse.Reply.Deny }, replies);
+		Assert.Equal(WindowResponse.Reply.No, replies[0]);
+		Assert.False(window.IsClosing);
+	}
+
+	[Fact]
+	public void DynamicContentShowsTheItemsOfTheScrollPosition()
+	{
+		GameObject view = new GameObject("scroll_view");
+		UIPanel panel = view.AddComponent<UIPanel>();
+		panel.SetRect(0f, 0f, 300f, 250f);
+		UIScrollView scroll = view.AddComponent<UIScrollView>();
+		scroll.movement = UIScrollView.Movement.Vertical;
+		UIDynamicContent list = Child<UIDynamicContent>(view, "list");
+		list.prefab = new GameObject("cell");
+		list.itemHeight = 100f;
+		list.itemsParLine = 2;
+		list.itemLines = 4;
+
+		// item index -> cell it is shown in
+		Dictionary<int, Transform> shown = new Dictionary<int, Transform>();
+		list.Initialize(13, (i, t) => shown.Add(i, t), (i, t) => Assert.True(shown.Remove(i)));
+		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, Sorted(shown.Keys));
+		Assert.Equal(-100f, shown[3].localPosition.y);
+		Assert.True(list.CanScroll());
+
+		// Scrolled 2.5 lines down: lines 2..5, which hold items 4..11.
+		scroll.MoveRelative(new Vector3(0f, 250f, 0f));
+		EngineHost.RunFrames(1);
+		Assert.Equal(new[] { 4, 5, 6, 7, 8, 9, 10, 11 }, Sorted(shown.Keys));
+		Assert.Equal(-500f, shown[10].localPosition.y);
+		Assert.Equal(8, list.GetChildren().Count);
+
+		// The last line (item 12 alone) at the bottom of the 250-high view.
+		list.ScrollToEndLine();
+		Assert.Equal(new[] { 8, 9, 10, 11, 12 }, Sorted(shown.Keys));
+
+		// Fewer items, position kept within the shorter list.
+		list.Reset(4);
+		Assert.Equal(new[] { 0, 1, 2, 3 }, Sorted(shown.Keys));
+		Assert.False(list.CanScroll());
+	}
+
+	static int[] Sorted(IEnumerable<int> keys)
+	{
+		List<int> list = new List<int>(keys);
+		list.Sort();
+		return list.ToArray();
+	}
+}
