@@ -193,7 +193,7 @@ public class HeroListWindowNew : FullWindowBase
 		m_hero_info.Reset(id,false);
 	}
 
-	protected void OnArrowButton(HeroListIcon hero)
+	protected void OnArrowButton(HeroList.HeroListIcon hero)
 	{
 		//選択デリゲートに送る
 		m_hero_list.SelectOpt.OnIconClicked(hero);
@@ -201,7 +201,7 @@ public class HeroListWindowNew : FullWindowBase
 
 		protected void OnLockButton(long user_hero_id)
 		{
-			foreach(HeroListIcon li in m_hero_list.ListingIcons)
+			foreach(HeroList.HeroListIcon li in m_hero_list.ListingIcons)
 			{
 				// Icons with no view are skipped.
 				if(li.UserData.user_hero_id == user_hero_id && li.icon != null)
@@ -254,7 +254,7 @@ public class HeroListWindowNew : FullWindowBase
 			return;
 		}
 
-		HeroListIcon next_icon = m_hero_list.GetFirstHero();
+		HeroList.HeroListIcon next_icon = m_hero_list.GetFirstHero();
 
 		if(!m_hero_info.InfoRoot.gameObject.activeSelf)
 		{
