@@ -12,7 +12,14 @@ public class NetworkContext
 	/// All URLs start empty and are filled in at run time; a request built before that would get
 	/// only a relative path.
 	/// </summary>
-	public static string rootURL = string.Empty;
+	public static string rootURL
+	{
+		// GAME_SERVER_URL, when set, takes the place of the fixed hosts the scenes assign.
+		get { return System.Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? m_rootURL; }
+		set { m_rootURL = value; }
+	}
+
+	static string m_rootURL = string.Empty;
 
 	public static string commonURL = string.Empty;
 
