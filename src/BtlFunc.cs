@@ -3184,7 +3184,7 @@ public class BtlFunc
 		mast_idx = -1;
 		yard_idx = -1;
 		// The mast node always reports mast 0 and yard 0.
-		if (ship_obj_node_idx == (int)BTL_SHIP_OBJECT_NODE.MAST)
+		if (ship_obj_node_idx == (int)BTL_SHIP_OBJ_NODE.MAST_FLAG)
 		{
 			mast_idx = 0;
 			yard_idx = 0;

@@ -17,28 +17,28 @@ public abstract partial class BtlObject : MonoBehaviour
 
 		// The specific resistances are tried in order, and the first one that succeeds ends the
 		// check. BURN is tested here with flame_resist and again below with the stage values.
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.PARALYSIS, m_passive_param.paralysis_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.PARALYSIS], paralysis_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.PARALYSIS, m_passive_param.paralysis_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.PARALYSIS_RESIST], paralysis_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.POISON, m_passive_param.poison_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.POISON], poison_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.POISON, m_passive_param.poison_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.POISON_RESIST], poison_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BURN, m_passive_param.flame_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.FLANE], flane_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BURN, m_passive_param.flame_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.BURN_RESIST], flane_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.PROVOKE, m_passive_param.provoke_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.PROVOKE], provoke_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.PROVOKE, m_passive_param.provoke_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.PROVOKE_RESIST], provoke_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.CHARM, m_passive_param.charm_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.CHARM], charm_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.CHARM, m_passive_param.charm_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.CHARM_RESIST], charm_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.FORCE_PROVOKE, m_passive_param.provoke_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.PROVOKE], provoke_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.FORCE_PROVOKE, m_passive_param.provoke_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.PROVOKE_RESIST], provoke_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.LACERATION, m_passive_param.laceration_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.LACERATION], laceration_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.LACERATION, m_passive_param.laceration_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.LACERATION_RESIST], laceration_eff_id)) {
 			return true;
 		}
-		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BLIND, m_passive_param.blind_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.BLIND], blind_eff_id)) {
+		if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BLIND, m_passive_param.blind_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.BLIND_RESIST], blind_eff_id)) {
 			return true;
 		}
 		// The debuff roll is made from two separate sources, and either success resists. Both are
@@ -50,8 +50,8 @@ public abstract partial class BtlObject : MonoBehaviour
 					resist = true;
 				}
 			}
-			if (m_st_change_rate[(int)STATUS_CHANGE_RATE.DEBUFF] > 0.0f) {
-				if (CheckStatusChangeResistProbability(m_st_change_rate[(int)STATUS_CHANGE_RATE.DEBUFF])) {
+			if (m_st_change_rate[(int)STATUS_CHANGE_TYPE.DEBUFF_RESIST] > 0.0f) {
+				if (CheckStatusChangeResistProbability(m_st_change_rate[(int)STATUS_CHANGE_TYPE.DEBUFF_RESIST])) {
 					resist = true;
 				}
 			}
@@ -63,16 +63,16 @@ public abstract partial class BtlObject : MonoBehaviour
 		// atk_object is dereferenced here with no null check, so any call that gets this far needs
 		// an attacker. The stage-only resistances apply only when the attacker is the stage.
 		if (atk_object.m_obj_type == BTL_OBJ_TYPE.STAGE) {
-			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_PARALYSIS, m_passive_param.stage_paralysis_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.STAGE_PARALYSIS], paralysis_eff_id)) {
+			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_PARALYSIS, m_passive_param.stage_paralysis_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_PARALYSIS_RESIST], paralysis_eff_id)) {
 				return true;
 			}
-			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_POISON, m_passive_param.stage_poison_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.STAGE_POISON], poison_eff_id)) {
+			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_POISON, m_passive_param.stage_poison_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_POISON_RESIST], poison_eff_id)) {
 				return true;
 			}
-			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.AVOID_FLY, m_passive_param.stage_fog_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.STAGE_AVOID_FRAY], avoid_fray_eff_id)) {
+			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.AVOID_FLY, m_passive_param.stage_fog_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_AVOID_FLY_RESIST], avoid_fray_eff_id)) {
 				return true;
 			}
-			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BURN, m_passive_param.stage_flane_resist, m_st_change_rate[(int)STATUS_CHANGE_RATE.STAGE_FLANE], flane_eff_id)) {
+			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BURN, m_passive_param.stage_flane_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_FLAME_RESIST], flane_eff_id)) {
 				return true;
 			}
 		}

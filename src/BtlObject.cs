@@ -230,9 +230,9 @@ public abstract partial class BtlObject : MonoBehaviour
 			m_sprite_stock[i] = new SpriteDispStock();
 		}
 
-		m_st_change_time	= new float[	(int)STATUS_CHANGE.MAX];
-		m_st_change_rate	= new float[	(int)STATUS_CHANGE.MAX];
-		m_st_change_count	= new int[	(int)STATUS_CHANGE.MAX];
+		m_st_change_time	= new float[	(int)STATUS_CHANGE_TYPE.MAX];
+		m_st_change_rate	= new float[	(int)STATUS_CHANGE_TYPE.MAX];
+		m_st_change_count	= new int[	(int)STATUS_CHANGE_TYPE.MAX];
 		m_status_change = new StatusPlayData[BtlDef.STATUS_COUNT_MAX];
 
 		for ( int i = 0; i < BtlDef.STATUS_COUNT_MAX; i++ )
@@ -287,7 +287,7 @@ public abstract partial class BtlObject : MonoBehaviour
 			m_damage_data[i].Init();
 		}
 		
-		for( int i = 0; i < (int)STATUS_CHANGE.MAX; i++ )
+		for( int i = 0; i < (int)STATUS_CHANGE_TYPE.MAX; i++ )
 		{
 			m_st_change_time[i]			= 0.0f;
 			// Rates are multipliers, so 1.0 is neutral. Zero would wipe out any value multiplied
@@ -727,7 +727,7 @@ public abstract partial class BtlObject : MonoBehaviour
 	{
 		// While the invalid-damage status is running, only positive damage is cancelled. Zero or
 		// negative amounts still go through.
-		if ( m_st_change_time[ (int)STATUS_CHANGE.INVALID_DAMAGE_AND_EFFECT ] > 0 )
+		if ( m_st_change_time[ (int)STATUS_CHANGE_TYPE.DAMAGE_INVALID ] > 0 )
 		{
 			return damage > 0 ;
 		}
@@ -763,7 +763,7 @@ public abstract partial class BtlObject : MonoBehaviour
 	/// </summary>
 	public virtual bool IsChangeActiveSkill()
 	{
-		if ( m_st_change_time[ (int)STATUS_CHANGE.ACTIVE_SKILL_CT_DOWN ] > 0 )
+		if ( m_st_change_time[ (int)STATUS_CHANGE_TYPE.ACTIVE_SKILL_CHANGE ] > 0 )
 		{
 			return true;
 		}

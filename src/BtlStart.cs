@@ -253,11 +253,11 @@ public class BtlStart
 		for (int i = 0; i < BtlDef.GA_ROUND_MAX; i++)
 		{
 			pl_name = profile_data.user_name + Localization.Get("BTL_LBL_PIRATES");
-			SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.ENEMY], SortOpponentShips(opponent_data.round_data[i].party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+			SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY], SortOpponentShips(opponent_data.round_data[i].party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 			// The random seed is stored per round and must stay aligned with the sorted round_data
 			// index.
 			GameWork.s_btl_start_data.replay_rand_seed[i] = opponent_data.round_data[i].rand_seed;
-			CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.ENEMY]);
+			CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY]);
 		}
 	}
 
@@ -267,8 +267,8 @@ public class BtlStart
 		// 自分の編成に移動
 		UserDataManager.SetUserShipFromSortieShipData(UserDataManager.DeckList[3][(int)GameWork.s_btl_start_data.round].deck);
 		// プレイヤーデータ更新
-		GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)CONST.BTL_SIDE_INDEX.PLAYER];
-		GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)CONST.BTL_SIDE_INDEX.ENEMY];
+		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.PLAYER];
+		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.ENEMY];
 
 		// 戦闘ＢＧＭ情報、ＢＧ情報
 		SetDefaultBattleBG();
@@ -421,9 +421,9 @@ public class BtlStart
 		for (int i = 0; i < BtlDef.GA_ROUND_MAX; i++)
 		{
 			pl_name = profile_data.user_name + Localization.Get("BTL_LBL_PIRATES");
-			SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.ENEMY], SortOpponentShips(opponent_data.round_data[i].party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+			SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY], SortOpponentShips(opponent_data.round_data[i].party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 			GameWork.s_btl_start_data.replay_rand_seed[i] = opponent_data.round_data[i].rand_seed;
-			CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.ENEMY]);
+			CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.ENEMY]);
 		}
 	}
 
@@ -462,13 +462,13 @@ public class BtlStart
 		string pl_name = atk_user_name + Localization.Get("BTL_LBL_PIRATES");
 		// Replays put the attacker in the player slot at the origin and the defender in the enemy
 		// slot at the PvP start position.
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER], SortOpponentShips(atk_party), pl_name, Vector3.zero, 0, null);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER], SortOpponentShips(atk_party), pl_name, Vector3.zero, 0, null);
 		pl_name = def_user_name + Localization.Get("BTL_LBL_PIRATES");
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], SortOpponentShips(def_party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], SortOpponentShips(def_party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 
 		// 天啓解放
-		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER]);
-		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY]);
+		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER]);
+		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY]);
 
 		// 戦闘ＢＧＭ情報、ＢＧ情報
 		SetDefaultBattleBG();
@@ -500,14 +500,14 @@ public class BtlStart
 		GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
 
 		// プレイヤー情報作成
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER], SortOpponentShips(atk_party),
-				GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER].name, Vector3.zero, 0, null);
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], SortOpponentShips(def_party), 
-				GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY].name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER], SortOpponentShips(atk_party),
+				GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER].name, Vector3.zero, 0, null);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], SortOpponentShips(def_party), 
+				GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY].name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR, null);
 
 		// 天啓解放
-		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER]);
-		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY]);
+		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER]);
+		CheckGrandArenaHero(ref GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY]);
 
 		// 戦闘ＢＧＭ情報、ＢＧ情報
 		SetDefaultBattleBG();
@@ -659,7 +659,7 @@ public class BtlStart
 		// The request type depends on the quest type: expedition, guild chain, raid or raid event,
 		// tower, or a plain quest. Glory quests are recorded in the glory work before the plain
 		// request.
-		if (quest_data.type == (int)QUEST_TYPE.EXPEDITION)	// 遠征
+		if (quest_data.type == GameDef.QUEST_EXPEDITION)	// 遠征
 		{
 			m_Connector.Request(
 				GameStartExpeditionBattleRequest.Create(
@@ -671,7 +671,7 @@ public class BtlStart
 				new System.Action<bool, ServerWebResponse>(CallbackStartExpeditionBattle)
 				, false, true);
 		}
-		else if (quest_data.type == (int)QUEST_TYPE.GUILD_CHAIN)	// ギルド
+		else if (quest_data.type == GameDef.QUEST_GUILD_CHAIN)	// ギルド
 		{
 			m_Connector.Request(
 				GameGuildChainStartQuestBattleRequest.Create(
@@ -687,7 +687,7 @@ public class BtlStart
 		}
 		//---------------------------------
 		// レイド
-		else if (quest_data.type == (int)QUEST_TYPE.RAID_BOSS || quest_data.type == (int)QUEST_TYPE.RAID_EVENT_BOSS)
+		else if (quest_data.type == GameDef.QUEST_RAID || quest_data.type == GameDef.QUEST_RAID_EVNET)
 		{
 			m_Connector.Request(
 				GameStartRaidQuestBattleRequest.Create(
@@ -702,7 +702,7 @@ public class BtlStart
 		}
 		//---------------------------------
 		// 塔の戦闘
-		else if (quest_data.type == (int)QUEST_TYPE.TOWER_CHAIN)
+		else if (quest_data.type == GameDef.QUEST_TOWER)
 		{
 			m_Connector.Request(
 				GameStartTowerQuestBattleRequest.Create(
@@ -718,7 +718,7 @@ public class BtlStart
 		{
 			//==============================
 			// 栄光の手戦闘開始
-			if (quest_data.type == (int)QUEST_TYPE.GLORY_OAVE_CHAIN)
+			if (quest_data.type == GameDef.QUEST_GLORY)
 			{
 				var glory_data = GameWork.GetWork<StaticWorkGlory>();
 				glory_data.SetQuest(quest_data, QuestUtil.GetUserQuestByID(quest_id));
@@ -1082,7 +1082,7 @@ public class BtlStart
 	static public void SetPlayerOrder(out long[] user_ship_id, out long[] user_hero_id, out int[] sortie_index, out int helper_id)
 	{
 		// プレイヤー艦隊パラメータ
-		BtlStartPlayerData player_data = GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER];
+		BtlStartPlayerData player_data = GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER];
 
 		// 助っ人
 		helper_id = player_data.helper_data != null ? player_data.helper_data.user_id : 0;
@@ -1145,7 +1145,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 			}
 
 			// 助っ人ヒーロー設定
@@ -1193,7 +1193,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 			}
 
 			// 助っ人ヒーロー設定
@@ -1240,7 +1240,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 			}
 
 			// 助っ人ヒーロー設定
@@ -1285,7 +1285,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 			}
 
 			// 助っ人ヒーロー設定
@@ -1339,7 +1339,7 @@ public class BtlStart
 
 
 				// 敵船舶リスト作成
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
 			}
 
 			// 助っ人ヒーロー設定
@@ -1422,7 +1422,7 @@ public class BtlStart
 
 		// 相手の作成
 		string name = profile_data.user_name + Localization.Get("BTL_LBL_PIRATES");
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], op_party, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], op_party, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
 
 		// 対戦相手情報作成
 		GameWork.s_btl_start_data.pvp_point_data = pvp_point_data;										// 基本的に最新のポイントのみ
@@ -1544,7 +1544,7 @@ public class BtlStart
 
 
 		string name = profile_data.user_name + Localization.Get("BTL_LBL_PIRATES");
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], op_party, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], op_party, name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
 
 		// 対戦相手情報作成
 		GameWork.s_btl_start_data.pvp_oponent_param = profile_data;
@@ -1627,7 +1627,7 @@ public class BtlStart
 		string name = conquestBattleParam.user_name + Localization.Get("BTL_LBL_PIRATES");
 
 		SetPlayerData(
-			out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY],
+			out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY],
 			enmeyShips,
 			name,
 			BtlDef.PvP_ENEMY_INIT_POS,
@@ -1733,8 +1733,8 @@ public class BtlStart
 			for (int i = 0; i < BtlDef.GA_ROUND_MAX; i++)
 			{
 				var pl_name = UserDataManager.Param.name + Localization.Get("BTL_LBL_PIRATES");
-				SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.PLAYER], UserDataManager.DeckList[3][i], pl_name, Vector3.zero, 0, null);
-				CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.PLAYER]);
+				SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.PLAYER], UserDataManager.DeckList[3][i], pl_name, Vector3.zero, 0, null);
+				CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.PLAYER]);
 			}
 			// Must run after ga_player_data is filled for every round, because it copies the
 			// current round's entries into player_data.
@@ -1772,8 +1772,8 @@ public class BtlStart
 			for (int i = 0; i < BtlDef.GA_ROUND_MAX; i++)
 			{
 				var pl_name = UserDataManager.Param.name + Localization.Get("BTL_LBL_PIRATES");
-				SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.PLAYER], UserDataManager.DeckList[3][i], pl_name, Vector3.zero, 0, null);
-				CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)CONST.BTL_SIDE_INDEX.PLAYER]);
+				SetPlayerData(out GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.PLAYER], UserDataManager.DeckList[3][i], pl_name, Vector3.zero, 0, null);
+				CheckGrandArenaHero(ref GameWork.s_btl_start_data.ga_player_data[i][(int)PLAYER_TYPE.PLAYER]);
 			}
 			SetGrandAreanaNextBattle();
 			GameWork.s_btl_start_data.victory_conditions = null;
@@ -1903,7 +1903,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 
 			}
 
@@ -1980,7 +1980,7 @@ public class BtlStart
 				Vector3 init_pos = new Vector3(res.enemy_pos_x, 0.0f, res.enemy_pos_y);
 				// 船団の名前は敵拠点の名前
 				string name = QuestUtil.GetLastBaseQuest().name_text;
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], res.enemy_ships, name, init_pos, res.enemy_dir);
 			}
 
 			// バトル開始Worldデータ遷移
@@ -2054,11 +2054,11 @@ public class BtlStart
 				//(目4)GvG: 保存データ
 				SortieSelectWindow.SetGvGSaveDataBtl(res.save_data);
 
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], opponent_ships, enemy_name, init_pos, dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], opponent_ships, enemy_name, init_pos, dir);
 			}
 
 			//(目4)GvG: 色ボーナス
-			if (res.bonus_color != (int)CardElement.NONE)
+			if (res.bonus_color != (int)ColorTypeDef.NONE)
 			{
 				GameWork.s_btl_start_data.color_bonus_hero[res.bonus_color] = res.bonus_value;
 			}
@@ -2133,7 +2133,7 @@ public class BtlStart
 
 				SvShipAllData[] opponent_ships = SortOpponentShips(res.enemy_ships);
 
-				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], opponent_ships, enemy_name, init_pos, dir);
+				SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], opponent_ships, enemy_name, init_pos, dir);
 			}
 
 			// バトル開始Worldデータ遷移
@@ -2202,7 +2202,7 @@ public class BtlStart
 		GameWork.s_btl_start_data.save_enemy_hero.Clear();
 
 		//(目4)GvG: 色ボーナス
-		if (bonus_color != (int)CardElement.NONE)
+		if (bonus_color != (int)ColorTypeDef.NONE)
 		{
 			GameWork.s_btl_start_data.color_bonus_hero[bonus_color] = bonus_value;
 		}
@@ -2232,9 +2232,9 @@ public class BtlStart
 
 		// プレイヤー情報作成
 		string pl_name = atk_user_name + Localization.Get("BTL_LBL_PIRATES");
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.PLAYER], SortOpponentShips(atk_party), pl_name, Vector3.zero, 0);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER], SortOpponentShips(atk_party), pl_name, Vector3.zero, 0);
 		pl_name = def_user_name + Localization.Get("BTL_LBL_PIRATES");
-		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)CONST.BTL_SIDE_INDEX.ENEMY], SortOpponentShips(def_party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
+		SetPlayerData(out GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY], SortOpponentShips(def_party), pl_name, BtlDef.PvP_ENEMY_INIT_POS, BtlDef.PvP_ENEMY_INIT_DIR);
 
 		StartBattle(false);
 

@@ -1647,7 +1647,7 @@ public class BtlTargetSearch
 		string tgt_str = BtlFunc.GetFlyTgtTypeString( fly_data.tgt_type );
 
 		// ターゲット特別処理
-		if ( fly_data.tgt_type == AtkFlyDataTgt.TGT_OBJECT ) {
+		if ( fly_data.tgt_type == FLY_TGT_TYPE.TARGET ) {
 			// 特別処理
 			if ( tgt_object != null ) {
 				// range探索用にoutを入れておく

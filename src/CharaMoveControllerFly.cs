@@ -219,9 +219,9 @@ public class CharaMoveControllerFly : CharaMoveController {
 
 		// The skill adds its own rate to the offset only while its change time is exactly 1.0;
 		// with ocean set to 1 the ocean height is added once more, and with 0 it is not.
-		if ( m_owner.m_st_change_time[ (int)SkillDef.kind.FLY_OCEAN_PERPETUAL ] == 1.0f ) {
+		if ( m_owner.m_st_change_time[ (int)STATUS_CHANGE_TYPE.FLY_HEIGHT_DOWN ] == 1.0f ) {
 			float base_height       = BtlMain.GetBtlMain().GetOceanHeight();
-			offset_y                = offset_y + m_owner.m_st_change_rate[ (int)SkillDef.kind.FLY_OCEAN_PERPETUAL ] + ocean * base_height;
+			offset_y                = offset_y + m_owner.m_st_change_rate[ (int)STATUS_CHANGE_TYPE.FLY_HEIGHT_DOWN ] + ocean * base_height;
 		}
 
 		return offset_y;

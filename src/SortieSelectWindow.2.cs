@@ -24,12 +24,12 @@ public partial class SortieSelectWindow : WindowContentBase
 		m_hero_filter.Init ();
 
 		
-		for(int i = (int)ElementType.SEA; i <= (int)ElementType.FAIRY; ++i)
+		for(int i = (int)FilterCategoryColor.RED; i <= (int)FilterCategoryColor.MSHIP; ++i)
 		{
 			m_hero_filter.m_filter_color[i].set_enable(true);
 		}
 		
-		for(int i = (int)HeroData.JOB.CO; i <= (int)HeroData.JOB.HERO; ++i)
+		for(int i = (int)SortieFilterHero.FilterCategoryHeroType.SWORD; i <= (int)SortieFilterHero.FilterCategoryHeroType.FIST; ++i)
 		{
 			m_hero_filter.m_filter_type[i].set_enable(true);
 		}

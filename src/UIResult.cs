@@ -855,7 +855,7 @@ public class UIResult : MonoBehaviour
             {
                 // The tower damage score is the percent of mother ship HP lost, clamped at 0. For
                 // example, an HP ratio of 0.35 gives (1-0.35)*100 = 65.
-                int score_damage = Mathf.Max(0, (int)((1.0f - m_game_param.m_ship_hps[(int)BattlePlayerData.ShipColumn.MOTHER].GetRatio()) * 100));
+                int score_damage = Mathf.Max(0, (int)((1.0f - m_game_param.m_ship_hps[(int)PLAYER_TYPE.PLAYER].GetRatio()) * 100));
                 float score_time = Mathf.Max(0, m_game_param.m_time_limit - m_game_param.m_timer);
                 EndTowerQuestBattle(quest_battle_id,
                     (is_win ? 1 : 0),
