@@ -1081,9 +1081,9 @@ public class BtlFunc
 	// HP ゲージ種類
 	public static BTL_SPRITE GetHPGaugeType(int pl_idx, bool is_leader)
     {
-		if ( is_leader) return pl_idx == 0 ? BTL_SPRITE.HP_GAUGE_11 : BTL_SPRITE.HP_GAUGE_12;
+		if ( is_leader) return pl_idx == 0 ? BTL_SPRITE.HP_BAR_LEADER_ATTACK : BTL_SPRITE.HP_BAR_LEADER_DEFENSE;
   
-        return pl_idx == 0 ? BTL_SPRITE.HP_GAUGE_01 : BTL_SPRITE.HP_GAUGE_02;
+        return pl_idx == 0 ? BTL_SPRITE.HP_BAR_ATTACK : BTL_SPRITE.HP_BAR_DEFENSE;
 	}
 
     /// <summary>
