@@ -84,6 +84,28 @@ public class ShipMotionController:MonoBehaviour
     
     public virtual void PlayMotion( string motion_name, bool cross_fade = true )
     {
+        // 派生クラスのモーション設定があればそれで再生する
+        MotionControllData[] handle_datas = GetMotionHandleData();
+        if( handle_datas != null ){
+            foreach( MotionControllData data in handle_datas ){
+                if( data.animation_key == motion_name ){
+                    ChangeMotion( motion_name, cross_fade );
+                    if( ShipAnimation.GetClip( motion_name ) != null ){
+                        ShipAnimation[motion_name].wrapMode = data.animation_loop ? WrapMode.Loop : WrapMode.Once;
+                    }
+                    if( data.end_ret_idle ){
+                        // 戻るモーションを最初から再生させる
+                        if( data.replanish_ret_animation && ShipAnimation.GetClip( data.ret_animation_key ) != null ){
+                            ShipAnimation.Rewind( data.ret_animation_key );
+                        }
+                        SetNextMotion( data.ret_animation_key, true );
+                    }
+                    break;
+                }
+            }
+            return;
+        }
+
         if( m_motion_data == null ){
             return;
         }
@@ -155,6 +177,12 @@ public class ShipMotionController:MonoBehaviour
         }
 
         return false;
+    }
+
+    // 名前で再生するモーションの設定(null:モーションデータの設定を使う)
+    protected virtual MotionControllData[] GetMotionHandleData()
+    {
+        return null;
     }
 
     //---------------------------------------
