@@ -177,7 +177,7 @@ public class RaidUI : MonoBehaviour
             m_many_boss_msg.SetActive(is_many);
         }
 
-        bool is_event = RaidWork.Data.IsEvent == (int)RAID_IS_EVENT.ON;
+        bool is_event = RaidWork.Data.IsEvent == 1;
         m_raid_ranking_info.SetActive(is_event);
 
         if (m_raid_hint_event_button != null && m_raid_hint_event_button.isActiveAndEnabled)
@@ -262,7 +262,7 @@ public class RaidUI : MonoBehaviour
 
         if (UserDataManager.Items.ContainsKey(item_type))
         {
-            Dictionary<int, UserItemData> item = UserDataManager.Items[item_type];
+            Dictionary<int, SvItemData> item = UserDataManager.Items[item_type];
             if (item.ContainsKey(item_id))
             {
                 return item[item_id].num;

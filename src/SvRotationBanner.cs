@@ -1,5 +1,4 @@
 using System;
-using LitJson;
 using UnityEngine;
 
 /// <summary>
@@ -34,4 +33,10 @@ public class SvRotationBanner
     public int extra_id; //取得するためのID
 
     public int platform; //プラットフォーム（1：全プラットフォーム、2: iOSのみ、3: Androidのみ）
+}
+
+// SvRotationBanner.platform
+public enum BANNER_LINK_PLATFORM
+{
+    PLATFORM_NATIVE = 1, // 全プラットフォーム
 }
