@@ -351,9 +351,9 @@ public class GuildUI_Top : GuildUIContentBase
     /// </summary>
     private bool IsInSessionGvG()
     {
-        if(Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.PREPARATION ||
-            Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.ENTRY ||
-             Guild.GvGPhase == (int)GuildDefine.GuildGvGPhase.BATTLE)
+        if(Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.PREPARATION ||
+            Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.ENTRY ||
+             Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.BATTLE)
         {
             return true;
         }
@@ -362,7 +362,7 @@ public class GuildUI_Top : GuildUIContentBase
     }
     private bool CanParticipateGvG()
     {
-        if(Guild.MyGuildMemberData.is_gvg_rookie == (int)GuildDefine.GuildGvGRooki.ROLE_ROOKIE)
+        if(Guild.MyGuildMemberData.is_gvg_rookie == (int)GuildDef.GuildGvGRooki.ROLE_ROOKIE)
         {
             return false;
         }
@@ -417,7 +417,7 @@ public class GuildUI_Top : GuildUIContentBase
 
         foreach( SvCampaignData campaign_data in UserDataManager.Campaign )
         {
-            if( campaign_data.is_guild_cmd == (int)CampaignData.GuildCmdFlag.Guild )
+            if( campaign_data.is_guild_cmd == IS_GUILD_CMD_CAMPAIGN.ON )
             {
                 // Remaining time; campaigns already ended (zero or less) are skipped, so expired
                 // ones never show.

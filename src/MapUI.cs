@@ -123,14 +123,14 @@ public class MapUI : MonoBehaviour
 	{
 		var window = MapEventAreaSelectWindow.Open();
 		// The event info is shown only when the event area is opened or has been announced.
-		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(AreaType.EVENT));
+		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}
 
 	public MapEventAreaSelectWindow ForceOpenQuestButton()
 	{
 		var window = MapEventAreaSelectWindow.Open();
-		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(AreaType.EVENT));
+		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}
 	// ~Ver.3.0.0 MapUIRoot_2用
@@ -211,7 +211,7 @@ public class MapUI : MonoBehaviour
 			if ( UserDataManager.Expedition.available_reset_num == 0 )
 			{
 				m_obj_expedition_reset_button.GetComponent<UIButton>().isEnabled = false;
-				if ( EventUtil.IsEventOnSessionAfter(EventType.EXPEDITION, (long)span.TotalMilliseconds) )
+				if ( EventUtil.IsEventOnSessionAfter(GameDef.EVENT_TYPE_EXPEDITION, (long)span.TotalMilliseconds) )
 				{
 					m_expedition_next_reset_date.gameObject.SetActive(true);
 					m_expedition_next_reset_date.text = Localization.Get("MAP_UI_EXPEDITION_RESET_DATE") + nextResetDate.ToString("M/d h:mm");

@@ -104,7 +104,7 @@ public class UIResult : MonoBehaviour
         {
             StartCoroutine(StartGvGBattle());
         }
-        else if (QuestUtil.GetLastBaseQuest().type == QuestData.Type.RAID || QuestUtil.GetLastBaseQuest().type == QuestData.Type.RAID_EVENT)
+        else if (QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_RAID || QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_RAID_EVNET)
         {
             StartCoroutine(StartRaid());
         }
@@ -757,11 +757,11 @@ public class UIResult : MonoBehaviour
             {
                 switch (quest_data.type)
                 {
-                    case QuestData.Type.RAID:
-                    case QuestData.Type.RAID_EVENT:
+                    case GameDef.QUEST_RAID:
+                    case GameDef.QUEST_RAID_EVNET:
                         is_raid = true;
                         break;
-                    case QuestData.Type.TOWER:
+                    case GameDef.QUEST_TOWER:
                         is_tower = true;
                         break;
                 }
@@ -855,7 +855,7 @@ public class UIResult : MonoBehaviour
             {
                 // The tower damage score is the percent of mother ship HP lost, clamped at 0. For
                 // example, an HP ratio of 0.35 gives (1-0.35)*100 = 65.
-                int score_damage = Mathf.Max(0, (int)((1.0f - m_game_param.m_ship_hps[(int)BattlePlayerData.ShipColumn.MOTHER].GetRatio()) * 100));
+                int score_damage = Mathf.Max(0, (int)((1.0f - m_game_param.m_ship_hps[(int)PLAYER_TYPE.PLAYER].GetRatio()) * 100));
                 float score_time = Mathf.Max(0, m_game_param.m_time_limit - m_game_param.m_timer);
                 EndTowerQuestBattle(quest_battle_id,
                     (is_win ? 1 : 0),
@@ -905,7 +905,7 @@ public class UIResult : MonoBehaviour
     {
         // The expedition check uses the last quest id's base data. That is separate from the
         // RAID/TOWER split made by the caller.
-        if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == QuestData.Type.EXPEDITION)
+        if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == GameDef.QUEST_EXPEDITION)
         {
             // A give-up counts only when the battle was also lost. A given-up loss skips saving
             // ship and hero state but still sends the previously saved state.
@@ -1118,7 +1118,7 @@ public class UIResult : MonoBehaviour
             if (mother_suvive)
             {
                 ClShipData src_ship = DataTableManager.GetData<ClShipData>(ship.m_ship_id);
-                if (all_hp == 0 && src_ship.ship_type == ShipData.ShipType.MOTHER)
+                if (all_hp == 0 && src_ship.ship_type == BTL_SHIP_TYPE.MOTHER)
                 {
                     // If every facility of a mother ship is at 0 HP, the first basic facility is
                     // saved with 1 HP, so a ship that must survive is never stored as fully
