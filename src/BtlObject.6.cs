@@ -866,7 +866,7 @@ public abstract partial class BtlObject : MonoBehaviour
     /// <param name="motion_timer"></param>
     /// <param name="is_tgt_object_only"></param>
     /// <returns></returns>
-    public bool CalcAttackHit(BtlObject tgt_object, AttackData attack_data, int attack_uniq, float motion_timer, bool is_tgt_object_only = false)
+    public bool CalcAttackHit(BtlObject tgt_object, AttackData attack_data, int attack_uniq, float motion_timer = 1.0f, bool is_tgt_object_only = false)
     {
         bool is_hit = false;
         if (attack_data == null)

@@ -192,7 +192,7 @@ public abstract partial class BtlObject : MonoBehaviour
 		BTL_OBJ_TYPE obj_type,
 		int pl_idx,
 		int ship_idx,
-		int idx )
+		int idx = 0 )
 	{
 		m_my_player			= my_player;
 		m_en_player			= en_player;
@@ -443,7 +443,7 @@ public abstract partial class BtlObject : MonoBehaviour
 	/// <summary>
 	/// エフェクトを再生する。再設定する場合は現在再生中のエフェクトを停止する
 	/// </summary>
-	public int SetEffectPlay( int _eff_play, float rot_y, float rot_z, bool no_time_stop, bool is_st_change = false, float st_play_time=-1.0f, bool is_active_skill=false )
+	public int SetEffectPlay( int _eff_play, float rot_y = 0f, float rot_z = 0f, bool no_time_stop = false, bool is_st_change = false, float st_play_time=-1.0f, bool is_active_skill=false )
 	{
 		EffectPlayData eff_data	= DataTableManager.GetData<EffectPlayData>( _eff_play );
 

@@ -97,7 +97,8 @@ public class DefenceSelect : MonoBehaviour
             m_ship_pool, //艦船データ
             m_selected, //配備中の艦船
             m_max,
-            OnClose);
+            OnClose,
+            true);
     }
 
     private void OnClose(WindowResponse.Reply rep)

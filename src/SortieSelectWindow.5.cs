@@ -706,7 +706,7 @@ public partial class SortieSelectWindow : WindowContentBase {
     /// Only a change from the current side does anything; asking for the side already shown only
     /// refreshes the background and arrows.
     /// </summary>
-    public void ChangeSortieShipsScroll(int tgt_value) {
+    public void ChangeSortieShipsScroll(int tgt_value = 1) {
         if (m_current_sortie == 0 && tgt_value == 1) {
             m_sortie_scroll.value = 1.0f;
             m_current_sortie = 1;

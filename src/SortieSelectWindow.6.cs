@@ -442,7 +442,7 @@ public partial class SortieSelectWindow : WindowContentBase
         m_hero_content.Reset(m_hero_filter.ScreeningHeroNum(m_hero_pool));
     }
 
-    private void UpdateSelectedIcon(bool immediate)
+    private void UpdateSelectedIcon(bool immediate = false)
     {
         UpdateSelectedIcon(m_selected_back, m_player_back, m_player_back_null_pos, immediate);
         UpdateSelectedIcon(m_selected_center, m_player_center, m_player_center_null_pos, immediate);

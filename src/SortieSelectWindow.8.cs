@@ -356,11 +356,11 @@ public partial class SortieSelectWindow : WindowContentBase
 			selectedList.Add(item4);
 			if (m_is_editable)
 			{
-				m_selected_object_list.Add(CreateIcon(item4, is_select: false, OnClickSelectedIcon, OnClickSelectedHeroIcon, OnPressSelectedIcon, OnPressSelectedHeroIcon));
+				m_selected_object_list.Add(CreateIcon(item4, false, OnClickSelectedIcon, OnClickSelectedHeroIcon, OnPressSelectedIcon, OnPressSelectedHeroIcon));
 			}
 			else
 			{
-				m_selected_object_list.Add(CreateIcon(item4, is_select: false, null, null, null, null));
+				m_selected_object_list.Add(CreateIcon(item4, false, null, null, null, null));
 			}
 		}
 		// The front and centre lines are renumbered and reordered through the slot table, using
@@ -368,7 +368,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		SortSelectedShips(m_selected_front, 300);
 		SortSelectedShips(m_selected_center, 200);
 		m_selected_back.Sort((SvShipAllData a, SvShipAllData b) => a.sortie_index - b.sortie_index);
-		UpdateSelectedIcon(is_force_reset: true);
+		UpdateSelectedIcon(true);
 		List<SvShipAllData> selectedAllShips = GetSelectedAllShips();
 		SetSelectedCursor((selectedAllShips.Count > 0) ? selectedAllShips[0] : null);
 		UpdatePoolShipIcon();
