@@ -14,6 +14,12 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract Vector3[] GetSides(Transform relativeTo);
 
+	/// <summary>The nearest UIRect above this one.</summary>
+	public UIRect parent
+	{
+		get { Transform p = cachedTransform.parent; return p != null ? NGUITools.FindInParents<UIRect>(p) : null; }
+	}
+
 	public virtual void ParentHasChanged() { }
 
 	// ----
@@ -46,10 +52,9 @@ public class UIWidget : UIRect
 	public virtual int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public int width { get { return mWidth; } set { mWidth = Mathf.Max(value, minWidth); } }
-	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, minHeight); } }
+	public int height { get { return mHeight; } set { mHeight = Mathf.Max(value, 2); } }
 
-	public virtual int minWidth { get { return 2; } }
-	public virtual int minHeight { get { return 2; } }
+	public int minWidth { get { return 2; } }
 
 	public virtual Pivot pivot { get { return mPivot; } set { mPivot = value; } }
 
@@ -71,7 +76,7 @@ public class UIWidget : UIRect
 	}
 
 	/// <summary>Offset of the pivot inside the rectangle: (0,1) is top-left, (1,0) is bottom-right.</summary>
-	public Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
+	protected Vector2 pivotOffset { get { return NGUIMath.GetPivotOffset(pivot); } }
 
 	/// <summary>Bottom-left, top-left, top-right, bottom-right, in the widget's own space.</summary>
 	public virtual Vector3[] localCorners
@@ -120,6 +125,16 @@ public class UIWidget : UIRect
 		Bounds b = new Bounds(c[0], Vector3.zero);
 		for (int i = 1; i < 4; ++i) b.Encapsulate(c[i]);
 		return b;
+	}
+
+	/// <summary>Fits the BoxCollider of the widget's object (if any) to the widget.</summary>
+	public void ResizeCollider()
+	{
+		BoxCollider box = GetComponent<BoxCollider>();
+		if (box == null) return;
+		Bounds b = CalculateBounds();
+		box.center = b.center;
+		box.size = new Vector3(b.size.x, b.size.y, 0f);
 	}
 
 	public void SetDimensions(int w, int h)
