@@ -914,7 +914,7 @@ public class BtlTargetSearch
 		main_tgt_obj = hit_get_data.tgt_object;
 
 		// 自分自身が対象の場合はそのまま処理
-		if ( hit_get_data.hit_data.hit_target == HIT_TGT.SELF ) {
+		if ( hit_get_data.hit_data.hit_target == HIT_TGT.MYSELF ) {
 			main_tgt_obj = hit_get_data.my_object;
 
 			// A SELF hit skips all filters and range checks; the attacker is the only entry.
@@ -1647,7 +1647,7 @@ public class BtlTargetSearch
 		string tgt_str = BtlFunc.GetFlyTgtTypeString( fly_data.tgt_type );
 
 		// ターゲット特別処理
-		if ( fly_data.tgt_type == AtkFlyDataTgt.TGT_OBJECT ) {
+		if ( fly_data.tgt_type == FLY_TGT_TYPE.TARGET ) {
 			// 特別処理
 			if ( tgt_object != null ) {
 				// range探索用にoutを入れておく
