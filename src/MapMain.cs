@@ -1,5 +1,4 @@
 using UnityEngine;
-using Development;
 using System.Collections.Generic;
 using System.Collections;
 using System;
@@ -332,7 +331,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
             // ボタンが見えるようにする
             if (quest.cultivate_map_id != 0)
             {
-                SvClMapData cl_map = BaseDataManager.GetMapData(quest.cultivate_map_id);
+                SvMapData cl_map = BaseDataManager.GetMapData(quest.cultivate_map_id);
                 int base_area      = cl_map.base_area;          // 基底エリア名
 
                 // 裏マップでここを通る場合があるので、一応対処
@@ -366,7 +365,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
         SvQuestData quest = QuestUtil.GetLastBaseQuest();
 
         // 転職バトルの場合は戦うキャラではなく、過去のキャラがドラマに表示されるように
-        if (quest.type == (int)QuestType.MAGIC)
+        if (quest.type == GameDef.QUEST_VORTEX)
         {
             var q = BaseDataManager.GetHeroPersonalDataFromQuestID(quest.id);
             

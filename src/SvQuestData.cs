@@ -1,6 +1,4 @@
 using System;
-using LitJson;
-using CommonCalc;
 using UnityEngine;
 
 /// <summary>
@@ -93,4 +91,13 @@ public class SvQuestData
 	/// Stays null unless the row supplies text, so callers must handle null.
 	/// </summary>
 	public string unlock_condition_text = null;
+}
+
+// SvQuestData.can_continue
+public class MstQuestStructure
+{
+	public enum CANCONTINUE
+	{
+		DISABLE = 0,
+	}
 }
