@@ -54,7 +54,7 @@ public static class NGUITools
 		}
 		UIWidget w = go.GetComponent<UIWidget>();
 		if (w != null) { w.ResizeCollider(); return box; }
-		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform, go.transform);
+		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform);
 		box.center = b.center;
 		box.size = new Vector3(b.size.x, b.size.y, 0f);
 		return box;
@@ -116,6 +116,12 @@ public static class NGUIMath
 		if (pv == UIWidget.Pivot.Left || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Right) v.y = 0.5f;
 		else if (pv == UIWidget.Pivot.TopLeft || pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.TopRight) v.y = 1f;
 		return v;
+	}
+
+	/// <summary>Bounds of the widgets under trans, in its own space.</summary>
+	public static Bounds CalculateRelativeWidgetBounds(Transform trans)
+	{
+		return CalculateRelativeWidgetBounds(trans, trans);
 	}
 
 	/// <summary>Bounds of the active widgets under content, in relativeTo's space (empty at the origin when there are none).</summary>

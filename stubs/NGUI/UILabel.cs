@@ -7,6 +7,8 @@ public class UILabel : UIWidget
 	public enum Effect { None, Shadow, Outline }
 	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
 
+	public delegate void OnChange();
+
 	string mText = string.Empty;
 	int mFontSize = 16;
 
@@ -17,14 +19,19 @@ public class UILabel : UIWidget
 	public Overflow overflowMethod = Overflow.ShrinkContent;
 	public NGUIText.Alignment alignment = NGUIText.Alignment.Automatic;
 	public int maxLineCount = 0;
+	/// <summary>Told after the text has changed (and the label has taken its new size).</summary>
+	public OnChange onChange;
 
 	public string text
 	{
 		get { return mText; }
 		set
 		{
-			mText = value ?? string.Empty;
-			if (overflowMethod == Overflow.ResizeFreely) FitToText();
+			value = value ?? string.Empty;
+			if (mText == value) return;
+			mText = value;
+			if (overflowMethod == Overflow.ResizeFreely || overflowMethod == Overflow.ResizeHeight) FitToText();
+			if (onChange != null) onChange();
 		}
 	}
 
@@ -65,11 +72,11 @@ public class UILabel : UIWidget
 		base.MakePixelPerfect();
 	}
 
-	/// <summary>Takes the printed size of the text as the label's size.</summary>
+	/// <summary>Takes the printed height of the text as the label's height, and the width too for ResizeFreely.</summary>
 	void FitToText()
 	{
 		Vector2 size = printedSize;
-		width = Mathf.RoundToInt(size.x);
+		if (overflowMethod == Overflow.ResizeFreely) width = Mathf.RoundToInt(size.x);
 		height = Mathf.RoundToInt(size.y);
 	}
 }

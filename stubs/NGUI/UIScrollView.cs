@@ -115,7 +115,7 @@ public class UITable : MonoBehaviour
 		float[] rowHeight = new float[(list.Count + cols - 1) / cols];
 		for (int i = 0; i < list.Count; ++i)
 		{
-			bounds[i] = NGUIMath.CalculateRelativeWidgetBounds(list[i], list[i]);
+			bounds[i] = NGUIMath.CalculateRelativeWidgetBounds(list[i]);
 			colWidth[i % cols] = Mathf.Max(colWidth[i % cols], bounds[i].size.x);
 			rowHeight[i / cols] = Mathf.Max(rowHeight[i / cols], bounds[i].size.y);
 		}
@@ -164,7 +164,7 @@ public class UIScrollView : MonoBehaviour
 	public bool isDragging { get { return false; } }
 
 	/// <summary>Bounds of the content widgets in the panel's space.</summary>
-	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform, transform); } }
+	public Bounds bounds { get { return NGUIMath.CalculateRelativeWidgetBounds(transform); } }
 
 	bool canMoveHorizontally { get { return movement != Movement.Vertical; } }
 	bool canMoveVertically { get { return movement != Movement.Horizontal; } }
