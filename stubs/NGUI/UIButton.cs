@@ -57,8 +57,6 @@ public class UIButtonColor : MonoBehaviour
 
 public class UIButton : UIButtonColor
 {
-	public static UIButton current;
-
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public string disabledSprite;
 
@@ -85,7 +83,7 @@ public class UIButton : UIButtonColor
 
 	public string normalSprite
 	{
-		get { Init(); return mNormalSprite; }
+		get { return mNormalSprite; }
 		set
 		{
 			Init();
@@ -114,12 +112,9 @@ public class UIButton : UIButtonColor
 		if (sp != null && !string.IsNullOrEmpty(name)) sp.spriteName = name;
 	}
 
-	protected virtual void OnClick()
+	void OnClick()
 	{
-		if (current != null || !isEnabled) return;
-		current = this;
-		EventDelegate.Execute(onClick);
-		current = null;
+		if (isEnabled) EventDelegate.Execute(onClick);
 	}
 }
 

@@ -10,8 +10,6 @@ public abstract class UITweener : MonoBehaviour
 	public enum Method { Linear, EaseOut, EaseInOut }
 	public enum Style { Once, Loop, PingPong }
 
-	public static UITweener current;
-
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
 	/// <summary>Applied on top of method; none leaves the factor as it is.</summary>
@@ -86,10 +84,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor, true);
 			enabled = false;
-			UITweener before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		}
 		else Sample(mFactor, false);
 	}
