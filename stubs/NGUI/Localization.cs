@@ -1,5 +1,6 @@
 // Stands in for the NGUI toolkit: Localization, the key -> text table read from a CSV
-// ("KEY,<language>,<language>..." header, one key a row, quoted fields may hold commas, "" and line breaks).
+// ("KEY,<language>,<language>..." header, one key a row, quoted fields may hold commas, "" and line breaks;
+// the two characters \n in a field stand for a line break).
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -38,7 +39,7 @@ public static class Localization
 			string[] row = rows[r];
 			if (row.Length < 2 || string.IsNullOrEmpty(row[0])) continue;
 			string[] vals = new string[mLanguages.Length];
-			for (int i = 0; i < vals.Length; ++i) vals[i] = (i + 1 < row.Length) ? row[i + 1] : string.Empty;
+			for (int i = 0; i < vals.Length; ++i) vals[i] = (i + 1 < row.Length) ? row[i + 1].Replace("\\n", "\n") : string.Empty;
 			mDictionary[row[0]] = vals;
 		}
 		SelectLanguage();
