@@ -98,10 +98,13 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 		public static bool GetButtonDown(string buttonName) { return false; }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static Touch GetTouch(int index) { throw new IndexOutOfRangeException("Index out of bounds."); }
 	}
+
+	public enum KeyCode { Escape = 27 }
 
 	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
 

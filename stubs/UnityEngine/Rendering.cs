@@ -182,6 +182,11 @@ namespace UnityEngine
 			var r = pixelRect;
 			return new Vector3((s.x - r.x) / r.width, (s.y - r.y) / r.height, s.z);
 		}
+		public Vector3 ScreenToViewportPoint(Vector3 position)
+		{
+			var r = pixelRect;
+			return new Vector3((position.x - r.x) / r.width, (position.y - r.y) / r.height, position.z);
+		}
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			var near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -205,7 +210,13 @@ namespace UnityEngine
 			public MinMaxCurve y { get; set; }
 			public MinMaxCurve z { get; set; }
 		}
+		public struct MainModule
+		{
+			public float duration { get; set; }
+			public bool loop { get; set; }
+		}
 		bool m_playing, m_paused;
+		float m_playStart;
 		public bool playOnAwake { get; set; } = true;
 		public bool enableEmission { get; set; } = true;
 		public ParticleSystemSimulationSpace simulationSpace { get; set; }
@@ -213,8 +224,17 @@ namespace UnityEngine
 		public bool isPlaying { get { return m_playing; } }
 		public bool isPaused { get { return m_paused; } }
 		public int particleCount { get { return 0; } }
+		public float playbackSpeed { get; set; } = 1f;
+		public MainModule main { get; set; } = new MainModule { duration = 5f, loop = true };
+		// Alive while playing, until its duration has passed unless it loops.
+		public bool IsAlive(bool withChildren)
+		{
+			if (m_playing && (main.loop || Time.time - m_playStart < main.duration)) return true;
+			if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this && p.IsAlive(false)) return true;
+			return false;
+		}
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { m_playing = true; m_paused = false; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
+		public void Play(bool withChildren) { m_playing = true; m_paused = false; m_playStart = Time.time; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { m_playing = m_paused = false; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Stop(false); }
 		public void Pause() { m_paused = true; }
