@@ -7,12 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class AndroidJavaException : Exception
-	{
-		public AndroidJavaException(string message) : base(message) { }
-	}
-
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly Type m_class;
 		internal readonly object m_target;
@@ -33,10 +28,9 @@ namespace UnityEngine
 		{
 			var f = m_class.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
 			var p = f == null ? m_class.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static) : null;
-			if (f == null && p == null) throw new AndroidJavaException("java.lang.NoSuchFieldError: " + fieldName);
+			if (f == null && p == null) throw new Exception("java.lang.NoSuchFieldError: " + fieldName);
 			return Wrap<FieldType>(f != null ? f.GetValue(null) : p.GetValue(null));
 		}
-		public void Dispose() { }
 
 		static Type FindClass(string className)
 		{
@@ -46,7 +40,7 @@ namespace UnityEngine
 				var t = asm.GetType("AndroidJava." + simple, false);
 				if (t != null) return t;
 			}
-			throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className);
+			throw new Exception("java.lang.ClassNotFoundException: " + className);
 		}
 
 		object Invoke(object target, string name, object[] args)
@@ -55,7 +49,7 @@ namespace UnityEngine
 			foreach (var m in m_class.GetMethods(flags))
 				if (m.Name == name && m.GetParameters().Length == args.Length)
 					return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, Unwrap(args), null);
-			throw new AndroidJavaException("java.lang.NoSuchMethodError: " + name);
+			throw new Exception("java.lang.NoSuchMethodError: " + name);
 		}
 
 		static object[] Unwrap(object[] args)

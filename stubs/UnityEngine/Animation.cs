@@ -6,9 +6,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum AnimationCullingType { AlwaysAnimate = 0, BasedOnRenderers = 1 }
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 4 }
-	public enum AnimationBlendMode { Blend = 0, Additive = 1 }
+	public enum AnimationCullingType { AlwaysAnimate = 0 }
+	public enum QueueMode { CompleteOthers = 0 }
+	public enum AnimationBlendMode { Blend = 0 }
 
 	public class AnimationClip : Object
 	{
@@ -16,7 +16,6 @@ namespace UnityEngine
 		public float length { get; set; }
 		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
-		public AnimationEvent[] events { get { return m_events.ToArray(); } }
 		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
 	}
 
@@ -33,7 +32,7 @@ namespace UnityEngine
 		internal bool m_enabled;
 		public static implicit operator bool(AnimationState s) { return (object)s != null; }
 		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; wrapMode = clip.wrapMode; }
-		public AnimationClip clip { get; private set; }
+		internal AnimationClip clip { get; private set; }
 		public string name { get; set; }
 		public float weight { get; set; }
 		public int layer { get; set; }
@@ -97,7 +96,6 @@ namespace UnityEngine
 		{
 			var s = Find(animation);
 			if (s == null) return null;
-			if (queue == QueueMode.PlayNow) { Play(animation); return s; }
 			float wait = 0f;
 			foreach (var o in m_states)
 				if (o != s && o.enabled) wait = Math.Max(wait, o.wrapMode == WrapMode.Default || o.wrapMode == WrapMode.Once ? (o.length - o.time) / Math.Max(Math.Abs(o.speed), 1e-6f) : float.PositiveInfinity);

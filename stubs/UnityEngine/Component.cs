@@ -2,7 +2,6 @@
 // (messages, coroutines and Invoke are run by EngineHost).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,14 +13,11 @@ namespace UnityEngine
 		public Transform transform { get { return m_gameObject?.transform; } }
 		public override string name { get { return m_gameObject != null ? m_gameObject.name : base.name; } set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-		public bool CompareTag(string tag) { return m_gameObject.tag == tag; }
 
 		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_gameObject.GetComponent(type); }
 		public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public void GetComponents<T>(List<T> results) { m_gameObject.GetComponents(results); }
 		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
 		public Component GetComponentInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentInChildren(type, includeInactive); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
@@ -30,26 +26,11 @@ namespace UnityEngine
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { m_gameObject.GetComponentsInChildren(includeInactive, results); }
-		public Component GetComponentInParent(Type type) { return m_gameObject.GetComponentInParent(type); }
-		public T GetComponentInParent<T>() { return m_gameObject.GetComponentInParent<T>(); }
-		public Component[] GetComponentsInParent(Type type) { return m_gameObject.GetComponentsInParent(type); }
-		public Component[] GetComponentsInParent(Type type, bool includeInactive) { return m_gameObject.GetComponentsInParent(type, includeInactive); }
-		public T[] GetComponentsInParent<T>() { return m_gameObject.GetComponentsInParent<T>(); }
-		public T[] GetComponentsInParent<T>(bool includeInactive) { return m_gameObject.GetComponentsInParent<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName) { m_gameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { m_gameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards(string methodName, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, options); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { m_gameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object parameter) { m_gameObject.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_gameObject.BroadcastMessage(methodName, parameter, options); }
 	}
 
 	public class Behaviour : Component
@@ -72,7 +53,6 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_live, m_started;
 
-		public bool useGUILayout { get; set; } = true;
 		public static void print(object message) { Debug.Log(message); }
 
 		// ---- coroutines
@@ -84,7 +64,6 @@ namespace UnityEngine
 			if (!found) Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return r == null ? null : EngineHost.StartCoroutine(this, r, methodName);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.m_routine == routine); }
 		public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.m_methodName == methodName); }
@@ -95,7 +74,5 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return EngineHost.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineHost.IsInvoking(this, methodName); }
 	}
 }

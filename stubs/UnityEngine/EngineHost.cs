@@ -244,7 +244,7 @@ namespace UnityEngine
 			var y = c.m_routine.Current;
 			c.m_resumeFrame = Time.frameCount + 1;
 			if (y is WaitForSeconds w) c.m_resumeTime = Time.time + w.m_Seconds;
-			else if (y is IEnumerator e && !(y is CustomYieldInstruction)) y = StartCoroutine(c.m_owner, e, null);
+			else if (y is IEnumerator e) y = StartCoroutine(c.m_owner, e, null);
 			c.m_wait = y;
 		}
 
@@ -262,7 +262,7 @@ namespace UnityEngine
 			{
 				case WaitForEndOfFrame _: return true;
 				case WaitForSeconds _: return Time.time >= c.m_resumeTime;
-				case CustomYieldInstruction y: return !y.keepWaiting;
+				case WaitWhile y: return !y.m_Predicate();
 				case Coroutine ch: return ch.m_done;
 				case WWW www: return www.isDone;
 				case AsyncOperation op: return op.isDone;
@@ -282,7 +282,6 @@ namespace UnityEngine
 			s_invokes.Add(new InvokeEntry { b = b, name = name, time = Time.time + time, rate = rate });
 		}
 		internal static void CancelInvoke(MonoBehaviour b, string name) { s_invokes.RemoveAll(e => e.b == (object)b && (name == null || e.name == name)); }
-		internal static bool IsInvoking(MonoBehaviour b, string name) { return s_invokes.Exists(e => e.b == (object)b && (name == null || e.name == name)); }
 
 		static void RunInvokes()
 		{
@@ -296,7 +295,7 @@ namespace UnityEngine
 		}
 
 		// ---- Instantiate
-		internal static Object Clone(Object original, Transform parent, bool worldStays, Tuple<Vector3, Quaternion> pose)
+		internal static Object Clone(Object original, Tuple<Vector3, Quaternion> pose)
 		{
 			if ((object)original == null || original.m_destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
@@ -313,11 +312,6 @@ namespace UnityEngine
 				if (kv.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Component)kv.Value, map);
 			root.name = src.name + "(Clone)";
 			var t = root.transform;
-			if (parent != null)
-			{
-				t.SetParentRaw(parent);
-				if (worldStays) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
-			}
 			if (pose != null) { t.position = pose.Item1; t.rotation = pose.Item2; }
 			if (root.activeInHierarchy) ActivationChanged(root, true);
 			return map[original];

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static bool enabled { get; set; } = true;
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, string text, GUIStyle style) { return false; }
 		public static void Label(Rect position, string text) { }
 		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
@@ -58,10 +57,7 @@ namespace UnityEngine
 
 	public class GUIStyle
 	{
-		public GUIStyle() { }
-		public static implicit operator GUIStyle(string str) { return new GUIStyle { name = str }; }
-		public string name { get; set; } = "";
-		public GUIStyle(GUIStyle other) { font = other.font; fontSize = other.fontSize; fixedWidth = other.fixedWidth; }
+		public static implicit operator GUIStyle(string str) { return new GUIStyle(); }
 		public Font font { get; set; }
 		public int fontSize { get; set; }
 		public float fixedWidth { get; set; }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+	public enum HideFlags { HideAndDontSave = 61 }
 
 	public class Object
 	{
@@ -36,20 +36,12 @@ namespace UnityEngine
 		public static void Destroy(Object obj, float t) { EngineHost.QueueDestroy(obj, t); }
 		public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
 		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj, true); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { EngineHost.DestroyNow(obj, true); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		// ---- cloning
-		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null, false, null); }
-		public static Object Instantiate(Object original, Transform parent) { return EngineHost.Clone(original, parent, false, null); }
-		public static Object Instantiate(Object original, Transform parent, bool worldPositionStays) { return EngineHost.Clone(original, parent, worldPositionStays, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, null, false, Tuple.Create(position, rotation)); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return EngineHost.Clone(original, parent, false, Tuple.Create(position, rotation)); }
+		public static Object Instantiate(Object original) { return EngineHost.Clone(original, null); }
+		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return EngineHost.Clone(original, Tuple.Create(position, rotation)); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
 		// ---- finding (active objects only, as in Unity)
 		public static Object FindObjectOfType(Type type)
@@ -58,10 +50,6 @@ namespace UnityEngine
 			return null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			return new List<Object>(EngineHost.ActiveComponents(type)).ToArray();
-		}
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var list = new List<T>();
@@ -71,15 +59,5 @@ namespace UnityEngine
 	}
 
 	// Stands in for the Unity engine: a data object that lives outside the scene.
-	public class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type)
-		{
-			var o = (ScriptableObject)Activator.CreateInstance(type, true);
-			EngineHost.Send(o, "Awake");
-			EngineHost.Send(o, "OnEnable");
-			return o;
-		}
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
+	public class ScriptableObject : Object { }
 }

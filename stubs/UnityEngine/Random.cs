@@ -6,8 +6,7 @@ namespace UnityEngine
 		static int s_seed = System.Environment.TickCount;
 		static System.Random s_rand = new System.Random(s_seed);
 
-		public static int seed { get { return s_seed; } set { InitState(value); } }
-		public static void InitState(int seed) { s_seed = seed; s_rand = new System.Random(seed); }
+		public static int seed { get { return s_seed; } set { s_seed = value; s_rand = new System.Random(value); } }
 		public static float value { get { return (float)s_rand.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_rand.NextDouble() * (max - min); }

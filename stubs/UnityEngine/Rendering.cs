@@ -13,7 +13,7 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public class Texture2D : Texture
 	{
@@ -23,7 +23,6 @@ namespace UnityEngine
 
 		// Nothing is rendered, so the pixels read from the screen are blank.
 		public void ReadPixels(Rect source, int destX, int destY) { }
-		public void Apply() { }
 
 		// A real PNG (8-bit RGBA, rows bottom-up as Unity stores them).
 		public byte[] EncodeToPNG()
@@ -83,14 +82,12 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
 		public Material(string contents) { shader = new Shader(); }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; m_props = new Dictionary<string, object>(source.m_props); }
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return m_props.TryGetValue("_MainTex", out var t) ? (Texture)t : null; } set { m_props["_MainTex"] = value; } }
 		public void SetColor(string name, Color color) { m_props[name] = color; }
-		public Color GetColor(string name) { return m_props.TryGetValue(name, out var c) ? (Color)c : Color.white; }
+		Color GetColor(string name) { return m_props.TryGetValue(name, out var c) ? (Color)c : Color.white; }
 		public void SetFloat(string name, float value) { m_props[name] = value; }
 		public void SetVector(string name, Vector4 value) { m_props[name] = value; }
 		public bool HasProperty(string name) { return m_props.ContainsKey(name); }
@@ -101,10 +98,9 @@ namespace UnityEngine
 	{
 		Material[] m_materials = new Material[0];
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return false; } }
 		public Material[] sharedMaterials { get { return (Material[])m_materials.Clone(); } set { m_materials = (Material[])value.Clone(); } }
-		public Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
-		public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material((Shader)null)); } set { sharedMaterial = value; } }
+		Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
+		public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material("")); } set { sharedMaterial = value; } }
 		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
@@ -133,17 +129,14 @@ namespace UnityEngine
 		}
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
+		const float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f;
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public Color backgroundColor { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public float depth { get; set; }
 		public RenderTexture targetTexture { get; set; }
 		public void Render() { }
 
-		public Rect pixelRect
+		Rect pixelRect
 		{
 			get
 			{
@@ -201,14 +194,11 @@ namespace UnityEngine
 	{
 		public struct MinMaxCurve
 		{
-			public float constantMin { get; set; }
-			public float constantMax { get; set; }
+				public float constantMax { get; set; }
 		}
 		public struct VelocityOverLifetimeModule
 		{
-			public MinMaxCurve x { get; set; }
 			public MinMaxCurve y { get; set; }
-			public MinMaxCurve z { get; set; }
 		}
 		public struct MainModule
 		{
@@ -235,13 +225,8 @@ namespace UnityEngine
 		}
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { m_playing = true; m_paused = false; m_playStart = Time.time; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
-		public void Stop() { Stop(true); }
-		public void Stop(bool withChildren) { m_playing = m_paused = false; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Stop(false); }
-		public void Pause() { m_paused = true; }
+		public void Stop() { m_playing = m_paused = false; foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.m_playing = false; }
 		public void Clear() { }
-		public void Clear(bool withChildren) { }
-		public void Simulate(float t) { }
-		public void Simulate(float t, bool withChildren) { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}
 

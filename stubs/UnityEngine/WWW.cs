@@ -21,8 +21,6 @@ namespace UnityEngine
 		long m_total = -1, m_received;
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -74,7 +72,7 @@ namespace UnityEngine
 			}
 		}
 
-		public string url { get; private set; }
+		readonly string url;
 		public bool isDone { get { return m_task.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : m_total > 0 ? (float)m_received / m_total : 0f; } }
 		public int bytesDownloaded { get { return (int)m_received; } }
@@ -95,7 +93,6 @@ namespace UnityEngine
 		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { m_bytes = m_bytes } : null; } }
 		public void Dispose() { m_cancel.Cancel(); }
 
-		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
 	}
 
@@ -105,10 +102,6 @@ namespace UnityEngine
 
 		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
 		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public Dictionary<string, string> headers
-		{
-			get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
-		}
 		public byte[] data
 		{
 			get
