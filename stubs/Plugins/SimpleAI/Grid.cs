@@ -12,6 +12,7 @@ namespace SimpleAI
 		Vector3 m_origin;
 
 		public virtual Vector3 Origin { get { return m_origin; } }
+		public float CellSize { get { return m_cellSize; } }
 		public float Width { get { return m_numberOfColumns * m_cellSize; } }
 		public float Height { get { return m_numberOfRows * m_cellSize; } }
 
