@@ -149,7 +149,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	/// シーン単位のアセットバンドル読み込み.
 	/// </summary>
 	/// <param name="scene">シーン名.</param>
-	public static bool Load(string scene, Dictionary<string, System.Object> args)
+	public static bool Load(string scene, Dictionary<string, System.Object> args = null)
 	{
 		// Several scene names share one loader, so each shared map loader must stay paired with
 		// its matching unloader below. Unknown names return false here, which callers see as

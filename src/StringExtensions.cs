@@ -3,11 +3,10 @@
 /// </summary>
 public static class StringExtensions
 {
-	/// 文字列を数値にする. Text that is not a number gives 0.
-	public static int ToInt( this string str )
+	/// 文字列を数値にする. Text that is not a number gives def.
+	public static int ToInt( this string str, int def = 0 )
 	{
 		int value;
-		int.TryParse( str, out value );
-		return value;
+		return int.TryParse( str, out value ) ? value : def;
 	}
 }
