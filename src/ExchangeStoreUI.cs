@@ -60,7 +60,7 @@ public class ExchangeStoreUI : MonoBehaviour
 	/// <summary>
 	/// UI初期化
 	/// </summary>
-	public void InitUI()
+	public virtual void InitUI()
 	{
 		m_item_window = ItemInfoWindow.Create(null, false, true, "Assets/Resources/Prefabs/Interfaces/ExchangeStore/item_info_window_exchange_store.prefab");
 		m_crew_window = SimpleCrewInfoWindow.Create(null, false);
