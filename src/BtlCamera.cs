@@ -103,7 +103,7 @@ public class BtlCamera : GameCamera {
 
 		// The move range is optional. The option flag is read once here.
 		if( m_move_range ) {
-			BtlCameraMoveRange.Type type = BtlMain.GetBtlMain().IsFortBattle() ? BtlCameraMoveRange.Type.FORT : BtlCameraMoveRange.Type.BATTLE;
+			BtlCameraMoveRange.Type type = BtlMain.GetBtlMain().IsFortBattle() ? BtlCameraMoveRange.Type.Fort : BtlCameraMoveRange.Type.Normal;
 			m_move_range.Load( type );
 		}
 		

@@ -18,6 +18,10 @@ public class BtlDef	//!< 戦闘定義
 	#region 設定
 
 	public static int PLAYER_MAX = 2;				//!< プレイヤーの数（プレイヤー+味方）
+	public static bool RET_OK = true;				//!< 判定結果:OK
+	public static bool RET_NG = false;				//!< 判定結果:NG
+	public static int INVALID = 0;					//!< 無効なID
+	public static float STATUS_BONUS_RATE = 1.0f;	//!< ステータス倍率の初期値(100%)
 	public static int SHIP_MAX = 10;				//!< 船の数
 	public static int HERO_MAX = 10;				//!< ヒーローの数
 	public static int FLY_MAX = 900;				//!< 飛んで行くものバッファ数

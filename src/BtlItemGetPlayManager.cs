@@ -27,7 +27,7 @@ public class BtlItemGetPlayManager : MonoBehaviour
 		BATTLE_ID battle_id = btl_mn.m_start_data.battle_id;
 		// Drop markers are prepared only for normal and test battles. Other battles keep both
 		// counts at 0.
-		if(battle_id == BATTLE_ID.NORMAL || battle_id == BATTLE_ID.TEST)
+		if(battle_id == BATTLE_ID.QUEST || battle_id == BATTLE_ID.TEST)
 		{
 			BtlPlayer btlplayer = btl_mn.GetBtlPlayer(PLAYER_TYPE.ENEMY);
 

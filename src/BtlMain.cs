@@ -663,7 +663,7 @@ public class BtlMain : SceneObject {
 	//-----------------------------------------------------------------------------
 	private void Init_QUEST_BATTLE_WAIT()
 	{
-		BTL_CAMERA mv_camera = GetBtlMain().IsFortBattle() ? BTL_CAMERA.EXPEDITION_START_FORT : BTL_CAMERA.EXPEDITION_START;
+		BTL_CAMERA mv_camera = GetBtlMain().IsFortBattle() ? BTL_CAMERA.BATTLE_WAIT_FORT : BTL_CAMERA.BATTLE_WAIT_QUEST;
 		m_btl_camera.SetCamera(mv_camera);
 	}
 
@@ -701,7 +701,7 @@ public class BtlMain : SceneObject {
 
 	private void Init_CHAIN_BATTLE_WAIT()
 	{
-		BTL_CAMERA mv_camera = GetBtlMain().IsFortBattle() ? BTL_CAMERA.EXPEDITION_START_FORT : BTL_CAMERA.EXPEDITION_START;
+		BTL_CAMERA mv_camera = GetBtlMain().IsFortBattle() ? BTL_CAMERA.BATTLE_WAIT_FORT : BTL_CAMERA.BATTLE_WAIT_QUEST;
 		m_btl_camera.SetCamera(mv_camera);
 
 		BtlUI.Instance.timeKeeper.SetBattleWaitMode();
@@ -2290,7 +2290,7 @@ public class BtlMain : SceneObject {
 		ChangeMode( BATTLE_MODE.QUEST_BATTLE_WAIT);
 		// ChangeMode has already set the start camera in Init_QUEST_BATTLE_WAIT. This overrides it
 		// with the move-to-target camera, so the order matters.
-		BTL_CAMERA mv_camera = IsFortBattle() ? BTL_CAMERA.EXPEDITION_START_MOVE_TO_TARGET_FORT : BTL_CAMERA.EXPEDITION_START_MOVE_TO_TARGET;
+		BTL_CAMERA mv_camera = IsFortBattle() ? BTL_CAMERA.BATTLE_READY_FORT : BTL_CAMERA.BATTLE_READY_QUEST;
 		m_btl_camera.SetCamera( mv_camera);
 		BtlUI.Instance.timeKeeper.SetBattleWaitMode();
 	}

@@ -116,7 +116,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 		// The passive guard rate is scaled by the buff, debuff and stage buff product; the time of
 		// RANKING_BUFF1 is passed so that buff only counts while it is running.
 		guard_rate *= BtlFunc.CalcStatusChangeBuffRateAddStageBuffRate(
-			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.DEF_UP],
+			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.GUARD_UP],
 			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ALL_STATUS_UP],
 			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.MUTEKI_RATE_UP],
 			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.DUEL_BUFF],
@@ -132,7 +132,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 	public float GetPercentDamageCut() {
 		float cut_percent = 0f;
 		float add_percent = (1f - this.m_passive_param.percent_damage_cut);
-		float rate = m_st_change_rate[(int)STATUS_CHANGE_TYPE.PERCENT_ATK_CUT];
+		float rate = m_st_change_rate[(int)STATUS_CHANGE_TYPE.PERCENT_DAMAGE_CUT];
 		// Passive cut and status rate combine by multiplying the portions that get through. For
 		// example, a passive cut of 0.2 and a rate of 0.5 give 1 - 0.8 * 0.5 = 0.6, so 60% is cut.
 		cut_percent = 1f - (add_percent * rate);
@@ -365,11 +365,11 @@ public abstract partial class BtlObject : MonoBehaviour {
 	public float GetSkillTimeUpValue() {
 		float time = 0f;
 
-		StatusChangeData sc_data = DataTableManager.GetData<StatusChangeData>(this.m_status_change[(int)STATUS_CHANGE_TYPE.ACTIVE_SKILL_TIME_UP].id);	//ステータスのデータを取得
+		StatusChangeData sc_data = DataTableManager.GetData<StatusChangeData>(this.m_status_change[(int)STATUS_CHANGE_TYPE.SKILL_TIME_UP].id);	//ステータスのデータを取得
 
 		// A status slot with no table row adds no time.
 		if (sc_data != null) {
-			float coef = this.m_status_change[(int)STATUS_CHANGE_TYPE.ACTIVE_SKILL_TIME_UP].coef;
+			float coef = this.m_status_change[(int)STATUS_CHANGE_TYPE.SKILL_TIME_UP].coef;
 			time = sc_data.val * coef;
 		}
 
@@ -383,10 +383,10 @@ public abstract partial class BtlObject : MonoBehaviour {
 	public float GetSkillTimeDownValue() {
 		float time = 0f;
 
-		StatusChangeData sc_data = DataTableManager.GetData<StatusChangeData>(this.m_status_change[(int)STATUS_CHANGE_TYPE.ACTIVE_SKILL_TIME_DOWN].id);	//ステータスのデータを取得
+		StatusChangeData sc_data = DataTableManager.GetData<StatusChangeData>(this.m_status_change[(int)STATUS_CHANGE_TYPE.SKILL_TIME_DOWN].id);	//ステータスのデータを取得
 
 		if (sc_data != null) {
-			float coef = this.m_status_change[(int)STATUS_CHANGE_TYPE.ACTIVE_SKILL_TIME_DOWN].coef;
+			float coef = this.m_status_change[(int)STATUS_CHANGE_TYPE.SKILL_TIME_DOWN].coef;
 			time = sc_data.val * coef;
 		}
 
@@ -413,8 +413,8 @@ public abstract partial class BtlObject : MonoBehaviour {
 		float rate = this.m_passive_param.add_atk_spd_rate;
 
 		rate *= BtlFunc.CalcStatusChangeBuffRate(
-			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ATK_SPEED_UP],
-			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ATK_SPEED_DOWN],
+			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.SPD_UP],
+			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.SPD_DOWN],
 			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ALL_STATUS_USE_UP],
 			this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.DUEL_BUFF]);
 
@@ -432,7 +432,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 		//デフォルトの速度
 		float rate = this.m_passive_param.add_range_rate;
 
-		rate *= this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ATK_RANGE_UP];
+		rate *= this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.RANGE_CHANGE];
 
 		return rate;
 	}
@@ -455,7 +455,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 		//デフォルトの速度
 		float rate = this.m_passive_param.add_hit_range_rate;
 
-		rate *= this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.HIT_RANGE_UP];
+		rate *= this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.HIT_RANGE_CHANGE];
 
 		return rate;
 	}
@@ -561,7 +561,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 	//!< パッシブバフの発動確率
 	public float GetPassiveSkillProbRate () {
-		return m_st_change_rate[(int)STATUS_CHANGE_TYPE.PASSIVE_SKILL_PROB_RATE_UP];
+		return m_st_change_rate[(int)STATUS_CHANGE_TYPE.PASSIVE_PROB_CHANGE];
 	}
 
 	/// <summary>
@@ -570,7 +570,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 	/// <returns>無効 == true</returns>
 	public virtual bool IsKnockBackOff() {
 		// The state-change time acts as an on flag here and counts only when it is exactly 1.
-		return (this.m_passive_param.knock_back_off || this.m_st_change_time[(int)STATUS_CHANGE_TYPE.SET_KNOCK_BACK_OFF] == 1);
+		return (this.m_passive_param.knock_back_off || this.m_st_change_time[(int)STATUS_CHANGE_TYPE.KNOCK_BACK_OFF] == 1);
 	}
 
 	/// <summary>
@@ -578,7 +578,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 	/// </summary>
 	/// <returns>強制 == true</returns>
 	public bool IsForceKnockBack() {
-		return (this.m_passive_param.force_knock_back || this.m_st_change_time[(int)STATUS_CHANGE_TYPE.KNOCK_BACK] == 1);
+		return (this.m_passive_param.force_knock_back || this.m_st_change_time[(int)STATUS_CHANGE_TYPE.FORCE_KNOCK_BACK] == 1);
 	}
 
 
@@ -590,7 +590,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 	//ステージギミックでノックバック強制
 	public bool IsStageKnockBack() {
-		return this.m_st_change_time[(int)STATUS_CHANGE_TYPE.STAGE_KNOCK_BACK_FORCE] == 1;
+		return this.m_st_change_time[(int)STATUS_CHANGE_TYPE.STAGE_KNOCK_BACK] == 1;
 	}
 
 
@@ -602,9 +602,9 @@ public abstract partial class BtlObject : MonoBehaviour {
 		// Indexes 0 for buff and 1 for debuff; any other value gives 0.
 		switch (buff_debuff) {
 			case 0:
-				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ADD_BUFF_TIME];
+				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.BUFF_TIME_CHANGE];
 			case 1:
-				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ADD_DEBUFF_TIME];
+				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.DEBUFF_TIME_CHANGE];
 			default:
 				return 0;
 		}
@@ -617,9 +617,9 @@ public abstract partial class BtlObject : MonoBehaviour {
 	public float GetBuffDebuffChangeTimeForDefense (int buff_debuff) {
 		switch (buff_debuff) {
 			case 0:
-				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ADD_BUFF_TIME_FOR_DEFENSE];
+				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.BUFF_TIME_CHANGE_FOR_DEFENSE];
 			case 1:
-				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.ADD_DEBUFF_TIME_FOR_DEFENSE];
+				return this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.DEBUFF_TIME_CHANGE_FOR_DEFENSE];
 			default:
 				return 0;
 		}
@@ -1041,7 +1041,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 	public void ShowSkillAttackCursor (SKILL_CURSOR_TYPE type, BtlObject[] tgt_obj_list) {
 		for (int i = 0; i < tgt_obj_list.Length; i++) {
 			if (tgt_obj_list[i] != null) {
-				if (type == SKILL_CURSOR_TYPE.TARGET) {
+				if (type == SKILL_CURSOR_TYPE.ALLOW) {
 					//ターゲットカーソル
 					BtlMain.GetBtlMain().m_sprite_manager.SetSkillTargetMark(tgt_obj_list[i].gameObject);
 				} else {
@@ -1059,7 +1059,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 			}
 		}
 
-		if (type != SKILL_CURSOR_TYPE.TARGET) {
+		if (type != SKILL_CURSOR_TYPE.ALLOW) {
 			// When icons are used instead of target marks, the icon set is built once after every
 			// target has been added.
 			BtlMain.GetBtlMain().m_sprite_manager.CreatakillTargetIcon();

@@ -618,8 +618,8 @@ public abstract partial class BtlObject : MonoBehaviour {
 	///</summary>
 	public float GetHealTowerHealUpRate() {
 		float rate = 1.0f;
-		if (this.m_st_change_time[ (int)STATUS_CHANGE_TYPE.HEAL_TOWER_HEAL_UP_RATE ] > 0) {
-			rate = this.m_st_change_rate[ (int)STATUS_CHANGE_TYPE.HEAL_TOWER_HEAL_UP_RATE ];
+		if (this.m_st_change_time[ (int)STATUS_CHANGE_TYPE.HEAL_TOWER_HEAL_UP ] > 0) {
+			rate = this.m_st_change_rate[ (int)STATUS_CHANGE_TYPE.HEAL_TOWER_HEAL_UP ];
 		}
 
 		//上限

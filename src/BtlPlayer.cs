@@ -236,7 +236,7 @@ public class BtlPlayer {
             case CONQUEST_RAIDER_SKILL_TYPE.MIKATA_BATTLE_STATUS_RATE:
                 // An ally rate skill applies only to the self side and an enemy rate skill only to
                 // the enemy side; continue moves on to the next skill without touching the rates.
-                if( BtlFunc.GetPlayerType( m_index ) != PLAYER_TYPE.SELF ) {
+                if( BtlFunc.GetPlayerType( m_index ) != PLAYER_TYPE.PLAYER ) {
                     continue;
                 }
 
@@ -617,7 +617,7 @@ public class BtlPlayer {
             // within this pass.
             base_resource[ (int)RESOURCE_TYPE.GOLD ] = m_ship[i].m_ship_all_data.plunder_gold;
             base_resource[ (int)RESOURCE_TYPE.FOOD ] = m_ship[i].m_ship_all_data.plunder_food;
-            base_resource[ (int)RESOURCE_TYPE.JEWEL ] = 0;
+            base_resource[ (int)RESOURCE_TYPE.CP ] = 0;
 
             IEnumerable<ShipObjectResource> resource_list = m_ship[i].GetShipObject().Select( obj => obj.gameObject.GetComponent<ShipObjectResource>() ).Where( obj => obj != null );
             foreach( ShipObjectResource resource in resource_list ) {

@@ -1062,7 +1062,7 @@ public class BtlStart
 		}
 		foreach (BtlStartShipData data in GameWork.s_btl_start_data.player_data[0].ship_data)
 		{
-			if (data.btl_ship_type == BTL_SHIP_TYPE.PLAYER)
+			if (data.btl_ship_type == BTL_SHIP_TYPE.MOTHER)
 			{
 				// Builds a new array one slot longer and puts the helper hero last. Only the first
 				// ship of type PLAYER in player slot 0 receives it.

@@ -431,6 +431,7 @@ public class DamageData {
 // 状態異常再生データ
 [Serializable]
 public class StatusPlayData {
+	public const int				NO_STEP = -1;	// 枠・エフェクトなし
 	public int						id;				// エフェクトID
 	public int						eff_play_stock_idx;	// 再生したエフェクトのstock_idx
 	public float					time;			// 再生時間

@@ -921,7 +921,7 @@ public class BtlTargetSearch
 			s_work_tgt_object_list[ s_work_tgt_object_list_cnt++ ] = hit_get_data.my_object;
 		}
 		else {
-			if ( hit_get_data.attack_data.atk_tgt == ATK_TGT.SINGLE ) {
+			if ( hit_get_data.attack_data.atk_tgt == ATK_TGT.TARGET ) {
 				// With no given target, a SINGLE attack hits nothing and the list stays empty.
 				if ( hit_get_data.tgt_object != null ) {
 					// tgt_objectのみをチェックする
@@ -1850,7 +1850,7 @@ public class BtlTargetSearch
 		}
 
 		// 条件付き探索では透明状態を除く
-		if ( ! any_search && obj.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.INVISIBLE ] > 0.0f ) {
+		if ( ! any_search && obj.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] > 0.0f ) {
 			return false;
 		}
 
@@ -1992,11 +1992,11 @@ public class BtlTargetSearch
 		if ( obj_1 != null && obj_2 != null ) {
 			// Invisible means the INVISIBLE status timer is above zero. A timer of exactly 0
 			// counts as visible.
-			if ( obj_1.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.INVISIBLE ] > 0.0f && obj_2.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.INVISIBLE ] <= 0.0f ) {
+			if ( obj_1.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] > 0.0f && obj_2.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] <= 0.0f ) {
 				// 透明状態でない方を対象とする
 				ret = obj_2;
 			}
-			else if ( obj_2.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.INVISIBLE ] > 0.0f && obj_1.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.INVISIBLE ] <= 0.0f ) {
+			else if ( obj_2.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] > 0.0f && obj_1.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] <= 0.0f ) {
 				ret = obj_1;
 			}
 		}

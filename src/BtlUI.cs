@@ -912,7 +912,7 @@ public class BtlUI : MonoBehaviour
 				{
                     // Compares enum ordinals, so this check depends on the declaration order of
                     // BATTLE_MODE. Giving up only ends the battle up to ADD_FIRST_MOVE.
-                    if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.ADD_FIRST_MOVE ) 
+                    if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE ) 
                     {
                         BtlMain.GetBtlMain().m_game_param.m_is_give_up_end	= true;
                         BtlMain.GetBtlMain().ChangeMode( BATTLE_MODE.RESULT );
@@ -1319,7 +1319,7 @@ public class BtlUI : MonoBehaviour
         }
         if( IsIngameTutorial() ) {return;}
 		// Ordinal comparison on BATTLE_MODE. The menu opens only up to ADD_START_DRAMA.
-		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.ADD_START_DRAMA)
+		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE)
 		{
 			if( IsBattleMenuStop() )
 			{
@@ -1327,7 +1327,7 @@ public class BtlUI : MonoBehaviour
 			}
 			
 			// シナリオの時だけ殿の顔を右上に寄せる。
-			bool face_side_right = ( (int)BtlMain.GetBtlMain().m_mode >= (int)BATTLE_MODE.ADD_FIRST_MOVE );
+			bool face_side_right = ( (int)BtlMain.GetBtlMain().m_mode >= (int)BATTLE_MODE.BATTLE );
 		    battle_menu = UIBattleMenu.CreateAndOpen( face_side_right );
 		}
 	}
@@ -1338,7 +1338,7 @@ public class BtlUI : MonoBehaviour
 		if( BtlMain.GetBtlMain().IsGABattle() ) { return; }	// 闘艦は不可
 		// The back key acts like the quit button, but only up to ADD_FIRST_MOVE and never during
 		// tutorials or arena battles.
-		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.ADD_FIRST_MOVE)
+		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE)
 		{
 			OnQuitClicked(null);
 		}

@@ -357,12 +357,12 @@ public abstract class CharaBase : BtlObject
 		SkinnedMeshRenderer sm = m_model_base.m_mdl.GetComponentInChildren<SkinnedMeshRenderer>();	// 最初に認識したsmのみ対応
 		if (sm != null)
 		{
-			m_part_pos_offset[(int)OBJ_PART_TYPE.FOOT_CENTER] = Vector3.zero;
+			m_part_pos_offset[(int)OBJ_PART_TYPE.BOTTOM] = Vector3.zero;
 			// Part offsets are measured once at setup from the first skinned mesh's bounds. The
 			// chest is the waist plus the half-height of the bounds.
-			m_part_pos_offset[(int)OBJ_PART_TYPE.WAIST      ] = sm.bounds.center - GetPosition();
-			m_part_pos_offset[(int)OBJ_PART_TYPE.CHEST      ] = m_part_pos_offset[(int)OBJ_PART_TYPE.WAIST];	// (仮)Z成分は回転して正面を向いてる時ズレるのであえて計算してない
-			m_part_pos_offset[(int)OBJ_PART_TYPE.CHEST      ].y += sm.bounds.extents.y;						// 前後左右は腰と同じだが、top側に入っているので、y座標だけ足す
+			m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER      ] = sm.bounds.center - GetPosition();
+			m_part_pos_offset[(int)OBJ_PART_TYPE.TOP      ] = m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER];	// (仮)Z成分は回転して正面を向いてる時ズレるのであえて計算してない
+			m_part_pos_offset[(int)OBJ_PART_TYPE.TOP      ].y += sm.bounds.extents.y;						// 前後左右は腰と同じだが、top側に入っているので、y座標だけ足す
 		}
 
 		m_team = setup_data.team;
@@ -728,7 +728,7 @@ public abstract class CharaBase : BtlObject
 
 	public override Vector3 GetNodePos(BTL_NODE node)
 	{
-		if (node == BTL_NODE.ROOT)
+		if (node == BTL_NODE.NONE)
 		{
 			return (base.GetNodePos(node));
 		}
@@ -738,7 +738,7 @@ public abstract class CharaBase : BtlObject
 
 	public override Quaternion GetNodeRotation(BTL_NODE node)
 	{
-		if (node == BTL_NODE.ROOT)
+		if (node == BTL_NODE.NONE)
 		{
 			return (base.GetNodeRotation(node));
 		}
@@ -748,7 +748,7 @@ public abstract class CharaBase : BtlObject
 
 	public override Transform GetNodeTransform(BTL_NODE node)
 	{
-		if (node == BTL_NODE.ROOT)
+		if (node == BTL_NODE.NONE)
 		{
 			return (base.GetNodeTransform(node));
 		}
@@ -1558,7 +1558,7 @@ public abstract class CharaBase : BtlObject
 		{
 			if (m_tgt_object != null)
 			{
-				if (m_tgt_object.m_obj_type == BTL_OBJ_TYPE.SOLDIER)
+				if (m_tgt_object.m_obj_type == BTL_OBJ_TYPE.CHARA)
 				{
 					// カウンター対象があって、兵士だったら何もしない
 					ret = false;

@@ -1132,7 +1132,7 @@ public class CharaHero : CharaBase
 	
 	static private string GetTexPath( SvHeroData hero_data, bool awaken, CharacterData.CHARA_TEX_SIZE tex_size )
 	{
-		HeroAwakeningTypeDef awaken_type = (HeroAwakeningTypeDef)(awaken ? HeroAwakeningTypeDef.AWAKENING : HeroAwakeningTypeDef.NORMAL);
+		HeroAwakeningTypeDef awaken_type = (HeroAwakeningTypeDef)(awaken ? HeroAwakeningTypeDef.Awakening : HeroAwakeningTypeDef.Normal);
 		return HeroUtil.GetTexturePath(hero_data.chara_id, tex_size, awaken_type);
 	}
 	
@@ -2126,9 +2126,9 @@ public class CharaHero : CharaBase
 		// A skill from an ally counts as being attacked and one from an enemy as attacking. The
 		// hero's own skill adds no trigger.
 		SKILL_AI_TRIGGER_TYPE trigger = ( skill_owner.m_pl_idx == m_pl_idx ) ? ( 
-			SKILL_AI_TRIGGER_TYPE.HERO_BEEN_ATTACKED
+			SKILL_AI_TRIGGER_TYPE.SKILL_ATKED_MIKATA
 			) : ( 
-			SKILL_AI_TRIGGER_TYPE.HERO_ATTACK
+			SKILL_AI_TRIGGER_TYPE.SKILL_ATKED_TEKI
 		);
 		m_skill_ai.AddSkillAiTrigger( trigger );
 	}

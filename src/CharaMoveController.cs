@@ -1139,7 +1139,7 @@ public abstract class CharaMoveController
 	public void FoundTarget()
 	{
 		// 固定キャラの場合はデフェンスレンジを消しておく
-		if( m_owner.m_cl_unit_type_data.def_range_type == DEF_RANGE_TYPE.FIXED ){
+		if( m_owner.m_cl_unit_type_data.def_range_type == DEF_RANGE_TYPE.MY_SHIP_ONLY ){
 			m_def_range_off = true;
 		}
 	}

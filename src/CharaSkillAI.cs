@@ -376,7 +376,7 @@ public class CharaSkillAI
         if( search_tgt == null )
         {
             // ステータス系のスキルの時
-            if( m_skill_data.ai_target_type == SKILL_AI_TARGET_TYPE.NONE )
+            if( m_skill_data.ai_target_type == SKILL_AI_TARGET_TYPE.ALL )
             {
                 return BtlDef.RET_OK;
             }
@@ -607,7 +607,7 @@ public class CharaSkillAI
             tgt_object_skill   = FindNearestSkillTarget( pos, tgt_list );
         }
         //ターゲット区分が、単体で決定するスキルの種類だったら
-        else if( m_skill_data.ai_target_type == SKILL_AI_TARGET_TYPE.NONE )
+        else if( m_skill_data.ai_target_type == SKILL_AI_TARGET_TYPE.ALL )
         {
 
             //飛行タイプチェック

@@ -402,7 +402,7 @@ public class ShipCannonOperator : MonoBehaviour
 				{
 					FireCannons( 0, tgt_pos,  tgt_ship );
 				}
-				else if( BtlMain.GetBtlMain().m_auto_mode != AUTO_MODE.MANUAL )
+				else if( BtlMain.GetBtlMain().m_auto_mode != AUTO_MODE.OFF )
 				{
 					// In replays the player's shots come from recorded input, except in GA
 					// battles.

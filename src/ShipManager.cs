@@ -557,7 +557,7 @@ public class ShipManager
             m_btl_line = cur_my_line + dist;
 
             // 攻撃カメラに切り替え
-            BTL_CAMERA mode = BtlMain.GetBtlMain().IsFortBattle() ? BTL_CAMERA.FORT_ATTACK : BTL_CAMERA.SHIP_ATTACK;
+            BTL_CAMERA mode = BtlMain.GetBtlMain().IsFortBattle() ? BTL_CAMERA.BATTLE_START_FORT : BTL_CAMERA.BATTLE_START;
             SetCamera( mode );
 
             // 攻撃済みフラグを立てる
@@ -640,7 +640,7 @@ public class ShipManager
         BTL_SHIP_TYPE type = ShipUtil.GetShipType( ship_id );
 
         switch ( type ) {
-			case BTL_SHIP_TYPE.NORMAL:			return obj.AddComponent<Ship>();
+			case BTL_SHIP_TYPE.MOTHER:			return obj.AddComponent<Ship>();
 			case BTL_SHIP_TYPE.DRAGON_TRANS:
 			case BTL_SHIP_TYPE.DRAGON_ARMOR:	return obj.AddComponent<DragonShip>();
             case BTL_SHIP_TYPE.TREASURE:        return obj.AddComponent<SPTreasureShip>();

@@ -229,7 +229,7 @@ public class ShipObject : BtlObject
 
   public override Transform	GetNodeTransform( BTL_NODE node )
   {
-    if( node == BTL_NODE.BASE )
+    if( node == BTL_NODE.NONE )
     {
       return base.GetNodeTransform( node );
     }
@@ -333,7 +333,7 @@ public class ShipObject : BtlObject
     }
     // Offsets stay zero when the model has no MeshRenderer. FORE is the mesh bounds center
     // relative to the model position, and TOP is the same point raised by half the bounds height.
-    m_part_pos_offset = new Vector3[(int)OBJ_PART_TYPE.COUNT];
+    m_part_pos_offset = new Vector3[(int)OBJ_PART_TYPE.MAX];
     hero_cannon_atk_coefficient = BaseDataManager.GetDefineData(DefineDataType.HERO_CANNON_ATK_COEFFICIENT);
 
     if (m_model_base != null && m_model_base.m_mdl != null)
@@ -341,9 +341,9 @@ public class ShipObject : BtlObject
 	    MeshRenderer mesh = m_model_base.m_mdl.GetComponent<MeshRenderer>();
       if (mesh != null)
       {
-        m_part_pos_offset[(int)OBJ_PART_TYPE.BASE] = Vector3.zero;
-        m_part_pos_offset[(int)OBJ_PART_TYPE.FORE] = mesh.bounds.center - GetPosition();
-        m_part_pos_offset[(int)OBJ_PART_TYPE.TOP]  = m_part_pos_offset[(int)OBJ_PART_TYPE.FORE];
+        m_part_pos_offset[(int)OBJ_PART_TYPE.BOTTOM] = Vector3.zero;
+        m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER] = mesh.bounds.center - GetPosition();
+        m_part_pos_offset[(int)OBJ_PART_TYPE.TOP]  = m_part_pos_offset[(int)OBJ_PART_TYPE.CENTER];
         m_part_pos_offset[(int)OBJ_PART_TYPE.TOP].y += mesh.bounds.extents.y;
       }
     }
@@ -1572,7 +1572,7 @@ public class ShipObject : BtlObject
     //	飛行も地上対象には引っかからないので飛行施設は地上物にはヒットさせない
     if (obj_move_type == BTL_MOVE_TYPE.FLY)
     {
-      if (atk_type == ATK_TYPE.LAND)
+      if (atk_type == ATK_TYPE.CLOSE)
         return false;
     }
 
@@ -1604,7 +1604,7 @@ public class ShipObject : BtlObject
       //	武器施設狙いで武器タイプなら常にヒット
       else if (tgt_type == BTL_TGT_TYPE.WEAPON)
       {
-        if (obj_type == SHIP_OBJ_TYPE.NONE)
+        if (obj_type == SHIP_OBJ_TYPE.ATTACK)
         {
           return true;
         }

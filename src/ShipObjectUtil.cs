@@ -294,7 +294,7 @@ public class ShipObjectUtil : MonoBehaviour {
 			if ( TryGetAttackHitData( obj_data, out hit_data ) )
 			{
 				// hit_typeが何も設定されていなかったら通常攻撃
-				if ( hit_data.damage_type == DAMAGE_TYPE.NONE || hit_data.damage_type == DAMAGE_TYPE.DIRECT )
+				if ( hit_data.damage_type == DAMAGE_TYPE.PHYSICAL || hit_data.damage_type == DAMAGE_TYPE.DIRECT )
 				{
 					// 雷族対応で、直接ダメージでもdamageが0だったら値表示は不要
 					if ( hit_data.damage <= 0 )

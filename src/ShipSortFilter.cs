@@ -21,7 +21,7 @@ public class ShipSortFilter : MonoBehaviour
 	public void Init(){
 		// Colour buttons are indexed from enum value minus one, so orange must be 1 and the
 		// colours from orange to blue must be contiguous.
-		for(int i = (int)FilterCategoryColor.orange; i <= (int)FilterCategoryColor.blue; ++i){
+		for(int i = (int)FilterCategoryColor.RED; i <= (int)FilterCategoryColor.MSHIP; ++i){
 			// Copied into a local so each lambda keeps its own colour instead of the loop
 			// variable.
 			var crnt_color = (FilterCategoryColor)i;
@@ -64,7 +64,7 @@ public class ShipSortFilter : MonoBehaviour
 	}
 	
 	private void UpdateButton(){
-		for(int i = (int)FilterCategoryColor.orange; i <= (int)FilterCategoryColor.blue; ++i){
+		for(int i = (int)FilterCategoryColor.RED; i <= (int)FilterCategoryColor.MSHIP; ++i){
 			// Runs over the same 1-based range as Init, so every colour button is kept in step
 			// with the filter.
 			if( m_filter_ship.GetFilterColor( (FilterCategoryColor)i  ) == true ){

@@ -230,8 +230,8 @@ public partial class SortieSelectWindow : WindowContentBase
     {
         // A skill counts as a battle skip if any of its four effect slots holds
         // COMPLETE_SUCCESS_BATTLE.
-        return skill.skill_effect_id1 == (int)CONQUEST_RAIDER_SKILL_TYPE.COMPLETE_SUCCESS_BATTLE || skill.skill_effect_id2 == (int)CONQUEST_RAIDER_SKILL_TYPE.COMPLETE_SUCCESS_BATTLE ||
-                skill.skill_effect_id3 == (int)CONQUEST_RAIDER_SKILL_TYPE.COMPLETE_SUCCESS_BATTLE || skill.skill_effect_id4 == (int)CONQUEST_RAIDER_SKILL_TYPE.COMPLETE_SUCCESS_BATTLE;
+        return skill.skill_effect_id1 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP || skill.skill_effect_id2 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP ||
+                skill.skill_effect_id3 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP || skill.skill_effect_id4 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP;
     }
 
     // コンクエストのスキル使用効果追加

@@ -600,7 +600,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		SortieSelectAddOnBase.SITUATION result = SortieSelectAddOnBase.SITUATION.QUEST;
 		if (m_is_conquest)
 		{
-			result = (m_is_defence ? SortieSelectAddOnBase.SITUATION.DEFENCE_CONQUEST : SortieSelectAddOnBase.SITUATION.BATTLE_CONQUEST);
+			result = (m_is_defence ? SortieSelectAddOnBase.SITUATION.CONQUEST_DEFENCE : SortieSelectAddOnBase.SITUATION.CONQUEST);
 		}
 		else if (m_is_grandareana)
 		{
