@@ -2652,7 +2652,7 @@ public class BtlFunc
 	/// <summary>
 	/// 計算：ダメージ計算処理
 	/// </summary>
-	public static int CalcDamagePoint(out bool is_critical, out bool miss, out bool invalid, bool is_dot, BtlObject atk_obj, BtlObject def_obj, AttackHitData hit_data, FlyObject fly_object, bool is_parry_attack_damage)
+	public static int CalcDamagePoint(out bool is_critical, out bool miss, out bool invalid, bool is_dot, BtlObject atk_obj, BtlObject def_obj, AttackHitData hit_data, FlyObject fly_object, bool is_parry_attack_damage = false)
 	{
 		// Step order: a percent-damage add, then the per-type formula, then parry, invalid or
 		// avoid (at most one applies), then barrier or blocking, then the resist rate. Barrier and

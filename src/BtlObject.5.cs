@@ -884,9 +884,9 @@ public abstract partial class BtlObject : MonoBehaviour {
 			attack_range = range_r;
 		} else if (BtlFunc.IsSkillAttackRangeTypeRange(type)) {		//タイプRANGE
 			AttackFlyData fly_data;
-			bool fly_attack = this.IsFlyAttack(out fly_data, attack_data);
+			bool fly_attack = IsFlyAttack(out fly_data, attack_data);
 			if (fly_attack) {
-				this.GetFlyRange(ref attack_range, ref range_h_min, ref range_h_max, fly_data);	//通常射撃範囲に変更
+				GetFlyRange(ref attack_range, ref range_h_min, ref range_h_max, fly_data);	//通常射撃範囲に変更
 			}
 		} else {
 			BtlFunc.DEBUG_BREAK();
@@ -901,7 +901,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 		if (type == SKILL_ATTACK_RANGE_TYPE.CIRCLE_RANGE_TARGET) {
 			AttackFlyData fly_data;
-			bool fly_attack = this.IsFlyAttack(out fly_data, attack_data);
+			bool fly_attack = IsFlyAttack(out fly_data, attack_data);
 			if (fly_attack) {
 				// When a target circle has a flying object with an explosion attack, the radius
 				// shown is that explosion's hit radius.
@@ -968,7 +968,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 			return;
 		} else if (type == SKILL_ATTACK_RANGE_TYPE.LINE_HIT || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE_XZ || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE_GRAD_XZ || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE_GRAD || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE_HERO_POS || type == SKILL_ATTACK_RANGE_TYPE.LINE_RANGE_GRAD_HERO_POS) {	//直線射程 + 直線攻撃範囲 +  矢印射撃
 			AttackFlyData fly_data;
-			this.IsFlyAttack(out fly_data, attack_data);
+			IsFlyAttack(out fly_data, attack_data);
 
 			//距離を算出
 			Vector3 my_pos = this.GetPosition();
@@ -1081,12 +1081,12 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 		//無作為飛翔体攻撃なら、ランダム攻撃判定
 		AttackFlyData fly_data;
-		bool random_fly = this.IsRandomAttackFly(out fly_data, attack_data);
+		bool random_fly = IsRandomAttackFly(out fly_data, attack_data);
 
 		//飛翔体ありならば、ターゲット優先順位判定を飛翔体用に変更する.
-		bool is_fly_attack = this.IsFlyAttack(out fly_data, attack_data);
+		bool is_fly_attack = IsFlyAttack(out fly_data, attack_data);
 
-		bool all_fly_attack = this.IsFlyAttackAll(fly_data);
+		bool all_fly_attack = IsFlyAttackAll(fly_data);
 		bool pierce = FlyObject.IsPierceFly(fly_data);
 		bool houbutu_fly = FlyObject.IsHoubutuFly(fly_data);
 		bool no_rot_skill = !CharaSkillController.IsRotSkillOK(skill_data, attack_data);

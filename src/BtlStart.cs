@@ -530,7 +530,7 @@ public class BtlStart
 		CampaignTypeDef[] type_def_array = {
 			CampaignTypeDef.QUEST_PVP_DECO_POINT_RATE
 		};
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: true);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: true);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{
@@ -591,7 +591,7 @@ public class BtlStart
 		CampaignTypeDef[] type_def_array = {
 			CampaignTypeDef.QUEST_GA_POINT_RATE
 		};
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: true);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: true);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{
@@ -644,7 +644,7 @@ public class BtlStart
 			CampaignTypeDef.JOB_CHANGE_MATERIAL_DROP_RATE,
 		};
 		// Quest starts include main campaigns. PvP and arena starts ignore them.
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: false);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: false);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{

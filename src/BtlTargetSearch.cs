@@ -658,7 +658,7 @@ public class BtlTargetSearch
 	/////
 
 	// 攻撃タイミング用探索
-	public static BtlObject[] SearchHitBtlObject( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 atk_pos , float hit_rate , int except_chara_idx , int expect_shipobj_idx , bool is_allaround = false )
+	public static BtlObject[] SearchHitBtlObject( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 atk_pos , float hit_rate , int except_chara_idx = -1 , int expect_shipobj_idx = -1 , bool is_allaround = false )
 	{
 		// The result array is shared with every other caller of the work lists.
 		ClearWork( s_work_tgt_object_list , ref s_work_tgt_object_list_cnt );
@@ -735,7 +735,7 @@ public class BtlTargetSearch
 	}
 
 	// 範囲探索用
-	public static BtlObject[] SearchHitBtlObjectRange( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , float range_out , float range_in , float y_min , float y_max , Vector3 atk_pos , int except_chara_idx , int expect_shipobj_idx )
+	public static BtlObject[] SearchHitBtlObjectRange( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , float range_out , float range_in , float y_min , float y_max , Vector3 atk_pos , int except_chara_idx , int expect_shipobj_idx = -1 )
 	{
 		ClearWork( s_work_tgt_object_list , ref s_work_tgt_object_list_cnt );
 
@@ -796,7 +796,7 @@ public class BtlTargetSearch
 	}
 
 	// 攻撃タイミング用探索(貫通(XZ軸判定)
-	public static BtlObject[] SearchHitBtlObjectPierceXZ( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 base_pos , float capsule_len , Vector3 capsule_pos , float capsule_radius , float rot_x , float capsule_rot_y , float y_min , float y_max , int except_chara_idx , int expect_shipobj_idx )
+	public static BtlObject[] SearchHitBtlObjectPierceXZ( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 base_pos , float capsule_len , Vector3 capsule_pos , float capsule_radius , float rot_x , float capsule_rot_y , float y_min , float y_max , int except_chara_idx , int expect_shipobj_idx = -1 )
 	{
 		// The XZ variant tests the capsule in the ground plane; the other variant uses the full 3D
 		// capsule.
@@ -805,7 +805,7 @@ public class BtlTargetSearch
 	}
 
 	// 攻撃タイミング用探索(貫通
-	public static BtlObject[] SearchHitBtlObjectPierce( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 base_pos , float capsule_len , Vector3 capsule_pos , float capsule_radius , float rot_x , float capsule_rot_y , float y_min , float y_max , int except_chara_idx , int expect_shipobj_idx )
+	public static BtlObject[] SearchHitBtlObjectPierce( BtlObject my_obj , AttackData attack_data , AttackHitData hit_data , Vector3 base_pos , float capsule_len , Vector3 capsule_pos , float capsule_radius , float rot_x , float capsule_rot_y , float y_min , float y_max , int except_chara_idx , int expect_shipobj_idx = -1 )
 	{
 		bool xz_axis = false;
 		return SearchHitBtlObjectPierceCore( xz_axis , my_obj , attack_data , hit_data , base_pos , capsule_len , capsule_pos , capsule_radius , rot_x , capsule_rot_y , y_min , y_max , except_chara_idx , expect_shipobj_idx );

@@ -2029,7 +2029,7 @@ public abstract class CharaBase : BtlObject
 		return (m_sv_unit_type_data.def_range);
 	}
 
-	public float GetMoveSpeed(bool swim)
+	public float GetMoveSpeed(bool swim = false)
 	{
 		float speed = m_sv_unit_type_data.speed;
 		float add_speed_rate = m_passive_param.add_speed_rate;

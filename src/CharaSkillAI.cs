@@ -174,7 +174,7 @@ public class CharaSkillAI
                     // skill use.
                     BtlMain.GetBtlMain().m_skill_manager.m_skill_auto_req  = true;
                     BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai   = true;
-                    BtlUI.Instance.touchOperator.TapChara( m_owner, ignore_ready:true );
+                    BtlUI.Instance.touchOperator.TapChara( m_owner, true );
                 }
             }
         }
@@ -830,7 +830,7 @@ public class CharaSkillAI
             {
                 BtlMain.GetBtlMain().m_skill_manager.m_skill_auto_req  = true;
                 BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai   = true;
-                BtlUI.Instance.touchOperator.TapChara(m_owner, ignore_ready:true);
+                BtlUI.Instance.touchOperator.TapChara(m_owner, true);
             }
         }
         else{

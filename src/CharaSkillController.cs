@@ -463,7 +463,7 @@ public class CharaSkillController {
 			if( skill_weapon != null ){
 				skill_weapon.SetRotationBeforeSkill();
 
-				if( skill_weapon.m_wepn_data.condition_type == SKILL_CONDITION.NONE ){
+				if( skill_weapon.m_wepn_data.condition_type == WEAPON_CONDITION_TYPE.NONE ){
 					// Always reads slot 0's condition, even for sub skills in the chain.
 					if( m_condition_ok[ ACTIVE_SKILL_IDX ] == true ){//条件が OK
 						skill_weapon.SetWeaponAttackSet( 1 );
@@ -891,7 +891,7 @@ public class CharaSkillController {
 			CalcSkillCondition( skill_idx );
 			ShipObjectWeaponSkillPsv	skill_weapon = ship_obj.GetShipObjectWeaponSkillPsv( skill_data.psv_ship_weapon_idx );
 			if( skill_weapon != null ){
-				if( skill_weapon.m_wepn_data.condition_type == SKILL_CONDITION.NONE ){
+				if( skill_weapon.m_wepn_data.condition_type == WEAPON_CONDITION_TYPE.NONE ){
 					if( m_condition_ok[ skill_idx ] == true ){//条件が OK
 						skill_weapon.SetWeaponAttackSet( 1 );
 					}

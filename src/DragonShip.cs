@@ -193,7 +193,7 @@ public class DragonShip : Ship {
 
             // The interval resets before any early return below, so failed searches are retried
             // only every AI_INTERVAL_FRAME frames.
-            m_ai_timer = BtlFunc.ChangeFrame2Sec(AI_INTERVAL_FRAME);
+            m_ai_timer = BtlFunc.ChangeFrame2Sec(AI_INTERVAL_FRAME, BtlDef.EXCEL_FRAME_RATE);
 
             Vector3 target_pos = Vector3.zero;
             if(m_tgt_ship == null) {

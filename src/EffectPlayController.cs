@@ -63,7 +63,7 @@ public class EffectPlayController{
 	/*
 	 * エフェクト登録
 	 */ 
-	public int SetEffectPlay( int _eff_play, float rot_y, float rot_z, Transform node_trans, float chara_scale, float hit_scale, bool no_time_stop, bool is_st_change ){
+	public int SetEffectPlay( int _eff_play, float rot_y, float rot_z, Transform node_trans, float chara_scale, float hit_scale, bool no_time_stop = false, bool is_st_change = false ){
 		return SetEffectPlay( null, _eff_play, rot_y, rot_z, node_trans, chara_scale, hit_scale, no_time_stop, is_st_change);
 	}
 

@@ -11,7 +11,7 @@ public enum EFFECT_PLAY_FLAG_FORCE
 [Serializable]
 public class EffectPlayData : IdRecord {
 	public int				eff_id;					// エフェクトID(EffectData)
-	public string			eff_node;				// 付けるノード
+	public BTL_NODE			eff_node;				// 付けるノード
 	public BTL_NODE_TYPE	eff_node_type;			// ノードへの付き方
 	public float			off_x, off_y, off_z;	// 位置オフセット
 	public float			rx, ry, rz;				// 回転オフセット
@@ -32,7 +32,7 @@ public class EffectPlayData : IdRecord {
 	public override void TextWrite(TextWriter tw) {
 		base.TextWrite(tw);
 		tw.WriteInt32(eff_id);
-		tw.WriteString(eff_node);
+		tw.WriteInt32((int)eff_node);
 		tw.WriteInt32((int)eff_node_type);
 		tw.WriteFloat(off_x); tw.WriteFloat(off_y); tw.WriteFloat(off_z);
 		tw.WriteFloat(rx); tw.WriteFloat(ry); tw.WriteFloat(rz);
@@ -52,7 +52,7 @@ public class EffectPlayData : IdRecord {
 	public override void TextRead(TextReader tr) {
 		base.TextRead(tr);
 		eff_id					= tr.ReadInt32();
-		eff_node				= tr.ReadString();
+		eff_node				= (BTL_NODE)tr.ReadInt32();
 		eff_node_type			= (BTL_NODE_TYPE)tr.ReadInt32();
 		off_x = tr.ReadFloat(); off_y = tr.ReadFloat(); off_z = tr.ReadFloat();
 		rx = tr.ReadFloat(); ry = tr.ReadFloat(); rz = tr.ReadFloat();

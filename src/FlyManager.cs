@@ -114,10 +114,10 @@ public class FlyManager : MonoBehaviour
 		Vector3 pos,
 		float rot_y,
 		bool no_time_stop,
-		BtlObject tgt_object,
-		Ship tgt_ship,
-		Vector3 tgt_tap_pos,
-		Vector3 offset_pos,
+		BtlObject tgt_object = null,
+		Ship tgt_ship = null,
+		Vector3 tgt_tap_pos = default(Vector3),
+		Vector3 offset_pos = default(Vector3),
 		float offset_rot_y = 0,
 		bool no_set_pos = false
 	)

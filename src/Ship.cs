@@ -1688,7 +1688,7 @@ public class Ship : ShipBase
 		}
 	}
 
-	protected void PlayEffect( int eff, float rot_y, Transform node_trans, float chara_scale )
+	protected void PlayEffect( int eff, float rot_y, Transform node_trans, float chara_scale = 1.0f )
 	{
 		// -1 もエフェクト登録を外しているので、不要
 		if( eff != 0 && !m_eff_play_controller.IsEffectPlay( eff ) )

@@ -75,7 +75,7 @@ public class ShipSortSetting : MonoBehaviour
 		
 		// The template button becomes the NO_SORT category, so only categories 1 to 5 are cloned.
 		m_sort_condition_tmp.GetComponent<HeroCategoryButton>().Initialize(
-			(int)SortShip.SortShipCategory.NO_SORT,
+			(int)SortShip.SortShipCategory.NONE,
 			OnClickedSetCondition);
 		m_position = 0;
 		
@@ -296,7 +296,7 @@ public class ShipSortSetting : MonoBehaviour
 	private void OnClickedSetText( int pos )
 	{
 		m_txt_sort_condition[pos].text = SortShip.SortCategoryToKey( m_sortship_condition[pos].category );
-		if(m_sortship_condition[pos].category != SortShip.SortShipCategory.NO_SORT){
+		if(m_sortship_condition[pos].category != SortShip.SortShipCategory.NONE){
 			// Order 0 is shown as ascending text and any other value as descending.
 			m_txt_sort_condition[pos].text += ":" + Localization.Get(m_sortship_condition[pos].order == 0? "SORT_SETTING_ORDER_UP" : "SORT_SETTING_ORDER_DOWN" );
 		}

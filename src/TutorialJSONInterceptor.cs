@@ -587,6 +587,10 @@ public enum BTL_SHIP_TYPE
 	TREASURE,
 	DRAGON_TRANS,
 	DRAGON_ARMOR,
+	// Read by battle and sortie code of a later version; no ship data of this version has them.
+	MAST,
+	CORE,
+	DEFAULT,
 
 	MAX,
 }

@@ -206,7 +206,7 @@ public abstract class IdRecord : BinaryData
 {
   public IdKey key;
 
-  private IdRecord()
+  protected IdRecord()
   {
   }
 
@@ -260,7 +260,7 @@ public abstract class LevelRecord : BinaryData
 {
   public LevelKey key;
 
-  private LevelRecord()
+  protected LevelRecord()
   {
   }
 
