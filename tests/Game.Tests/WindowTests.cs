@@ -10,8 +10,25 @@ using Xunit;
 [Collection("Engine")]
 public class WindowTests : IDisposable
 {
-	public WindowTests() { EngineHost.Reset(); }
-	public void Dispose() { EngineHost.Reset(); }
+	// Errors and exceptions the engine loop logs; a test passes only with none.
+	readonly List<string> m_errors = new List<string>();
+
+	public WindowTests()
+	{
+		EngineHost.Reset();
+		Application.logMessageReceived += OnLog;
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= OnLog;
+		EngineHost.Reset();
+	}
+
+	void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
+	}
 
 	static void SetField(object target, string name, object value)
 	{
@@ -83,6 +100,7 @@ public class WindowTests : IDisposable
 		Assert.Equal(new[] { WindowResponse.Reply.Deny }, replies);
 		Assert.Equal(WindowResponse.Reply.No, replies[0]);
 		Assert.False(window.IsClosing);
+		Assert.Empty(m_errors);
 	}
 
 	[Fact]
@@ -121,6 +139,7 @@ public class WindowTests : IDisposable
 		list.Reset(4);
 		Assert.Equal(new[] { 0, 1, 2, 3 }, Sorted(shown.Keys));
 		Assert.False(list.CanScroll());
+		Assert.Empty(m_errors);
 	}
 
 	static int[] Sorted(IEnumerable<int> keys)
