@@ -12,7 +12,7 @@ public class ActionWebView : MonoBehaviour
 
 	protected WebViewObject m_webViewObject = null;
 
-	protected string m_URL = string.Empty;
+	public string m_URL = string.Empty;
 
 	/// <summary>
 	/// Whether the web view takes the colour of a screen fade.

@@ -6,7 +6,7 @@ public class DialogMessage : DialogBase
 	/// Looks the dialog row up by kind and returns null, opening nothing, when the table has no row
 	/// for it; callers must check for null.
 	/// </summary>
-	public static DialogBase Open(DIALOG_KIND kind, Action opened, Action<WindowResponse.Reply> closed)
+	public static DialogBase Open(DIALOG_KIND kind, Action opened = null, Action<WindowResponse.Reply> closed = null)
 	{
 		UIDialogData data = DataTableManager.GetData<UIDialogData>((int)kind);
 		if (data == null)
@@ -16,7 +16,7 @@ public class DialogMessage : DialogBase
 		return Open(data, opened, closed, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 	}
 
-	public static DialogBase Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogBase Open(UIDialogData dialog_data, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(null)] Action opened, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(null)] Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
 	{
 		// The deny label stays empty when the row has none, and it is always localized, even when
 		// localize is false.

@@ -457,7 +457,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		else if (RegulationBattleUtil.IsOpened(1)
 		         && RegulationBattleUtil.IsSetDefenceDeck(9))
 		{
-			var w = UIRegulationBattleWindow.Open();
+			var w = UIRegulationBattleWindow.Open(null);
 		}
 		else
 		{
@@ -476,7 +476,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		if (RegulationBattleUtil.IsOpened(2)
 		    && RegulationBattleUtil.IsSetDefenceDeck(11))
 		{
-			var W = PvPBattleSelectWindow.Open();
+			var W = PvPBattleSelectWindow.Open(null);
 		}
 		else
 		{

@@ -121,7 +121,7 @@ public class MapUI : MonoBehaviour
 
 	MapEventAreaSelectWindow OpenEventAreaWindow(GameObject go)
 	{
-		var window = MapEventAreaSelectWindow.Open();
+		var window = MapEventAreaSelectWindow.Open(null);
 		// The event info is shown only when the event area is opened or has been announced.
 		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
@@ -129,7 +129,7 @@ public class MapUI : MonoBehaviour
 
 	public MapEventAreaSelectWindow ForceOpenQuestButton()
 	{
-		var window = MapEventAreaSelectWindow.Open();
+		var window = MapEventAreaSelectWindow.Open(null);
 		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}
@@ -681,7 +681,7 @@ public class MapUI : MonoBehaviour
 	void OnClickEventButton( GameObject go )
 	{
 		if(m_map_main.IsProcExec() == true) return;
-		MapEventAreaSelectWindow.Open();
+		MapEventAreaSelectWindow.Open(null);
 	}
 
 	void OnClickMapButton( GameObject go )
@@ -723,7 +723,7 @@ public class MapUI : MonoBehaviour
 													Localization.Get("DIALOG_BUTTON_NO") );
 
 		// The reset request is sent only on a YES reply.
-		DialogMessage.Open( dialogData, cancel:((r)=>
+		DialogMessage.Open( dialogData, closed:((r)=>
 		{
 			if(r == WindowResponse.Reply.YES)
 			{   

@@ -89,7 +89,7 @@ public class PvPLogCell : OpenAjustCell
 
         // A defence log shows the attacking party and an attack log shows the defending party, so
         // the row always lists the opponent.
-        if (this.m_log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+        if (this.m_log_type == PVP_LOG_TYPE.DEFENCE)
         {
             CreateHeroIcon(this.m_log_defence.atk_party);
         }
@@ -137,7 +137,7 @@ public class PvPLogCell : OpenAjustCell
 	// テキストの表示
 	public void SetText()
 	{
-		if(this.m_log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+		if(this.m_log_type == PVP_LOG_TYPE.DEFENCE)
 		{
 			if(this.m_log_defence != null)
 			{
@@ -229,7 +229,7 @@ public class PvPLogCell : OpenAjustCell
 		bool is_first = false;
 
 		// ログタイプで初期化
-		if(log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+		if(log_type == PVP_LOG_TYPE.DEFENCE)
 		{
 			if(log_defence != null)
 			{
@@ -345,7 +345,7 @@ public class PvPLogCell : OpenAjustCell
 		SvShipAllData[] party_atk, party_def;
 		string replay_cmd;
 
-		if(this.m_log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+		if(this.m_log_type == PVP_LOG_TYPE.DEFENCE)
 		{
 			name_atk   = this.m_log_defence.name;
 			name_def   = UserDataManager.Param.name;
@@ -408,7 +408,7 @@ public class PvPLogCell : OpenAjustCell
 	{
 		SeManager.PlaySelect();
 
-		if(this.m_log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+		if(this.m_log_type == PVP_LOG_TYPE.DEFENCE)
 		{
 			this.m_window.SendFriendRequest(this.m_log_defence.user_id, this.m_log_defence.name, (int)FriendWindowData.XchgFriendTP.PvPDefenceLog);
 		}
@@ -432,7 +432,7 @@ public class PvPLogCell : OpenAjustCell
 		// 既読にしておく
 		this.m_window.UpdateNewLog();
 
-		if(this.m_log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE)
+		if(this.m_log_type == PVP_LOG_TYPE.DEFENCE)
 		{
 			FriendUtil.VisitFriend(this.m_log_defence.user_id, this.m_log_defence.name, this.m_log_defence.level);
 		}

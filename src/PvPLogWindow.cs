@@ -215,7 +215,7 @@ public class PvPLogWindow : MonoBehaviour
 		{
 			m_window.HideCenterLabel();
 			m_window.RemoveChildAll();
-			SetLog(PVP_LOG_TYPE.PVP_LOG_DEFENCE);
+			SetLog(PVP_LOG_TYPE.DEFENCE);
 			m_window.SetToggleMarkNum((int)TYPE.DEFENCE, 0);
 			m_window.SetToggleMarkNum((int)TYPE.ATTACK, 0);
 		}
@@ -227,7 +227,7 @@ public class PvPLogWindow : MonoBehaviour
 		{
 			m_window.HideCenterLabel();
 			m_window.RemoveChildAll();
-			SetLog(PVP_LOG_TYPE.PVP_LOG_ATTACK);
+			SetLog(PVP_LOG_TYPE.ATTACK);
 			m_window.SetToggleMarkNum((int)TYPE.DEFENCE, 0);
 			m_window.SetToggleMarkNum((int)TYPE.ATTACK, 0);
 		}
@@ -237,11 +237,11 @@ public class PvPLogWindow : MonoBehaviour
 	{
 		if (m_window.GetSelectedToggleIndex() == (int)TYPE.ATTACK)
 		{
-			SetLog(PVP_LOG_TYPE.PVP_LOG_ATTACK);
+			SetLog(PVP_LOG_TYPE.ATTACK);
 		}
 		else
 		{
-			SetLog(PVP_LOG_TYPE.PVP_LOG_DEFENCE);
+			SetLog(PVP_LOG_TYPE.DEFENCE);
 		}
 	}
 
@@ -250,7 +250,7 @@ public class PvPLogWindow : MonoBehaviour
 	/// </summary>
 	private void SetLog(PVP_LOG_TYPE log_type)
 	{
-		bool defence = (log_type == PVP_LOG_TYPE.PVP_LOG_DEFENCE);
+		bool defence = (log_type == PVP_LOG_TYPE.DEFENCE);
 		int count = defence ? (m_logs_defence != null ? m_logs_defence.Length : -1) : (m_logs_attack != null ? m_logs_attack.Length : -1);
 		if (count < 0) return;
 		if (count == 0)

@@ -602,7 +602,7 @@ public class SimMainUI : MonoBehaviour
 	/// <param name="go"></param>
 	MapEventAreaSelectWindow OpenEventAreaWindow(GameObject go)
 	{
-		var win = MapEventAreaSelectWindow.Open();
+		var win = MapEventAreaSelectWindow.Open(null);
 
 		// Shown only when regulation battle 1 is opened or notified. This is refreshed each time
 		// the window opens.
