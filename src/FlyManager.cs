@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using UnityEngine.Rendering;
 
 public class FlyManager : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Analytics;
 
 /// <summary>
 /// Google Play Game Serviceで使われる処理をまとめたUtilityクラス
