@@ -349,7 +349,6 @@ public class ServerWebAccessControl : MonoBehaviour, IServerWebAccessControl
 			if( isUsePOST )
 			{
 				oRequest.headers.Set("Content-Type","application/x-www-form-urlencoded");
-				oRequest.headers.Set("Content-Length",abDataForPostData.Length.ToString());
 				if( Config.encryptParam )
 				{
 					string paramEncoded = "param="+ServerParamsUtil.Encrypt(System.Text.Encoding.ASCII.GetString(abDataForPostData),serverWebRequest.sessionExist);
@@ -359,6 +358,7 @@ public class ServerWebAccessControl : MonoBehaviour, IServerWebAccessControl
 				{
 					oRequest.bytes = abDataForPostData;
 				}
+				oRequest.headers.Set("Content-Length",oRequest.bytes.Length.ToString());
 			}
 
 			oRequest.headers.Set("User-Agent", Config.stUserAgent );
