@@ -530,7 +530,7 @@ public class BtlStart
 		CampaignTypeDef[] type_def_array = {
 			CampaignTypeDef.QUEST_PVP_DECO_POINT_RATE
 		};
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: true);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: true);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{
@@ -591,7 +591,7 @@ public class BtlStart
 		CampaignTypeDef[] type_def_array = {
 			CampaignTypeDef.QUEST_GA_POINT_RATE
 		};
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: true);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: true);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{
@@ -644,7 +644,7 @@ public class BtlStart
 			CampaignTypeDef.JOB_CHANGE_MATERIAL_DROP_RATE,
 		};
 		// Quest starts include main campaigns. PvP and arena starts ignore them.
-		var campaign_list = CampaignUtil.StartBattle(type_def_array, ignore_main: false);
+		var campaign_list = CampaignUtil.StartBattle(type_def_array, is_pvp: false);
 		int[] campaigns = new int[campaign_list.Count];
 		for (int i = 0; i < campaign_list.Count; ++i)
 		{
@@ -1062,7 +1062,7 @@ public class BtlStart
 		}
 		foreach (BtlStartShipData data in GameWork.s_btl_start_data.player_data[0].ship_data)
 		{
-			if (data.btl_ship_type == BTL_SHIP_TYPE.PLAYER)
+			if (data.btl_ship_type == BTL_SHIP_TYPE.MOTHER)
 			{
 				// Builds a new array one slot longer and puts the helper hero last. Only the first
 				// ship of type PLAYER in player slot 0 receives it.
