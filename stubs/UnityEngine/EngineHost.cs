@@ -66,8 +66,9 @@ namespace UnityEngine
 			RunCoroutines(false);
 			foreach (var b in s_behaviours.ToArray()) if (b.m_live && b.m_started) Send(b, "LateUpdate");
 			RunCoroutines(true);
-			foreach (var e in s_destroyQueue.ToArray())
-				if (e.Value <= Time.time) { s_destroyQueue.Remove(e); DestroyNow(e.Key, true); }
+			var due = s_destroyQueue.FindAll(e => e.Value <= Time.time);
+			s_destroyQueue.RemoveAll(e => e.Value <= Time.time);
+			foreach (var e in due) DestroyNow(e.Key, true);
 			s_objects.RemoveAll(o => o.m_destroyed);
 			s_behaviours.RemoveAll(o => o.m_destroyed);
 			if (PendingIO > 0) Thread.Sleep(1);
