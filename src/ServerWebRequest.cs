@@ -10,16 +10,16 @@ using System.Collections.Generic;
 public class ServerWebRequest
 {
 	//コンストラクタ
-	public ServerWebRequest(string stURL, WWWForm oWWWForm, ServerResponseDelegate dlgt, ServerResponseDelegate errDlgt, ServerWebAccessManager.ErrorMessageHandler errmsgHandler, ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal, string Type, ServerWebRequestFunctions funcObj)
+	public ServerWebRequest(string url, WWWForm wf, ServerResponseDelegate rspDelegate, ServerResponseDelegate rspErrDelegate, ServerWebAccessManager.ErrorMessageHandler errmsgHandler, ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal, string tagName, ServerWebRequestFunctions funcs)
 	{
-		commonInitialize(stURL, Type);
+		commonInitialize(url, tagName);
 
-		this.oWWWForm    = oWWWForm;
-		m_respDlgt       = dlgt;
-		m_respErrDlgt    = errDlgt;
+		this.oWWWForm    = wf;
+		m_respDlgt       = rspDelegate;
+		m_respErrDlgt    = rspErrDelegate;
 		m_errmsgHandler  = errmsgHandler;
 		m_errmsgHandlerFatal  = errmsgHandlerFatal;
-		m_FuncObj        = funcObj;
+		m_FuncObj        = funcs;
 	}
 
 	public SERVER_TYPE ServerType;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Summary of one guild battle term, with both sides' points and revivals. The my_ fields and en_
