@@ -1,0 +1,120 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+// A request through ConnectBase, the facade, the SIM access manager and control, over HTTP to a
+// small server on 127.0.0.1 that answers with the test's own reply text.
+[Collection("Engine")]
+public class NetworkTests : IDisposable
+{
+	HttpListener m_listener;
+	string m_reply;
+	string m_path;
+	string m_query;
+
+	public NetworkTests()
+	{
+		EngineHost.Reset();
+		// The managers keep a static slot per server type that outlives a destroyed object.
+		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
+			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		m_listener = new HttpListener();
+		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		m_listener.Start();
+		Task.Run(Serve);
+		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
+
+		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		EngineHost.RunFrames(2);
+	}
+
+	public void Dispose()
+	{
+		m_listener.Close();
+		EngineHost.Reset();
+	}
+
+	async Task Serve()
+	{
+		while (true)
+		{
+			HttpListenerContext context;
+			try { context = await m_listener.GetContextAsync(); }
+			catch (Exception) { return; }
+			m_path = context.Request.Url.AbsolutePath;
+			m_query = context.Request.Url.Query.TrimStart('?');
+			byte[] body = Encoding.UTF8.GetBytes(m_reply);
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
+		}
+	}
+
+	// Reads back the plain form from ServerParamsUtil's param: hex(md5(p)[0..3]), hex(p XOR md5 of
+	// those bytes), then a 32-digit hash.
+	static string PlainForm(string param)
+	{
+		byte[] key = Convert.FromHexString(param.Substring(0, 8));
+		byte[] data = Convert.FromHexString(param.Substring(8, param.Length - 40));
+		byte[] mask = MD5.HashData(key);
+		for (int i = 0; i < data.Length; i++) data[i] ^= mask[i % mask.Length];
+		return Encoding.ASCII.GetString(data);
+	}
+
+	[Fact]
+	public void ReceivePresentGoesOutEncodedAndItsReplyFillsResponseAndUserData()
+	{
+		m_reply = "{\"res\":0,\"presents\":[{\"user_present_id\":77,\"title\":\"Gift\"}],\"is_delete\":1,"
+			+ "\"user_data\":{\"param\":{\"name\":\"Captain\",\"gold\":1234}}}";
+		ServerWebResponse got = null;
+		bool? ok = null;
+		new ConnectBase().Request(GameReceivePresentRequest.Create(0, 1, new[] { 6, 41 }, 1),
+			(success, res) => { ok = success; got = res; }, false, false);
+
+		Assert.True(EngineHost.RunUntil(() => ok != null, 3000));
+		Assert.Equal("/socialsv/game/ReceivePresent.do", m_path);
+		Assert.StartsWith("param=", m_query);
+		string param = m_query.Substring("param=".Length);
+		string form = PlainForm(param);
+		Assert.StartsWith("user_present_id=0&is_delete=1&category=6&category=41&is_exclude=1&_tm_=", form);
+		Assert.Equal(ServerParamsUtil.Encrypt(form, true), param);
+
+		Assert.True(ok);
+		GameReceivePresentResponse response = Assert.IsType<GameReceivePresentResponse>(got);
+		Assert.Equal(77L, response.presents[0].user_present_id);
+		Assert.Equal("Gift", response.presents[0].title);
+		Assert.Equal(1, response.is_delete);
+		Assert.Equal("Captain", UserDataManager.Param.name);
+		Assert.Equal(1234, UserDataManager.Param.gold);
+	}
+
+	[Fact]
+	public void MalformedReplyEndsInTheErrorHandlerAndTheManagerGoesOn()
+	{
+		m_reply = "<html>502 Bad Gateway</html>";
+		ServerWebResponse handled = null;
+		ServerWebResponse got = null;
+		bool? ok = null;
+		new ConnectBase().Request(GameGetUserPresentRequest.Create(),
+			(success, res) => { ok = success; got = res; }, false, false,
+			res => { handled = res; return true; });
+
+		Assert.True(EngineHost.RunUntil(() => ok != null, 3000));
+		Assert.False(ok);
+		Assert.Same(handled, got);
+		Assert.IsType<JSONFormatException>(got.exception);
+		Assert.False(ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting);
+	}
+}
