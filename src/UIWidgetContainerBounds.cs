@@ -7,6 +7,6 @@ public class UIWidgetContainerBounds : MonoBehaviour
 {
 	public Bounds CalculateBounds()
 	{
-		return NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
+		return NGUIMath.CalculateRelativeWidgetBounds(transform);
 	}
 }
