@@ -259,7 +259,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		// Ship keys, hero ids and sortie indices go to the server as three parallel lists in the
 		// same order, along with the deck's fighting power.
-		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(list.ToArray()), m_connector.GetUnderScoreString(list2.ToArray()), m_connector.GetUnderScoreString(list3.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus)), delegate(bool success, ServerWebResponse response)
+		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(list.ToArray()), m_connector.GetUnderScoreString(list2.ToArray()), m_connector.GetUnderScoreString(list3.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus), 0), delegate(bool success, ServerWebResponse response)
 		{
 			if (!(this == null))
 			{

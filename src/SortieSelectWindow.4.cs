@@ -122,11 +122,11 @@ public partial class SortieSelectWindow : WindowContentBase
 						SetGvGIcon();
 					}
 				},
-				isShowLoadingLayer	: false
+				indicator	: false
  #if BUILD_TYPE_DEBUG							
 				,logicalErrorNoRelogin	: true
  #endif							
-				,onError : Guild.GuildErrorHandler
+				,errmsgHandler : Guild.GuildErrorHandler
 				);
 		}
 		else if( m_is_grandareana )
@@ -184,7 +184,7 @@ public partial class SortieSelectWindow : WindowContentBase
 							m_enemy_power = FightingPower.CalcFightingPowerShipAll( prbRet.enemy_ships );
 						}
 					},
-					isShowLoadingLayer	: false
+					indicator	: false
 				);
             }
 			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_GUILD_CHAIN)
@@ -246,11 +246,11 @@ public partial class SortieSelectWindow : WindowContentBase
 						}
 						return;
 					},
-					isShowLoadingLayer	: false
+					indicator	: false
  #if BUILD_TYPE_DEBUG							
 				,logicalErrorNoRelogin	: true
  #endif							
-					,onError : Guild.GuildErrorHandler
+					,errmsgHandler : Guild.GuildErrorHandler
 					);
 			}
 			else if (QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_RAID ||
@@ -297,7 +297,7 @@ public partial class SortieSelectWindow : WindowContentBase
 						}
 						return;
 					},
-					isShowLoadingLayer	: false
+					indicator	: false
  #if BUILD_TYPE_DEBUG							
 				,logicalErrorNoRelogin	: true
  #endif							
@@ -346,7 +346,7 @@ public partial class SortieSelectWindow : WindowContentBase
 						}
 						return;
 					},
-					isShowLoadingLayer	: false
+					indicator	: false
  #if BUILD_TYPE_DEBUG							
 				,logicalErrorNoRelogin	: true
  #endif							
@@ -403,7 +403,7 @@ public partial class SortieSelectWindow : WindowContentBase
 						m_enemy_power = ( int )( qd.potential * md.power_ratio );
 					}
 				},
-				isShowLoadingLayer	: false
+				indicator	: false
 					);
 			}
 		}

@@ -42,7 +42,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 		m_is_obj_dragging = true;
 
         // ドラッグを開始
-        sel_icon.SetDraggable(enabled:true, dragStartCondition:(diff)=>{
+        sel_icon.SetDraggable(true, (diff)=>{
 
             // When the background scrolls sideways, a sideways move of more than 64 cancels the
             // drag so the swipe goes to the scroll view; only vertical moves start a drag.
@@ -378,7 +378,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 		m_is_obj_dragging = true;
 
         // ドラッグを開始
-		sel_icon.SetDraggable(enabled:true, dragStartCondition:(diff)=>{
+		sel_icon.SetDraggable(true, (diff)=>{
 
             if (SELECTED_ICON_BG_DRAGGABLE) {
 
