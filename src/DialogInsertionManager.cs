@@ -108,11 +108,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         .s_btl_result_data
                         .open_friend_share_quests;
                     eventBegins?.Invoke(InsertionDialogType.OccuredShareQuest, quests);
-                    yield return MapMainCl.showSailSelect(
-                        GvgDefines.QuestOpenType.FriendShareQuest.ParseToInt(),
-                        null,
-                        quests
-                    );
+                    yield return MapMain.Instance.OpenOccuredShareQuestDialog(quests);
                     eventFinished?.Invoke(InsertionDialogType.OccuredShareQuest, quests);
                     // The flag is set only after the share quest dialog closes, so it stays set
                     // until StopInsertion clears it.
@@ -122,12 +118,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                 case InsertionDialogType.OccuredUnlockedQuest:
                     var open_locked_quest_id = GameWork.s_btl_result_data.open_locked_quest_id;
                     eventBegins?.Invoke(InsertionDialogType.OccuredUnlockedQuest, open_locked_quest_id);
-                    yield return MapMainCl.showSailSelect(
-                        GvgDefines.QuestOpenType.LockQuestCancel.ParseToInt(),
-                        null,
-                        new [] { new SvQuestAllData {id = open_locked_quest_id} },
-                        true
-                    );
+                    yield return MapMain.Instance.OpenOccuredUnlockQuestDialog(open_locked_quest_id);
                     eventFinished?.Invoke(InsertionDialogType.OccuredUnlockedQuest, open_locked_quest_id);
                     IsAnyDialogActive = true;
                     break;

@@ -640,4 +640,11 @@ public class GameDef
 	public const int 	RAID_AREA_EVNET_SECOND_HALF										= 701;
 
 	public const int		CONQUEST_BATTLE_TIME_LIMIT									= 1800000;
+
+	// レイヤー
+	public enum Layer
+	{
+		TapObj	= 17,	// シム背景前面 (タップ対象)
+		Read	= 18,	// 3DUI
+	}
 }

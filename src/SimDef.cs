@@ -124,6 +124,12 @@ public class SimFunc
 	/// This is a colour tag; ColloringResourceText closes it with "[-]".
 	/// </summary>
 	public const   string		LESS_RESOURCE_COL_CODE			= "[FF0000]";	// リソース足りなかったらアイコンのテクスチャ色変更
+
+	// 資源の種類 (UserDataManager.Productsのキー)
+	public const   int			SILVER_RESOURCE					= (int)ResourceType.BRONZE;
+	public const   int			GOLD_RESOURCE					= (int)ResourceType.SILVER;
+	public const   int			STRANGE_RESOURCE				= (int)ResourceType.RECYCLE_MATERIAL;
+	public const   int			STRANGE_POINT_RESOURCE			= (int)ResourceType.PLAYER_PT;
 	
 	#endregion
 	

@@ -18,7 +18,7 @@ public class SimSerifBalloon : TalkBox
     protected override void Awake()
     {
         // The Read layer and collider let the balloon receive NGUI clicks for OnClick.
-        gameObject.layer = (int)GameDefine.Layer.Read;
+        gameObject.layer = (int)GameDef.Layer.Read;
 
         NGUITools.AddWidgetCollider(this.gameObject);
 

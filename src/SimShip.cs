@@ -70,7 +70,7 @@ public class SimShip : SimTapObject
 
     void Awake()
     {
-        this.gameObject.layer = (int)GameDefine.Layer.TapObj;
+        this.gameObject.layer = (int)GameDef.Layer.TapObj;
     }
 
     public void LoadSimShip(int tap_index, long user_ship_id, Vector3 pos)

@@ -109,7 +109,7 @@ public class TutorialDockyard : TutorialPhaseSequenceBase
 			}
 
 			// Takes the first dockyard in the array. Null slots are skipped.
-			if( building.m_sim_building_type == (int)SimBuildDataManager.BuildingType.DOCKYARD )
+			if( building.m_sim_building_type == SimBuildingDef.Dockyard )
 			{
 				dockyard = building;
 				break;

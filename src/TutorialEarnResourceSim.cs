@@ -54,7 +54,7 @@ public class TutorialEarnResourceSim : TutorialPhaseSequenceBase
 		public TutorialEarnResource2(TutorialEarnResourceSim tutorial)
 			: base(tutorial)
 		{
-			m_gold_ship = m_tutorial.m_sim_main.GetBuildingManager.GetSimBuilding((int)SimBuildDataManager.BuildingType.EARN_VALORIUM);
+			m_gold_ship = m_tutorial.m_sim_main.GetBuildingManager.GetSimBuilding(SimBuildingDef.GoldResource);
 			if(m_gold_ship == null)
 			{
 				// With no gold ship, the step is skipped rather than stalling the script.
@@ -86,7 +86,7 @@ public class TutorialEarnResourceSim : TutorialPhaseSequenceBase
 		void WaitResourceIcon()
 		{
 			// Looked up again on each poll, because the building can be gone.
-			m_gold_ship = m_tutorial.m_sim_main.GetBuildingManager.GetSimBuilding((int)SimBuildDataManager.BuildingType.EARN_VALORIUM);
+			m_gold_ship = m_tutorial.m_sim_main.GetBuildingManager.GetSimBuilding(SimBuildingDef.GoldResource);
 			if(m_gold_ship == null)
 			{
 				m_done			= true;

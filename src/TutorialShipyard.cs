@@ -99,7 +99,7 @@ public class TutorialShipyard : TutorialPhaseSequenceBase
 		foreach( SimBuilding b in bldgs )
 		{
 			if( b != null &&
-				b.m_sim_building_type == (int)SIM_BUILDING_TYPE.DOCKYARD )
+				b.m_sim_building_type == SimBuildingDef.Dockyard )
 			{
 				bldg = b;
 				break;

@@ -156,7 +156,7 @@ public class TutorialTraining : TutorialPhaseSequenceBase
         SimBuilding building = null;
         foreach (var b in SimBuildingManager.m_sim_building)
         {
-            if (b.m_sim_building_type == SIM_BUILDING_TYPE.TRAINING_ROOM)
+            if (b.m_sim_building_type == SimBuildingDef.Training)
             {
                 building = b;
                 break;

@@ -119,7 +119,7 @@ public class TutorialTreatCrew1 : TutorialPhaseSequenceBase
         SimBuilding building = null;
         foreach (var b in SimBuildingManager.m_sim_building)
         {
-            if (b.m_sim_building_type == SIM_BUILDING_TYPE.INN)
+            if (b.m_sim_building_type == SimBuildingDef.HeroList)
             {
                 building = b;
                 break;

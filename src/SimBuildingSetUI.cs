@@ -1,0 +1,73 @@
+using UnityEngine;
+
+/// <summary>
+/// 建物をタップした時に建物の上に出すボタン (施設を使う・ランドマーク情報).
+/// </summary>
+public class SimBuildingSetUI : MonoBehaviour
+{
+	[SerializeField]
+	private UIEventListener m_action_button = null;		// 施設を使う
+	[SerializeField]
+	private UILabel m_action_label = null;
+	[SerializeField]
+	private UIEventListener m_info_button = null;		// ランドマーク情報
+
+	// 対象の建物
+	SimBuilding m_building;
+	long m_landmark_user_id;
+
+	public GameObject ActionButton
+	{
+		get { return m_action_button.gameObject; }
+	}
+
+	void Awake()
+	{
+		m_action_button.onClick = OnClickAction;
+		m_info_button.onClick = OnClickInfo;
+	}
+
+	/// <summary>
+	/// 建物のボタンを出す. nullなら消す. ボタンのない建物ならfalse.
+	/// </summary>
+	public bool SetActiveButtonObj(SimBuilding building, int landmark_id, long landmark_user_id = 0)
+	{
+		m_building = null;
+		if (building == null || BaseDataManager.GetBaseData().landmarkList[landmark_id].need_button == 0)
+		{
+			gameObject.SetActive(false);
+			return false;
+		}
+
+		m_building = building;
+		m_landmark_user_id = landmark_user_id;
+		m_action_label.text = DataTableManager.GetText(DataTableManager.GetData<ClLandmarkData>(landmark_id).button_text);
+		gameObject.SetActive(true);
+		ExecButtonObj();
+		return true;
+	}
+
+	/// <summary>
+	/// 建物に追随.
+	/// </summary>
+	public void ExecButtonObj()
+	{
+		if (m_building != null)
+		{
+			transform.position = m_building.transform.position;
+		}
+	}
+
+	void OnClickAction(GameObject go)
+	{
+		SimBuilding building = m_building;
+		building.Cancel();
+		building.OnIconTapEvent();
+	}
+
+	void OnClickInfo(GameObject go)
+	{
+		SeManager.PlaySelect();
+		SimLandmarkInfoWindow.Open(m_landmark_user_id, m_building.gameObject, null);
+	}
+}
