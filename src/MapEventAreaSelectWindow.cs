@@ -278,12 +278,12 @@ public class MapEventAreaSelectWindow : WindowContentBase
 
 							case 7: SimMain.ChangeSceneFromSim("second_map", SceneManager.Type.Object);
 							break;
-							case 8: SimMain.ChangeSceneFromSim("second_hard_map", SceneManager.Type.Object);
+							case 8: SimMain.ChangeSceneFromSim("hard_second_map", SceneManager.Type.Object);
 							break;
 
 							case 12: SimMain.ChangeSceneFromSim("third_map", SceneManager.Type.Object);
 							break;
-							case 13: SimMain.ChangeSceneFromSim("third_hard_map", SceneManager.Type.Object);
+							case 13: SimMain.ChangeSceneFromSim("hard_third_map", SceneManager.Type.Object);
 							break;
 						}
 					}

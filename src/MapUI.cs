@@ -782,10 +782,10 @@ public class MapUI : MonoBehaviour
 				SceneManager.ChangeScene("hard_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
 			case MapSeries.SECOND:
-				SceneManager.ChangeScene("second_hard_map", SceneManager.Type.Object, true, true, false, true, true);
+				SceneManager.ChangeScene("hard_second_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
 			case MapSeries.THIRD:
-				SceneManager.ChangeScene("third_hard_map", SceneManager.Type.Object, true, true, false, true, true);
+				SceneManager.ChangeScene("hard_third_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
 			}
 		}

@@ -302,13 +302,13 @@ public class RaidUI : MonoBehaviour
             SimMain.ChangeSceneFromSim("second_map");
             break;
         case SERIES_4:
-            SimMain.ChangeSceneFromSim("second_hard_map");
+            SimMain.ChangeSceneFromSim("hard_second_map");
             break;
         case SERIES_5_1:
             SimMain.ChangeSceneFromSim("third_map");
             break;
         case SERIES_5_2:
-            SimMain.ChangeSceneFromSim("third_hard_map");
+            SimMain.ChangeSceneFromSim("hard_third_map");
             break;
 
         }

@@ -844,13 +844,13 @@ public class SimMainUI : MonoBehaviour
 				SimMain.ChangeSceneFromSim( "second_map", SceneManager.Type.Object, true, true, true, true, true );
 				break;
 			case 8://ハードマップ2
-				SimMain.ChangeSceneFromSim( "second_hard_map", SceneManager.Type.Object, true, true, true, true, true );
+				SimMain.ChangeSceneFromSim( "hard_second_map", SceneManager.Type.Object, true, true, true, true, true );
 				break;
 			case 12://ノーマルマップ3
 				SimMain.ChangeSceneFromSim( "third_map", SceneManager.Type.Object, true, true, true, true, true );
 				break;
 		    case 13://ハードマップ3
-				SimMain.ChangeSceneFromSim( "third_hard_map", SceneManager.Type.Object, true, true, true, true, true );
+				SimMain.ChangeSceneFromSim( "hard_third_map", SceneManager.Type.Object, true, true, true, true, true );
 				break;
 		}
 	}
