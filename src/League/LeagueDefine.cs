@@ -1,5 +1,13 @@
 namespace League
 {
+    // リーグの種類 (Define.FIXED_BG_SPRITE と ClLeagueData.type の並び)
+    public enum Type
+    {
+        PvP,
+        GA,
+        Conquest,
+    }
+
     public static class Define
     {
         public const int NOT_ENTRY_LEAGUE_ID = 0;       // リーグ戦に未出場
