@@ -131,7 +131,7 @@ public static class BattleCondition
     /// そのクエストに条件がある場合のみ。
     /// </summary>
     /// <param name="id">Quest or battle identifier.</param>
-    public static bool CanPlayBattle(int id, JudgePhase phase, SvShipAllData[] ships, bool open_dialg = true, bool is_regulated_battle = false, bool is_legend_limit = false)
+    public static bool CanPlayBattle(int id, JudgePhase phase, SvShipAllData[] ships = null, bool open_dialg = true, bool is_regulated_battle = false, bool is_legend_limit = false)
     {
         Condition[] cond = null;
         if (is_regulated_battle) {
@@ -342,7 +342,7 @@ public static class BattleCondition
     /// <summary>
     /// 条件文章取得
     /// </summary>
-    public static string GetConditionTexts(int quest_id, JudgePhase phase, SvShipAllData[] ships)
+    public static string GetConditionTexts(int quest_id, JudgePhase phase, SvShipAllData[] ships = null)
     {
         Condition[] condition_list = GetQuestConditions(quest_id);
 

@@ -155,7 +155,7 @@ public class ComposeBaseHero : MonoBehaviour
 
     // Enable/Disable the Icon button
     // b : True=Enable / False=Disable
-    public void SetButtonEnable(bool b, Action<Compose.ComposeIconBase> hero_list_callback)
+    public void SetButtonEnable(bool b, Action<Compose.ComposeIconBase> hero_list_callback = null)
 		{
         if (m_icon == null) { return; }
         m_icon.SetButtonStyle(b);

@@ -35,7 +35,7 @@ public class ComposeItemWindow : WindowContentBase
 		eventWindowResponce = null;
 	}
 
-	public static ComposeItemWindow Open( int item_category, int item_id, System.Action<WindowResponse.Reply> closed)
+	public static ComposeItemWindow Open( int item_category, int item_id, System.Action<WindowResponse.Reply> closed = null)
 	{
 		// ウインドウのオープン
 		ComposeItemWindow window = WindowBase.Create<ComposeItemWindow>("Assets/Resources/Prefabs/Interfaces/Compose/compose_item_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center);

@@ -1097,7 +1097,7 @@ public class ComposeSelect : MonoBehaviour, IComposeComponent {
 	/// Moves the icon in world space from where it is now to the target in 0.2 s. With inverse set
 	/// it plays backwards, and the callback runs when the tween finishes.
 	/// </summary>
-	public static void AutoMoveIcon( IconBase icon, Vector3 target, bool inverse, System.Action callback ) {
+	public static void AutoMoveIcon( IconBase icon, Vector3 target, bool inverse = false, System.Action callback = null ) {
 		var t = icon.transform;
 		var tween = TweenPosition.Begin( icon.gameObject, 0.2f, target );
 		tween.worldSpace = true;

@@ -30,7 +30,7 @@ public class GameUpgradeUserCrewRequest : ServerWebRequestFunctions
 	/// <summary>
 	/// 生成
 	/// </summary>
-	public static GameUpgradeUserCrewRequest Create(long user_crew_id, int campaign_id, int level)
+	public static GameUpgradeUserCrewRequest Create(long user_crew_id, int campaign_id, int level = 0)
 	{
 		return new GameUpgradeUserCrewRequest(user_crew_id, campaign_id, level);
 	}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 編集ツール(船グリッド編集・モデルビューア)のカメラ. 右ドラッグで原点のまわりを回し, 中ドラッグで動かす.
+/// 編集ツール(船グリッド編集・モデルビューア)のカメラ. 右ドラッグで向きを変え, 中ドラッグで動かす.
 /// </summary>
 public class EditCamera : MonoBehaviour
 {
@@ -40,12 +40,11 @@ public class EditCamera : MonoBehaviour
 
 		if (Input.GetMouseButton(1))
 		{
-			transform.RotateAround(Vector3.zero, Vector3.up, delta.x * m_rotate_speed);
-			transform.RotateAround(Vector3.zero, transform.right, -delta.y * m_rotate_speed);
+			transform.Rotate(-delta.y * m_rotate_speed, delta.x * m_rotate_speed, 0.0f);
 		}
 		else if (Input.GetMouseButton(2))
 		{
-			transform.position -= (transform.right * delta.x + transform.up * delta.y) * m_move_speed;
+			transform.Translate(-delta.x * m_move_speed, -delta.y * m_move_speed, 0.0f);
 		}
 	}
 }

@@ -195,7 +195,7 @@ public class GameCamera : MonoBehaviour {
 	/// <summary>
 	/// Saves size, position and rotation first so RepositPosition can tween back to them.
 	/// </summary>
-	public void MoveHorizontal(Vector3 target_position, Quaternion target_rotation, float cam_size, float duraration, UITweener.Method method = UITweener.Method.EaseInOut) {
+	public void MoveHorizontal(Vector3 target_position, Quaternion target_rotation, float cam_size, float duraration = 0.2f, UITweener.Method method = UITweener.Method.EaseInOut) {
 		m_size_org =m_camera.orthographicSize;
 		m_position_org = m_transform.position;
 		m_rotation_org = m_transform.rotation;

@@ -111,7 +111,7 @@ public class GaugeAnimation : MonoBehaviour
 		}
 	}
 
-	public void Play(float from, float to, float gauge_max, bool countup, Action<int> callback_countup = null, Action callback_comp = null)
+	public void Play(float from, float to, float gauge_max, bool countup = false, Action<int> callback_countup = null, Action callback_comp = null)
 	{
 		base.enabled = true;
 		m_from = from;

@@ -137,7 +137,7 @@ public static class HeroUtil
 		return (int)atk;
 	}
 	
-	public static int GetHeroCannonSkillValue(int heroId, int level, int rarity, int evo_num, int jobchange_level)
+	public static int GetHeroCannonSkillValue(int heroId, int level, int rarity, int evo_num, int jobchange_level = 0)
 	{
 		SvHeroData heroData = BaseDataManager.GetBaseData().heroList[heroId];
 	    SvHeroRarityData heroRarityData = BaseDataManager.GetBaseData().heroRarityList[rarity];
@@ -167,7 +167,7 @@ public static class HeroUtil
 		             * job_change_c_skill_coef);
 	}
 
-	public static int GetHeroCannonIntervalValue(int heroId, int level, int rarity, int evo_num, int jobchange_level)
+	public static int GetHeroCannonIntervalValue(int heroId, int level, int rarity, int evo_num, int jobchange_level = 0)
 	{
 		SvHeroData heroData = BaseDataManager.GetBaseData().heroList[heroId];
 		SvHeroRarityData heroRarityData = BaseDataManager.GetBaseData().heroRarityList[rarity ];

@@ -133,7 +133,7 @@ public class JobChangeBaseHero : MonoBehaviour
 	/// Hero選択の受付を制御する
 	/// </summary>
 	/// <param name="b">true:HeroSelect選択可能 / false:HeroSelectの選択無効</param>
-	public void SetButtonEnable(bool b, Action<ComposeIconBase> hero_list_callback)
+	public void SetButtonEnable(bool b, Action<ComposeIconBase> hero_list_callback = null)
 	{
 		m_icon.SetButtonStyle(b);
 		if (b == true)

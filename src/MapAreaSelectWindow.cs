@@ -330,7 +330,7 @@ public class MapAreaSelectWindow : WindowContentBase
 	@brief	ウィンドウを開く
 	*/
 	//========================================================================
-	public static MapAreaSelectWindow Open(int g_current_area, System.Action<MapAreaSelectWindowResponse.Reply, int,bool> selected, System.Action opend, System.Action<MapAreaSelectWindowResponse.Reply> closed)
+	public static MapAreaSelectWindow Open(int g_current_area, System.Action<MapAreaSelectWindowResponse.Reply, int,bool> selected, System.Action opend = null, System.Action<MapAreaSelectWindowResponse.Reply> closed = null)
 	{
 		var window = Create<MapAreaSelectWindow>("Assets/Resources/Prefabs/Interfaces/Map/area_select_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.BottomLeft, null);
 

@@ -200,10 +200,8 @@ public class MapUI : MonoBehaviour
 			{
 				nextResetDate = nextResetDate.AddDays(-1);
 			}
-			// The span is measured from TimeUtil.GetDateTime() rather than nowTime, so the two
-			// clocks are allowed to differ; it is only used to ask whether the expedition event
-			// still runs at reset time.
-			TimeSpan span = nextResetDate - TimeUtil.GetDateTime();
+			// The span is only used to ask whether the expedition event still runs at reset time.
+			TimeSpan span = nextResetDate - TimeUtil.Now;
 			
 			m_expedition_next_reset_date.gameObject.SetActive(false);
 			// With no resets left the button is disabled, and the next reset date is shown only if
@@ -262,7 +260,7 @@ public class MapUI : MonoBehaviour
 	{
 		// The first id of the hard first-chapter series decides whether hard mode exists at all;
 		// if that map is not enabled the whole mode control is hidden and nothing else is set.
-		int seriesId = DataTableManager.GetData<MapSeries>(MapSeries.HARD_1ST).GetIds()[0];
+		int seriesId = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds()[0];
 
 		if ( m_mode_change_root )
 		{
@@ -499,20 +497,20 @@ public class MapUI : MonoBehaviour
 		switch ( series )
 		{
 			// 第１章
-			case MapSeries.HARD_1ST:
-			case MapSeries.MAIN:
+			case GameDef.MAP_SERIES_HARD:
+			case GameDef.MAP_SERIES_NORMAL:
 				chapterNum = 1;
 				break;
 
 			// 第２章
-			case MapSeries.HARD_2ND:
-			case MapSeries.SECOND:
+			case GameDef.MAP_SERIES_HARD_2ND:
+			case GameDef.MAP_SERIES_NORMAL_2ND:
 				chapterNum = 2;
 				break;
 
 			// 第３章
-			case MapSeries.HARD_3RD:
-			case MapSeries.THIRD:
+			case GameDef.MAP_SERIES_HARD_3RD:
+			case GameDef.MAP_SERIES_NORMAL_3RD:
 				chapterNum = 3;
 				break;
 		}
@@ -527,21 +525,21 @@ public class MapUI : MonoBehaviour
 
 		// Only the first and second chapters of each mode have a next chapter; any other series
 		// gives 0.
-		if (series == MapSeries.MAIN) 
+		if (series == GameDef.MAP_SERIES_NORMAL) 
 		{
-			nextChapterSeriesId = MapSeries.SECOND;
+			nextChapterSeriesId = GameDef.MAP_SERIES_NORMAL_2ND;
 		} 
-		else if (series == MapSeries.SECOND) 
+		else if (series == GameDef.MAP_SERIES_NORMAL_2ND) 
 		{
-			nextChapterSeriesId = MapSeries.THIRD;
+			nextChapterSeriesId = GameDef.MAP_SERIES_NORMAL_3RD;
 		} 
-		else if (series == MapSeries.HARD_1ST) 
+		else if (series == GameDef.MAP_SERIES_HARD) 
 		{
-			nextChapterSeriesId = MapSeries.HARD_2ND;	
+			nextChapterSeriesId = GameDef.MAP_SERIES_HARD_2ND;	
 		} 
-		else if (series == MapSeries.HARD_2ND)
+		else if (series == GameDef.MAP_SERIES_HARD_2ND)
 		{
-			nextChapterSeriesId = MapSeries.HARD_3RD;
+			nextChapterSeriesId = GameDef.MAP_SERIES_HARD_3RD;
 		}
 
 		return nextChapterSeriesId;
@@ -571,27 +569,27 @@ public class MapUI : MonoBehaviour
 		HintPlacementDef placementDef = HintPlacementDef.NONE;
 		switch( series )
 		{
-			case MapSeries.MAIN:
+			case GameDef.MAP_SERIES_NORMAL:
 			// Unknown series fall back to the normal map hint placement.
 			default:
 				placementDef = HintPlacementDef.MAP_NORMAL;
 				break;
-			case MapSeries.EVENT:
+			case GameDef.MAP_SERIES_EVENT:
 				placementDef = HintPlacementDef.MAP_EVENT;
 				break;
-			case MapSeries.EXPEDITION:
+			case GameDef.MAP_SERIES_EXPEDITION:
 				placementDef = HintPlacementDef.MAP_EXPEDITION;
 				break;
-			case MapSeries.TRAVEL:
+			case GameDef.MAP_SERIES_TRAVEL:
 				placementDef = HintPlacementDef.MAP_TRAVEL;
 				break;
-			case MapSeries.JOB_VORTEX:
+			case GameDef.MAP_SERIES_JOBCHANGE_VORTEX:
 				placementDef = HintPlacementDef.MAP_JOBCHANGE_VORTEX;
 				break;
-			case MapSeries.CHEST:
+			case GameDef.MAP_SERIES_CHEST_EVENT:
 				placementDef = HintPlacementDef.MAP_CHEST_EVENT;
 				break;
-			case MapSeries.GLORY:
+			case GameDef.MAP_SERIES_GLORY:
 				placementDef = HintPlacementDef.MAP_GLORY;
 				break;
 		}
@@ -638,7 +636,7 @@ public class MapUI : MonoBehaviour
 
 		// When the third chapter notice is switched on by define data, only the notification
 		// dialog is shown and the chapter is not opened.
-		if (nextSeriesId == MapSeries.THIRD && BaseDataManager.GetDefineData(DefineDataType.QUEST_NOTIFY_NEW_CHAPTER_3_DIALOG) == 1 )
+		if (nextSeriesId == GameDef.MAP_SERIES_NORMAL_3RD && BaseDataManager.GetDefineData(DefineDataType.QUEST_NOTIFY_NEW_CHAPTER_3_DIALOG) == 1 )
 		{
 			this.showNotificationDialogForNextChapter();
 		} 
@@ -657,10 +655,10 @@ public class MapUI : MonoBehaviour
 				// Scene.None.
 				switch (nextSeriesId)
 				{
-					case MapSeries.SECOND:
+					case GameDef.MAP_SERIES_NORMAL_2ND:
 						scene = Scene.second_map;
 						break;
-					case MapSeries.THIRD:
+					case GameDef.MAP_SERIES_NORMAL_3RD:
 						scene = Scene.third_map;
 						break;
 				}
@@ -692,23 +690,23 @@ public class MapUI : MonoBehaviour
 		// The stored series picks the scene; an unknown or missing value loads the main map.
 		switch ( PlayerPrefs.GetInt("MAP_SERIES", 0) )
 		{
-			case MapSeries.MAIN:
+			case GameDef.MAP_SERIES_NORMAL:
 			default:
 				SceneManager.ChangeScene( "map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
-			case MapSeries.HARD_1ST:
+			case GameDef.MAP_SERIES_HARD:
 				SceneManager.ChangeScene( "hard_map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
-			case MapSeries.SECOND:
+			case GameDef.MAP_SERIES_NORMAL_2ND:
 				SceneManager.ChangeScene( "second_map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
-			case MapSeries.HARD_2ND:
+			case GameDef.MAP_SERIES_HARD_2ND:
 				SceneManager.ChangeScene( "hard_second_map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
-			case MapSeries.THIRD:
+			case GameDef.MAP_SERIES_NORMAL_3RD:
 				SceneManager.ChangeScene( "third_map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
-			case MapSeries.HARD_3RD:
+			case GameDef.MAP_SERIES_HARD_3RD:
 				SceneManager.ChangeScene( "hard_third_map", SceneManager.Type.Object, true, true, false, true, true );
 				break;
 		}
@@ -760,13 +758,13 @@ public class MapUI : MonoBehaviour
 			switch ( PlayerPrefs.GetInt("MAP_SERIES", 0) )
 			{
 			default:
-			case MapSeries.HARD_1ST:
+			case GameDef.MAP_SERIES_HARD:
 				SceneManager.ChangeScene("map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
-			case MapSeries.HARD_2ND:
+			case GameDef.MAP_SERIES_HARD_2ND:
 				SceneManager.ChangeScene("second_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
-			case MapSeries.HARD_3RD:
+			case GameDef.MAP_SERIES_HARD_3RD:
 				SceneManager.ChangeScene("third_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
 			}
@@ -778,13 +776,13 @@ public class MapUI : MonoBehaviour
 			switch ( PlayerPrefs.GetInt("MAP_SERIES", 0) )
 			{
 			default:
-			case MapSeries.MAIN:
+			case GameDef.MAP_SERIES_NORMAL:
 				SceneManager.ChangeScene("hard_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
-			case MapSeries.SECOND:
+			case GameDef.MAP_SERIES_NORMAL_2ND:
 				SceneManager.ChangeScene("hard_second_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
-			case MapSeries.THIRD:
+			case GameDef.MAP_SERIES_NORMAL_3RD:
 				SceneManager.ChangeScene("hard_third_map", SceneManager.Type.Object, true, true, false, true, true);
 				break;
 			}

@@ -37,8 +37,8 @@ public class GameStartExpeditionBattleRequest : ServerWebRequestFunctions
 		int quest_id,
 		string user_ship_id,
 		string sortie_index,
-		int friend_id,
-		int[] campaign_id
+		int friend_id = 0,
+		int[] campaign_id = null
 	)
 	{
 		return new GameStartExpeditionBattleRequest(
@@ -220,8 +220,8 @@ public class GameStartQuestBattleRequest : ServerWebRequestFunctions
 		int quest_id,
 		string user_ship_id,
 		string sortie_index,
-		int friend_id,
-		int[] campaign_id
+		int friend_id = 0,
+		int[] campaign_id = null
 	)
 	{
 		return new GameStartQuestBattleRequest(

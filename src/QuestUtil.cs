@@ -643,7 +643,7 @@ public class QuestUtil   // クエストに関する汎用処理
 	}
 
 	//クエストのマップへジャンプ
-	static public bool JumpQuestMap(int quest_id, bool do_confirm, DIALOG_KIND kind = DIALOG_KIND.NONE)
+	static public bool JumpQuestMap(int quest_id, bool do_confirm = false, DIALOG_KIND kind = DIALOG_KIND.NONE)
 	{
 		if (! CanPlayQuest(quest_id))
 		{

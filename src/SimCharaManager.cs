@@ -84,12 +84,17 @@ public class SimCharaManager : MonoBehaviour
 			{
 				tf.rotation = Quaternion.LookRotation(dir);
 			}
-			tf.position = Vector3.MoveTowards(tf.position, m_dest.position, WALK_SPEED * Time.deltaTime);
-
 			// 着いたら次のノードへ
-			if ((tf.position - m_dest.position).sqrMagnitude <= 0.0001f)
+			Vector3 to_dest = m_dest.position - tf.position;
+			float step = WALK_SPEED * Time.deltaTime;
+			if (to_dest.magnitude <= step)
 			{
+				tf.position = m_dest.position;
 				m_dest = null;
+			}
+			else
+			{
+				tf.position += to_dest.normalized * step;
 			}
 		}
 	}
