@@ -1,7 +1,6 @@
 using UnityEngine;
 
 /// <summary>
-<<<<<<< HEAD
 /// 経路探索エージェント(PathAgent)の探索役: 受け持つ船の PathFinder(経路グリッド)を引く
 /// </summary>
 public class Interaction_PathFinder : MonoBehaviour
@@ -23,28 +22,5 @@ public class Interaction_PathFinder : MonoBehaviour
 		m_pl_idx			= pl_idx;
 		m_ship_idx			= ship_idx;
 		m_ship_path_finder	= BtlMain.GetBtlMain().m_path_find_manager.GetPathFinder(pl_idx, ship_idx);
-=======
-/// 経路探索エージェントを船のパスファインダーにつなぐ.
-/// </summary>
-public class Interaction_PathFinder : MonoBehaviour
-{
-	// つないでいる船のパスファインダー
-	private PathFinder m_path_finder;
-
-	/// <summary>
-	/// ロード. つなぎを外す.
-	/// </summary>
-	public void Load()
-	{
-		m_path_finder = null;
-	}
-
-	/// <summary>
-	/// 船のパスファインダーにつなぐ.
-	/// </summary>
-	public void Init(int pl_idx, int ship_idx)
-	{
-		m_path_finder = BtlMain.GetBtlMain().m_path_find_manager.GetPathFinder(pl_idx, ship_idx);
->>>>>>> sim
 	}
 }
