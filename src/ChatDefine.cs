@@ -18,7 +18,7 @@ public static class ChatCategoryName
 	public static readonly string CHANNEL = NAMES[(int)ChatCategory.Channel];
 	public static readonly string ALL = NAMES[(int)ChatCategory.All];
 	public static readonly string ALLIANCE = NAMES[(int)ChatCategory.Alliance];
-	public static readonly string GVG = NAMES[(int)ChatCategory.Gvg];
+	public static readonly string GVG = NAMES[(int)ChatCategory.GvG];
 	public static readonly string INVITATION = NAMES[(int)ChatCategory.Invitation];
 
 	/// <summary>

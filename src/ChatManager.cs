@@ -296,7 +296,7 @@ public class ChatManager : SingletonBase<ChatManager>
 	/// </summary>
 	/// <param name="channel"></param>
 	/// <returns></returns>
-	public bool RequestGroupRoomJoin(int channel, string password, Action<bool> delg, Action<int> anotherRoomDelg)
+	public bool RequestGroupRoomJoin(int channel, string password, Action<bool> delg, Action<int> anotherRoomDelg = null)
 	{
 		if (m_ConnState < ConnectState.ESTABLISH)
 		{

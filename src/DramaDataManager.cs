@@ -334,7 +334,7 @@ public class DramaDataManager : SingletonBase<DramaDataManager>
 	/// <returns></returns>
 	private IEnumerator DownloadOrLoadFormat( bool transit_darama_scene )
 	{
-		AssetBundleManager.LoadFile( m_format_path );
+		AssetBundleManager.LoadFile( m_format_path, false );
 		// Completion is polled on the shared AssetBundleManager, so only one load at a time is
 		// tracked.
 		while( !AssetBundleManager.IsDone )
@@ -381,11 +381,11 @@ public class DramaDataManager : SingletonBase<DramaDataManager>
 			{
 				// The if-exist variant tolerates a missing file. A missing extension gets no
 				// parser, and the merge leaves it in place as a plain command.
-				AssetBundleManager.LoadFileIfExist( cmd_path );
+				AssetBundleManager.LoadFileIfExist( cmd_path, false );
 			}
 			else
 			{
-				AssetBundleManager.LoadFile( cmd_path );
+				AssetBundleManager.LoadFile( cmd_path, false );
 			}
 
 			while( !AssetBundleManager.IsDone )
@@ -466,7 +466,7 @@ public class DramaDataManager : SingletonBase<DramaDataManager>
 	/// <returns></returns>
 	private IEnumerator DownloadIfExist( bool transit_darama_scene )
 	{
-		AssetBundleManager.LoadFileIfExist( m_format_path );
+		AssetBundleManager.LoadFileIfExist( m_format_path, false );
 		while( !AssetBundleManager.IsDone )
 		{
 			yield return null;

@@ -47,7 +47,7 @@ public class DramaList : MonoBehaviour
 	/// </summary>
 	public void CreateList(int hero_id, int personal_id)
 	{
-		SvUnlockData data = UserDataManager.GetUnlockData(UNLOCK_NAME.GET_CHARACTOR, hero_id);
+		SvUnlockData data = UserDataManager.GetUnlockData(ItemDef.HERO, hero_id);
 		HeroPersonalData personalData = BaseDataManager.GetHeroPersonalData(personal_id);
 
 		Transform prev_cell_anc = null;

@@ -24,8 +24,8 @@ public class TutorialDataTransfer : TutorialPhaseBase
 		string title = Localization.Get("OPTION_TRANSFER");
 		var dialog_data = new UIDialogData( title, Localization.Get("TRANSFER_CONFIRM"),
 										   DialogBase.Type.YesNo, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO") );
-		var dialog = DialogMessage.Open(dialog_data, null, OnDialogClosed, true, anchor_side: UIAnchor.Side.Center,
-										panel_type: PANEL_TYPE.UI_DIALOG, is_closed_on_next_transited: true);
+		var dialog = DialogMessage.Open(dialog_data, null, OnDialogClosed, true, side: UIAnchor.Side.Center,
+										panel: PANEL_TYPE.UI_DIALOG);
 		// The Android back key closes the dialog the same way its close button does.
 		dialog.m_window.AndroidBackKeyDelegate = () =>
 		{

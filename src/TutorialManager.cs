@@ -1050,7 +1050,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.DOCKYARD:
         // 造船所が開放されていれば
         foreach (SvLandmarkAllData landmarkData in UserDataManager.Landmarks.Values) {
-          if ((int)LANDMARKS_ID.SHIPBUILDINGYARD == landmarkData.landmark_id && landmarkData.level > 0) {
+          if (GameDef.LANDMARKTYPE_DOCKYARD == BaseDataManager.GetBaseData().landmarkList[landmarkData.landmark_id].type && landmarkData.level > 0) {
             check = true;
             break;
           }
@@ -1091,9 +1091,9 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       case TutorialIngameDef.GUILD_GvgMap_Provision:
       case TutorialIngameDef.GUILD_GvgMap_Battle:
       case TutorialIngameDef.GUILD_GvgMap_Result:
-        if (Guild.GvGPhase == (int)ENUM_GUILD_GVG_PHASE.DIRECT_OPEN ||
-            Guild.GvGPhase == (int)ENUM_GUILD_GVG_PHASE.DIRECT_OPEN2 ||
-            Guild.GvGPhase == (int)ENUM_GUILD_GVG_PHASE.DIRECT_OPEN3) {
+        if (Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.PREPARATION ||
+            Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.ENTRY ||
+            Guild.GvGPhase == (int)GuildDef.GuildGvGPhase.BATTLE) {
           check = true;
         }
         break;

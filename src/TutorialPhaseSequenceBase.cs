@@ -62,13 +62,13 @@ public abstract class TutorialPhaseSequenceBase : TutorialPhaseBase
 
 	protected void RequestDrama(string path)
 	{
-		SingletonBase<DramaDataManager>.Instance.Load(path, load_common: false);
+		SingletonBase<DramaDataManager>.Instance.Load(path, auto_instantiate: false);
 		m_proc.FuncExec = WaitForDramaLoad;
 	}
 
 	protected void RequestDramaIfExist(string path)
 	{
-		SingletonBase<DramaDataManager>.Instance.LoadIfExist(path, load_common: false);
+		SingletonBase<DramaDataManager>.Instance.LoadIfExist(path, auto_instantiate: false);
 		m_proc.FuncExec = WaitForDramaLoadIfExist;
 	}
 

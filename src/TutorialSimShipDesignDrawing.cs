@@ -68,7 +68,7 @@ public class TutorialSimShipDesignDrawing : TutorialPhaseSequenceBase {
 	/** ドラマファイル名 */
 	protected override string DramaFilePath { get { return "Tutorial/ingame/sim_12"; } }
 	/** フェーズ番号 */
-	public override int PhaseNumber { get { return (int)TUTORIAL_PHASE_TYPE.SIM_SIM_SHIP_DRAWING; } }
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.SIM_ShipDesignDrawing; } }
 	/** チュートリアルタイプ */
 	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
 

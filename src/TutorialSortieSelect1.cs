@@ -160,7 +160,7 @@ public class TutorialSortieSelect1 : TutorialPhaseSequenceBase {
 	/** ドラマファイル名 */
 	protected override string DramaFilePath { get { return "Tutorial/ingame/map_01"; } }
 	/** フェーズ番号 */
-	public override int PhaseNumber { get { return (int)TUTORIAL_PHASE_TYPE.SORTIE_SORTIE_SELECT1; } }
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.MAP_SortieSelect; } }
 	/** チュートリアルタイプ */
 	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
 

@@ -6,7 +6,7 @@ public class TutorialSortieSelect2 : TutorialPhaseSequenceBase {
 	/** ドラマファイル名 */
 	protected override string DramaFilePath { get { return "Tutorial/ingame/map_19"; } }
 	/** フェーズ番号 */
-	public override int PhaseNumber { get { return (int)TUTORIAL_PHASE_TYPE.SORTIE_SORTIE_SELECT2; } }
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.MAP_SortieSelect2; } }
 	/** チュートリアルタイプ */
 	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
 

@@ -43,7 +43,7 @@ public class TutorialSortieSelect3 : TutorialPhaseSequenceBase {
 	/** ドラマファイル名 */
 	protected override string DramaFilePath { get { return "Tutorial/ingame/map_20"; } }
 	/** フェーズ番号 */
-	public override int PhaseNumber { get { return (int)TUTORIAL_PHASE_TYPE.SORTIE_SORTIE_SELECT3; } }
+	public override int PhaseNumber { get { return (int)TutorialIngameDef.MAP_SortieSelect3; } }
 	/** チュートリアルタイプ */
 	public override TutorialType TutorialType { get { return TutorialType.Ingame; } }
 

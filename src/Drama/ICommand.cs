@@ -6,6 +6,9 @@ namespace Drama
 	/// </summary>
 	public interface ICommand
 	{
+		// 全分岐共通の分岐タグ（分岐タグなしと同じく常に実行）
+		const string kDefaultBranchTag = "default";
+
 		string Branch { get; }
 		COMMAND CmdType { get; }
 		ASSET AssetRequierment { get; }

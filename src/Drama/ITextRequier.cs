@@ -3,7 +3,7 @@ namespace Drama
 	/// <summary>
 	/// This is the read-only name of the drama text.
 	/// </summary>
-	public interface ITextRequier
+	public interface ITextRequier : ICommand
 	{
 		string DramaTextName { get; }
 	}

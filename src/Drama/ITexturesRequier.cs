@@ -3,7 +3,7 @@ namespace Drama
 	/// <summary>
 	/// This returns several texture names together as one array.
 	/// </summary>
-	public interface ITexturesRequier
+	public interface ITexturesRequier : ICommand
 	{
 		string[] TexNames { get; }
 	}
