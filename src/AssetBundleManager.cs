@@ -749,7 +749,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	/// </summary>
 	/// <param name="path">パス.</param>
 	/// <param name="expect_cache">キャッシュされることを想定している場合true.</param>
-	public static bool LoadFile(string[] paths, bool expect_cache)
+	public static bool LoadFile(string[] paths, bool expect_cache = false)
 	{
 		foreach (string path in paths)
 		{
@@ -767,7 +767,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	/// </summary>
 	/// <param name="path">パス.</param>
 	/// <param name="expect_cache">キャッシュされることを想定している場合true.</param>
-	public static bool LoadFile(string path, bool expect_cache)
+	public static bool LoadFile(string path, bool expect_cache = false)
 	{
 		LoadStorageOrDownloadFile(path, expect_cache);
 
@@ -916,7 +916,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 	public static void LoadStorageOrDownloadFile
 	(
 		string[] files,
-		bool expect_cache
+		bool expect_cache = false
 	)
 	{
 		if (files == null)

@@ -38,10 +38,10 @@ public class AwakeningQuestCell : MonoBehaviour
 			switch (awakeningQuestCellData.awakeningType)
 			{
 				case HeroAwakeningTypeDef.Unrecognize:
-					SimMain.GetSimMain().SaveUnitCommunicateDoneForEncount(awakeningQuestCellData.heroId);
+					SimMain.GetSimMain().m_sim_com.OpenDramaEncount(awakeningQuestCellData.heroId);
 					break;
 				case HeroAwakeningTypeDef.Normal:
-					SimMain.GetSimMain().SaveUnitCommunicateDoneForAwakeningQuest(awakeningQuestCellData.heroId);
+					SimMain.GetSimMain().m_sim_com.OpenAwakeningQuest(awakeningQuestCellData.heroId);
 					break;
 			}
 		}
@@ -54,7 +54,7 @@ public class AwakeningQuestCell : MonoBehaviour
 		{
 			case HeroAwakeningTypeDef.Unrecognize:
 			case HeroAwakeningTypeDef.Normal:
-				SimMain.GetSimMain().RequestDrama(awakeningQuestCellData.heroId, awakeningQuestCellData.dramaName);
+				SimMain.GetSimMain().RequestDrama(new UnitCommunicate { user_hero_id = awakeningQuestCellData.userHeroId, hero_id = awakeningQuestCellData.heroId, drama_name = awakeningQuestCellData.dramaName });
 				isPlayingDrama = true;
 				HideHeroIconInSim();
 				break;

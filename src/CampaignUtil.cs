@@ -120,7 +120,7 @@ public class CampaignUtil
 	/// <param name="quest_type"></param>
 	/// <param name="quest_id"></param>
 	/// <returns></returns>
-	public static bool IsCampaignAreaValid(SvCampaignData campaign_data, int area_id, int quest_type, int quest_id)
+	public static bool IsCampaignAreaValid(SvCampaignData campaign_data, int area_id, int quest_type = 0, int quest_id = 0)
 	{
 		bool is_valid = false;
 

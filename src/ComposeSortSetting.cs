@@ -355,8 +355,8 @@ public class ComposeSortSetting : MonoBehaviour
 	{
 		m_txt_sort_condition[pos].text	= SortHero.SortCategoryToKey(m_sorthero_condition[pos].category);
 
-		// The BASE category shows no up or down suffix.
-		if ( m_sorthero_condition[pos].category != SortHero.SortHeroCategory.BASE)
+		// The NONE category shows no up or down suffix.
+		if ( m_sorthero_condition[pos].category != SortHero.SortHeroCategory.NONE)
 		{
 			m_txt_sort_condition[pos].text	+= ":" + Localization.Get( m_sorthero_condition[pos].order == SortOrder.ASCEND ? "SORT_SETTING_ORDER_UP" : "SORT_SETTING_ORDER_DOWN");
 		}

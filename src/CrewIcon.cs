@@ -273,8 +273,8 @@ public class CrewIcon : IconBase
 			crewIconExtend_UnableSelect = base.gameObject.AddComponent<CrewIconExtend_UnableSelect>();
 		}
 		crewIconExtend_UnableSelect.situation = situation;
-		// Normal disables the component rather than removing it, so a later call reuses it.
-		if (situation == CrewIconExtend_UnableSelect.Situation.Normal)
+		// None disables the component rather than removing it, so a later call reuses it.
+		if (situation == CrewIconExtend_UnableSelect.Situation.None)
 		{
 			crewIconExtend_UnableSelect.enabled = false;
 			return;

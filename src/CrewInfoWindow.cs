@@ -236,8 +236,8 @@ public class CrewInfoWindow : MonoBehaviour
                     SingletonBase<UIInstantMessage>.Instance.Add(string.Format(complete, m_crew_work.Name));
                     UpdateCrewData();
                 }
-            }, showCoinStatus:false, 
-            actionRequest:GameUpgradeUserCrewRequest.Create(m_crew_work.UserCrewId, campaign_id));
+            }, true,
+            GameUpgradeUserCrewRequest.Create(m_crew_work.UserCrewId, campaign_id));
         }
     }
 

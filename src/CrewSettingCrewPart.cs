@@ -150,7 +150,7 @@ public class CrewSettingCrewPart : MonoBehaviour {
 	/// <summary>艦娘アイコンをクリックしたイベント</summary>
 	void SelectCrew( CrewSettingCrewList.CrewListIcon crew_icon )
 	{
-		if(m_sell_part.m_select_mode == CrewSellPart.SelectMode.None)
+		if(m_sell_part.m_select_mode == CrewSellPart.SelectMode.Set)
 		{
 			if ( crew_icon.UserData.user_crew_id != SelectedUserCrewID ) {
 				OpenCrewInfo( crew_icon.UserData.user_crew_id );

@@ -695,7 +695,7 @@ public class EditGrid : MonoBehaviour
                 // and spreading toward higher rows and columns. For example, with a fill of 2, 10
                 // columns and a start of 23, it yields 23, 24, 33 and 34.
                 int index = start_index + (m_numberOfColumns * i + j);
-                if (m_ship.Grid.IsInBounds(index))
+                if (m_ship.Grid.IsValidIndexRange(index))
                 {
                     m_select_indexs.Add(index);
                 }

@@ -12,6 +12,7 @@ public class ExchangeStoreUI : MonoBehaviour
 		LEAGUE,
 		EVENT,
 		GACHA,
+		SHIP,
 	}
 
 	/// <summary>
@@ -20,18 +21,18 @@ public class ExchangeStoreUI : MonoBehaviour
 	const int TAB_OFFSET = 5;
 
 	//アイテムサイズ固定なのでアタッチメントポイントを参照してない
-	[SerializeField] UIDynamicContent m_list = null;
+	[SerializeField] protected UIDynamicContent m_list = null;
 	[SerializeField] UIScrollView m_scroll_view = null;
 	[SerializeField] UIScrollBar m_scroll_bar = null;
-	[SerializeField] UIButton[] m_tab_buttons = null;
-	[SerializeField] UIToggle[] m_tab_toggles = null;
+	[SerializeField] protected UIButton[] m_tab_buttons = null;
+	[SerializeField] protected UIToggle[] m_tab_toggles = null;
 
 	Tab m_current_tab;
 	
 	//ウィンドウとか
-	FullWindow	bar_top = null;
-	ItemInfoWindow m_item_window = null;
-	SimpleCrewInfoWindow m_crew_window = null;
+	protected FullWindow	bar_top = null;
+	protected ItemInfoWindow m_item_window = null;
+	protected SimpleCrewInfoWindow m_crew_window = null;
 
 	//ロード完了
 	bool m_loaded = false;
@@ -103,7 +104,7 @@ public class ExchangeStoreUI : MonoBehaviour
 		m_list.RefreshItem();
 	}
 
-	void ChangeTab(Tab tab)
+	protected void ChangeTab(Tab tab)
 	{
 		m_current_tab = tab;
 		Load(tab);
@@ -209,7 +210,7 @@ public class ExchangeStoreUI : MonoBehaviour
 		SceneManager.BackScene();
     }
 
-	void OnClick_Tab(Tab type)
+	protected void OnClick_Tab(Tab type)
 	{
 		// Clicking the tab already shown does not start a new request.
 		if (GetCurrentTab() == type)
@@ -320,7 +321,7 @@ public class ExchangeStoreUI : MonoBehaviour
 	}
 	//=========================================================================
 	//リストイベント
-	void ScrollInEvent(int index, Transform go)
+	protected void ScrollInEvent(int index, Transform go)
 	{
 		ExchangeStoreCell lineup = go.GetComponent<ExchangeStoreCell>();
 		// The lambda reads m_lineups again on click, so it uses the row as updated after an
@@ -328,13 +329,13 @@ public class ExchangeStoreUI : MonoBehaviour
 		lineup.Setup(m_lineups[index], () => OnClick_Exchange(m_lineups[index]));
 	}
 
-	void ScrollOutEvent(int index, Transform go)
+	protected void ScrollOutEvent(int index, Transform go)
 	{
 		ExchangeStoreCell lineup = go.GetComponent<ExchangeStoreCell>();
 		lineup.Dispose();
 	}
 
-	void RefreshEvent(int index, Transform go)
+	protected void RefreshEvent(int index, Transform go)
 	{
 		ExchangeStoreCell lineup = go.GetComponent<ExchangeStoreCell>();
 		lineup.Refresh(m_lineups[index]);

@@ -40,4 +40,49 @@ public static class GridDataManager
 		s_grid_data[grid_id] = data;
 		return data;
 	}
+
+	// 船レベルデータにある全グリッドデータを読み込む(編集ツール用)
+	public static void LoadGriDataAll()
+	{
+		foreach (ClShipLevelData level_data in DataTableManager.GetDatas<ClShipLevelData>().Values)
+		{
+			if (0 < level_data.grid_id)
+			{
+				GetGridData(level_data.grid_id);
+			}
+		}
+	}
+
+	// 読み込んでいるグリッドID(昇順)
+	public static List<int> GetGridIDs()
+	{
+		List<int> ids = new List<int>(s_grid_data.Keys);
+		ids.Sort();
+		return ids;
+	}
+
+	// 未使用の次のグリッドID
+	public static int NextGridID()
+	{
+		int next = 1;
+		foreach (int id in s_grid_data.Keys)
+		{
+			if (next <= id)
+			{
+				next = id + 1;
+			}
+		}
+		return next;
+	}
+
+	// グリッドデータを置きかえる(無ければ追加)
+	public static void UpdateGridData(int grid_id, ShipGridData data)
+	{
+		s_grid_data[grid_id] = data;
+	}
+
+	public static void RemoveGridData(int grid_id)
+	{
+		s_grid_data.Remove(grid_id);
+	}
 }

@@ -146,7 +146,7 @@ public class HeroAwakeningScene : MonoBehaviour
 			
 			var cl_type = DataTableManager.GetData<ClUnitTypeData>( heroData.unit_type );
 			
-			string color_name = IconTagDef.Get_24( cl_type.unit_type,(ColorTypeDef)heroData.color );
+			string color_name = IconTagDef.Get_24( cl_type.unit_type,(ColorTypeDef)heroData.color, true );
 			
 			text += name + " " + string.Format( Localization.Get( "AWAKENING_TYPE" ),color_name );
 	

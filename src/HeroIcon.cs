@@ -351,7 +351,7 @@ public class HeroIcon : IconBase
 		// Indexes heroList directly, so an id absent from master data throws here, unlike
 		// SetHeroData.
 		SvHeroData svdata = BaseDataManager.GetBaseData().heroList[hero_id];
-		HeroAwakeningTypeDef is_awoken = (awoken == true)?HeroAwakeningTypeDef.AWOKEN:HeroAwakeningTypeDef.NOT_AWOKEN;
+		HeroAwakeningTypeDef is_awoken = (awoken == true)?HeroAwakeningTypeDef.Awakening:HeroAwakeningTypeDef.Normal;
 		string path = HeroUtil.GetTexturePath(svdata.chara_id, m_tex_size, is_awoken);
 		SetTexture( path );
 
@@ -678,7 +678,7 @@ public class HeroIcon : IconBase
 	/// <param name="is_awoken">覚醒しているかどうか</param>
 	/// <param name="add_item">追加アイテムのID 追加アイテムがない場合は０で</param>
 	/// <param name="add_param">追加アイテムで上昇するパラメータ倍率</param>
-	public void SetHero(SvUserHeroData user_hero_data, bool is_awoken, int add_item, float add_exp, float add_param = 0, bool is_button = true)
+	public void SetHero(SvUserHeroData user_hero_data, bool is_awoken, int add_item = 0, float add_exp = 0, float add_param = 0, bool is_button = true)
 	{
 		SetButtonStyle(is_button);
 		m_defeat_obj.gameObject.SetActive(false);
@@ -731,7 +731,7 @@ public class HeroIcon : IconBase
 		}
 	}
 
-	public void SetHero( int hero_id, int level, bool awoken, int add_item, float add_exp, float add_param ,bool is_button)
+	public void SetHero( int hero_id, int level, bool awoken, int add_item = 0, float add_exp = 0, float add_param = 0, bool is_button = true)
 	{
 		SetButtonStyle(is_button);
 		m_defeat_obj.gameObject.SetActive(false);

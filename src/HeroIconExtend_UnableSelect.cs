@@ -86,7 +86,7 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// GUILD-B8A3 防衛艦隊の場合
-		if (HeroUtil.IsSetDeck(DeckCategory.GUILD_ASSAULT, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_GA_ON_DEFENCE");
 			return true;
@@ -105,8 +105,8 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// 協力防衛/配置済み
-		if (HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE, hero.user_hero_id) ||
-			HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE_POSITIONING, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, hero.user_hero_id) ||
+			HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_REGULATION_ON_DEFENSE");
 			return true;
@@ -230,7 +230,7 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// GUILD-B8A3 防衛艦隊の場合
-		if (HeroUtil.IsSetDeck(DeckCategory.GUILD_ASSAULT, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_GA_ON_DEFENCE");
 			return true;
@@ -249,15 +249,15 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// 協力防衛/配置済み
-		if (HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE, hero.user_hero_id) ||
-			HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE_POSITIONING, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, hero.user_hero_id) ||
+			HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_REGULATION_ON_DEFENSE");
 			return true;
 		}
 
 		// 協力防衛戦用部隊編成済み
-		if (HeroUtil.IsSetDeck(DeckCategory.ALLIANCE_DEFENSE, hero.user_ship_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_CONQUEST_DEFENSE, hero.user_ship_id))
 		{
 			msg = Localization.Get("CONQUEST_IN_DEFENSE_SETTINGS_TEXT");
 			return true;
@@ -286,7 +286,7 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// GUILD-B8A3 防衛艦隊の場合
-		if (HeroUtil.IsSetDeck(DeckCategory.GUILD_ASSAULT, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_GA_ON_DEFENCE");
 			return true;
@@ -299,8 +299,8 @@ public class HeroIconExtend_UnableSelect
 		}
 		
 		// 協力防衛/配置済み
-		if (HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE, hero.user_hero_id) ||
-			HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE_POSITIONING, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, hero.user_hero_id) ||
+			HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_REGULATION_ON_DEFENSE");
 			return true;
@@ -343,7 +343,7 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// GUILD-B8A3 防衛艦隊の場合
-		if (HeroUtil.IsSetDeck(DeckCategory.GUILD_ASSAULT, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_GA_ON_DEFENCE");
 			return true;
@@ -356,8 +356,8 @@ public class HeroIconExtend_UnableSelect
 		}
 		
 		// 協力防衛/配置済み
-		if (HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE, hero.user_hero_id) ||
-			HeroUtil.IsSetDeck(DeckCategory.HELP_DEFENSIVE_POSITIONING, hero.user_hero_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, hero.user_hero_id) ||
+			HeroUtil.IsSetDeck(GameDef.DECK_TYPE_REGULATION_GA_DEFENCE, hero.user_hero_id))
 		{
 			msg = Localization.Get("HERO_ICON_REGULATION_ON_DEFENSE");
 			return true;
@@ -804,12 +804,12 @@ public class HeroIconExtend_UnableSelect
 		{
 			DisableButton();
 			// The deck index is zero-based, so 1 is added for display.
-			target.m_state_label.text = string.Format(Localization.Get("SORTIE_SELECT_ICON_ANOTHER_DECK"),  HeroUtil.GetAnotherDeckIndex(DeckCategory.EVENT, -1, hero_icon.UserData.user_hero_id) + 1);
+			target.m_state_label.text = string.Format(Localization.Get("SORTIE_SELECT_ICON_ANOTHER_DECK"),  HeroUtil.GetAnotherDeckIndex(GameDef.DECK_TYPE_QUEST, -1, hero_icon.UserData.user_hero_id) + 1);
 		}
 		else if (result == Situation.AnotherDeckDefence)
 		{
 			DisableButton();
-			target.m_state_label.text = string.Format(Localization.Get("SORTIE_SELECT_ICON_ANOTHER_DECK"), HeroUtil.GetAnotherDeckIndex(DeckCategory.GUILD_ASSAULT, -1, hero_icon.UserData.user_hero_id) + 1);
+			target.m_state_label.text = string.Format(Localization.Get("SORTIE_SELECT_ICON_ANOTHER_DECK"), HeroUtil.GetAnotherDeckIndex(GameDef.DECK_TYPE_GA_DEFENCE, -1, hero_icon.UserData.user_hero_id) + 1);
 		}
 		else if (result == Situation.GuildChainSortie)
 		{

@@ -329,8 +329,7 @@ public class HeroListRest : HeroList
                     m_heros[index].UserData,
                     m_heros[index].IsAwoken,
                     HeroUtil.GetEventEffectValue_ItemDrop(m_heros[index].UserData.hero_id),
-                    HeroUtil.GetEventEffectValue_Exp(m_heros[index].UserData.hero_id),
-                    extended: true
+                    HeroUtil.GetEventEffectValue_Exp(m_heros[index].UserData.hero_id)
                 );
 				icon.SelectMode = m_heros[index].SelectMode;
 				icon.SelectedNum = m_heros[index].SelectedNum;

@@ -50,10 +50,10 @@ public class HeroSortFilter : MonoBehaviour
 		}
 
 		// フィルタータイプ初期化.
-		for (int i = (int)SortieFilterHero.FilterCategoryHeroType.ALL; i < (int)SortieFilterHero.FilterCategoryHeroType.MAX; ++i) 
+		for (int i = (int)SortieFilterHero.FilterCategoryHeroType.SWORD; i < (int)SortieFilterHero.FilterCategoryHeroType.MAX; ++i) 
 		{
 			SortieFilterHero.FilterCategoryHeroType _type = (SortieFilterHero.FilterCategoryHeroType)i;
-			// Same offset as the colours: slot 0 holds the ALL type.
+			// Same offset as the colours: slot 0 holds the SWORD type.
 			m_btn_filter_herotype[i-1].onClick = (go) => OnClickedFilterType(_type);
 		}
 
@@ -134,7 +134,7 @@ public class HeroSortFilter : MonoBehaviour
 			}
 		}
 
-		for (int i=(int)SortieFilterHero.FilterCategoryHeroType.ALL;i<(int)SortieFilterHero.FilterCategoryHeroType.MAX; ++i)
+		for (int i=(int)SortieFilterHero.FilterCategoryHeroType.SWORD;i<(int)SortieFilterHero.FilterCategoryHeroType.MAX; ++i)
         {
             if(m_filter_hero.GetFilterType((SortieFilterHero.FilterCategoryHeroType)i))
             {

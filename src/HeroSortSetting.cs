@@ -108,7 +108,7 @@ public class HeroSortSetting : MonoBehaviour
 		// カテゴリボタンリスト初期化
 		m_btn_list = new List<HeroCategoryButton>();
 		m_btn_list.Add(m_sort_condition_tmp.GetComponent<HeroCategoryButton>());
-		for (int i=1, j = (int)SortHero.SortHeroCategory.MAX; i<j; ++i)
+		for (int i=1, j = (int)SortHero.SortHeroCategory.NUM; i<j; ++i)
 		{
 			var _btn_cond = GameObject.Instantiate(m_sort_condition_tmp) as GameObject;
 			_btn_cond.transform.SetParent(m_tab.transform, false);
@@ -237,7 +237,7 @@ public class HeroSortSetting : MonoBehaviour
 	public void SetSortCategoryButton()
 	{
 		int _max = 0;
-		_max = (int)SortHero.SortHeroCategory.MAX;
+		_max = (int)SortHero.SortHeroCategory.NUM;
 
 		for(int i=0; i<m_btn_list.Count; ++i)
 		{

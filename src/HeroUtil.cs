@@ -695,7 +695,7 @@ public static class HeroUtil
 		return string.Format( Localization.Get("HERO_STATUS_LV"), level );
 	}
 
-	static public string GetUnitTypeName( int hero_id, int job_level ){
+	static public string GetUnitTypeName( int hero_id, int job_level = 0 ){
 		SvHeroData hero_data = BaseDataManager.GetBaseData().heroList[hero_id];
 		SvUnitTypeData unittype_data = BaseDataManager.GetBaseData().unitTypeList[ hero_data.unit_type ];
 		if( job_level == 0 )
@@ -1723,19 +1723,19 @@ public static class HeroUtil
         if (current_hero_effect_data != null && current_hero_effect_data.Count > 0 && add_item > 0)
         {
             foreach( SvEventHeroEffectData effect in current_hero_effect_data ) {
-                if( effect.effect_type == (int)EventEffectTypeDef.ITEM_DROP ) {
+                if( effect.effect_type == (int)EventEffectTypeDef.ITEM_DROP_ADD_NUM ) {
 					ret.Add( string.Format(Localization.Get("HERO_ICON_EVENT_SPECIAL_ITEM"), add_item) );
 					break;
 				}
-                else if( effect.effect_type == (int)EventEffectTypeDef.ITEM_DROP_RATE ) {
+                else if( effect.effect_type == (int)EventEffectTypeDef.ITEM_DROP_ADD_RATE ) {
 					ret.Add( string.Format(Localization.Get("HERO_ICON_EVENT_SPECIAL_ITEM_RATE"), add_item) );
 					break;
                 }
-                else if( effect.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP ) {
+                else if( effect.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_NUM ) {
 					ret.Add( string.Format(Localization.Get("HERO_ICON_EVENT_SPECIAL_LEGEND"), add_item) );
 					break;
                 }
-                else if( effect.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP_RATE ) {
+                else if( effect.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_RATE ) {
 					ret.Add( string.Format(Localization.Get("HERO_ICON_EVENT_SPECIAL_LEGEND_RATE"), add_item) );
 					break;
                 }
@@ -1811,8 +1811,8 @@ public static class HeroUtil
 
         if (list != null) {
             foreach (var heroEffectData in list) {
-                if (heroEffectData.effect_type == (int)EventEffectTypeDef.ITEM_DROP || heroEffectData.effect_type == (int)EventEffectTypeDef.ITEM_DROP_RATE
-                    || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP_RATE) {
+                if (heroEffectData.effect_type == (int)EventEffectTypeDef.ITEM_DROP_ADD_NUM || heroEffectData.effect_type == (int)EventEffectTypeDef.ITEM_DROP_ADD_RATE
+                    || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_NUM || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_RATE) {
                         
                     bool bExecItemDrop = false;
 
@@ -1858,7 +1858,7 @@ public static class HeroUtil
         
         if (list != null) {
             foreach (var heroEffectData in list) {
-                if (heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_ITEM_DROP_RATE) {
+                if (heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_NUM || heroEffectData.effect_type == (int)EventEffectTypeDef.LEGEND_DROP_ADD_RATE) {
                     return (int)heroEffectData.item_drop_val;
                 }
             }

@@ -17,7 +17,7 @@ public class ItemUtil{
 			return ret;
 		}
 
-		if(param.name_type == ITEM_NAME_TYPE.DIRECT){
+		if(param.name_type == ITEM_NAME_TYPE.NAME){
 			ret = Localization.Get(param.name_id);
 		}
 		else if(param.name_type == ITEM_NAME_TYPE.SHIP){

@@ -93,7 +93,7 @@ public class MapCommunication : SingletonBase<MapCommunication>
 	/// </summary>
 	public void OpenHardMode()
 	{
-		List<int> ids = DataTableManager.GetData<MapSeries>( 6 ).GetIds();
+		int[] ids = DataTableManager.GetData<MapSeries>( 6 ).GetIds();
 		// The hard-mode series is the first id of map series 6.
 		int hard_series_id = ids[0];           //ハードモード(裏)マップシリーズID
 		

@@ -161,7 +161,7 @@ public class SimBuilding : SimTapObject {
                 break;
 
             case SimBuildingDef.InformationCenter:
-                InfoWindow.Open();
+                InfoWindow.Open(null);
                 break;
 
             case SimBuildingDef.RestHouse:
@@ -295,7 +295,7 @@ public class SimBuilding : SimTapObject {
 	{
 		// Every field is reset here because the same component can be loaded again for a different
 		// landmark.
-		Load(TAP_OBJ_TYPE.OBJECT);
+		Load(TAP_OBJ_TYPE.OBJECT, index);
 
 		m_enable = true;
 		m_landmark_id = id;
@@ -328,7 +328,7 @@ public class SimBuilding : SimTapObject {
 			if( FriendSimMain.GetFriendSimMain != null )
 			{
                 FriendSimMain.GetFriendSimMain.GetEffectManager.SetEffect(ref m_building_effect_index,
-                    ref m_building_effect_uniq, BUILDING_EFFECT_NUM, this.transform.position);
+                    ref m_building_effect_uniq, BUILDING_EFFECT_NUM, this.transform.position, 0.0f, false);
 			}
 			else
 			{
@@ -832,7 +832,7 @@ public class SimBuilding : SimTapObject {
 					m_building_effect_uniq == -1)
 				{
                     SimMain.GetSimMain().GetEffectManager.SetEffect(ref m_building_effect_index, 
-                        ref m_building_effect_uniq, BUILDING_EFFECT_NUM, transform.position);
+                        ref m_building_effect_uniq, BUILDING_EFFECT_NUM, transform.position, 0.0f, false);
                 }
 
                 if (diff_time.TotalSeconds > 0)
@@ -861,9 +861,8 @@ public class SimBuilding : SimTapObject {
                     SimMain.GetSimMain().GetSimUI.m_sim_build_product.SetBuildGauge(gameObject, 0, 0);
 
                     m_connector.Request(
-                        request: GameGetUserLandmarkRequest.Create(m_landmark_user_id),
-                        success: (b, resp) => CompleteUpgrade(),
-                        isBackgroundCommunication: false);
+                        req: GameGetUserLandmarkRequest.Create(m_landmark_user_id),
+                        dlgt: (b, resp) => CompleteUpgrade());
                 }
             }
         }
@@ -900,9 +899,8 @@ public class SimBuilding : SimTapObject {
             {
                 // 通信直前にm_build_timeが0であることだけを確認します 他の項目のチェックはサーバアクセスに任せます
                 m_connector.Request(
-                    request: GameGetUserLandmarkRequest.Create(m_landmark_user_id),
-                    success: (b, resp) => CompleteUpgrade(),
-                    isBackgroundCommunication: false);
+                    req: GameGetUserLandmarkRequest.Create(m_landmark_user_id),
+                    dlgt: (b, resp) => CompleteUpgrade());
             }
         }
     }

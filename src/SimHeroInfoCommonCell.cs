@@ -199,7 +199,7 @@ public class SimHeroInfoCommonCell : MonoBehaviour
 			return;
 		}
 		// 発動スキル
-		if( skill_type == BTL_SKILL_TYPE.ACTIVE_OTHER )
+		if( skill_type == BTL_SKILL_TYPE.ACTIVE )
 		{
 			m_bg.spriteName = ACTIVE_BG_NAME;
 			return;

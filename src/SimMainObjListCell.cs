@@ -103,8 +103,8 @@ public class SimMainObjListCell : MonoBehaviour
     {
         bool isOn = false;
 
-        // Only defense, trap and resource objects show an effect row.
-        if (cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.DEFENSE || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.TRAP || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.RESOURCE)
+        // Only attack (defense cannon), trap and resource objects show an effect row.
+        if (cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.ATTACK || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.TRAP || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.RESOURCE)
         {
             isOn = true;
         }
@@ -125,7 +125,7 @@ public class SimMainObjListCell : MonoBehaviour
 
         if (cl_obj_data != null)
         {
-            if (cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.DEFENSE || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.TRAP)
+            if (cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.ATTACK || cl_obj_data.ship_obj_type == SHIP_OBJ_TYPE.TRAP)
             {
                 eff_title = Localization.Get("SHIP_OBJ_ATK");
             }

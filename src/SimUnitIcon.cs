@@ -40,6 +40,8 @@ public class SimUnitIcon : MonoBehaviour {
 	List<UnitCommunicate> m_candidate;
 
 	UnitCommunicate m_current;
+
+	public UnitCommunicate GetUnitCommunicate { get { return m_current; } }
 	SimSerifBalloon m_balloon;
 
 	/// <summary>
@@ -92,6 +94,12 @@ public class SimUnitIcon : MonoBehaviour {
 		}
 	}
 	
+	// アイコンを消す (触れない)
+	public void HideIcon()
+	{
+		m_root.gameObject.SetActive(false);
+	}
+
 	void OnClick()
 	{
 		// 劇中の時は触れない

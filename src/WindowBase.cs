@@ -35,8 +35,6 @@ public class WindowBase : WindowSystem
 	[SerializeField]
 	protected bool m_EnableWallClose = true;
 
-	public Action AndroidBackKeyDelegate { get; set; }
-
 	public bool BackKeyLock { get; set; }
 
 	public UISprite WindowSprite { get { return m_WindowSprite; } }

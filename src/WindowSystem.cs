@@ -53,6 +53,8 @@ public class WindowSystem : MonoBehaviour
 		set { m_CloseButtonDelegate = value; }
 	}
 
+	public Action AndroidBackKeyDelegate { get; set; }
+
 	public bool IsOpening { get { return m_State == State.Opening; } }
 
 	public bool IsClosing { get { return m_State == State.Closing; } }

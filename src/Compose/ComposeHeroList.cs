@@ -812,11 +812,10 @@ public class ComposeHeroList : MonoBehaviour
 							}
 	                        m_heroes[ i ].eventLongPush		= m_hero_list_callback;
 
-							// Every material starts with the compose-limit flag for its type plus
-							// ComposeConsumeSelect; more flags are ORed in below.
+							// Every material starts with the consume-select flag for its type; more
+							// flags are ORed in below.
 							HeroIconExtend_UnableSelect.Situation situation =
-								( ( m_type == ComposeSelectType.Training ? HeroIconExtend_UnableSelect.Situation.ComposeLimit : HeroIconExtend_UnableSelect.Situation.EvolveComposeLimit )
-								| HeroIconExtend_UnableSelect.Situation.ComposeConsumeSelect );
+								( m_type == ComposeSelectType.Training ? HeroIconExtend_UnableSelect.Situation.TrainingConsumeSelect : HeroIconExtend_UnableSelect.Situation.EvolutionConsumeSelect );
 								
 							// 素材選択時だけ成立する別の選択不可状態を付与している
 							if( base_data != null && i != select_index && m_type == ComposeSelectType.Training )
