@@ -95,7 +95,7 @@ public class GuildChainBattleLogWindow : FullWindowBase
             },
             false,
             true,
-            error_message_handler: (response) =>
+            errmsgHandler: (response) =>
             {
                 switch (response.res_code)
                 {

@@ -122,7 +122,7 @@ public class GuildCommentEditWindow : WindowContentBase
                 },
                 false,
                 true,
-                error_message_handler: Guild.GuildErrorHandler
+                errmsgHandler: Guild.GuildErrorHandler
             );
         }
         else

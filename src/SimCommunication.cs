@@ -191,7 +191,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		m_Done = false;
 		
 		// Here the two positional flags are false and true. The named calls elsewhere use the same
-		// order as is_secure, is_check_udid.
+		// order as userdata_pool, indicator.
 		m_Connector.Request(GameGetUserShipRequest.Create( user_id, user_ship_id ),
 			                        new System.Action<bool, ServerWebResponse>(CallbackGetUserShip), 
 										false, 
@@ -239,9 +239,9 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		m_Done = false;
 
 		m_Connector.Request( GameUpgradeUserShipRequest.Create(user_ship_id ,  pos_x ,  pos_y,  placement_id,  ship_level),
-							                per_response: CallBackUpgradeUserShip, 
-											is_secure: false, 
-											is_check_udid: true);
+							                dlgt: CallBackUpgradeUserShip, 
+											userdata_pool: false, 
+											indicator: true);
 											
 
 		
@@ -259,7 +259,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		
 		m_Done = false;
 
-		m_Connector.Request( GameCancelUserShipRequest.Create( user_ship_id , 0,0 ),per_response:  CallbackCancelUserShip);
+		m_Connector.Request( GameCancelUserShipRequest.Create( user_ship_id , 0,0 ),dlgt:  CallbackCancelUserShip);
 		
 		m_Proc.Func = null;
 	}
@@ -289,7 +289,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 																ship_id_list[0],
 																ship_id_list[1],
 																ship_id_list[2],
-																ship_id_list[3]),per_response:  CallbackMoveUserShip);
+																ship_id_list[3]),dlgt:  CallbackMoveUserShip);
 														
 			// This loop only ends when CallbackMoveUserShip succeeds, so a failed move keeps the
 			// coroutine alive.
@@ -316,7 +316,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 			m_Connector.Request(GameCollectResourcesRequest.Create( m_Connector.GetUnderScoreString<long>(m_resource_product_ids.ToArray()),
 													m_Connector.GetUnderScoreString<int>(m_resource_values.ToArray()),
 													CampaignUtil.GetCampaignID(CampaignTypeDef.SIM_RESOURCE_SHIP_RATE)),
-									                per_response: (bool success, ServerWebResponse response) =>
+									                dlgt: (bool success, ServerWebResponse response) =>
 									                                        {if(success){m_Done   =  true;}}
 						              );
 												                            
@@ -379,7 +379,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	{
 		if (NetworkContext.commonURL == string.Empty) { return; }
 		
-		m_Connector.Request( GamePutUserCrewsRequest.Create(user_hero_id, user_crew_ids) , per_response: CallBackPutUserCrew);
+		m_Connector.Request( GamePutUserCrewsRequest.Create(user_hero_id, user_crew_ids) , dlgt: CallBackPutUserCrew);
 	}
 	
 	
@@ -395,7 +395,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		// level-up discount.
 		int campaign_id = CampaignUtil.GetCampaignID(CampaignTypeDef.CREW_LEVELUP_DISCOUNT_RATE);
 		
-		m_Connector.Request( GameUpgradeUserCrewRequest.Create( user_crew_id, campaign_id, 0),per_response: CallBackUpgradeUserCrew);
+		m_Connector.Request( GameUpgradeUserCrewRequest.Create( user_crew_id, campaign_id, 0),dlgt: CallBackUpgradeUserCrew);
 	}
 	
 	
@@ -407,7 +407,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	{
 		if (NetworkContext.commonURL == string.Empty) { return; }
 		
-		m_Connector.Request( GameFireUserCrewsRequest.Create(user_crew_id) , per_response:  CallBackFireUserCrew);
+		m_Connector.Request( GameFireUserCrewsRequest.Create(user_crew_id) , dlgt:  CallBackFireUserCrew);
 	}
 
 
@@ -428,7 +428,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	 */
 	public void OpenAwakeningQuest(int hero_id)
 	{
-		m_Connector.Request(GameOpenAwakeningQuestRequest.Create( hero_id),per_response:  OnOpenAwakeningQuestOpened, is_check_udid: true);
+		m_Connector.Request(GameOpenAwakeningQuestRequest.Create( hero_id),dlgt:  OnOpenAwakeningQuestOpened, indicator: true);
 	}
 	void OnOpenAwakeningQuestOpened(bool success, ServerWebResponse response)
 	{
@@ -478,7 +478,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	public void OpenSpecialQuest(int sp_quest_id)
 	{
 		m_Connector.Request( GameOpenSpecialQuestRequest.Create(sp_quest_id),
-			per_response:  
+			dlgt:  
 			(bool success, ServerWebResponse response) => 
 			{
 				if (success)
@@ -539,7 +539,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 					}
 				}
 			},
-			is_check_udid: true );
+			indicator: true );
 		
 		
 		
@@ -553,7 +553,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	public void OpenUnitCommunication(long user_hero_id, int unit_commu_id)
 	{
 		m_Connector.Request( GameOpenUnitCommunicationRequest.Create(unit_commu_id,user_hero_id),
-			per_response: 
+			dlgt: 
 			(bool success, ServerWebResponse resp) => 
 			{
 				if (success)
@@ -582,7 +582,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	 */
 	public void CancelUserLandmark(long user_landmark_id)
 	{
-		m_Connector.Request( GameCancelUserLandmarkRequest.Create(user_landmark_id),per_response:null, is_check_udid: true );
+		m_Connector.Request( GameCancelUserLandmarkRequest.Create(user_landmark_id),dlgt:null, indicator: true );
 										
 	}
 
