@@ -190,7 +190,8 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		
 		m_Done = false;
 		
-		// The two positional flags are userdata_pool false and indicator true.
+		// Here the two positional flags are false and true. The named calls elsewhere use the same
+		// order as userdata_pool, indicator.
 		m_Connector.Request(GameGetUserShipRequest.Create( user_id, user_ship_id ),
 			                        new System.Action<bool, ServerWebResponse>(CallbackGetUserShip), 
 										false, 
@@ -238,7 +239,9 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		m_Done = false;
 
 		m_Connector.Request( GameUpgradeUserShipRequest.Create(user_ship_id ,  pos_x ,  pos_y,  placement_id,  ship_level),
-							                dlgt: CallBackUpgradeUserShip);
+							                dlgt: CallBackUpgradeUserShip, 
+											userdata_pool: false, 
+											indicator: true);
 											
 
 		
@@ -425,7 +428,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	 */
 	public void OpenAwakeningQuest(int hero_id)
 	{
-		m_Connector.Request(GameOpenAwakeningQuestRequest.Create( hero_id),dlgt:  OnOpenAwakeningQuestOpened);
+		m_Connector.Request(GameOpenAwakeningQuestRequest.Create( hero_id),dlgt:  OnOpenAwakeningQuestOpened, indicator: true);
 	}
 	void OnOpenAwakeningQuestOpened(bool success, ServerWebResponse response)
 	{
@@ -535,7 +538,8 @@ public class SimCommunication : SingletonBase<SimCommunication>
 						DialogMessage.Open(data);
 					}
 				}
-			} );
+			},
+			indicator: true );
 		
 		
 		
@@ -578,7 +582,7 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	 */
 	public void CancelUserLandmark(long user_landmark_id)
 	{
-		m_Connector.Request( GameCancelUserLandmarkRequest.Create(user_landmark_id),dlgt:null );
+		m_Connector.Request( GameCancelUserLandmarkRequest.Create(user_landmark_id),dlgt:null, indicator: true );
 										
 	}
 
