@@ -558,11 +558,11 @@ public class ShipyardUI : MonoBehaviour
 				}
 
 				UIDialogData dialog_data				= new UIDialogData();
-				dialog_data.Title						= Localization.Get("SHIP_OBJ_UPGRADE");
-				dialog_data.Message						= Localization.Get("SHIP_OBJ_COMP_UPGRADE");
-				dialog_data.dialogType					= DialogBase.Type.Confirm;
-				dialog_data.ButtonLabel0				= Localization.Get("DIALOG_BUTTON_YES");
-				dialog_data.ButtonLabel1				= Localization.Get("DIALOG_BUTTON_NO");
+				dialog_data.title						= Localization.Get("SHIP_OBJ_UPGRADE");
+				dialog_data.context						= Localization.Get("SHIP_OBJ_COMP_UPGRADE");
+				dialog_data.dialog_type					= DialogBase.Type.Confirm;
+				dialog_data.btn_txt_accept				= Localization.Get("DIALOG_BUTTON_YES");
+				dialog_data.btn_txt_deny				= Localization.Get("DIALOG_BUTTON_NO");
 
 				DialogMessage.Open( dialog_data, null,
 				(WindowResponse.Reply rep ) =>

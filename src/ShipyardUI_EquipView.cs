@@ -135,11 +135,11 @@ public class ShipyardUI_EquipView : MonoBehaviour
 
 		UIDialogData dialog_data				= new UIDialogData();
 		
-		dialog_data.Title						= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_TITLE" );
-		dialog_data.Message						= message;
-		dialog_data.dialogType					= DialogBase.Type.Confirm;
-		dialog_data.ButtonLabel0				= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_OK" );
-		dialog_data.ButtonLabel1				= Localization.Get( "DIALOG_BUTTON_NO" );
+		dialog_data.title						= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_TITLE" );
+		dialog_data.context						= message;
+		dialog_data.dialog_type					= DialogBase.Type.Confirm;
+		dialog_data.btn_txt_accept				= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_OK" );
+		dialog_data.btn_txt_deny				= Localization.Get( "DIALOG_BUTTON_NO" );
 
 		DialogMessage.Open( dialog_data, null, callback );
 	}
@@ -156,11 +156,11 @@ public class ShipyardUI_EquipView : MonoBehaviour
 		if( !ship_slot_open_data.HasEnoughItem() )
 		{
 			UIDialogData dialog_data				= new UIDialogData();
-			dialog_data.Title						= string.Empty;
-			dialog_data.Message						= Localization.Get( "SHIP_EQUIP_SLOT_LESS_ITEM_CONTEXT" );
-			dialog_data.dialogType					= DialogBase.Type.Confirm;
-			dialog_data.ButtonLabel0				= Localization.Get( "DIALOG_BUTTON_YES" );
-			dialog_data.ButtonLabel1				= string.Empty;
+			dialog_data.title						= string.Empty;
+			dialog_data.context						= Localization.Get( "SHIP_EQUIP_SLOT_LESS_ITEM_CONTEXT" );
+			dialog_data.dialog_type					= DialogBase.Type.Confirm;
+			dialog_data.btn_txt_accept				= Localization.Get( "DIALOG_BUTTON_YES" );
+			dialog_data.btn_txt_deny				= string.Empty;
 
 			DialogMessage.Open( dialog_data, null,
 			( WindowResponse.Reply rep ) =>
@@ -196,11 +196,11 @@ public class ShipyardUI_EquipView : MonoBehaviour
 							}
 						}
 						UIDialogData dialog_data				= new UIDialogData();
-						dialog_data.Title						= string.Empty;
-						dialog_data.Message						= Localization.Get( "SHIP_EQUIP_SLOT_OPENED_CONTEXT" );
-						dialog_data.dialogType					= DialogBase.Type.Confirm;
-						dialog_data.ButtonLabel0				= Localization.Get( "DIALOG_BUTTON_YES" );
-						dialog_data.ButtonLabel1				= string.Empty;
+						dialog_data.title						= string.Empty;
+						dialog_data.context						= Localization.Get( "SHIP_EQUIP_SLOT_OPENED_CONTEXT" );
+						dialog_data.dialog_type					= DialogBase.Type.Confirm;
+						dialog_data.btn_txt_accept				= Localization.Get( "DIALOG_BUTTON_YES" );
+						dialog_data.btn_txt_deny				= string.Empty;
 
 						DialogMessage.Open( dialog_data, null,
 						( WindowResponse.Reply rep ) =>
@@ -221,11 +221,11 @@ public class ShipyardUI_EquipView : MonoBehaviour
 	void SetupNotOpenSlotWindow( ShipSlotOpenData ship_slot_open_data )
 	{
 		UIDialogData dialog_data				= new UIDialogData();
-		dialog_data.Title						= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_TITLE" );
-		dialog_data.Message						= string.Format( Localization.Get( "SHIP_EQUIP_SLOT_NOT_OPEN_CONTEXT" ), ship_slot_open_data.enable_level );
-		dialog_data.dialogType					= DialogBase.Type.Confirm;
-		dialog_data.ButtonLabel0				= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_CLOSE" );
-		dialog_data.ButtonLabel1				= Localization.Get( "DIALOG_BUTTON_NO" );
+		dialog_data.title						= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_TITLE" );
+		dialog_data.context						= string.Format( Localization.Get( "SHIP_EQUIP_SLOT_NOT_OPEN_CONTEXT" ), ship_slot_open_data.enable_level );
+		dialog_data.dialog_type					= DialogBase.Type.Confirm;
+		dialog_data.btn_txt_accept				= Localization.Get( "SHIP_EQUIP_SLOT_OPEN_WINDOW_CLOSE" );
+		dialog_data.btn_txt_deny				= Localization.Get( "DIALOG_BUTTON_NO" );
 
 		DialogMessage.Open( dialog_data, null, null);
 	}

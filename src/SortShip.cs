@@ -185,7 +185,7 @@ public class SortShip {
     /// <summary>
     /// 船種のプライオリティから並び順を計算する
     /// </summary>
-    private static int ShipKindOrder(int value){
+    public static int ShipKindOrder(int value){
         switch (value) {
             case 53100: return 6;   //戦艦
             case 53101: return 3;   //準戦艦

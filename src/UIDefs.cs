@@ -120,7 +120,8 @@ public enum HintPlacementDef
 	RAID_COLLABO_TOP,
 	RAID_COLLABO_EVENT,
 	ABYSS_TOP,
-	CONQUEST
+	CONQUEST,
+	SHIPYARD
 }
 
 public enum ITEM_NAME_TYPE
