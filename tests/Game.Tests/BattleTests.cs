@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Sortie and battle. The battle scene needs its prefabs (characters, ships, path finders, the
+// battle UI root), which are not here, so the battle tests set up the objects a loaded battle holds
+// (BtlMain with its two BtlPlayers, characters on inactive objects so no prefab is loaded) and run
+// the rules the battle rests on: the end of a battle, damage and passive rates, target search and
+// the replay commands.
+[Collection("Engine")]
+public class BattleTests : IDisposable
+{
+	public BattleTests()
+	{
+		EngineHost.Reset();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		GameWork.s_btl_start_data = null;
+		SetStatic(typeof(BtlMain), "s_battle_main", null);
+		SetStatic(typeof(BaseDataManager), "m_basedata", null);
+		GetStatic<Dictionary<int, List<SvBattleConditionData>>>(typeof(BaseDataManager), "m_condition_data_list").Clear();
+	}
+
+	static void SetStatic(Type type, string name, object value)
+	{
+		type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
+	}
+
+	static T GetStatic<T>(Type type, string name)
+	{
+		return (T)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);
+	}
+
+	// A character of a loaded battle, standing at pos (inactive, as pooled characters are).
+	static T Chara<T>(int pl_idx, int index, Vector3 pos) where T : CharaBase
+	{
+		GameObject go = new GameObject("chara");
+		go.SetActive(false);
+		go.transform.position = pos;
+		T chara = go.AddComponent<T>();
+		chara.m_obj_type = BTL_OBJ_TYPE.CHARA;
+		chara.m_pl_idx = pl_idx;
+		chara.m_index = index;
+		chara.m_my_ship_idx = -1;
+		chara.m_exist = CHARA_EXIST.ON;
+		chara.m_state = CHARA_STATE.LIVE;
+		chara.m_passive_param = new PassiveParam();
+		chara.m_passive_param.Init();
+		chara.m_cl_unit_type_data = new ClUnitTypeData();
+		return chara;
+	}
+
+	static BtlPlayer Player(int idx, CharaBase[] soldiers)
+	{
+		BtlPlayer player = new BtlPlayer(idx);
+		player.m_soldier = soldiers;
+		player.m_ship = new Ship[0];
+		return player;
+	}
+
+	// The battle scene's BtlMain with its two players (inactive, so the battle UI is not loaded).
+	static BtlMain Battle(BtlPlayer player, BtlPlayer enemy)
+	{
+		GameObject go = new GameObject("battle");
+		go.SetActive(false);
+		BtlMain main = go.AddComponent<BtlMain>();
+		main.m_player = new BtlPlayer[] { player, enemy };
+		main.m_start_data = new BtlStartData();
+		SetStatic(typeof(BtlMain), "s_battle_main", main);
+		new GameObject("debug_param").AddComponent<BtlDebugParam>();	// the scene's tuning values (BtlDebugParam.DBGPRM)
+		return main;
+	}
+
+	static SvShipAllData ShipWithHero(int hero_id)
+	{
+		SvShipAllData ship = new SvShipAllData();
+		ship.soldiers = new SvSoldierTeamObj[] { new SvSoldierTeamObj() };
+		ship.soldiers[0].hero = new SvUserHeroData();
+		ship.soldiers[0].hero.hero_id = hero_id;
+		ship.soldiers[0].crew_list = new SvUserCrewData[0];
+		return ship;
+	}
+
+	[Fact]
+	public void SortieDeckIsCheckedAgainstTheQuestsConditions()
+	{
+		const int QUEST = 500, CONDITION = 7, GREEN_HERO = 1001, RED_HERO = 1002;
+		BaseData base_data = new BaseData();
+		base_data.heroList = new Dictionary<int, SvHeroData>();
+		base_data.heroList[GREEN_HERO] = new SvHeroData { id = GREEN_HERO, color = (int)ColorTypeDef.GREEN };
+		base_data.heroList[RED_HERO] = new SvHeroData { id = RED_HERO, color = (int)ColorTypeDef.RED };
+		base_data.questList = new Dictionary<int, SvQuestData>();
+		base_data.questList[QUEST] = new SvQuestData { id = QUEST, battle_condition_id = CONDITION };
+		SetStatic(typeof(BaseDataManager), "m_basedata", base_data);
+		// The quest forbids green heroes as fleet leaders.
+		GetStatic<Dictionary<int, List<SvBattleConditionData>>>(typeof(BaseDataManager), "m_condition_data_list")[CONDITION] =
+			new List<SvBattleConditionData> { new SvBattleConditionData { id = CONDITION, position_1 = 1,
+				type_1 = (int)BattleConditionTypeDef.HERO_COLOR_DISABLED, value1_1 = (int)ColorTypeDef.GREEN } };
+
+		SvShipAllData[] deck = { ShipWithHero(RED_HERO), ShipWithHero(GREEN_HERO) };
+		Assert.False(BattleCondition.CanPlayBattle(QUEST, BattleCondition.JudgePhase.SortieSelect, deck, false));
+
+		deck[1] = ShipWithHero(RED_HERO);
+		Assert.True(BattleCondition.CanPlayBattle(QUEST, BattleCondition.JudgePhase.SortieSelect, deck, false));
+	}
+
+	[Fact]
+	public void BattleIsWonWhenEveryEnemyHeroIsDown()
+	{
+		CharaHero enemy_hero = Chara<CharaHero>(1, 0, Vector3.zero);
+		BtlPlayer enemy = Player(1, new CharaBase[] { enemy_hero });
+		enemy.m_hero = new CharaHero[] { enemy_hero };
+		Battle(Player(0, new CharaBase[0]), enemy);
+		// Start data without victory conditions: the enemy fleet has to be wiped out.
+		GameWork.s_btl_start_data = new BtlStartData();
+
+		GameParam game_param = new GameParam();
+		game_param.Init();
+		game_param.Exec();
+		Assert.False(game_param.m_is_end);
+
+		enemy_hero.m_state = CHARA_STATE.DEAD;
+		game_param.Exec();
+		Assert.True(game_param.m_is_end);
+		Assert.True(game_param.IsWin());
+	}
+
+	[Fact]
+	public void DamageRatesComeFromTheAttackersPassivesAndTheDefendersCuts()
+	{
+		CharaCrew atk = Chara<CharaCrew>(0, 0, Vector3.zero);
+		CharaCrew def = Chara<CharaCrew>(1, 0, Vector3.zero);
+		def.m_cl_unit_type_data.unit_type = UNIT_TYPE.GUNNER;
+		atk.m_attack_power = new AttackPowerRate();
+		atk.m_attack_power.Init();
+		atk.m_attack_power.unit_type_rate[(int)UNIT_TYPE.GUNNER] = 2.0f;
+
+		float rate = 1.5f;
+		atk.SetPassiveEffect(PASSIVE_TYPE.DAMAGE_CHARA, ref rate);
+		float ship_rate = 3.0f;
+		atk.SetPassiveEffect(PASSIVE_TYPE.DAMAGE_SHIP, ref ship_rate);
+		float cut = 0.6f;
+		def.SetPassiveEffect(PASSIVE_TYPE.DAMAGE_CUT_CHARA, ref cut);
+		float monster_cut = 0.5f;
+		def.SetPassiveEffect(PASSIVE_TYPE.DAMAGE_CUT_MONSTER, ref monster_cut);
+
+		// Only the passives against characters apply between two characters.
+		Assert.Equal(1.5f, BtlFunc.CalcPassiveDamageRate(atk, def), 3);
+		Assert.Equal(0.6f, BtlFunc.CalcPassiveDamageCutRate(atk, def), 3);
+		Assert.Equal(2.0f, BtlFunc.CalcAttackPowerRate(atk, def), 3);
+	}
+
+	[Fact]
+	public void RangeSearchFindsOnlyEnemiesInsideTheRing()
+	{
+		CharaCrew me = Chara<CharaCrew>(0, 0, Vector3.zero);
+		CharaCrew ally = Chara<CharaCrew>(0, 1, new Vector3(3, 0, 0));
+		CharaCrew near = Chara<CharaCrew>(1, 0, new Vector3(6, 0, 0));
+		CharaCrew inside_ring = Chara<CharaCrew>(1, 1, new Vector3(1, 0, 0));
+		CharaCrew far = Chara<CharaCrew>(1, 2, new Vector3(40, 0, 0));
+		Battle(Player(0, new CharaBase[] { me, ally }), Player(1, new CharaBase[] { near, inside_ring, far }));
+		BtlFunc.Init();
+		BtlTargetSearch.CreateBtlObjectAllList(5);
+
+		AttackData attack = new AttackData();
+		attack.fly = new int[0];
+		AttackHitData hit = new AttackHitData();
+		hit.hit_target = HIT_TGT.TEKI;
+		hit.target_live_state = 1;	// living targets
+
+		// Ring from 2 to 10 around me.
+		BtlObject[] found = BtlTargetSearch.SearchHitBtlObjectRange(me, attack, hit, 10f, 2f, -100f, 100f, me.GetPosition(), -1);
+
+		Assert.Contains(near, found);
+		Assert.DoesNotContain(inside_ring, found);
+		Assert.DoesNotContain(far, found);
+		Assert.DoesNotContain(ally, found);
+	}
+
+	[Fact]
+	public void ReplayCommandsAreWrittenAndReadBack()
+	{
+		GameObject go = new GameObject("replay");
+		ReplayController recorder = go.AddComponent<ReplayController>();
+		recorder.Load();
+		recorder.Init();
+		ReplayCommand command = new ReplayCommand();
+		command.Init();
+		recorder.SetCommandRandSeed(ref command, 0, 4711);
+		recorder.SetCommand(command);
+		recorder.SetCommandBattleStart(ref command, 90);
+		recorder.SetCommand(command);
+		recorder.SetCommandShipCannon(ref command, 120, 2, 0, 1, new Vector3(10.5f, 0f, -3.25f), new Vector3(1f, 2f, 3f));
+		recorder.SetCommand(command);
+		recorder.SetCommandBattleEnd(ref command, 900);
+		recorder.SetCommand(command);
+		string text = recorder.CreateReplayCommandString();
+
+		ReplayController player = go.AddComponent<ReplayController>();
+		player.Load();
+		player.Init();
+		player.SetReplayCommandString(text);
+
+		int seed, start, end;
+		player.GetReplayData(out seed, out start, out end);
+		Assert.Equal(4711, seed);
+		Assert.Equal(90, start);
+		Assert.Equal(900, end);
+		ReplayCommand cannon = player.SearchCommand(120, REPLAY_CMD_TYPE.SHIP_CANNON);
+		Assert.NotNull(cannon);
+		Assert.Equal(new[] { 0, 1, 2 }, cannon.tmp_idx);
+		Assert.Equal(new Vector3(10.5f, 0f, -3.25f), cannon.tmp_pos);
+		Assert.Equal(new Vector3(1f, 2f, 3f), cannon.tmp_pos_2);
+		Assert.Null(player.SearchCommand(121, REPLAY_CMD_TYPE.SHIP_CANNON));
+	}
+}
