@@ -57,14 +57,14 @@ public class AchievementWindow : MonoBehaviour
 		{
 			// The third tab is shown only when its area badge bit is set; each area uses its own
 			// set of bits for layout and tab markers.
-			m_window.SetTabLayout(UserDataManager.IsBadgeValid(32768) ? ScrollListWithTabWindow.TabLayout.ThreeTab : ScrollListWithTabWindow.TabLayout.TwoTab);
+			m_window.SetTabLayout(UserDataManager.IsBadgeValid(32768) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
 			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(1024));
 			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(512));
 			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(8192));
 		}
 		else
 		{
-			m_window.SetTabLayout(UserDataManager.IsBadgeValid(65536) ? ScrollListWithTabWindow.TabLayout.ThreeTab : ScrollListWithTabWindow.TabLayout.TwoTab);
+			m_window.SetTabLayout(UserDataManager.IsBadgeValid(65536) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
 			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(4096));
 			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(2048));
 			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(16384));

@@ -149,6 +149,8 @@ public class BtlDef	//!< 戦闘定義
 	public static float DAMAGE_CUT_RATE_LIMIT = 1f;			//!< ダメージカットの上限
 	public static float DAMAGE_RESIST_RATE_LIMIT = 1f;		//!< ダメージ耐性の上限
 
+	public static int INDEX_SETTING_NULL = 0;				//!< 出撃位置:設定なし
+	public static int INDEX_MOTHERSHIP_RANGE = 200;			//!< 出撃位置:母艦(後列100～)の範囲の終わり
 	public static int GA_ROUND_MAX = 3;						//!< 合計ラウンド数
 	public static int DEFEAT_ATK_CACHE_MAX = 10;			//!< 直前キャッシュ攻撃数
 	public static int ATTACK_SKILL_CACHE_MAX = 10;			//!< キャッシュの上限

@@ -515,7 +515,7 @@ public class CharacterRankingWindow : WindowContentBase
 				if (m_chara_tex.mainTexture != null && !string.IsNullOrEmpty(m_crnt_pict_path))
 				{
 					m_chara_tex.mainTexture = null;
-					AssetBundleData.Unload(m_crnt_pict_path);
+					AssetBundleData.Unload(m_crnt_pict_path, true);
 				}
 				m_crnt_pict_path = path;
 				AssetBundleManager.LoadFile(path);
@@ -586,7 +586,7 @@ public class CharacterRankingWindow : WindowContentBase
 			// SetCharaTex.
 			if (!string.IsNullOrEmpty(m_crnt_pict_path))
 			{
-				AssetBundleData.Unload(m_crnt_pict_path);
+				AssetBundleData.Unload(m_crnt_pict_path, true);
 			}
 		}
 

@@ -38,7 +38,7 @@ public class CharacterRankingWindowCell : MonoBehaviour
 		{
 			m_hero_icon = HeroIcon.Create();
 		}
-		m_hero_icon.SetHeroMax(hero_id);
+		m_hero_icon.SetHeroMax(hero_id, false);
 		m_hero_icon.transform.parent = m_icon_node;
 		m_hero_icon.transform.localPosition = Vector3.zero;
 		m_hero_icon.transform.localScale = Vector3.one;

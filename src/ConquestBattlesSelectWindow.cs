@@ -189,7 +189,7 @@ public class ConquestBattlesSelectWindow : MonoBehaviour
 			friendHero.hero_awakening = machingData[i].hero_leader.hero_awakening; //キャラクターの覚醒状態
 			friendHero.hero_job_level = machingData[i].hero_leader.hero_job_level;
 			HeroIcon heroIcon = HeroIcon.Create();
-			heroIcon.SetFriendHero(friendHero);
+			heroIcon.SetFriendHero(friendHero, 0, 0f, 0f);
 			heroIcon.SetActiveHeroFrame(true);
 			// A new icon is parented on every pass through this state.
 			heroIcon.gameObject.transform.parent = m_cells[i].m_icon_node;

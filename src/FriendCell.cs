@@ -412,7 +412,7 @@ public class FriendCell : MonoBehaviour {
       m_hero_icon = HeroIcon.Create();
     }
     
-    m_hero_icon.SetFriendHero(m_friend_data, m_friend_data.hero_event_effect);
+    m_hero_icon.SetFriendHero(m_friend_data, m_friend_data.hero_event_effect, 0.0f, 0.0f);
     m_hero_icon.SetActiveHeroFrame( true );
     SetIconParent( m_hero_icon );
   }

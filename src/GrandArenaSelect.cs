@@ -237,7 +237,7 @@ public class GrandArenaSelect
                 newdeckstr[0], newdeckstr[1], newdeckstr[2],
                 newheromatch[0], newheromatch[1], newheromatch[2],
                 indexstr[0], indexstr[1], indexstr[2],
-                is_defence ? DeckType.PVP_DEFENCE : DeckType.PVP),
+                is_defence ? DECK_TYPE_PVP_DEFENCE : DECK_TYPE_PVP),
             (bool success, ServerWebResponse response) =>
                 {
                     // The callback runs whether or not the request succeeds.
@@ -445,7 +445,7 @@ public class GrandArenaSelect
                     // s.ship_id is the user ship key, which maps to the table id; a missing key
                     // throws.
                     var data = DataTableManager.GetData<ClShipData>(UserDataManager.Ships[s.ship_id].ship_id);
-                    if (data.ship_type == BTL_SHIP_TYPE.MOTHER_SHIP)
+                    if (data.ship_type == BTL_SHIP_TYPE.MOTHER)
                     {
                         mother = true;
                     }

@@ -359,7 +359,7 @@ public class Guild
 			// ローカルのギルドIDを無効にする.
 			SvGuildMember data = UserDataManager.UserGuildData;
 			data.guild_id = 0;
-			UserDataManager.SetUserGuildData (data, string.Empty);
+			UserDataManager.SetUserGuildData (data, string.Empty, UserDataManager.LastGuildInviteTime);
 		}
 	}
 

@@ -190,7 +190,7 @@ public class GuildJoinWindow : MonoBehaviour
         }
 		else if(m_window.GetSelectedToggleIndex() == TabType.GuildSearch)
 		{
-            if (m_guid_search.CurrentState == GuildSearch.State.MENU)
+            if (m_guid_search.CurrentState == GuildSearch.State.Input)
             {
                 m_window.Close();
             }

@@ -57,7 +57,7 @@ public class GuildPendingMemberCell : MonoBehaviour
 									HeroUtil.IsAwoken((HeroAwakeningTypeDef)m_user_data.hero_awakening_type), 
 									100,
 									HeroUtil.GetEventEffectValue_ItemDrop(m_user_data.hero_id),
-									HeroUtil.GetEventEffectValue_Exp(m_user_data.hero_id));
+									HeroUtil.GetEventEffectValue_Exp(m_user_data.hero_id), false);
 
 		m_hero_icon.gameObject.transform.parent = m_icon_node.gameObject.transform;
 		m_hero_icon.gameObject.transform.localPosition = Vector3.zero;

@@ -101,7 +101,7 @@ public class GuildPendingMemberDialog : WindowContentBase
 								HeroUtil.IsAwoken((HeroAwakeningTypeDef)m_user_data.hero_awakening_type), 
 								100,
 								HeroUtil.GetEventEffectValue_ItemDrop(m_user_data.hero_id),
-								HeroUtil.GetEventEffectValue_Exp(m_user_data.hero_id));
+								HeroUtil.GetEventEffectValue_Exp(m_user_data.hero_id), false);
 
 		// The hero and ship icons are both parented to the grid; they are destroyed together with
 		// the dialog.

@@ -218,42 +218,42 @@ public class GuildTopMemberList : MonoBehaviour
         {
             switch (sort_condition)
             {
-                case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_POINT:
+                case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_CONTRIBUTION:
                     foreach (SvGuildMember data in Guild.GuildData.guild_member)
                     {
                         if (data.term_guild_point > member.term_guild_point) ranking++;
                     }
                     break;
 
-                case (int)SortListGuildMember.GuildMemberSortCondition.POWER:
+                case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_POWER:
                     foreach (SvGuildMember data in Guild.GuildData.guild_member)
                     {
                         if (( data.hero_power + data.ship_power ) > ( member.hero_power + member.ship_power )) ranking++;
                     }
                     break;
 
-                case (int)SortListGuildMember.GuildMemberSortCondition.LEVEL:
+                case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEVEL:
                     foreach (SvGuildMember data in Guild.GuildData.guild_member)
                     {
                         if (data.user_level > member.user_level) ranking++;
                     }
                     break;
 
-				case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_CHAIN_POINT:
+				case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_CHAIN:
 					foreach(SvGuildMember data in Guild.GuildData.guild_member)
 					{
 						if(data.guild_chain_point > member.guild_chain_point)ranking++;
 					}
 					break;
 
-				case (int)SortListGuildMember.GuildMemberSortCondition.PVP_RANKING:
+				case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEAGUE_RANK_PVP:
                 	foreach (SvGuildMember data in Guild.GuildData.guild_member)
                 	{
                     	if (data.pvp.HigherRankThan(member.pvp)) ranking++;
                 	}
                 	break;
 
-				case (int)SortListGuildMember.GuildMemberSortCondition.GRAND_AREN_RANKING:
+				case (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_LEAGUE_RANK_GA:
 					foreach(SvGuildMember data in Guild.GuildData.guild_member)
 					{
 						if(data.ga.HigherRankThan(member.ga))ranking++;

@@ -5,6 +5,12 @@ using System.Collections.Generic;
 /// </summary>
 public class GvGDataWork
 {
+    // phase_id
+    public const int PREPARE = 0;
+    public const int PROVISION = 1;
+    public const int BATTLE = 2;
+    public const int RESULT = 3;
+
     /// <summary>
     /// Built once from the map response; my side uses the defence map texture, the enemy side the
     /// attack texture.

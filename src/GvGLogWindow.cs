@@ -87,7 +87,7 @@ public class GvGLogWindow : FullWindowBase
         DestroyFullWindow();
     }
 
-    public void SetupBattleActionLog(int location_id, bool is_friend_base, int page_index)
+    public void SetupBattleActionLog(int location_id, bool is_friend_base, int page_index = -1)
     {
         string prefab_path = "Assets/Resources/Prefabs/Interfaces/GvG/gvg_battle_log_cell.prefab";
 

@@ -92,7 +92,7 @@ public class LeagueReplayLogWindow : WindowContentBase
 		if (m_league_type == League.Type.PvP)
 		{
 			League.Event.ReplayLog = League.Event.REPLAY_LOG.PvP_Top;
-			BtlStart.StartPvPReplay(atk_name, def_name, replay_log.pvp_log.atk_party, replay_log.pvp_log.def_party, replay_log.pvp_log.replay_cmd);
+			BtlStart.StartPvPReplay(atk_name, def_name, replay_log.pvp_log.atk_party, replay_log.pvp_log.def_party, replay_log.pvp_log.replay_cmd, false);
 		}
 		else
 		{

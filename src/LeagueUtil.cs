@@ -254,7 +254,7 @@ public static class LeagueUtil
 		transform.localScale = Vector3.one;
 		int hero_id = player.hero_id;
 		bool flag = HeroUtil.IsAwoken((HeroAwakeningTypeDef)player.hero_awakening);
-		SvUserHeroData user_hero_data = HeroUtil.Convert2UserData(hero_id, player.hero_level, player.hero_rarity, 0L, 0L, flag, player.hero_job_level);
+		SvUserHeroData user_hero_data = HeroUtil.Convert2UserData(hero_id, player.hero_level, player.hero_rarity, 0, 0, flag, player.hero_job_level);
 		heroIcon.SetHero(user_hero_data, flag, HeroUtil.GetEventEffectValue_ItemDrop(hero_id, false), HeroUtil.GetEventEffectValue_Exp(hero_id, false), 0f, false);
 		return heroIcon;
 	}

@@ -410,11 +410,11 @@ public class PvPLogCell : OpenAjustCell
 
 		if(this.m_log_type == PVP_LOG_TYPE.DEFENCE)
 		{
-			this.m_window.SendFriendRequest(this.m_log_defence.user_id, this.m_log_defence.name, (int)FriendWindowData.XchgFriendTP.PvPDefenceLog);
+			this.m_window.SendFriendRequest(this.m_log_defence.user_id, this.m_log_defence.name, GameDef.APOLLO_FRIEND_REQ_PVP_DEFENCE_LOG);
 		}
 		else
 		{
-			this.m_window.SendFriendRequest(this.m_log_attack.user_id, this.m_log_attack.name, (int)FriendWindowData.XchgFriendTP.PvPAttackLog);
+			this.m_window.SendFriendRequest(this.m_log_attack.user_id, this.m_log_attack.name, GameDef.APOLLO_FRIEND_REQ_PVP_ATTACK_LOG);
 		}
 	}
 

@@ -142,7 +142,7 @@ public class PvPMenu : MonoBehaviour
 		if(IsRegulationPvp)
 		{
 			//まだイベント開催期間中か
-			if (RegulationBattleUtil.IsOpened(RegulationBattleEventType.PVP))
+			if (RegulationBattleUtil.IsOpened((int)RegulationBattleTypeDef.PVP))
 			{
 				RegulationBattleSelect.OpenSortieSelectWindow(0, SortieSelectType.TYPE.REGULATION_PVP_DEFENCE, true);
 			}

@@ -184,7 +184,7 @@ public class RaidBossButton : MonoBehaviour
                 long now = TimeManager.CurrentTime;
                 if(end > now)
                 {
-                    string remain_time = Raid.Text.RemainTime(TimeUtil.MillisecToSecond(end - now));
+                    string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
                     // This continue skips the yield, so an empty string makes the loop run again
                     // in the same frame without waiting.
                     if(string.IsNullOrEmpty(remain_time)) continue;

@@ -48,7 +48,7 @@ public class RaidBossSelectCell : MonoBehaviour
                 // A boss whose id is -1 never shows a countdown, though it still times up.
                 if(boss.id != -1L)
                 {
-                    string remain_time = Raid.Text.RemainTime(TimeUtil.MillisecToSecond(end - now));
+                    string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
                     // This continue skips the yield, so an empty string makes the loop run again
                     // within the same frame.
                     if(string.IsNullOrEmpty(remain_time)) continue;

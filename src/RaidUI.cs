@@ -182,7 +182,7 @@ public class RaidUI : MonoBehaviour
 
         if (m_raid_hint_event_button != null && m_raid_hint_event_button.isActiveAndEnabled)
         { 
-            m_raid_hint_event_button.SetPlaceID(is_event ? HintPlacementDef.RaidEventTop : HintPlacementDef.RaidNormalTop);
+            m_raid_hint_event_button.SetPlaceID(is_event ? HintPlacementDef.RAID_EVENT : HintPlacementDef.RAID_TOP);
         }
     }
 
@@ -234,7 +234,7 @@ public class RaidUI : MonoBehaviour
             {
                 if (boss.id != -1)
                 {
-                    string remain_time = Raid.Text.RemainTime(TimeUtil.MillisecToSecond(end - now));
+                    string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
                     if (string.IsNullOrEmpty(remain_time))
                     {
                         // continue skips the yield, so the loop runs again in the same frame.

@@ -293,7 +293,7 @@ public class RegulationBattleSelect
 									if (type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
 									{
 										//　レギュレーションの終了判定	
-										if (RegulationBattleUtil.IsOpenedOrNotifed(RegulationBattleEventType.PVP))
+										if (RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
 										{
 											// Reopens with is_init false so the original backup is
 											// kept and a later cancel still restores the decks as
@@ -404,7 +404,7 @@ public class RegulationBattleSelect
 					// Throws if the deck refers to a ship the user no longer owns.
 					SvShipAllData user_ship = UserDataManager.Ships[sortie_ship.ship_id];
 					ClShipData user_cl_data = DataTableManager.GetData<ClShipData>((int)user_ship.ship_id);
-					if(user_cl_data.ship_type == BTL_SHIP_TYPE.MOTHER_SHIP)
+					if(user_cl_data.ship_type == BTL_SHIP_TYPE.MOTHER)
 					{
 						is_mother_ship = true;
 					}
@@ -579,7 +579,7 @@ public class RegulationBattleSelect
 		List<SvUserHeroData> heroes = new List<SvUserHeroData>();
 		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
-			if (SortieSelect.IsUnableSelectRentalHero(user_hero, is_defence, false, true))
+			if (SortieSelect.IsUnableSelectRentalHero(user_hero, is_defence, false, true, false, false))
 			{
 				continue;
 			}

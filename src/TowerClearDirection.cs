@@ -117,7 +117,8 @@ public class TowerClearDirection : MapQuestClearDirection
             GameWork.s_btl_result_data.result_data.win_food,
             GameWork.s_btl_result_data.result_data.win_cp,
             Localization.Get("TOWER_CLEAR_WINDOW_TITLE"), // 占領失敗と同じムード作り極力行わない初期化関数を使用.
-            response.result.guild_cmd_reward);
+            response.result.guild_cmd_reward,
+            true);
 
         m_replay_button.onClick = new UIEventListener.VoidDelegate(OnClick_Retry);
     }

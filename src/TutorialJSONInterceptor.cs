@@ -873,6 +873,7 @@ public enum BattleConditionTypeDef
 	/// entries count up from 1 and must keep their positions.
 	/// </summary>
 	HERO_EFFECT = -1,			// 英雄所持効果
+	NONE = 0,					// 条件なし
 	PLAYER_LEVEL_OVER = 1,		// 指定レベル以上
 	PLAYER_LEVEL_UNDER,			// 指定レベル以下
 	HERO_COLOR_DISABLED,		// 属性指定の英雄を使えない

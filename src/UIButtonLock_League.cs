@@ -29,7 +29,7 @@ public class UIButtonLock_League : UIButtonLock
 
     void OnClick()
     {
-        DIALOG_KIND dialog_kind = is_aggragate ? DIALOG_KIND.LEAGUE_CLOSED_AGGREGATE : DIALOG_KIND.LEAGUE_CLOSED;
+        DIALOG_KIND dialog_kind = is_aggragate ? DIALOG_KIND.LEAGUE_AGGREGATE_LOCK : DIALOG_KIND.SERVER_LOCK;
         DialogMessage.Open(dialog_kind);
     }
 }

@@ -216,7 +216,7 @@ public class UIResultContentsConquest : MonoBehaviour
 
 	private void OnClicked_Request(GameObject obj)
 	{
-		FriendUtil.CreateRequestFriend(this.m_Connector, new Action<bool, ServerWebResponse>(this.CallbackRequestFriend)).SendRequest(this.opponentUserId, FriendAction.FriendRequestPermission.SpecialBattle);
+		FriendUtil.CreateRequestFriend(this.m_Connector, new Action<bool, ServerWebResponse>(this.CallbackRequestFriend)).SendRequest(this.opponentUserId, GameDef.APOLLO_FRIEND_REQ_AFTER_PVP);
 	}
 
 	private void OnClicked_Visit(GameObject obj)

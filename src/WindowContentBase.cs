@@ -5,7 +5,7 @@ using UnityEngine;
 /// (title, X button, size, open on creation) and hears of the frame's open and close through
 /// OnOpend / OnClosed.
 /// </summary>
-public class WindowContentBase : MonoBehaviour
+public class WindowContentBase : MonoBehaviour, IClosable
 {
 	public WindowBase m_window = null;
 

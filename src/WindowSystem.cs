@@ -8,7 +8,7 @@ using UnityEngine;
 /// its own waiting step in m_Proc; the step ends by calling the base Opening / Closing, which
 /// raises OpenedDelegate / ClosedDelegate.
 /// </summary>
-public class WindowSystem : MonoBehaviour
+public class WindowSystem : MonoBehaviour, IClosable
 {
 	private enum State
 	{

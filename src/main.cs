@@ -174,6 +174,23 @@ public enum PVP_LOG_TYPE
 }
 
 /// <summary>
+/// is_succeed of the PvP logs: 1 won, 0 lost.
+/// </summary>
+public enum PVP_BATTLE_RESULT
+{
+    LOST,
+    WON,
+}
+
+/// <summary>
+/// can_replay of the PvP logs: 0 until the replay is unlocked.
+/// </summary>
+public enum PVP_REPLAY_COUNT_CHECK
+{
+    FIRST,
+}
+
+/// <summary>
 /// Values start at 1, so 0 matches no shop.
 /// </summary>
 public enum PremiumShopDef
