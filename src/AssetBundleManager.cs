@@ -104,7 +104,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 
 	// ################################
 	
-	public static IEnumerator WaitForLoad(string path, bool expect_cache)
+	public static IEnumerator WaitForLoad(string path, bool expect_cache = false)
 	{
 		// When nothing was queued, LoadFile returns false and the wait loop is skipped, so the
 		// coroutine ends on its first step.
@@ -117,7 +117,7 @@ public class AssetBundleManager : SingletonBase<AssetBundleManager>
 		}
 	}
 	
-	public static IEnumerator WaitForLoad(string[] paths, bool expect_cache)
+	public static IEnumerator WaitForLoad(string[] paths, bool expect_cache = false)
 	{
 		if (LoadFile(paths, expect_cache))
 		{

@@ -39,7 +39,7 @@ public class CpConsume : ResourceConsumeBase
     /// <summary>
     /// 消費する.
     /// </summary>
-    public override void Consume(int value, Action<bool> callback)
+    public override void Consume(int value, Action<bool> callback = null)
     {
         // When confirmation is enabled, the spend waits for the player's answer before the base
         // consume runs.

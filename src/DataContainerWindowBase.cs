@@ -125,7 +125,7 @@ public class DataContainerWindowBase : WindowContentBase
 	/// The price line is "&lt;icon tag&gt; &lt;price string&gt;". It is coloured LessResource when
 	/// the player holds less than the price, and JackBlack otherwise.
 	/// </summary>
-	public static void SetButtonText_Scout(DataContainerWindowBase window, ScoutCategoryDef category, Scout.ReqResource type, int price)
+	public static void SetButtonText_Scout(DataContainerWindowBase window, ScoutCategoryDef category, ConsumeType type, int price)
 	{
 		window.SetButtonEnable(enable: true);
 		string arg = IconTagDef.Get_24(type);
@@ -272,7 +272,7 @@ public class DataContainerWindowBase : WindowContentBase
 		window.SetButtonText(Localization.Get("SCOUT_INFO_WINDOW_BUTTON_TITLE_ITEM"), text);
 	}
 
-	public static void SetButtonText_Dockyard(DataContainerWindowBase window, Scout.ReqResource type, int price)
+	public static void SetButtonText_Dockyard(DataContainerWindowBase window, ConsumeType type, int price)
 	{
 		string arg = IconTagDef.Get_24(type);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
@@ -302,25 +302,25 @@ public class DataContainerWindowBase : WindowContentBase
 	/// Gem is checked against cp_total. An unlisted type returns false, so its price is always
 	/// shown as short.
 	/// </summary>
-	private static bool HasEnoghScoutResourceType(Scout.ReqResource type, int price)
+	private static bool HasEnoghScoutResourceType(ConsumeType type, int price)
 	{
 		switch (type)
 		{
-		case Scout.ReqResource.Food:
+		case ConsumeType.Food:
 			return UserDataManager.Param.food >= price;
-		case Scout.ReqResource.Gold:
+		case ConsumeType.Gold:
 			return UserDataManager.Param.gold >= price;
-		case Scout.ReqResource.Gem:
+		case ConsumeType.CP:
 			return UserDataManager.Cp.cp_total >= price;
-		case Scout.ReqResource.DecoPoint:
+		case ConsumeType.DecoPoint:
 			return UserDataManager.Param.deco_point >= price;
-		case Scout.ReqResource.GachaPoint:
+		case ConsumeType.GachaPoint:
 			return UserDataManager.Param.free_gacha_point >= price;
-		case Scout.ReqResource.PeridotPoint:
+		case ConsumeType.PeridotPoint:
 			return UserDataManager.Param.peridot_point >= price;
-		case Scout.ReqResource.TravelPoint:
+		case ConsumeType.TravelPoint:
 			return UserDataManager.Param.travel_point >= price;
-		case Scout.ReqResource.DockyardPoint:
+		case ConsumeType.DockyardPoint:
 			return UserDataManager.Param.dockyard_point >= price;
 		default:
 			return false;

@@ -374,7 +374,7 @@ public class DockyardUI : PubShopUIBase
 	{
 		ScoutCell cell = window.Data as ScoutCell;
 		Scout.IScoutItem item = cell.data;
-		Scout.ReqResource resource = Scout.ReqResource.DockyardPoint;
+		ConsumeType resource = ConsumeType.DockyardPoint;
 		int resource_cost = 0;
 		
 		if ((cell.Category == ScoutCategoryDef.Ship) || (cell.Category == ScoutCategoryDef.DesignDrawing))
@@ -400,7 +400,7 @@ public class DockyardUI : PubShopUIBase
 		// request.
 		switch (resource)
 		{
-			case Scout.ReqResource.DockyardPoint:
+			case ConsumeType.DockyardPoint:
 			{
 				if (UserDataManager.Param.dockyard_point < resource_cost)
 				{

@@ -65,8 +65,7 @@ public class EventLoginBonus : MonoBehaviour
 		if (s_login_bonus_data_list == null)
 		{
 			m_Connector.Request(
-					GameGetLoginBonusSpecialRequest.Create(), CallbackGetLoginBonus,
-					is_check_error:true);
+					GameGetLoginBonusSpecialRequest.Create(), CallbackGetLoginBonus);
 		}
 		else
 		{

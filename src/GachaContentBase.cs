@@ -277,7 +277,7 @@ public abstract class GachaContentBase : MonoBehaviour {
 	}
 
 	// 確認ダイアログを出す
-	protected void CreateConfirmDialog(SvGachaPack pack, int count, bool is_box) {
+	protected void CreateConfirmDialog(SvGachaPack pack, int count, bool is_box = false) {
 		// すでにガチャを実行している場合はスキップ
 		if ( executor.IsExecuting ){
 			return;

@@ -284,7 +284,7 @@ public class GachaDirection_Free : MonoBehaviour
         StaticManager.LockBackKey();
         m_root.gameObject.SetActive(true);
 
-        if(type == GachaDirectionDef.Normal)
+        if(type == GachaDirectionDef.TreasureBox)
             m_anim.clip = m_anim.GetClip("NormalGacha1");
         else
             m_anim.clip = m_anim.GetClip("LegendPointGachaEnter");

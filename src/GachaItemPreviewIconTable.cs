@@ -96,7 +96,7 @@ public class GachaItemPreviewIconTable : MonoBehaviour
 			}
 			else	// 素材
 			{
-				item_icon.Extend_SimpleItemInfoNoButton();
+				item_icon.Extend_SimpleItemInfoNoButton(false, true);
 			}
 		}
 	}

@@ -474,7 +474,7 @@ public class GachaUI : MonoBehaviour
     {
         // The loader is stepped one frame at a time; a null result leaves the existing texture in
         // place.
-        var itr = AssetBundleManager.LoadAsset<Texture2D>(asset_path, isKeepCacheData: true);
+        var itr = AssetBundleManager.LoadAsset<Texture2D>(asset_path, true);
         while (itr.MoveNext()) { yield return null; }
 
         if (itr.Current != null)

@@ -731,7 +731,7 @@ public class HeroIcon : IconBase
 		}
 	}
 
-	public void SetHero( int hero_id, int level, bool awoken, int add_item, float add_exp, float add_param ,bool is_button)
+	public void SetHero( int hero_id, int level, bool awoken, int add_item, float add_exp, float add_param = 0, bool is_button = true)
 	{
 		SetButtonStyle(is_button);
 		m_defeat_obj.gameObject.SetActive(false);

@@ -695,7 +695,7 @@ public static class HeroUtil
 		return string.Format( Localization.Get("HERO_STATUS_LV"), level );
 	}
 
-	static public string GetUnitTypeName( int hero_id, int job_level ){
+	static public string GetUnitTypeName( int hero_id, int job_level = 0 ){
 		SvHeroData hero_data = BaseDataManager.GetBaseData().heroList[hero_id];
 		SvUnitTypeData unittype_data = BaseDataManager.GetBaseData().unitTypeList[ hero_data.unit_type ];
 		if( job_level == 0 )
@@ -1296,7 +1296,7 @@ public static class HeroUtil
 		return ( 4 <= rarity );
 	}
 
-	static public string GetHeroTypeIconName( int hero_id, bool awoken, int job_level ) {
+	static public string GetHeroTypeIconName( int hero_id, bool awoken, int job_level = 0 ) {
 		SvHeroData hero = BaseDataManager.GetBaseData().heroList[hero_id];
 
 		ClUnitTypeData unittype = DataTableManager.GetData<ClUnitTypeData>( hero.unit_type );

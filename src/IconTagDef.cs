@@ -247,6 +247,10 @@ public static class IconTagDef
 		return string.Format("<icon={0}_20>", data.icon_name);
 	}
 
+	// 手配書(Get_24/32のitem_type)
+	public const int f_IT_NormalCoin = ItemDef.HERO_WANTED_POSTER;
+	public const int f_IT_LegendCoin = ItemDef.HERO_WANTED_POSTER_LEGEND;
+
 	public static string Get_24(int item_type, int item_id)
 	{
 		// 無理やり上書き
@@ -311,17 +315,17 @@ public static class IconTagDef
 	/// Maps each scout cost kind to its currency icon. Kinds not listed fall back to the item-box
 	/// icon.
 	/// </summary>
-	public static string Get_24(Scout.ReqResource type)
+	public static string Get_24(ConsumeType type)
 	{
 		switch (type)
 		{
-			case Scout.ReqResource.Gold: return GOLD_24;
-			case Scout.ReqResource.Food: return FOOD_24;
-			case Scout.ReqResource.Gem: return CP_24;
-			case Scout.ReqResource.GachaPoint: return FREE_GACHA_24;
-			case Scout.ReqResource.DecoPoint: return DECOR_24;
-			case Scout.ReqResource.PeridotPoint: return PERIDOT_24;
-			case Scout.ReqResource.DockyardPoint: return DOCKYARD_24;
+			case ConsumeType.Gold: return GOLD_24;
+			case ConsumeType.Food: return FOOD_24;
+			case ConsumeType.CP: return CP_24;
+			case ConsumeType.GachaPoint: return FREE_GACHA_24;
+			case ConsumeType.DecoPoint: return DECOR_24;
+			case ConsumeType.PeridotPoint: return PERIDOT_24;
+			case ConsumeType.DockyardPoint: return DOCKYARD_24;
 		}
 		return ITEM_BOX_20;
 	}

@@ -243,7 +243,7 @@ public class InAppPurchaseControl : SingletonBase<InAppPurchaseControl>
         {
             // Restock time is an absolute timestamp in milliseconds, for example restock_hour 2
             // gives the current time plus 7,200,000.
-            productInfo.restock_time = TimeManager.CurrentTime + TimeUtil.HourToMillisec(productInfo.restock_hour);
+            productInfo.restock_time = TimeManager.CurrentTime + (long)TimeUtil.HourToMillisec(productInfo.restock_hour);
         }
     }
 

@@ -53,7 +53,7 @@ public abstract class ResourceConsumeBase
 	///		サーバからの値を得られるようにする。
 	///		V3fromParam処理を渡す側で行ないたい場合に使用する。
 	/// </summary>
-	public void SetConnection( ServerWebRequestFunctions request, Action<bool, ServerWebResponse> responce, bool is_sync )
+	public void SetConnection( ServerWebRequestFunctions request, Action<bool, ServerWebResponse> responce = null, bool is_sync = true )
 	{
 		m_request = request;
 		m_responce = responce;

@@ -89,7 +89,7 @@ public class ResourceConsumeManager
     /// <param name="value">値.</param>
     /// <param name="sequence_finished">終了時のメソッドを格納するデリゲート.</param>
     /// <param name="shortage_dialog">資源不足の時のダイアログコンテキスト.</param>
-    public static void PlayInstruction(ConsumeType type, int value, System.Action<bool> sequence_finished, UIDialogData shortage_dialog = null)
+    public static void PlayInstruction(ConsumeType type, int value, System.Action<bool> sequence_finished = null, UIDialogData shortage_dialog = null)
     {
         //終了したものは削除しておく
         s_consumes.RemoveAll(i => { return i.IsFinished; });

@@ -329,7 +329,7 @@ public class ScoutUI : PubShopUIBase
 		{
 			Scout.PremiumShopItem item = (Scout.PremiumShopItem)cell.data;
 
-			Scout.ReqResource resource = ScoutCell.Conv2Enum(item.PointType);
+			ConsumeType resource = ScoutCell.Conv2Enum(item.PointType);
 			int price = item.Price;
 
 			switch (cell.Category)
@@ -355,7 +355,7 @@ public class ScoutUI : PubShopUIBase
 		}
 		else
 		{
-			Scout.ReqResource	resource;
+			ConsumeType	resource;
 			int					price = 0;
 
 			switch (cell.Category)

@@ -16,7 +16,7 @@ public class ShopButton : MonoBehaviour
                     {
                         return;
                     }
-                    ShopWindow.Open();
+                    ShopWindow.Open(null, null);
                 };
         }
 

@@ -118,7 +118,7 @@ public class ShopItemCell : MonoBehaviour
             // The total is the paid amount plus the free amount; for example, 100 paid and 20 free
             // shows 120 with the unit text.
             string total_text = string.Format(Localization.Get("SHOP_GEM_UNIT"), SimFunc.GetResourcesStr(item.num_pay + item.num_free));
-            if (item.type == CpShopItemDef.GEM_PACK)
+            if (item.type == CpShopItemDef.CP)
             {
                 string text = "<icon=font_gem_icon_24>" + total_text;
                 m_total_num.SetTagText(text);

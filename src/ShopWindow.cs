@@ -212,7 +212,7 @@ public class ShopWindow : FullWindowBase
                 tag_itemset = item_num;
             }
         }
-        else if (item.type == CpShopItemDef.IAP)
+        else if (item.type == CpShopItemDef.CP)
         {   // おまけアイテムがあるならメッセージを付与する
             if (item.prizes != null && item.prizes.Length > 0)
             {
@@ -282,7 +282,7 @@ public class ShopWindow : FullWindowBase
         // A restock wait replaces the one-time notice, since both fill {once}.
         if (item.restock_hour > 0)
         {
-            string restock = TimeUtil.Time2String(TimeUtil.HourToSeconds(item.restock_hour), TimeUtil.TIME_TYPE.DHMM_JP);
+            string restock = TimeUtil.Time2String((long)TimeUtil.HourToSeconds(item.restock_hour), TimeUtil.TIME_TYPE.DHMM_JP);
             tag_once = string.Format(Localization.Get("SHOP_RESTOCK_TIME_NEEDED"), restock);
         }
 
@@ -330,7 +330,7 @@ public class ShopWindow : FullWindowBase
                 }
             );
         }
-        else if ((CpShopItemDef.IAP == item.type) ||
+        else if ((CpShopItemDef.CP == item.type) ||
                  (CpShopItemDef.OMAKE == item.type) ||
                  (CpShopItemDef.SHOP_OFFER == item.type) ||
                  (CpShopItemDef.MONTHLY == item.type))

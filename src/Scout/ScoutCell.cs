@@ -610,44 +610,44 @@ public class ScoutCell : MonoBehaviour
 	}
 
 	/// <summary>
-	/// item_typeをReqResourceに変換
+	/// item_typeをConsumeTypeに変換
 	/// </summary>
-	public static Scout.ReqResource Conv2Enum(int item_type)
+	public static ConsumeType Conv2Enum(int item_type)
 	{
 		switch (item_type)
 		{
 		case CrystalShopUtil.RESOURCE_GEM:
-			return Scout.ReqResource.Gem;
+			return ConsumeType.CP;
 
 		case CrystalShopUtil.RESOURCE_GOLD:
-			return Scout.ReqResource.Gold;
+			return ConsumeType.Gold;
 
 		case CrystalShopUtil.RESOURCE_FOOD:
-			return Scout.ReqResource.Food;
+			return ConsumeType.Food;
 
 		case CrystalShopUtil.RESOURCE_PEARL_POINT:
-			return Scout.ReqResource.GachaPoint;
+			return ConsumeType.GachaPoint;
 
 		case CrystalShopUtil.RESOURCE_DECO_POINT:
-			return Scout.ReqResource.DecoPoint;
+			return ConsumeType.DecoPoint;
 
 		case CrystalShopUtil.RESOURCE_PERIDOT_POINT:
-			return Scout.ReqResource.PeridotPoint;
+			return ConsumeType.PeridotPoint;
 
 		case CrystalShopUtil.RESOURCE_TRAVEL_POINT:
-			return Scout.ReqResource.TravelPoint;
+			return ConsumeType.TravelPoint;
 
 		case CrystalShopUtil.RESOURCE_DOCKYARD_POINT:
-			return Scout.ReqResource.DockyardPoint;
+			return ConsumeType.DockyardPoint;
 		}
 		// Reached for any code with no case above.
-		return Scout.ReqResource.Food;
+		return ConsumeType.Food;
 	}
 
 	/// <summary>
 	/// 価格設定
 	/// </summary>
-	private void SetPrice(Scout.ReqResource res, int price)
+	private void SetPrice(ConsumeType res, int price)
 	{
         // Plain fallback format, used only when the resource matches no case below; then nothing
         // is written and the previous price text stays.
@@ -657,7 +657,7 @@ public class ScoutCell : MonoBehaviour
 
 		switch (res)
 		{
-		case Scout.ReqResource.Gold:
+		case ConsumeType.Gold:
                 format = TXT_SRC_GOLD;
                 m_campaign_price.SetNumber(format, price);
                 // The shortage check uses the campaign-adjusted price read back from
@@ -670,7 +670,7 @@ public class ScoutCell : MonoBehaviour
                 }
 				break;
 
-		case Scout.ReqResource.Gem:
+		case ConsumeType.CP:
 				format = TXT_SRC_GEM;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -680,7 +680,7 @@ public class ScoutCell : MonoBehaviour
 				}
 				break;
 
-		case Scout.ReqResource.Food:
+		case ConsumeType.Food:
                 format = TXT_SRC_FOOD;
                 m_campaign_price.SetNumber(format, price);
                 price = m_campaign_price.CrntNumber;
@@ -690,7 +690,7 @@ public class ScoutCell : MonoBehaviour
                 }
 				break;
 
-		case Scout.ReqResource.GachaPoint:
+		case ConsumeType.GachaPoint:
 				format = TXT_DECO_POINT;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -700,7 +700,7 @@ public class ScoutCell : MonoBehaviour
 				}
 				break;
 
-            case Scout.ReqResource.DecoPoint:
+            case ConsumeType.DecoPoint:
 				format = TXT_DECO_POINT;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -710,7 +710,7 @@ public class ScoutCell : MonoBehaviour
                 }
 				break;
 
-		case Scout.ReqResource.PeridotPoint:
+		case ConsumeType.PeridotPoint:
 				format = TXT_PERIDOT_POINT;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -720,7 +720,7 @@ public class ScoutCell : MonoBehaviour
 				}
 				break;
 
-		case Scout.ReqResource.TravelPoint:
+		case ConsumeType.TravelPoint:
 				format = TXT_TRAVEL_POINT;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -730,7 +730,7 @@ public class ScoutCell : MonoBehaviour
 				}
 				break;
 
-		case Scout.ReqResource.DockyardPoint:
+		case ConsumeType.DockyardPoint:
 				format = TXT_DOCKYARD_POINT;
 				m_campaign_price.SetNumber(format, price);
 				price = m_campaign_price.CrntNumber;
@@ -803,7 +803,7 @@ namespace Scout
 
 public class PurchaseConnection_Scout : PurchaseConnection
 {
-	public PurchaseConnection_Scout(DataContainerWindowBase window, System.Action<bool> eventFinished)
+	public PurchaseConnection_Scout(DataContainerWindowBase window, System.Action<bool> eventFinished = null)
 	: base(window, eventFinished)
 	{
 	}
