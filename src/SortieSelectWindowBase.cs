@@ -114,7 +114,7 @@ public class SortieSelectWindowBase : WindowSystem
 	{
 		Object prefab_t = ResourceLoader.Load(content_prefab_name);
 		GameObject content_go = Object.Instantiate (prefab_t) as GameObject;
-		Transform layer_transform = UIManager.GetAnchorTransform (layer);
+		Transform layer_transform = UIManager.GetAnchorTransform (layer, UIAnchor.Side.Center);
         T content_com = Create<T>(content_go, layer_transform);
 
         return content_com;

@@ -1434,7 +1434,7 @@ public class UIResult : MonoBehaviour
         {
             // For GA, the start data values are sent instead of the values computed from this
             // result.
-            damage_map_string = ServerParamsUtil.Encrypt(GameWork.s_btl_start_data.ga_object_param.ToString());
+            damage_map_string = ServerParamsUtil.Encrypt(GameWork.s_btl_start_data.ga_object_param.ToString(), true);
             damage_string = GameWork.s_btl_start_data.ga_damage.ToString();
             fightin_power_string = GameWork.s_btl_start_data.ga_fighting_power.ToString();
         }
@@ -1966,7 +1966,7 @@ public class UIResult : MonoBehaviour
             }
         }
         // The string is encrypted unless encrypt is false. The default is true.
-        if (encrypt) binary = ServerParamsUtil.Encrypt(binary);
+        if (encrypt) binary = ServerParamsUtil.Encrypt(binary, true);
         return binary;
     }
 
