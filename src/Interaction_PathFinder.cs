@@ -1,26 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// 経路探索エージェントを船のパスファインダーにつなぐ.
+/// 経路探索エージェント(PathAgent)の探索役: 受け持つ船の PathFinder(経路グリッド)を引く
 /// </summary>
 public class Interaction_PathFinder : MonoBehaviour
 {
-	// つないでいる船のパスファインダー
-	private PathFinder m_path_finder;
+	public int			m_pl_idx;
+	public int			m_ship_idx;
+	public PathFinder	m_ship_path_finder;		// 受け持つ船の PathFinder
 
-	/// <summary>
-	/// ロード. つなぎを外す.
-	/// </summary>
 	public void Load()
 	{
-		m_path_finder = null;
+		m_pl_idx			= -1;
+		m_ship_idx			= -1;
+		m_ship_path_finder	= null;
 	}
 
-	/// <summary>
-	/// 船のパスファインダーにつなぐ.
-	/// </summary>
+	// 受け持つ船を決める
 	public void Init(int pl_idx, int ship_idx)
 	{
-		m_path_finder = BtlMain.GetBtlMain().m_path_find_manager.GetPathFinder(pl_idx, ship_idx);
+		m_pl_idx			= pl_idx;
+		m_ship_idx			= ship_idx;
+		m_ship_path_finder	= BtlMain.GetBtlMain().m_path_find_manager.GetPathFinder(pl_idx, ship_idx);
 	}
 }

@@ -71,7 +71,7 @@ public abstract class ResourceConsumeBase
 	/// <summary>
 	///		消費プロセスに入る時、最初に呼ばれる。ここでほとんどのキレッジを行う。
 	/// </summary>
-	public virtual void Consume( int value, Action<bool> callback )
+	public virtual void Consume( int value, Action<bool> callback = null )
 	{
 		// The callback is held until EndInstruction, which calls it once and then clears it.
 		m_sequence_finished = callback;
