@@ -1,16 +1,23 @@
 using UnityEngine;
 
 /// <summary>
-/// 建物をタップした時に建物の上に出すボタン (施設を使う・ランドマーク情報).
+/// 建物をタップした時に建物の上に出すボタン. 施設を使える建物は「施設を使う」と「情報」(セット1),
+/// それ以外は「情報」だけ(セット2).
 /// </summary>
 public class SimBuildingSetUI : MonoBehaviour
 {
+	[SerializeField]
+	private GameObject m_set_01 = null;
+	[SerializeField]
+	private GameObject m_set_02 = null;
 	[SerializeField]
 	private UIEventListener m_action_button = null;		// 施設を使う
 	[SerializeField]
 	private UILabel m_action_label = null;
 	[SerializeField]
-	private UIEventListener m_info_button = null;		// ランドマーク情報
+	private UIEventListener m_info_button_01 = null;	// ランドマーク情報
+	[SerializeField]
+	private UIEventListener m_info_button_02 = null;
 
 	// 対象の建物
 	SimBuilding m_building;
@@ -21,10 +28,21 @@ public class SimBuildingSetUI : MonoBehaviour
 		get { return m_action_button.gameObject; }
 	}
 
+	public GameObject InfoButton1
+	{
+		get { return m_info_button_01.gameObject; }
+	}
+
+	public GameObject InfoButton2
+	{
+		get { return m_info_button_02.gameObject; }
+	}
+
 	void Awake()
 	{
 		m_action_button.onClick = OnClickAction;
-		m_info_button.onClick = OnClickInfo;
+		m_info_button_01.onClick = OnClickInfo;
+		m_info_button_02.onClick = OnClickInfo;
 	}
 
 	/// <summary>
@@ -41,7 +59,11 @@ public class SimBuildingSetUI : MonoBehaviour
 
 		m_building = building;
 		m_landmark_user_id = landmark_user_id;
-		m_action_label.text = DataTableManager.GetText(DataTableManager.GetData<ClLandmarkData>(landmark_id).button_text);
+
+		int button_text = DataTableManager.GetData<ClLandmarkData>(landmark_id).button_text;
+		m_set_01.SetActive(button_text != 0);
+		m_set_02.SetActive(button_text == 0);
+		m_action_label.text = DataTableManager.GetText(button_text);
 		gameObject.SetActive(true);
 		ExecButtonObj();
 		return true;
