@@ -72,7 +72,7 @@ public class ChatFriendWindow : WindowContentBase
 	{
 		// ヒーローアイコン
 		HeroIcon hero_icon = HeroIcon.Create();
-		hero_icon.SetFriendHero(m_friend_data, HeroUtil.GetEventEffectValue_ItemDrop(m_friend_data.hero_id));
+		hero_icon.SetFriendHero(m_friend_data, HeroUtil.GetEventEffectValue_ItemDrop(m_friend_data.hero_id), 0f, 0f);
 		hero_icon.SetActiveHeroFrame(true);
 		this.SetIconParent(hero_icon);
 	}
@@ -115,7 +115,7 @@ public class ChatFriendWindow : WindowContentBase
 			{
 				Close();
 			};
-			FriendUtil.OpenRequestedCompleteDialog(m_friend_data.name, dismissed:dlg);
+			FriendUtil.OpenRequestedCompleteDialog(m_friend_data.name, closed:dlg);
 		}
 	}
 
@@ -129,6 +129,6 @@ public class ChatFriendWindow : WindowContentBase
 				Close();
 			}
 		};
-		SingletonBase<ChatViewController>.Instance.OpenConfirmBlackListDialog(m_friend_data, dismissed:dlg);
+		SingletonBase<ChatViewController>.Instance.OpenConfirmBlackListDialog(m_friend_data, closed:dlg);
 	}
 }

@@ -22,10 +22,10 @@ public class GuildShop : MonoBehaviour
     {
         // The info windows are created once per item shop build and reused for every item cell.
         m_item_window = ItemInfoWindow.Create(
-            windowContents: null, 
-            hide_background: false, 
-            overlap: true,
-            load_path: "Assets/Resources/Prefabs/Interfaces/Common/item_info_window.prefab");
+            data: null, 
+            open_default: false, 
+            show_confirm_button: true,
+            prefab: "Assets/Resources/Prefabs/Interfaces/Common/item_info_window.prefab");
         m_crew_window = SimpleCrewInfoWindow.Create(null, false);
 
         m_items = items;
@@ -85,7 +85,7 @@ public class GuildShop : MonoBehaviour
                 if(!ResourceConsumeManager.HasEnough(consume_type, item.price))
                 {
                     int hash = item.point_type;
-                    var text = string.Format(Localization.Get("GUILD_SHOP_LESS_POINT"), ItemUtil.GetItemName(hash));
+                    var text = string.Format(Localization.Get("GUILD_SHOP_LESS_POINT"), ItemUtil.GetItemName(hash, 0));
                     SingletonBase<UIInstantMessage>.Instance.Add(text);
                     return;
                 }
@@ -183,7 +183,7 @@ public class GuildShop : MonoBehaviour
         var command = cell.m_command;
         // The confirm text places the start label above the point icon and price, for example an
         // icon followed by 500.
-        UIDialogData dialog = new UIDialogData(command.command_name, command.command_detail, DialogBase.Type.Confirm, Localization.Get("GUILD_SHOP_COMMAND_START") + "\n" + IconTagDef.Get_24(command.point_type) + command.price);
+        UIDialogData dialog = new UIDialogData(command.command_name, command.command_detail, DialogBase.Type.Confirm, Localization.Get("GUILD_SHOP_COMMAND_START") + "\n" + IconTagDef.Get_24(command.point_type, 0) + command.price);
 
         DialogMessage.Open(dialog, null, delegate(WindowResponse.Reply rep)
         {
@@ -193,7 +193,7 @@ public class GuildShop : MonoBehaviour
                 if (!ResourceConsumeManager.HasEnough(consume_type, command.price))
                 {
                     int hash = command.point_type;
-                    var text = string.Format(Localization.Get("GUILD_SHOP_LESS_POINT"), ItemUtil.GetItemName(hash));
+                    var text = string.Format(Localization.Get("GUILD_SHOP_LESS_POINT"), ItemUtil.GetItemName(hash, 0));
                     SingletonBase<UIInstantMessage>.Instance.Add(text);
                     return;
                 }

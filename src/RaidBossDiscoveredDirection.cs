@@ -25,6 +25,16 @@ public class RaidBossDiscoveredDirection : WindowSystem
         return inst;
     }
 
+    /// <summary>
+    /// 生成して再生を始める (閉じるとグループごと破棄される)
+    /// </summary>
+    public static RaidBossDiscoveredDirection Open(SvRaidBoss boss)
+    {
+        RaidBossDiscoveredDirection inst = Create();
+        inst.StartCoroutine(inst.Play(boss));
+        return inst;
+    }
+
     protected override void Awake()
     {
         base.Awake();
