@@ -21,7 +21,7 @@ public class FullWindow : MonoBehaviour
 		/// Routes the back button to the callback and shows its root. It hides deactivateGo, which
 		/// is presumably the element the back button replaces.
 		/// </summary>
-		public void Apply(UIEventListener.VoidDelegate backButtonCallback)
+		public void Apply(UIEventListener.VoidDelegate backButtonCallback = null)
 		{
 			backButton.onClick = backButtonCallback;
 			if (!backButtonRoot.activeSelf)

@@ -1,0 +1,126 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+using Tag = ChatMessageProcessor.Tag;
+
+// Chat tags made and read back, and ChatManager's connection steps against a small chat server on
+// 127.0.0.1 that answers each step with the test's own reply.
+[Collection("Engine")]
+public class ChatTests : IDisposable
+{
+	HttpListener m_listener;
+	readonly List<KeyValuePair<string, string>> m_replies = new List<KeyValuePair<string, string>>();
+
+	public ChatTests()
+	{
+		EngineHost.Reset();
+		ChatColor.Setup();
+	}
+
+	public void Dispose()
+	{
+		if (m_listener != null) m_listener.Close();
+		EngineHost.Reset();
+	}
+
+	async Task Serve()
+	{
+		while (true)
+		{
+			HttpListenerContext context;
+			try { context = await m_listener.GetContextAsync(); }
+			catch (Exception) { return; }
+			string path = context.Request.Url.AbsolutePath;
+			string reply = m_replies.First(r => path.EndsWith(r.Key)).Value;
+			byte[] body = Encoding.UTF8.GetBytes(reply);
+			context.Response.OutputStream.Write(body, 0, body.Length);
+			context.Response.Close();
+		}
+	}
+
+	void StartChatServer()
+	{
+		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
+			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		m_listener = new HttpListener();
+		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		m_listener.Start();
+		Task.Run(Serve);
+		NetworkContext.chatURL = "http://127.0.0.1:" + port + "/socialsv/";
+		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+	}
+
+	void Reply(string path_end, string json)
+	{
+		m_replies.Add(new KeyValuePair<string, string>(path_end, json));
+	}
+
+	static SSvChatMessage Message(string msg)
+	{
+		return new SSvChatMessage { uid = 1, cat = ChatCategoryName.INVITATION, user_id = 7, user = "Bob", msg = msg };
+	}
+
+	[Fact]
+	public void InvitationTagIsMadeAndParsedBack()
+	{
+		string msg = "Join us " + ChatMessageProcessor.CreateInvitaionTag(12, new object[] { "a|b <c>" });
+
+		Assert.True(ChatMessageProcessor.ContainsChatTag(msg));
+		Assert.True(ChatMessageProcessor.TryParse(Message(msg), out Tag.ParseData[] tags));
+		Assert.Equal(new[] { Tag.Type.User, Tag.Type.None, Tag.Type.Invitation }, tags.Select(t => t.tag_type));
+		Assert.Equal(7, tags[0].id);
+		Assert.Equal(12, tags[2].id);
+		Assert.Equal("a|b <c>", tags[2].options[0]);
+		Assert.Equal(1, tags[2].cell_type);
+	}
+
+	[Fact]
+	public void MalformedTagFailsTheParse()
+	{
+		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=12|open"), out Tag.ParseData[] tags));
+		Assert.Null(tags);
+		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=x|hi>"), out tags));
+		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=12>"), out tags));
+	}
+
+	[Fact]
+	public void ChatReplyFillsTheMessageListByCategoryAndUid()
+	{
+		StartChatServer();
+		BaseDataManager.SetBaseData(new BaseData { chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } } });
+		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
+		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[]}");
+		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");
+		Reply(".do", "{\"res\":0,\"interval\":60,\"chat\":["
+			+ "{\"uid\":7,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"three\"},"
+			+ "{\"uid\":3,\"cat\":\"wg\",\"user_id\":1,\"user\":\"A\",\"msg\":\"one\"},"
+			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"all\"},"
+			+ "{\"uid\":5,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"two\"}]}");
+
+		ChatManager chat = new GameObject("chat").AddComponent<ChatManager>();
+		chat.m_CommIntervalNormal = 0f;
+		bool updated = false;
+		chat.OnMessageUpdated = () => updated = true;
+		EngineHost.RunFrames(1);
+		chat.Enable = true;
+
+		Assert.True(EngineHost.RunUntil(() => updated, 20000));
+		Assert.True(chat.IsAvaliable);
+		// At most max_save_num (2) a category, the oldest dropped; categories merged by uid.
+		Assert.Equal(new long[] { 5, 7 }, chat.GetMessageList(ChatCategoryName.CHANNEL).Select(m => m.uid));
+		Assert.Equal(new long[] { 4, 5, 7 }, chat.GetMessageList(ChatCategoryName.CHANNEL, ChatCategoryName.ALL).Select(m => m.uid));
+		Assert.Equal(7, chat.GetPrevMessage(ChatCategoryName.CHANNEL).uid);
+	}
+}

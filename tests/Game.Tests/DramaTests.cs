@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Drama;
+
+// The drama prefab is not here, so the test builds the objects it would hold (inactive, so Awake
+// runs once the references are set, as when Unity instantiates a prefab). Texts and pictures come
+// from downloaded asset bundles, which hold no assets here, so the scripts use commands that need
+// none.
+[Collection("Engine")]
+public class DramaTests : IDisposable
+{
+	readonly List<string> m_errors = new List<string>();
+
+	public DramaTests()
+	{
+		EngineHost.Reset();
+		Application.targetFrameRate = 60;
+		Application.logMessageReceived += OnLog;
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= OnLog;
+		EngineHost.Reset();
+	}
+
+	void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
+	}
+
+	static void SetField(object target, string name, object value)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(target, value); return; }
+		}
+		throw new ArgumentException(name);
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static TalkBox Box(GameObject parent, string name)
+	{
+		TalkBox box = Child<TalkBox>(parent, name);
+		box.m_label = Child<UILabel>(box.gameObject, "label");
+		return box;
+	}
+
+	// What the drama prefab holds: nodes, the five talkers, the fade, the buttons and the handlers
+	// with scene references.
+	static DramaPlayer BuildPlayer(CommandParser parser)
+	{
+		GameObject root = new GameObject("drama");
+		root.SetActive(false);
+		root.AddComponent<UIPanel>();
+		DramaPlayer player = root.AddComponent<DramaPlayer>();
+		player.m_parser = parser;
+		player.do_panel_fade = false;
+
+		foreach (string node in new[] { "m_scaling_node", "m_transform_node", "m_top_node", "m_center_node", "m_bottom_node", "m_left_node", "m_right_node" })
+			SetField(player, node, new GameObject(node).transform);
+		foreach (string side in new[] { "m_left", "m_right" })
+		{
+			TalkerCharacter chara = Child<TalkerCharacter>(root, side);
+			SetField(chara, "m_texture", Child<UITexture>(chara.gameObject, "texture"));
+			SetField(chara, "m_balloon", Box(chara.gameObject, "balloon"));
+			SetField(chara, "m_name", Child<UILabel>(chara.gameObject, "name"));
+			SetField(player, side, chara);
+		}
+		TalkerNarration narration = Child<TalkerNarration>(root, "narration");
+		SetField(narration, "m_box", Box(narration.gameObject, "box"));
+		SetField(player, "m_narration", narration);
+		TalkerTextBox text_box = Child<TalkerTextBox>(root, "text_box");
+		SetField(text_box, "m_box", Box(text_box.gameObject, "box"));
+		SetField(player, "m_text_box", text_box);
+		TalkerBalloon outside = Child<TalkerBalloon>(root, "outside");
+		SetField(outside, "m_box", Box(outside.gameObject, "box"));
+		SetField(outside, "m_name", Child<UILabel>(outside.gameObject, "name"));
+		SetField(player, "m_outside", outside);
+
+		DramaFade fade = Child<DramaFade>(root, "fade");
+		SetField(fade, "m_Sprite", Child<UISprite>(fade.gameObject, "sprite"));
+		SetField(fade, "m_Collider", fade.gameObject.AddComponent<BoxCollider>());
+		player.m_fade = fade;
+		SetField(player, "m_logviewer", Child<DramaLogViewer>(root, "log"));
+		SetField(player, "m_buttons_tween", Child<UIPlayTween>(root, "buttons"));
+		SetField(player, "m_tap_collider", Child<BoxCollider>(root, "tap"));
+		SetField(player, "m_tap_detector", Child<UIEventListener>(root, "tap_detector"));
+
+		SetField(player, "m_hdl_bg", new BgHandler { m_bg = Child<UITexture>(root, "bg") });
+		SetField(player, "m_hdl_put_obj", new PutObjHandler { m_center_small = Child<UITexture>(root, "object") });
+		DramaBranchSelecter selecter = Child<DramaBranchSelecter>(root, "selecter");
+		SetField(selecter, "m_button_orig", new GameObject("button"));
+		SetField(player, "m_hdl_selection", new SelectionHandler { m_selecter = selecter });
+		SetField(player, "m_hdl_tween", new TweenHandler());
+		return player;
+	}
+
+	[Fact]
+	public void ScriptTextIsParsedIntoTheCommandsItNames()
+	{
+		var parser = new CommandParser(",FADE,OUT,BLACK,20\n,WAIT,10\nA,TWEEN_SCREEN,SHAKE\n,FADE,IN,BLACK,20");
+
+		Assert.Equal(new[] { COMMAND.FADE, COMMAND.WAIT, COMMAND.TWEEN_SCREEN, COMMAND.FADE }, parser.Commands.Select(c => c.CmdType));
+		Assert.Equal(FADE.OUT, ((FadeCommand)parser.Commands[0]).direction);
+		Assert.Equal(10, ((WaitCommand)parser.Commands[1]).millisec);
+		Assert.Equal("A", parser.Commands[2].Branch);
+	}
+
+	[Fact]
+	public void PlayerRunsTheScriptUntilItEnds()
+	{
+		var parser = new CommandParser(",FADE,OUT,BLACK,20\n,WAIT,10\n,TWEEN_SCREEN,SHAKE\n,FADE,IN,BLACK,20\n,CLEAR,,-1");
+		parser.AddEndCommand();
+		DramaPlayer player = BuildPlayer(parser);
+		bool ended = false, finished = false;
+		player.eventFadeOut += () => ended = true;
+		player.eventFinished += () => finished = true;
+
+		player.gameObject.SetActive(true);
+		Assert.True(EngineHost.RunUntil(() => ended, 200000));
+		// As DramaQuePlayer does once the end command has run.
+		player.End();
+
+		Assert.True(finished);
+		Assert.True(DramaPlayer.IsFinished());
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
+	public void UnknownCommandIsLeftOut()
+	{
+		Assert.Null(CommandParser.CreateCommand(new[] { "", "JUMP", "1" }, 1));
+		Assert.Equal(new[] { COMMAND.WAIT }, new CommandParser(",JUMP,1\n,WAIT,10").Commands.Select(c => c.CmdType));
+	}
+}
