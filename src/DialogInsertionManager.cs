@@ -103,6 +103,26 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     yield return ShowCpShopOffer(place);
                     break;
 
+                // カムバックログインボーナス
+                case InsertionDialogType.ComebackLoginBonus:
+                    if (EventLoginBonus.Check()) {
+                        IsAnyDialogActive = true;
+                        yield return ShowComebackLoginBonus();
+                        IsAnyDialogActive = false;
+                    }
+                    break;
+
+                // ログインボーナス
+                case InsertionDialogType.LoginBonus:
+                    if (LoginBonus.Check()) {
+                        IsAnyDialogActive = true;
+                        while (!LoginBonus.IsDone()) {
+                            yield return null;
+                        }
+                        IsAnyDialogActive = false;
+                    }
+                    break;
+
                 case InsertionDialogType.OccuredShareQuest:
                     SvQuestAllData[] quests = GameWork
                         .s_btl_result_data
