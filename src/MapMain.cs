@@ -216,9 +216,10 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
         if (GameWork.s_map_start_data.m_is_pvp_battle || GameWork.s_map_start_data.m_is_ga_battle)
         {
             // V4 リーグ戦結果通知
-            if (League.Event.SceneStart != null)
+            System.Action league_start = League.Event.SceneStart;
+            if (league_start != null)
             {
-                League.Event.SceneStart();
+                league_start();
             }
         }
 

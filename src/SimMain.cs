@@ -700,9 +700,11 @@ public class SimMain : SceneObject {
 
         // The League and hero-list scene-start callbacks take priority over the tutorial and
         // start-up dialogs, which are then skipped.
-        if( League.Event.SceneStart != null )
+        // SceneStart hands the action out once, so it is read a single time.
+        System.Action league_start = League.Event.SceneStart;
+        if( league_start != null )
         {
-            League.Event.SceneStart();
+            league_start();
             ChangeSeq(SIM_SEQ.PLAY);
         }
         else if( HeroListEvent.Event.SceneStart != null)
