@@ -205,7 +205,7 @@ public class ChatUtil
 
 	static string CreateTimeLineMsg_FriendShare(SvQuestAllData quest)
 	{
-		return ChatMessageProcessor.CreateQuestTag(quest.quest_id, new object[0]);
+		return ChatMessageProcessor.CreateQuestTag(quest.quest_id, new object[] { quest.expiration_time });
 	}
 
 	public static string GetUserNameText(string user_name, ChatColor.Type color_type)

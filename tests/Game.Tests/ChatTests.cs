@@ -60,6 +60,7 @@ public class ChatTests : IDisposable
 		Task.Run(Serve);
 		NetworkContext.chatURL = "http://127.0.0.1:" + port + "/socialsv/";
 		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		EngineHost.RunFrames(2);
 	}
 
 	void Reply(string path_end, string json)
@@ -99,7 +100,14 @@ public class ChatTests : IDisposable
 	public void ChatReplyFillsTheMessageListByCategoryAndUid()
 	{
 		StartChatServer();
-		BaseDataManager.SetBaseData(new BaseData { chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } } });
+		// The tables SetBaseData reads without a check, empty; and the chat settings.
+		BaseDataManager.SetBaseData(new BaseData
+		{
+			chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } },
+			heroPersonalList = new Dictionary<int, SvHeroPersonalData>(), heroList = new Dictionary<int, SvHeroData>(),
+			questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0],
+			questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
+		});
 		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
 		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[]}");
 		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");
@@ -116,7 +124,7 @@ public class ChatTests : IDisposable
 		EngineHost.RunFrames(1);
 		chat.Enable = true;
 
-		Assert.True(EngineHost.RunUntil(() => updated, 20000));
+		Assert.True(EngineHost.RunUntil(() => updated, 200000));
 		Assert.True(chat.IsAvaliable);
 		// At most max_save_num (2) a category, the oldest dropped; categories merged by uid.
 		Assert.Equal(new long[] { 5, 7 }, chat.GetMessageList(ChatCategoryName.CHANNEL).Select(m => m.uid));

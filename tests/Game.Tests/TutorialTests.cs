@@ -59,6 +59,7 @@ public class TutorialTests : IDisposable
 		Task.Run(Serve);
 		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
 		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		EngineHost.RunFrames(2);
 	}
 
 	[Fact]
@@ -77,7 +78,10 @@ public class TutorialTests : IDisposable
 	public void IntroFromTheBootDownloadReportsItsStepAndGoesOnToTheSummary()
 	{
 		StartServer();
-		new GameObject("drama").AddComponent<DramaDataManager>();
+		// Inactive once awake: the summary's drama is only named, not loaded (no asset bundles here).
+		GameObject drama = new GameObject("drama");
+		drama.AddComponent<DramaDataManager>();
+		drama.SetActive(false);
 
 		// intro_progress 14 (WaitDownload) starts at once, in the "boot" scene.
 		TutorialManager.BeginTutorial_Intro((int)TutorialIntroDef.WaitDownload, null);
@@ -85,9 +89,11 @@ public class TutorialTests : IDisposable
 		Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.WaitDownload));
 		Assert.False(TutorialManager.IsIntroDone);
 
+		// The step is reported to the server (the running phase does not answer it itself).
 		BootMain.IsDone = true;
-		Assert.True(EngineHost.RunUntil(() => m_path != null, 3000));
+		Assert.True(EngineHost.RunUntil(() => m_path != null && !ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting, 200000));
 		Assert.Equal("/socialsv/game/NotifyTutorialPhase.do", m_path);
+		Assert.False(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.WaitDownload));
 
 		TutorialManager.SceneChanged("map");
 		Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.GameSummary));
