@@ -128,12 +128,30 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	// The engine's bundle format is not read: a bundle keeps its bytes and holds no assets.
+	// The engine's bundle format is not read. A bundle of this stand-in is a zip archive whose entries
+	// are the named assets; an entry is loaded by its full name, or by its file name without extension,
+	// as a TextAsset. Bytes that are no zip archive hold no assets.
 	public class AssetBundle : Object
 	{
 		internal byte[] m_bytes;
-		public Object LoadAsset(string name) { return null; }
-		public T LoadAsset<T>(string name) where T : Object { return null; }
+		public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle { m_bytes = binary }; }
+		public Object LoadAsset(string name)
+		{
+			if (m_bytes == null || m_bytes.Length < 4 || m_bytes[0] != 'P' || m_bytes[1] != 'K') return null;
+			using (var zip = new System.IO.Compression.ZipArchive(new System.IO.MemoryStream(m_bytes)))
+			{
+				string file = System.IO.Path.GetFileNameWithoutExtension(name);
+				foreach (var entry in zip.Entries)
+				{
+					if (entry.FullName != name && System.IO.Path.GetFileNameWithoutExtension(entry.Name) != file) continue;
+					var data = new System.IO.MemoryStream();
+					using (var s = entry.Open()) s.CopyTo(data);
+					return new TextAsset(data.ToArray());
+				}
+			}
+			return null;
+		}
+		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name) as T; }
 		public void Unload(bool unloadAllLoadedObjects) { m_destroyed = true; }
 	}
 }
