@@ -1296,7 +1296,7 @@ public static class HeroUtil
 		return ( 4 <= rarity );
 	}
 
-	static public string GetHeroTypeIconName( int hero_id, bool awoken, int job_level ) {
+	static public string GetHeroTypeIconName( int hero_id, bool awoken, int job_level = 0 ) {
 		SvHeroData hero = BaseDataManager.GetBaseData().heroList[hero_id];
 
 		ClUnitTypeData unittype = DataTableManager.GetData<ClUnitTypeData>( hero.unit_type );
