@@ -31,6 +31,7 @@ public class BaseData
 	public SvQuestRewardClearBonus[]    questRewardClearBonusList;	// クエストボーナスパーセンテージ  SvQuestRewardClearBonus[]
 	public Dictionary<int, SvQuestLockData>   questLockList;	// クエスト解放リスト    SvQuestLockData[]
 	public Dictionary<int, SvShipData>           shipList;               // 自艦データ    SvShipData[]
+	public Dictionary<int, SvShipSlotOpenData>   shipSlotOpenList;       // 艦スロット開放  SvShipSlotOpenData[]
 	public Dictionary<int, SvLandmarkData>       landmarkList;           // ランドマーク  SvLandmarkData[]
 	public SvMapData[]                 mapList;                // マップ        SvMapData[]
 	public SvMapHubData[]              mapHubList;             // Hub           SvMapHubData[]

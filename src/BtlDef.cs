@@ -129,6 +129,7 @@ public class BtlDef	//!< 戦闘定義
 	public static float BTL_WAIT_MODE_TIME_CHAIN = 3f;		//!< チェインの始まりを受け付ける時間
 	public static float BTL_BATTLE_WAIT_MODE_TIME = 10f;	//!< バトル中の処理が終わってからの入力受け付け時間
 
+	public static int SHIP_EQUIP_MAX = 3;					//!< 船の装備スロット数
 	public static int SHIP_OBJ_MAX = 3;						//!< 船にのる障害物
 	public static int FORT_OBJ_GRID_HEIGHT = 0;				//!< 要塞設置の縦
 	public static int FORT_OBJ_GRID_WIDTH = 0;				//!< 要塞設置の横

@@ -44,6 +44,7 @@ public class BtlTblLoad : DataTableLoader {
 		,{ "ship_object_level_data.txt" , typeof(ClShipObjectLevelData) }
 		,{ "monster_attack_pattern_data.txt" , typeof(MonsterAttackPatternData) }
 		,{ "ship_cannon_level_data.txt" , typeof(ClShipCannonLevelData) }
+		,{ "ship_equip_data.txt" , typeof(CLShipEquipData) }
 		,{ "stage_effect_data.txt" , typeof(StageEffectData) }
 		
 	};

@@ -927,4 +927,36 @@ public partial class ServerResponseParseHelper
 		}
 	}
 
+	private static void ParseStruct_SvShipSlotOpenData_Core(Dictionary<string, object> dictionary, ref SvShipSlotOpenData target, ref StringBuilder stringBuilder)
+	{
+		ParseInt(dictionary, "id", ref target.id, ref stringBuilder);
+		ParseInt(dictionary, "slot1_item_id", ref target.slot1_item_id, ref stringBuilder);
+		ParseInt(dictionary, "slot1_item_num", ref target.slot1_item_num, ref stringBuilder);
+		ParseInt(dictionary, "slot1_enable_level", ref target.slot1_enable_level, ref stringBuilder);
+		ParseInt(dictionary, "slot2_item_id", ref target.slot2_item_id, ref stringBuilder);
+		ParseInt(dictionary, "slot2_item_num", ref target.slot2_item_num, ref stringBuilder);
+		ParseInt(dictionary, "slot2_enable_level", ref target.slot2_enable_level, ref stringBuilder);
+		ParseInt(dictionary, "slot3_item_id", ref target.slot3_item_id, ref stringBuilder);
+		ParseInt(dictionary, "slot3_item_num", ref target.slot3_item_num, ref stringBuilder);
+		ParseInt(dictionary, "slot3_enable_level", ref target.slot3_enable_level, ref stringBuilder);
+	}
+	public static void ParseStructDictionary_SvShipSlotOpenData(Dictionary<string, object> dictionary, string stName, ref Dictionary<int, SvShipSlotOpenData> target, ref StringBuilder stringBuilder)
+	{
+		if(dictionary.ContainsKey(stName))
+		{
+			var tempList = (List<object>)dictionary[stName];
+			target = new Dictionary<int, SvShipSlotOpenData>();
+			foreach (var childDic in tempList)
+			{
+				var setData = new SvShipSlotOpenData();
+				ParseStruct_SvShipSlotOpenData_Core((Dictionary<string, object>)childDic, ref setData, ref stringBuilder);
+				target[setData.id] = setData;
+			}
+		}
+		else
+		{
+			stringBuilder.AppendLine("convert error " + stName);
+		}
+	}
+
 }

@@ -378,6 +378,7 @@ public partial class ServerResponseParseHelper
         ParseStructArray_SvQuestRewardClearBonus(dictionary, "questRewardClearBonusList", ref target.questRewardClearBonusList, ref stringBuilder);
         ParseStructDictionary_SvQuestLockData(dictionary, "questLockList", ref target.questLockList, ref stringBuilder);
         ParseStructDictionary_SvShipData(dictionary, "shipList", ref target.shipList, ref stringBuilder);
+        ParseStructDictionary_SvShipSlotOpenData(dictionary, "shipSlotOpenList", ref target.shipSlotOpenList, ref stringBuilder);
         ParseStructDictionary_SvLandmarkData(dictionary, "landmarkList", ref target.landmarkList, ref stringBuilder);
         ParseStructArray_SvMapData(dictionary, "mapList", ref target.mapList, ref stringBuilder);
         ParseStructArray_SvMapHubData(dictionary, "mapHubList", ref target.mapHubList, ref stringBuilder);

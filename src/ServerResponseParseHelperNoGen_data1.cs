@@ -621,6 +621,7 @@ public partial class ServerResponseParseHelper
 		ParseInt( dictionary, "plunder_food", ref target.plunder_food, ref stringBuilder );
 		ParseInt( dictionary, "placement_id", ref target.placement_id, ref stringBuilder );
 		ParseInt( dictionary, "is_new", ref target.is_new, ref stringBuilder );
+		ParseIntArray( dictionary, "skill_id", ref target.skill_id, ref stringBuilder );
 	}
 	public static void ParseStruct_SvShipAllData( Dictionary<string, object> dictionary, string stName, ref SvShipAllData target, ref StringBuilder stringBuilder )
 	{

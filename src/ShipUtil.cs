@@ -456,6 +456,83 @@ public class ShipUtil {
         return false;
     }
 
+    // デッキの種類のいずれかのデッキにセットされているか
+    public static bool IsSetDeck( int g_type, long user_ship_id )
+    {
+        if( !UserDataManager.DeckList.ContainsKey( g_type ) )
+        {
+            return false;
+        }
+
+        foreach( SvDeckData deck_data in UserDataManager.DeckList[g_type] )
+        {
+            if( deck_data.deck != null && IsSetDeck( user_ship_id, deck_data ) )
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // PvP防衛にセットされているか(防衛に乗っている英雄がいるか)
+    public static bool IsSetPvpDeck( long user_ship_id )
+    {
+        foreach( SvUserHeroData hero in UserDataManager.Heroes.Values )
+        {
+            if( hero.defense_user_ship_id == user_ship_id )
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // GvG防衛デッキにセットされているか
+    public static bool IsSetGvgDeck( long user_ship_id )
+    {
+        foreach( var location in UserDataManager.GvGDeckList.Values )
+        {
+            foreach( SvGvGDefenseDeckData deck_data in location.Values )
+            {
+                foreach( SvSortieShipData deck_ship in deck_data.deck )
+                {
+                    if( deck_ship != null && deck_ship.ship_id == user_ship_id )
+                    {
+                        return true;
+                    }
+                }
+            }
+        }
+        return false;
+    }
+
+    // 占領戦防衛艦隊にセットされているか
+    public static bool IsSetConquestDefenseDeck( long user_ship_id )
+    {
+        foreach( List<SvSortieShipData> deck in UserDataManager.ConquestDeckList.Values )
+        {
+            if( deck.Exists( deck_ship => deck_ship.ship_id == user_ship_id ) )
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    // 所持している同じ種類の船の数
+    public static int GetShipNum( int ship_id )
+    {
+        int num = 0;
+        foreach( SvShipAllData ship in UserDataManager.Ships.Values )
+        {
+            if( ship.ship_id == ship_id )
+            {
+                num++;
+            }
+        }
+        return num;
+    }
+
 
 
     // 属性(Char)
@@ -595,6 +672,55 @@ public class ShipUtil {
         }
 
         return obj_ids.ToArray();
+    }
+
+    // 艦装備データ(無ければnull)
+    public static CLShipEquipData GetEquipData( int equip_id )
+    {
+        return DataTableManager.GetData<CLShipEquipData>( equip_id );
+    }
+
+    // 艦装備のスキルが有効か: 条件(船のLV以上、指定の装備を同じ船に装備)を全て満たしている
+    public static bool IsActiveEquip( CLShipEquipData equip_data, SvShipAllData ship_all_data )
+    {
+        for( int i = 0; i < equip_data.condition_types.Length; ++i )
+        {
+            int value = (int)equip_data.condition_values[i];
+            switch( equip_data.condition_types[i] )
+            {
+                case SHIP_EQUIP_CONDITION_TYPE.LV:
+                    if( ship_all_data.level < value ) return false;
+                    break;
+                case SHIP_EQUIP_CONDITION_TYPE.EQUIP_ID:
+                    if( Array.IndexOf( ship_all_data.skill_id, value ) < 0 ) return false;
+                    break;
+            }
+        }
+        return true;
+    }
+
+    // 所持している艦装備の数
+    public static int GetShipEquipNum( int equip_id )
+    {
+        SvShipEquipNumData equip_num;
+        return UserDataManager.ShipEquipNums.TryGetValue( equip_id, out equip_num ) ? equip_num.num : 0;
+    }
+
+    // 艦装備スロットの開放情報 (slot: 0始まり、無ければnull)
+    public static ShipSlotOpenData GetSlotOpenData( int ship_id, int slot )
+    {
+        SvShipSlotOpenData data;
+        if( !BaseDataManager.GetBaseData().shipSlotOpenList.TryGetValue( ship_id, out data ) )
+        {
+            return null;
+        }
+        switch( slot )
+        {
+            case 0: return new ShipSlotOpenData( data.slot1_enable_level, data.slot1_item_id, data.slot1_item_num );
+            case 1: return new ShipSlotOpenData( data.slot2_enable_level, data.slot2_item_id, data.slot2_item_num );
+            case 2: return new ShipSlotOpenData( data.slot3_enable_level, data.slot3_item_id, data.slot3_item_num );
+        }
+        return null;
     }
 
     // 所持船のHPデータ

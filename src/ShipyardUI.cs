@@ -637,7 +637,7 @@ public class ShipyardUI : MonoBehaviour
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_GVG_DEFENSE") );
 		}
-		else if( ShipUtil.IsSetDeck( 9, m_target_ship_key ) || HeroUtil.IsSetDeck( 11 , m_target_ship_key ) )
+		else if( ShipUtil.IsSetDeck( 9, m_target_ship_key ) || ShipUtil.IsSetDeck( 11 , m_target_ship_key ) )
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_REGULATED") );
 		}

@@ -152,8 +152,8 @@ public class TutorialShipyard : TutorialPhaseSequenceBase
 	{
 		// The highlight and arrow are removed before forwarding the tap so they don't linger over
 		// the new scene.
-		Destroy( m_circle.gameObject );
-		Destroy( m_arrow.gameObject );
+		GameObject.Destroy( m_circle.gameObject );
+		GameObject.Destroy( m_arrow.gameObject );
 		
 		// 触られた時に反応するやつを再利用する
 		go.SendMessage( "OnClick" );

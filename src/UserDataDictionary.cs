@@ -26,6 +26,7 @@ public class UserDataDictionary
 	public Dictionary<int, Dictionary<int, SvGvGDefenseDeckData>>			gvg_decks					= new Dictionary<int, Dictionary<int, SvGvGDefenseDeckData>>();
 	public List<long>														conquest_defense_deck_ids	= new List<long>();
 	public Dictionary<int, List<SvSortieShipData>>							conquest_decks				= new Dictionary<int, List<SvSortieShipData>>();
+	public Dictionary<int, SvShipEquipNumData>								ship_equip_nums				= new Dictionary<int, SvShipEquipNumData>();
 
 	public SvUserParam														param;
 	public SvUserCP															cp;

@@ -84,6 +84,8 @@ public class UserDataManager : SingletonBase<UserDataManager>
 	public static Dictionary<long,SvShipAllData> Ships { get { return s_userdata.ships; } }
 	/// <summary>クエスト.</summary>
 	public static Dictionary<int,SvQuestAllData> Quests { get { return s_userdata.quests; } }
+	/// <summary>艦装備の所持数 (装備ID -> 所持数).</summary>
+	public static Dictionary<int,SvShipEquipNumData> ShipEquipNums { get { return s_userdata.ship_equip_nums; } }
 	/// <summary>船オブジェクト.</summary>
 	public static Dictionary<long,SvShipObjectOne> ShipObjs { get { return s_userdata.shipObjs; } }
 	/// <summary>デッキリスト.</summary>
@@ -306,6 +308,16 @@ public class UserDataManager : SingletonBase<UserDataManager>
 		foreach(var s in ships)
 		{
 			s_userdata.ships[s.key] = s;
+		}
+	}
+
+	public static void SetUserShipEquipNum(SvShipEquipNumData[] equip_nums)
+	{
+		if(equip_nums == null)	return;
+
+		foreach(var e in equip_nums)
+		{
+			s_userdata.ship_equip_nums[e.id] = e;
 		}
 	}
 	#endregion // 艦装備.

@@ -735,6 +735,7 @@ public class SvShipAllData
     public int plunder_food;				// 小島工場の奪取食料排出量
     public int placement_id;				// マップID
     public int is_new;
+    public int[] skill_id;              // 装備スロット毎の艦装備ID  -1:未開放 0:未装備
 }
 
 // #part6.1  SvShipAllData.objdata[]の要素 
