@@ -731,16 +731,16 @@ public partial class SortieSelectWindow : WindowContentBase
 		   (last_base.type == GameDef.QUEST_EVENT || last_base.type == GameDef.QUEST_CHEST_EVENT) )
 		{
 			SvDeckData deck = null;
-			if(UserDataManager.DeckList.ContainsKey((int)BattleFormationDeckType.EVENT))
+			if(UserDataManager.DeckList.ContainsKey(GameDef.DECK_TYPE_FREE))
 			{
-				deck = UserDataManager.DeckList[(int)BattleFormationDeckType.EVENT][0];
+				deck = UserDataManager.DeckList[GameDef.DECK_TYPE_FREE][0];
 			}
 			
 			if(deck == null)
 			{
 				deck 		= new SvDeckData();
 				deck.index 	= 0;
-				deck.type 	= (int)BattleFormationDeckType.EVENT;
+				deck.type 	= GameDef.DECK_TYPE_FREE;
 			}
 
 			deck.deck 	= UserDataManager.CreateSortieShip().ToArray();
