@@ -38,14 +38,14 @@ public class Consume_do_not_have_enough_food_and_dialog_close : ResourceConsumeT
 
 		// リソース消費
 		ResourceConsumeManager.Consume(
-			consumeType: consume_type,
-			amount: use_amount,
-			onFinished: OnFinished,
-			dryRun: true,
-			resourceRequest: DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
-			onSuccess: null,
-			onError: null,
-			onFail: null);
+			consume_type,
+			use_amount,
+			OnFinished,
+			true,
+			DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
+			null,
+			null,
+			null);
 
 		// Not awaited: the cancel fires 1 second later while consume waits on the dialog.
 		StartCoroutine(ConfirmUseGem());

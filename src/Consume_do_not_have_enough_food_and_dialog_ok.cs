@@ -41,14 +41,14 @@ public class Consume_do_not_have_enough_food_and_dialog_ok : ResourceConsumeTest
 
 		// リソース消費
 		ResourceConsumeManager.Consume(
-			consumeType: consume_type,
-			amount: use_amount,
-			onFinished: OnFinished,
-			dryRun: true,
-			resourceRequest: DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
-			onSuccess: null,
-			onError: null,
-			onFail: null);
+			consume_type,
+			use_amount,
+			OnFinished,
+			true,
+			DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
+			null,
+			null,
+			null);
 
 		// Started without waiting; each step waits 1 second, then chains to the next dialog.
 		StartCoroutine(ConfirmUseGem());

@@ -40,14 +40,14 @@ public class Consume_do_not_have_enough_food_and_gem_and_purchase_gem_use : Reso
 
 		// リソース消費
 		ResourceConsumeManager.Consume(
-			consumeType: consume_type,
-			amount: use_amount,
-			onFinished: OnFinished,
-			dryRun: true,
-			resourceRequest: DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
-			onSuccess: null,
-			onError: null,
-			onFail: null);
+			consume_type,
+			use_amount,
+			OnFinished,
+			true,
+			DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
+			null,
+			null,
+			null);
 
 		// Here the first dialog step is awaited, so is_test becomes true about 1 second after
 		// consume starts.

@@ -38,14 +38,14 @@ public class Consume_do_not_have_enough_food_and_gem_shop_close : ResourceConsum
 
 		// リソース消費
 		ResourceConsumeManager.Consume(
-			consumeType: consume_type,
-			amount: use_amount,
-			onFinished: OnFinished,
-			dryRun: true,
-			resourceRequest: DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
-			onSuccess: null,
-			onError: null,
-			onFail: null);
+			consume_type,
+			use_amount,
+			OnFinished,
+			true,
+			DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
+			null,
+			null,
+			null);
 
 		// Runs on its own: accept the cover, accept the shop, then close the shop window.
 		StartCoroutine(ConfirmUseGem());

@@ -43,14 +43,14 @@ public class Consume_do_not_have_enough_food_and_use_gem : ResourceConsumeTestEn
 
 		// リソース消費
 		ResourceConsumeManager.Consume(
-			consumeType: consume_type,
-			amount: use_amount,
-			onFinished: OnFinished,
-			dryRun: true,
-			resourceRequest: DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
-			onSuccess: null,
-			onError: null,
-			onFail: null);
+			consume_type,
+			use_amount,
+			OnFinished,
+			true,
+			DbgDbgConsumeResourceRequest.Create(use_amount, dbg_param_type),
+			null,
+			null,
+			null);
 
 		StartCoroutine(ConfirmUseGem());
 	}

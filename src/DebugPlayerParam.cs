@@ -272,7 +272,7 @@ public class DebugPlayerParam : AbstractDebugMenu
             ConnectBase conn_request = new ConnectBase();
             // Fetches fresh user data from the server; the work copy is only refreshed afterwards
             // when Reset is pressed.
-            conn_request.Request(GameGetUserDataRequest.Create());
+            conn_request.Request(GameGetUserDataRequest.Create(), null);
         }
 
         bool reset_button = GUILayout.Button("Reset", GUILayout.Width(100), GUILayout.Height(50));
@@ -308,7 +308,7 @@ public class DebugPlayerParam : AbstractDebugMenu
                 ConnectBase conn_request = new ConnectBase();
                 // Sends one stat per request: the field name from server_param_name and the edited
                 // value.
-                conn_request.Request(DbgDbgUserDataRequest.Create(item.Value, new_param, 0, "update" ));
+                conn_request.Request(DbgDbgUserDataRequest.Create(item.Value, new_param, 0, "update" ), null);
             }
             GUILayout.FlexibleSpace();
             GUILayout.EndHorizontal();

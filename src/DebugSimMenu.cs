@@ -232,7 +232,7 @@ public class DebugSimMenu : AbstractDebugMenu
     public void DebugAddFriend()
     {
         ConnectBase conn_request = new ConnectBase();
-        conn_request.Request(DbgDbgFriendRequest.Create("received") );
+        conn_request.Request(DbgDbgFriendRequest.Create("received") , null);
     }
 
     public void DebugAddShip()
@@ -245,7 +245,7 @@ public class DebugSimMenu : AbstractDebugMenu
         Vector2 pos = Vector2.zero;
 
         ConnectBase conn_request = new ConnectBase();
-        conn_request.Request(DbgDbgUserShipRequest.Create(ship_id.ToString(), caption_num.ToString(), is_fake.ToString(), pos.x.ToString(), pos.y.ToString(), "追加" ));
+        conn_request.Request(DbgDbgUserShipRequest.Create(ship_id.ToString(), caption_num.ToString(), is_fake.ToString(), pos.x.ToString(), pos.y.ToString(), "追加" ), null);
     }
 
     /// <summary>
@@ -257,7 +257,7 @@ public class DebugSimMenu : AbstractDebugMenu
         ConnectBase conn_request = new ConnectBase();
         foreach (PresentItem pres in add_item)
         {
-            conn_request.Request(DbgDbgUserPresentRequest.Create("テスト付与", "あああ", pres.category, pres.id, pres.num, string.Empty));
+            conn_request.Request(DbgDbgUserPresentRequest.Create("テスト付与", "あああ", pres.category, pres.id, pres.num, string.Empty), null);
         }
     }
 }

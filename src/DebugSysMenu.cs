@@ -98,13 +98,13 @@ public class DebugSysMenu : AbstractDebugMenu
             {
                 ConnectBase conn_request = new ConnectBase();
                 // Asks the server for response code -3 to trigger the client's timeout handling.
-                conn_request.Request(GameGetResCodeRequest.Create(-3));
+                conn_request.Request(GameGetResCodeRequest.Create(-3), null);
             }
 
             if (GUILayout.Button("GetUserData", buttonWidth, buttonHeigth))
             {
                 ConnectBase conn_request = new ConnectBase();
-                conn_request.Request(GameGetUserDataRequest.Create());
+                conn_request.Request(GameGetUserDataRequest.Create(), null);
             }
 
 

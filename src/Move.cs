@@ -118,7 +118,7 @@ public class SkillUseCheck : MonoBehaviour
     public virtual IEnumerator CheckAttack(int id)
     {
         CharaHero hero
-            = BtlMain.GetBtlMain().m_player[0].m_soldier[SKILL_USE_CHARA_IDX];
+            = (CharaHero)BtlMain.GetBtlMain().m_player[0].m_soldier[SKILL_USE_CHARA_IDX];
 
         //攻撃スキルを発動
         BtlUI.Instance.touchOperator.TapChara(hero, true);
@@ -463,10 +463,10 @@ public class SkillUseCheckPassiveAttack : SkillUseCheck
         m_skill_no = 1;
 
         CharaHero hero
-            = BtlMain.GetBtlMain().m_player[0].m_soldier[SKILL_USE_CHARA_IDX];
+            = (CharaHero)BtlMain.GetBtlMain().m_player[0].m_soldier[SKILL_USE_CHARA_IDX];
 
         CharaHero enemy
-            = BtlMain.GetBtlMain().m_player[1].m_soldier[ENEMY_IDX];
+            = (CharaHero)BtlMain.GetBtlMain().m_player[1].m_soldier[ENEMY_IDX];
 
         enemy.SetAIStop(true);
 

@@ -144,7 +144,7 @@ public class PvPMatchingCheck : MonoBehaviour {
 		// メッセージ
 		Debug.Log("== matching ==");
 		// PvPマッチング
-		m_Connector.Request( GameReadyPvPBattleRequest.Create(0, ready_count), CallbackReadyPvPBattle, false, true, null, null );
+		m_Connector.Request( GameReadyPvPBattleRequest.Create(0, ready_count, 3), CallbackReadyPvPBattle, false, true, null, null );
 	}
 
 	// PvPマッチング用コールバック

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,7 +65,7 @@ namespace MergeFormationTool
         /// </summary>
         public string TrunkPath
         {
-            get { return this.trunkPath; }
+            get { return LocalPath(this.trunkPath); }
         }
 
         /// <summary>
@@ -72,7 +73,21 @@ namespace MergeFormationTool
         /// </summary>
         public string BranchPath
         {
-            get { return this.branchPath; }
+            get { return LocalPath(this.branchPath); }
+        }
+
+        /// <summary>
+        /// 設定: 環境変数 MERGE_FORMATION_ROOT があれば、パス先頭の別マシンの固定フォルダ (D:\Project\…) をそのフォルダに置き換える。
+        /// 区切りの '\' はこのマシンの区切りにする。
+        /// </summary>
+        public static string LocalPath(string path)
+        {
+            string root = Environment.GetEnvironmentVariable("MERGE_FORMATION_ROOT");
+            if (!string.IsNullOrEmpty(root))
+            {
+                path = Regex.Replace(path, @"^D:\\Project\\[^\\]+", m => root);
+            }
+            return path.Replace('\\', Path.DirectorySeparatorChar);
         }
         #endregion
 

@@ -161,7 +161,7 @@ namespace MergeFormationTool
         {
             get
             {
-                return @"D:\Project\jack\trunk\client\unity\jack\Assets" + m_SourcePath;
+                return MergeFormation_Context.LocalPath(@"D:\Project\jack\trunk\client\unity\jack\Assets" + m_SourcePath);
             }
         }
 
@@ -169,7 +169,7 @@ namespace MergeFormationTool
         {
             get
             {
-                return ProjectPath + m_SourcePath;
+                return MergeFormation_Context.LocalPath(ProjectPath + m_SourcePath);
             }
         }
 
@@ -344,7 +344,8 @@ namespace MergeFormationTool
         {
             if(m_Thread != null)
             {
-                m_Thread.Abort();
+                // .NET has no Thread.Abort: wait for the thread to end instead.
+                m_Thread.Join();
                 m_Thread = null;
             }
         }
