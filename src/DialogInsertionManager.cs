@@ -129,12 +129,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     eventBegins?.Invoke(InsertionDialogType.RaidBossDiscovered, null);
                     var discoverdBoss = GameWork.s_btl_result_data.discovered_enemy;
                     IsAnyDialogActive = true;
-                    // The handle returned by Open is held in a local, so this loop only ends
-                    // through StopInsertion or the object being stopped.
-                    var direction = RaidBossDiscoveredDirection.Open(discoverdBoss);
-                    while (direction != null) {
-                        yield return null;
-                    }
+                    yield return RaidBossDiscoveredDirection.Create().Play(discoverdBoss);
 
                     eventFinished?.Invoke(InsertionDialogType.RaidBossDiscovered, null);
                     break;
@@ -145,6 +140,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     // 同期の必要ないクーポンは後回し
                     break;
 
+#if BATTLE_REPEAT
                 case InsertionDialogType.BattleRepeat:
                     var battle = GameWork.s_btl_result_data.regulation_battle;
                     // レギュレーション違反バトルのみポップ表示
@@ -165,12 +161,13 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         eventFinished?.Invoke(InsertionDialogType.BattleRepeat, null);
                     }
                     break;
+#endif
                 // 限定クエスト確認
                 case InsertionDialogType.SpecialQuest:
                     yield return ShowSpecialQuest();
                     break;
                 // ランキングリザルト報酬表示
-                case InsertionDialogType.CheckRankingResult:
+                case InsertionDialogType.RankingResults:
                     yield return ShowRankingResults();
                     break;
             }

@@ -188,7 +188,8 @@ public enum InsertionDialogType
 	RaidBossDiscovered,
 	RegulationBattle,
 	RankingResults,
-	LeagueResult_Conquest
+	LeagueResult_Conquest,
+	CpCoupon
 }
 
 public enum InsertionPlaceDef
