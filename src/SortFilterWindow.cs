@@ -327,7 +327,7 @@ public abstract class SortFilterWindow : MonoBehaviour
 	{
 		// Assumes one filter button per filter key. Buttons exist only after the filter tab has
 		// been shown.
-		for( var i=0,l=FilterButtons.Length;i<l;i++ )
+		for( int i=0,l=FilterButtons.Length;i<l;i++ )
 		{
 			if(m_filter_condition_dic[i] != FilterButtons[i].ToggleValue)
 			{

@@ -95,10 +95,10 @@ public class SortSetting : SortieSelectAddOnBase
         LoadConditionList();
 
         // 船 > ヒーロー の並びなので、最大数で処理
-        int category_max = (int)SortHero.SortHeroCategory.MAX;
-        if ((int)SortShip.SortShipCategory.MAX > category_max)
+        int category_max = (int)SortHero.SortHeroCategory.NUM;
+        if ((int)SortShip.SortShipCategory.NUM > category_max)
         {
-            category_max = (int)SortShip.SortShipCategory.MAX;
+            category_max = (int)SortShip.SortShipCategory.NUM;
         }
 
         // Starts at 1 because the template itself serves as category 0. For example, a MAX of 6
@@ -241,10 +241,10 @@ public class SortSetting : SortieSelectAddOnBase
         switch(obj)
         {
             case SortObject.SHIP:
-                max = (int)SortShip.SortShipCategory.MAX;
+                max = (int)SortShip.SortShipCategory.NUM;
                 break;
             case SortObject.HERO:
-                max = (int)SortHero.SortHeroCategory.MAX;
+                max = (int)SortHero.SortHeroCategory.NUM;
                 break;
         }
 

@@ -231,9 +231,9 @@ public class UIBattleMenu : WindowContentBase
 			m_currentOpenDialog = DialogMessage.Open(DIALOG_KIND.BATTLE_QUIT, null, (rep) => {
 				if(rep == WindowResponse.Reply.Yes) { 		// はい
 
-					// Giving up works only up to SKILLCAST_WAIT in the BATTLE_MODE order. In later
+					// Giving up works only up to BATTLE in the BATTLE_MODE order. In later
 					// modes "yes" only closes the menu.
-					if (BtlMain.GetBtlMain().m_mode <= BATTLE_MODE.SKILLCAST_WAIT) {
+					if (BtlMain.GetBtlMain().m_mode <= BATTLE_MODE.BATTLE) {
 						BtlMain.GetBtlMain().m_game_param.m_is_give_up_end = true;
                         // 自動周回
                         if (BtlMain.GetBtlMain().IsGABattle())

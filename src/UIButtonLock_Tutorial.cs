@@ -43,7 +43,7 @@ public class UIButtonLock_Tutorial : UIButtonLock
         bool isUnlocked = true;
         bool isAllTutorialDone = false;
 
-        if (unlockTrigger == TutorialIngameDef.none)
+        if (unlockTrigger == TutorialIngameDef.None)
         {
             isAllTutorialDone = true; //ゲームスタート時からロック可能
         }

@@ -43,7 +43,7 @@ public class UIButtonLock_Tutorial2 : UIButtonLock
         bool isUnlocked = true;
         bool isAllTutorialDone = false;
 
-        if (unlockTrigger == TutorialIngame2Def.none)
+        if (unlockTrigger == TutorialIngame2Def.None)
         {
             isAllTutorialDone = true; //ゲームスタート時からロック可能
         }

@@ -492,7 +492,7 @@ public class UIDefeatText : MonoBehaviour {
 		// and then 15 with the down text.
 		per = BtlFunc.BtlAbsI(per);
 		string pl_str = string.Empty;
-		if (pl_type == PLAYER_TYPE.MY){
+		if (pl_type == PLAYER_TYPE.PLAYER){
 			pl_str = "PL";
 		}else{
 			pl_str = "EN";
@@ -628,7 +628,7 @@ public class UIDefeatText : MonoBehaviour {
 		}
 		per = BtlFunc.BtlAbsI(per);
 		string pl_str = string.Empty;
-		if (pl_type == PLAYER_TYPE.MY){
+		if (pl_type == PLAYER_TYPE.PLAYER){
 			pl_str = "PL";
 		}else{
 			pl_str = "EN";
@@ -681,7 +681,7 @@ public class UIDefeatText : MonoBehaviour {
 	public void SetPassiveSkillText(int pl_idx, string chara_name, string skill_name){
 		PLAYER_TYPE pl_type = BtlFunc.GetPlayerType(pl_idx);
 		string str = string.Empty;
-		if (pl_type == PLAYER_TYPE.MY){
+		if (pl_type == PLAYER_TYPE.PLAYER){
 			
 			// Only the player's side gets a passive skill line. The enemy branch looks up its text
 			// and then returns without showing anything.

@@ -7,7 +7,7 @@ using UnityEngine;
 public class UIFightingPower : BtlUIComponent {
 	//どちらの戦力を表示するか
 	[SerializeField]
-	private PLAYER_TYPE m_player_type = PLAYER_TYPE.MY;
+	private PLAYER_TYPE m_player_type = PLAYER_TYPE.PLAYER;
     [SerializeField]
 	private UILabel m_fighting_power;
 

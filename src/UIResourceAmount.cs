@@ -25,7 +25,7 @@ public class UIResourceAmount : BtlUIComponent
 	{
 		player = BtlMain.GetBtlMain().GetBtlPlayer(playerType);
 		BtlMain.GetBtlMain().m_game_param.eventResGet += OnResouceNumChanged;
-		if (playerType == PLAYER_TYPE.PLAYER0)
+		if (playerType == PLAYER_TYPE.PLAYER)
 		{
 			// Index 0 is gold and 1 is food, matching the RESOURCE_TYPE casts used below.
 			crntNums = new int[2];
@@ -68,7 +68,7 @@ public class UIResourceAmount : BtlUIComponent
 
 	private void OnResouceNumChanged(int playerIdx, RESOURCE_TYPE type, int addValue)
 	{
-		if (playerType == PLAYER_TYPE.PLAYER0)
+		if (playerType == PLAYER_TYPE.PLAYER)
 		{
 			// The same added amount raises the player's count but lowers the enemy's; other player
 			// types only refresh the labels.
