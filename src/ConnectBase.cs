@@ -117,9 +117,18 @@ public class ConnectBase
 	/// </summary>
 	~ConnectBase()
 	{
-		if (IsConnecting)
+		// The finalizer runs on the collector's thread; as under the engine's runtime, an exception
+		// thrown here (the facade already destroyed) is logged and does not end the program.
+		try
 		{
-			Abort();
+			if (IsConnecting)
+			{
+				Abort();
+			}
+		}
+		catch (System.Exception e)
+		{
+			UnityEngine.Debug.LogException(e);
 		}
 	}
 

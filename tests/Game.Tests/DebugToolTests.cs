@@ -52,7 +52,6 @@ public class DebugToolTests : IDisposable
 		return go.AddComponent<T>();
 	}
 
-#if FORMATION_TOOL_BUILT
 	static BtlShipFormationData Formation(int id, string code_name)
 	{
 		return new BtlShipFormationData(new IdKey(id), code_name, 0f, 0f, 90f,
@@ -134,9 +133,7 @@ public class DebugToolTests : IDisposable
 		Assert.Equal(new[] { "1:alpha", "2:beta", "3:gamma" }, merged);
 		Assert.Empty(m_errors);
 	}
-#endif
 
-#if DEBUG_ACCOUNT_BUILT
 	[Fact]
 	public void DebugAccountListIsSavedAndLoadedBack()
 	{
@@ -161,5 +158,4 @@ public class DebugToolTests : IDisposable
 			PlayerPrefs.DeleteKey("account_id");
 		}
 	}
-#endif
 }

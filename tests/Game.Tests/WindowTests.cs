@@ -37,10 +37,6 @@ public class WindowTests : IDisposable
 		return go.AddComponent<T>();
 	}
 
-#if WINDOW_FRAME_BUILT
-	// Needs WindowBase, DialogBase and DialogMessage in the build; they wait on UIManager, whose
-	// chain still misses the League, Scout and Drama.TimeCounter pieces. Define WINDOW_FRAME_BUILT
-	// (or drop this #if) once src/NotBuilt.props no longer lists them.
 	static void SetField(object target, string name, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -106,7 +102,6 @@ public class WindowTests : IDisposable
 		Assert.False(window.IsClosing);
 		Assert.Empty(m_errors);
 	}
-#endif
 
 	[Fact]
 	public void DynamicContentShowsTheItemsOfTheScrollPosition()

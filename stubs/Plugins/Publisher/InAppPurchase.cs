@@ -110,3 +110,15 @@ public static class InAppPurchase
 		return null;
 	}
 }
+
+namespace AndroidJava
+{
+	// The Java side of the same bridge, reached through the engine stand-in's Java bridge: Create
+	// makes the native store object, which here is the static InAppPurchase above.
+	public static class InAppPurchase
+	{
+		public static void Create()
+		{
+		}
+	}
+}
