@@ -129,6 +129,7 @@ public class BtlDef	//!< 戦闘定義
 	public static float BTL_WAIT_MODE_TIME_CHAIN = 3f;		//!< チェインの始まりを受け付ける時間
 	public static float BTL_BATTLE_WAIT_MODE_TIME = 10f;	//!< バトル中の処理が終わってからの入力受け付け時間
 
+	public static int SHIP_EQUIP_MAX = 3;					//!< 船の装備スロット数
 	public static int SHIP_OBJ_MAX = 3;						//!< 船にのる障害物
 	public static int FORT_OBJ_GRID_HEIGHT = 0;				//!< 要塞設置の縦
 	public static int FORT_OBJ_GRID_WIDTH = 0;				//!< 要塞設置の横
@@ -149,6 +150,8 @@ public class BtlDef	//!< 戦闘定義
 	public static float DAMAGE_CUT_RATE_LIMIT = 1f;			//!< ダメージカットの上限
 	public static float DAMAGE_RESIST_RATE_LIMIT = 1f;		//!< ダメージ耐性の上限
 
+	public static int INDEX_SETTING_NULL = 0;				//!< 出撃位置:設定なし
+	public static int INDEX_MOTHERSHIP_RANGE = 200;			//!< 出撃位置:母艦(後列100～)の範囲の終わり
 	public static int GA_ROUND_MAX = 3;						//!< 合計ラウンド数
 	public static int DEFEAT_ATK_CACHE_MAX = 10;			//!< 直前キャッシュ攻撃数
 	public static int ATTACK_SKILL_CACHE_MAX = 10;			//!< キャッシュの上限

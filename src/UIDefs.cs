@@ -120,7 +120,8 @@ public enum HintPlacementDef
 	RAID_COLLABO_TOP,
 	RAID_COLLABO_EVENT,
 	ABYSS_TOP,
-	CONQUEST
+	CONQUEST,
+	SHIPYARD
 }
 
 public enum ITEM_NAME_TYPE
@@ -187,7 +188,8 @@ public enum InsertionDialogType
 	RaidBossDiscovered,
 	RegulationBattle,
 	RankingResults,
-	LeagueResult_Conquest
+	LeagueResult_Conquest,
+	CpCoupon
 }
 
 public enum InsertionPlaceDef

@@ -8,7 +8,7 @@ using UnityEngine;
 /// its own waiting step in m_Proc; the step ends by calling the base Opening / Closing, which
 /// raises OpenedDelegate / ClosedDelegate.
 /// </summary>
-public class WindowSystem : MonoBehaviour
+public class WindowSystem : MonoBehaviour, IClosable
 {
 	private enum State
 	{
@@ -52,6 +52,8 @@ public class WindowSystem : MonoBehaviour
 		get { return m_CloseButtonDelegate; }
 		set { m_CloseButtonDelegate = value; }
 	}
+
+	public Action AndroidBackKeyDelegate { get; set; }
 
 	public bool IsOpening { get { return m_State == State.Opening; } }
 

@@ -30,6 +30,13 @@ public class WindowTests : IDisposable
 		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
 	}
 
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
 	static void SetField(object target, string name, object value)
 	{
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
@@ -38,13 +45,6 @@ public class WindowTests : IDisposable
 			if (f != null) { f.SetValue(target, value); return; }
 		}
 		throw new ArgumentException(name);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 
 	[Fact]
