@@ -18,6 +18,9 @@ public class DramaTests : IDisposable
 	public DramaTests()
 	{
 		EngineHost.Reset();
+		// Requests that earlier tests left open are finalized (and logged) now, not during this test.
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
 		Application.targetFrameRate = 60;
 		Application.logMessageReceived += OnLog;
 	}
