@@ -168,7 +168,7 @@ public class BattleTests : IDisposable
 		BtlTargetSearch.CreateBtlObjectAllList(5);
 
 		AttackData attack = new AttackData();
-		attack.fly = new int[0];
+		attack.fly = new int[BtlDef.ATTACK_FLY_ONE_MAX];
 		AttackHitData hit = new AttackHitData();
 		hit.hit_target = HIT_TGT.TEKI;
 		hit.target_live_state = 1;	// living targets
