@@ -123,6 +123,18 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     }
                     break;
 
+                // 今日のお知らせ
+                case InsertionDialogType.TodaysNews:
+                    TodayInfo.Check();
+                    if (!TodayInfo.IsDone()) {
+                        IsAnyDialogActive = true;
+                        while (!TodayInfo.IsDone()) {
+                            yield return null;
+                        }
+                        IsAnyDialogActive = false;
+                    }
+                    break;
+
                 case InsertionDialogType.OccuredShareQuest:
                     SvQuestAllData[] quests = GameWork
                         .s_btl_result_data

@@ -251,7 +251,7 @@ public static class IconTagDef
 	public const int f_IT_NormalCoin = ItemDef.HERO_WANTED_POSTER;
 	public const int f_IT_LegendCoin = ItemDef.HERO_WANTED_POSTER_LEGEND;
 
-	public static string Get_24(int item_type, int item_id)
+	public static string Get_24(int item_type, int item_id = 0)
 	{
 		// 無理やり上書き
 		// ※本来はid=0で登録すれば自動で対応出来る部分

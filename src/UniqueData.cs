@@ -304,7 +304,7 @@ public class UIDialogData : IdRecord
   /// <summary>
   /// Dialog made on the fly with id 0 and left alignment.
   /// </summary>
-  public UIDialogData(string _title, string _context, DialogBase.Type _dialog_type, string _btn_txt_accept, string _btn_txt_deny)
+  public UIDialogData(string _title, string _context, DialogBase.Type _dialog_type, string _btn_txt_accept, string _btn_txt_deny = "")
     : base(new IdKey(0))
   {
     this.title = _title;

@@ -29,7 +29,7 @@ public class UIButtonColor : MonoBehaviour
 	public virtual bool isEnabled { get { return enabled; } set { enabled = value; } }
 
 	/// <summary>Takes the colour of the state onto the target widget (at once: nothing is drawn).</summary>
-	public virtual void SetState(State state, bool instant)
+	public virtual void SetState(State state, bool immediate)
 	{
 		Init();
 		mState = state;
@@ -92,9 +92,9 @@ public class UIButton : UIButtonColor
 		}
 	}
 
-	public override void SetState(State state, bool instant)
+	public override void SetState(State state, bool immediate)
 	{
-		base.SetState(state, instant);
+		base.SetState(state, immediate);
 		if (state == State.Disabled && !string.IsNullOrEmpty(disabledSprite)) SetSprite(disabledSprite);
 		else SetSprite(mNormalSprite);
 	}
