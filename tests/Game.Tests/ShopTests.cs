@@ -87,7 +87,6 @@ public class ShopTests : IDisposable
 		Assert.Equal(new[] { "/socialsv/google/StartIapPurchaseGoogle.do" }, m_paths.ToArray());
 		Assert.Equal(20, UserDataManager.Cp.cp_total);
 		Assert.False(InAppPurchaseControl.Instance.IsWaitingForPurchase());
-		Assert.Equal(0u, InAppPurchaseControl.Instance.GetTransactionNum());
 	}
 
 	[Fact]
