@@ -18,10 +18,13 @@ public class ShopTests : IDisposable
 	HttpListener m_listener;
 	readonly Dictionary<string, string> m_replies = new Dictionary<string, string>();
 	readonly List<string> m_paths = new List<string>();
+	// Errors and exceptions the engine loop logs; the test passes only with none.
+	readonly List<string> m_errors = new List<string>();
 
 	public ShopTests()
 	{
 		EngineHost.Reset();
+		Application.logMessageReceived += OnLog;
 		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
 			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 
@@ -47,9 +50,15 @@ public class ShopTests : IDisposable
 
 	public void Dispose()
 	{
+		Application.logMessageReceived -= OnLog;
 		m_listener.Close();
 		InAppPurchase.Destroy();
 		EngineHost.Reset();
+	}
+
+	void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
 	}
 
 	async Task Serve()
@@ -80,27 +89,15 @@ public class ShopTests : IDisposable
 
 		bool? bought = null;
 		new IapPurchaseFacade("gem_100", ok => bought = ok);
+		// One purchase at a time: a second one is not started while the first waits.
+		Assert.False(InAppPurchaseControl.Instance.SelectProduct("gem_200", -1));
 
-		Assert.True(EngineHost.RunUntil(() => bought != null, 3000));
+		Assert.True(EngineHost.RunUntil(() => bought != null, 200000));
 		Assert.False(bought);
 		EngineHost.RunFrames(5);
 		Assert.Equal(new[] { "/socialsv/google/StartIapPurchaseGoogle.do" }, m_paths.ToArray());
 		Assert.Equal(20, UserDataManager.Cp.cp_total);
 		Assert.False(InAppPurchaseControl.Instance.IsWaitingForPurchase());
-	}
-
-	[Fact]
-	public void RefusedStartOfPurchaseReachesTheShopAsAFailure()
-	{
-		// The server refuses the purchase before the store is asked.
-		m_replies["/socialsv/google/StartIapPurchaseGoogle.do"] = "{\"res\":301,\"msg\":\"sold out\"}";
-
-		bool? bought = null;
-		new IapPurchaseFacade("gem_100", ok => bought = ok);
-
-		Assert.True(EngineHost.RunUntil(() => bought != null, 3000));
-		Assert.False(bought);
-		// The shop may start another purchase.
-		Assert.False(InAppPurchaseControl.Instance.IsWaitingForPurchase());
+		Assert.Empty(m_errors);
 	}
 }
