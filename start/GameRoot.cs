@@ -1,0 +1,68 @@
+// The host's part: what the first Unity scene holds. It creates the root objects with the game's own
+// components, sets the values the scene file would set on them, and puts in the boot scene's root
+// (BootMain), which SceneManager would load from a prefab that is not here.
+using System.Reflection;
+using UnityEngine;
+
+public static class GameRoot
+{
+	/// <summary>Creates the first scene's root objects; returns the root they hang under.</summary>
+	public static GameObject Create()
+	{
+		GameObject root = new GameObject("root");
+
+		// The scene manager: its boot scene and the parent of additive scenes are set in the scene file.
+		GameObject additive = new GameObject("additive_scene");
+		additive.transform.parent = root.transform;
+		GameObject scene_manager = Add<SceneManager>(root);
+		Set(scene_manager.GetComponent<SceneManager>(), "m_BootScene", new SceneManager.Scene("boot", SceneManager.Type.Object, false));
+		Set(scene_manager.GetComponent<SceneManager>(), "m_AdditiveSceneObject", additive);
+
+		// The network: ServerWebAccessInitializer makes the request facade and one access manager per server type.
+		Add<ServerWebAccessInitializer>(root);
+
+		// The persistent managers the game's code uses without creating them.
+		Add<StaticManager>(root);
+		Add<GameWork>(root);
+		Add<SystemRoot>(root);
+		Add<UIManager>(root);
+		Add<Fade>(root);
+		Add<Loading>(root);
+		Add<TutorialManager>(root);
+		Add<DialogInsertionManager>(root);
+		Add<ChatManager>(root);
+		Add<ChatViewController>(root);
+		Add<InAppPurchaseControlJack>(root);
+		Add<NoahHandler>(root);
+		Add<GooglePlayGameServiceUtil>(root);
+		Add<AtomManagerJack>(root);
+		GameObject debug = Add<DebugManager>(root);
+		debug.AddComponent<DebugLogView>();
+		debug.AddComponent<DebugTutorial>();
+		return root;
+	}
+
+	/// <summary>
+	/// The boot scene's root object, as SceneManager.Load would place it from the scene prefab
+	/// "Prefabs/Scenes/boot" (not here): BootMain under the scene manager.
+	/// </summary>
+	public static BootMain Boot()
+	{
+		GameObject boot = new GameObject("boot");
+		boot.transform.parent = SingletonBase<SceneManager>.Instance.transform;
+		return boot.AddComponent<BootMain>();
+	}
+
+	static GameObject Add<T>(GameObject root) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.transform.parent = root.transform;
+		go.AddComponent<T>();
+		return go;
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+}
