@@ -71,7 +71,9 @@ namespace HTTP
 			}
 			m_cancel = new CancellationTokenSource();
 			CancellationToken token = m_cancel.Token;
-			Task.Run(() => Run(client, message, token));
+			// The engine loop waits a little each frame while a request is out, as it does for WWW.
+			Interlocked.Increment(ref UnityEngine.EngineHost.PendingIO);
+			Task.Run(() => Run(client, message, token)).ContinueWith(t => Interlocked.Decrement(ref UnityEngine.EngineHost.PendingIO));
 		}
 
 		public void Abort()

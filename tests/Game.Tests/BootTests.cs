@@ -1,0 +1,135 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using GameServerStub;
+using UnityEngine;
+using Xunit;
+
+// The boot chain's network steps against the game-server stand-in on 127.0.0.1, through the scene
+// roots as their scenes hold them (get_url, login, basedata, userdata) and the request pipeline the
+// first scene's ServerWebAccessInitializer builds.
+[Collection("Engine")]
+public class BootTests : IDisposable
+{
+	readonly Server m_server = new Server();
+	readonly string m_data = Path.Combine(Path.GetTempPath(), "boot-tests-" + Guid.NewGuid().ToString("N"));
+	readonly string m_root;
+	// Errors and exceptions the engine loop logs; a test passes only with none.
+	readonly List<string> m_errors = new List<string>();
+
+	public BootTests()
+	{
+		EngineHost.Reset();
+		// The managers keep a static slot per server type that outlives a destroyed object.
+		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
+			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		Directory.CreateDirectory(m_data);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_data);
+		m_root = m_server.Start(0);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_root);
+		NetworkContext.commonURL = string.Empty;
+		Application.logMessageReceived += OnLog;
+
+		// The first scene's root objects that the network steps use.
+		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		new GameObject("noah").AddComponent<NoahHandler>();
+		EngineHost.RunFrames(2);
+	}
+
+	public void Dispose()
+	{
+		Application.logMessageReceived -= OnLog;
+		EngineHost.Reset();
+		m_server.Stop();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		Directory.Delete(m_data, true);
+	}
+
+	void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition + "\n" + stackTrace);
+	}
+
+	static T Scene<T>(string name) where T : Component
+	{
+		return new GameObject(name).AddComponent<T>();
+	}
+
+	[Fact]
+	public void BootChainStoresUrlsAccountBaseDataAndUserData()
+	{
+		// ServerWebAccessInitializer's Awake: the facade and one manager (with its control) per server type.
+		Assert.NotNull(ServerWebRequestFacade.Instance);
+		Assert.NotNull(ServerWebAccessManager.Instance(SERVER_TYPE.SIM));
+		Assert.NotNull(ServerWebAccessManager.Instance(SERVER_TYPE.CHAT));
+		Assert.NotNull(ServerWebAccessControl.Instance(SERVER_TYPE.SIM));
+		Assert.NotNull(ServerWebAccessControl.Instance(SERVER_TYPE.CHAT));
+
+		// BootMain loads login and basedata together, userdata after the login.
+		Scene<GetUrlMain>("get_url");
+		LoginMain login = Scene<LoginMain>("login");
+		BaseDataConnectMain basedata = Scene<BaseDataConnectMain>("basedata");
+		Assert.True(EngineHost.RunUntil(() => login.isDone, 3000), string.Join("\n", m_errors));
+		UserDataConnectMain userdata = Scene<UserDataConnectMain>("userdata");
+		Assert.True(EngineHost.RunUntil(() => basedata.IsCompleted && userdata.IsCompleted, 3000), string.Join("\n", m_errors));
+
+		List<string> paths = m_server.Requests.ConvertAll(r => r.Path);
+		Assert.Equal("common/GetUrl.do", paths[0]);
+		Assert.True(paths.IndexOf("game/RegistAccount.do") < paths.IndexOf("game/Login.do"));
+		Assert.Contains("game/GetBaseData.do", paths);
+		Assert.Equal("game/GetUserData.do", paths[paths.Count - 1]);
+
+		// GetUrl: the addresses of the reply.
+		Assert.Equal(m_root, NetworkContext.commonURL);
+		Assert.Equal(m_root + "assets/", NetworkContext.assetURL);
+		Assert.Equal(m_root + "chat/", NetworkContext.chatURL);
+		// First run: the account the server registered is kept and used for the login.
+		Assert.Equal("100001", PlayerPrefs.GetString("account_id"));
+		Server.Request regist = m_server.Requests.Find(r => r.Path == "game/RegistAccount.do");
+		Assert.Equal(PlayerPrefs.GetString("account_uuid"), regist.Fields["uuid"]);
+		Assert.Equal("100001", m_server.Requests.Find(r => r.Path == "game/Login.do").Fields["account_id"]);
+		Assert.Equal(16, login.tutorialData.intro_progress);
+		Assert.False(login.isKiyakuRenewed);
+		// Base data and user data as the managers keep them.
+		Assert.Equal(2, Array.Find(BaseDataManager.GetBaseData().resCodeList, c => c.res == 999).state);
+		Assert.Equal("Captain", UserDataManager.Param.name);
+		Assert.Equal(1000, UserDataManager.Param.gold);
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
+	public void ErrorReplyTakesTheErrorTypeOfTheBaseData()
+	{
+		Scene<GetUrlMain>("get_url");
+		BaseDataConnectMain basedata = Scene<BaseDataConnectMain>("basedata");
+		Assert.True(EngineHost.RunUntil(() => basedata.IsCompleted, 3000), string.Join("\n", m_errors));
+
+		// A reply with res 301, which the base data's resCodeList gives state 1 (a plain dialog).
+		string file = Path.Combine(Path.GetDirectoryName(typeof(Server).Assembly.Location), "data", "game", "SearchFriend.json");
+		File.WriteAllText(file, "{\"res\":301,\"msg\":\"No such captain.\"}");
+		try
+		{
+			// The dialog has no prefab here: its request is taken and shows nothing.
+			NetworkExceptionDialog.Disabled = true;
+			bool? ok = null;
+			ServerWebResponse got = null;
+			new ConnectBase().Request(GameSearchFriendRequest.Create(123456), (success, res) => { ok = success; got = res; });
+			Assert.True(EngineHost.RunUntil(() => ok != null, 3000), string.Join("\n", m_errors));
+
+			Assert.False(ok);
+			Assert.Equal(301, got.res_code);
+			Assert.Equal("No such captain.", got.exception.Message);
+			// A fatal type (2) would hold the manager in its retry wait.
+			Assert.False(ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting);
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			NetworkExceptionDialog.Disabled = false;
+			File.Delete(file);
+		}
+	}
+}
