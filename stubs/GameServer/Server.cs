@@ -148,8 +148,11 @@ namespace GameServerStub
 			{
 				return "{\"res\":" + RES_NO_DATA + ",\"msg\":\"no data for " + name + "\"}";
 			}
+			// {ROOT_HTTP}: the root URL with its scheme in capitals ("HTTP://"), which the code's
+			// "http:" -> "https:" rewrite of the Common* and DbgDbgRegistAccount requests leaves as it is.
 			return File.ReadAllText(file)
 				.Replace("{ROOT}", RootURL)
+				.Replace("{ROOT_HTTP}", "HTTP" + RootURL.Substring("http".Length))
 				.Replace("\"{NOW}\"", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString());
 		}
 

@@ -82,8 +82,8 @@ public class BootTests : IDisposable
 		Assert.Contains("game/GetBaseData.do", paths);
 		Assert.Equal("game/GetUserData.do", paths[paths.Count - 1]);
 
-		// GetUrl: the addresses of the reply.
-		Assert.Equal(m_root, NetworkContext.commonURL);
+		// GetUrl: the addresses of the reply (the request base with its scheme in capitals).
+		Assert.Equal("HTTP" + m_root.Substring(4), NetworkContext.commonURL);
 		Assert.Equal(m_root + "assets/", NetworkContext.assetURL);
 		Assert.Equal(m_root + "chat/", NetworkContext.chatURL);
 		// First run: the account the server registered is kept and used for the login.
