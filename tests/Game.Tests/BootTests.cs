@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Reflection;
 using GameServerStub;
 using UnityEngine;
@@ -131,5 +132,53 @@ public class BootTests : IDisposable
 			NetworkExceptionDialog.Disabled = false;
 			File.Delete(file);
 		}
+	}
+}
+
+// A master-data table as the download brings it: a text file in an asset bundle (a zip archive in the
+// engine stand-in) registered where AssetBundleData looks, read by the scene's loader into DataTableManager.
+[Collection("Engine")]
+public class MasterDataTests : IDisposable
+{
+	public MasterDataTests()
+	{
+		EngineHost.Reset();
+	}
+
+	public void Dispose()
+	{
+		ABD.Clear();
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void SceneTableIsReadFromItsBundleAndRowsFoundByKey()
+	{
+		// motion_data.txt as TextReader reads it: type, row count, then each row, every field followed by a comma.
+		string text = "BtlMotionData,2,"
+			+ "7,1,0,1,0,0,0,1.5,0,attack,0,0,"
+			+ "8,0,0,0,0,1,0,1,0,jump,7,0,";
+		MemoryStream zip = new MemoryStream();
+		using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+		using (StreamWriter writer = new StreamWriter(archive.CreateEntry("Assets/Download/Data/GameConst/motion_data.txt").Open()))
+			writer.Write(text);
+		DownloadData data = new DownloadData { type = "asset", path = "Assets/Download/Data/GameConst/", file = "motion_data", ext = "txt", category = "const" };
+		data.asset = AssetBundle.LoadFromMemory(zip.ToArray());
+		ABD.DataDictionary[data.path + data.file + "." + data.ext] = data;
+
+		// The "sim" scene's tables.
+		Assert.True(DataTableManager.Load("sim"));
+		Assert.True(EngineHost.RunUntil(() => !DataTableManager.IsLoading(), 10));
+
+		BtlMotionData jump = DataTableManager.GetData<BtlMotionData>(8);
+		Assert.Equal("jump", jump.name);
+		Assert.Equal(1, jump.muteki);
+		Assert.Equal((BTL_MOTION)7, jump.next_motion_id);
+		Assert.Equal(1.5f, DataTableManager.GetData<BtlMotionData>(7).scale);
+		Assert.Null(DataTableManager.GetData<BtlMotionData>(9));
+
+		// Leaving the scene drops its tables.
+		DataTableManager.Unload("sim");
+		Assert.Null(DataTableManager.GetData<BtlMotionData>(8));
 	}
 }
