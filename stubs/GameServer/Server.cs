@@ -1,16 +1,19 @@
 // Stand-in for the game server: listens on 127.0.0.1 and answers each request path
 // (/socialsv/<module>/<Action>.do) with the JSON file data/<module>/<Action>.json, decoding the SIM
 // server's encrypted `param` field the way ServerParamsUtil.Encrypt_Core builds it. Paths under
-// /socialsv/assets/ are served as plain files from data/assets/ (the asset lists and bundles).
+// /socialsv/assets/ are served from data/assets/: the asset lists as they are, and each bundle built
+// from the plain file it holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
+using SharpCompress.Compressors.LZMA;
 
 namespace GameServerStub
 {
@@ -95,8 +98,9 @@ namespace GameServerStub
 			else if (path.StartsWith("/socialsv/assets/"))
 			{
 				string file = Path.Combine(m_data_dir, "assets", path.Substring("/socialsv/assets/".Length));
-				response.StatusCode = File.Exists(file) ? 200 : 404;
-				body = File.Exists(file) ? File.ReadAllBytes(file) : new byte[0];
+				body = File.Exists(file) ? File.ReadAllBytes(file) : Bundle(file);
+				response.StatusCode = body != null ? 200 : 404;
+				body = body ?? new byte[0];
 				Console.WriteLine("GameServer: " + path + " " + response.StatusCode);
 			}
 			else
@@ -107,6 +111,33 @@ namespace GameServerStub
 			response.ContentLength64 = body.Length;
 			response.OutputStream.Write(body, 0, body.Length);
 			response.Close();
+		}
+
+		// A bundle "<asset>.unity3d.lzma" is made at serve time from the plain file <asset> under
+		// data/assets: a zip archive holding it under its file name (an asset bundle of the engine
+		// stand-in), packed as LZMA-alone (5 property bytes, the 8-byte unpacked size, the stream) as
+		// the download routine unpacks it. Null when there is no such file.
+		static byte[] Bundle(string file)
+		{
+			const string suffix = ".unity3d.lzma";
+			string asset = file.EndsWith(suffix) ? file.Substring(0, file.Length - suffix.Length) : null;
+			if (asset == null || !File.Exists(asset))
+			{
+				return null;
+			}
+			MemoryStream zip = new MemoryStream();
+			using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+			{
+				archive.CreateEntryFromFile(asset, Path.GetFileName(asset));
+			}
+			MemoryStream packed = new MemoryStream();
+			byte[] properties;
+			using (LzmaStream lzma = new LzmaStream(new LzmaEncoderProperties(), false, packed))
+			{
+				lzma.Write(zip.ToArray(), 0, (int)zip.Length);
+				properties = lzma.Properties;
+			}
+			return properties.Concat(BitConverter.GetBytes(zip.Length)).Concat(packed.ToArray()).ToArray();
 		}
 
 		// GET: the query string; POST: the application/x-www-form-urlencoded body.

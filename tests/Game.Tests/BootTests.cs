@@ -28,6 +28,8 @@ public class BootTests : IDisposable
 			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Directory.CreateDirectory(m_data);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_data);
+		// The download folder is kept from its first use; this test's data folder holds it.
+		ABD.ClearDataPath();
 		m_root = m_server.Start(0);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_root);
 		NetworkContext.commonURL = string.Empty;
@@ -43,6 +45,7 @@ public class BootTests : IDisposable
 	{
 		Application.logMessageReceived -= OnLog;
 		EngineHost.Reset();
+		ABD.Clear();
 		m_server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
@@ -132,6 +135,41 @@ public class BootTests : IDisposable
 			NetworkExceptionDialog.Disabled = false;
 			File.Delete(file);
 		}
+	}
+
+	[Fact]
+	public void CommonLoadBringsTheServersTablesAndLocalization()
+	{
+		// The first scene's managers of the download.
+		GameObject assets = new GameObject("asset_bundle");
+		AssetBundleData lists = assets.AddComponent<AssetBundleData>();
+		assets.AddComponent<AssetBundleDownload>();
+		assets.AddComponent<AssetBundleLoad>();
+		assets.AddComponent<AssetBundleManager>();
+		Scene<GetUrlMain>("get_url");
+		Assert.True(EngineHost.RunUntil(() => GetUrlMain.Instance.isDone, 3000), string.Join("\n", m_errors));
+
+		// The download scene: the lists of the asset host, then the state of each file.
+		bool listed = false;
+		lists.StartSequence(() => listed = true, e => m_errors.Add(e.ToString()));
+		Assert.True(EngineHost.RunUntil(() => listed, 3000), string.Join("\n", m_errors));
+		foreach (DownloadData item in ABD.Data) item.CheckState();
+		Assert.Equal(45, ABD.CategoryDictionary["const"].Count);
+
+		// The "const" and "common" bundles: fetched by a first load, read by the load the boot makes.
+		Assert.True(AssetBundleManager.Load("common_load"));
+		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone, 3000), string.Join("\n", m_errors));
+		Assert.True(AssetBundleManager.Load("common_load"));
+		DataTableManager.LoadCommonLoad();
+		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone && !DataTableManager.IsLoading(), 3000), string.Join("\n", m_errors));
+		LocalizationManager.SetLanguage(1);
+		LocalizationManager.LoadAssetBundle();
+
+		UIDialogData quit = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.APPLICATION_QUIT);
+		Assert.Equal(DialogBase.Type.NoYes, quit.dialog_type);
+		Assert.Equal("Quit the game?", Localization.Get(quit.context));
+		Assert.Equal("Connecting", Localization.Get("CONNECTING"));
+		Assert.Empty(m_errors);
 	}
 }
 
