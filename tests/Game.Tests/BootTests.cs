@@ -157,11 +157,12 @@ public class BootTests : IDisposable
 		Assert.Equal(45, ABD.CategoryDictionary["const"].Count);
 
 		// The "const" and "common" bundles: fetched by a first load, read by the load the boot makes.
+		// (Unpacking runs on a thread while frames go on without waiting, hence the many frames.)
 		Assert.True(AssetBundleManager.Load("common_load"));
-		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone, 3000), string.Join("\n", m_errors));
+		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone, 30000), string.Join("\n", m_errors));
 		Assert.True(AssetBundleManager.Load("common_load"));
 		DataTableManager.LoadCommonLoad();
-		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone && !DataTableManager.IsLoading(), 3000), string.Join("\n", m_errors));
+		Assert.True(EngineHost.RunUntil(() => AssetBundleManager.IsDone && !DataTableManager.IsLoading(), 30000), string.Join("\n", m_errors));
 		LocalizationManager.SetLanguage(1);
 		LocalizationManager.LoadAssetBundle();
 
