@@ -702,14 +702,15 @@ public class SimMain : SceneObject {
         // start-up dialogs, which are then skipped.
         // SceneStart hands the action out once, so it is read a single time.
         System.Action league_start = League.Event.SceneStart;
+        System.Action hero_list_start;
         if( league_start != null )
         {
             league_start();
             ChangeSeq(SIM_SEQ.PLAY);
         }
-        else if( HeroListEvent.Event.SceneStart != null)
+        else if( (hero_list_start = HeroListEvent.Event.SceneStart) != null)
         {
-            HeroListEvent.Event.SceneStart();
+            hero_list_start();
             ChangeSeq(SIM_SEQ.PLAY);
             return;
         }

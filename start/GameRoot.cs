@@ -25,9 +25,24 @@ public static class GameRoot
 		Add<StaticManager>(root);
 		Add<GameWork>(root);
 		Add<SystemRoot>(root);
+		Add<AssetBundleData>(root);
+		Add<AssetBundleDownload>(root);
+		Add<AssetBundleLoad>(root);
+		Add<AssetBundleManager>(root);
 		Add<UIManager>(root);
-		Add<Fade>(root);
-		Add<Loading>(root);
+		// Fade draws with the sprite and blocks taps with the collider on its own object; Loading's
+		// background and widgets are scene values.
+		GameObject fade = new GameObject("Fade");
+		fade.transform.parent = root.transform;
+		fade.AddComponent<UISprite>();
+		fade.AddComponent<BoxCollider>();
+		fade.AddComponent<Fade>();
+		GameObject loading = new GameObject("Loading");
+		loading.transform.parent = root.transform;
+		UITexture loading_bg = loading.AddComponent<UITexture>();
+		Loading loading_component = loading.AddComponent<Loading>();
+		loading_component.m_bg = loading_bg;
+		loading_component.m_widgets = new UIWidget[0];
 		Add<TutorialManager>(root);
 		Add<DialogInsertionManager>(root);
 		Add<ChatManager>(root);

@@ -33,11 +33,10 @@ public class BootTests : IDisposable
 		m_root = m_server.Start(0);
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_root);
 		NetworkContext.commonURL = string.Empty;
+		// The first scene's root objects, as the start makes them (UIManager logs that its ui_root
+		// prefab is not here before the log is watched).
+		GameRoot.Create();
 		Application.logMessageReceived += OnLog;
-
-		// The first scene's root objects that the network steps use.
-		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
-		new GameObject("noah").AddComponent<NoahHandler>();
 		EngineHost.RunFrames(2);
 	}
 
@@ -141,11 +140,7 @@ public class BootTests : IDisposable
 	public void CommonLoadBringsTheServersTablesAndLocalization()
 	{
 		// The first scene's managers of the download.
-		GameObject assets = new GameObject("asset_bundle");
-		AssetBundleData lists = assets.AddComponent<AssetBundleData>();
-		assets.AddComponent<AssetBundleDownload>();
-		assets.AddComponent<AssetBundleLoad>();
-		assets.AddComponent<AssetBundleManager>();
+		AssetBundleData lists = UnityEngine.Object.FindObjectOfType<AssetBundleData>();
 		Scene<GetUrlMain>("get_url");
 		Assert.True(EngineHost.RunUntil(() => GetUrlMain.Instance.isDone, 3000), string.Join("\n", m_errors));
 
