@@ -1306,8 +1306,8 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
                 continue;
             }
 
-            //  公開情報期間中であること
-            if ( TimeUtil.IsBetweenNow(data.start_tm_info,data.end_tm_info) || TimeUtil.IsBetweenNow(data.start_tm_info,data.end_tm_info) )
+            //  In its notice term or its battle term, as IsOpenedOrNotifed asks
+            if ( TimeUtil.IsBetweenNow(data.start_tm_info,data.end_tm_info) || TimeUtil.IsBetweenNow(data.start_tm_battle,data.end_tm_battle) )
             {
                 return data;
             }
