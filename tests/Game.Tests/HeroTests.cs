@@ -1,0 +1,188 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// The heroes: job change and awakening, the hero list's order and selling, through the game's own
+// rules and its reply parsing. Each test builds its own base and user data.
+[Collection("Engine")]
+public class HeroTests : IDisposable
+{
+	readonly BaseData m_base = new BaseData {
+		heroList = new Dictionary<int, SvHeroData>(), heroPersonalList = new Dictionary<int, SvHeroPersonalData>(),
+		heroRarityList = new Dictionary<int, SvHeroRarityData>(), crewList = new Dictionary<int, SvCrewData>(),
+		shipList = new Dictionary<int, SvShipData>(), landmarkList = new Dictionary<int, SvLandmarkData>(),
+		questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0], defineList = new SvDefine[0],
+		questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
+	};
+	readonly UserData m_user = new UserData {
+		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
+		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
+		campaign = new SvCampaignData[0], param = new SvUserParam(),
+	};
+
+	public HeroTests()
+	{
+		EngineHost.Reset();
+		PlayerPrefs.DeleteAll();
+	}
+
+	public void Dispose()
+	{
+		// The list's sort settings are saved to the settings file; nothing is left there.
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.Save();
+		EngineHost.Reset();
+	}
+
+	void Apply()
+	{
+		BaseDataManager.SetBaseData(m_base);
+		UserDataManager.SetUserData(m_user, true);
+	}
+
+	void Hero(int id, int personal_id, int color = 0)
+	{
+		m_base.heroList[id] = new SvHeroData { id = id, personal_id = personal_id, color = color };
+		m_base.heroPersonalList[personal_id] = new SvHeroPersonalData { description = "" };
+	}
+
+	static SvSoldierTeamObj Team(long user_hero_id, int hero_id, params SvUserCrewData[] crews)
+	{
+		return new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = user_hero_id, hero_id = hero_id }, crew_list = crews };
+	}
+
+	static T Parse<T>(T res, string reply) where T : ServerWebResponse
+	{
+		IEnumerator en = res.ParseResponse(new ServerSimpleJSON(reply, true).parse());
+		while (en.MoveNext()) { }
+		Assert.True(res.IsSuccess());
+		return res;
+	}
+
+	// ---- job change and awakening
+
+	[Fact]
+	public void JobChangeReplyRaisesTheHerosJobToHighGradeAtTheDefinedLevel()
+	{
+		Hero(100, 10);
+		Hero(101, 11);
+		m_base.heroJobChangeList = new[] { new SvHeroJobChangeData { hero_id = 100, job_level = 3 } };
+		m_base.defineList = new[] { new SvDefine { key = DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL.ToString(), value = 3f } };
+		m_user.soldiers = new[] { Team(1, 100) };
+		m_user.soldiers[0].hero.job_level = 2;
+		Apply();
+
+		// Only a hero with job-change data can change job.
+		Assert.True(HeroUtil.CanJobChange(100));
+		Assert.False(HeroUtil.CanJobChange(101));
+		Assert.False(HeroUtil.IsJobChanged(UserDataManager.Heroes[1].job_level));
+
+		// The reply as ComposeSelect takes it.
+		GameChangeUserHeroJobResponse res = Parse(new GameChangeUserHeroJobResponse(),
+			"{\"res\":0,\"result\":{\"user_hero_id\":1,\"hero_id\":100,\"job_level\":3},\"result_msg\":\"Grade up\"}");
+		UserDataManager.UpdateHero(res.result, res.result.user_ship_id);
+
+		Assert.Equal(3, UserDataManager.Heroes[1].job_level);
+		Assert.True(HeroUtil.IsJobChanged(UserDataManager.Heroes[1].job_level));
+		// A hero the user does not have is not added by a reply.
+		UserDataManager.UpdateHero(new SvUserHeroData { user_hero_id = 2, hero_id = 100, job_level = 3 }, 0);
+		Assert.False(UserDataManager.Heroes.ContainsKey(2));
+	}
+
+	[Fact]
+	public void AwakeningOfOneFormCountsForEveryFormOfThePirate()
+	{
+		// Heroes 200 and 201 are two forms of pirate 20.
+		Hero(200, 20);
+		Hero(201, 20);
+		Hero(300, 30);
+		m_user.unlocks = new[] { new SvUnlockData { item_category = ItemDef.HERO, item_id = 201, param_0 = "1" } };
+		Apply();
+
+		// 201 is on its awakening quest (1): not awoken yet, and the quest is played with 201.
+		Assert.False(HeroUtil.IsAwoken(200));
+		Assert.Equal(201, HeroUtil.GetUnderAwakeningQuestPlayingHeroId(20));
+		// Without a form on the quest, the pirate's first form plays it.
+		Assert.Equal(300, HeroUtil.GetUnderAwakeningQuestPlayingHeroId(30));
+
+		m_user.unlocks[0].param_0 = "2";
+		Apply();
+		Assert.True(HeroUtil.IsAwoken(200));
+		Assert.True(HeroUtil.IsAwoken(201));
+		Assert.False(HeroUtil.IsAwoken(300));
+	}
+
+	// ---- hero list and selling
+
+	[Fact]
+	public void SoldHeroesLeaveWithTheirCrewsAndTheReplyBringsTheGold()
+	{
+		Hero(100, 10);
+		m_base.unitSellingList = new Dictionary<int, SvUnitSellingData> {
+			{ 1, new SvUnitSellingData { id = 1, hero_price = 100 } }, { 3, new SvUnitSellingData { id = 3, hero_price = 500 } } };
+		m_user.soldiers = new[] {
+			Team(1, 100, new SvUserCrewData { user_crew_id = 11, user_hero_id = 1 }), Team(2, 100), Team(3, 100) };
+		m_user.soldiers[0].hero.rarity = 3;
+		m_user.soldiers[1].hero.rarity = 1;
+		m_user.param.gold = 1000;
+		Apply();
+
+		// The price goes by rarity; a hero the user does not have sells for nothing.
+		Assert.Equal(500, HeroUtil.GetSellPrice(1));
+		Assert.Equal(100, HeroUtil.GetSellPrice(2));
+		Assert.Equal(0, HeroUtil.GetSellPrice(9));
+
+		// The reply as ConnectBase and SellHeroesListWindow take it.
+		GameSellUserHeroesResponse res = Parse(new GameSellUserHeroesResponse(),
+			"{\"res\":0,\"total_hero_price\":600,\"user_data\":{\"param\":{\"gold\":1600}}}");
+		UserDataManager.SetUserData(res.user_data);
+		foreach (long id in new long[] { 1, 2 }) UserDataManager.DeleteHero(id);
+
+		Assert.Equal(600, res.total_hero_price);
+		Assert.Equal(1600, UserDataManager.Param.gold);
+		Assert.Equal(new long[] { 3 }, new List<long>(UserDataManager.Soldiers.Keys).ToArray());
+		Assert.False(UserDataManager.Heroes.ContainsKey(1));
+		Assert.False(UserDataManager.Crews.ContainsKey(11));
+	}
+
+	[Fact]
+	public void HeroListSortsByItsConditionThenGoldFirstThenNewestFirst()
+	{
+		Hero(100, 10, 0);	// green
+		Hero(101, 11, 4);	// gold
+		Apply();
+		List<SvUserHeroData> heroes = new List<SvUserHeroData> {
+			new SvUserHeroData { user_hero_id = 1, hero_id = 100, rarity = 2 },
+			new SvUserHeroData { user_hero_id = 2, hero_id = 101, rarity = 2 },
+			new SvUserHeroData { user_hero_id = 3, hero_id = 101, rarity = 2 },
+			new SvUserHeroData { user_hero_id = 4, hero_id = 100, rarity = 1 },
+		};
+
+		new SortHero().Sort(heroes, new SortHero.SortHeroCondition(SortHero.SortHeroCategory.RARITY, SortOrder.ASCEND),
+			new SortHero.SortHeroCondition(SortHero.SortHeroCategory.NONE, SortOrder.ASCEND));
+		Assert.Equal(new long[] { 4, 3, 2, 1 }, heroes.ConvertAll(h => h.user_hero_id).ToArray());
+	}
+
+	[Fact]
+	public void HeroListKeepsItsSortConditionsAndStartsInAcquisitionOrder()
+	{
+		SortHero.SortHeroCondition[] conditions = new SortHero.SortHeroCondition[2];
+		SortHero.LoadConditionList("HERO_LIST", ref conditions);
+		Assert.Equal(SortHero.SortHeroCategory.GET, conditions[0].category);
+		Assert.Equal(SortOrder.ASCEND, conditions[0].order);
+		Assert.Equal(SortHero.SortHeroCategory.NONE, conditions[1].category);
+
+		SortHero.SaveConditionList("HERO_LIST", new[] {
+			new SortHero.SortHeroCondition(SortHero.SortHeroCategory.LEVEL, SortOrder.DESCEND),
+			new SortHero.SortHeroCondition(SortHero.SortHeroCategory.HP, SortOrder.ASCEND) });
+		SortHero.LoadConditionList("HERO_LIST", ref conditions);
+		Assert.Equal(SortHero.SortHeroCategory.LEVEL, conditions[0].category);
+		Assert.Equal(SortOrder.DESCEND, conditions[0].order);
+		Assert.Equal(SortHero.SortHeroCategory.HP, conditions[1].category);
+		// Another list keeps its own.
+		SortHero.LoadConditionList("SELL_HEROES", ref conditions);
+		Assert.Equal(SortHero.SortHeroCategory.GET, conditions[0].category);
+	}
+}
