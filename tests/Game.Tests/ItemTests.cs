@@ -1,0 +1,164 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Items and what they pay for, through the game's own rules: the item box's use button and counts,
+// whether a price can be paid and what a shortfall costs in gems, and the dockyard's lineup priced
+// with its running campaign. Each test builds its own base data, table rows and user data.
+[Collection("Engine")]
+public class ItemTests : IDisposable
+{
+	const long HOUR = 3600L * 1000L;
+	static readonly long NOW = (long)(new DateTime(2026, 1, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
+	const int SHIP = 5001;
+
+	readonly BaseData m_base = new BaseData {
+		heroList = new Dictionary<int, SvHeroData> { { 100, new SvHeroData { id = 100, wanted_poster = 5 } } },
+		heroPersonalList = new Dictionary<int, SvHeroPersonalData>(),
+		heroRarityList = new Dictionary<int, SvHeroRarityData>(), crewList = new Dictionary<int, SvCrewData>(),
+		// The ship's level 2 needs 3 drawings, its level 3 needs 6.
+		shipList = new Dictionary<int, SvShipData> { { SHIP, new SvShipData { id = SHIP, level = new[] {
+			new SvShipLevelData { level_id = 1 },
+			new SvShipLevelData { level_id = 2, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 3 },
+			new SvShipLevelData { level_id = 3, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 6 },
+		} } } },
+		landmarkList = new Dictionary<int, SvLandmarkData>(),
+		questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0], defineList = new SvDefine[0],
+		questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
+	};
+	readonly UserData m_user = new UserData {
+		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
+		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
+		campaign = new SvCampaignData[0], param = new SvUserParam(),
+	};
+
+	public ItemTests()
+	{
+		EngineHost.Reset();
+		TimeManager.ServerTime = NOW;
+		TimeUtil.flushDateTime = true;
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+	}
+
+	void Apply()
+	{
+		BaseDataManager.SetBaseData(m_base);
+		UserDataManager.SetUserData(m_user, true);
+	}
+
+	// ---- item box
+
+	[Fact]
+	public void ItemBoxOffersUseOnlyWhenTheItemCanDoItsWork()
+	{
+		DataTableManager.AddData(typeof(ClItemData), new Dictionary<IPrimaryKey, object> {
+			{ new IdKey(ItemDef.STAMINA_RECOVERY_POTION), new ClItemData { item_def_id = 8 } },
+			{ new IdKey(ItemDef.GACHA_TICKET), new ClItemData { item_def_id = 0 } },
+		});
+		m_user.ships = new[] { new SvShipAllData { key = 1, ship_id = SHIP, level = 1 } };
+		Apply();
+
+		// A wanted poster once the hero's count is reached.
+		Assert.False(ItemUtil.CanUse(new SvItemData { category = ItemDef.HERO_WANTED_POSTER, id = 100, num = 4 }));
+		Assert.True(ItemUtil.CanUse(new SvItemData { category = ItemDef.HERO_WANTED_POSTER, id = 100, num = 5 }));
+		// Drawings once an owned ship's next level can be paid with them.
+		SvItemData drawings = new SvItemData { category = ItemDef.SHIP_DESIGN_DRAWING, id = SHIP, num = 3 };
+		Assert.True(ItemUtil.CanUse(drawings));
+		UserDataManager.Ships[1].level = 2;
+		Assert.False(ItemUtil.CanUse(drawings));
+		UserDataManager.Ships[1].level = 3;
+		Assert.False(ItemUtil.CanUse(new SvItemData { category = ItemDef.SHIP_DESIGN_DRAWING, id = SHIP, num = 99 }));
+		// Other items when their table row gives them a use.
+		Assert.True(ItemUtil.CanUse(new SvItemData { category = ItemDef.STAMINA_RECOVERY_POTION, num = 1 }));
+		Assert.False(ItemUtil.CanUse(new SvItemData { category = ItemDef.GACHA_TICKET, id = 600, num = 1 }));
+	}
+
+	[Fact]
+	public void ItemCountIsShownAgainstWhatItsUseNeeds()
+	{
+		m_user.items = new[] { new SvItemData { category = ItemDef.GACHA_TICKET, id = 600, num = 2, max = 99 } };
+		Apply();
+
+		// Drawings of a ship not owned: its first upgrade; of an owned ship: its next upgrade.
+		Assert.Equal(3, ItemUtil.GetItemMax(ItemDef.SHIP_DESIGN_DRAWING, SHIP));
+		m_user.ships = new[] { new SvShipAllData { key = 1, ship_id = SHIP, level = 2 } };
+		Apply();
+		Assert.Equal(6, ItemUtil.GetItemMax(ItemDef.SHIP_DESIGN_DRAWING, SHIP));
+		Assert.Equal(5, ItemUtil.GetItemMax(ItemDef.HERO_WANTED_POSTER, 100));
+		Assert.Equal(99, ItemUtil.GetItemMax(ItemDef.GACHA_TICKET, 600));
+		Assert.Equal(0, ItemUtil.GetItemMax(ItemDef.GACHA_TICKET, 601));
+	}
+
+	// ---- paying
+
+	[Fact]
+	public void PriceIsPayableUpToWhatIsHeld()
+	{
+		m_user.param = new SvUserParam { gold = 500, dockyard_point = 20 };
+		Apply();
+
+		Assert.True(ResourceConsumeManager.HasEnough(ConsumeType.Gold, 500));
+		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.Gold, 501));
+		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.DockyardPoint, 21));
+		// Limit-break food is an item; none held is not enough. Time is never decided here.
+		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.CREW_LIMIT_BREAK_FOOD, 1));
+		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.Time, 0));
+	}
+
+	[Fact]
+	public void ShortfallIsPricedInGemsAlongTheRateTable()
+	{
+		m_base.cpRateList = new[] {
+			new SvResourceCpRateData { resource = 0, cp = 0 },
+			new SvResourceCpRateData { resource = 100, cp = 10 },
+			new SvResourceCpRateData { resource = 300, cp = 20 },
+		};
+		m_base.cpExchangeList = new[] { null, null, new SvResourceExchangeData { rate = 100 } };
+		Apply();
+
+		// Between two rows the gems rise in a line, rounded up; past the table they stay at its top.
+		Assert.Equal(15, ResourceConsumeManager.GetExchangeResult(ExchangeType.GOLD, 200));
+		Assert.Equal(18, ResourceConsumeManager.GetExchangeResult(ExchangeType.FOOD, 250));
+		Assert.Equal(20, ResourceConsumeManager.GetExchangeResult(ExchangeType.GOLD, 1000));
+		Assert.Equal(0, ResourceConsumeManager.GetExchangeResult(ExchangeType.GOLD, 0));
+		// Time costs a gem for each started 100.
+		Assert.Equal(3, ResourceConsumeManager.GetExchangeResult(ExchangeType.TIME, 201));
+	}
+
+	// ---- dockyard
+
+	[Fact]
+	public void DockyardLineupIsPricedWithTheRunningPurchaseCampaign()
+	{
+		m_user.param = new SvUserParam { dockyard_point = 800 };
+		m_user.campaign = new[] {
+			new SvCampaignData { campaign_id = 8, type = (int)CampaignTypeDef.SCOUT_RATE, param1 = 50, start = NOW - HOUR, end = NOW + HOUR },
+			new SvCampaignData { campaign_id = 7, type = (int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE, param1 = 20, start = NOW - HOUR, end = NOW + HOUR },
+		};
+		Apply();
+
+		GameGetDockyardLineupResponse res = new GameGetDockyardLineupResponse();
+		IEnumerator en = res.ParseResponse(new ServerSimpleJSON("{\"res\":0,\"is_renewed\":1,\"reset_cp\":30,\"dockyard_items\":["
+			+ "{\"index\":4,\"lineup_id\":12,\"param_id\":" + SHIP + ",\"item_type\":17,\"num\":2,\"resource_type\":36,\"price\":1000}]}", true).parse());
+		while (en.MoveNext()) { }
+		Assert.True(res.IsSuccess());
+		Scout.DockyardItem item = Scout.DockyardItem.New(Assert.Single(res.dockyard_items));
+
+		// 20% off the 1000 dockyard points (the scout campaign is not for the dockyard), which the
+		// player has.
+		Assert.Equal(ConsumeType.DockyardPoint, item.Resource);
+		int cost = CampaignUtil.GetCost(item.Price, CampaignTypeDef.DOCKYARD_PURCHASE_RATE);
+		Assert.Equal(800, cost);
+		Assert.True(ResourceConsumeManager.HasEnough(item.Resource, cost));
+
+		// Once the campaign is over the full price is asked.
+		UserDataManager.Campaign[1].end = NOW - 1;
+		Assert.Equal(1000, CampaignUtil.GetCost(item.Price, CampaignTypeDef.DOCKYARD_PURCHASE_RATE));
+	}
+}
