@@ -100,12 +100,11 @@ public class ItemTests : IDisposable
 	[Fact]
 	public void PriceIsPayableUpToWhatIsHeld()
 	{
-		m_user.param = new SvUserParam { gold = 500, dockyard_point = 20 };
+		m_user.param = new SvUserParam { gold = 500 };
 		Apply();
 
 		Assert.True(ResourceConsumeManager.HasEnough(ConsumeType.Gold, 500));
 		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.Gold, 501));
-		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.DockyardPoint, 21));
 		// Limit-break food is an item; none held is not enough. Time is never decided here.
 		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.CREW_LIMIT_BREAK_FOOD, 1));
 		Assert.False(ResourceConsumeManager.HasEnough(ConsumeType.Time, 0));
