@@ -11,6 +11,7 @@ public class InfoTests : GameServerTest
 	public override void Dispose()
 	{
 		PlayerPrefs.DeleteKey("TODAY_INFO_NOMORE");
+		PlayerPrefs.Save();
 		base.Dispose();
 	}
 

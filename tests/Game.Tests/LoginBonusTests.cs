@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +23,7 @@ public class LoginBonusTests : GameServerTest
 	public override void Dispose()
 	{
 		PlayerPrefs.DeleteKey("LOGIN_TIME");
+		PlayerPrefs.Save();
 		// The daily notice flag rises with the login bonus; the notice is not the subject here.
 		UserDataManager.SetDownUserTodayInfoFlag();
 		InAppPurchase.Destroy();

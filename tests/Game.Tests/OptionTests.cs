@@ -15,6 +15,7 @@ public class OptionTests : GameServerTest
 	{
 		PlayerPrefs.DeleteKey("OPTION_BGM");
 		PlayerPrefs.DeleteKey("use_language");
+		PlayerPrefs.Save();
 		base.Dispose();
 	}
 
