@@ -39,8 +39,8 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
         var requiered = new List<InsertionDialogType>();
         // 挿入がある項目
         foreach (var insert_dialog in open_requiers) {
-            // Cases not listed in the switch are always queued; only the three map-side types are
-            // filtered by battle result data.
+            // Cases not listed in the switch are always queued; the listed ones only when their
+            // data says they are due.
             switch (insert_dialog) {
                 // フレンド共有緊急クエスト
                 case InsertionDialogType.OccuredShareQuest:
@@ -78,6 +78,42 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     }
 
                     break;
+                // 限定クエスト
+                case InsertionDialogType.SpecialQuest:
+                    if (IsRequierd_SpecialQuest()) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
+                // 未確認オファー
+                case InsertionDialogType.CpShopOffer:
+                    if (IsRequired_CpShopOffer(place)) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
+                // ログインドラマ
+                case InsertionDialogType.LoginDrama:
+                    if (LoginDrama.Check()) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
+                // 助っ人報酬
+                case InsertionDialogType.HelpedInfo:
+                    if (HelpedInfo.HasInfo()) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
+                // レンタル通知
+                case InsertionDialogType.RentalInfo:
+                    if (RentalInfo.HasInfo()) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
+                // レギュレーションバトル告知 (防衛編成が未設定)
+                case InsertionDialogType.RegulationBattle:
+                    if (RegulationBattleUtil.IsNeedNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE)) {
+                        requiered.Add(insert_dialog);
+                    }
+                    break;
 
                 default:
                     requiered.Add(insert_dialog);
@@ -100,7 +136,9 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
         foreach (var req in require) {
             switch (req) {
                 case InsertionDialogType.CpShopOffer:
+                    IsAnyDialogActive = true;
                     yield return ShowCpShopOffer(place);
+                    IsAnyDialogActive = false;
                     break;
 
                 // カムバックログインボーナス
@@ -133,6 +171,68 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         }
                         IsAnyDialogActive = false;
                     }
+                    break;
+
+                // 助っ人報酬
+                case InsertionDialogType.HelpedInfo:
+                    IsAnyDialogActive = true;
+                    HelpedInfo.Check();
+                    while (!HelpedInfo.IsDone()) {
+                        yield return null;
+                    }
+                    IsAnyDialogActive = false;
+                    break;
+
+                // レンタル通知
+                case InsertionDialogType.RentalInfo:
+                    IsAnyDialogActive = true;
+                    RentalInfo.Check();
+                    while (!RentalInfo.IsDone()) {
+                        yield return null;
+                    }
+                    IsAnyDialogActive = false;
+                    break;
+
+                // レギュレーションバトル告知
+                case InsertionDialogType.RegulationBattle:
+                    IsAnyDialogActive = true;
+                    var regulation_info_open = true;
+                    InfoWindow.Open(
+                        (no_more) => regulation_info_open = false,
+                        RegulationBattleUtil.GetOpenOrNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE).infoUrl,
+                        false,
+                        true);
+                    while (regulation_info_open) {
+                        yield return null;
+                    }
+                    IsAnyDialogActive = false;
+                    break;
+
+                // リーグ結果
+                case InsertionDialogType.LeagueResult_PvP:
+                case InsertionDialogType.LeagueResult_GA:
+                case InsertionDialogType.LeagueResult_Conquest:
+                    if (req == InsertionDialogType.LeagueResult_PvP ? LeagueRankingResult.Check_PvP()
+                        : req == InsertionDialogType.LeagueResult_GA ? LeagueRankingResult.Check_GA()
+                        : LeagueRankingResult.Check_Conquest()) {
+                        IsAnyDialogActive = true;
+                        while (!LeagueRankingResult.IsDone) {
+                            yield return null;
+                        }
+                        IsAnyDialogActive = false;
+                    }
+                    break;
+
+                // ログインドラマ
+                case InsertionDialogType.LoginDrama:
+                    IsAnyDialogActive = true;
+                    yield return ShowLoginDrama();
+                    IsAnyDialogActive = false;
+                    break;
+
+                // ギルドチェインランキング報酬 (IsDoneはダイアログを開いた時点で立つので待たない)
+                case InsertionDialogType.GuildChainRankingReward:
+                    GuildChainRankingRewardInfo.Check();
                     break;
 
                 case InsertionDialogType.OccuredShareQuest:
@@ -196,11 +296,15 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
 #endif
                 // 限定クエスト確認
                 case InsertionDialogType.SpecialQuest:
+                    IsAnyDialogActive = true;
                     yield return ShowSpecialQuest();
+                    IsAnyDialogActive = false;
                     break;
                 // ランキングリザルト報酬表示
                 case InsertionDialogType.RankingResults:
+                    IsAnyDialogActive = true;
                     yield return ShowRankingResults();
+                    IsAnyDialogActive = false;
                     break;
             }
         }

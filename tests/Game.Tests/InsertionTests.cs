@@ -1,0 +1,47 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Which start-up insertions DialogInsertionManager queues: each joined type only when the user data
+// or the login reply says it is due.
+[Collection("Engine")]
+public class InsertionTests : IDisposable
+{
+	public InsertionTests()
+	{
+		EngineHost.Reset();
+	}
+
+	public void Dispose()
+	{
+		UserDataManager.LoginDrama = 0;
+		UserDataManager.SetUserCpShopOfferData(new SvUserCpShopOfferItem[0], true);
+		HelpedInfo.SetBorrowedNum(-1);
+		EngineHost.Reset();
+	}
+
+	[Fact]
+	public void AgitoQueuesTheLoginDramaOffersAndHelpedRewardOnlyWhenDue()
+	{
+		var manager = new GameObject().AddComponent<DialogInsertionManager>();
+		var user = new UserData();
+		user.param = new SvUserParam();
+		// An offer for the agito already seen, and one for another place.
+		user.offers = new[] {
+			new SvUserCpShopOfferItem { uniq_id = 1, place_id = (int)InsertionPlaceDef.AGITO, confirmed = 1 },
+			new SvUserCpShopOfferItem { uniq_id = 2, place_id = (int)InsertionPlaceDef.AFTER_GACHA },
+		};
+		UserDataManager.SetUserData(user, true);
+		var types = new[] { InsertionDialogType.HelpedInfo, InsertionDialogType.CpShopOffer, InsertionDialogType.LoginDrama };
+
+		Assert.Empty(manager.GetRequireDialog(InsertionPlaceDef.AGITO, types));
+
+		// The login reply: two borrows with a reward; an unseen agito offer; a login story id.
+		HelpedInfo.SetBorrowedNum(2);
+		HelpedInfo.SetItemRewardList(new[] { new SvItemData { category = 1, id = 1, num = 100 } });
+		UserDataManager.SetUserCpShopOfferData(new[] { new SvUserCpShopOfferItem { uniq_id = 3, place_id = (int)InsertionPlaceDef.AGITO } });
+		UserDataManager.LoginDrama = 5;
+
+		Assert.Equal(types, manager.GetRequireDialog(InsertionPlaceDef.AGITO, types));
+	}
+}
