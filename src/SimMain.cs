@@ -771,6 +771,8 @@ public class SimMain : SceneObject {
                         // イベント終了イベント
                         SingletonBase<DialogInsertionManager>.Instance.eventFinished += (InsertionDialogType type, object arg) =>
                         {
+                            // Only a special quest hands its trigger; other insertions finish without one.
+                            if (type != InsertionDialogType.SpecialQuest) return;
                             var trigger = (SpecialQuestTrigger)arg;
 
                             // 特別クエスト受注
@@ -814,6 +816,8 @@ public class SimMain : SceneObject {
             // イベント終了イベント
             SingletonBase<DialogInsertionManager>.Instance.eventFinished += (InsertionDialogType type, object arg) =>
             {
+                // Only a special quest hands its trigger; other insertions finish without one.
+                if (type != InsertionDialogType.SpecialQuest) return;
                 var trigger = (SpecialQuestTrigger)arg;
 
                 // 特別クエスト受注
