@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -10,12 +13,15 @@ using Xunit;
 
 // TutorialManager as BootMain and SceneManager drive it. The scene prefabs are not here, so a
 // requested scene never loads and the test reports it loaded (SceneChanged) itself. The phases'
-// canned server answers are read from downloaded JSON, which the asset bundles here do not hold.
+// canned server answers are read from the downloaded tutorial JSON, which a test registers where
+// AssetBundleData looks.
 [Collection("Engine")]
 public class TutorialTests : IDisposable
 {
 	HttpListener m_listener;
 	string m_path;
+	// Errors and exceptions the engine loop logs, once a test watches them.
+	readonly List<string> m_errors = new List<string>();
 
 	public TutorialTests()
 	{
@@ -27,8 +33,15 @@ public class TutorialTests : IDisposable
 
 	public void Dispose()
 	{
+		Application.logMessageReceived -= OnLog;
 		if (m_listener != null) m_listener.Close();
+		ABD.Clear();
 		EngineHost.Reset();
+	}
+
+	void OnLog(string condition, string stackTrace, LogType type)
+	{
+		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
 	}
 
 	async Task Serve()
@@ -45,7 +58,8 @@ public class TutorialTests : IDisposable
 		}
 	}
 
-	void StartServer()
+	// The listener the game's server URL points at; the network objects come with the root.
+	void Listen()
 	{
 		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
 			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
@@ -58,8 +72,27 @@ public class TutorialTests : IDisposable
 		m_listener.Start();
 		Task.Run(Serve);
 		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
+	}
+
+	void StartServer()
+	{
+		Listen();
 		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
 		EngineHost.RunFrames(2);
+	}
+
+	// A file of the tutorial download, in a bundle (a zip archive in the engine stand-in) registered
+	// where AssetBundleData looks.
+	static void Download(string file, string text)
+	{
+		MemoryStream zip = new MemoryStream();
+		using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+		using (StreamWriter writer = new StreamWriter(archive.CreateEntry(file).Open()))
+			writer.Write(text);
+		DownloadData data = new DownloadData { type = "asset", path = Path.GetDirectoryName(file) + "/",
+			file = Path.GetFileNameWithoutExtension(file), ext = Path.GetExtension(file).Substring(1) };
+		data.asset = AssetBundle.LoadFromMemory(zip.ToArray());
+		ABD.DataDictionary[file] = data;
 	}
 
 	[Fact]
@@ -97,5 +130,42 @@ public class TutorialTests : IDisposable
 
 		TutorialManager.SceneChanged("map");
 		Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.GameSummary));
+	}
+
+	[Fact]
+	public void BattleStartInTheRtsIntroIsAnsweredFromTheTutorialJSONNotTheServer()
+	{
+		Listen();
+		// The start's root objects (UIManager logs that its ui_root prefab is not here before the
+		// log is watched), the drama manager, and the phase's drama script from the tutorial download.
+		GameRoot.Create();
+		Application.logMessageReceived += OnLog;
+		new GameObject("drama").AddComponent<DramaDataManager>();
+		EngineHost.RunFrames(2);
+		Download(Drama.LoadRequierment.FORMAT_PATH + "Tutorial/intro/rts_01.txt", ",WAIT,10");
+		Download(TutorialJSONLoader.GetSavePath("UserData_RTS1"), "{\"user_data\":{\"param\":{},\"ships\":[],\"campaign\":[]}}");
+		Download(TutorialJSONLoader.GetSavePath("RTS1_START"), "{\"res\":0,\"quest_battle_id\":4321,\"sp_ship_num\":2}");
+		BaseData base_data = new BaseData { questList = new Dictionary<int, SvQuestData>() };
+		base_data.questList[101] = new SvQuestData { id = 101, bg_model = "sea_01", time_limit = 180 };
+		typeof(BaseDataManager).GetField("m_basedata", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, base_data);
+
+		// After the tutorial download, the intro goes on with RTS_1 in the "battle" scene; once it
+		// has loaded, the phase begins and starts its quest battle.
+		TutorialManager.Instance.ChangeSceneThenStartPhase(TutorialIntroDef.RTS_1);
+		TutorialManager.SceneChanged("battle");
+
+		// BtlStart's callback got the phase's answer at once: success, and RTS1_START's values.
+		Assert.True(TutorialManager.IsIntroTutorialPlaying(TutorialIntroDef.RTS_1));
+		Assert.Equal(4321, GameWork.s_map_start_data.m_quest_battle_id);
+		Assert.Equal(2, GameWork.s_btl_start_data.sp_ship_num);
+		Assert.Equal(BATTLE_ID.QUEST, GameWork.s_btl_start_data.battle_id);
+		Assert.Equal("sea_01", GameWork.s_btl_start_data.bg_model);
+		Assert.False(BtlStart.IsConnecting());
+
+		// Nothing was sent to the server.
+		EngineHost.RunFrames(30);
+		Assert.Null(m_path);
+		Assert.False(ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting);
+		Assert.Empty(m_errors);
 	}
 }
