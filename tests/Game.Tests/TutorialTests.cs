@@ -35,6 +35,8 @@ public class TutorialTests : IDisposable
 	{
 		Application.logMessageReceived -= OnLog;
 		if (m_listener != null) m_listener.Close();
+		// Later tests' requests are not held for a tutorial this one left running.
+		TutorialManager.Instance.ForceSuspendTutorial();
 		ABD.Clear();
 		EngineHost.Reset();
 	}
