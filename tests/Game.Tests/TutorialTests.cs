@@ -151,8 +151,9 @@ public class TutorialTests : IDisposable
 		base_data.questList[101] = new SvQuestData { id = 101, bg_model = "sea_01", time_limit = 180 };
 		typeof(BaseDataManager).GetField("m_basedata", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, base_data);
 
-		// After the tutorial download, the intro goes on with RTS_1 in the "battle" scene; once it
-		// has loaded, the phase begins and starts its quest battle.
+		// The intro reaches RTS_1 only after the TutorialDownload phase, whose "download_tutorial"
+		// scene prefab is not here; so the test starts where Advance_Intro goes on after it: RTS_1 in
+		// the "battle" scene. Once that has loaded, the phase begins and starts its quest battle.
 		TutorialManager.Instance.ChangeSceneThenStartPhase(TutorialIntroDef.RTS_1);
 		TutorialManager.SceneChanged("battle");
 
