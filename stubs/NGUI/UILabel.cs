@@ -4,8 +4,8 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	public enum Effect { None, Shadow, Outline }
-	public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+	public enum Effect { None, Outline }
+	public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
 	public delegate void OnChange();
 

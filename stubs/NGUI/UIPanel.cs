@@ -93,7 +93,7 @@ public class UIPanel : UIRect
 
 public class UIRoot : MonoBehaviour
 {
-	public enum Scaling { PixelPerfect, FixedSize, FixedSizeOnMobiles }
+	public enum Scaling { PixelPerfect, FixedSizeOnMobiles }
 
 	public Scaling scalingStyle = Scaling.PixelPerfect;
 	public int manualHeight = 720;

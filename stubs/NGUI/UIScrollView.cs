@@ -142,7 +142,7 @@ public class UITable : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-	public enum Movement { Horizontal, Vertical, Unrestricted }
+	public enum Movement { Horizontal, Vertical }
 
 	public delegate void OnDragFinished();
 

@@ -20,7 +20,7 @@ public class UISprite : UIWidget
 
 public class UITexture : UIWidget
 {
-	public enum Flip { Nothing, Horizontally, Vertically, Both }
+	public enum Flip { Nothing, Horizontally }
 
 	public Flip flip = Flip.Nothing;
 }

@@ -34,7 +34,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, Bottom, BottomRight }
 
 	protected Color mColor = Color.white;
 	protected Pivot mPivot = Pivot.Center;

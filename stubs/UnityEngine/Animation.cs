@@ -102,7 +102,6 @@ namespace UnityEngine
 			s.Start(wait);
 			return s;
 		}
-		public AnimationState CrossFadeQueued(string animation) { return PlayQueued(animation); }
 		public AnimationState CrossFadeQueued(string animation, float fadeLength, QueueMode queue) { return PlayQueued(animation, queue); }
 		public void Stop() { foreach (var s in m_states) { s.m_enabled = false; s.time = 0f; } }
 		public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }

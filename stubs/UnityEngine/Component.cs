@@ -14,22 +14,13 @@ namespace UnityEngine
 		public override string name { get { return m_gameObject != null ? m_gameObject.name : base.name; } set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
 
-		public Component GetComponent(Type type) { return m_gameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_gameObject.GetComponent<T>(); }
-		public Component[] GetComponents(Type type) { return m_gameObject.GetComponents(type); }
 		public T[] GetComponents<T>() { return m_gameObject.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return m_gameObject.GetComponentInChildren(type); }
-		public Component GetComponentInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentInChildren(type, includeInactive); }
 		public T GetComponentInChildren<T>() { return m_gameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentInChildren<T>(includeInactive); }
-		public Component[] GetComponentsInChildren(Type type) { return m_gameObject.GetComponentsInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_gameObject.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_gameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage(string methodName) { m_gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_gameObject.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_gameObject.SendMessage(methodName, value, options); }
 	}
 
@@ -65,14 +56,12 @@ namespace UnityEngine
 			return r == null ? null : EngineHost.StartCoroutine(this, r, methodName);
 		}
 		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, c => c.m_routine == routine); }
-		public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
 		public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.m_methodName == methodName); }
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
 		// ---- invoke
 		public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineHost.CancelInvoke(this, methodName); }
 	}
 }

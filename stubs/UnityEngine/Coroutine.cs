@@ -33,6 +33,5 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public bool isDone { get; internal set; } = true;
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public static GUISkin skin { get; set; } = new GUISkin();
 		public static bool Button(Rect position, string text) { return false; }
 		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
 		public static void Box(Rect position, string text) { }
 		public static string TextField(Rect position, string text) { return text; }
 		public static string TextField(Rect position, string text, int maxLength) { return text; }

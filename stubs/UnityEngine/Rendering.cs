@@ -188,7 +188,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum ParticleSystemSimulationSpace { Local = 0, World = 1 }
+	public enum ParticleSystemSimulationSpace { Local = 0 }
 
 	public class ParticleSystem : Component
 	{
@@ -211,7 +211,6 @@ namespace UnityEngine
 		public bool enableEmission { get; set; } = true;
 		public ParticleSystemSimulationSpace simulationSpace { get; set; }
 		public VelocityOverLifetimeModule velocityOverLifetime { get; set; }
-		public bool isPlaying { get { return m_playing; } }
 		public bool isPaused { get { return m_paused; } }
 		public int particleCount { get { return 0; } }
 		public float playbackSpeed { get; set; } = 1f;
@@ -245,7 +244,6 @@ namespace UnityEngine
 		public static Color color { get; set; } = Color.white;
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 
 	public static class GL

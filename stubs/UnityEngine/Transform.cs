@@ -81,7 +81,6 @@ namespace UnityEngine
 			m_parent = p;
 			p?.m_children.Add(this);
 		}
-		public Transform root { get { var t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount { get { return m_children.Count; } }
 		public Transform GetChild(int index) { return m_children[index]; }
 		public Transform Find(string name)

@@ -79,15 +79,6 @@ namespace UnityEngine
 		// The results wait for the download, as they cannot be read before it ends.
 		public string error { get { m_task.Wait(); return m_error; } }
 		public byte[] bytes { get { m_task.Wait(); return m_bytes; } }
-		public string text
-		{
-			get
-			{
-				var b = bytes;
-				int skip = b.Length >= 3 && b[0] == 0xEF && b[1] == 0xBB && b[2] == 0xBF ? 3 : 0;
-				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
-			}
-		}
 		public Texture2D texture { get { return error == null ? new Texture2D(8, 8) : null; } }
 		public Texture2D textureNonReadable { get { return texture; } }
 		public AssetBundle assetBundle { get { return error == null ? new AssetBundle { m_bytes = m_bytes } : null; } }

@@ -1,6 +1,5 @@
 // Stand-in for the FingerGestures input asset: the static gesture events the game listens to and
-// the idle time since the last gesture. No touch device is read: a gesture is raised by a call to
-// its Raise method (a host or test feeding input).
+// the idle time since the last gesture. No touch device is read, so no gesture is raised.
 using System.Diagnostics;
 using UnityEngine;
 
@@ -31,20 +30,4 @@ public class FingerGestures
 
 	/// <summary>Seconds since the last gesture was raised.</summary>
 	public float IdleLength { get { return (float)m_sinceLastInput.Elapsed.TotalSeconds; } }
-
-	// ----------------------------------------------------------------
-	static void MarkInput()
-	{
-		Instance.m_sinceLastInput.Restart();
-	}
-
-	public static void RaiseFingerUp(int fingerIndex, Vector2 fingerPos, float timeHeldDown) { MarkInput(); if (OnFingerUp != null) OnFingerUp(fingerIndex, fingerPos, timeHeldDown); }
-	public static void RaiseLongPress(Vector2 fingerPos) { MarkInput(); if (OnLongPress != null) OnLongPress(fingerPos); }
-	public static void RaiseDragBegin(Vector2 fingerPos, Vector2 startPos) { MarkInput(); if (OnDragBegin != null) OnDragBegin(fingerPos, startPos); }
-	public static void RaiseDragMove(Vector2 fingerPos, Vector2 delta) { MarkInput(); if (OnDragMove != null) OnDragMove(fingerPos, delta); }
-	public static void RaiseDragEnd(Vector2 fingerPos) { MarkInput(); if (OnDragEnd != null) OnDragEnd(fingerPos); }
-	public static void RaiseTap(Vector2 fingerPos) { MarkInput(); if (OnTap != null) OnTap(fingerPos); }
-	public static void RaisePinchBegin(Vector2 fingerPos1, Vector2 fingerPos2) { MarkInput(); if (OnPinchBegin != null) OnPinchBegin(fingerPos1, fingerPos2); }
-	public static void RaisePinchMove(Vector2 fingerPos1, Vector2 fingerPos2, float delta) { MarkInput(); if (OnPinchMove != null) OnPinchMove(fingerPos1, fingerPos2, delta); }
-	public static void RaisePinchEnd(Vector2 fingerPos1, Vector2 fingerPos2) { MarkInput(); if (OnPinchEnd != null) OnPinchEnd(fingerPos1, fingerPos2); }
 }
