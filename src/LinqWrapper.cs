@@ -41,11 +41,6 @@ namespace LinqWrapper
 			return Enumerable.First( source );
 		}
 
-		public static T First<T>( this IEnumerable<T> source, Func<T, bool> predicate )
-		{
-			return Enumerable.First( source, predicate );
-		}
-
 		public static T FirstOrDefault<T>( this IEnumerable<T> source )
 		{
 			return Enumerable.FirstOrDefault( source );
