@@ -161,7 +161,12 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     eventBegins?.Invoke(InsertionDialogType.RaidBossDiscovered, null);
                     var discoverdBoss = GameWork.s_btl_result_data.discovered_enemy;
                     IsAnyDialogActive = true;
-                    yield return RaidBossDiscoveredDirection.Create().Play(discoverdBoss);
+                    // The handle returned by Open is held in a local, so this loop only ends
+                    // through StopInsertion or the object being stopped.
+                    var direction = RaidBossDiscoveredDirection.Open(discoverdBoss);
+                    while (direction != null) {
+                        yield return null;
+                    }
 
                     eventFinished?.Invoke(InsertionDialogType.RaidBossDiscovered, null);
                     break;
