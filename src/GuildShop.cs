@@ -183,7 +183,7 @@ public class GuildShop : MonoBehaviour
         var command = cell.m_command;
         // The confirm text places the start label above the point icon and price, for example an
         // icon followed by 500.
-        UIDialogData dialog = new UIDialogData(command.command_name, command.command_detail, DialogBase.Type.Confirm, Localization.Get("GUILD_SHOP_COMMAND_START") + "\n" + IconTagDef.Get_24(command.point_type, 0) + command.price);
+        UIDialogData dialog = new UIDialogData(command.command_name, command.command_detail, DialogBase.Type.Confirm, Localization.Get("GUILD_SHOP_COMMAND_START") + "\n" + IconTagDef.Get_24(command.point_type) + command.price);
 
         DialogMessage.Open(dialog, null, delegate(WindowResponse.Reply rep)
         {

@@ -65,7 +65,7 @@ public class GuildShopCell : MonoBehaviour
         m_name.text = ItemUtil.GetItemName( item.item.category, item.item.id );
 
         // 値段
-        m_price.SetTagText( IconTagDef.Get_24( item.point_type, 0 ) + item.price );
+        m_price.SetTagText( IconTagDef.Get_24( item.point_type ) + item.price );
 
         // 限定在庫
         m_stock_root.SetActive( item.stock_count > 0 );
@@ -204,7 +204,7 @@ public class GuildShopCell : MonoBehaviour
         m_name.text = command.command_name;
 
         // 値段
-        m_price.SetTagText(IconTagDef.Get_24(command.point_type, 0) + command.price);
+        m_price.SetTagText(IconTagDef.Get_24(command.point_type) + command.price);
 
         // 在庫数 or 効果時間
         m_stock_count.text = string.Empty; 
