@@ -161,32 +161,6 @@ public class SimMain : SceneObject {
 
         // シーケンス初期化.
         m_seq = SIM_SEQ.NONE;
-
-        // シーンのPrefabで設定されていない管理クラスはここで作る.
-        if (m_camera == null)
-        {
-            GameObject camera_go = new GameObject("SimCamera", typeof(Camera));
-            camera_go.tag = "MainCamera";
-            camera_go.transform.parent = transform;
-            m_camera = camera_go.AddComponent<SimCamera>();
-        }
-        m_ground = NeedComponent(m_ground);
-        m_building_manager = NeedComponent(m_building_manager);
-        m_chara_manager = NeedComponent(m_chara_manager);
-        m_sim_ui = NeedComponent(m_sim_ui);
-        m_icon_manager = NeedComponent(m_icon_manager);
-        m_effect_manager = NeedComponent(m_effect_manager);
-        m_fleet_set_manager = NeedComponent(m_fleet_set_manager);
-        m_upgrade_manager = NeedComponent(m_upgrade_manager);
-        m_widget = NeedComponent(m_widget);
-        NeedComponent(GetComponent<SimCommunication>());
-        NeedComponent(SimBuildingNameTagManager3D.Instance);
-    }
-
-    // なければこのオブジェクトに付ける.
-    private T NeedComponent<T>(T component) where T : Component
-    {
-        return (component != null) ? component : gameObject.AddComponent<T>();
     }
 
     // SimMainの取得.
