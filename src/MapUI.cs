@@ -200,8 +200,10 @@ public class MapUI : MonoBehaviour
 			{
 				nextResetDate = nextResetDate.AddDays(-1);
 			}
-			// The span is only used to ask whether the expedition event still runs at reset time.
-			TimeSpan span = nextResetDate - TimeUtil.Now;
+			// The span is measured from TimeUtil.GetDateTime() rather than nowTime, so the two
+			// clocks are allowed to differ; it is only used to ask whether the expedition event
+			// still runs at reset time.
+			TimeSpan span = nextResetDate - TimeUtil.GetDateTime(TimeManager.CurrentTime);
 			
 			m_expedition_next_reset_date.gameObject.SetActive(false);
 			// With no resets left the button is disabled, and the next reset date is shown only if
