@@ -7,9 +7,9 @@ public class GvGDataWork
 {
     // phase_id
     public const int PREPARE = 0;
-    public const int PROVISION = 1;
-    public const int BATTLE = 2;
-    public const int RESULT = 3;
+    public const int PROVISION = GameDef.GVG_PHASE_PROVISION;
+    public const int BATTLE = GameDef.GVG_PHASE_BATTLE;
+    public const int RESULT = GameDef.GVG_PHASE_RESULT;
 
     /// <summary>
     /// Built once from the map response; my side uses the defence map texture, the enemy side the
