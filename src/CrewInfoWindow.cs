@@ -236,7 +236,7 @@ public class CrewInfoWindow : MonoBehaviour
                     SingletonBase<UIInstantMessage>.Instance.Add(string.Format(complete, m_crew_work.Name));
                     UpdateCrewData();
                 }
-            }, true,
+            }, false,
             GameUpgradeUserCrewRequest.Create(m_crew_work.UserCrewId, campaign_id));
         }
     }
