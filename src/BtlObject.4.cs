@@ -365,7 +365,7 @@ public abstract partial class BtlObject : MonoBehaviour
 			AddBuffDebuffTime(st_data.val, BUFF_DEBUFF.DEBUFF);
 		}
 
-        // Only NONE and PLUS reuse a slot that already holds the same id. Any other multiple value
+        // Only UPDATE and PLUS reuse a slot that already holds the same id. Any other multiple value
         // always takes a fresh empty slot, so one id can sit in several slots at once.
         if ((int)st_data.multiple == (int)STATUS_CHANGE_SAME_TYPE.UPDATE || st_data.multiple == STATUS_CHANGE_SAME_TYPE.PLUS) {
             for ( int ii = 0; ii < BtlDef.STATUS_COUNT_MAX; ii++ ){

@@ -414,7 +414,7 @@ public class BtlPlayer {
 
                 m_global_status_change[ i ] = st_id;
                 m_global_status_change_timer[ i ] = data.time;  //0なら永続 (この処理で終了させない、やめ、の指示が来ないかぎり継続（代表キャラ死亡してないからなのかな？)
-                // Only effects that target ALL are pushed onto the current live soldiers. For
+                // Only effects that target ALL_UNIT are pushed onto the current live soldiers. For
                 // other target types the slot and timer are still recorded, and characters that
                 // board later get the effect through AddGlobalStatusChange.
                 if( data.st_tgt_type == STATUS_CHANGE_TARGET_TYPE.ALL_UNIT ){

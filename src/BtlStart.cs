@@ -1065,7 +1065,7 @@ public class BtlStart
 			if (data.btl_ship_type == BTL_SHIP_TYPE.MOTHER)
 			{
 				// Builds a new array one slot longer and puts the helper hero last. Only the first
-				// ship of type PLAYER in player slot 0 receives it.
+				// ship of type MOTHER in player slot 0 receives it.
 				SvSoldierTeamObj[] sodier_list = new SvSoldierTeamObj[data.ship_all_data.soldiers.Length + 1];
 				for (int idx = 0; idx < data.ship_all_data.soldiers.Length; ++idx)
 				{

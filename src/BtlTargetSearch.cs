@@ -909,7 +909,7 @@ public class BtlTargetSearch
 
 		// 攻撃ヒットの設定 mainは個別に設定
 		ClearWork( s_work_tgt_object_list , ref s_work_tgt_object_list_cnt );
-		// main_tgt_obj starts as the given target and only changes for SELF. Area modes never
+		// main_tgt_obj starts as the given target and only changes for MYSELF. Area modes never
 		// replace it with their own pick.
 		main_tgt_obj = hit_get_data.tgt_object;
 
@@ -917,12 +917,12 @@ public class BtlTargetSearch
 		if ( hit_get_data.hit_data.hit_target == HIT_TGT.MYSELF ) {
 			main_tgt_obj = hit_get_data.my_object;
 
-			// A SELF hit skips all filters and range checks; the attacker is the only entry.
+			// A MYSELF hit skips all filters and range checks; the attacker is the only entry.
 			s_work_tgt_object_list[ s_work_tgt_object_list_cnt++ ] = hit_get_data.my_object;
 		}
 		else {
 			if ( hit_get_data.attack_data.atk_tgt == ATK_TGT.TARGET ) {
-				// With no given target, a SINGLE attack hits nothing and the list stays empty.
+				// With no given target, a TARGET attack hits nothing and the list stays empty.
 				if ( hit_get_data.tgt_object != null ) {
 					// tgt_objectのみをチェックする
 					ClearWork( s_work_tmp_object_list , ref s_work_tmp_object_list_cnt );
@@ -1990,7 +1990,7 @@ public class BtlTargetSearch
 		// invisible one, whatever the HP, distance, colour or random result said. Only when both
 		// or neither are invisible does the search type's choice stand.
 		if ( obj_1 != null && obj_2 != null ) {
-			// Invisible means the INVISIBLE status timer is above zero. A timer of exactly 0
+			// Invisible means the STEALTH status timer is above zero. A timer of exactly 0
 			// counts as visible.
 			if ( obj_1.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] > 0.0f && obj_2.m_st_change_time[ ( int )STATUS_CHANGE_TYPE.STEALTH ] <= 0.0f ) {
 				// 透明状態でない方を対象とする

@@ -911,7 +911,7 @@ public class BtlUI : MonoBehaviour
 				if (rep == WindowResponse.Reply.Ok)
 				{
                     // Compares enum ordinals, so this check depends on the declaration order of
-                    // BATTLE_MODE. Giving up only ends the battle up to ADD_FIRST_MOVE.
+                    // BATTLE_MODE. Giving up only ends the battle up to BATTLE.
                     if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE ) 
                     {
                         BtlMain.GetBtlMain().m_game_param.m_is_give_up_end	= true;
@@ -1318,7 +1318,7 @@ public class BtlUI : MonoBehaviour
             return;
         }
         if( IsIngameTutorial() ) {return;}
-		// Ordinal comparison on BATTLE_MODE. The menu opens only up to ADD_START_DRAMA.
+		// Ordinal comparison on BATTLE_MODE. The menu opens only up to BATTLE.
 		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE)
 		{
 			if( IsBattleMenuStop() )
@@ -1336,7 +1336,7 @@ public class BtlUI : MonoBehaviour
 	{
 	    if( TutorialManager.IsTutorial ) {return;}
 		if( BtlMain.GetBtlMain().IsGABattle() ) { return; }	// 闘艦は不可
-		// The back key acts like the quit button, but only up to ADD_FIRST_MOVE and never during
+		// The back key acts like the quit button, but only up to BATTLE and never during
 		// tutorials or arena battles.
 		if( (int)BtlMain.GetBtlMain().m_mode <= (int)BATTLE_MODE.BATTLE)
 		{

@@ -80,7 +80,7 @@ public class GuildUtil
     }
 
     /// <summary>
-    /// Every role except DEFAULT may accept join requests, including values not in the enum.
+    /// Every role except NORMAL may accept join requests, including values not in the enum.
     /// </summary>
     public static bool CanAcceptJoinRequest(int roll_status)
     {

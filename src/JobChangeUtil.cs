@@ -1,6 +1,6 @@
 public class JobChangeUtil {
 	/// <summary>
-	/// Only the JOB_CHANGE category counts as a job-change item.
+	/// Only the JOB_CHANGE_MATERIAL category counts as a job-change item.
 	/// </summary>
 	public static bool IsJobChangeItem(int item_category) {
 		switch(item_category) {

@@ -331,7 +331,7 @@ public class ShipObject : BtlObject
     {
       obj.Init(ship_idx);
     }
-    // Offsets stay zero when the model has no MeshRenderer. FORE is the mesh bounds center
+    // Offsets stay zero when the model has no MeshRenderer. CENTER is the mesh bounds center
     // relative to the model position, and TOP is the same point raised by half the bounds height.
     m_part_pos_offset = new Vector3[(int)OBJ_PART_TYPE.MAX];
     hero_cannon_atk_coefficient = BaseDataManager.GetDefineData(DefineDataType.HERO_CANNON_ATK_COEFFICIENT);

@@ -289,7 +289,7 @@ public class ShipObjectUtil : MonoBehaviour {
 		{
 			AttackHitData hit_data = null ;
 			
-			// Plain attack value is shown only for NONE or DIRECT damage types. PERCENT and
+			// Plain attack value is shown only for PHYSICAL or DIRECT damage types. PERCENT and
 			// KAIHUKU hits have their own rows.
 			if ( TryGetAttackHitData( obj_data, out hit_data ) )
 			{

@@ -73,7 +73,7 @@ public class ShipSortSetting : MonoBehaviour
 		// Alphabetic sorting orders the cloned category buttons by their names in the tab grid.
 		m_tab.GetComponent<UIGrid>().sorting = UIGrid.Sorting.Alphabetic;
 		
-		// The template button becomes the NO_SORT category, so only categories 1 to 5 are cloned.
+		// The template button becomes the NONE category, so only categories 1 to 5 are cloned.
 		m_sort_condition_tmp.GetComponent<HeroCategoryButton>().Initialize(
 			(int)SortShip.SortShipCategory.NONE,
 			OnClickedSetCondition);

@@ -229,7 +229,7 @@ public partial class SortieSelectWindow : WindowContentBase
     private bool CheckingBattleSkipSkill(SvReadyConquestSkill skill)
     {
         // A skill counts as a battle skip if any of its four effect slots holds
-        // COMPLETE_SUCCESS_BATTLE.
+        // BATTLE_SKIP.
         return skill.skill_effect_id1 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP || skill.skill_effect_id2 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP ||
                 skill.skill_effect_id3 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP || skill.skill_effect_id4 == (int)CONQUEST_RAIDER_SKILL_TYPE.BATTLE_SKIP;
     }

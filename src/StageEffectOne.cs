@@ -247,7 +247,7 @@ class StageEffectOne : BtlObject
 						{
 							// Maps by offset from W, assuming both enums list W, R, G, B
 							// consecutively in the same order. For example, the G entry (W + 2)
-							// becomes STAGE_SHIP_DEAD_W + 2.
+							// becomes UP_WHITE + 2.
 							BTL_SHIP_BUFF_EFFECT_TYPE effType = (BTL_SHIP_BUFF_EFFECT_TYPE)(status_change_data.st_type - STATUS_CHANGE_TYPE.STAGE_SHIP_DEAD_ACTION_W + BTL_SHIP_BUFF_EFFECT_TYPE.UP_WHITE );
 							so.m_owner.SetBuffEffectMaterial( effType );
 						}
