@@ -24,7 +24,7 @@ public class MapTests : IDisposable
 	readonly UserData m_user = new UserData {
 		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
 		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
-		campaign = new SvCampaignData[0], param = new SvUserParam(),
+		campaign = new SvCampaignData[0], param = new SvUserParam(), decks = new SvDeckData[0],
 	};
 
 	public MapTests()
