@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Reflection;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -15,6 +17,9 @@ public class DojoTests : IDisposable
 	public DojoTests()
 	{
 		EngineHost.Reset();
+		// The managers keep a static slot per server type that outlives a destroyed object.
+		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
+			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_server.Start());
 		NetworkContext.commonURL = NetworkContext.rootURL;
 		// The start's root objects (UIManager logs that its ui_root prefab is not here first).
