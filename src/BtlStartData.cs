@@ -315,6 +315,17 @@ public class BtlResultData {
 	public int							open_locked_quest_id;
 	public SvRaidBoss					discovered_enemy;
 	public bool							is_tapjoy_btn_enable;
+	public BtlRegulationResult			regulation_battle = new BtlRegulationResult();
+}
+
+// 大海戦(レギュレーションバトル)の戦闘結果
+public class BtlRegulationResult {
+	public BtlRegulationList			battle_regulation_list = new BtlRegulationList();
+}
+
+// 戦闘のレギュレーション判定
+public class BtlRegulationList {
+	public bool							isIllegal;	// レギュレーション違反
 }
 
 // 工兵データ

@@ -277,7 +277,6 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     // 同期の必要ないクーポンは後回し
                     break;
 
-#if BATTLE_REPEAT
                 case InsertionDialogType.BattleRepeat:
                     var battle = GameWork.s_btl_result_data.regulation_battle;
                     // レギュレーション違反バトルのみポップ表示
@@ -298,7 +297,6 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         eventFinished?.Invoke(InsertionDialogType.BattleRepeat, null);
                     }
                     break;
-#endif
                 // 限定クエスト確認
                 case InsertionDialogType.SpecialQuest:
                     IsAnyDialogActive = true;

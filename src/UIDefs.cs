@@ -189,7 +189,8 @@ public enum InsertionDialogType
 	RegulationBattle,
 	RankingResults,
 	LeagueResult_Conquest,
-	CpCoupon
+	CpCoupon,
+	BattleRepeat
 }
 
 public enum InsertionPlaceDef

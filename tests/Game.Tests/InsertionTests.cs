@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -43,5 +44,26 @@ public class InsertionTests : IDisposable
 		UserDataManager.LoginDrama = 5;
 
 		Assert.Equal(types, manager.GetRequireDialog(InsertionPlaceDef.AGITO, types));
+	}
+
+	[Fact]
+	public void BattleRepeatPopsOnlyAfterABattleAgainstTheRegulation()
+	{
+		var manager = new GameObject().AddComponent<DialogInsertionManager>();
+		UserDataManager.SetUserData(new UserData { param = new SvUserParam() }, true);
+		GameWork.s_btl_result_data = new BtlResultData();
+		var begun = new List<InsertionDialogType>();
+		manager.eventBegins += (type, data) => begun.Add(type);
+
+		// A battle within the rules: the insertion passes without a dialog.
+		var legal = manager.EvalInsertion_Coroutine(InsertionPlaceDef.AFTER_NORMAL_QUEST, InsertionDialogType.BattleRepeat);
+		Assert.False(legal.MoveNext());
+		Assert.Empty(begun);
+
+		// Against the rules: the dialog is asked for (its prefab is not here, so opening it stops the insertion).
+		GameWork.s_btl_result_data.regulation_battle.battle_regulation_list.isIllegal = true;
+		var illegal = manager.EvalInsertion_Coroutine(InsertionPlaceDef.AFTER_NORMAL_QUEST, InsertionDialogType.BattleRepeat);
+		Assert.ThrowsAny<Exception>(() => illegal.MoveNext());
+		Assert.Equal(new[] { InsertionDialogType.BattleRepeat }, begun);
 	}
 }
