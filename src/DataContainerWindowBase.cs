@@ -76,7 +76,7 @@ public class DataContainerWindowBase : WindowContentBase
 	{
 		UIButtonColor.State state = (enable ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled);
 		UIButtonColor component = m_btn_confirm.gameObject.GetComponent<UIButtonColor>();
-		component.SetState(state, true);
+		component.SetState(state, immediate: true);
 		component.GetComponent<Collider>().enabled = enable;
 		if (!enable)
 		{

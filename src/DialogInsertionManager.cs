@@ -108,9 +108,9 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         requiered.Add(insert_dialog);
                     }
                     break;
-                // レギュレーションバトル告知 (防衛編成が未設定)
+                // レギュレーションバトル告知 (ログインごとに一度, 防衛編成が未設定)
                 case InsertionDialogType.RegulationBattle:
-                    if (RegulationBattleUtil.IsNeedNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE)) {
+                    if (LoginBonus.NeedRegulationBattleNotice() && RegulationBattleUtil.IsNeedNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE)) {
                         requiered.Add(insert_dialog);
                     }
                     break;
@@ -198,7 +198,7 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                     IsAnyDialogActive = true;
                     var regulation_info_open = true;
                     InfoWindow.Open(
-                        (no_more) => regulation_info_open = false,
+                        (no_more) => { regulation_info_open = false; LoginBonus.SetDownRegulationBattleNotice(); },
                         RegulationBattleUtil.GetOpenOrNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE).infoUrl,
                         false,
                         true);

@@ -641,7 +641,7 @@ public class GameDef
 
 	public const int		CONQUEST_BATTLE_TIME_LIMIT									= 1800000;
 
-	// レイヤー
+	// レイヤー (the numbers are chosen: no scene of this version gives them)
 	public enum Layer
 	{
 		TapObj	= 17,	// シム背景前面 (タップ対象)

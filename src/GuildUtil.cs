@@ -3,12 +3,12 @@ using LinqWrapper;
 
 public class GuildUtil
 {
-    // guild_status of a searched guild
+    // guild_status of a searched guild (GameDef.GUILD_STATUS_*)
     public static class AccessStatus
     {
-        public const int NORMAL = 0;
-        public const int APPROVAL = 1;
-        public const int REQUESTED = 2;
+        public const int NORMAL = GameDef.GUILD_STATUS_OTHER;
+        public const int APPROVAL = GameDef.GUILD_STATUS_MY_GUILD;
+        public const int REQUESTED = GameDef.GUILD_STATUS_REQUEST;
     }
 
     /// <summary>

@@ -118,7 +118,7 @@ public class LeagueRankingWindowParts_Reward : LeagueRankingWindowParts_Base
 
 	private void ClearRewardList()
 	{
-		Transform[] children = m_reward_list.children.ToArray();
+		Transform[] children = m_reward_list.children;
 		foreach (Transform transform in children)
 		{
 			// Null children are skipped because the list may hold transforms that were already

@@ -69,8 +69,8 @@ public class MapEvent : MapBase
 				}
 			}
 
-			// Event quests count as current even without a user quest or past expiry.
-			if( is_now || base_quest.type == GameDef.QUEST_EVENT ) {
+			// Invasion quests count as current even without a user quest or past expiry.
+			if( is_now || base_quest.type == SbQuestType.INVASION ) {
 				if( q == null ) {
 					// A board with only untaken current quests keeps its area id so it is greyed
 					// out; a taken quest sets it to 0.

@@ -122,7 +122,7 @@ public class MapUI : MonoBehaviour
 	MapEventAreaSelectWindow OpenEventAreaWindow(GameObject go)
 	{
 		var window = MapEventAreaSelectWindow.Open(null);
-		// The event info is shown only when the event area is opened or has been announced.
+		// The event info is shown only when regulation battle 1 (PvP) is opened or has been announced.
 		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 		return window;
 	}

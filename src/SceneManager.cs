@@ -539,7 +539,7 @@ public class SceneManager : SingletonBase<SceneManager>
 		}
 	}
 
-	public static void ChangeScene( string scene, Type type=Type.Object, bool user_data=false, bool stack=true, bool use_loading=false, bool fadein=true, bool fadeout=true, params KeyValuePair<string, object>[] argv )
+	public static void ChangeScene( string scene, Type type=Type.Object, bool user_data=true, bool stack=true, bool use_loading=false, bool fadein=true, bool fadeout=true, params KeyValuePair<string, object>[] argv )
 	{
 		// Only one transition at a time; a request made while one is pending is dropped silently.
 		if( m_NextScene != null )

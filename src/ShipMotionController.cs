@@ -84,7 +84,7 @@ public class ShipMotionController:MonoBehaviour
     
     public virtual void PlayMotion( string motion_name, bool cross_fade = true )
     {
-        // 派生クラスのモーション設定があればそれで再生する
+        // 派生クラスのモーション設定にあればそれで再生する (なければモーションデータから)
         MotionControllData[] handle_datas = GetMotionHandleData();
         if( handle_datas != null ){
             foreach( MotionControllData data in handle_datas ){
@@ -100,10 +100,9 @@ public class ShipMotionController:MonoBehaviour
                         }
                         SetNextMotion( data.ret_animation_key, true );
                     }
-                    break;
+                    return;
                 }
             }
-            return;
         }
 
         if( m_motion_data == null ){

@@ -22,7 +22,7 @@ public class ShipObjectMonster : ShipObject
 
     public override Transform GetNodeTransform(BTL_NODE node)
     {
-        // The speech-bubble node always comes from the ship object itself, not the monster.
+        // NONE (this version's node for the speech bubble) comes from the ship object itself, not the monster.
         if (node == BTL_NODE.NONE) { return base.GetNodeTransform(node); }
 
         // モンスター移動可能PPの場合 monster.GetNodeを参照する

@@ -19,8 +19,8 @@ public class ShipSortFilter : MonoBehaviour
 	}
 	
 	public void Init(){
-		// Colour buttons are indexed from enum value minus one, so orange must be 1 and the
-		// colours from orange to blue must be contiguous.
+		// Colour buttons are indexed from enum value minus one, so RED must be 1 and the
+		// colours from RED to MSHIP must be contiguous.
 		for(int i = (int)FilterCategoryColor.RED; i <= (int)FilterCategoryColor.MSHIP; ++i){
 			// Copied into a local so each lambda keeps its own colour instead of the loop
 			// variable.

@@ -180,7 +180,7 @@ public class SimMain : SceneObject {
     /// <summary>
     /// シーン遷移
     /// </summary>
-    public static void ChangeSceneFromSim(string scene, SceneManager.Type type = SceneManager.Type.Object, bool user_data = false, bool stack = true, bool use_loading = true, bool fadein = true, bool fadeout = true, params System.Collections.Generic.KeyValuePair<string, object>[] args)
+    public static void ChangeSceneFromSim(string scene, SceneManager.Type type = SceneManager.Type.Object, bool user_data = true, bool stack = true, bool use_loading = true, bool fadein = true, bool fadeout = true, params System.Collections.Generic.KeyValuePair<string, object>[] args)
     {
         // If the scene exists, pending ship moves and resource collection finish first. Otherwise
         // the scene changes immediately.

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 using UnityEngine;
 
 //占拠戦基地情報マスタ

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// Guild (dojo) data with its header, members, and event ids.

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 // ギルドの情報およびステータスの情報
 [Serializable]

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// One event row. It lists the areas and series it covers, with its term times.

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// Per-hero modifiers for one event. Each float coefficient defaults to 0 when its key is missing.

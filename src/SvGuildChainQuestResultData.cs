@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 // ギルドチェーンクエストリザルト発送データ
 [Serializable]

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// One landmark level: cost, time, and a float coefficient alongside an int additional value.

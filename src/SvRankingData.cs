@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// One ranking entry. The start and end fields are marked unused.

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using LitJson;
 
 /// <summary>
 /// One regulation battle. Its info period and battle period are stored as separate start and end

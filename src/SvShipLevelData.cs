@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// One level entry of a ship: upgrade cost, requirements, and resource caps.

@@ -1,4 +1,5 @@
 using System;
+using LitJson;
 
 /// <summary>
 /// One unit commu row. It links a serif set, a progress threshold, and an item reward.

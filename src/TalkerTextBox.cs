@@ -29,8 +29,14 @@ public class TalkerTextBox : MonoBehaviour, IDramaTalker
 
 	public void BeginTalk( ICommand cmd, DramaTextData text )
 	{
-		m_box.SetText( text.texts[ ( (TalkSystemCommand)cmd ).id_text ], DramaPlayer.s_do_typing );
+		m_box.SetText( text.texts[ TextId( cmd ) ], DramaPlayer.s_do_typing );
 		m_is_talking = true;
+	}
+
+	/// <summary>表示するテキストのID</summary>
+	protected virtual int TextId( ICommand cmd )
+	{
+		return ( (TalkSystemCommand)cmd ).id_text;
 	}
 
 	public void EndTalk()

@@ -7,6 +7,7 @@ namespace Drama
 	public interface ICommand
 	{
 		// 全分岐共通の分岐タグ（分岐タグなしと同じく常に実行）
+		// The tag's text is chosen: no drama data of this version names it.
 		const string kDefaultBranchTag = "default";
 
 		string Branch { get; }

@@ -344,7 +344,7 @@ namespace MergeFormationTool
         {
             if(m_Thread != null)
             {
-                // .NET has no Thread.Abort: wait for the thread to end instead.
+                // Thread.Abort throws on .NET: wait for the thread to end instead.
                 m_Thread.Join();
                 m_Thread = null;
             }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static class NGUIText
 {
-	public enum Alignment { Automatic, Left, Center, Right, Justified }
+	public enum Alignment { Automatic, Left, Center }
 
 	public static int fontSize = 16;
 

@@ -91,7 +91,7 @@ public class UITable : MonoBehaviour
 	public bool repositionNow = false;
 
 	/// <summary>The active children in sibling order.</summary>
-	public List<Transform> children
+	public Transform[] children
 	{
 		get
 		{
@@ -99,7 +99,7 @@ public class UITable : MonoBehaviour
 			Transform t = transform;
 			for (int i = 0; i < t.childCount; ++i)
 				if (t.GetChild(i).gameObject.activeSelf) list.Add(t.GetChild(i));
-			return list;
+			return list.ToArray();
 		}
 	}
 
@@ -108,12 +108,12 @@ public class UITable : MonoBehaviour
 	public void Reposition()
 	{
 		repositionNow = false;
-		List<Transform> list = children;
-		int cols = columns > 0 ? columns : Mathf.Max(1, list.Count);
-		Bounds[] bounds = new Bounds[list.Count];
+		Transform[] list = children;
+		int cols = columns > 0 ? columns : Mathf.Max(1, list.Length);
+		Bounds[] bounds = new Bounds[list.Length];
 		float[] colWidth = new float[cols];
-		float[] rowHeight = new float[(list.Count + cols - 1) / cols];
-		for (int i = 0; i < list.Count; ++i)
+		float[] rowHeight = new float[(list.Length + cols - 1) / cols];
+		for (int i = 0; i < list.Length; ++i)
 		{
 			bounds[i] = NGUIMath.CalculateRelativeWidgetBounds(list[i]);
 			colWidth[i % cols] = Mathf.Max(colWidth[i % cols], bounds[i].size.x);
@@ -123,7 +123,7 @@ public class UITable : MonoBehaviour
 		for (int row = 0; row < rowHeight.Length; ++row)
 		{
 			float x = 0f;
-			for (int col = 0; col < cols && row * cols + col < list.Count; ++col)
+			for (int col = 0; col < cols && row * cols + col < list.Length; ++col)
 			{
 				int i = row * cols + col;
 				Transform t = list[i];
