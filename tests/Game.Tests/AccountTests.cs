@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -20,8 +18,7 @@ public class AccountTests : IDisposable
 	public AccountTests()
 	{
 		EngineHost.Reset();
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		ClearAccessManagerSlots();
 		// The transfer requests turn "http:" into "https:"; the stand-in speaks plain HTTP, so its
 		// scheme is written in capitals, which that rewrite leaves alone.
 		NetworkContext.commonURL = m_server.Start(0).Replace("http:", "HTTP:");
@@ -31,17 +28,17 @@ public class AccountTests : IDisposable
 		GameObject root = new GameObject("transfer_window");
 		root.SetActive(false);
 		WindowBase window = root.AddComponent<WindowBase>();
-		Set(window, "m_TitleLabel", Child<UILabel>(root, "title"));
-		Set(window, "m_WindowSprite", Child<UISprite>(root, "window"));
-		Set(window, "m_ColliderButton", Child<BoxCollider>(root, "close"));
+		SetField(window, "m_TitleLabel", Child<UILabel>(root, "title"));
+		SetField(window, "m_WindowSprite", Child<UISprite>(root, "window"));
+		SetField(window, "m_ColliderButton", Child<BoxCollider>(root, "close"));
 		UISprite wall = Child<UISprite>(root, "wall");
 		wall.gameObject.AddComponent<BoxCollider>();
-		Set(window, "m_Wall", wall);
+		SetField(window, "m_Wall", wall);
 		DataTransferWindow form = root.AddComponent<DataTransferWindow>();
-		Set(form, "m_account_id", m_account_id = Child<UIInput>(root, "account_id"));
-		Set(form, "m_password", m_password = Child<UIInput>(root, "password"));
-		Set(form, "m_back_button", Child<UIEventListener>(root, "back"));
-		Set(form, "m_ok_button", m_ok = Child<UIEventListener>(root, "ok"));
+		SetField(form, "m_account_id", m_account_id = Child<UIInput>(root, "account_id"));
+		SetField(form, "m_password", m_password = Child<UIInput>(root, "password"));
+		SetField(form, "m_back_button", Child<UIEventListener>(root, "back"));
+		SetField(form, "m_ok_button", m_ok = Child<UIEventListener>(root, "ok"));
 		m_ok.gameObject.AddComponent<UIButton>();
 		root.SetActive(true);
 		form.SetWindow(window);
@@ -54,18 +51,6 @@ public class AccountTests : IDisposable
 		m_server.Stop();
 		PlayerPrefs.DeleteAll();
 		EngineHost.Reset();
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static void Set(object target, string name, object value)
-	{
-		target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -48,9 +47,7 @@ public class ArenaTests : IDisposable
 			+ "\"round_data\":[{\"round\":2,\"rand_seed\":33,\"party\":[" + string.Format(ship, 5, MOTHER, 100, "") + "]},"
 			+ "{\"round\":0,\"rand_seed\":11,\"party\":[" + round0 + "]},"
 			+ "{\"round\":1,\"rand_seed\":22,\"party\":[" + string.Format(ship, 4, MOTHER, 100, "") + "]}]}]}";
-		GameReadyGABattleResponse res = new GameReadyGABattleResponse();
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON(reply, true).parse());
-		while (en.MoveNext()) { }
+		GameReadyGABattleResponse res = Parse<GameReadyGABattleResponse>(reply);
 		Assert.True(res.IsSuccess());
 
 		BtlStart.CallbackReadyGrandAreanaBattleRTS(true, res);
@@ -71,13 +68,7 @@ public class ArenaTests : IDisposable
 	[Fact]
 	public void EachAttackDeckNeedsAFlagshipOwnedHeroesAndNoMoreShipsThanItsLimit()
 	{
-		BaseData base_data = new BaseData();
-		base_data.heroList = new Dictionary<int, SvHeroData>();
-		base_data.heroPersonalList = new Dictionary<int, SvHeroPersonalData>();
-		base_data.questList = new Dictionary<int, SvQuestData>();
-		base_data.mapList = new SvMapData[0];
-		base_data.questRewardPackList = new SvQuestRewardPackData[0];
-		base_data.questRewardFixedList = new SvQuestRewardFixedData[0];
+		BaseData base_data = NewBaseData();
 		base_data.defineList = new[] {
 			new SvDefine { key = DefineDataType.GA_DECK1_MAX.ToString(), value = 2 },
 			new SvDefine { key = DefineDataType.GA_DECK2_MAX.ToString(), value = 2 },

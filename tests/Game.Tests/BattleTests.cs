@@ -26,11 +26,6 @@ public class BattleTests : IDisposable
 		GetStatic<Dictionary<int, List<SvBattleConditionData>>>(typeof(BaseDataManager), "m_condition_data_list").Clear();
 	}
 
-	static void SetStatic(Type type, string name, object value)
-	{
-		type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, value);
-	}
-
 	static T GetStatic<T>(Type type, string name)
 	{
 		return (T)type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).GetValue(null);

@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Reflection;
 using GameServerStub;
 using UnityEngine;
 using Xunit;
@@ -18,14 +16,12 @@ public class BootTests : IDisposable
 	readonly string m_data = Path.Combine(Path.GetTempPath(), "boot-tests-" + Guid.NewGuid().ToString("N"));
 	readonly string m_root;
 	// Errors and exceptions the engine loop logs; a test passes only with none.
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog(true);
 
 	public BootTests()
 	{
 		EngineHost.Reset();
-		// The managers keep a static slot per server type that outlives a destroyed object.
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		ClearAccessManagerSlots();
 		Directory.CreateDirectory(m_data);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", m_data);
 		// The download folder is kept from its first use; this test's data folder holds it.
@@ -36,24 +32,19 @@ public class BootTests : IDisposable
 		// The first scene's root objects, as the start makes them (UIManager logs that its ui_root
 		// prefab is not here before the log is watched).
 		GameRoot.Create();
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 		EngineHost.RunFrames(2);
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
+		m_errors.Dispose();
 		EngineHost.Reset();
 		ABD.Clear();
 		m_server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
 		Directory.Delete(m_data, true);
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition + "\n" + stackTrace);
 	}
 
 	static T Scene<T>(string name) where T : Component

@@ -1,12 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 using Tag = ChatMessageProcessor.Tag;
@@ -16,7 +10,7 @@ using Tag = ChatMessageProcessor.Tag;
 [Collection("Engine")]
 public class ChatTests : IDisposable
 {
-	HttpListener m_listener;
+	ReplyServer m_listener;
 	readonly List<KeyValuePair<string, string>> m_replies = new List<KeyValuePair<string, string>>();
 
 	public ChatTests()
@@ -27,38 +21,15 @@ public class ChatTests : IDisposable
 
 	public void Dispose()
 	{
-		if (m_listener != null) m_listener.Close();
+		if (m_listener != null) m_listener.Dispose();
 		EngineHost.Reset();
-	}
-
-	async Task Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext context;
-			try { context = await m_listener.GetContextAsync(); }
-			catch (Exception) { return; }
-			string path = context.Request.Url.AbsolutePath;
-			string reply = m_replies.First(r => path.EndsWith(r.Key)).Value;
-			byte[] body = Encoding.UTF8.GetBytes(reply);
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
-		}
 	}
 
 	void StartChatServer()
 	{
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_listener = new HttpListener();
-		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		m_listener.Start();
-		Task.Run(Serve);
-		NetworkContext.chatURL = "http://127.0.0.1:" + port + "/socialsv/";
+		ClearAccessManagerSlots();
+		m_listener = new ReplyServer(request => m_replies.First(r => request.Url.AbsolutePath.EndsWith(r.Key)).Value);
+		NetworkContext.chatURL = m_listener.RootURL + "socialsv/";
 		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
 		EngineHost.RunFrames(2);
 	}
@@ -101,13 +72,9 @@ public class ChatTests : IDisposable
 	{
 		StartChatServer();
 		// The tables SetBaseData reads without a check, empty; and the chat settings.
-		BaseDataManager.SetBaseData(new BaseData
-		{
-			chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } },
-			heroPersonalList = new Dictionary<int, SvHeroPersonalData>(), heroList = new Dictionary<int, SvHeroData>(),
-			questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0],
-			questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
-		});
+		BaseData base_data = NewBaseData();
+		base_data.chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } };
+		BaseDataManager.SetBaseData(base_data);
 		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
 		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[]}");
 		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");

@@ -13,43 +13,21 @@ using Xunit;
 [Collection("Engine")]
 public class DebugToolTests : IDisposable
 {
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 	readonly string m_dir = Path.Combine(Path.GetTempPath(), "debug-tool-tests-" + Guid.NewGuid().ToString("N"));
 
 	public DebugToolTests()
 	{
 		EngineHost.Reset();
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
+		m_errors.Dispose();
 		EngineHost.Reset();
 		Environment.SetEnvironmentVariable("MERGE_FORMATION_ROOT", null);
 		if (Directory.Exists(m_dir)) Directory.Delete(m_dir, true);
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(name);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 
 	static BtlShipFormationData Formation(int id, string code_name)

@@ -1,7 +1,4 @@
 using System;
-using System.Collections;
-using System.Reflection;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -12,33 +9,26 @@ using Xunit;
 public class DojoTests : IDisposable
 {
 	readonly GameServerStub.Server m_server = new GameServerStub.Server();
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public DojoTests()
 	{
 		EngineHost.Reset();
-		// The managers keep a static slot per server type that outlives a destroyed object.
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		ClearAccessManagerSlots();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", m_server.Start());
 		NetworkContext.commonURL = NetworkContext.rootURL;
 		// The start's root objects (UIManager logs that its ui_root prefab is not here first).
 		GameRoot.Create();
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 		EngineHost.RunFrames(2);
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
+		m_errors.Dispose();
 		EngineHost.Reset();
 		m_server.Stop();
 		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
 	}
 
 	[Fact]

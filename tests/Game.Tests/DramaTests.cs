@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Drama;
@@ -13,7 +11,7 @@ using Drama;
 [Collection("Engine")]
 public class DramaTests : IDisposable
 {
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public DramaTests()
 	{
@@ -22,35 +20,13 @@ public class DramaTests : IDisposable
 		GC.Collect();
 		GC.WaitForPendingFinalizers();
 		Application.targetFrameRate = 60;
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
+		m_errors.Dispose();
 		EngineHost.Reset();
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(name);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
 	}
 
 	static TalkBox Box(GameObject parent, string name)

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -38,11 +37,9 @@ public class GuildChainTests : GameServerTest
 		QuestUtil.SetLastQuest(900);
 
 		// Ready: hero 12 fought earlier in the chain and enemy ship 5 was sunk.
-		GameGuildChainReadyQuestBattleResponse ready = new GameGuildChainReadyQuestBattleResponse();
-		IEnumerator en = ready.ParseResponse(new ServerSimpleJSON("{\"res\":0,\"round\":2,\"attack_id\":9,\"used_hero_id_list\":[12],"
+		GameGuildChainReadyQuestBattleResponse ready = Parse<GameGuildChainReadyQuestBattleResponse>("{\"res\":0,\"round\":2,\"attack_id\":9,\"used_hero_id_list\":[12],"
 			+ "\"save_data\":{\"enemy_ships\":[{\"user_ship_id\":5,\"basic_facility_hp\":[0,0],\"add_facility_hp\":[0]}],"
-			+ "\"enemy_heroes\":[{\"user_hero_id\":50,\"hp\":0}]}}", true).parse());
-		while (en.MoveNext()) { }
+			+ "\"enemy_heroes\":[{\"user_hero_id\":50,\"hp\":0}]}}");
 		BtlStartData start = GameWork.s_btl_start_data = new BtlStartData();
 		SortieSelectWindow.SetGuildChainSaveData(ready.save_data, ready.used_hero_id_list);
 		start.guild_chain_attack_id = ready.attack_id;

@@ -1,6 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,39 +5,20 @@ using Xunit;
 // a guild's power and leader, and a member's rank on the member list (GuildTopMemberList). Each
 // test builds its own base data, user data and guild.
 [Collection("Engine")]
-public class GuildTests : IDisposable
+public class GuildTests : GameDataTest
 {
-	BaseData m_base;
-	UserData m_user;
-
 	public GuildTests()
 	{
-		EngineHost.Reset();
-		m_base = new BaseData();
-		m_base.heroList = new Dictionary<int, SvHeroData>();
-		m_base.heroPersonalList = new Dictionary<int, SvHeroPersonalData>();
-		m_base.questList = new Dictionary<int, SvQuestData>();
-		m_base.mapList = new SvMapData[0];
-		m_base.questRewardPackList = new SvQuestRewardPackData[0];
-		m_base.questRewardFixedList = new SvQuestRewardFixedData[0];
 		m_base.defineList = new SvDefine[] {
 			new SvDefine { key = DefineDataType.GUILD_CREATE_LEVEL_CONDITION.ToString(), value = 20 },
 			new SvDefine { key = DefineDataType.GUILD_CREATE_GOLD_COST.ToString(), value = 5000 },
 		};
-		m_user = new UserData();
-		m_user.param = new SvUserParam();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		typeof(Guild).GetField("s_guild_data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-		EngineHost.Reset();
-	}
-
-	void Apply()
-	{
-		BaseDataManager.SetBaseData(m_base);
-		UserDataManager.SetUserData(m_user, true);
+		SetStatic(typeof(Guild), "s_guild_data", null);
+		base.Dispose();
 	}
 
 	static SvGuildMember Member(int user_id, int roll_status, int hero_power, int ship_power, int league_rank)
@@ -99,7 +77,7 @@ public class GuildTests : IDisposable
 				Member(3, GameDef.GUILD_MEMBER_STATUS_NORMAL, 400, 100, 1),
 			},
 		};
-		typeof(Guild).GetField("s_guild_data", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, guild);
+		SetStatic(typeof(Guild), "s_guild_data", guild);
 		GuildTopMemberList list = new GameObject("members").AddComponent<GuildTopMemberList>();
 
 		int power = (int)SortListGuildMember.GuildMemberSortCondition.GUILD_MEMBER_SORT_POWER;

@@ -1,5 +1,3 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -7,39 +5,19 @@ using Xunit;
 // The heroes: job change and awakening, the hero list's order and selling, through the game's own
 // rules and its reply parsing. Each test builds its own base and user data.
 [Collection("Engine")]
-public class HeroTests : IDisposable
+public class HeroTests : GameDataTest
 {
-	readonly BaseData m_base = new BaseData {
-		heroList = new Dictionary<int, SvHeroData>(), heroPersonalList = new Dictionary<int, SvHeroPersonalData>(),
-		heroRarityList = new Dictionary<int, SvHeroRarityData>(), crewList = new Dictionary<int, SvCrewData>(),
-		shipList = new Dictionary<int, SvShipData>(), landmarkList = new Dictionary<int, SvLandmarkData>(),
-		questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0], defineList = new SvDefine[0],
-		questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
-	};
-	readonly UserData m_user = new UserData {
-		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
-		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
-		campaign = new SvCampaignData[0], param = new SvUserParam(),
-	};
-
 	public HeroTests()
 	{
-		EngineHost.Reset();
 		PlayerPrefs.DeleteAll();
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
 		// The list's sort settings are saved to the settings file; nothing is left there.
 		PlayerPrefs.DeleteAll();
 		PlayerPrefs.Save();
-		EngineHost.Reset();
-	}
-
-	void Apply()
-	{
-		BaseDataManager.SetBaseData(m_base);
-		UserDataManager.SetUserData(m_user, true);
+		base.Dispose();
 	}
 
 	void Hero(int id, int personal_id, int color = 0)
@@ -51,14 +29,6 @@ public class HeroTests : IDisposable
 	static SvSoldierTeamObj Team(long user_hero_id, int hero_id, params SvUserCrewData[] crews)
 	{
 		return new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = user_hero_id, hero_id = hero_id }, crew_list = crews };
-	}
-
-	static T Parse<T>(T res, string reply) where T : ServerWebResponse
-	{
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON(reply, true).parse());
-		while (en.MoveNext()) { }
-		Assert.True(res.IsSuccess());
-		return res;
 	}
 
 	// ---- job change and awakening
@@ -80,8 +50,9 @@ public class HeroTests : IDisposable
 		Assert.False(HeroUtil.IsJobChanged(UserDataManager.Heroes[1].job_level));
 
 		// The reply as ComposeSelect takes it.
-		GameChangeUserHeroJobResponse res = Parse(new GameChangeUserHeroJobResponse(),
+		GameChangeUserHeroJobResponse res = Parse<GameChangeUserHeroJobResponse>(
 			"{\"res\":0,\"result\":{\"user_hero_id\":1,\"hero_id\":100,\"job_level\":3},\"result_msg\":\"Grade up\"}");
+		Assert.True(res.IsSuccess());
 		UserDataManager.UpdateHero(res.result, res.result.user_ship_id);
 
 		Assert.Equal(3, UserDataManager.Heroes[1].job_level);
@@ -135,8 +106,9 @@ public class HeroTests : IDisposable
 		Assert.Equal(0, HeroUtil.GetSellPrice(9));
 
 		// The reply as ConnectBase and SellHeroesListWindow take it.
-		GameSellUserHeroesResponse res = Parse(new GameSellUserHeroesResponse(),
+		GameSellUserHeroesResponse res = Parse<GameSellUserHeroesResponse>(
 			"{\"res\":0,\"total_hero_price\":600,\"user_data\":{\"param\":{\"gold\":1600}}}");
+		Assert.True(res.IsSuccess());
 		UserDataManager.SetUserData(res.user_data);
 		foreach (long id in new long[] { 1, 2 }) UserDataManager.DeleteHero(id);
 

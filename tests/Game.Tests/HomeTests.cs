@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,54 +7,11 @@ using Xunit;
 // compose, the exchange store and quest availability. Each test builds its own master data (base
 // data, table rows) and user data.
 [Collection("Engine")]
-public class HomeTests : IDisposable
+public class HomeTests : GameDataTest
 {
-	const long HOUR = 3600L * 1000L;
-	// Server time of the tests: 2026-01-01 03:00 UTC, which the game shows as 12:00 JST.
-	static readonly long NOON = (long)(new DateTime(2026, 1, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
-
-	BaseData m_base;
-	UserData m_user;
-
 	public HomeTests()
 	{
-		EngineHost.Reset();
 		SetServerTime(NOON);
-
-		m_base = new BaseData();
-		m_base.heroList = new Dictionary<int, SvHeroData>();
-		m_base.heroPersonalList = new Dictionary<int, SvHeroPersonalData>();
-		m_base.heroRarityList = new Dictionary<int, SvHeroRarityData>();
-		m_base.crewList = new Dictionary<int, SvCrewData>();
-		m_base.shipList = new Dictionary<int, SvShipData>();
-		m_base.landmarkList = new Dictionary<int, SvLandmarkData>();
-		m_base.questList = new Dictionary<int, SvQuestData>();
-		m_base.mapList = new SvMapData[0];
-		m_base.questRewardPackList = new SvQuestRewardPackData[0];
-		m_base.questRewardFixedList = new SvQuestRewardFixedData[0];
-		m_base.defineList = new SvDefine[0];
-
-		m_user = new UserData();
-		m_user.ships = new SvShipAllData[0];
-		m_user.quests = new SvQuestAllData[0];
-		m_user.soldiers = new SvSoldierTeamObj[0];
-		m_user.areas = new int[0];
-		m_user.items = new SvItemData[0];
-		m_user.products = new SvProductAllData[0];
-		m_user.landmarks = new SvLandmarkAllData[0];
-		m_user.campaign = new SvCampaignData[0];
-		m_user.param = new SvUserParam();
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-	}
-
-	static void SetServerTime(long ms)
-	{
-		TimeManager.ServerTime = ms;
-		TimeUtil.flushDateTime = true;
 	}
 
 	void Define(DefineDataType type, float value)
@@ -64,23 +19,6 @@ public class HomeTests : IDisposable
 		List<SvDefine> list = new List<SvDefine>(m_base.defineList);
 		list.Add(new SvDefine { key = type.ToString(), value = value });
 		m_base.defineList = list.ToArray();
-	}
-
-	// The base and user data as the game receives them from the server.
-	void Apply()
-	{
-		BaseDataManager.SetBaseData(m_base);
-		UserDataManager.SetUserData(m_user, true);
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(name);
 	}
 
 	// ---- home island: resource collection

@@ -54,7 +54,7 @@ public class InfoTests : GameServerTest
 	public void DailyNoticeIsLeftOutWhenThePlayerOptedOutAndNothingIsNew()
 	{
 		// A new session with "don't show again" stored and no update from the server.
-		typeof(TodayInfo).GetField("m_done", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+		SetStatic(typeof(TodayInfo), "m_done", false);
 		UserDataManager.SetDownUserTodayInfoFlag();
 		PlayerPrefs.SetInt("TODAY_INFO_NOMORE", 1);
 

@@ -1,5 +1,3 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -8,48 +6,20 @@ using Xunit;
 // whether a price can be paid and what a shortfall costs in gems, and the dockyard's lineup priced
 // with its running campaign. Each test builds its own base data, table rows and user data.
 [Collection("Engine")]
-public class ItemTests : IDisposable
+public class ItemTests : GameDataTest
 {
-	const long HOUR = 3600L * 1000L;
-	static readonly long NOW = (long)(new DateTime(2026, 1, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
 	const int SHIP = 5001;
-
-	readonly BaseData m_base = new BaseData {
-		heroList = new Dictionary<int, SvHeroData> { { 100, new SvHeroData { id = 100, wanted_poster = 5 } } },
-		heroPersonalList = new Dictionary<int, SvHeroPersonalData>(),
-		heroRarityList = new Dictionary<int, SvHeroRarityData>(), crewList = new Dictionary<int, SvCrewData>(),
-		// The ship's level 2 needs 3 drawings, its level 3 needs 6.
-		shipList = new Dictionary<int, SvShipData> { { SHIP, new SvShipData { id = SHIP, level = new[] {
-			new SvShipLevelData { level_id = 1 },
-			new SvShipLevelData { level_id = 2, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 3 },
-			new SvShipLevelData { level_id = 3, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 6 },
-		} } } },
-		landmarkList = new Dictionary<int, SvLandmarkData>(),
-		questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0], defineList = new SvDefine[0],
-		questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
-	};
-	readonly UserData m_user = new UserData {
-		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
-		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
-		campaign = new SvCampaignData[0], param = new SvUserParam(),
-	};
 
 	public ItemTests()
 	{
-		EngineHost.Reset();
-		TimeManager.ServerTime = NOW;
-		TimeUtil.flushDateTime = true;
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-	}
-
-	void Apply()
-	{
-		BaseDataManager.SetBaseData(m_base);
-		UserDataManager.SetUserData(m_user, true);
+		SetServerTime(NOON);
+		m_base.heroList[100] = new SvHeroData { id = 100, wanted_poster = 5 };
+		// The ship's level 2 needs 3 drawings, its level 3 needs 6.
+		m_base.shipList[SHIP] = new SvShipData { id = SHIP, level = new[] {
+			new SvShipLevelData { level_id = 1 },
+			new SvShipLevelData { level_id = 2, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 3 },
+			new SvShipLevelData { level_id = 3, req_item_category = ItemDef.SHIP_DESIGN_DRAWING, req_item_id = SHIP, req_drawings = 6 },
+		} };
 	}
 
 	// ---- item box
@@ -137,15 +107,13 @@ public class ItemTests : IDisposable
 	{
 		m_user.param = new SvUserParam { dockyard_point = 800 };
 		m_user.campaign = new[] {
-			new SvCampaignData { campaign_id = 8, type = (int)CampaignTypeDef.SCOUT_RATE, param1 = 50, start = NOW - HOUR, end = NOW + HOUR },
-			new SvCampaignData { campaign_id = 7, type = (int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE, param1 = 20, start = NOW - HOUR, end = NOW + HOUR },
+			new SvCampaignData { campaign_id = 8, type = (int)CampaignTypeDef.SCOUT_RATE, param1 = 50, start = NOON - HOUR, end = NOON + HOUR },
+			new SvCampaignData { campaign_id = 7, type = (int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE, param1 = 20, start = NOON - HOUR, end = NOON + HOUR },
 		};
 		Apply();
 
-		GameGetDockyardLineupResponse res = new GameGetDockyardLineupResponse();
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON("{\"res\":0,\"is_renewed\":1,\"reset_cp\":30,\"dockyard_items\":["
-			+ "{\"index\":4,\"lineup_id\":12,\"param_id\":" + SHIP + ",\"item_type\":17,\"num\":2,\"resource_type\":36,\"price\":1000}]}", true).parse());
-		while (en.MoveNext()) { }
+		GameGetDockyardLineupResponse res = Parse<GameGetDockyardLineupResponse>("{\"res\":0,\"is_renewed\":1,\"reset_cp\":30,\"dockyard_items\":["
+			+ "{\"index\":4,\"lineup_id\":12,\"param_id\":" + SHIP + ",\"item_type\":17,\"num\":2,\"resource_type\":36,\"price\":1000}]}");
 		Assert.True(res.IsSuccess());
 		Scout.DockyardItem item = Scout.DockyardItem.New(Assert.Single(res.dockyard_items));
 
@@ -157,7 +125,7 @@ public class ItemTests : IDisposable
 		Assert.True(ResourceConsumeManager.HasEnough(item.Resource, cost));
 
 		// Once the campaign is over the full price is asked.
-		UserDataManager.Campaign[1].end = NOW - 1;
+		UserDataManager.Campaign[1].end = NOON - 1;
 		Assert.Equal(1000, CampaignUtil.GetCost(item.Price, CampaignTypeDef.DOCKYARD_PURCHASE_RATE));
 	}
 }

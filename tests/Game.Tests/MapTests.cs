@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -8,41 +7,13 @@ using Xunit;
 // the battle to the glory map, free-travel boards and the expedition hub's quest. Each test builds
 // its own base and user data.
 [Collection("Engine")]
-public class MapTests : IDisposable
+public class MapTests : GameDataTest
 {
-	const long HOUR = 3600L * 1000L;
-	static readonly long NOW = (long)(new DateTime(2026, 1, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
-
-	readonly BaseData m_base = new BaseData {
-		heroList = new Dictionary<int, SvHeroData>(), heroPersonalList = new Dictionary<int, SvHeroPersonalData>(),
-		heroRarityList = new Dictionary<int, SvHeroRarityData>(), crewList = new Dictionary<int, SvCrewData>(),
-		shipList = new Dictionary<int, SvShipData>(), landmarkList = new Dictionary<int, SvLandmarkData>(),
-		questList = new Dictionary<int, SvQuestData>(), mapList = new SvMapData[0], defineList = new SvDefine[0],
-		questRewardPackList = new SvQuestRewardPackData[0], questRewardFixedList = new SvQuestRewardFixedData[0],
-		eventList = new Dictionary<int, SvEventData>(), regulationBattleList = new Dictionary<int, SvRegulationBattle>(),
-	};
-	readonly UserData m_user = new UserData {
-		ships = new SvShipAllData[0], quests = new SvQuestAllData[0], soldiers = new SvSoldierTeamObj[0], areas = new int[0],
-		items = new SvItemData[0], products = new SvProductAllData[0], landmarks = new SvLandmarkAllData[0],
-		campaign = new SvCampaignData[0], param = new SvUserParam(), decks = new SvDeckData[0],
-	};
-
 	public MapTests()
 	{
-		EngineHost.Reset();
-		TimeManager.ServerTime = NOW;
-		TimeUtil.flushDateTime = true;
-	}
-
-	public void Dispose()
-	{
-		EngineHost.Reset();
-	}
-
-	void Apply()
-	{
-		BaseDataManager.SetBaseData(m_base);
-		UserDataManager.SetUserData(m_user, true);
+		SetServerTime(NOON);
+		m_base.eventList = new Dictionary<int, SvEventData>();
+		m_user.decks = new SvDeckData[0];
 	}
 
 	SvEventData Event(int id, int type, long start, long end)
@@ -55,10 +26,10 @@ public class MapTests : IDisposable
 	[Fact]
 	public void HubOffersOnlyTheEventsRunningNow()
 	{
-		Event(1, GameDef.EVENT_TYPE_TOWER, NOW - 3 * HOUR, NOW - HOUR);
-		Event(2, GameDef.EVENT_TYPE_TOWER, NOW - HOUR, NOW + HOUR);
-		Event(3, 3, NOW - HOUR, NOW + HOUR);
-		Event(4, 4, NOW + HOUR, NOW + 3 * HOUR);
+		Event(1, GameDef.EVENT_TYPE_TOWER, NOON - 3 * HOUR, NOON - HOUR);
+		Event(2, GameDef.EVENT_TYPE_TOWER, NOON - HOUR, NOON + HOUR);
+		Event(3, 3, NOON - HOUR, NOON + HOUR);
+		Event(4, 4, NOON + HOUR, NOON + 3 * HOUR);
 		Apply();
 
 		// One tower banner, for the tower running now; the expedition has its event, the glory
@@ -80,14 +51,14 @@ public class MapTests : IDisposable
 		// PvP regulation (type 1): notice over, battle running. GA regulation (type 2): notice
 		// running, battle to come.
 		m_base.regulationBattleList[1] = new SvRegulationBattle { id = 1, battle_type = 1,
-			start_tm_info = NOW - 3 * HOUR, end_tm_info = NOW - HOUR, start_tm_battle = NOW - HOUR, end_tm_battle = NOW + HOUR };
+			start_tm_info = NOON - 3 * HOUR, end_tm_info = NOON - HOUR, start_tm_battle = NOON - HOUR, end_tm_battle = NOON + HOUR };
 		m_base.regulationBattleList[2] = new SvRegulationBattle { id = 2, battle_type = 2,
-			start_tm_info = NOW - HOUR, end_tm_info = NOW + HOUR, start_tm_battle = NOW + HOUR, end_tm_battle = NOW + 3 * HOUR };
+			start_tm_info = NOON - HOUR, end_tm_info = NOON + HOUR, start_tm_battle = NOON + HOUR, end_tm_battle = NOON + 3 * HOUR };
 		Apply();
 
 		// Both get a banner, which shows the battle term of the regulation found for it.
 		Assert.True(RegulationBattleUtil.IsOpenedOrNotifed(1));
-		Assert.Equal(NOW + HOUR, BaseDataManager.GetRegulationBattle(1).end_tm_battle);
+		Assert.Equal(NOON + HOUR, BaseDataManager.GetRegulationBattle(1).end_tm_battle);
 		Assert.True(RegulationBattleUtil.IsOpenedOrNotifed(2));
 		Assert.Equal(2, BaseDataManager.GetRegulationBattle(2).id);
 		Assert.False(RegulationBattleUtil.IsOpenedOrNotifed(3));
@@ -158,10 +129,10 @@ public class MapTests : IDisposable
 	[Fact]
 	public void ExpeditionHubOffersItsQuestsInTheirTimeAndDropsClearedOnes()
 	{
-		long far = NOW + 100 * HOUR;
+		long far = NOON + 100 * HOUR;
 		m_base.questList[1] = new SvQuestData { id = 1, area_id = 200, position_id = 1, end_time = far };
 		m_base.questList[2] = new SvQuestData { id = 2, area_id = 200, position_id = 1, end_time = far, is_repeatable = 1 };
-		m_base.questList[3] = new SvQuestData { id = 3, area_id = 200, position_id = 1, start_time = NOW + HOUR, end_time = far };
+		m_base.questList[3] = new SvQuestData { id = 3, area_id = 200, position_id = 1, start_time = NOON + HOUR, end_time = far };
 		m_base.questList[4] = new SvQuestData { id = 4, area_id = 200, position_id = 2, end_time = far };
 		m_user.quests = new[] {
 			new SvQuestAllData { quest_id = 1, is_cleared = 1 }, new SvQuestAllData { quest_id = 2, is_cleared = 1 },

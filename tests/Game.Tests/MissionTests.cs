@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -24,14 +23,6 @@ public class MissionTests : IDisposable
 	public void Dispose()
 	{
 		EngineHost.Reset();
-	}
-
-	static T Parse<T>(string reply) where T : ServerWebResponse, new()
-	{
-		T res = new T();
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON(reply, true).parse());
-		while (en.MoveNext()) { }
-		return res;
 	}
 
 	[Fact]

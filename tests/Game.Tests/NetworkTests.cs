@@ -1,12 +1,6 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -15,7 +9,7 @@ using Xunit;
 [Collection("Engine")]
 public class NetworkTests : IDisposable
 {
-	HttpListener m_listener;
+	ReplyServer m_listener;
 	string m_reply;
 	string m_path;
 	string m_query;
@@ -23,19 +17,15 @@ public class NetworkTests : IDisposable
 	public NetworkTests()
 	{
 		EngineHost.Reset();
-		// The managers keep a static slot per server type that outlives a destroyed object.
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		ClearAccessManagerSlots();
 
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_listener = new HttpListener();
-		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		m_listener.Start();
-		Task.Run(Serve);
-		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
+		m_listener = new ReplyServer(request =>
+		{
+			m_path = request.Url.AbsolutePath;
+			m_query = request.Url.Query.TrimStart('?');
+			return m_reply;
+		});
+		NetworkContext.commonURL = m_listener.RootURL + "socialsv/";
 
 		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
 		EngineHost.RunFrames(2);
@@ -43,23 +33,8 @@ public class NetworkTests : IDisposable
 
 	public void Dispose()
 	{
-		m_listener.Close();
+		m_listener.Dispose();
 		EngineHost.Reset();
-	}
-
-	async Task Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext context;
-			try { context = await m_listener.GetContextAsync(); }
-			catch (Exception) { return; }
-			m_path = context.Request.Url.AbsolutePath;
-			m_query = context.Request.Url.Query.TrimStart('?');
-			byte[] body = Encoding.UTF8.GetBytes(m_reply);
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
-		}
 	}
 
 	// Reads back the plain form from ServerParamsUtil's param: hex(md5(p)[0..3]), hex(p XOR md5 of

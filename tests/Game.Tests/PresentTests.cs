@@ -1,6 +1,4 @@
 using System;
-using System.Collections;
-using System.Collections.Generic;
 using Xunit;
 
 // The present box's receive reply: the game's JSON reading and response parsing, then the user
@@ -26,21 +24,12 @@ public class PresentTests : IDisposable
 		UnityEngine.EngineHost.Reset();
 	}
 
-	static GameReceivePresentResponse Parse(string reply)
-	{
-		Dictionary<string, object> dict = new ServerSimpleJSON(reply, true).parse();
-		GameReceivePresentResponse res = new GameReceivePresentResponse();
-		IEnumerator en = res.ParseResponse(dict);
-		while (en.MoveNext()) { }
-		return res;
-	}
-
 	[Fact]
 	public void ReceivedPresentsCountInTheUsersItems()
 	{
 		// All received: five more legend points and a wanted poster; one present stays (its
 		// category was left out).
-		GameReceivePresentResponse res = Parse("{\"res\":0,\"is_delete\":1,"
+		GameReceivePresentResponse res = Parse<GameReceivePresentResponse>("{\"res\":0,\"is_delete\":1,"
 			+ "\"presents\":[{\"user_present_id\":12,\"title\":\"Heroes\",\"reward_list\":[{\"category\":6,\"id\":3,\"num\":1}]}],"
 			+ "\"user_data\":{\"items\":[{\"category\":10,\"id\":600,\"num\":10},{\"category\":18,\"id\":1001,\"num\":2}]}}");
 		Assert.True(res.IsSuccess());
@@ -58,7 +47,7 @@ public class PresentTests : IDisposable
 	[Fact]
 	public void RefusedReceiveCarriesNoUserData()
 	{
-		GameReceivePresentResponse res = Parse("{\"res\":40001,\"msg\":\"Expired<BR>present\","
+		GameReceivePresentResponse res = Parse<GameReceivePresentResponse>("{\"res\":40001,\"msg\":\"Expired<BR>present\","
 			+ "\"user_data\":{\"items\":[{\"category\":10,\"id\":600,\"num\":99}]}}");
 
 		Assert.False(res.IsSuccess());

@@ -6,7 +6,6 @@ using Xunit;
 [Collection("Engine")]
 public class RaidTests : IDisposable
 {
-	const long HOUR = 3600L * 1000L;
 	static readonly long NOW = (long)(new DateTime(2026, 3, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
 
 	UserData m_user;
@@ -14,8 +13,7 @@ public class RaidTests : IDisposable
 	public RaidTests()
 	{
 		UnityEngine.EngineHost.Reset();
-		TimeManager.ServerTime = NOW;
-		TimeUtil.flushDateTime = true;
+		SetServerTime(NOW);
 		m_user = new UserData();
 		m_user.param = new SvUserParam();
 		m_user.ships = new[] { new SvShipAllData { key = 11 }, new SvShipAllData { key = 12 }, new SvShipAllData { key = 13 } };

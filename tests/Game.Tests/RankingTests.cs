@@ -1,4 +1,3 @@
-using System.Collections;
 using Xunit;
 
 // Rankings: the one rule outside the ranking window's screen code is its party cache
@@ -17,10 +16,8 @@ public class RankingTests
 		Assert.Equal(new[] { 11, 12, 13, 14, 15, 16, 17, 18, 19, 20 }, cache.GetUserID(RankingWindow.TabType.TotalRanking, 17));
 		Assert.Equal(new[] { 21, 22, 23 }, cache.GetUserID(RankingWindow.TabType.TotalRanking, 22));
 
-		GameGetPvPPartyResponse res = new GameGetPvPPartyResponse();
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON("{\"res\":0,\"party_list\":["
-			+ "{\"user_id\":11,\"party\":[{\"key\":5,\"ship_id\":801}]},{\"user_id\":12,\"party\":[]},{\"user_id\":11,\"party\":[]}]}", true).parse());
-		while (en.MoveNext()) { }
+		GameGetPvPPartyResponse res = Parse<GameGetPvPPartyResponse>("{\"res\":0,\"party_list\":["
+			+ "{\"user_id\":11,\"party\":[{\"key\":5,\"ship_id\":801}]},{\"user_id\":12,\"party\":[]},{\"user_id\":11,\"party\":[]}]}");
 		cache.AddCache(res.party_list);
 
 		Assert.Equal(new[] { 13, 14, 15, 16, 17, 18, 19, 20 }, cache.GetUserID(RankingWindow.TabType.TotalRanking, 10));

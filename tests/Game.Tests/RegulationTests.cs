@@ -10,7 +10,6 @@ using Xunit;
 [Collection("Engine")]
 public class RegulationTests : IDisposable
 {
-	const long HOUR = 3600L * 1000L;
 	static readonly long NOW = (long)(new DateTime(2026, 3, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
 
 	BaseData m_base;
@@ -18,18 +17,10 @@ public class RegulationTests : IDisposable
 	public RegulationTests()
 	{
 		EngineHost.Reset();
-		TimeManager.ServerTime = NOW;
-		TimeUtil.flushDateTime = true;
+		SetServerTime(NOW);
 		new GameObject("game_work").AddComponent<GameWork>();
-		m_base = new BaseData();
-		m_base.heroList = new Dictionary<int, SvHeroData>();
-		m_base.heroPersonalList = new Dictionary<int, SvHeroPersonalData>();
-		m_base.questList = new Dictionary<int, SvQuestData>();
-		m_base.mapList = new SvMapData[0];
-		m_base.questRewardPackList = new SvQuestRewardPackData[0];
-		m_base.questRewardFixedList = new SvQuestRewardFixedData[0];
+		m_base = NewBaseData();
 		m_base.eventList = new Dictionary<int, SvEventData>();
-		m_base.regulationBattleList = new Dictionary<int, SvRegulationBattle>();
 	}
 
 	public void Dispose()

@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using Xunit;
 
@@ -110,12 +109,10 @@ public class ScoutTests : GameServerTest
 	[Fact]
 	public void LineupReplyGivesACrewSlotTheCrewItNames()
 	{
-		GameGetUserScoutLineupResponse res = new GameGetUserScoutLineupResponse();
-		IEnumerator en = res.ParseResponse(new ServerSimpleJSON("{\"res\":0,\"reset_cp\":50,\"is_renewed\":1,\"scout_items\":["
+		GameGetUserScoutLineupResponse res = Parse<GameGetUserScoutLineupResponse>("{\"res\":0,\"reset_cp\":50,\"is_renewed\":1,\"scout_items\":["
 			+ "{\"index\":0,\"lineup_id\":11,\"param_id\":900,\"scout_category_type\":2,\"resource_type\":" + CrystalShopUtil.RESOURCE_GOLD + ",\"price\":300},"
 			+ "{\"index\":1,\"lineup_id\":12,\"param_id\":901,\"scout_category_type\":1,\"resource_type\":" + CrystalShopUtil.RESOURCE_GEM + ",\"price\":20}],"
-			+ "\"scout_crew_datas\":[{\"user_crew_id\":899,\"name\":\"Cook\"},{\"user_crew_id\":900,\"name\":\"Gunner\"}]}", true).parse());
-		while (en.MoveNext()) { }
+			+ "\"scout_crew_datas\":[{\"user_crew_id\":899,\"name\":\"Cook\"},{\"user_crew_id\":900,\"name\":\"Gunner\"}]}");
 		Assert.True(res.IsSuccess());
 		Assert.Equal(50, res.reset_cp);
 

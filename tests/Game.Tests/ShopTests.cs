@@ -1,11 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -15,28 +9,20 @@ using Xunit;
 [Collection("Engine")]
 public class ShopTests : IDisposable
 {
-	HttpListener m_listener;
+	ReplyServer m_listener;
 	readonly Dictionary<string, string> m_replies = new Dictionary<string, string>();
 	readonly List<string> m_paths = new List<string>();
 	// Errors and exceptions the engine loop logs; the test passes only with none.
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public ShopTests()
 	{
 		EngineHost.Reset();
-		Application.logMessageReceived += OnLog;
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+		m_errors.Watch();
+		ClearAccessManagerSlots();
 
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_listener = new HttpListener();
-		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		m_listener.Start();
-		Task.Run(Serve);
-		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
+		m_listener = new ReplyServer(Reply);
+		NetworkContext.commonURL = m_listener.RootURL + "socialsv/";
 
 		UserData user = new UserData();
 		user.param = new SvUserParam();
@@ -50,32 +36,19 @@ public class ShopTests : IDisposable
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
-		m_listener.Close();
+		m_errors.Dispose();
+		m_listener.Dispose();
 		InAppPurchase.Destroy();
 		EngineHost.Reset();
 	}
 
-	void OnLog(string condition, string stackTrace, LogType type)
+	string Reply(System.Net.HttpListenerRequest request)
 	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
-	}
-
-	async Task Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext context;
-			try { context = await m_listener.GetContextAsync(); }
-			catch (Exception) { return; }
-			string path = context.Request.Url.AbsolutePath;
-			lock (m_paths) m_paths.Add(path);
-			string reply;
-			if (!m_replies.TryGetValue(path, out reply)) reply = "{\"res\":999}";
-			byte[] body = Encoding.UTF8.GetBytes(reply);
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
-		}
+		string path = request.Url.AbsolutePath;
+		lock (m_paths) m_paths.Add(path);
+		string reply;
+		if (!m_replies.TryGetValue(path, out reply)) reply = "{\"res\":999}";
+		return reply;
 	}
 
 	[Fact]

@@ -7,14 +7,12 @@ using Xunit;
 [Collection("Engine")]
 public class TowerTests : IDisposable
 {
-	const long HOUR = 3600L * 1000L;
 	static readonly long NOW = (long)(new DateTime(2026, 3, 1, 3, 0, 0) - new DateTime(1970, 1, 1)).TotalMilliseconds;
 
 	public TowerTests()
 	{
 		UnityEngine.EngineHost.Reset();
-		TimeManager.ServerTime = NOW;
-		TimeUtil.flushDateTime = true;
+		SetServerTime(NOW);
 	}
 
 	public void Dispose()
@@ -24,13 +22,7 @@ public class TowerTests : IDisposable
 
 	static void SetEvents(params SvEventData[] events)
 	{
-		BaseData base_data = new BaseData();
-		base_data.heroList = new Dictionary<int, SvHeroData>();
-		base_data.heroPersonalList = new Dictionary<int, SvHeroPersonalData>();
-		base_data.questList = new Dictionary<int, SvQuestData>();
-		base_data.mapList = new SvMapData[0];
-		base_data.questRewardPackList = new SvQuestRewardPackData[0];
-		base_data.questRewardFixedList = new SvQuestRewardFixedData[0];
+		BaseData base_data = NewBaseData();
 		base_data.eventList = new Dictionary<int, SvEventData>();
 		foreach (SvEventData e in events) base_data.eventList[e.id] = e;
 		BaseDataManager.SetBaseData(base_data);

@@ -1,13 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -18,10 +12,10 @@ using Xunit;
 [Collection("Engine")]
 public class TutorialTests : IDisposable
 {
-	HttpListener m_listener;
+	ReplyServer m_listener;
 	string m_path;
 	// Errors and exceptions the engine loop logs, once a test watches them.
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public TutorialTests()
 	{
@@ -33,47 +27,24 @@ public class TutorialTests : IDisposable
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
-		if (m_listener != null) m_listener.Close();
+		m_errors.Dispose();
+		if (m_listener != null) m_listener.Dispose();
 		// Later tests' requests are not held for a tutorial this one left running.
 		TutorialManager.Instance.ForceSuspendTutorial();
 		ABD.Clear();
 		EngineHost.Reset();
 	}
 
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
-	}
-
-	async Task Serve()
-	{
-		while (true)
-		{
-			HttpListenerContext context;
-			try { context = await m_listener.GetContextAsync(); }
-			catch (Exception) { return; }
-			m_path = context.Request.Url.AbsolutePath;
-			byte[] body = Encoding.UTF8.GetBytes("{\"res\":0}");
-			context.Response.OutputStream.Write(body, 0, body.Length);
-			context.Response.Close();
-		}
-	}
-
 	// The listener the game's server URL points at; the network objects come with the root.
 	void Listen()
 	{
-		foreach (Type t in new[] { typeof(ServerWebAccessManager), typeof(ServerWebAccessControl) })
-			((IDictionary)t.GetField("instanceDic", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		m_listener = new HttpListener();
-		m_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		m_listener.Start();
-		Task.Run(Serve);
-		NetworkContext.commonURL = "http://127.0.0.1:" + port + "/socialsv/";
+		ClearAccessManagerSlots();
+		m_listener = new ReplyServer(request =>
+		{
+			m_path = request.Url.AbsolutePath;
+			return "{\"res\":0}";
+		});
+		NetworkContext.commonURL = m_listener.RootURL + "socialsv/";
 	}
 
 	void StartServer()
@@ -141,7 +112,7 @@ public class TutorialTests : IDisposable
 		// The start's root objects (UIManager logs that its ui_root prefab is not here before the
 		// log is watched), the drama manager, and the phase's drama script from the tutorial download.
 		GameRoot.Create();
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 		new GameObject("drama").AddComponent<DramaDataManager>();
 		EngineHost.RunFrames(2);
 		Download(Drama.LoadRequierment.FORMAT_PATH + "Tutorial/intro/rts_01.txt", ",WAIT,10");
@@ -149,7 +120,7 @@ public class TutorialTests : IDisposable
 		Download(TutorialJSONLoader.GetSavePath("RTS1_START"), "{\"res\":0,\"quest_battle_id\":4321,\"sp_ship_num\":2}");
 		BaseData base_data = new BaseData { questList = new Dictionary<int, SvQuestData>() };
 		base_data.questList[101] = new SvQuestData { id = 101, bg_model = "sea_01", time_limit = 180 };
-		typeof(BaseDataManager).GetField("m_basedata", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, base_data);
+		SetStatic(typeof(BaseDataManager), "m_basedata", base_data);
 
 		// The intro reaches RTS_1 only after the TutorialDownload phase, whose "download_tutorial"
 		// scene prefab is not here; so the test starts where Advance_Intro goes on after it: RTS_1 in

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,40 +10,18 @@ using Xunit;
 public class WindowTests : IDisposable
 {
 	// Errors and exceptions the engine loop logs; a test passes only with none.
-	readonly List<string> m_errors = new List<string>();
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public WindowTests()
 	{
 		EngineHost.Reset();
-		Application.logMessageReceived += OnLog;
+		m_errors.Watch();
 	}
 
 	public void Dispose()
 	{
-		Application.logMessageReceived -= OnLog;
+		m_errors.Dispose();
 		EngineHost.Reset();
-	}
-
-	void OnLog(string condition, string stackTrace, LogType type)
-	{
-		if (type == LogType.Error || type == LogType.Exception) m_errors.Add(condition);
-	}
-
-	static T Child<T>(GameObject parent, string name) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static void SetField(object target, string name, object value)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
-		}
-		throw new ArgumentException(name);
 	}
 
 	[Fact]
