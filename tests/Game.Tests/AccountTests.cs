@@ -27,13 +27,7 @@ public class AccountTests : IDisposable
 
 		GameObject root = new GameObject("transfer_window");
 		root.SetActive(false);
-		WindowBase window = root.AddComponent<WindowBase>();
-		SetField(window, "m_TitleLabel", Child<UILabel>(root, "title"));
-		SetField(window, "m_WindowSprite", Child<UISprite>(root, "window"));
-		SetField(window, "m_ColliderButton", Child<BoxCollider>(root, "close"));
-		UISprite wall = Child<UISprite>(root, "wall");
-		wall.gameObject.AddComponent<BoxCollider>();
-		SetField(window, "m_Wall", wall);
+		WindowBase window = WindowFrame(root);
 		DataTransferWindow form = root.AddComponent<DataTransferWindow>();
 		SetField(form, "m_account_id", m_account_id = Child<UIInput>(root, "account_id"));
 		SetField(form, "m_password", m_password = Child<UIInput>(root, "password"));

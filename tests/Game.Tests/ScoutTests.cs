@@ -58,11 +58,7 @@ public class ScoutTests : GameServerTest
 	{
 		GameObject root = new GameObject("item_window");
 		root.SetActive(false);
-		WindowBase frame = root.AddComponent<WindowBase>();
-		SetField(frame, "m_TitleLabel", Child<UILabel>(root, "title"));
-		SetField(frame, "m_WindowSprite", Child<UISprite>(root, "window"));
-		SetField(frame, "m_ColliderButton", Child<BoxCollider>(root, "close"));
-		SetField(frame, "m_Wall", Child<UISprite>(root, "wall"));
+		WindowBase frame = WindowFrame(root);
 		DataContainerWindowBase window = root.AddComponent<DataContainerWindowBase>();
 		root.SetActive(true);
 		window.SetWindow(frame);

@@ -31,13 +31,7 @@ public class WindowTests : IDisposable
 		root.SetActive(false);
 
 		// Frame.
-		WindowBase window = root.AddComponent<WindowBase>();
-		SetField(window, "m_TitleLabel", Child<UILabel>(root, "title"));
-		SetField(window, "m_WindowSprite", Child<UISprite>(root, "window"));
-		SetField(window, "m_ColliderButton", Child<BoxCollider>(root, "close"));
-		UISprite wall = Child<UISprite>(root, "wall");
-		wall.gameObject.AddComponent<BoxCollider>();
-		SetField(window, "m_Wall", wall);
+		WindowBase window = WindowFrame(root);
 
 		// Content: the common dialog.
 		DialogMessage dialog = root.AddComponent<DialogMessage>();
