@@ -14,9 +14,6 @@ public class ActionWebView : MonoBehaviour
 
 	public string m_URL = string.Empty;
 
-	/// <summary>
-	/// Whether the web view takes the colour of a screen fade.
-	/// </summary>
 	protected bool m_ApplyFadeColor = true;
 
 	public Action ButtonCloseDelegate = null;

@@ -5,15 +5,12 @@ using UnityEngine;
 /// </summary>
 public class BezierLine : MonoBehaviour
 {
-	// 曲線の分割数
-	const int SAMPLE_NUM = 32;
-
 	// 始点・制御点・終点 (マップ座標)
 	public Vector2 m_start_v;
 	public Vector2 m_controll_v;
 	public Vector2 m_end_v;
 
-	// 点をデータから設定したか (シーン上の配置を使わない)
+	// 点をデータから設定したか
 	public bool m_is_position_fixed = false;
 
 	// 線の終わりの位置 (MaxRateの点)
@@ -21,9 +18,6 @@ public class BezierLine : MonoBehaviour
 
 	float m_min_rate = 0.0f;
 	float m_max_rate = 1.0f;
-
-	// 線にする範囲を分割した点
-	Vector2[] m_points;
 
 	/// <summary>
 	/// 線の始まりの割合 (0～1).
@@ -53,16 +47,10 @@ public class BezierLine : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 線の範囲を分割しなおす.
+	/// 線の範囲が変わった (線の描画はエンジン側).
 	/// </summary>
 	public void SamplesChanged()
 	{
-		m_points = new Vector2[SAMPLE_NUM + 1];
-		for (int i = 0; i <= SAMPLE_NUM; i++)
-		{
-			float t = Mathf.Lerp(m_min_rate, m_max_rate, (float)i / SAMPLE_NUM);
-			m_points[i] = BezierCurve(t, m_start_v, m_controll_v, m_end_v);
-		}
 	}
 
 	/// <summary>

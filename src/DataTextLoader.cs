@@ -15,7 +15,6 @@ public abstract class DataTextLoader : DataLoaderBase
 	public abstract string[] FileNames { get; }
 
 	private const string DATA_PATH = "Assets/Download/Data/Text/JA/";
-	protected virtual string DataPath { get { return DATA_PATH; } }
 
 	private Dictionary<string, string> m_text = new Dictionary<string, string>();
 
@@ -39,7 +38,7 @@ public abstract class DataTextLoader : DataLoaderBase
 	{
 		foreach( string name in FileNames )
 		{
-			TextAsset t = ResourceLoader.Load( DataPath + name ) as TextAsset;
+			TextAsset t = ResourceLoader.Load( DATA_PATH + name ) as TextAsset;
 
 			if( t == null )
 			{

@@ -96,18 +96,6 @@ public class DialogInsertionManager : SingletonBase<DialogInsertionManager> {
                         requiered.Add(insert_dialog);
                     }
                     break;
-                // 助っ人報酬
-                case InsertionDialogType.HelpedInfo:
-                    if (HelpedInfo.HasInfo()) {
-                        requiered.Add(insert_dialog);
-                    }
-                    break;
-                // レンタル通知
-                case InsertionDialogType.RentalInfo:
-                    if (RentalInfo.HasInfo()) {
-                        requiered.Add(insert_dialog);
-                    }
-                    break;
                 // レギュレーションバトル告知 (ログインごとに一度, 防衛編成が未設定)
                 case InsertionDialogType.RegulationBattle:
                     if (LoginBonus.NeedRegulationBattleNotice() && RegulationBattleUtil.IsNeedNotifyRegulationBattleData((int)CONSTANT_MASTER.MY_RULE)) {

@@ -22,7 +22,7 @@ public class InsertionTests : IDisposable
 	}
 
 	[Fact]
-	public void AgitoQueuesTheLoginDramaOffersAndHelpedRewardOnlyWhenDue()
+	public void AgitoQueuesTheLoginDramaAndOffersOnlyWhenDue()
 	{
 		var manager = new GameObject().AddComponent<DialogInsertionManager>();
 		var user = new UserData();
@@ -35,11 +35,12 @@ public class InsertionTests : IDisposable
 		UserDataManager.SetUserData(user, true);
 		var types = new[] { InsertionDialogType.HelpedInfo, InsertionDialogType.CpShopOffer, InsertionDialogType.LoginDrama };
 
-		Assert.Empty(manager.GetRequireDialog(InsertionPlaceDef.AGITO, types));
+		// The helped reward is always queued: its own check ends at once when nothing was borrowed.
+		Assert.Equal(new[] { InsertionDialogType.HelpedInfo }, manager.GetRequireDialog(InsertionPlaceDef.AGITO, types));
+		HelpedInfo.Check();
+		Assert.True(HelpedInfo.IsDone());
 
-		// The login reply: two borrows with a reward; an unseen agito offer; a login story id.
-		HelpedInfo.SetBorrowedNum(2);
-		HelpedInfo.SetItemRewardList(new[] { new SvItemData { category = 1, id = 1, num = 100 } });
+		// The login reply: an unseen agito offer; a login story id.
 		UserDataManager.SetUserCpShopOfferData(new[] { new SvUserCpShopOfferItem { uniq_id = 3, place_id = (int)InsertionPlaceDef.AGITO } });
 		UserDataManager.LoginDrama = 5;
 
