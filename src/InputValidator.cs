@@ -4,9 +4,8 @@
 public static class InputValidator
 {
 	/// <summary>
-	/// UIInput.onValidate: keeps a typed character only when the font can show it; control
-	/// characters and the halves of surrogate pairs (emoji and other characters outside the basic
-	/// plane) are dropped.
+	/// UIInput.onValidate: control characters and the halves of surrogate pairs (emoji and other
+	/// characters outside the basic plane) are dropped; any other typed character is kept.
 	/// </summary>
 	public static char OnValidate_HasCharacter(string text, int charIndex, char addedChar)
 	{

@@ -1,19 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// 経路探索エージェント(PathAgent)の探索役: 受け持つ船の PathFinder(経路グリッド)を引く
+/// 経路探索エージェント(PathAgent)の探索役: 受け持つ船を覚える
 /// </summary>
 public class Interaction_PathFinder : MonoBehaviour
 {
 	public int			m_pl_idx;
 	public int			m_ship_idx;
-	public PathFinder	m_ship_path_finder;		// 受け持つ船の PathFinder
 
 	public void Load()
 	{
 		m_pl_idx			= -1;
 		m_ship_idx			= -1;
-		m_ship_path_finder	= null;
 	}
 
 	// 受け持つ船を決める
@@ -21,6 +19,5 @@ public class Interaction_PathFinder : MonoBehaviour
 	{
 		m_pl_idx			= pl_idx;
 		m_ship_idx			= ship_idx;
-		m_ship_path_finder	= BtlMain.GetBtlMain().m_path_find_manager.GetPathFinder(pl_idx, ship_idx);
 	}
 }

@@ -24,7 +24,6 @@ public class LeagueRankingCell : MonoBehaviour
 	private LeagueCommonData m_comm = null;
 	private SvLeagueRankingPlayer m_player = null;
 	private HeroIcon m_icon = null;
-	private ConnectBase m_connector = new ConnectBase();
 
 	public void Setup(LeagueCommonData comm, int index, SvLeagueRankingPlayer player)
 	{
@@ -51,18 +50,7 @@ public class LeagueRankingCell : MonoBehaviour
 
 	private void OnClicked()
 	{
-		if (m_connector.IsConnecting) return;
 		SeManager.PlaySelect();
-		SvLeagueRankingPlayer player = m_player;
-		int league_id = m_comm.SelectedLeagueID;
-		m_connector.Request(
-			GameGetLeaguePlayerInfoRequest.Create(LeagueUtil.GetRequestLeagueType(m_comm.LeagueType), player.user_id, m_comm.SelectedTerm.term_id),
-			(bool success, ServerWebResponse response) =>
-			{
-				if (success)
-				{
-					LeagueRankingPlayerInfo.Create(m_comm, player, league_id, response as GameGetLeaguePlayerInfoResponse);
-				}
-			});
+		m_comm.OpenPlayerInfo(m_player, m_comm.SelectedLeagueID);
 	}
 }

@@ -33,7 +33,6 @@ public class UIResultConquest : MonoBehaviour
 	[SerializeField]
 	private UIEventListener m_visit_button = null;
 
-	private UIResult m_owner;
 	private ConnectBase m_Connector;
 	private SvOpponentParam m_opponent;
 
@@ -45,7 +44,6 @@ public class UIResultConquest : MonoBehaviour
 
 	public void Open(UIResult ui_result, ConnectBase connector, UIResultConquestBattleParam param)
 	{
-		m_owner = ui_result;
 		m_Connector = connector;
 		m_opponent = param.m_opponent;
 

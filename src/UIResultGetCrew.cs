@@ -7,11 +7,8 @@ public class UIResultGetCrew : MonoBehaviour
 {
 	public CrewIcon m_crew_icon;
 
-	public SvQuestRewardCrewData m_sv_crew_data;
-
 	public void SetCrewData(SvQuestRewardCrewData crew_data)
 	{
-		m_sv_crew_data = crew_data;
 		m_crew_icon.SetCrew(crew_data.crew_id);
 		m_crew_icon.SetFixedDropLabel(crew_data.is_fixed == 1);
 	}

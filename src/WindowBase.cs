@@ -106,6 +106,11 @@ public class WindowBase : WindowSystem
 		m_WindowSprite.height = (int)content.m_window_size.y;
 	}
 
+	protected override void SendMessageBack()
+	{
+		if (!BackKeyLock) base.SendMessageBack();
+	}
+
 	private void OnClickWall(GameObject go)
 	{
 		if (m_EnableWallClose) OnClickClose(go);

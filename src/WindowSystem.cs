@@ -89,12 +89,14 @@ public class WindowSystem : MonoBehaviour, IClosable
 
 	// ----------------------------------------------------------------
 	/// <summary>
-	/// Starts opening; a window that is already open or opening stays as it is.
+	/// Starts opening; a window that is already open or opening stays as it is. The window takes
+	/// the back key until it closes.
 	/// </summary>
 	public virtual void Open()
 	{
 		if (m_State == State.Opening || m_State == State.Opened) return;
 		m_State = State.Opening;
+		StaticManager.Push(gameObject);
 		m_Proc.Func = Opening;
 		OnOpen();
 	}
@@ -106,6 +108,7 @@ public class WindowSystem : MonoBehaviour, IClosable
 	{
 		if (m_State == State.Closing || m_State == State.Closed) return;
 		m_State = State.Closing;
+		StaticManager.Pop(gameObject);
 		m_Proc.Func = Closing;
 		OnClose();
 	}
@@ -147,6 +150,21 @@ public class WindowSystem : MonoBehaviour, IClosable
 		else
 		{
 			Close();
+		}
+	}
+
+	/// <summary>
+	/// The back key (StaticManager): AndroidBackKeyDelegate when set, else the default action.
+	/// </summary>
+	protected virtual void SendMessageBack()
+	{
+		if (AndroidBackKeyDelegate != null)
+		{
+			AndroidBackKeyDelegate();
+		}
+		else
+		{
+			OnAndroidBackKey_DefaultAction();
 		}
 	}
 

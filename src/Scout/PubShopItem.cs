@@ -2,20 +2,13 @@ namespace Scout
 {
 
 /// <summary>
-/// A slot of the decoration point shop, paid in decoration points.
+/// A slot of a shop whose lineup is a SvUserPubShopItem list.
 /// </summary>
-public class DecorationPointItem : IScoutItem
+public abstract class PubShopItem : IScoutItem
 {
-	private SvUserPubShopItem m_data;
+	protected SvUserPubShopItem m_data;
 
-	public static DecorationPointItem New(SvUserPubShopItem data)
-	{
-		DecorationPointItem ret = new DecorationPointItem();
-		ret.m_data = data;
-		return ret;
-	}
-
-	public PurchaceCategory PurchaseCategory { get { return PurchaceCategory.DecorationPoint; } }
+	public abstract PurchaceCategory PurchaseCategory { get; }
 
 	public int Index { get { return m_data.index; } }
 	public int ItemType { get { return m_data.item_type; } }
@@ -25,12 +18,25 @@ public class DecorationPointItem : IScoutItem
 }
 
 /// <summary>
+/// A slot of the decoration point shop, paid in decoration points.
+/// </summary>
+public class DecorationPointItem : PubShopItem
+{
+	public static DecorationPointItem New(SvUserPubShopItem data)
+	{
+		DecorationPointItem ret = new DecorationPointItem();
+		ret.m_data = data;
+		return ret;
+	}
+
+	public override PurchaceCategory PurchaseCategory { get { return PurchaceCategory.DecorationPoint; } }
+}
+
+/// <summary>
 /// A slot of the GA (peridot point) shop, paid in peridot points.
 /// </summary>
-public class GaShopItem : IScoutItem
+public class GaShopItem : PubShopItem
 {
-	private SvUserPubShopItem m_data;
-
 	public static GaShopItem New(SvUserPubShopItem data)
 	{
 		GaShopItem ret = new GaShopItem();
@@ -38,13 +44,7 @@ public class GaShopItem : IScoutItem
 		return ret;
 	}
 
-	public PurchaceCategory PurchaseCategory { get { return PurchaceCategory.GaShop; } }
-
-	public int Index { get { return m_data.index; } }
-	public int ItemType { get { return m_data.item_type; } }
-	public int ItemId { get { return m_data.item_id; } }
-	public int Num { get { return m_data.item_num; } }
-	public int Price { get { return m_data.price; } }
+	public override PurchaceCategory PurchaseCategory { get { return PurchaceCategory.GaShop; } }
 }
 
 } // end of Scout

@@ -75,6 +75,37 @@ public class WindowTests : IDisposable
 	}
 
 	[Fact]
+	public void BackKeyClosesTheOpenWindowUnlessLockedOrTakenByTheOpener()
+	{
+		GameObject root = new GameObject("window");
+		root.SetActive(false);
+		WindowBase window = WindowFrame(root);
+		root.SetActive(true);
+		bool closed = false;
+		window.ClosedDelegate = () => closed = true;
+		window.Open();
+		EngineHost.RunFrames(2);
+
+		// The back key reaches the window as StaticManager sends it.
+		window.BackKeyLock = true;
+		root.SendMessage("SendMessageBack");
+		EngineHost.RunFrames(2);
+		Assert.False(closed);
+
+		window.BackKeyLock = false;
+		bool taken = false;
+		window.AndroidBackKeyDelegate = () => taken = true;
+		root.SendMessage("SendMessageBack");
+		Assert.True(taken);
+		Assert.False(window.IsClosing);
+
+		window.AndroidBackKeyDelegate = null;
+		root.SendMessage("SendMessageBack");
+		Assert.True(EngineHost.RunUntil(() => closed, 10));
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
 	public void DynamicContentShowsTheItemsOfTheScrollPosition()
 	{
 		GameObject view = new GameObject("scroll_view");
