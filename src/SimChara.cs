@@ -7,6 +7,8 @@ public class SimChara : MonoBehaviour
 {
 	// ヒーローデータ
 	public SvUserHeroData m_user_hero_data;
+	// 表示モデル
+	public HeroModel m_model;
 
 	/// <summary>
 	/// ヒーローか.
@@ -25,16 +27,14 @@ public class SimChara : MonoBehaviour
 	}
 
 	/// <summary>
-	/// モーション再生. モデルにないモーションは再生しない.
+	/// モーション再生. モデルが読み込めなかったときは再生しない.
 	/// </summary>
 	public void PlayMotion(BTL_MOTION motion)
 	{
-		Animation anim = GetComponentInChildren<Animation>();
-		BtlMotionData data = DataTableManager.GetData<BtlMotionData>((int)motion);
-		if (anim == null || data == null || anim.GetClip(data.name) == null)
+		if (m_model.m_mdl == null)
 		{
 			return;
 		}
-		anim.CrossFade(data.name);
+		m_model.PlayMotion(motion);
 	}
 }

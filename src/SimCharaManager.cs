@@ -102,7 +102,7 @@ public class SimCharaManager : MonoBehaviour
 	//---------------------------------------------------------.
 
 	/// <summary>
-	/// 出すヒーローのモデルのパス.
+	/// 出すヒーローのモデル・モーション・マテリアル・武器のパス.
 	/// </summary>
 	static List<string> MakeHeroAssetPaths()
 	{
@@ -113,10 +113,12 @@ public class SimCharaManager : MonoBehaviour
 			{
 				continue;
 			}
-			string path = GetMdlPath(team.hero);
-			if (!list.Contains(path))
+			foreach (string path in HeroModel.GetAssetList(team.hero.hero_id, team.hero.job_level))
 			{
-				list.Add(path);
+				if (!list.Contains(path))
+				{
+					list.Add(path);
+				}
 			}
 		}
 		list.TrimExcess();
@@ -271,13 +273,18 @@ public class SimCharaManager : MonoBehaviour
 			return;
 		}
 
-		GameObject prefab = ResourceLoader.Load(GetMdlPath(hero)) as GameObject;
-		GameObject go = (prefab != null) ? SceneManager.Instantiate(prefab) as GameObject : new GameObject();
-		go.name = "chara_" + user_hero_id;
+		GameObject go = new GameObject("chara_" + user_hero_id);
 		go.transform.parent = transform;
+		HeroModel model = new HeroModel(go.transform, hero.hero_id, HeroUtil.IsAwoken(hero.hero_id), true, hero.job_level);
+		// モデルが読み込めるときだけ作る
+		if (ResourceLoader.Load(GetMdlPath(hero)) != null)
+		{
+			model.Instantiate();
+		}
 
 		SimChara chara = go.AddComponent<SimChara>();
 		chara.m_user_hero_data = hero;
+		chara.m_model = model;
 		Party party = new Party(chara);
 
 		Transform node = ship_node;

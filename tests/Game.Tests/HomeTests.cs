@@ -171,7 +171,8 @@ public class HomeTests : GameDataTest
 	[Fact]
 	public void HeroesWalkTheIslandAndLeaveWhenTakenAway()
 	{
-		m_base.heroList[100] = new SvHeroData { id = 100, model_name = "chara_100" };
+		m_base.heroList[100] = new SvHeroData { id = 100, personal_id = 1, model_name = "chara_100" };
+		m_base.heroPersonalList[1] = new SvHeroPersonalData { description = "" };
 		m_user.soldiers = new[] {
 			new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = 1, hero_id = 100 }, crew_list = new SvUserCrewData[0] },
 			new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = 2, hero_id = 100 }, crew_list = new SvUserCrewData[0] },
