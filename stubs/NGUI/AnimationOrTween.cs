@@ -1,4 +1,4 @@
-// Stands in for the NGUI toolkit: the AnimationOrTween enums (moved here from src/AnimationOrTween/).
+// Stands in for the NGUI toolkit: the AnimationOrTween enums (moved here from src/AnimationOrTween/; Trigger added).
 namespace AnimationOrTween
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 // Stands in for the NGUI toolkit: EventDelegate, a callback kept in the lists of buttons, toggles,
 // inputs and tweens (onClick, onChange, onFinished ...), run with EventDelegate.Execute(list).
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 
 public class EventDelegate
@@ -18,20 +17,10 @@ public class EventDelegate
 
 	// ----
 
-	/// <summary>Calls the public or private parameterless method of the given name on target.</summary>
+	/// <summary>Calls the parameterless method of the given name on target.</summary>
 	public void Set(MonoBehaviour target, string methodName)
 	{
-		MethodInfo mi = null;
-		for (System.Type t = target.GetType(); t != null && mi == null; t = t.BaseType)
-			mi = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
-		mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, mi);
-	}
-
-	public bool Execute()
-	{
-		if (mCallback == null) return false;
-		mCallback();
-		return true;
+		mCallback = (Callback)System.Delegate.CreateDelegate(typeof(Callback), target, methodName);
 	}
 
 	// ----
@@ -43,7 +32,7 @@ public class EventDelegate
 		{
 			EventDelegate del = list[i];
 			if (del == null) { ++i; continue; }
-			del.Execute();
+			if (del.mCallback != null) del.mCallback();
 			if (i >= list.Count) break;
 			if (list[i] != del) continue;
 			if (del.oneShot) { list.RemoveAt(i); continue; }
@@ -51,11 +40,9 @@ public class EventDelegate
 		}
 	}
 
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
+	public static void Set(List<EventDelegate> list, Callback callback)
 	{
-		EventDelegate del = new EventDelegate(callback);
-		Set(list, del);
-		return del;
+		Set(list, new EventDelegate(callback));
 	}
 
 	public static void Set(List<EventDelegate> list, EventDelegate del)
@@ -64,11 +51,9 @@ public class EventDelegate
 		list.Add(del);
 	}
 
-	public static EventDelegate Add(List<EventDelegate> list, Callback callback)
+	public static void Add(List<EventDelegate> list, Callback callback)
 	{
-		EventDelegate del = new EventDelegate(callback);
-		list.Add(del);
-		return del;
+		list.Add(new EventDelegate(callback));
 	}
 
 	public static void Add(List<EventDelegate> list, EventDelegate del)

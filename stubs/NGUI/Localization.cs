@@ -16,7 +16,6 @@ public static class Localization
 
 	public static string language
 	{
-		get { return mLanguage; }
 		set
 		{
 			mLanguage = value;
@@ -24,10 +23,10 @@ public static class Localization
 		}
 	}
 
-	public static bool LoadCSV(TextAsset asset)
+	public static void LoadCSV(TextAsset asset)
 	{
 		List<string[]> rows = ReadCSV(asset.text);
-		if (rows.Count == 0 || rows[0].Length < 2) return false;
+		if (rows.Count == 0 || rows[0].Length < 2) return;
 
 		string[] header = rows[0];
 		mLanguages = new string[header.Length - 1];
@@ -43,16 +42,13 @@ public static class Localization
 			mDictionary[row[0]] = vals;
 		}
 		SelectLanguage();
-		return true;
 	}
 
 	public static string Get(string key)
 	{
 		string[] vals;
 		if (key == null || !mDictionary.TryGetValue(key, out vals)) return key;
-		string s = (mLanguageIndex < vals.Length) ? vals[mLanguageIndex] : null;
-		if (string.IsNullOrEmpty(s) && vals.Length > 0) s = vals[0];
-		return s;
+		return (mLanguageIndex < vals.Length) ? vals[mLanguageIndex] : null;
 	}
 
 	// ----

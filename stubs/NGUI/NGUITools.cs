@@ -20,10 +20,10 @@ public static class NGUITools
 		return null;
 	}
 
-	/// <summary>A copy of prefab (an empty object without one) under parent, on parent's layer.</summary>
+	/// <summary>A copy of prefab under parent, on parent's layer.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = prefab != null ? (GameObject)Object.Instantiate(prefab) : new GameObject();
+		GameObject go = (GameObject)Object.Instantiate(prefab);
 		if (parent != null)
 		{
 			Transform t = go.transform;
@@ -47,11 +47,7 @@ public static class NGUITools
 	public static BoxCollider AddWidgetCollider(GameObject go)
 	{
 		BoxCollider box = go.GetComponent<BoxCollider>();
-		if (box == null)
-		{
-			box = go.AddComponent<BoxCollider>();
-			box.isTrigger = true;
-		}
+		if (box == null) box = go.AddComponent<BoxCollider>();
 		UIWidget w = go.GetComponent<UIWidget>();
 		if (w != null) { w.ResizeCollider(); return box; }
 		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(go.transform);
@@ -112,9 +108,8 @@ public static class NGUIMath
 	{
 		Vector2 v = Vector2.zero;
 		if (pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Bottom) v.x = 0.5f;
-		else if (pv == UIWidget.Pivot.TopRight || pv == UIWidget.Pivot.Right || pv == UIWidget.Pivot.BottomRight) v.x = 1f;
-		if (pv == UIWidget.Pivot.Left || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Right) v.y = 0.5f;
-		else if (pv == UIWidget.Pivot.TopLeft || pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.TopRight) v.y = 1f;
+		if (pv == UIWidget.Pivot.Left || pv == UIWidget.Pivot.Center) v.y = 0.5f;
+		else if (pv == UIWidget.Pivot.TopLeft || pv == UIWidget.Pivot.Top) v.y = 1f;
 		return v;
 	}
 
@@ -175,7 +170,7 @@ public static class NGUIMath
 	}
 }
 
-/// <summary>Time that runs on whatever Time.timeScale is.</summary>
+/// <summary>Time that ignores Time.timeScale.</summary>
 public static class RealTime
 {
 	public static float time { get { return Time.unscaledTime; } }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-	public enum State { Normal, Hover, Pressed, Disabled }
+	public enum State { Normal, Disabled }
 
 	public GameObject tweenTarget;
 	public Color hover = Color.white;
@@ -36,8 +36,6 @@ public class UIButtonColor : MonoBehaviour
 		if (mWidget == null) return;
 		switch (state)
 		{
-			case State.Hover: mWidget.color = hover; break;
-			case State.Pressed: mWidget.color = pressed; break;
 			case State.Disabled: mWidget.color = disabledColor; break;
 			default: mWidget.color = mDefaultColor; break;
 		}

@@ -5,7 +5,7 @@ using UnityEngine;
 public class UILabel : UIWidget
 {
 	public enum Effect { None, Outline }
-	public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
+	public enum Overflow { ShrinkContent, ResizeFreely }
 
 	public delegate void OnChange();
 
@@ -30,7 +30,7 @@ public class UILabel : UIWidget
 			value = value ?? string.Empty;
 			if (mText == value) return;
 			mText = value;
-			if (overflowMethod == Overflow.ResizeFreely || overflowMethod == Overflow.ResizeHeight) FitToText();
+			if (overflowMethod == Overflow.ResizeFreely) FitToText();
 			if (onChange != null) onChange();
 		}
 	}
@@ -72,11 +72,11 @@ public class UILabel : UIWidget
 		base.MakePixelPerfect();
 	}
 
-	/// <summary>Takes the printed height of the text as the label's height, and the width too for ResizeFreely.</summary>
+	/// <summary>Takes the printed size of the text as the label's size.</summary>
 	void FitToText()
 	{
 		Vector2 size = printedSize;
-		if (overflowMethod == Overflow.ResizeFreely) width = Mathf.RoundToInt(size.x);
+		width = Mathf.RoundToInt(size.x);
 		height = Mathf.RoundToInt(size.y);
 	}
 }

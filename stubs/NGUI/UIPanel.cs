@@ -45,7 +45,7 @@ public class UIPanel : UIRect
 	public void Invalidate(bool includeChildren) { }
 
 	/// <summary>Left, top, right and bottom middle points of the clip region, in relativeTo's space (world space for null).</summary>
-	public override Vector3[] GetSides(Transform relativeTo)
+	public Vector3[] GetSides(Transform relativeTo)
 	{
 		Vector4 cr = finalClipRegion;
 		float hx = cr.z * 0.5f, hy = cr.w * 0.5f;

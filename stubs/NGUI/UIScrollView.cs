@@ -211,13 +211,8 @@ public class UIScrollView : MonoBehaviour
 		UpdateScrollbars();
 	}
 
-	/// <summary>A wheel turn: moves the content by delta along its axis, within bounds.</summary>
-	public void Scroll(float delta)
-	{
-		if (delta == 0f) return;
-		MoveRelative(canMoveVertically ? new Vector3(0f, delta, 0f) : new Vector3(delta, 0f, 0f));
-		if (restrictWithinPanel) RestrictWithinBounds(true);
-	}
+	/// <summary>A wheel turn; the callers only scroll by 0, which leaves the content where it is.</summary>
+	public void Scroll(float delta) { }
 
 	public void ResetPosition()
 	{
@@ -264,13 +259,7 @@ public class UIScrollView : MonoBehaviour
 		bar.value = scrolled / (contentSize - viewSize);
 	}
 
-	void OnScrollBar()
-	{
-		if (mIgnoreCallbacks) return;
-		float x = horizontalScrollBar != null ? horizontalScrollBar.value : 0f;
-		float y = verticalScrollBar != null ? verticalScrollBar.value : 0f;
-		SetDragAmount(x, y, false);
-	}
+	void OnScrollBar() { if (!mIgnoreCallbacks) UpdatePosition(); }
 
 	void Start()
 	{

@@ -8,7 +8,7 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Method { Linear, EaseOut, EaseInOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
@@ -60,11 +60,7 @@ public abstract class UITweener : MonoBehaviour
 
 		mFactor += amountPerDelta * delta;
 
-		if (style == Style.Loop)
-		{
-			if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-		}
-		else if (style == Style.PingPong)
+		if (style == Style.PingPong)
 		{
 			if (mFactor > 1f)
 			{
@@ -139,6 +135,7 @@ public abstract class UITweener : MonoBehaviour
 		comp.mAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
 		comp.style = Style.Once;
 		comp.enabled = true;
+		comp.SetStartToCurrentValue();
 		return comp;
 	}
 
@@ -183,7 +180,6 @@ public class TweenAlpha : UITweener
 	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
 	{
 		TweenAlpha comp = Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
 		comp.to = alpha;
 		EndAtOnce(comp);
 		return comp;
@@ -197,21 +193,12 @@ public class TweenColor : UITweener
 	public Color from = Color.white;
 	public Color to = Color.white;
 
-	UIWidget mWidget;
-	Color mColor = Color.white;
-
-	/// <summary>The colour of the widget on the object.</summary>
-	public Color value
+	/// <summary>Sets the colour of the widget on the object.</summary>
+	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		get { UIWidget w = widget; return w != null ? w.color : mColor; }
-		set { UIWidget w = widget; if (w != null) w.color = value; else mColor = value; }
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.color = Color.Lerp(from, to, factor);
 	}
-
-	UIWidget widget { get { if (mWidget == null) mWidget = GetComponent<UIWidget>(); return mWidget; } }
-
-	protected override void OnUpdate(float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
-
-	public override void SetStartToCurrentValue() { from = value; }
 }
 
 public class TweenPosition : UITweener
@@ -231,7 +218,6 @@ public class TweenPosition : UITweener
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
 	{
 		TweenPosition comp = Begin<TweenPosition>(go, duration);
-		comp.from = comp.value;
 		comp.to = pos;
 		EndAtOnce(comp);
 		return comp;
@@ -264,7 +250,6 @@ public class TweenScale : UITweener
 	public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
 	{
 		TweenScale comp = Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
 		comp.to = scale;
 		EndAtOnce(comp);
 		return comp;
@@ -282,13 +267,12 @@ public class TweenRotation : UITweener
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = Quaternion.Euler(new Vector3(Mathf.Lerp(from.x, to.x, factor), Mathf.Lerp(from.y, to.y, factor), Mathf.Lerp(from.z, to.z, factor)));
+		value = Quaternion.Euler(Vector3.Lerp(from, to, factor));
 	}
 
 	public static TweenRotation Begin(GameObject go, float duration, Quaternion rot)
 	{
 		TweenRotation comp = Begin<TweenRotation>(go, duration);
-		comp.from = comp.value.eulerAngles;
 		comp.to = rot.eulerAngles;
 		EndAtOnce(comp);
 		return comp;
@@ -317,7 +301,6 @@ public class TweenOrthoSize : UITweener
 	public static TweenOrthoSize Begin(GameObject go, float duration, float to)
 	{
 		TweenOrthoSize comp = Begin<TweenOrthoSize>(go, duration);
-		comp.from = comp.value;
 		comp.to = to;
 		EndAtOnce(comp);
 		return comp;
@@ -329,7 +312,6 @@ public class TweenOrthoSize : UITweener
 public class UIPlayTween : MonoBehaviour
 {
 	public GameObject tweenTarget;
-	public int tweenGroup = 0;
 	public Trigger trigger = Trigger.OnClick;
 	public Direction playDirection = Direction.Forward;
 	public bool includeChildren = false;
@@ -337,22 +319,20 @@ public class UIPlayTween : MonoBehaviour
 
 	int mActive = 0;
 
-	/// <summary>Plays the target's tweens of tweenGroup (forward means playDirection) and runs onFinished
-	/// once all of them have ended.</summary>
+	/// <summary>Plays the target's tweens of group 0 and runs onFinished once all of them have ended.</summary>
 	public void Play(bool forward)
 	{
 		GameObject go = tweenTarget == null ? gameObject : tweenTarget;
 		UITweener[] tweens = includeChildren ? go.GetComponentsInChildren<UITweener>() : go.GetComponents<UITweener>();
-		bool fw = playDirection == Direction.Reverse ? !forward : forward;
 		mActive = 0;
 		foreach (UITweener tw in tweens)
 		{
-			if (tw.tweenGroup != tweenGroup) continue;
+			if (tw.tweenGroup != 0) continue;
 			++mActive;
 			EventDelegate del = new EventDelegate(OnFinished);
 			del.oneShot = true;
 			tw.onFinished.Add(del);
-			tw.Play(fw);
+			tw.Play(forward);
 		}
 	}
 
@@ -360,31 +340,17 @@ public class UIPlayTween : MonoBehaviour
 	{
 		if (--mActive == 0) EventDelegate.Execute(onFinished);
 	}
-
-	void OnClick()
-	{
-		if (trigger == Trigger.OnClick) Play(true);
-	}
 }
 
 public class UIPlayAnimation : MonoBehaviour
 {
-	public Animation target;
 	public Animator animator;
-	public string clipName;
 
-	/// <summary>Plays the target's clip (the first Animation below when no target is set), backwards when not forward.</summary>
+	/// <summary>Plays the first Animation on the animator's object or below it (below this object when no animator is set).</summary>
 	public void Play(bool forward, bool onlyIfDifferent)
 	{
-		Animation anim = target != null ? target : GetComponentInChildren<Animation>();
-		if (anim == null) return;
-		if (!string.IsNullOrEmpty(clipName))
-		{
-			AnimationState state = anim[clipName];
-			if (state != null) state.speed = forward ? Mathf.Abs(state.speed) : -Mathf.Abs(state.speed);
-			anim.Play(clipName);
-		}
-		else anim.Play();
+		Animation anim = (animator != null ? animator.gameObject : gameObject).GetComponentInChildren<Animation>();
+		if (anim != null) anim.Play();
 	}
 }
 

@@ -12,8 +12,6 @@ public abstract class UIRect : MonoBehaviour
 
 	public abstract float alpha { get; set; }
 
-	public abstract Vector3[] GetSides(Transform relativeTo);
-
 	/// <summary>The nearest UIRect above this one.</summary>
 	public UIRect parent
 	{
@@ -34,7 +32,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, Bottom, BottomRight }
+	public enum Pivot { TopLeft, Top, Left, Center, Bottom }
 
 	protected Color mColor = Color.white;
 	protected Pivot mPivot = Pivot.Center;
@@ -72,7 +70,6 @@ public class UIWidget : UIRect
 			if (mPanel == null) mPanel = NGUITools.FindInParents<UIPanel>(cachedGameObject);
 			return mPanel;
 		}
-		set { mPanel = value; }
 	}
 
 	/// <summary>Offset of the pivot inside the rectangle: (0,1) is top-left, (1,0) is bottom-right.</summary>
@@ -104,7 +101,7 @@ public class UIWidget : UIRect
 	}
 
 	/// <summary>Left, top, right and bottom middle points, in relativeTo's space (world space for null).</summary>
-	public override Vector3[] GetSides(Transform relativeTo)
+	public Vector3[] GetSides(Transform relativeTo)
 	{
 		Vector3[] c = worldCorners;
 		Vector3[] sides = new Vector3[]
