@@ -203,7 +203,7 @@ namespace GameServerStub
 		// Reverses ServerParamsUtil.Encrypt_Core: hex(md5(p)[0..3]) + hex(p XOR md5(md5(p)[0..3]))
 		// + md5hex(p + account part). The key is the first part; it must equal md5(p)[0..3].
 		// Returns null when the param is not in that form.
-		static string Decrypt(string param)
+		public static string Decrypt(string param)
 		{
 			if (param.Length < 40 || param.Length % 2 != 0)
 			{

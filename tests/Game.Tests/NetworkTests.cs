@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -37,17 +35,6 @@ public class NetworkTests : IDisposable
 		EngineHost.Reset();
 	}
 
-	// Reads back the plain form from ServerParamsUtil's param: hex(md5(p)[0..3]), hex(p XOR md5 of
-	// those bytes), then a 32-digit hash.
-	static string PlainForm(string param)
-	{
-		byte[] key = Convert.FromHexString(param.Substring(0, 8));
-		byte[] data = Convert.FromHexString(param.Substring(8, param.Length - 40));
-		byte[] mask = MD5.HashData(key);
-		for (int i = 0; i < data.Length; i++) data[i] ^= mask[i % mask.Length];
-		return Encoding.ASCII.GetString(data);
-	}
-
 	[Fact]
 	public void ReceivePresentGoesOutEncodedAndItsReplyFillsResponseAndUserData()
 	{
@@ -62,7 +49,7 @@ public class NetworkTests : IDisposable
 		Assert.Equal("/socialsv/game/ReceivePresent.do", m_path);
 		Assert.StartsWith("param=", m_query);
 		string param = m_query.Substring("param=".Length);
-		string form = PlainForm(param);
+		string form = GameServerStub.Server.Decrypt(param);
 		Assert.StartsWith("user_present_id=0&is_delete=1&category=6&category=41&is_exclude=1&_tm_=", form);
 		Assert.Equal(ServerParamsUtil.Encrypt(form, true), param);
 

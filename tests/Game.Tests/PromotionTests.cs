@@ -42,13 +42,12 @@ public class PromotionTests : GameServerTest
 		data.resCodeList = new[] { new SvResCodeData { res = 107011, state = 0 } };
 		BaseDataManager.SetBaseData(data);
 		NetworkExceptionDialog.Disabled = true;
-		// Noah switched on as the URL reply does; its SDK answers the connect offline, so no GUID is
-		// given and there is no Noah id.
+		// Noah switched on as the URL reply does; its SDK answers the connect offline, so there is
+		// no Noah id.
 		new GameObject("noah").AddComponent<NoahHandler>().enabled = true;
 		AtomManagerJack atom = new GameObject("atom").AddComponent<AtomManagerJack>();
 		EngineHost.RunFrames(2);
 		Assert.True(NoahHandler.connected);
-		Assert.Null(NoahUnity.Noah.Instance.GUID);
 
 		bool? done = null;
 		Assert.True(atom.AtomReward("sen-no-kaizoku.atom://invite?code=AB12", ok => done = ok));

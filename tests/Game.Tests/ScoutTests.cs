@@ -96,7 +96,7 @@ public class ScoutTests : GameServerTest
 		Assert.Equal("3", Fields("game/ScoutUserItem.do")["index"]);
 		Assert.Equal(((int)CampaignTypeDef.SCOUT_RATE).ToString(), Fields("game/ScoutUserItem.do")["campaign_type"]);
 		// The gold left is the server's (its reply's user data).
-		Assert.Equal(50, UserDataManager.Param.gold);
+		Assert.Equal(37, UserDataManager.Param.gold);
 		Assert.False(cell.IsUsing);
 		Assert.True(m_closed);
 		Assert.Empty(m_errors);
@@ -137,7 +137,8 @@ public class ScoutTests : GameServerTest
 		Assert.True(m_finished);
 		Assert.Equal(new[] { "game/PurchaseGaShopItem.do" }, Sent());
 		Assert.Equal("4", Fields("game/PurchaseGaShopItem.do")["index"]);
-		Assert.Equal(0, UserDataManager.Param.peridot_point);
+		// The points left are the server's (its reply's user data).
+		Assert.Equal(13, UserDataManager.Param.peridot_point);
 		Assert.False(cell.IsUsing);
 		Assert.Empty(m_errors);
 	}
@@ -168,6 +169,7 @@ public class ScoutTests : GameServerTest
 		Assert.True(m_finished);
 		Assert.Equal(new[] { "game/PurchaseDockyardItem.do" }, Sent());
 		Assert.Equal(((int)CampaignTypeDef.DOCKYARD_PURCHASE_RATE).ToString(), Fields("game/PurchaseDockyardItem.do")["campaign_type"]);
+		Assert.Equal(9, UserDataManager.Param.dockyard_point);
 		Assert.False(drawing.IsUsing);
 		Assert.Empty(m_errors);
 	}

@@ -1,6 +1,5 @@
 // Stand-in for the FingerGestures input asset: the static gesture events the game listens to and
 // the idle time since the last gesture. No touch device is read, so no gesture is raised.
-using System.Diagnostics;
 using UnityEngine;
 
 public class FingerGestures
@@ -26,8 +25,6 @@ public class FingerGestures
 
 	public static FingerGestures Instance { get; } = new FingerGestures();
 
-	Stopwatch m_sinceLastInput = Stopwatch.StartNew();
-
-	/// <summary>Seconds since the last gesture was raised.</summary>
-	public float IdleLength { get { return (float)m_sinceLastInput.Elapsed.TotalSeconds; } }
+	/// <summary>Seconds since the last gesture: none is raised, so the time since start.</summary>
+	public float IdleLength { get { return Time.realtimeSinceStartup; } }
 }

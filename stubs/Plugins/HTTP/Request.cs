@@ -19,6 +19,7 @@ namespace HTTP
 
 		public Headers headers = new Headers();
 		public byte[] bytes;
+		// Assigned by the caller, not used: no request goes through the code's fixed proxy host.
 		public string proxy_addr;
 		public int proxy_port;
 
@@ -50,8 +51,6 @@ namespace HTTP
 			}
 			foreach (var header in headers.All)
 			{
-				// The body's own length frames the request, whatever length a caller wrote.
-				if (string.Equals(header.Key, "Content-Length", StringComparison.OrdinalIgnoreCase)) continue;
 				if (!message.Headers.TryAddWithoutValidation(header.Key, header.Value) && message.Content != null)
 				{
 					message.Content.Headers.Remove(header.Key);
@@ -64,16 +63,11 @@ namespace HTTP
 				message.Headers.TryAddWithoutValidation("Cookie", cookieHeader);
 			}
 
-			HttpClient client = s_client;
-			if (!string.IsNullOrEmpty(proxy_addr))
-			{
-				client = new HttpClient(new SocketsHttpHandler { UseCookies = false, Proxy = new WebProxy(proxy_addr, proxy_port), UseProxy = true });
-			}
 			m_cancel = new CancellationTokenSource();
 			CancellationToken token = m_cancel.Token;
 			// The frame loop waits a little per frame while a request is out, so replies keep pace.
 			Interlocked.Increment(ref UnityEngine.EngineHost.PendingIO);
-			Task.Run(() => Run(client, message, token)).ContinueWith(t => Interlocked.Decrement(ref UnityEngine.EngineHost.PendingIO));
+			Task.Run(() => Run(message, token)).ContinueWith(t => Interlocked.Decrement(ref UnityEngine.EngineHost.PendingIO));
 		}
 
 		public void Abort()
@@ -85,11 +79,11 @@ namespace HTTP
 		}
 
 		// ----------------------------------------------------------------
-		async Task Run(HttpClient client, HttpRequestMessage message, CancellationToken token)
+		async Task Run(HttpRequestMessage message, CancellationToken token)
 		{
 			try
 			{
-				using (HttpResponseMessage res = await client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, token))
+				using (HttpResponseMessage res = await s_client.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, token))
 				{
 					Response r = new Response();
 					r.status = (int)res.StatusCode;
@@ -104,17 +98,9 @@ namespace HTTP
 					System.Collections.Generic.IEnumerable<string> setCookies;
 					if (res.Headers.TryGetValues("Set-Cookie", out setCookies))
 					{
-						CookieContainer jar = cookies;
 						foreach (string setCookie in setCookies)
 						{
-							try
-							{
-								jar.SetCookies(uri, setCookie);
-							}
-							catch (CookieException)
-							{
-								// A cookie the jar cannot read is dropped, as a browser does.
-							}
+							cookies.SetCookies(uri, setCookie);
 						}
 					}
 
@@ -144,7 +130,6 @@ namespace HTTP
 			finally
 			{
 				message.Dispose();
-				if (client != s_client) client.Dispose();
 			}
 			m_isDone = true;
 		}

@@ -38,8 +38,6 @@ namespace NoahUnity
 
 		public static Noah Instance { get; } = new Noah();
 
-		public string GUID { get; private set; }
-
 		public static ResultState ConvertResultState(int result)
 		{
 			return (ResultState)result;
@@ -63,7 +61,6 @@ namespace NoahUnity
 
 		public void SetGUID(string guid, object callback = null)
 		{
-			GUID = guid;
 		}
 
 		public string GetNoahID()

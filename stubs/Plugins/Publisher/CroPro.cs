@@ -1,6 +1,6 @@
 // Stand-in for the publisher's native bridge CroPro (cross-promotion). No promotion service is
-// reached: events, config and purchases are dropped, and a share request is answered failed ("-1")
-// to the named object's onCroProCallBack, as the native side answers.
+// reached: events, config and purchases are dropped, and a share request is answered with a
+// failure code (anything but "0") to the named object's onCroProCallBack.
 using UnityEngine;
 
 public static class CroPro

@@ -2,7 +2,6 @@
 // This store sells nothing: no product comes back valid, no payment can be made, no purchase is
 // held, and a purchase that is started ends unpaid - the store reports it failed to the object
 // named in Create, through its FailedMessage, as the native side does.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class InAppPurchase
@@ -23,7 +22,6 @@ public static class InAppPurchase
 
 	static string s_listenerName;
 	static bool s_productsRequested;
-	static Dictionary<string, TransactionInfo> s_transactions = new Dictionary<string, TransactionInfo>();
 
 	// ----------------------------------------------------------------
 	public static void Create(string listenerName)
@@ -35,7 +33,6 @@ public static class InAppPurchase
 	{
 		s_listenerName = null;
 		s_productsRequested = false;
-		s_transactions.Clear();
 	}
 
 	public static void AddProductID(string productId)
@@ -72,15 +69,10 @@ public static class InAppPurchase
 
 	// ----------------------------------------------------------------
 	/// <summary>
-	/// Starts the purchase, which is not paid: the transaction (no receipt) is reported failed to
-	/// the listener at once.
+	/// Starts the purchase, which is not paid: it is reported failed to the listener at once.
 	/// </summary>
 	public static bool SelectProduct(string productId, string uniqId)
 	{
-		TransactionInfo info = new TransactionInfo();
-		info.productID = productId;
-		info.transactionID = uniqId;
-		s_transactions[uniqId] = info;
 		GameObject listener = s_listenerName == null ? null : GameObject.Find(s_listenerName);
 		if (listener != null)
 		{
@@ -89,14 +81,15 @@ public static class InAppPurchase
 		return true;
 	}
 
+	/// <summary>No transaction is held.</summary>
 	public static bool GetTransactionInfo(string transactionId, out TransactionInfo info)
 	{
-		return s_transactions.TryGetValue(transactionId, out info);
+		info = new TransactionInfo();
+		return false;
 	}
 
 	public static void FinishTransaction(string transactionId)
 	{
-		s_transactions.Remove(transactionId);
 	}
 
 	/// <summary>No purchase is held, so no transaction is waiting to be credited.</summary>
