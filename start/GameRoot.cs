@@ -6,8 +6,8 @@ using UnityEngine;
 
 public static class GameRoot
 {
-	/// <summary>Creates the first scene's root objects; returns the root they hang under.</summary>
-	public static GameObject Create()
+	/// <summary>Creates the first scene's root objects.</summary>
+	public static void Create()
 	{
 		GameObject root = new GameObject("root");
 
@@ -54,18 +54,17 @@ public static class GameRoot
 		GameObject debug = Add<DebugManager>(root);
 		debug.AddComponent<DebugLogView>();
 		debug.AddComponent<DebugTutorial>();
-		return root;
 	}
 
 	/// <summary>
 	/// The boot scene's root object, as SceneManager.Load would place it from the scene prefab
 	/// "Prefabs/Scenes/boot" (not here): BootMain under the scene manager.
 	/// </summary>
-	public static BootMain Boot()
+	public static void Boot()
 	{
 		GameObject boot = new GameObject("boot");
 		boot.transform.parent = SingletonBase<SceneManager>.Instance.transform;
-		return boot.AddComponent<BootMain>();
+		boot.AddComponent<BootMain>();
 	}
 
 	static GameObject Add<T>(GameObject root) where T : Component

@@ -27,9 +27,8 @@ namespace UnityEngine
 		public FieldType GetStatic<FieldType>(string fieldName)
 		{
 			var f = m_class.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
-			var p = f == null ? m_class.GetProperty(fieldName, BindingFlags.Public | BindingFlags.Static) : null;
-			if (f == null && p == null) throw new Exception("java.lang.NoSuchFieldError: " + fieldName);
-			return Wrap<FieldType>(f != null ? f.GetValue(null) : p.GetValue(null));
+			if (f == null) throw new Exception("java.lang.NoSuchFieldError: " + fieldName);
+			return Wrap<FieldType>(f.GetValue(null));
 		}
 
 		static Type FindClass(string className)

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: legacy Animation. Nothing is animated or drawn; a playing state's
-// time runs on the simulated Time so isPlaying ends when a clip that does not loop reaches its length.
+// time runs on the simulated Time so isPlaying ends when a clip that does not loop reaches its length,
+// and a clip's events (AddEvent) are sent to the object once in a frame the state's time passes them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +13,7 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
 		public float length { get; set; }
 		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
@@ -29,6 +30,7 @@ namespace UnityEngine
 	public class AnimationState
 	{
 		float m_time, m_start, m_speed = 1f;
+		internal float m_eventTime;
 		internal bool m_enabled;
 		public static implicit operator bool(AnimationState s) { return (object)s != null; }
 		internal AnimationState(AnimationClip clip, string name) { this.clip = clip; this.name = name; wrapMode = clip.wrapMode; }
@@ -52,7 +54,7 @@ namespace UnityEngine
 		{
 			get { return (wrapMode == WrapMode.Default || wrapMode == WrapMode.Once) && (m_speed >= 0f ? time >= length : time <= 0f); }
 		}
-		internal void Start(float delay) { m_time = 0f; m_start = Time.time + delay; m_enabled = true; weight = 1f; }
+		internal void Start(float delay) { m_time = 0f; m_start = Time.time + delay; m_enabled = true; weight = 1f; m_eventTime = -1f; }
 	}
 
 	public class Animation : Behaviour, IEnumerable
@@ -106,6 +108,18 @@ namespace UnityEngine
 		public void Stop() { foreach (var s in m_states) { s.m_enabled = false; s.time = 0f; } }
 		public void Rewind(string name) { var s = this[name]; if (s != null) s.time = 0f; }
 		public void Stop(string name) { var s = this[name]; if (s != null) { s.m_enabled = false; s.time = 0f; } }
+
+		// Called each frame by EngineHost: sends the events whose time the state passed since the last frame.
+		internal void RaiseEvents()
+		{
+			foreach (var s in m_states.ToArray())
+			{
+				if (!s.m_enabled) continue;
+				float from = s.m_eventTime, to = s.m_eventTime = s.time;
+				foreach (var e in s.clip.m_events.ToArray())
+					if (e.time > from && e.time <= to) gameObject.SendMessage(e.functionName, e.stringParameter);
+			}
+		}
 
 		AnimationState Find(string name)
 		{

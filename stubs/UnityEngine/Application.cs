@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Application, Screen, SystemInfo, Input and the platform enums.
+// Stands in for the Unity engine: Application, Screen, SleepTimeout, SystemInfo, QualitySettings, Input
+// (KeyCode, Touch) and the platform enums.
 // The platform reported is the desktop player (WindowsPlayer), the one desktop build the game's
 // path code (ABD) fully handles; data paths live under GAME_DATA_PATH or the system temp folder.
 using System;
@@ -107,7 +108,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
 	}
 }

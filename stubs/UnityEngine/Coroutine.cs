@@ -32,6 +32,6 @@ namespace UnityEngine
 	// Finishes at once here (nothing is streamed).
 	public class AsyncOperation
 	{
-		public bool isDone { get; internal set; } = true;
+		public bool isDone { get; } = true;
 	}
 }

@@ -1,6 +1,6 @@
 // Stands in for the Unity engine's player loop: the frame loop the host drives, the messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, SendMessage), coroutines,
-// Invoke, the end-of-frame Destroy queue and Instantiate's cloning. One thread: the loop's.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, SendMessage), animation events,
+// coroutines, Invoke, the end-of-frame Destroy queue and Instantiate's cloning. One thread: the loop's.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,7 +12,7 @@ namespace UnityEngine
 	public static class EngineHost
 	{
 		// Time a frame advances (seconds); Time.captureFramerate overrides it as in Unity.
-		public static float FrameStep = 1f / 30f;
+		const float FrameStep = 1f / 30f;
 		// Network operations running on other threads (WWW, HTTP stand-ins); while any runs, the loop sleeps 1 ms a frame.
 		public static int PendingIO;
 
@@ -62,6 +62,7 @@ namespace UnityEngine
 					if (b.m_live && !b.m_started) { b.m_started = any = true; Send(b, "Start"); }
 			}
 			foreach (var b in s_behaviours.ToArray()) if (b.m_live && b.m_started) Send(b, "Update");
+			foreach (Animation a in ActiveComponents(typeof(Animation))) if (a.enabled) a.RaiseEvents();
 			RunInvokes();
 			RunCoroutines(false);
 			foreach (var b in s_behaviours.ToArray()) if (b.m_live && b.m_started) Send(b, "LateUpdate");

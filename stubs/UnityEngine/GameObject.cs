@@ -51,6 +51,14 @@ namespace UnityEngine
 				if (!r.m_Type0.IsAbstract && GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.m_gameObject = this;
+			if (c is Transform t)	// an added Transform subtype (RectTransform) takes the place of the transform
+			{
+				t.SetParentRaw(m_transform.m_parent);
+				m_transform.SetParentRaw(null);
+				foreach (var ch in m_transform.m_children.ToArray()) ch.SetParentRaw(t);
+				m_components.Remove(m_transform);
+				m_transform = t;
+			}
 			m_components.Add(c);
 			EngineHost.ComponentAdded(c);
 			return c;
@@ -63,7 +71,7 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type)
+		Component[] GetComponents(Type type)
 		{
 			var list = new List<Component>();
 			foreach (var c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) list.Add(c);
@@ -71,7 +79,7 @@ namespace UnityEngine
 		}
 		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
-		public Component GetComponentInChildren(Type type, bool includeInactive)
+		Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy) return null;
 			var c = GetComponent(type);
@@ -85,7 +93,7 @@ namespace UnityEngine
 		}
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T), false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			var list = new List<Component>();
 			CollectInChildren(type, includeInactive, list);
@@ -114,17 +122,6 @@ namespace UnityEngine
 		// ---- finding
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (var go in EngineHost.AllObjects())
-					if (go.m_transform.m_parent == null && go.name == parts[0] && go.activeInHierarchy)
-					{
-						var t = parts.Length > 1 ? go.m_transform.Find(parts[1]) : go.m_transform;
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
 			foreach (var go in EngineHost.AllObjects()) if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}

@@ -44,12 +44,11 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
 		// ---- finding (active objects only, as in Unity)
-		public static Object FindObjectOfType(Type type)
+		public static T FindObjectOfType<T>() where T : Object
 		{
-			foreach (var c in EngineHost.ActiveComponents(type)) return c;
+			foreach (var c in EngineHost.ActiveComponents(typeof(T))) return (T)(Object)c;
 			return null;
 		}
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object
 		{
 			var list = new List<T>();

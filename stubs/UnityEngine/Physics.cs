@@ -80,7 +80,7 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; set; }
+		public Vector3 point { get; }
 	}
 
 	public struct RaycastHit2D

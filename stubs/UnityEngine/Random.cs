@@ -3,10 +3,9 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static int s_seed = System.Environment.TickCount;
-		static System.Random s_rand = new System.Random(s_seed);
+		static System.Random s_rand = new System.Random();
 
-		public static int seed { get { return s_seed; } set { s_seed = value; s_rand = new System.Random(value); } }
+		public static int seed { set { s_rand = new System.Random(value); } }
 		public static float value { get { return (float)s_rand.NextDouble(); } }
 		public static int Range(int min, int max) { return max <= min ? min : s_rand.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)s_rand.NextDouble() * (max - min); }

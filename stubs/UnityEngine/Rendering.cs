@@ -1,5 +1,6 @@
-// Stands in for the Unity engine: textures, materials, shaders, renderers, cameras, particles, Gizmos
-// and GL - state holders; nothing is drawn. Camera projection math is real (screen <-> world).
+// Stands in for the Unity engine: textures, fonts, materials, shaders, renderers, cameras, particles,
+// LayerMask, Gizmos and GL - state holders; nothing is drawn. Camera projection math is real
+// (screen <-> world).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,7 +83,7 @@ namespace UnityEngine
 	{
 		readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
 		public Material(string contents) { shader = new Shader(); }
-		public Shader shader { get; set; }
+		public Shader shader { get; }
 		public int renderQueue { get; set; } = 2000;
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return m_props.TryGetValue("_MainTex", out var t) ? (Texture)t : null; } set { m_props["_MainTex"] = value; } }
@@ -101,7 +102,7 @@ namespace UnityEngine
 		public Material[] sharedMaterials { get { return (Material[])m_materials.Clone(); } set { m_materials = (Material[])value.Clone(); } }
 		Material sharedMaterial { get { return m_materials.Length > 0 ? m_materials[0] : null; } set { if (m_materials.Length == 0) m_materials = new Material[1]; m_materials[0] = value; } }
 		public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material("")); } set { sharedMaterial = value; } }
-		public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
+		public Material[] materials { get { return sharedMaterials; } }
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
@@ -114,7 +115,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				foreach (Camera c in EngineHost.ActiveComponents(typeof(Camera))) if (c.enabled && c.tag == "MainCamera") return c;
+				foreach (Camera c in EngineHost.ActiveComponents(typeof(Camera))) if (c.enabled && c.gameObject.tag == "MainCamera") return c;
 				return null;
 			}
 		}
@@ -146,8 +147,7 @@ namespace UnityEngine
 		}
 		public int pixelWidth { get { return (int)pixelRect.width; } }
 		public int pixelHeight { get { return (int)pixelRect.height; } }
-		float m_aspect = -1f;
-		public float aspect { get { var r = pixelRect; return m_aspect > 0f ? m_aspect : r.height > 0f ? r.width / r.height : 1f; } set { m_aspect = value; } }
+		public float aspect { get { var r = pixelRect; return r.height > 0f ? r.width / r.height : 1f; } }
 
 		// Half size of the view at distance z along the camera's forward axis.
 		Vector2 HalfSize(float z)
@@ -203,28 +203,26 @@ namespace UnityEngine
 		public struct MainModule
 		{
 			public float duration { get; set; }
-			public bool loop { get; set; }
 		}
-		bool m_playing, m_paused;
-		float m_playStart;
+		bool m_playing;
 		public bool playOnAwake { get; set; } = true;
 		public bool enableEmission { get; set; } = true;
 		public ParticleSystemSimulationSpace simulationSpace { get; set; }
-		public VelocityOverLifetimeModule velocityOverLifetime { get; set; }
-		public bool isPaused { get { return m_paused; } }
+		public VelocityOverLifetimeModule velocityOverLifetime { get; }
+		public bool isPaused { get { return false; } }
 		public int particleCount { get { return 0; } }
 		public float playbackSpeed { get; set; } = 1f;
-		public MainModule main { get; set; } = new MainModule { duration = 5f, loop = true };
-		// Alive while playing, until its duration has passed unless it loops.
+		public MainModule main { get; } = new MainModule { duration = 5f };
+		// Alive while playing (a system here loops).
 		public bool IsAlive(bool withChildren)
 		{
-			if (m_playing && (main.loop || Time.time - m_playStart < main.duration)) return true;
+			if (m_playing) return true;
 			if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this && p.IsAlive(false)) return true;
 			return false;
 		}
 		public void Play() { Play(true); }
-		public void Play(bool withChildren) { m_playing = true; m_paused = false; m_playStart = Time.time; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
-		public void Stop() { m_playing = m_paused = false; foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.m_playing = false; }
+		public void Play(bool withChildren) { m_playing = true; if (withChildren) foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.Play(false); }
+		public void Stop() { m_playing = false; foreach (var p in GetComponentsInChildren<ParticleSystem>()) if (p != this) p.m_playing = false; }
 		public void Clear() { }
 		public void Simulate(float t, bool withChildren, bool restart) { }
 	}

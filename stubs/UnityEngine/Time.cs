@@ -12,7 +12,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static int captureFramerate { get; set; }
 		public static float realtimeSinceStartup { get { return (float)s_watch.Elapsed.TotalSeconds; } }
 

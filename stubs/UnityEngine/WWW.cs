@@ -1,5 +1,6 @@
-// Stands in for the Unity engine: WWW (real HTTP through HttpClient on a worker thread, file:// reads)
-// and WWWForm (url-encoded fields). A downloaded texture or asset bundle is a blank placeholder.
+// Stands in for the Unity engine: WWW (real HTTP GET through HttpClient on a worker thread, file://
+// reads), WWWForm (url-encoded fields), TextAsset and AssetBundle (a zip archive, below). A downloaded
+// texture is a blank placeholder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,10 +26,10 @@ namespace UnityEngine
 		{
 			this.url = url;
 			Interlocked.Increment(ref EngineHost.PendingIO);
-			m_task = Task.Run(() => Fetch(postData, headers)).ContinueWith(t => Interlocked.Decrement(ref EngineHost.PendingIO));
+			m_task = Task.Run(() => Fetch(headers)).ContinueWith(t => Interlocked.Decrement(ref EngineHost.PendingIO));
 		}
 
-		async Task Fetch(byte[] postData, Dictionary<string, string> headers)
+		async Task Fetch(Dictionary<string, string> headers)
 		{
 			try
 			{
@@ -42,16 +43,9 @@ namespace UnityEngine
 					m_received = m_total = m_bytes.Length;
 					return;
 				}
-				var req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
-				if (postData != null) req.Content = new ByteArrayContent(postData);
+				var req = new HttpRequestMessage(HttpMethod.Get, url);
 				if (headers != null)
-					foreach (var h in headers)
-					{
-						if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase) && req.Content != null)
-							req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
-						else if (!h.Key.Equals("Content-Length", StringComparison.OrdinalIgnoreCase))
-							req.Headers.TryAddWithoutValidation(h.Key, h.Value);
-					}
+					foreach (var h in headers) req.Headers.TryAddWithoutValidation(h.Key, h.Value);
 				using (var resp = await s_client.SendAsync(req, HttpCompletionOption.ResponseHeadersRead, m_cancel.Token))
 				{
 					m_total = resp.Content.Headers.ContentLength ?? -1;
@@ -111,8 +105,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] m_bytes;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { m_bytes = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public string text { get { return Encoding.UTF8.GetString(m_bytes); } }
 		public byte[] bytes { get { return m_bytes; } }

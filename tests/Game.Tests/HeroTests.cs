@@ -85,6 +85,24 @@ public class HeroTests : GameDataTest
 		Assert.False(HeroUtil.IsAwoken(300));
 	}
 
+	// The awakening scene opens its dialog from a clip event sent to its AnimationEventReciever.
+	[Fact]
+	public void AwakeningClipEventReachesTheRecieverOnceWhenItsTimePasses()
+	{
+		GameObject direction = new GameObject("direction");
+		Animation anim = direction.AddComponent<Animation>();
+		anim.clip = new AnimationClip { name = "awakening", length = 3f };
+		anim.clip.AddEvent(new AnimationEvent { functionName = "OnEvent", stringParameter = "open", time = 2.5f });
+		List<string> got = new List<string>();
+		direction.AddComponent<AnimationEventReciever>().onAnimationEvent += got.Add;
+		anim.Play();
+
+		EngineHost.RunFrames(60);
+		Assert.Empty(got);
+		EngineHost.RunFrames(60);
+		Assert.Equal(new[] { "open" }, got);
+	}
+
 	// ---- hero list and selling
 
 	[Fact]
