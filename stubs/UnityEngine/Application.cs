@@ -21,7 +21,7 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
-		internal static void RaiseLog(string condition, string stackTrace, LogType type) { logMessageReceived?.Invoke(condition, stackTrace, type); }
+		internal static void RaiseLog(string condition, string stackTrace, LogType type) { if (EngineHost.OnLoopThread) logMessageReceived?.Invoke(condition, stackTrace, type); }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		public static bool isPlaying { get { return true; } }

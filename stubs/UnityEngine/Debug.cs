@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Debug (log to the console; Application.logMessageReceived sees every line).
+// Stands in for the Unity engine: Debug (log to the console; Application.logMessageReceived sees the lines
+// logged on the loop's thread, as Unity's main thread).
 using System;
 
 namespace UnityEngine

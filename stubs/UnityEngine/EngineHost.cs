@@ -26,6 +26,10 @@ namespace UnityEngine
 		class InvokeEntry { public MonoBehaviour b; public string name; public float time, rate; }
 
 		// ---- host entry
+		// The thread that drives the loop; Application.logMessageReceived hears only it, as in Unity.
+		static Thread s_loop_thread;
+		internal static bool OnLoopThread { get { return s_loop_thread == null || s_loop_thread == Thread.CurrentThread; } }
+
 		public static void RunFrames(int count)
 		{
 			for (int i = 0; i < count; i++) Frame();
@@ -43,6 +47,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			s_loop_thread = Thread.CurrentThread;
 			foreach (var go in s_objects.ToArray()) DestroyNow(go, false);
 			s_objects.Clear();
 			s_behaviours.Clear();
@@ -54,6 +59,7 @@ namespace UnityEngine
 
 		static void Frame()
 		{
+			s_loop_thread = Thread.CurrentThread;
 			Time.Advance(Time.captureFramerate > 0 ? 1f / Time.captureFramerate : FrameStep);
 			for (bool any = true; any;)
 			{
