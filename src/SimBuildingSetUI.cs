@@ -22,6 +22,8 @@ public class SimBuildingSetUI : MonoBehaviour
 	// 対象の建物
 	SimBuilding m_building;
 	long m_landmark_user_id;
+	// 通信クラス
+	ConnectBase m_connector = new ConnectBase();
 
 	public GameObject ActionButton
 	{
@@ -90,6 +92,19 @@ public class SimBuildingSetUI : MonoBehaviour
 	void OnClickInfo(GameObject go)
 	{
 		SeManager.PlaySelect();
-		SimLandmarkInfoWindow.Open(m_landmark_user_id, m_building.gameObject, null);
+		SimBuilding building = m_building;
+		long landmark_user_id = m_landmark_user_id;
+		// 強化ボタンで強化確認を開き, 強化するなら要求して建設を始める
+		SimLandmarkInfoWindow.Open(landmark_user_id, building.gameObject, rep =>
+		{
+			if (rep != WindowResponse.Reply.Accept) return;
+			SimLandmarkUpgradeInfoWindow.Open(landmark_user_id, null, rep_upgrade =>
+			{
+				if (rep_upgrade != WindowResponse.Reply.Accept) return;
+				m_connector.Request(
+					req: GameUpgradeUserLandmarkRequest.Create(landmark_user_id),
+					dlgt: (success, resp) => { if (success) building.StartUpgrade(); });
+			});
+		});
 	}
 }

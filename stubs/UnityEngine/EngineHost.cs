@@ -55,6 +55,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_destroyQueue.Clear();
 			Time.Reset();
+			Resources.Packed.Clear();
 		}
 
 		static void Frame()

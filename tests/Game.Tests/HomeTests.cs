@@ -166,6 +166,109 @@ public class HomeTests : GameDataTest
 		SimBuildingManager.DisposeAssetBundleLoadTargetPaths();
 	}
 
+	// A window prefab (frame, content and a child for each named field) packed at its Resources path,
+	// under an inactive holder as an asset is, so that only its clone wakes.
+	static void PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
+	{
+		GameObject holder = new GameObject("packed");
+		holder.SetActive(false);
+		GameObject root = new GameObject(path);
+		root.transform.parent = holder.transform;
+		WindowFrame(root);
+		T content = root.AddComponent<T>();
+		foreach (string name in fields)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = root.transform;
+			SetField(content, name, child.AddComponent(typeof(T).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType));
+		}
+		Resources.Packed["Prefabs/Interfaces/Sim/" + path] = root;
+	}
+
+	[Fact]
+	public void LandmarkUpgradeIsSentFromItsInfoWindowAndStartsTheBuild()
+	{
+		m_base.landmarkList[11] = new SvLandmarkData { id = 11, need_button = 1, level = new[] {
+			new SvLandmarkLevelData { level_id = 1 },
+			new SvLandmarkLevelData { level_id = 2, gold = 500, time = 60 },
+		} };
+		m_user.landmarks = new[] { new SvLandmarkAllData { user_landmark_id = 1, landmark_id = 11, level = 1 } };
+		Apply();
+		DataTableManager.AddData(typeof(ClLandmarkData), new Dictionary<IPrimaryKey, object> { { new IdKey(11), new ClLandmarkData() } });
+		DataTableManager.AddData(typeof(ClLandmarkLevelData), new Dictionary<IPrimaryKey, object> {
+			{ new LevelKey(11, 1), new ClLandmarkLevelData() }, { new LevelKey(11, 2), new ClLandmarkLevelData() },
+		});
+
+		GameServerStub.Server server = new GameServerStub.Server();
+		using ErrorLog errors = new ErrorLog();
+		errors.Watch();
+		ClearAccessManagerSlots();
+		NetworkContext.commonURL = server.Start();
+		try
+		{
+			GameObject root = new GameObject("root");
+			root.AddComponent<ServerWebAccessInitializer>();
+			// The download managers of the first scene (the previews load through them).
+			root.AddComponent<AssetBundleData>();
+			root.AddComponent<AssetBundleDownload>();
+			root.AddComponent<AssetBundleLoad>();
+			root.AddComponent<AssetBundleManager>();
+			SetStatic(typeof(UIManager), "m_Root", new GameObject("ui_root").AddComponent<UIRoot>());
+			// The icon that the labels' icon tags place, loaded afresh.
+			GameObject holder = new GameObject("packed");
+			holder.SetActive(false);
+			UISprite icon = Child<UISprite>(holder, "UIIcon");
+			icon.atlas = Child<UIAtlas>(holder, "atlas");
+			icon.gameObject.AddComponent<UIIcon>();
+			Resources.Packed["Prefabs/Interfaces/UIIcon"] = icon.gameObject;
+			SetStatic(typeof(StringTagProcessor), "initialized", false);
+			PackWindow<SimLandmarkInfoWindow>("sim_landmark_info_window", "m_name", "m_level", "m_effect", "m_effect_num", "m_flavor", "m_model_preview", "m_effect_caption");
+			PackWindow<SimLandmarkUpgradeInfoWindow>("sim_landmark_upgrade_info_window", "m_upgrade_button", "m_name", "m_level_now", "m_level_after", "m_effect",
+				"m_coefficient_before", "m_coefficient_after", "m_cost", "m_model_preview", "m_upgrade_button_caption", "m_effect_caption", "m_add_info");
+
+			// The building's buttons, as the sim UI holds them.
+			GameObject set = new GameObject("building_set_ui");
+			set.SetActive(false);
+			SimBuildingSetUI set_ui = set.AddComponent<SimBuildingSetUI>();
+			SetField(set_ui, "m_set_01", new GameObject("set_01"));
+			SetField(set_ui, "m_set_02", new GameObject("set_02"));
+			SetField(set_ui, "m_action_button", Child<UIEventListener>(set, "action"));
+			SetField(set_ui, "m_action_label", Child<UILabel>(set, "action_label"));
+			UIEventListener info_button = Child<UIEventListener>(set, "info_01");
+			SetField(set_ui, "m_info_button_01", info_button);
+			SetField(set_ui, "m_info_button_02", Child<UIEventListener>(set, "info_02"));
+			set.SetActive(true);
+			SimBuilding building = new GameObject("landmark").AddComponent<SimBuilding>();
+			building.m_landmark_user_id = 1;
+			SetField(building, "m_landmark_id", 11);
+			EngineHost.RunFrames(2);
+
+			// Info, then the info window's upgrade button (its prefab's button message), then the
+			// upgrade window's button.
+			set_ui.SetActiveButtonObj(building, 11, 1);
+			info_button.onClick(info_button.gameObject);
+			SimLandmarkInfoWindow info = Object.FindObjectOfType<SimLandmarkInfoWindow>();
+			info.gameObject.SendMessage("OnClickUpgradeBtn", info.gameObject);
+			SimLandmarkUpgradeInfoWindow upgrade = Object.FindObjectOfType<SimLandmarkUpgradeInfoWindow>();
+			Assert.NotNull(upgrade);
+			upgrade.UpgradeButton.GetComponent<UIEventListener>().onClick(upgrade.UpgradeButton);
+
+			Assert.True(EngineHost.RunUntil(() => building.m_build_time > 0f, 20000), string.Join("\n", errors));
+			Assert.Equal(new[] { "game/UpgradeUserLandmark.do" }, server.Requests.ConvertAll(r => r.Path).ToArray());
+			Assert.Equal("1", server.Requests[0].Fields["user_landmark_id"]);
+			// The next level's build time; the times the reply merged into the user data.
+			Assert.Equal(60f, building.m_build_time);
+			Assert.Equal(1767236460000L, building.m_last_build_end_time);
+			Assert.Empty(errors);
+		}
+		finally
+		{
+			server.Stop();
+			SetStatic(typeof(UIManager), "m_Root", null);
+			SetStatic(typeof(StringTagProcessor), "initialized", false);
+		}
+	}
+
 	// ---- island characters
 
 	[Fact]
