@@ -595,6 +595,10 @@ public class ChatManager : SingletonBase<ChatManager>
 						m_RoomList.Add(room);
 					}
 				}
+				if (m_Comm.BlackList != null)
+				{
+					m_BlackList.UnionWith(m_Comm.BlackList);
+				}
 
 				if (OnRoomListUpdated != null)
 				{

@@ -7,6 +7,7 @@ using UnityEngine;
 public class Dojo
 {
     private static SvDojoData s_dojo_data;
+	public static SvDojoData DojoData { get{ return s_dojo_data; } }
 
 	public static void CheckDojoData()
     {

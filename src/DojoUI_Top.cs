@@ -33,7 +33,7 @@ public class DojoUI_Top : DojoUIContentBase
 
 	void SetMemberList()
 	{
-		var member = TestData();
+		var member = Dojo.DojoData.dojo_member;
 		m_member_list.SetMemberList( member );
 	}
 

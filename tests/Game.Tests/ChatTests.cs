@@ -98,4 +98,29 @@ public class ChatTests : IDisposable
 		Assert.Equal(new long[] { 4, 5, 7 }, chat.GetMessageList(ChatCategoryName.CHANNEL, ChatCategoryName.ALL).Select(m => m.uid));
 		Assert.Equal(7, chat.GetPrevMessage(ChatCategoryName.CHANNEL).uid);
 	}
+
+	[Fact]
+	public void MessagesOfUsersOnTheChatStartBlackListAreDropped()
+	{
+		StartChatServer();
+		BaseData base_data = NewBaseData();
+		base_data.chatList = new[] { new SvChatData { max_message = 50, max_save_num = "5" } };
+		BaseDataManager.SetBaseData(base_data);
+		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
+		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[2]}");
+		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");
+		Reply(".do", "{\"res\":0,\"interval\":60,\"chat\":["
+			+ "{\"uid\":3,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"hello\"},"
+			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":2,\"user\":\"B\",\"msg\":\"blocked\"}]}");
+
+		ChatManager chat = new GameObject("chat").AddComponent<ChatManager>();
+		chat.m_CommIntervalNormal = 0f;
+		bool updated = false;
+		chat.OnMessageUpdated = () => updated = true;
+		EngineHost.RunFrames(1);
+		chat.Enable = true;
+
+		Assert.True(EngineHost.RunUntil(() => updated, 200000));
+		Assert.Equal(new long[] { 3 }, chat.GetMessageList(ChatCategoryName.ALL).Select(m => m.uid));
+	}
 }
