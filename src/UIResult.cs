@@ -1982,13 +1982,13 @@ public class UIResult : MonoBehaviour
                 if (j != 0) binary += "_";
                 // Damage totals are indexed by player, then by hero or ship slot. Those arrays
                 // must be at least as long as the player's hero and ship arrays.
-                binary += GameWork.s_btl_start_data.total_hero_attack_damage[i][j].ToString();
+                binary += (GameWork.s_btl_start_data.total_hero_attack_damage[i][j][0] + GameWork.s_btl_start_data.total_hero_attack_damage[i][j][1]).ToString();
             }
             binary += "^";
             for (int j = 0; j < player.m_ship.Length; j++)
             {
                 if (j != 0) binary += "_";
-                binary += GameWork.s_btl_start_data.total_ship_attack_damage[i][j].ToString();
+                binary += (GameWork.s_btl_start_data.total_ship_attack_damage[i][j][0] + GameWork.s_btl_start_data.total_ship_attack_damage[i][j][1]).ToString();
             }
         }
         return binary;

@@ -7,8 +7,8 @@ using Xunit;
 // Sortie and battle. The battle scene needs its prefabs (characters, ships, path finders, the
 // battle UI root), which are not here, so the battle tests set up the objects a loaded battle holds
 // (BtlMain with its two BtlPlayers, characters on inactive objects so no prefab is loaded) and run
-// the rules the battle rests on: the end of a battle, damage and passive rates, target search and
-// the replay commands.
+// the rules the battle rests on: the end of a battle, damage and passive rates, target search,
+// the replay commands and the damage totals a chain round sends to the game-server stand-in.
 [Collection("Engine")]
 public class BattleTests : IDisposable
 {
@@ -175,6 +175,69 @@ public class BattleTests : IDisposable
 		Assert.DoesNotContain(inside_ring, found);
 		Assert.DoesNotContain(far, found);
 		Assert.DoesNotContain(ally, found);
+	}
+
+	[Fact]
+	public void NextChainRoundSendsEachUnitsDamageTotal()
+	{
+		GameServerStub.Server server = new GameServerStub.Server();
+		ErrorLog errors = new ErrorLog();
+		errors.Watch();
+		ClearAccessManagerSlots();
+		NetworkContext.commonURL = server.Start();
+		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		EngineHost.RunFrames(2);
+		try
+		{
+			CharaHero hero = Chara<CharaHero>(0, 0, Vector3.zero);
+			hero.m_user_hero_data = new SvUserHeroData();
+			CharaHero enemy_hero = Chara<CharaHero>(1, 0, Vector3.zero);
+			enemy_hero.m_user_hero_data = new SvUserHeroData();
+			enemy_hero.m_sv_hero_data = new SvHeroData();
+			GameObject ship_go = new GameObject("ship");
+			ship_go.SetActive(false);
+			Ship ship = ship_go.AddComponent<Ship>();
+			ship.m_ship_all_data = new SvShipAllData();
+			ship.m_cl_level_data = new ClShipLevelData { base_obj = new int[0] };
+			ShipObject cannon = ship_go.AddComponent<ShipObject>();
+			cannon.m_obj_type = BTL_OBJ_TYPE.SHIP_OBJ;
+			ShipObject enemy_cannon = ship_go.AddComponent<ShipObject>();
+			enemy_cannon.m_obj_type = BTL_OBJ_TYPE.SHIP_OBJ;
+			enemy_cannon.m_pl_idx = 1;
+			BtlPlayer player = Player(0, new CharaBase[] { hero });
+			player.m_hero = new CharaHero[] { hero };
+			player.m_ship = new Ship[] { ship };
+			BtlPlayer enemy = Player(1, new CharaBase[] { enemy_hero });
+			enemy.m_hero = new CharaHero[] { enemy_hero };
+			player.m_start_data = enemy.m_start_data = new BtlStartPlayerData { ship_data = new BtlStartShipData[0] };
+			BtlMain main = Battle(player, enemy);
+			GameWork.s_btl_start_data = new BtlStartData();
+			GameWork.s_map_start_data = new MapStartData { m_quest_battle_id = 1 };
+			BaseData base_data = NewBaseData();
+			base_data.questList[900] = new SvQuestData { id = 900 };
+			BaseDataManager.SetBaseData(base_data);
+			UserDataManager.SetUserData(NewUserData(), true);
+			QuestUtil.SetLastQuest(900);
+			main.m_game_param = new GameParam();
+			main.m_game_param.Init();
+
+			// The hero hits a character for 70 and a facility for 30; the ship's cannon 40 and 5.
+			main.m_game_param.AddAttackDamage(hero, enemy_hero, 70);
+			main.m_game_param.AddAttackDamage(hero, enemy_cannon, 30);
+			main.m_game_param.AddAttackDamage(cannon, enemy_hero, 40);
+			main.m_game_param.AddAttackDamage(cannon, enemy_cannon, 5);
+			BtlStart.RequestNextChainBattle();
+
+			Assert.True(EngineHost.RunUntil(() => GameWork.s_map_start_data.m_quest_battle_id == 2, 20000));
+			Assert.Equal("100^45,0^", server.Requests.Find(r => r.Path == "game/NextQuestBattle.do").Fields["damage"]);
+			Assert.Empty(errors);
+		}
+		finally
+		{
+			errors.Dispose();
+			server.Stop();
+			QuestUtil.ClearLastQuest();
+		}
 	}
 
 	[Fact]
