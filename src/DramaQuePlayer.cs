@@ -25,7 +25,7 @@ public class DramaQuePlayer {
 		{
 			string name = dramaQueue.Dequeue();
 			Fade.Start( Color.black, 0.4f, 0f );
-			DramaDataManager.Instance.Load(name);
+			DramaDataManager.Instance.Load(name, auto_instantiate: false);
 			while ( DramaDataManager.IsLoading || Fade.IsDone == false )
 			{
 				yield return null;

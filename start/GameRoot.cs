@@ -31,7 +31,7 @@ public static class GameRoot
 		Add<AssetBundleManager>(root);
 		Add<UIManager>(root);
 		// Fade draws with the sprite and blocks taps with the collider on its own object; Loading's
-		// background and widgets are scene values.
+		// background, collider and widgets are scene values.
 		GameObject fade = new GameObject("Fade");
 		fade.transform.parent = root.transform;
 		fade.AddComponent<UISprite>();
@@ -42,8 +42,10 @@ public static class GameRoot
 		UITexture loading_bg = loading.AddComponent<UITexture>();
 		Loading loading_component = loading.AddComponent<Loading>();
 		loading_component.m_bg = loading_bg;
+		loading_component.m_Collider = loading.AddComponent<BoxCollider>();
 		loading_component.m_widgets = new UIWidget[0];
 		Add<TutorialManager>(root);
+		Add<DramaDataManager>(root);
 		Add<DialogInsertionManager>(root);
 		Add<ChatManager>(root);
 		Add<ChatViewController>(root);

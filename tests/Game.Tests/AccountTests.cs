@@ -4,8 +4,8 @@ using Xunit;
 
 // Moving an account to this device: the transfer form (DataTransferWindow, built as its prefab
 // would hold it) sends the account id and the MD5 of the password through ConnectBase to the
-// game-server stand-in; a transfer that went through leaves only the new account in the saved data.
-// (The download restart that follows needs the boot scene's download objects, not built here.)
+// game-server stand-in; a transfer that went through leaves only the new account in the saved data
+// and restarts the download on the start's root objects.
 [Collection("Engine")]
 public class AccountTests : IDisposable
 {
@@ -14,6 +14,7 @@ public class AccountTests : IDisposable
 	UIInput m_password;
 	UIEventListener m_ok;
 	bool? m_accepted;
+	readonly ErrorLog m_errors = new ErrorLog();
 
 	public AccountTests()
 	{
@@ -22,7 +23,10 @@ public class AccountTests : IDisposable
 		// The transfer requests turn "http:" into "https:"; the stand-in speaks plain HTTP, so its
 		// scheme is written in capitals, which that rewrite leaves alone.
 		NetworkContext.commonURL = m_server.Start(0).Replace("http:", "HTTP:");
-		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		// The start's root objects (UIManager logs that its ui_root prefab is not here before the
+		// log is watched).
+		GameRoot.Create();
+		m_errors.Watch();
 		EngineHost.RunFrames(2);
 
 		GameObject root = new GameObject("transfer_window");
@@ -42,6 +46,7 @@ public class AccountTests : IDisposable
 
 	public void Dispose()
 	{
+		m_errors.Dispose();
 		m_server.Stop();
 		PlayerPrefs.DeleteAll();
 		EngineHost.Reset();
@@ -73,6 +78,9 @@ public class AccountTests : IDisposable
 		Assert.Equal(MD5_OF_123456, PlayerPrefs.GetString("account_hash"));
 		Assert.Equal(1, PlayerPrefs.GetInt("UNITY5_READY"));
 		Assert.False(PlayerPrefs.HasKey("OPTION_BGM"));
+		// The download restart that follows clears the Loading and Fade covers.
+		Assert.Empty(m_errors);
+		Assert.False(Loading.Instance.m_Collider.enabled);
 	}
 
 	[Fact]

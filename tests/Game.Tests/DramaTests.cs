@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Drama;
@@ -26,6 +27,7 @@ public class DramaTests : IDisposable
 	public void Dispose()
 	{
 		m_errors.Dispose();
+		ABD.Clear();
 		EngineHost.Reset();
 	}
 
@@ -114,6 +116,43 @@ public class DramaTests : IDisposable
 
 		Assert.True(finished);
 		Assert.True(DramaPlayer.IsFinished());
+		Assert.Empty(m_errors);
+	}
+
+	// Replay from the drama collection: the cell's play button queues the drama, whose load makes no
+	// player; the replay makes the one player once its fade to black is done (the drama prefab is not
+	// here, so the test stops before that).
+	[Fact]
+	public void CollectionReplayLoadsTheDramaWithoutAPlayerOfItsOwn()
+	{
+		// The start's root objects with the drama manager (UIManager logs that its ui_root prefab is not here).
+		GameRoot.Create();
+		m_errors.Clear();
+		Download(LoadRequierment.FORMAT_PATH + "story/c1/e1.txt", ",WAIT,10");
+		GameObject root = new GameObject("drama_cell");
+		root.SetActive(false);
+		DramaCell cell = root.AddComponent<DramaCell>();
+		cell.title = Child<UILabel>(root, "title");
+		cell.sub_title = Child<UILabel>(root, "sub_title");
+		cell.play_button = Child<UIEventListener>(root, "play");
+		cell.m_animation = root.AddComponent<Animation>();
+		cell.m_animation.AddClip(new AnimationClip(), "open");
+		cell.m_anim_state_name = "open";
+		cell.m_removable_widgets = new UIWidget[0];
+		cell.m_removable_objects = new GameObject[0];
+		root.SetActive(true);
+		cell.SetDrama("story/c1/e1", "Episode 1", "");
+
+		cell.play_button.onClick(cell.play_button.gameObject);
+		Assert.True(DramaDataManager.IsLoading);
+		Assert.True(EngineHost.RunUntil(() => !DramaDataManager.IsLoading, 10));
+		Assert.False(Fade.IsDone);
+		// A player made on the parser adds its END command.
+		CommandParser parser = (CommandParser)typeof(DramaDataManager).GetField("m_parser", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(DramaDataManager.Instance);
+		Assert.DoesNotContain(parser.Commands, c => c.CmdType == COMMAND.END);
+		// Leaving the collection stops the replay; its fade runs out, as later tests expect it done.
+		GameObject.Destroy(root);
+		Assert.True(EngineHost.RunUntil(() => Fade.IsDone, 30));
 		Assert.Empty(m_errors);
 	}
 

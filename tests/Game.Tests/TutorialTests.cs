@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.IO.Compression;
 using UnityEngine;
 using Xunit;
 
@@ -54,20 +52,6 @@ public class TutorialTests : IDisposable
 		EngineHost.RunFrames(2);
 	}
 
-	// A file of the tutorial download, in a bundle (a zip archive in the engine stand-in) registered
-	// where AssetBundleData looks.
-	static void Download(string file, string text)
-	{
-		MemoryStream zip = new MemoryStream();
-		using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
-		using (StreamWriter writer = new StreamWriter(archive.CreateEntry(file).Open()))
-			writer.Write(text);
-		DownloadData data = new DownloadData { type = "asset", path = Path.GetDirectoryName(file) + "/",
-			file = Path.GetFileNameWithoutExtension(file), ext = Path.GetExtension(file).Substring(1) };
-		data.asset = AssetBundle.LoadFromMemory(zip.ToArray());
-		ABD.DataDictionary[file] = data;
-	}
-
 	[Fact]
 	public void IngameProgressBitsDecideWhatIsDoneAndNotIssuedAgain()
 	{
@@ -109,11 +93,10 @@ public class TutorialTests : IDisposable
 	public void BattleStartInTheRtsIntroIsAnsweredFromTheTutorialJSONNotTheServer()
 	{
 		Listen();
-		// The start's root objects (UIManager logs that its ui_root prefab is not here before the
-		// log is watched), the drama manager, and the phase's drama script from the tutorial download.
+		// The start's root objects with the drama manager (UIManager logs that its ui_root prefab is
+		// not here before the log is watched), and the phase's drama script from the tutorial download.
 		GameRoot.Create();
 		m_errors.Watch();
-		new GameObject("drama").AddComponent<DramaDataManager>();
 		EngineHost.RunFrames(2);
 		Download(Drama.LoadRequierment.FORMAT_PATH + "Tutorial/intro/rts_01.txt", ",WAIT,10");
 		Download(TutorialJSONLoader.GetSavePath("UserData_RTS1"), "{\"user_data\":{\"param\":{},\"ships\":[],\"campaign\":[]}}");
