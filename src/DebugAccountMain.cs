@@ -17,6 +17,7 @@ public class DebugAccountMain : SceneObject
 
 	protected override void OnSingletonAwake()
 	{
+		m_Proc.Func = RegisterID;
 		// Loads get_url additively, probably to supply the common URL.
 		SceneManager.LoadAdditive("get_url");
 	}

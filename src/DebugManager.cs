@@ -66,6 +66,15 @@ public class DebugManager : SingletonBase<DebugManager>
         m_chara_scale = 1f;
     }
 
+    private void OnGUI()
+    {
+        ShowFixedButton();
+        if (current_state != DebugState.Close) {
+            current_menu.OnGUI();
+        }
+        ShowUIButton();
+    }
+
     /// <summary>
     /// 常に表示するボタン
     /// </summary>

@@ -1,5 +1,5 @@
 // Stands in for the Unity engine's player loop: the frame loop the host drives, the messages
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, SendMessage), animation events,
+// (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, SendMessage), animation events,
 // coroutines, Invoke, the end-of-frame Destroy queue and Instantiate's cloning. One thread: the loop's.
 using System;
 using System.Collections;
@@ -72,6 +72,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(false);
 			foreach (var b in s_behaviours.ToArray()) if (b.m_live && b.m_started) Send(b, "LateUpdate");
+			foreach (var b in s_behaviours.ToArray()) if (b.m_live && b.m_started) Send(b, "OnGUI");
 			RunCoroutines(true);
 			var due = s_destroyQueue.FindAll(e => e.Value <= Time.time);
 			s_destroyQueue.RemoveAll(e => e.Value <= Time.time);

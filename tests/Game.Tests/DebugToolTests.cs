@@ -136,4 +136,33 @@ public class DebugToolTests : IDisposable
 			PlayerPrefs.DeleteKey("account_id");
 		}
 	}
+
+	[Fact]
+	public void DebugAccountSceneRegistersAnAccountAndKeepsItsId()
+	{
+		GameServerStub.Server server = new GameServerStub.Server();
+		ClearAccessManagerSlots();
+		// DbgDbgRegistAccount turns "http:" into "https:"; the stand-in's scheme in capitals is left alone.
+		NetworkContext.commonURL = server.Start(0).Replace("http:", "HTTP:");
+		try
+		{
+			new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+			PlayerPrefs.SetInt("UNITY5_READY", 1);
+			// Its Awake also loads the get_url scene, whose prefab is not here: SceneManager.LoadAdditive
+			// throws on the null it gets (the one error below); the URL get_url would fetch is set above.
+			new GameObject("debug_account").AddComponent<DebugAccountMain>();
+			Assert.True(EngineHost.RunUntil(() => PlayerPrefs.GetString("account_id") == "900001", 3000), string.Join("\n", m_errors));
+
+			GameServerStub.Server.Request sent = Assert.Single(server.Requests);
+			Assert.Equal("dbg/DbgRegistAccount.do", sent.Path);
+			Assert.Equal("2", sent.Fields["platform_type"]);
+			Assert.Equal(1, PlayerPrefs.GetInt("UNITY5_READY"));
+			Assert.Equal(new[] { "NullReferenceException: Object reference not set to an instance of an object." }, m_errors);
+		}
+		finally
+		{
+			server.Stop();
+			PlayerPrefs.DeleteAll();
+		}
+	}
 }
