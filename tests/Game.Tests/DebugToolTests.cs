@@ -146,10 +146,12 @@ public class DebugToolTests : IDisposable
 		NetworkContext.commonURL = server.Start(0).Replace("http:", "HTTP:");
 		try
 		{
-			new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+			// The start's root objects (UIManager logs that its ui_root prefab is not here), and the
+			// get_url scene that the scene's Awake loads, empty: the URL it would fetch is set above.
+			GameRoot.Create();
+			m_errors.Clear();
+			Resources.Packed["Prefabs/Scenes/get_url"] = new GameObject("get_url");
 			PlayerPrefs.SetInt("UNITY5_READY", 1);
-			// Its Awake also loads the get_url scene, whose prefab is not here: SceneManager.LoadAdditive
-			// throws on the null it gets (the one error below); the URL get_url would fetch is set above.
 			new GameObject("debug_account").AddComponent<DebugAccountMain>();
 			Assert.True(EngineHost.RunUntil(() => PlayerPrefs.GetString("account_id") == "900001", 3000), string.Join("\n", m_errors));
 
@@ -157,7 +159,7 @@ public class DebugToolTests : IDisposable
 			Assert.Equal("dbg/DbgRegistAccount.do", sent.Path);
 			Assert.Equal("2", sent.Fields["platform_type"]);
 			Assert.Equal(1, PlayerPrefs.GetInt("UNITY5_READY"));
-			Assert.Equal(new[] { "NullReferenceException: Object reference not set to an instance of an object." }, m_errors);
+			Assert.Empty(m_errors);
 		}
 		finally
 		{
