@@ -67,22 +67,18 @@ public class ChatTests : IDisposable
 		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=12>"), out tags));
 	}
 
-	[Fact]
-	public void ChatReplyFillsTheMessageListByCategoryAndUid()
+	// The chat manager through entry, start (with its block list) and one message reply.
+	ChatManager RunChat(string max_save_num, string black_list, string messages)
 	{
 		StartChatServer();
 		// The tables SetBaseData reads without a check, empty; and the chat settings.
 		BaseData base_data = NewBaseData();
-		base_data.chatList = new[] { new SvChatData { max_message = 50, max_save_num = "2" } };
+		base_data.chatList = new[] { new SvChatData { max_message = 50, max_save_num = max_save_num } };
 		BaseDataManager.SetBaseData(base_data);
 		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
-		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[]}");
+		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":" + black_list + "}");
 		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");
-		Reply(".do", "{\"res\":0,\"interval\":60,\"chat\":["
-			+ "{\"uid\":7,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"three\"},"
-			+ "{\"uid\":3,\"cat\":\"wg\",\"user_id\":1,\"user\":\"A\",\"msg\":\"one\"},"
-			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"all\"},"
-			+ "{\"uid\":5,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"two\"}]}");
+		Reply(".do", "{\"res\":0,\"interval\":60,\"chat\":[" + messages + "]}");
 
 		ChatManager chat = new GameObject("chat").AddComponent<ChatManager>();
 		chat.m_CommIntervalNormal = 0f;
@@ -92,6 +88,17 @@ public class ChatTests : IDisposable
 		chat.Enable = true;
 
 		Assert.True(EngineHost.RunUntil(() => updated, 200000));
+		return chat;
+	}
+
+	[Fact]
+	public void ChatReplyFillsTheMessageListByCategoryAndUid()
+	{
+		ChatManager chat = RunChat("2", "[]",
+			"{\"uid\":7,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"three\"},"
+			+ "{\"uid\":3,\"cat\":\"wg\",\"user_id\":1,\"user\":\"A\",\"msg\":\"one\"},"
+			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"all\"},"
+			+ "{\"uid\":5,\"cat\":\"wg\",\"user_id\":2,\"user\":\"B\",\"msg\":\"two\"}");
 		Assert.True(chat.IsAvaliable);
 		// At most max_save_num (2) a category, the oldest dropped; categories merged by uid.
 		Assert.Equal(new long[] { 5, 7 }, chat.GetMessageList(ChatCategoryName.CHANNEL).Select(m => m.uid));
@@ -102,25 +109,9 @@ public class ChatTests : IDisposable
 	[Fact]
 	public void MessagesOfUsersOnTheChatStartBlackListAreDropped()
 	{
-		StartChatServer();
-		BaseData base_data = NewBaseData();
-		base_data.chatList = new[] { new SvChatData { max_message = 50, max_save_num = "5" } };
-		BaseDataManager.SetBaseData(base_data);
-		Reply("ChatEntry.do", "{\"res\":0,\"key\":\"k1\"}");
-		Reply("Start.do", "{\"res\":0,\"room\":[],\"black_list\":[2]}");
-		Reply("GroupRoomList.do", "{\"res\":0,\"group_room_array\":[]}");
-		Reply(".do", "{\"res\":0,\"interval\":60,\"chat\":["
-			+ "{\"uid\":3,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"hello\"},"
-			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":2,\"user\":\"B\",\"msg\":\"blocked\"}]}");
-
-		ChatManager chat = new GameObject("chat").AddComponent<ChatManager>();
-		chat.m_CommIntervalNormal = 0f;
-		bool updated = false;
-		chat.OnMessageUpdated = () => updated = true;
-		EngineHost.RunFrames(1);
-		chat.Enable = true;
-
-		Assert.True(EngineHost.RunUntil(() => updated, 200000));
+		ChatManager chat = RunChat("5", "[2]",
+			"{\"uid\":3,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"hello\"},"
+			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":2,\"user\":\"B\",\"msg\":\"blocked\"}");
 		Assert.Equal(new long[] { 3 }, chat.GetMessageList(ChatCategoryName.ALL).Select(m => m.uid));
 	}
 }
