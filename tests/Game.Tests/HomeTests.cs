@@ -206,13 +206,10 @@ public class HomeTests : GameDataTest
 		NetworkContext.commonURL = server.Start();
 		try
 		{
-			GameObject root = new GameObject("root");
-			root.AddComponent<ServerWebAccessInitializer>();
-			// The download managers of the first scene (the previews load through them).
-			root.AddComponent<AssetBundleData>();
-			root.AddComponent<AssetBundleDownload>();
-			root.AddComponent<AssetBundleLoad>();
-			root.AddComponent<AssetBundleManager>();
+			// The start's root objects (the previews load through its download managers; UIManager logs
+			// that its ui_root prefab is not here) and a UI root.
+			GameRoot.Create();
+			errors.Clear();
 			SetStatic(typeof(UIManager), "m_Root", new GameObject("ui_root").AddComponent<UIRoot>());
 			// The icon that the labels' icon tags place, loaded afresh.
 			GameObject holder = new GameObject("packed");
