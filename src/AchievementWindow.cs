@@ -352,14 +352,14 @@ public class AchievementWindow : MonoBehaviour
 				if(this == null)
 					return;
 
-				// The Play Games achievement and the notice run even when the request failed,
-				// because only the guild point update is guarded by success.
-				if (!string.IsNullOrEmpty(achievement.gpgsid))
+				// The Play Games achievement and the notice run only when the request succeeded.
+				if (success && !string.IsNullOrEmpty(achievement.gpgsid))
 				{
 					GooglePlayGameServiceUtil.SetAchiveMent(achievement.gpgsid);
 				}
 
-				SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ACHIVEMENT_REWARD_RECEIVED"), ColorType.InstMessage_Accept);
+				if (success)
+					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ACHIVEMENT_REWARD_RECEIVED"), ColorType.InstMessage_Accept);
 				// The list is fetched again in full instead of patching the claimed row locally.
 				UpdateAchievementList(achievement.is_special == 1);
 
