@@ -76,9 +76,9 @@ public class AnimationPlayer : MonoBehaviour
 			else if( crntDir == PlayDirection.Rewind )
 			{//	逆方向再生。
 
-				// This flips the sign rather than forcing it negative, so two Rewind plays in a
-				// row run forward again.
-				GetComponent<Animation>()[clipName[0]].speed *= -1;//クリップデータの再生向き設定を逆にしておく。
+				// This forces the sign negative, so repeated Rewind plays in a row all run
+				// backward.
+				GetComponent<Animation>()[clipName[0]].speed = -Mathf.Abs( GetComponent<Animation>()[clipName[0]].speed );//クリップデータの再生向き設定を逆にしておく。
 				GetComponent<Animation>().Play( clipName[0] );
 			}
 
