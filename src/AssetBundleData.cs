@@ -496,9 +496,13 @@ public class AssetBundleData : MonoBehaviour
                 m_retry_by_text = true;
                 m_Exception = null;
                 // A retry restarts at Init, so m_download_text_index goes back to 0 and every list
-                // is fetched again. Entries already registered from the lists that succeeded are
-                // added once more to data_list and to the directory, category and tag lists. Only
-                // data_dic replaces by key.
+                // is fetched again. The main pack's entries are cleared first so that the lists
+                // that succeeded are not registered twice.
+                ABD.Pack.data_list.Clear();
+                ABD.Pack.data_dic.Clear();
+                ABD.Pack.directory_dic.Clear();
+                ABD.Pack.category_dic.Clear();
+                ABD.Pack.tag_dic.Clear();
                 this.m_Proc.Func = this.Init;
             }
             else
