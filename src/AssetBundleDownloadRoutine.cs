@@ -35,6 +35,7 @@ public class AssetBundleDownloadRoutine : MonoBehaviour
 	{
 		if ( m_WWW != null ) 
 		{
+			m_WWW.Dispose();
 			m_WWW = null;
 		}
 	}
@@ -287,11 +288,22 @@ public class AssetBundleDownloadRoutine : MonoBehaviour
 
 				bool processing = true;
 				byte[] src = m_WWW.bytes;
+				Exception decompressError = null;
 
 				var thread = new System.Threading.Thread(() =>
 				{
-					LZMAtools.DecompressLZMAByteArrayToFile(src, FilePath, m_coder);
-					processing = false;
+					try
+					{
+						LZMAtools.DecompressLZMAByteArrayToFile(src, FilePath, m_coder);
+					}
+					catch( Exception ex )
+					{
+						decompressError = ex;
+					}
+					finally
+					{
+						processing = false;
+					}
 				});
 										
 				thread.Start();
@@ -300,20 +312,48 @@ public class AssetBundleDownloadRoutine : MonoBehaviour
 				{
 					yield return null;
 				}
+
+				if( decompressError != null )
+				{
+					data.state = DownloadData.STATE.DL_ERROR;
+					m_Exception = decompressError;
+					m_Proc.FuncExec = Error;
+					yield break;
+				}
 			}			
 			else
 			{
 				buff = m_WWW.bytes;
 				
-				using (FileStream fs = new FileStream(  FilePath, FileMode.Create, FileAccess.ReadWrite ) )
+				try
 				{
-					fs.Write(buff, 0, buff.Length);
+					using (FileStream fs = new FileStream(  FilePath, FileMode.Create, FileAccess.ReadWrite ) )
+					{
+						fs.Write(buff, 0, buff.Length);
+					}
+				}
+				catch( Exception e )
+				{
+					data.state = DownloadData.STATE.DL_ERROR;
+					m_Exception = e;
+					m_Proc.FuncExec = Error;
+					yield break;
 				}
 			}
 
 			data.state = DownloadData.STATE.EXISTS;
 
-			WriteVersion( data );
+			try
+			{
+				WriteVersion( data );
+			}
+			catch( Exception e )
+			{
+				data.state = DownloadData.STATE.DL_ERROR;
+				m_Exception = e;
+				m_Proc.FuncExec = Error;
+				yield break;
+			}
 			
 			//オンデマンド処理
 			if( data.immediate )

@@ -90,6 +90,10 @@ public class AssetBundleLoadRoutine : MonoBehaviour
 			m_CurrentLoadData.CheckState();
 		}
 
+		if ( m_WWW != null )
+		{
+			m_WWW.Dispose();
+		}
 		m_WWW = null;
 		m_List.Clear();
 		m_CurrentLoadData = null;
@@ -153,6 +157,10 @@ public class AssetBundleLoadRoutine : MonoBehaviour
 		{
 			data.state = DownloadData.STATE.LOAD_ERROR;
 			m_Error = true;
+		}
+		if ( m_WWW != null )
+		{
+			m_WWW.Dispose();
 		}
 		m_WWW = null;
 	}
