@@ -59,9 +59,13 @@ public class AwakeningQuestCell : MonoBehaviour
 				HideHeroIconInSim();
 				break;
 			case HeroAwakeningTypeDef.AwakeningQuest:
-				// If quest_data is null here, the id lookup throws;
+				// If quest_data is null here, the click does nothing;
 				// SetSAwakeningQuestCellInformation returns early in that case without setting the
 				// button text.
+				if (awakeningQuestCellData.quest_data == null)
+				{
+					break;
+				}
 				if (QuestUtil.CanPlayQuest(awakeningQuestCellData.quest_data.id))
 				{
 					MapArea map_area_data = DataTableManager.GetData<MapArea>(awakeningQuestCellData.quest_data.area_id);
