@@ -942,7 +942,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
 
     public static SvItemJobChangeData GetSvItemJobChangeData(int item_id)
     {
-        if (m_basedata.itemJobChangeList == null)
+        if (m_basedata.itemJobChangeList == null || m_basedata.itemJobChangeList.ContainsKey(item_id) == false)
         {
             return null;
         }
