@@ -84,7 +84,7 @@ public static class BattleCondition
         List<SvBattleConditionData> cond_list = BaseDataManager.GetBattleConditionData(pvp_condition_id);
         // When master data has no row for this id, a built-in rule of type 32 with value 3 is
         // used, so callers always receive a condition.
-        if (cond_list == null) {
+        if (cond_list == null || cond_list.Count <= 0) {
             return new SvBattleConditionData() {
                     id = pvp_condition_id,
                     position_1 = 1,
