@@ -197,9 +197,9 @@ public class BgmManager : MonoBehaviour
 //------------------------------------------------------------------------------
 	public static void Unload()
 	{
-		// This returns whenever initialization has happened, so the unload steps after it run only
-		// while the state is NONE.
-		if(m_initialized != INIT_TYPE.NONE){
+		// This returns while the state is NONE, so the unload steps after it run only once
+		// initialization has happened.
+		if(m_initialized == INIT_TYPE.NONE){
 			return;
 		}
 
