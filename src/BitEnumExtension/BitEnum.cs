@@ -28,10 +28,9 @@ namespace BitEnumExtension
         return (T[]) null;
       long num1 = System.Convert.ToInt64(self);
       string str = System.Convert.ToString(num1, 2);
-      // The array size is the binary length once outer zeros are trimmed, not the number of set
-      // bits. For 5, "101" stays length 3 while only 2 members match, so the trailing slots keep
-      // default(T).
-      int length = str.Trim(new char[] { '0' }).Length;
+      // The array is sized for every declared member, then trimmed to the number of members that
+      // match.
+      int length = global::System.Enum.GetValues(typeof (T)).Length;
       T[] objArray = new T[length];
       int index1 = 0;
       System.Array values = global::System.Enum.GetValues(typeof (T));
@@ -46,6 +45,7 @@ namespace BitEnumExtension
           ++index1;
         }
       }
+      System.Array.Resize(ref objArray, index1);
       return objArray;
     }
 
@@ -55,7 +55,7 @@ namespace BitEnumExtension
         return (T[]) null;
       int num1 = System.Convert.ToInt32(self);
       string str = System.Convert.ToString(num1, 2);
-      int length = str.Trim(new char[] { '0' }).Length;
+      int length = global::System.Enum.GetValues(typeof (T)).Length;
       T[] objArray = new T[length];
       int index1 = 0;
       System.Array values = global::System.Enum.GetValues(typeof (T));
@@ -68,6 +68,7 @@ namespace BitEnumExtension
           ++index1;
         }
       }
+      System.Array.Resize(ref objArray, index1);
       return objArray;
     }
 
