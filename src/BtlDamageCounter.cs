@@ -76,6 +76,7 @@ public class BtlDamageCounter
 		if( val > m_temp_val )
 		{
 			m_skill_name = skill_name;
+			m_temp_val = val;
 		}
 	}
 
