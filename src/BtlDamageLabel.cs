@@ -92,6 +92,8 @@ public class BtlDamageLabel : BtlSpriteBase {
 	public void SetOwner( BtlObject owner )
 	{
 		this.m_owner = owner;
+		this.m_owner_objct = null;
+		this.transform.localScale = Vector3.one;
 
 		for ( int i=0; i<2; ++i ){
 			// Ship owners get a red lower gradient, but SetDamageData later overwrites both
@@ -106,6 +108,7 @@ public class BtlDamageLabel : BtlSpriteBase {
 
 	public void SetObject( GameObject obj )
 	{
+		this.m_owner = null;
 		this.m_owner_objct = obj;
 		for ( int i=0; i<2; ++i ){
 			this.m_label[i].text = string.Empty;
