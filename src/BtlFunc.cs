@@ -1103,7 +1103,7 @@ public class BtlFunc
 		else
 		{
 			// 対象の角度
-			float tgt_deg = CalcTargetDeg(target_pos ,source_pos);
+			float tgt_deg = CalcTargetDeg(source_pos ,target_pos);
 			// 差分
 			float d_deg = CalcKakudoGap(tgt_deg, my_rot_y);
             if ( BtlAbsF(d_deg) < deg/2.0f)
