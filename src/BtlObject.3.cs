@@ -728,14 +728,14 @@ public abstract partial class BtlObject : MonoBehaviour
 
             // 優先度が上なら
             if (prio < st_data.prio) {
-                start_frame = 0;
+                start_frame = m_status_change[i].start_frame;
                 prio = st_data.prio;
                 m_force_tgt_type = (BTL_TGT_TYPE)st_data.val2;
                 continue;
             }
 
             // 同じ優先度の場合、先に投げられた方優先
-            if (prio == st_data.prio && start_frame < m_status_change[i].start_frame) {
+            if (prio == st_data.prio && m_status_change[i].start_frame < start_frame) {
                 start_frame = m_status_change[i].start_frame;
                 m_force_tgt_type = (BTL_TGT_TYPE)st_data.val2;
             }
@@ -767,14 +767,14 @@ public abstract partial class BtlObject : MonoBehaviour
 
             // 優先度が上なら
             if (prio < st_data.prio) {
-                start_frame = 0;
+                start_frame = m_status_change[i].start_frame;
                 prio = st_data.prio;
                 m_force_search_type = (SEARCH_TYPE)st_data.val2;
                 continue;
             }
 
             // 同じ優先度の場合、先に投げられた方優先
-            if (prio == st_data.prio && start_frame < m_status_change[i].start_frame) {
+            if (prio == st_data.prio && m_status_change[i].start_frame < start_frame) {
                 start_frame = m_status_change[i].start_frame;
                 m_force_search_type = (SEARCH_TYPE)st_data.val2;
             }
