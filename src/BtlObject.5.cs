@@ -148,9 +148,12 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 		//バフ中はステータス変化分を加算する
 		if (this.m_st_change_time[(int)STATUS_CHANGE_TYPE.PERCENT_ATK_UP] > 0f) {
-			// The buff adds the PERCENT_ATK_UP rate and the RANKING_BUFF2 rate as flat additions
-			// to the percentage, not as multipliers.
-			add_percent += (this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.PERCENT_ATK_UP] + this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.RANKING_BUFF2]);
+			// The buff adds the PERCENT_ATK_UP rate and, while RANKING_BUFF2 is running, its rate
+			// as flat additions to the percentage, not as multipliers.
+			add_percent += this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.PERCENT_ATK_UP];
+			if (this.m_st_change_time[(int)STATUS_CHANGE_TYPE.RANKING_BUFF2] > 0f) {
+				add_percent += this.m_st_change_rate[(int)STATUS_CHANGE_TYPE.RANKING_BUFF2];
+			}
 		}
 
 		// Damage is a percentage of the defender's max HP. For example, 20000 max HP * 0.1 * 0.4 =
