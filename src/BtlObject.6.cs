@@ -360,11 +360,11 @@ public abstract partial class BtlObject : MonoBehaviour
             case ATK_TGT.AREA_HERO_MIN_ATK:
             case ATK_TGT.AREA_HERO_MAX_ATK:
                 string atk_tgt_str = BtlFunc.GetAtkTgtString(attack_data.atk_tgt);
-                // Candidates are keyed by the ranking value, so the sort below orders targets by
+                // Candidates are stored with their ranking value, so the sort below orders targets by
                 // HP, attack, distance, height or ship stat, and the top entries are read back in
                 // that sorted order.
-                Dictionary<float, BtlObject> dictionary = new Dictionary<float, BtlObject>();
-                Dictionary<float, BtlObject> hero_dictionary = new Dictionary<float, BtlObject>();
+                Dictionary<BtlObject, float> dictionary = new Dictionary<BtlObject, float>();
+                Dictionary<BtlObject, float> hero_dictionary = new Dictionary<BtlObject, float>();
                 BtlObject my_obj = null;
                 // Sorting is descending unless the target type name contains "_MIN", in which case
                 // the smallest values come first.
@@ -383,9 +383,9 @@ public abstract partial class BtlObject : MonoBehaviour
                         continue;
                     }
                     // An object listed more than once is ranked only once.
-                    if (dictionary.ContainsValue(tmp_btl_object))
+                    if (dictionary.ContainsKey(tmp_btl_object))
                         continue;
-                    if (hero_dictionary.ContainsValue(tmp_btl_object))
+                    if (hero_dictionary.ContainsKey(tmp_btl_object))
                         continue;
                     CharaHero chara_hero = tmp_btl_object as CharaHero;
                     float hero_param = 0f;
@@ -419,31 +419,31 @@ public abstract partial class BtlObject : MonoBehaviour
                     {
                         if (chara_hero != null && HeroUtil.IsLegend(chara_hero.m_sv_hero_data.init_rarity))
                         {
-                            hero_dictionary.Add(hero_param, tmp_btl_object);
+                            hero_dictionary.Add(tmp_btl_object, hero_param);
                         }
                         else
                         {
-                            dictionary.Add(hero_param, tmp_btl_object);
+                            dictionary.Add(tmp_btl_object, hero_param);
                         }
                     }
                     else
-                        dictionary.Add(hero_param, tmp_btl_object);
+                        dictionary.Add(tmp_btl_object, hero_param);
                 }
                 if (is_desc)
                 {
-                    dictionary = dictionary.OrderByDescending((pair) => pair.Key).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
-                    hero_dictionary = hero_dictionary.OrderByDescending((pair) => pair.Key).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
+                    dictionary = dictionary.OrderByDescending((pair) => pair.Value).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
+                    hero_dictionary = hero_dictionary.OrderByDescending((pair) => pair.Value).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
                 }
                 else
                 {
-                    dictionary = dictionary.OrderBy((pair) => pair.Key).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
-                    hero_dictionary = hero_dictionary.OrderBy((pair) => pair.Key).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
+                    dictionary = dictionary.OrderBy((pair) => pair.Value).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
+                    hero_dictionary = hero_dictionary.OrderBy((pair) => pair.Value).ToDictionary((pair) => pair.Key, (pair) => pair.Value);
                 }
                 // The list is rebuilt in place, so the caller's list now holds only the chosen
                 // targets.
                 btl_object_list.Clear();
                 int add = 0;
-                foreach (BtlObject tgt_object in hero_dictionary.Values)
+                foreach (BtlObject tgt_object in hero_dictionary.Keys)
                 {
                     // One count covers both tables. With single_hit_count 2 and three legend
                     // heroes, only the top two legends are taken and no others.
@@ -452,7 +452,7 @@ public abstract partial class BtlObject : MonoBehaviour
                     btl_object_list.Add(tgt_object);
                     ++add;
                 }
-                foreach (BtlObject tgt_object in dictionary.Values)
+                foreach (BtlObject tgt_object in dictionary.Keys)
                 {
                     if (add >= attack_data.single_hit_count)
                         break;
@@ -563,7 +563,10 @@ public abstract partial class BtlObject : MonoBehaviour
             atk_tgt == ATK_TGT.AREA_HERO_MAX_DISTANCE ||
 
             atk_tgt == ATK_TGT.AREA_HERO_MIN_ATK ||
-            atk_tgt == ATK_TGT.AREA_HERO_MAX_ATK
+            atk_tgt == ATK_TGT.AREA_HERO_MAX_ATK ||
+
+            atk_tgt == ATK_TGT.AREA_MAX_HEIGHT ||
+            atk_tgt == ATK_TGT.AREA_MIN_HEIGHT
             )
         {
             float hit_rate = GetHitRangeRate(hit_data);

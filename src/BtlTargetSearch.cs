@@ -949,7 +949,9 @@ public class BtlTargetSearch
 					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_HERO_MIN_DISTANCE ||
 					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_HERO_MAX_DISTANCE ||
 					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_HERO_MIN_ATK ||
-					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_HERO_MAX_ATK ) {
+					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_HERO_MAX_ATK ||
+					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_MAX_HEIGHT ||
+					  hit_get_data.attack_data.atk_tgt == ATK_TGT.AREA_MIN_HEIGHT ) {
 				// 単体ヒット扱いなら SearchHitBtlObject を使う
 				if ( BtlFunc.IsSingleHitATK_TGT( hit_get_data.attack_data ) ) {
 					SearchHitBtlObject( ref s_work_tgt_object_list , ref s_work_tgt_object_list_cnt , s_work_btl_object_list , hit_get_data.my_object , hit_get_data.attack_data , hit_get_data.hit_data , hit_get_data.atk_pos , hit_get_data.hit_rate , hit_get_data.except_chara_idx , hit_get_data.except_shipobj_idx );
