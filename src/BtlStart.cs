@@ -93,6 +93,19 @@ public class BtlStart
 						//＜レギュレーション情報セット＞
 						param.SetThisIsRegulation(regulation_id);
 
+						// プレイヤー艦隊以外設定
+						GameWork.s_map_start_data.m_is_pvp_battle = true;
+						GameWork.s_map_start_data.m_is_ga_battle = false;
+						GameWork.s_map_start_data.m_is_revenge_battle = false;
+						GameWork.s_map_start_data.m_is_guild_chain_battle = false;
+						GameWork.s_map_start_data.m_is_gvg_chain_battle = false;
+
+						// 戦闘開始Worldデータ遷移
+						GameWork.s_btl_start_data.battle_id = BATTLE_ID.PVP;
+						GameWork.s_btl_start_data.time_limit = 0;
+						GameWork.s_btl_start_data.victory_conditions = null;
+						GameWork.s_btl_start_data.is_player_atk = true;
+
 						SetDefaultBattleBG();
 						SortieSelect(7, new System.Action(StartBattle));
 						return;
