@@ -207,7 +207,9 @@ public class PassiveParam
         stage_paralysis_resist = 0f;
         stage_poison_resist = 0f;
         stage_flane_resist = 0f;
+        stage_fog_resist = 0f;
         percent_damage_add = 0f;
+        percent_auto_heal = 0f;
         charm_resist = 0f;
         hp_barrier_rate = 1f;
         add_crew_status_rate = 1f;
