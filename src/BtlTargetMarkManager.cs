@@ -235,6 +235,8 @@ public class BtlTargetMarkManager : MonoBehaviour
         CreateInstanceTargetMark(m_target_mark_skill, m_target_mark_skill_prefab, idx);
         // A null obj leaves the claimed slot inactive, so it is returned again by the next search.
         m_target_mark_skill[idx].SetSkillTarget(obj);
+        if (obj == null)
+            m_target_mark_skill[idx].gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -288,6 +290,8 @@ public class BtlTargetMarkManager : MonoBehaviour
 
         CreateInstanceTargetMark(m_target_mark_condition, m_target_mark_condition_prefab, idx);
         m_target_mark_condition[idx].SetConditionTarget(obj);
+        if (obj == null)
+            m_target_mark_condition[idx].gameObject.SetActive(false);
     }
 
     /// <summary>
