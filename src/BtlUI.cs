@@ -172,12 +172,15 @@ public class BtlUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the singleton even when the instance being destroyed is the one registered.
+    /// Clears the singleton only when the instance being destroyed is the one registered.
     /// </summary>
     private void OnDestroy()
     {
         StaticManager.Pop(gameObject);
-        s_instance = null;
+        if (s_instance == this)
+        {
+            s_instance = null;
+        }
     }
 
     /// <summary>
