@@ -796,10 +796,10 @@ public class ButtonClickUtil
             // with that priority is clicked, so two packs sharing a priority both fire, and a
             // priority that matches nothing does nothing.
             if(priority == rare.GachaPack[0].priority) {
-                // The field is read and cast straight to UIEventListener here, while
-                // OnClickGachaRareMulti reads the same named field as a GachaButton and then takes
-                // its inner m_button.
-                UIEventListener eventListener = (UIEventListener) TestUtil.GetValue<GachaContent_Rare>(rare, "m_button_1");
+                // The field holds a GachaButton wrapper, read the same way as in
+                // OnClickGachaRareMulti, so the listener to click is its inner m_button.
+                object obj = TestUtil.GetValue<GachaContent_Rare>(rare, "m_button_1");
+                UIEventListener eventListener = (UIEventListener) TestUtil.GetValue<GachaContentBase.GachaButton>(obj, "m_button");
                 TestUtil.Invoke<UIEventListener>(eventListener, "OnClick", null);
             }
         }
