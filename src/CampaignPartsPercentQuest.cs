@@ -31,7 +31,7 @@ public class CampaignPartsPercentQuest : CampaignPartsBase
 
 		// Unlike CampaignPartsPercent, the discounted cost is never checked against the player's
 		// resources here.
-		m_number = CampaignUtil.GetCost(m_org_number,m_type,0,0,0);
+		m_number = CampaignUtil.GetCost(m_org_number,m_type,m_area_id,m_quest_type,m_quest_id);
 
 		var name = SimFunc.GetResourcesStr( m_number );
 		m_number_label.SetTagText( string.Format( m_format, ColorCode.GetTextColorCode( name , ColorType.CampaignNo ) ) );
