@@ -3326,7 +3326,8 @@ public abstract class CharaBase : BtlObject
 
 	public override void SetRotY(float rot_y)
 	{
-		if (BtlMain.GetBtlMain().m_skill_manager.CheckStopSkillCharacter((CharaHero)this) == false)
+		CharaHero chara_hero = this as CharaHero;
+		if (chara_hero == null || BtlMain.GetBtlMain().m_skill_manager.CheckStopSkillCharacter(chara_hero) == false)
 		{
 			transform.rotation = Quaternion.Euler(0.0f, rot_y, 0.0f);
 		}
