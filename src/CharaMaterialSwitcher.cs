@@ -43,15 +43,15 @@ public class CharaMaterialSwitcher : MonoBehaviour
 		}
 
 		// リストに０か１以外の素材があったら状態変化用マテリアルを読み込む
-		if (mat_path_list.Count > 2)
+		int base_count = (hero_data.aw_model_flag == 1) ? 2 : 1;
+		if (mat_path_list.Count > base_count)
 		{
 			// This repeats the awaken test used for m_mat, so the state-change look matches the
 			// normal or awakened base look.
 			if (!awaken || hero_data.aw_model_flag == 0)
 			{
-				// With aw_model_flag 1 this reads slot 2. Slot 2 is "01_st_" only when the list
-				// has four entries.
-				m_st_mat = ResourceLoader.Load(mat_path_list[(int)CHARA_MATERIAL_TYPE.NORMAL_ST]) as Material;
+				// "01_st_" follows the base paths: slot 2 with aw_model_flag 1, slot 1 otherwise.
+				m_st_mat = ResourceLoader.Load(mat_path_list[base_count]) as Material;
 			}
 			else
 			{
