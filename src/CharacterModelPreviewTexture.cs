@@ -298,6 +298,8 @@ public class CharacterModelPreviewTexture : ModelPreviewTexture
 	/// <param name="crews"></param>
 	void CreateCrewModel( SvUserCrewData[] crews )
 	{
+		m_crew_mdl_names	= null;
+		m_crew_mdls			= null;
 		if( crews != null )
 		{
 			m_crew_mdl_names	= new string[crews.Length];
