@@ -341,7 +341,12 @@ public class CharacterRankingWindow : WindowContentBase
 				m_cells[i] = cell;
 			}
 
-			m_cells[i].Setup(GetRankData(ranking, 3 + i));
+			CharacterRankingData data = GetRankData(ranking, 3 + i);
+			m_cells[i].gameObject.SetActive(data != null);
+			if (data != null)
+			{
+				m_cells[i].Setup(data);
+			}
 		}
 		// グリッドの配置を再計算させる
 		m_grid.repositionNow = true;
@@ -349,12 +354,12 @@ public class CharacterRankingWindow : WindowContentBase
 
 	private CharacterRankingData GetRankData(CharacterRankingData[] list, int rank)
 	{
-		// Where never returns null, so the null check always passes; First throws when no entry
-		// has the rank, so every rank from 1 to 10 must be present.
+		// Where never returns null, so the null check always passes; FirstOrDefault gives null when
+		// no entry has the rank.
 		var qw = list.Where(r => r.rank == rank);
 		if (qw != null)
 		{
-			return qw.First();
+			return qw.FirstOrDefault();
 		}
 		return null;
 	}
@@ -420,6 +425,11 @@ public class CharacterRankingWindow : WindowContentBase
 
 		public void Setup(CharacterRankingData character)
 		{
+			if (character == null)
+			{
+				m_root.SetActive(false);
+				return;
+			}
 			m_root.SetActive(true);
 
 			m_hero_id = character.hero_id;
