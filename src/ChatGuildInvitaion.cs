@@ -64,11 +64,11 @@ public class ChatGuildInvitaion : MonoBehaviour
 
 	void OnChanged_Input()
 	{
-		// Writing the cleaned value back into the input keeps what is shown and the limit count
-		// equal to what will be sent.
-		m_input.value = InputMsg;
+		// Reading the cleaned value keeps the limit count equal to what will be sent, while the
+		// text shown stays as typed.
+		string cleanedMsg = InputMsg;
 		// Sending is blocked when the text is empty after trimming.
-		m_send_button.isEnabled = m_input.value.Length > 0;
+		m_send_button.isEnabled = cleanedMsg.Length > 0;
 
 		this.UpdateCharacterRemain();
 	}
