@@ -136,6 +136,8 @@ public class ChatLogCell : MonoBehaviour {
 				target.transform.localPosition = pos;
 			}
 
+			if (target != null) objects.Add(target);
+
 			UIEventListener listener = null;
 			// A piece whose cell_type is not 0, 1 or 2 leaves target null, so the tag types below
 			// must only come with one of those cell types.
