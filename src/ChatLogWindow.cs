@@ -530,11 +530,11 @@ public class ChatLogWindow : WindowContentBase {
     #region callback
 	private void OnInputChanged()
 	{
-		// Writing the trimmed, escaped value back into the input triggers onChange again; it
+		// Writing the escaped value back into the input triggers onChange again; it
 		// settles after one pass because the value no longer changes.
-		m_input.value = ChatInputMsg;
+		m_input.value = InputValidator.Escape(m_input.value);
         m_send_button.isEnabled = SingletonBase<ChatManager>.Instance.IsAvaliable// メンテ時は送信不可
-			&& (0 < m_input.value.Length)												// 入力文字数ゼロは不可
+			&& (0 < ChatInputMsg.Length)												// 入力文字数ゼロは不可
 			&& (ChatViewController.GetSelectRoomData().cat_type != ChatCategory.Invitation);	// ギルド一斉送信欄は表示のみ送信不可
 	}
 

@@ -78,9 +78,9 @@ public class GuildCommentEditWindow : WindowContentBase
         m_input.onValidate = InputValidator.OnValidate_HasCharacter;
         EventDelegate.Add(m_input.onChange, () =>
         {
-            // Each change trims and escapes the text. The compare then uses the escaped value, so
-            // re-entering the stored comment keeps Confirm off.
-            m_input.value = InputValidator.Escape(m_input.value.Trim());
+            // Each change trims the start and escapes the text. The compare then uses the escaped
+            // value, so re-entering the stored comment keeps Confirm off.
+            m_input.value = InputValidator.Escape(m_input.value.TrimStart());
             SetButtonEnable(m_input.value != Guild.GuildData.guild_profile.dictate_comment);
         });
 
