@@ -336,9 +336,10 @@ public class ChatManager : SingletonBase<ChatManager>
 	/// <returns></returns>
 	public bool IsCreatedGroupRomm(int chan)
 	{
-		// This throws if no group room with that channel is in m_GroupRoomList, because
+		// Returns false if no group room with that channel is in m_GroupRoomList, because
 		// GetGroupRoom returns null.
-		return GetGroupRoom(chan).title != string.Empty;
+		SSvChatGroupRoom room = GetGroupRoom(chan);
+		return room != null && room.title != string.Empty;
 	}
 
     /// <summary>
