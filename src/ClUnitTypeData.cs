@@ -226,7 +226,7 @@ public class ClUnitTypeData : IdRecord {
 		tw.WriteFloat(	hp_disp_time );
 		tw.WriteFloat(	tgt_cursor_pos_y );
 		tw.WriteFloat(	dmg_y );
-		tw.WriteFloat(	shadow_size );
+		tw.WriteInt32(	shadow_size );
 		tw.WriteString(	icon_name );
 		tw.WriteString(	ornament_name );
 
