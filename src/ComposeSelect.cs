@@ -1109,7 +1109,7 @@ public class ComposeSelect : MonoBehaviour, IComposeComponent {
 			if( callback != null ) {
 				callback();
 			}
-		} );
+		}, true );
 
 		tween.Play( !inverse );
 	}

@@ -56,6 +56,11 @@ public class EventDelegate
 		list.Add(new EventDelegate(callback));
 	}
 
+	public static void Add(List<EventDelegate> list, Callback callback, bool oneShot)
+	{
+		list.Add(new EventDelegate(callback) { oneShot = oneShot });
+	}
+
 	public static void Add(List<EventDelegate> list, EventDelegate del)
 	{
 		list.Add(del);
