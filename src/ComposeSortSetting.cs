@@ -237,6 +237,11 @@ public class ComposeSortSetting : MonoBehaviour
 		// Saving uses the hero list's key, not m_key from OpenWindow.
 		SortHero.SaveConditionList(m_hero_list.m_key, m_sorthero_condition);
 		m_hero_list.m_filter.SaveConditionList(m_hero_list.m_key);
+
+		if ( m_closed_act != null)
+		{
+			m_closed_act();
+		}
 	}
 
 	public void SetSortCategoryButton()
