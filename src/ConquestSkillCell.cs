@@ -100,7 +100,7 @@ public class ConquestSkillCell : MonoBehaviour
 		{
 			//もし選定画面である場合
 			selectedImage.SetActive(false);
-			cellBackground.SetDimensions(120, 800);
+			cellBackground.SetDimensions(800, 120);
 			cellBackground.transform.localPosition = Vector3.zero;
 			cellLineImage.SetDimensions(715, 2);
 			cellLineImage.transform.localPosition = new Vector2(0, 25);
