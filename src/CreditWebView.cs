@@ -27,7 +27,7 @@ public class CreditWebView : ActionWebView
 	}
 
 	/// <summary>
-	/// eventClose runs twice here, once in the close delegate and once after it.
+	/// eventClose runs once, through the close delegate, or directly when no delegate is set.
 	/// </summary>
 	public override void OnClickWebView( string msg )
 	{
@@ -36,7 +36,7 @@ public class CreditWebView : ActionWebView
 			ButtonCloseDelegate();
 		}
 		//WebViewの終了コマンドを発行して、webview起動中の状態にすることでButtonCloseDelegateが呼ばれてしまうので、WebViewの破棄は最終メニュークローズ時に行う
-		if( eventClose != null )
+		if( ButtonCloseDelegate == null && eventClose != null )
 		{
 			eventClose();
 		}

@@ -25,9 +25,8 @@ public class PolicyWebView : ActionWebView {
 		if( ButtonCloseDelegate != null ) {
 			ButtonCloseDelegate ();
 		}
-		// eventClose can run twice here, once in the close delegate and once directly, so handlers
-		// must cope with a repeat call.
-		if (eventClose != null) {
+		// eventClose runs once, through the close delegate, or directly when no delegate is set.
+		if (ButtonCloseDelegate == null && eventClose != null) {
 			eventClose();
 		}
 	}
