@@ -1087,9 +1087,12 @@ public class CrewSettingConfirmDialog : MonoBehaviour
 							(bool success, ServerWebResponse response) =>
 		{
 			//クライアント側処理
-			UpdateCrewData(user_hero_id, add_crew_id, remove_crew_id);
+			if (success)
+			{
+				UpdateCrewData(user_hero_id, add_crew_id, remove_crew_id);
+				SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("CREW_SET_CONPLETE"), ColorType.InstMessage_Accept);
+			}
 			CrewSettingWindow.Instance.ResetCrews();
-			SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("CREW_SET_CONPLETE"), ColorType.InstMessage_Accept);
 		}, false, true);
 
 		// The highlight effects start as soon as the request is sent, not when the response
