@@ -114,6 +114,7 @@ public class CrewSettingCrewList : MonoBehaviour {
 
 		// After this call, m_select_opt.m_crews and m_crews are the same list object. From then
 		// on, Initialize empties the displayed list as well.
+		if ( m_crews == null ) { m_crews = m_select_opt.m_crews; }
 		m_select_opt.SetSelectOpt( m_crews, 1 );
 
 		// クリックイベント登録
