@@ -58,7 +58,9 @@ public class CrewSettingWindow : FullWindowBase
 
     protected override void OnDestroy() {
         // Clears the static reference so the next Create can register a fresh instance.
-        instance = null;
+        if(instance == this) {
+            instance = null;
+        }
         base.OnDestroy();
     }
 

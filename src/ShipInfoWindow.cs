@@ -146,7 +146,10 @@ public class ShipInfoWindow : WindowSystem
 	/// </summary>
 	protected override void OnDestroy()
 	{
-		instance = null;
+		if (instance == this)
+		{
+			instance = null;
+		}
 		
         base.OnDestroy();
 	}
