@@ -27,8 +27,8 @@ public class CrewVisual
     }
 
     /// <summary>
-    /// Each accessory slot keeps its previous value when its skill id is 0, so reusing the object
-    /// for another crew can leave stale accessories.
+    /// Each accessory slot is cleared when its skill id is 0, so reusing the object
+    /// for another crew shows only that crew's accessories.
     /// </summary>
     public void Set( int crew_id, int crew_type, int skill_id_1, int skill_id_2, int skill_id_3, int visual_id )
     {
@@ -41,9 +41,9 @@ public class CrewVisual
             AccessoryAtlasName = crewData.acce_atlas_name;
         }
 
-        if( skill_id_1 != 0 ) accessory_1 = DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_1 );
-        if( skill_id_2 != 0 ) accessory_2 = DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_2 );
-        if( skill_id_3 != 0 ) accessory_3 = DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_3 );
+        accessory_1 = ( skill_id_1 != 0 ) ? DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_1 ) : null;
+        accessory_2 = ( skill_id_2 != 0 ) ? DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_2 ) : null;
+        accessory_3 = ( skill_id_3 != 0 ) ? DataTableManager.GetData<CrewAccessoryData>( crew_type, skill_id_3 ) : null;
 
         this.visual_id = visual_id;
     }
