@@ -55,7 +55,7 @@ public abstract class DataTableLoader : DataLoaderBase
 	}
 
 	/// <summary>
-	/// Files that failed to load have no stream, so the lookup throws for them.
+	/// Files that failed to load have no stream, so they are skipped here.
 	/// </summary>
 	protected override void ThreadWorker()
 	{
@@ -65,7 +65,11 @@ public abstract class DataTableLoader : DataLoaderBase
 			{
 				// Streams are closed and the field is set to null afterwards, so this method can
 				// only run once per loader.
-				ToDictionary( item.Value , m_stream[ item.Value ] );
+				MemoryStream stream;
+				if( m_stream.TryGetValue( item.Value , out stream ) )
+				{
+					ToDictionary( item.Value , stream );
+				}
 			}
 		}
 
