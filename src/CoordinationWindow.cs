@@ -83,7 +83,9 @@ public class CoordinationWindow : WindowContentBase
 	protected void OnClickOk(GameObject go)
 	{
 		SeManager.PlaySelect();
-		// The saved hash is deleted before the request, so it is gone even if linking fails.
+		// The saved hash is deleted before the request and put back if linking fails.
+		bool had_hash = PlayerPrefs.HasKey("account_hash");
+		string old_hash = PlayerPrefs.GetString("account_hash", "");
 		PlayerPrefs.DeleteKey("account_hash");
 		LoginUtil.LoginInfo login_info = new LoginUtil.LoginInfo("", 0);
 		// Only a hash of the password is sent, never the raw text.
@@ -98,6 +100,8 @@ public class CoordinationWindow : WindowContentBase
 				// On failure the dialog stays open so the user can retry.
 				Close();
 				SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("OPTION_COORDINATION_COMPLETE"), ColorType.InstMessage_Accept);
+			} else if (had_hash) {
+				PlayerPrefs.SetString("account_hash", old_hash);
 			}
 		}
 		);

@@ -82,6 +82,8 @@ public class DataTransferWindow : WindowContentBase
 	protected void OnClickOk(GameObject go)
 	{
 		SeManager.PlaySelect();
+		bool had_hash = PlayerPrefs.HasKey("account_hash");
+		string old_hash = PlayerPrefs.GetString("account_hash", "");
 		PlayerPrefs.DeleteKey("account_hash");
 		// uuid and platform_id from this local login info go with the request.
 		LoginUtil.LoginInfo login_info = new LoginUtil.LoginInfo("", 0);
@@ -104,6 +106,8 @@ public class DataTransferWindow : WindowContentBase
 				PlayerPrefs.SetInt("UNITY5_READY", unity5_ready);
 				// Restarts the download so the game loads the transferred account.
 				SceneManager.ReDownload();
+			} else if (had_hash) {
+				PlayerPrefs.SetString("account_hash", old_hash);
 			}
 		}
 		);
