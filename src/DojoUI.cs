@@ -142,8 +142,8 @@ public class DojoUI : MonoBehaviour
             m_current.Open();
         }
 
-        // If GetContent returned null, m_current is still null here and this line throws.
-        while (m_current.IsTweenPlaying)
+        // If GetContent returned null, m_current is still null here and there is no tween to wait for.
+        while (m_current != null && m_current.IsTweenPlaying)
         {
             yield return null;
         }
