@@ -160,17 +160,23 @@ namespace Drama
 			{
 				return null;
 			}
+			catch( IndexOutOfRangeException )
+			{
+				return null;
+			}
 
 			// Every COMMAND value that can be parsed needs an entry in s_cmd_types.
 			var script = (ICommand)Activator.CreateInstance( s_cmd_types[ cmd ] );
 			try
 			{
-				// If Parse throws, the partly filled command is still returned and kept.
+				// If Parse throws, the error is logged and the line yields null.
 				script.Parse( datas );
 			}
 			catch( Exception ex )
 			{
 				var message = string.Format( "コマンドのパラメータが不正\n{0}行目 {1} コマンド: {2}", row_num.ToString(), cmd.ToString(), ex.Message );
+				Debug.LogError( message );
+				return null;
 			}
 
 			return script;
