@@ -102,7 +102,7 @@ public abstract class DramaCollectionPageBase : MonoBehaviour
 		}
 		else if (obj == UIComponentFader.DIRECTION.IN)
 		{
-			Backbutton.Apply(SendPreviousPage);
+			if (prevPage != null) Backbutton.Apply(SendPreviousPage);
 			OnActivatedPage();
 		}
 		Fader.eventFadeEnd -= fader_eventFadeEnd_PrevPage;
