@@ -172,12 +172,12 @@ public class DramaFade : MonoBehaviour
 	
 	
 	/// <summary>
-	/// These colors are static, so all DramaFade instances share them.
+	/// These colors belong to each DramaFade instance.
 	/// </summary>
-	private static Color m_StartColor	= Color.clear;
-	private static Color m_DestColor	= Color.clear;
+	private Color m_StartColor	= Color.clear;
+	private Color m_DestColor	= Color.clear;
 	
-	private static Color m_DeltaColor	= Color.clear;
+	private Color m_DeltaColor	= Color.clear;
 	/// <summary>
 	/// Fade開始処理
 	/// </summary>
