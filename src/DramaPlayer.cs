@@ -639,6 +639,7 @@ public class DramaPlayer : MonoBehaviour
 			if(cmd == tgt_cmd || cmd.CmdType == Drama.COMMAND.END)
 			{
 				// 目的のコマンドか終了コマンドに到達したら抜ける。
+				m_crnt_cmd_index--;
 				reloop = false;
 				break;
 			}
