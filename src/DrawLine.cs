@@ -108,7 +108,7 @@ public class DrawLine : MonoBehaviour
 		// The perpendicular is in the XZ plane around Y. The lineWidth argument is not used;
 		// m_line_width is half the band width. Start and end must differ, or the direction
 		// normalizes to zero and the band collapses.
-		var perp = new Vector3(dir.z, dir.y, -dir.x).normalized * m_line_width;
+		var perp = new Vector3(dir.z, 0f, -dir.x).normalized * m_line_width;
 		GL.Vertex3(v0.x - perp.x, v0.y - perp.y, v0.z - perp.z);
 		GL.Vertex3(v0.x + perp.x, v0.y + perp.y, v0.z + perp.z);
 		GL.Vertex3(v1.x + perp.x, v1.y + perp.y, v1.z + perp.z);
