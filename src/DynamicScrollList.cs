@@ -156,7 +156,7 @@ public class DynamicScrollList : MonoBehaviour {
 		if (m_init_position != 0) {
 			// Applied once on the first Update after Create, then reset to zero so it does not
 			// repeat.
-			m_scroll_view.SetDragAmount (0f, m_init_position*m_height, false);
+			m_scroll_view.SetDragAmount (0f, (m_init_position*m_height) / ((m_height*m_max_list) - m_panel.height), false);
 			m_init_position = 0;
 		}
 
