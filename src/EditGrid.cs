@@ -912,7 +912,7 @@ public class EditGrid : MonoBehaviour
     {
         // The row and column counts are taken from the live grid, not from the input fields, so
         // unsaved edits to those fields do not change the saved shape.
-        ShipGridData    save_data = new ShipGridData(m_ship.Grid.RowCount, m_ship.Grid.ColumnCount, m_cellSize, m_ship.Grid.ShipCells);
+        ShipGridData    save_data = new ShipGridData(m_ship.Grid.RowCount, m_ship.Grid.ColumnCount, m_ship.Grid.CellSize, m_ship.Grid.ShipCells);
         save_data.m_ship_id = CurrentShipID;
         save_data.m_level   = m_level;
 
