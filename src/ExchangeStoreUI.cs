@@ -134,12 +134,12 @@ public class ExchangeStoreUI : MonoBehaviour
 		// The flag stays false if a request fails, so the scene never reports the load as
 		// finished.
 		m_loaded = false;
-		// The response for a tab is not checked against the current tab, so a slow reply can fill
-		// the list after the tab has changed.
+		// The response for a tab is checked against the current tab, so a slow reply is ignored
+		// once the tab has changed.
 		m_Connector.Request(GameGetUserExchangeShopLineupRequest.Create((int)tab + TAB_OFFSET),
 			(bool success, ServerWebResponse response) =>
 			{
-				if (success)
+				if (success && tab == m_current_tab)
 				{
 					GameGetUserExchangeShopLineupResponse resp = (GameGetUserExchangeShopLineupResponse)response;
 					Setup(resp);
