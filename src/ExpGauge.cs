@@ -103,7 +103,7 @@ public class ExpGauge : MonoBehaviour
 			m_remain_rate = 0f;
 		}
 		num = HeroUtil.GetNextLevelRequierExp(hero_id, before_level, rariry, before_exp);
-		int num3 = after_exp - BeforeExp(hero_id, before_level);
+		int num3 = before_exp - BeforeExp(hero_id, before_level);
 		m_levelup_timer = (float)num3 / (float)(num3 + num);
 		m_exp_gauge.fillAmount = m_levelup_timer;
 		m_levelup_count = after_level - before_level;
