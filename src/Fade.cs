@@ -217,6 +217,7 @@ public class Fade : SingletonBase<Fade>
 			// A zero or negative time jumps straight to the target, and no done delegate fires.
 			SetColor( destColor );
 			m_End = true;
+			StaticManager.UnlockBackKey();
 		}
 		else
 		{
