@@ -1229,7 +1229,7 @@ public class FlyObject : MonoBehaviour
         b.Set(kyori, m_speed.y, 0.0f);
 
         /** ホーミング処理 */
-        if (m_fly_data.ho_wait + BtlDebugParam.DBGPRM.FLY_ADD_HO_FRAME > 0 )
+        if (m_fly_data.ho_frame + BtlDebugParam.DBGPRM.FLY_ADD_HO_FRAME > 0 )
         {
             if (m_homing_wait > 0f)
             {
