@@ -14,6 +14,9 @@ public class FriendCell : MonoBehaviour {
     [SerializeField] private UIButton m_button;   //!< ボタン
     [SerializeField] private UILabel m_label;     //!< ラベル
     [SerializeField] private UISprite m_bg;       //!< 背景
+    private Color m_default_color;                //!< グレー前のボタン色
+    private Color m_bg_color;                     //!< グレー前の背景色
+    private bool  m_is_gray;                      //!< グレーアウト中か
 
     /// <summary>
     /// ボタンの情報を初期化
@@ -25,6 +28,11 @@ public class FriendCell : MonoBehaviour {
       m_button.onClick.Clear();
       SetActive(false);
       SetEnable(true);
+      if( m_is_gray ) {
+        m_button.defaultColor = m_default_color;
+        m_bg.color = m_bg_color;
+        m_is_gray = false;
+      }
     }
 
     /// <summary>
@@ -70,8 +78,12 @@ public class FriendCell : MonoBehaviour {
     /// スプライトをグレーアウト
     /// </summary>
     public void SetGray() {
-      // The gray set here is never reset by Init, so a reused cell keeps a grayed button until
-      // something sets the colors again.
+      // The colors before graying are kept so Init can restore them when the cell is reused.
+      if( !m_is_gray ) {
+        m_default_color = m_button.defaultColor;
+        m_bg_color = m_bg.color;
+        m_is_gray = true;
+      }
       m_button.GetComponent<UIButton>().defaultColor = Color.gray;
       m_bg.color = Color.gray;
     }
