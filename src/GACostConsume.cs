@@ -53,19 +53,26 @@ public class GACostConsume : ResourceConsumeBase
         else if (rep == StaminaRecoveryDialog.Reply.UsePotion)
         {
             var stamina_potion = UserDataManager.GetItemData(30, 0);
-            // With no potion held, nothing is sent and the sequence never ends.
+            // With no potion held, nothing is sent and the sequence ends at once.
             if (stamina_potion != null && 0 < stamina_potion.num)
             {
                 m_connecting = new ConnectBase();
                 m_connecting.Request(GameUseItemRequest.Create(30, 0, 1), (bool success, ServerWebResponse res) =>
                 {
-                    // GA cost is refilled to its max locally, whether or not the request
+                    // GA cost is refilled to its max locally only when the request
                     // succeeded.
-                    stamina_potion.num--;
-                    //  通信してないのでパラメータ書き換えちゃいます
-                    UserDataManager.Param.ga_cost = UserDataManager.Param.ga_cost_max;
+                    if (success)
+                    {
+                        stamina_potion.num--;
+                        //  通信してないのでパラメータ書き換えちゃいます
+                        UserDataManager.Param.ga_cost = UserDataManager.Param.ga_cost_max;
+                    }
                     EndInstruction(false, 0);
                 });
+            }
+            else
+            {
+                EndInstruction(false, 0);
             }
         }
         else

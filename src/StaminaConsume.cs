@@ -53,18 +53,24 @@ public class StaminaConsume : ResourceConsumeBase
         else if (rep == StaminaRecoveryDialog.Reply.UsePotion)
         {
             var stamina_potion = UserDataManager.GetItemData(8, 0);
-            // With no potion held, no request is sent and EndInstruction is never called, so the
-            // sequence stays open.
+            // With no potion held, nothing is sent and the sequence ends at once.
             if (stamina_potion != null && 0 < stamina_potion.num)
             {
                 m_connecting = new ConnectBase();
                 m_connecting.Request(GameUseItemRequest.Create(8, 0, 1), (bool success, ServerWebResponse res) =>
                 {
-                    // The local count drops whether or not the request succeeded, and the sequence
+                    // The local count drops only when the request succeeded, and the sequence
                     // ends unconsumed.
-                    stamina_potion.num--;
+                    if (success)
+                    {
+                        stamina_potion.num--;
+                    }
                     EndInstruction(false, 0);
                 });
+            }
+            else
+            {
+                EndInstruction(false, 0);
             }
         }
         else
