@@ -94,10 +94,9 @@ public class DecoPointShopUI : PubShopUIBase
                     m_current_opening_window = m_hero_window;
                     this.SetHeroInfoWindow(sv);
                     break;
-                // No window is set for crew, so the previously opened window (or null on the first
-                // click) is the one reused below.
+                // Crew has no window here, so it opens nothing.
                 case ScoutCategoryDef.Crew:
-                    break;
+                    return;
                 case ScoutCategoryDef.Item:
                 case ScoutCategoryDef.DesignDrawing:
                     m_item_window.SetItem(prem_item.ItemType, prem_item.ItemId, prem_item.Num, true);

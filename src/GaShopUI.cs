@@ -93,10 +93,9 @@ public class GaShopUI : PubShopUIBase
                     m_current_opening_window = m_hero_window;
                     this.SetHeroInfoWindow(sv);
                     break;
-                // Crew leaves the previously opened window in place, and that window is reused
-                // below.
+                // Crew has no window here, so it opens nothing.
                 case ScoutCategoryDef.Crew:
-                    break;
+                    return;
                 case ScoutCategoryDef.Item:
                 case ScoutCategoryDef.DesignDrawing:
                     m_item_window.SetItem(prem_item.ItemType, prem_item.ItemId, prem_item.Num, true);
