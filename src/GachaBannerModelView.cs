@@ -32,6 +32,7 @@ public class GachaBannerModelView : MonoBehaviour
   {
     // With no pickups nothing is built, and the later calls that check this flag do nothing.
     if (pickups == null || pickups.Length == 0) { no_pickups = true; return; }
+    no_pickups = false;
 
     this.texture_target = texture_target;
 
@@ -119,7 +120,7 @@ public class GachaBannerModelView : MonoBehaviour
   public void Refresh(SvGachaLineup[] pickups)
   {
     // Frees the models of the previous lineup before the arrays are rebuilt.
-    Destroy();
+    DestroyModels();
     models = new HeroModel[pickups.Length];
     itr_loader = new IEnumerator[pickups.Length];
 
@@ -233,6 +234,30 @@ public class GachaBannerModelView : MonoBehaviour
   ///<summary> 使っているリソースの開放 </summary>
   public void Destroy()
   {
+    DestroyModels();
+
+    if (view_parent_node == null) { return; }
+
+    if (cam_3d != null) {
+      Camera target_cam = cam_3d.GetComponentInChildren<Camera>();
+      if (target_cam != null && target_cam.targetTexture != null) {
+        RenderTexture rt = target_cam.targetTexture;
+        target_cam.targetTexture = null;
+        UnityEngine.Object.Destroy(rt);
+      }
+    }
+
+    UnityEngine.Object.Destroy(view_parent_node);
+    view_parent_node = null;
+    cam_3d = null;
+    hero_node = null;
+    hero_node_anim_state = null;
+  }
+
+  private void DestroyModels()
+  {
+    anim_change_proc.Func = null;  // アニメ切り替え待ち無効化
+
     if (models == null) { return; }
 
     foreach (var model in models) {
