@@ -250,10 +250,10 @@ public class GachaBanner_Rare : GachaBanner
 
     if (!string.IsNullOrEmpty(banner_data.img_bg)) {
       loaded_textures[loaded_textures.Length - 1] = GetBgName(banner_data.img_bg);
-
-      // Unload But Load
-      AssetBundleManager.LoadFile(loaded_textures, false);
     }
+
+    // Unload But Load (the empty background slot is left out)
+    AssetBundleManager.LoadFile(Array.FindAll(loaded_textures, path => path != null), false);
 
     if (!string.IsNullOrEmpty(banner_data.img_top)) {
       banner_top.StartDownLoad(banner_data.img_top);
@@ -271,6 +271,19 @@ public class GachaBanner_Rare : GachaBanner
   public override void Refresh(SvGachaBanner banner_data, SvGachaLineup[] pickups = null)
   {
     m_pickups = pickups;
+
+    string[] old_textures = loaded_textures;
+    loaded_textures = new string[pickups.Length + 1]; // + 背景
+    for (int i = 0; i < pickups.Length; i++) {
+      loaded_textures[i] = HeroUtil.GetTexturePath(pickups[i].hero_data.hero_id, CharacterData.CHARA_TEX_SIZE.L_SIZE);
+    }
+    if (!string.IsNullOrEmpty(banner_data.img_bg)) {
+      loaded_textures[loaded_textures.Length - 1] = GetBgName(banner_data.img_bg);
+    }
+    AssetBundleManager.LoadFile(Array.FindAll(loaded_textures, path => path != null), false);
+    if (old_textures != null) {
+      AssetBundleManager.UnloadFile(old_textures);
+    }
 
     if (banner_top.FileName != banner_data.img_top) {
       banner_top.ResetTexture();
@@ -292,7 +305,7 @@ public class GachaBanner_Rare : GachaBanner
   void OnEnable()
   {
     // On re-enable after loading, the loop restarts from the top clip.
-    if (IsLoadDone()) {
+    if (IsLoadDone() && m_proc.Func != WaitForDL) {
       PlayFromBegining();
     }
     else {
