@@ -130,7 +130,7 @@ public class GachaBanner_Stepup : GachaBanner
   void OnEnable()
   {
     // Before Init there is nothing to show, so enabling does not start the loop.
-    if (is_initialized) {
+    if (is_initialized && m_proc.Func != WaitForDL) {
       PlayFromBegining();
     }
   }
