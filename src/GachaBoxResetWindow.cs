@@ -174,9 +174,8 @@ public class GachaBoxResetWindow : WindowContentBase {
 	
 	private void CloseResetComfirmDialog(WindowResponse.Reply reply){
 		if (reply == WindowResponse.Reply.POSITIVE){
-			// m_state is null for a free reset; this line reads its item_category without a null
-			// check.
-			ResourceConsumeManager.PlayConsumeSe(m_state.item_category);
+			// m_state is null for a free reset; the consume sound plays only when a state exists.
+			if (m_state != null) ResourceConsumeManager.PlayConsumeSe(m_state.item_category);
 			
 			RequestGachaBoxReset();
 		}
