@@ -121,7 +121,7 @@ public abstract class GachaPageBase : MonoBehaviour
 				}
 			}
 			// 状態の更新
-			else
+			else if (currents.ContainsKey(pack.id))
 			{
 				var content = currents[pack.id];
 				for(var i=0; i<content.GachaPack.Count; i++)
