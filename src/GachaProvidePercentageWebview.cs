@@ -38,8 +38,7 @@ public class GachaProvidePercentageWebview : ActionWebView
 		{
 			this.ButtonCloseDelegate();
 		}
-
-		if (eventClose != null)
+		else if (eventClose != null)
 		{
 			eventClose();
 		}
