@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class GameEndTowerQuestBattleRequest : ServerWebRequestFunctions
@@ -105,9 +106,9 @@ public class GameEndTowerQuestBattleRequest : ServerWebRequestFunctions
 		wwwform.AddField("damage", this.damage);
 		wwwform.AddField("fighting_power", this.fighting_power);
 		wwwform.AddField("score_damage", this.score_damage);
-		// score_time is a float sent by ToString, which uses the current culture; on some locales
-		// 1.5 becomes "1,5".
-		wwwform.AddField("score_time", this.score_time.ToString());
+		// score_time is a float sent by ToString with the invariant culture, so 1.5 stays "1.5"
+		// on every locale.
+		wwwform.AddField("score_time", this.score_time.ToString(CultureInfo.InvariantCulture));
 		return new ServerWebRequest(url, wwwform, rspDelegate, rspErrDelegate, errmsgHandler, errmsgHandlerFatal, "GameEndTowerQuestBattle", funcs)
 		{
 			sessionExist = true,
