@@ -303,10 +303,10 @@ public class GameParam
                 this.m_is_battle_wait_end = true;
             }
         }
-        // The victory check runs every frame, even before the timer starts or after a defeat, and
-        // can set m_is_win on top of a give-up end.
+        // The victory check runs every frame until the battle has ended, even before the timer
+        // starts.
         bool give_up_enemy = false;
-        if( CheckVictoryCondition(ref give_up_enemy) )
+        if( !m_is_end && CheckVictoryCondition(ref give_up_enemy) )
         {
             m_is_win = true;
             m_is_end = true;
