@@ -303,6 +303,9 @@ public class GrandArenaLogWindow : MonoBehaviour
 				
 				for(int i = 0; i < m_logs_defence.Length; i++)
 				{
+					// A null entry gets no cell.
+					if(m_logs_defence[i] == null)
+						continue;
 					// プレハブ化
 					GameObject instance_gobj = SceneManager.Instantiate(m_log_cell_prefab) as GameObject;
 					m_window.AddChild(instance_gobj.transform);
@@ -399,13 +402,14 @@ public class GrandArenaLogWindow : MonoBehaviour
     /// </summary>
     private void CalcNewMarkNum()
     {
-		// Throws if logs_defence is null in the response, since foreach does not guard against
-		// null.
+		// A null logs_defence in the response, or a null entry in it, counts as no new log.
 		m_defense_new_count = 0;
     	// 防御ログ
+    	if(m_logs_defence == null)
+    		return;
     	foreach(SvGABattleDefenceLog log in m_logs_defence)
         {
-            if(log.is_new == 1)
+            if(log != null && log.is_new == 1)
 				++m_defense_new_count;
         }
     }
