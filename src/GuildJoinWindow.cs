@@ -61,8 +61,8 @@ public class GuildJoinWindow : MonoBehaviour
         m_window.m_full_window.m_hint_button.SetPlaceID(HintPlacementDef.GUILD_TOP_NOT_ENTRY);
 
         m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Three);
-		// The create toggle is marked selected, but the search contents are shown below.
-		m_window.SelectToggle(TabType.GuildCreate);
+		// The search toggle is marked selected, matching the search contents shown below.
+		m_window.SelectToggle(TabType.GuildSearch);
 		m_window.SetToggleText(TabType.GuildCreate, Localization.Get("GUILD_JOIN_TAB_GUILD_CREATE"));
 		m_window.SetToggleText(TabType.GuildSearch, Localization.Get("GUILD_JOIN_TAB_GUILD_SEARCH"));
 		m_window.SetToggleText(TabType.JoinRequestList, Localization.Get("GUILD_JOIN_TAB_JOIN_REQUEST_LIST"));
