@@ -355,9 +355,9 @@ public class GuildMemberProfileWindow : WindowContentBase
 		m_input_comment.onValidate = InputValidator.OnValidate_HasCharacter;
 		EventDelegate.Add( m_input_comment.onChange, () =>
 		{
-			// Each edit is trimmed and escaped; assigning value here re-enters onChange with the
-			// already-cleaned text.
-			m_input_comment.value = InputValidator.Escape( m_input_comment.value.Trim() );
+			// Each edit has leading spaces removed and is escaped; assigning value here re-enters
+			// onChange with the already-cleaned text.
+			m_input_comment.value = InputValidator.Escape( m_input_comment.value.TrimStart() );
 		} );
 		m_input_comment.label.maxLineCount = 1;
 		// The 20 character limit here must match the 20 passed to the limit label below.
