@@ -242,7 +242,7 @@ public class GuildProfileBase : MonoBehaviour
 	
 	/// <summary>
 	/// Used for the player's own guild. The leader name and level fall back to empty and 1 when
-	/// there is no leader, but the icon calls below still read m_leader.
+	/// there is no leader, and the icons are then left as they are.
 	/// </summary>
 	public virtual void SetGuildData(SvGuildData guild_data)
 	{
@@ -256,8 +256,11 @@ public class GuildProfileBase : MonoBehaviour
 		LastAccessTime = guild_data.guild_header.last_access_time;
 		SetProfileContents(guild_data.guild_profile);
 		SetMemberNum(guild_data.guild_header.member_num, guild_data.guild_header.max_member_num);
-		CreateHeroIcon(m_leader.hero_id, m_leader.hero_level, m_leader.hero_rarity,m_leader.hero_job_level, m_leader.hero_awakening_type,m_leader.roll_status);
-		CreateShipIcon(m_leader.ship_id, m_leader.ship_level);
+		if(m_leader != null)
+		{
+			CreateHeroIcon(m_leader.hero_id, m_leader.hero_level, m_leader.hero_rarity,m_leader.hero_job_level, m_leader.hero_awakening_type,m_leader.roll_status);
+			CreateShipIcon(m_leader.ship_id, m_leader.ship_level);
+		}
 
 		// SetDefaultValue runs after SetProfileContents, so it receives the values just loaded.
 		SetDefaultValue(GuildName, Attribute, LevelCondition, RookieCondition, ApproveStatus, Comment);
@@ -272,13 +275,16 @@ public class GuildProfileBase : MonoBehaviour
 		m_leader = guild_search_result.guild_member;
 		LeaderName = (m_leader != null) ? m_leader.user_name : string.Empty;
 		LeaderLevel = (m_leader != null) ? m_leader.user_level : 1;
-		Power = GuildUtil.GetMemberPower(guild_search_result.guild_member);
+		Power = (m_leader != null) ? GuildUtil.GetMemberPower(m_leader) : 0;
 		CreateTime = guild_search_result.guild_header.create_time;
 		LastAccessTime = guild_search_result.guild_header.last_access_time;
 		SetProfileContents(guild_search_result.guild_profile);
 		SetMemberNum(guild_search_result.guild_header.member_num, guild_search_result.guild_header.max_member_num);
-		CreateHeroIcon(m_leader.hero_id, m_leader.hero_level, m_leader.hero_rarity,m_leader.hero_job_level, m_leader.hero_awakening_type,m_leader.roll_status);
-		CreateShipIcon(m_leader.ship_id, m_leader.ship_level);
+		if(m_leader != null)
+		{
+			CreateHeroIcon(m_leader.hero_id, m_leader.hero_level, m_leader.hero_rarity,m_leader.hero_job_level, m_leader.hero_awakening_type,m_leader.roll_status);
+			CreateShipIcon(m_leader.ship_id, m_leader.ship_level);
+		}
 	}
 	/// <summary>
 	/// Copies another panel's state. Icons are rebuilt from the stored ids rather than shared,
