@@ -341,7 +341,7 @@ public class GuildShopCell : MonoBehaviour
             }
             // Any other live command in the same group counts as a match, including this cell's
             // own command.
-            if (m_command.group_id == hit_data.group_id)
+            if (hit_data != null && m_command.group_id == hit_data.group_id)
             {
                 return data;
             }
