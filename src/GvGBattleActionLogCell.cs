@@ -129,6 +129,7 @@ public class GvGBattleActionLogCell : OpenAjustCell
         // The ship icon panel takes its depth from the window so the icons draw above the rows
         // around it.
         this.m_ship_icon_panel.depth = this.m_window.CellPanelDepth;
+        this.DestroyShipIcon();
         this.CreateShipIcon();
     }
 
