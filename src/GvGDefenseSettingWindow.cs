@@ -169,7 +169,7 @@ public class GvGDefenseSettingWindow : WindowContentBase
 				{
 					this.m_deck_cell[i].SetDeckEditable(false, Localization.Get("GVG_DEFENSE_DECK_LIMIT"));
 				}
-				else if (num - this.GetLocationMyDeckCount() >= this.m_location_deck_limit)
+				else if (this.GetLocationMyDeckCount() >= this.m_location_deck_limit)
 				{
 					this.m_deck_cell[i].SetDeckEditable(false, Localization.Get("GVG_DEFENSE_LOCATION_LIMIT"));
 				}
