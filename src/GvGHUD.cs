@@ -334,6 +334,10 @@ public class GvGHUD : MonoBehaviour,IGvGMapObserver
             {
                 Destroy(atkRecoverRoot);
             }
+            else if (atkRecoverRoot != null)
+            {
+                atkRecoverRoot.SetActive(true);
+            }
         }
         else if (phase == 3)
         {
