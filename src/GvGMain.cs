@@ -332,8 +332,13 @@ public class GvGMain : SceneObject
 
     while( connecter.IsConnecting ){ yield return null; }
 
-    // On failure the previous screen stays as it was, and is_loading does not change.
-    if( gvg_data_work == null ){ yield break; }
+    // On failure the previous screen stays as it was; the black fade is cleared and is_loading is released.
+    if( gvg_data_work == null )
+    {
+      is_loading = false;
+      if( do_fade ){ Fade.Start( Color.clear, 0.5f ); }
+      yield break;
+    }
 
     bool back_to_guild = false;
 
