@@ -99,8 +99,8 @@ public class GvGMap : SingletonBase<GvGMap>
       loaded_assets.Clear();
     }
 
-    // If no load ran since the last call, new_assets is null, so loaded_assets becomes null.
-    loaded_assets = new_assets;
+    // If no load ran since the last call, new_assets is null, so loaded_assets becomes an empty list.
+    loaded_assets = new_assets ?? new List<string>();
     new_assets = null;
   }
 
