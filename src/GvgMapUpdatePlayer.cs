@@ -262,9 +262,13 @@ public class GvgMapUpdatePlayer : SingletonBase<GvgMapUpdatePlayer> {
                 if ( log.defense_user_id == GVG_TREASURE_USER_ID ) {
                     yield return StartCoroutine(_LocationAttack(location_wk, log, attacker, log.is_succeeded == 1));
                 } else {
-                    // May be null if round_id has no icon; _ShipAttack uses it without a check.
+                    // May be null if round_id has no icon; then the ship attack is not animated.
                     GvGShipIcon target_ship = location_wk.GetShipIcon(log.round_id);
-					yield return StartCoroutine(_ShipAttack(location_wk, target_ship, attacker, log.is_succeeded == 1));
+					if (target_ship != null) {
+						yield return StartCoroutine(_ShipAttack(location_wk, target_ship, attacker, log.is_succeeded == 1));
+					} else if (log.is_succeeded == 1 && log.defense_user_id > 0) {
+						location_wk.AddShipNum(-1);
+					}
                 }
 
                 // A failed attack removes the attacker, so the next log always gets a fresh icon.
