@@ -143,6 +143,7 @@ public class HeroAwakeningScene : MonoBehaviour
 			}
 			// One line per unit type; heroes sharing a type, and non-public ones, add nothing.
 			if( used_type_id.Contains( heroData.unit_type ) ) continue;
+			used_type_id.Add( heroData.unit_type );
 			
 			var cl_type = DataTableManager.GetData<ClUnitTypeData>( heroData.unit_type );
 			
