@@ -104,7 +104,7 @@ public class HeroGetDirection : MonoBehaviour
 
 	void Start()
 	{
-		m_fader = gameObject.AddComponent<UIComponentFader>();
+		if (m_fader == null) m_fader = gameObject.AddComponent<UIComponentFader>();
 	}
 
 	void OnDestroy()
@@ -208,11 +208,15 @@ public class HeroGetDirection : MonoBehaviour
 	/// </summary>
 	public void Begin(int hero_id, int rare, bool is_new)
 	{
-        if (HeroUtil.IsLegendByHeroId(hero_id))
+        is_legend_hero = HeroUtil.IsLegendByHeroId(hero_id);
+        if (!is_legend_hero)
         {
-            is_legend_hero = true;
+            bg.SetActive(false);
+            fireworks.SetActive(false);
+            legend_eff.gameObject.SetActive(false);
         }
 
+		if (m_fader == null) m_fader = gameObject.AddComponent<UIComponentFader>();
 		m_fader.SetAlpha(1.0f);
 
 		m_tap_collider.enabled = true;
