@@ -110,7 +110,7 @@ public class HeroInfoParameterPart : MonoBehaviour {
 		SetHeroLevel(level, level_cap);
 
 		//種別アイコン設定
-		SetTypeIcon(hero_id, is_awaken, 0);
+		SetTypeIcon(hero_id, is_awaken, job_level);
 
 		//転職レベル設定
 		SetJobLevel(job_level);
