@@ -1649,6 +1649,9 @@ public static class HeroUtil
 		foreach( var skill_data in hero_data.skill_data )
 		{
 			ClHeroSkillData psd = DataTableManager.GetData<ClHeroSkillData>( skill_data.skill_id );
+			if( skill_data.skill_id == 0 || psd == null ){
+				continue;
+			}
 			// The passive skills gated on high job level add a second ship condition. Its kind is
 			// recognized from the enum name, so those names must keep the SHIP_TYPE, SHIP_NAME or
 			// SHIP_COLOR fragment.
