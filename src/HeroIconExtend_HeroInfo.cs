@@ -34,6 +34,15 @@ public class HeroIconExtend_HeroInfo
 		target.m_touch_listenter.onClick += OnClickButton;
 	}
 
+	void OnDestroy()
+	{
+		if (target != null && target.m_touch_listenter != null)
+		{
+			target.m_touch_listenter.onClick -= OnClickButton;
+			target.eventLongPush -= OnLongPush;
+		}
+	}
+
 
 	void OnClickButton(GameObject go)
 	{

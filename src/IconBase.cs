@@ -226,7 +226,7 @@ public abstract class IconBase : MonoBehaviour
 
 		if (is_draggable) {
 			// The drag threshold is measured from the pointer position at the moment dragging is
-			// enabled, not from where the press began.
+			// enabled, until a new press begins.
 			m_drag_start_pos = Input.mousePosition;
 		}
 	}
@@ -239,6 +239,8 @@ public abstract class IconBase : MonoBehaviour
 			{	// ボタンを押している場合
 				if (!m_is_dragging)
 				{	// ドラッグ中じゃない
+					if (Input.GetMouseButtonDown(0))
+						m_drag_start_pos = Input.mousePosition;
 					// With no start function a drag begins as soon as the mouse button is held.
 					if (m_is_drag_start_func == null || m_is_drag_start_func(Input.mousePosition - m_drag_start_pos))
 					{	// 開始関数がnullだったらすぐにドラッグ開始。
@@ -249,8 +251,8 @@ public abstract class IconBase : MonoBehaviour
 			}
 			else
 			{	// ボタンを押していない場合
-				// Runs on every frame the button is up while draggable, so the drag end event
-				// repeats each frame, not only once.
+				// Runs on every frame the button is up while draggable, also for a press that never
+				// became a drag; the end handlers turn dragging off, so it fires once.
 				DragEnd();
 			}
 
@@ -615,6 +617,10 @@ public class IconExtend_TouchInfoFrame : IconExtend
 
 	private void OnDestroy()
 	{
+		if (target_icon != null && target_icon.m_touch_listenter != null) {
+			target_icon.m_touch_listenter.onPress -= OnPress_Button;
+			target_icon.m_touch_listenter.onDrag -= OnDrag_Button;
+		}
 		s_list.Remove(this);
 		// The last extension to go destroys the shared windows so the next one creates fresh ones.
 		if (s_list.Count == 0) {
