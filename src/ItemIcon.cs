@@ -120,9 +120,9 @@ public class ItemIcon : IconBase
 	/* アイテム情報を設定 */
 	public virtual void SetItem( int item_category, int id, int num )
 	{
-		// An item set earlier is kept as is, so setting by category, id and count alone does not
-		// replace the data of a reused icon.
-		if( m_sv_item_data == null )
+		// An item set earlier is kept only when it matches, so the overload above keeps its own
+		// data while a reused icon gets data for the new item.
+		if( m_sv_item_data == null || m_sv_item_data.category != item_category || m_sv_item_data.id != id || m_sv_item_data.num != num )
 		{
 			m_sv_item_data = new SvItemData();
 			m_sv_item_data.category = item_category;
@@ -130,10 +130,10 @@ public class ItemIcon : IconBase
 			m_sv_item_data.num = num;
 		}
 		// SetData must run first: SetButton, SetFrame and SetIconSprite all read m_cl_item_data,
-		// and SetFrame throws if it is null.
+		// and no frame is set if it is null.
 		SetData( item_category );
 		SetButton( num );
-		SetFrame( m_cl_item_data.item_icon_frame );
+		SetFrame( m_cl_item_data != null ? m_cl_item_data.item_icon_frame : null );
 		SetOtherItem( num, id);
 		
 		// Category 48 reuses the job-change star row with legend stars, so it must run after
