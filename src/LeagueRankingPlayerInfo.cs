@@ -190,7 +190,7 @@ public class LeagueRankingPlayerInfo : WindowContentBase
 				var label = m_logs[logs];
 				string text;
 				// まだ参加してない場合は何も表示しとく
-				if (terms < history.Length)
+				if (null != history && terms < history.Length)
 				{
 					var log = history[terms];
 					string leagueName = IconTagDef.League.Get_24(log.league_id);
