@@ -121,7 +121,7 @@ public class LeagueRankingWindow : WindowSystem
 	{
 		base.Awake();
 
-		// OnClosed clears Instance and destroys the object; it runs only after the fade-out
+		// OnClosed clears Instance if it still refers to this window and destroys the object; it runs only after the fade-out
 		// finishes, via WaitForAnimEnd.
 		m_ClosedDelegate = OnClosed;
 
@@ -345,7 +345,7 @@ public class LeagueRankingWindow : WindowSystem
 		StopAllCoroutines();
 		UIManager.DestroyUIObject(gameObject);
 		if ( eventClose != null ) eventClose();
-		Instance = null;
+		if ( Instance == this ) Instance = null;
 	}
 
 	void OnVisitFriend()
