@@ -214,7 +214,7 @@ public class Fade : SingletonBase<Fade>
 		
 		if( time <= 0 )
 		{
-			// A zero or negative time jumps straight to the target, and no done delegate fires.
+			// A zero or negative time jumps straight to the target; the done delegate fires below.
 			SetColor( destColor );
 			m_End = true;
 			StaticManager.UnlockBackKey();
@@ -231,5 +231,6 @@ public class Fade : SingletonBase<Fade>
 			m_End        = false;
 		}
 		m_FadeStart = false;
+		if( time <= 0 && m_DoneDelegate != null ) m_DoneDelegate();
 	}
 }

@@ -131,5 +131,6 @@ public class Loading : SingletonBase<Loading> {
 			m_End = false;
 		}
 		m_FadeStart = false;
+		if( time <= 0.0f && m_DoneDelegate != null ) m_DoneDelegate();
 	}
 }
