@@ -28,9 +28,11 @@ public class LoginDrama
 		ConnectBase conn = new ConnectBase();
 		int action = 0;
 		int arg = 0;
+		bool request_done = false;
 
 		conn.Request(GameGetLoginDramaRequest.Create(UserDataManager.LoginDrama), delegate(bool success, ServerWebResponse resp)
 		{
+			request_done = true;
 			if (success)
 			{
 				GameGetLoginDramaResponse response = (GameGetLoginDramaResponse)resp;
@@ -43,11 +45,15 @@ public class LoginDrama
 			}
 		});
 
-		// This waits until the response supplies a name. If the request fails or returns an empty
-		// name, the loop never ends and the coroutine stays here.
-		while (string.IsNullOrEmpty(drama_name))
+		// This waits until the request completes. If the request fails or returns an empty
+		// name, the coroutine ends without playing anything.
+		while (!request_done)
 		{
 			yield return null;
+		}
+		if (string.IsNullOrEmpty(drama_name))
+		{
+			yield break;
 		}
 		
 		PlayDrama();
@@ -67,8 +73,7 @@ public class LoginDrama
 			dialog_done = true;
 			break;
 		case 1:
-			// If the quest is not in the user's list, no dialog opens and dialog_done stays false,
-			// so the coroutine never returns.
+			// If the quest is not in the user's list, no dialog opens and the coroutine returns.
 			if (QuestUtil.GetUserQuestByID(arg) != null)
 			{
 				var context = Localization.Get("LOGIN_DRAMA_JUMP_QUEST");
@@ -87,6 +92,10 @@ public class LoginDrama
 
 					dialog_done = true;
 				});
+			}
+			else
+			{
+				dialog_done = true;
 			}
 			break;
 		case 2:
@@ -150,7 +159,7 @@ public class LoginDrama
 			}
 
 			// For an arg outside 1 to 13, param stays null, no dialog opens, and the coroutine
-			// waits forever on dialog_done.
+			// returns.
 			if (param != null)
 			{
 				var context = Localization.Get("LOGIN_DRAMA_CHANGE_SCENE");
@@ -164,13 +173,19 @@ public class LoginDrama
 				{
 					if (rep == WindowResponse.Reply.YES)
 					{
-						QuestUtil.JumpQuestMap(arg);
 						SceneManager.ChangeScene(param);
 					}
 
 					dialog_done = true;
 				});
 			}
+			else
+			{
+				dialog_done = true;
+			}
+			break;
+		default:
+			dialog_done = true;
 			break;
 		}
 
