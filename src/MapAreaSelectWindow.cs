@@ -216,8 +216,8 @@ public class MapAreaSelectWindow : WindowContentBase
 
 		m_window.TitleText = Localization.Get("MAP_UI_CHANGE_AREA");
 
-		// Areas 6 and 8 use the hard chapter row.
-		if (g_current_area == 8 || g_current_area == 6)
+		// Areas 6, 8 and 13 use the hard chapter row.
+		if (g_current_area == 8 || g_current_area == 6 || g_current_area == 13)
 		{
 			m_hard = true;
 		}
