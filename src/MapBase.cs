@@ -836,10 +836,10 @@ public class MapBase : MonoBehaviour
 			SvQuestRewardCrewData[] crew = GameWork.s_btl_result_data.result_data.crews;
 			// Slots 0 to 2 hold gold, food and castle pieces; other rewards fill from slot 3, so
 			// unused trailing slots stay null and are skipped in the sum.
-			SvItemData[] battle_result_datas = new SvItemData[rewards.Length + 3];
-			long[] crew_ids = new long[crew.Length];
+			SvItemData[] battle_result_datas = new SvItemData[(rewards != null ? rewards.Length : 0) + 3];
+			long[] crew_ids = new long[crew != null ? crew.Length : 0];
 
-			for (int i = 0; i < crew.Length; ++i)
+			for (int i = 0; i < crew_ids.Length; ++i)
 			{
 				crew_ids[i] = crew[i].crew_id;
 			}
@@ -1482,10 +1482,8 @@ public class MapBase : MonoBehaviour
 			++m_cultivate_step;
 			if (m_cultivate_step < 3 &&  QuestUtil.GetLastCultivateId(m_cultivate_step) != 0)
 			{
-				// Area ids are treated here as one more than the area index (id - 1), unlike the
-				// index lookup used elsewhere in this class, so this only matches when the series
-				// starts at area id 1.
-				CourseOpen(QuestUtil.GetLastAreaId() - 1, m_area[m_current_area_index].GetHubIndexFromID(QuestUtil.GetLastCultivateId(m_cultivate_step)));
+				// The area index is looked up from the area id, as elsewhere in this class.
+				CourseOpen(GetAreaIDToIndex(QuestUtil.GetLastAreaId()), m_area[m_current_area_index].GetHubIndexFromID(QuestUtil.GetLastCultivateId(m_cultivate_step)));
 				return false;
 			}
 			else
