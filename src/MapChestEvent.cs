@@ -59,21 +59,27 @@ public class MapChestEvent : MapBase {
 		}
 
 		// ダイアログ挿入終了
-		SingletonBase<DialogInsertionManager>.Instance.eventFinished += 
-			( InsertionDialogType type, object arg ) => 
-			{
-				// スペシャルクエスト
-				if( type == InsertionDialogType.SpecialQuest )
-				{
-					// For SpecialQuest the insertion arg is expected to be a SpecialQuestTrigger;
-					// another type throws here.
-					SpecialQuestTrigger trigger = ( SpecialQuestTrigger )arg;
+		SingletonBase<DialogInsertionManager>.Instance.eventFinished -= OnInsertionFinished;
+		SingletonBase<DialogInsertionManager>.Instance.eventFinished += OnInsertionFinished;
+	}
 
-					OpenSpecialQuest( trigger.QuestData.id );
+	private void OnInsertionFinished( InsertionDialogType type, object arg )
+	{
+		if( this == null )
+		{
+			SingletonBase<DialogInsertionManager>.Instance.eventFinished -= OnInsertionFinished;
+			return;
+		}
+		// スペシャルクエスト
+		if( type == InsertionDialogType.SpecialQuest )
+		{
+			// For SpecialQuest the insertion arg is expected to be a SpecialQuestTrigger;
+			// another type throws here.
+			SpecialQuestTrigger trigger = ( SpecialQuestTrigger )arg;
 
-				}
+			OpenSpecialQuest( trigger.QuestData.id );
 
-			};
+		}
 	}
 
 	private void OpenSpecialQuest( int sp_quest_id )
@@ -413,7 +419,8 @@ public class MapChestEvent : MapBase {
 							// rush data (1) once a rush is seen.
 							is_rush = true;
 						}
-						if( !is_rush ){
+						else {
+							is_rush = false;
 							m_map_main.m_map_ui.SetChestEventRush( CampaignData_rush, false );
 						}
 					},

@@ -743,15 +743,8 @@ public class SimMain : SceneObject {
                         m_init_proc.Func = WaitForInsertionEvent;
 
                         // イベント終了イベント
-                        SingletonBase<DialogInsertionManager>.Instance.eventFinished += (InsertionDialogType type, object arg) =>
-                        {
-                            // Only a special quest hands its trigger; other insertions finish without one.
-                            if (type != InsertionDialogType.SpecialQuest) return;
-                            var trigger = (SpecialQuestTrigger)arg;
-
-                            // 特別クエスト受注
-                            m_sim_com.OpenSpecialQuest(trigger.QuestData.id);
-                        };
+                        SingletonBase<DialogInsertionManager>.Instance.eventFinished -= OnInsertionFinished;
+                        SingletonBase<DialogInsertionManager>.Instance.eventFinished += OnInsertionFinished;
                     }
                     else
                     {
@@ -788,15 +781,8 @@ public class SimMain : SceneObject {
             m_init_proc.Func = WaitForInsertionEvent;
 
             // イベント終了イベント
-            SingletonBase<DialogInsertionManager>.Instance.eventFinished += (InsertionDialogType type, object arg) =>
-            {
-                // Only a special quest hands its trigger; other insertions finish without one.
-                if (type != InsertionDialogType.SpecialQuest) return;
-                var trigger = (SpecialQuestTrigger)arg;
-
-                // 特別クエスト受注
-                m_sim_com.OpenSpecialQuest(trigger.QuestData.id);
-            };
+            SingletonBase<DialogInsertionManager>.Instance.eventFinished -= OnInsertionFinished;
+            SingletonBase<DialogInsertionManager>.Instance.eventFinished += OnInsertionFinished;
         }
         else
         {
@@ -804,6 +790,22 @@ public class SimMain : SceneObject {
             ChangeSeq(SIM_SEQ.PLAY);
         }
 
+    }
+
+    void OnInsertionFinished(InsertionDialogType type, object arg)
+    {
+        // A home destroyed since it subscribed removes its handler here.
+        if (this == null)
+        {
+            SingletonBase<DialogInsertionManager>.Instance.eventFinished -= OnInsertionFinished;
+            return;
+        }
+        // Only a special quest hands its trigger; other insertions finish without one.
+        if (type != InsertionDialogType.SpecialQuest) return;
+        var trigger = (SpecialQuestTrigger)arg;
+
+        // 特別クエスト受注
+        m_sim_com.OpenSpecialQuest(trigger.QuestData.id);
     }
 
     // 挿入イベント終了待ち
