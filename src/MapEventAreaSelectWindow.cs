@@ -10,6 +10,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 	#region 内部実装
 	protected MapAreaSelectWindowResponse m_response = new MapAreaSelectWindowResponse();	//!< レスポンス指定
 	protected MapAreaSelectWindowResponse.Reply m_reply;									//!< 返答
+	private System.Action<WindowResponse.Reply> m_closed;									//!< 閉じた時の通知先
 	#endregion
 
 	#region member variable
@@ -546,6 +547,11 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		base.OnClosed();
 
 		m_response.eventClosed(m_reply);
+
+		if (m_closed != null)
+		{
+			m_closed((WindowResponse.Reply)m_reply);
+		}
 		
 		// 余計なオブジェクトの削除
 		DestroyWindow();
@@ -555,6 +561,8 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		
 		var w = Create<MapEventAreaSelectWindow>	
 			("Assets/Resources/Prefabs/Interfaces/Map/event_area_select_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.BottomLeft);
+
+		w.m_closed = closed;
 
 		// Cells are built before Open so the window appears already filled.
 		w.Set();
