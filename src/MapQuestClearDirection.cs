@@ -165,7 +165,7 @@ public class MapQuestClearDirection : MonoBehaviour
 
 		MapQuestClearDirection direction = Open(
 												  is_quest, is_travel, gold, food, closed, caption, cp
-												  , guild_reward, (replay != null), false);
+												  , guild_reward, (replay != null), is_tapjoy_btn_enable);
 
 		if (replay != null)
 		{
@@ -453,7 +453,7 @@ public class MapQuestClearDirection : MonoBehaviour
 					movieRewardPlacement.ShowContent();
 				}
 
-				if (GameFunction.IsEnabledFunction(GameFunction.Type.BGM, GameFunction.Value.ON))
+				if (hasTapjoyMovieReward && movieRewardPlacement != null && GameFunction.IsEnabledFunction(GameFunction.Type.BGM, GameFunction.Value.ON))
 				{
 					currentBGMVolume = BgmManager.GetVolume();
 					BgmManager.SetVolume(0.0f);
