@@ -151,13 +151,15 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	
 	DateTime m_friend_share_end = new DateTime();
 	/// <summary>
-	/// Only the true case assigns onUpdate, so a cell reused for a different quest can keep an
+	/// The false case clears onUpdate, so a cell reused for a different quest does not keep an
 	/// earlier handler.
 	/// </summary>
 	private void SetFriendShare(bool is_friend_share, DateTime end) {
 		if (is_friend_share == true) {
 			m_friend_share_end = end;
 			onUpdate = OnUpdate_FriendShare;
+		} else {
+			onUpdate = null;
 		}
 	}
 	void OnUpdate_FriendShare() {
@@ -353,9 +355,8 @@ public class MapQuestListWindowCell : OpenAjustCell {
 		m_feaver_drink_tex.SetTexture("Assets/Download/Textures/Item/S/" + item.item_icon_name + ".png");//fever drink
 		int feaver_drink_id = MapChestEvent.m_event_data.effect_item_id;//feaver drink id
 		int own_num = 0;
-		if(UserDataManager.Items.ContainsKey(43)) {
-			// The category is checked, but the id inside it is not, so the indexer can throw if
-			// that id is absent.
+		if(UserDataManager.Items.ContainsKey(43) && UserDataManager.Items[43].ContainsKey(feaver_drink_id)) {
+			// Both the category and the id inside it are checked before reading the count.
 			own_num = UserDataManager.Items[43][feaver_drink_id].num;
 		}
 		// The button is enabled only while the user owns at least one drink; the count is captured
