@@ -37,8 +37,9 @@ public class MapRaidEventCell : MonoBehaviour {
 				if(end > now) {
 					string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
 					if(string.IsNullOrEmpty(remain_time)) {
-						// An empty remaining-time string loops again without yielding, so it would
-						// spin in the same frame.
+						// An empty remaining-time string waits for the next tick before
+						// trying again.
+						yield return wait_sec;
 						continue;
 					}
 					m_remain_time.text = remain_time;
