@@ -45,14 +45,23 @@ public class MapTravel : MapBase
         }
 
         // スペシャルクエスト開放指示
-        DialogInsertionManager.Instance.eventFinished += (type, arg) =>
-        {
-            if (type == InsertionDialogType.SpecialQuest)
-            {
-                SpecialQuestTrigger spQuestTrigger = (SpecialQuestTrigger)arg;
-                OpenSpecialQuest(spQuestTrigger.QuestData.id);
-            }
-        };
+        DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+        DialogInsertionManager.Instance.eventFinished += OnInsertionFinished;
+	}
+
+	private void OnInsertionFinished(InsertionDialogType type, object arg)
+	{
+		// A map destroyed since it subscribed removes its handler here.
+		if (this == null)
+		{
+			DialogInsertionManager.Instance.eventFinished -= OnInsertionFinished;
+			return;
+		}
+		if (type == InsertionDialogType.SpecialQuest)
+		{
+			SpecialQuestTrigger spQuestTrigger = (SpecialQuestTrigger)arg;
+			OpenSpecialQuest(spQuestTrigger.QuestData.id);
+		}
 	}
 
 	private void OpenSpecialQuest(int sp_quest_id)
