@@ -269,13 +269,15 @@ namespace MergeFormationTool
 					UnityEngine.Application.Quit();
 	#endif
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    Debug.LogException(e);
 	#if UNITY_EDITOR
 					UnityEditor.EditorApplication.isPlaying = false;
 	#else
 					UnityEngine.Application.Quit();
 	#endif
+                    throw;
                 }
             }
             r.Close();
