@@ -40,6 +40,9 @@ public class ModelPreviewTexture : UITexture
 	{
 		// Starts fully transparent so the texture stays hidden until Fade raises alpha.
 		alpha = 0.0f;
+		if ( m_preview_camera != null && m_proc.Func == null ) {
+			m_proc.Func = this.Fade;
+		}
 		
 		base.OnEnable();
 	}
@@ -75,6 +78,10 @@ public class ModelPreviewTexture : UITexture
 	// 生成
 	public void Create(GameObject preview_model, Vector3 default_angle, Vector3 model_pos, float angle_y = 0, float angle_y_min = -180, float angle_y_max = +180, float camera_size = 0)
 	{
+		// The model root and model hang under the camera, so removing it removes the earlier preview.
+		if ( m_preview_camera != null ) {
+			UnityEngine.Object.Destroy( m_preview_camera.gameObject );
+		}
 		// A camera prefab set in the inspector takes precedence over the shared default camera.
 		if (m_camera_prefab) {
 			m_preview_camera = ((GameObject)SceneManager.Instantiate( m_camera_prefab )).GetComponent<Camera>();
