@@ -380,7 +380,7 @@ public class Monster : Ship
 	{
 		m_motion_id = motion_id;
 		// Asking for the clip already playing does not restart it.
-		if( m_motion_id != m_play_anim_name )
+		if( m_motion_id != m_play_anim_name || m_anim.IsPlaying( m_motion_id ) == false )
 		{
 			m_play_anim_name = m_motion_id;
 			SetAnimationPlay( cross_fade );
