@@ -233,8 +233,8 @@ public class SkillUseCheck : MonoBehaviour
 
         yield return new WaitForSeconds(2f);
 
-        BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI = !BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI;
-        BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI = !BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI;
+        BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI = true;
+        BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI = true;
 
         BtlMain.GetBtlMain().m_game_param.m_timer_infinity = true;
     }
@@ -490,6 +490,7 @@ public class SkillUseCheckPassiveAttack : SkillUseCheck
                     Debug.Log ("   ----------- SKILL_NO : " + m_skill_no + " : " + skill_name + " ------ ");
 
                     //白兵攻撃関連のスキルの場合、skill_dataを返す
+                    ClHeroSkillData checked_skill_data = skill_data;
                     skill_data = IsPassiveAttack(hero, m_skill_no);
 
                     bool skill_move_ok = false;
@@ -551,7 +552,7 @@ public class SkillUseCheckPassiveAttack : SkillUseCheck
                     //スキルの発動テスト
                     if(TestDefine.TEST_BREAK_FLAG){
                         Debug.LogWarning(">>>>>>>>>>>>>>>>>> ブレイクにかかった " + hero.m_name + 
-                                         " : SKILL_NO = " + draw_skill_no + " : SKILL_ID = " + skill_data.key.id + " : " + skill_name + "  <<<<<<<<<<<<<<<<<<<<<");
+                                         " : SKILL_NO = " + draw_skill_no + " : SKILL_ID = " + checked_skill_data.key.id + " : " + skill_name + "  <<<<<<<<<<<<<<<<<<<<<");
                         TestDefine.TEST_BREAK_FLAG = false;
                         test_result = false;
                         yield return new WaitForSeconds(3f);

@@ -191,10 +191,10 @@ public class PathFindCheck : MonoBehaviour
 
 		yield  return new WaitForSeconds(3.0f);
 
-		// Toggles rather than sets these flags, so each call of this coroutine flips invincibility
-		// for both sides.
-		BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI = !BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI;
-		BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI = !BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI;
+		// Sets rather than toggles these flags, so a second call after a break keeps both sides
+		// invincible.
+		BtlDebugParam.DBGPRM.DEBUG_PL_MUTEKI = true;
+		BtlDebugParam.DBGPRM.DEBUG_EN_MUTEKI = true;
 		BtlMain.GetBtlMain().m_game_param.m_timer_infinity = true;
 	
 	}
