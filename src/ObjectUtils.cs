@@ -78,8 +78,8 @@ public static class ObjectUtils
 			foreach(var item in b)
 			{
 				if(a.TryGetValue(item.Key, out tmp_value) == false) return false;
-				// Equals is called on a's value, so a null value in a throws instead of comparing.
-				if(tmp_value.Equals(item.Value) == false) return false;
+				// Values are compared with the default comparer, so null values are compared too.
+				if(EqualityComparer<TValue>.Default.Equals(tmp_value, item.Value) == false) return false;
 			}
 		}
 		return true;
