@@ -29,7 +29,7 @@ public class GvGHelp : ActionWebView, IClosable
     public override void OnClickWebView(string msg)
     {
         if (ButtonCloseDelegate != null) ButtonCloseDelegate();
-        if (ButtonCloseDelegate == null && eventClose != null) eventClose();
+        else if (eventClose != null) eventClose();
     }
 
     public void SetVisible(bool b)

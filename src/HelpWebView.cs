@@ -19,7 +19,7 @@ public class HelpWebView : ActionWebView, IClosable
 	}
 
 	/// <summary>
-	/// eventClose runs once, through Close in the delegate, or directly when no delegate is set.
+	/// Close in the delegate already calls eventClose, so it runs here only when no delegate is set.
 	/// </summary>
 	public override void OnClickWebView( string msg )
 	{
@@ -28,7 +28,7 @@ public class HelpWebView : ActionWebView, IClosable
 			ButtonCloseDelegate();
 		}
 
-		if( ButtonCloseDelegate == null && eventClose != null )
+		else if( eventClose != null )
 		{
 			eventClose();
 		}

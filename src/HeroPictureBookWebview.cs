@@ -29,8 +29,8 @@ public class HeroPictureBookWebview : ActionWebView
 	}
 
 	/// <summary>
-	/// Any message from the page closes it. eventClose runs once, inside the delegate, or here when
-	/// no delegate is set.
+	/// Any message from the page closes it. When ButtonCloseDelegate is set, eventClose runs once,
+	/// inside the delegate; here it runs only when no delegate is set.
 	/// </summary>
 	public override void OnClickWebView(string msg)
 	{
@@ -39,7 +39,7 @@ public class HeroPictureBookWebview : ActionWebView
 			ButtonCloseDelegate();
 		}
 
-		if(ButtonCloseDelegate == null && null != eventClose)
+		else if(null != eventClose)
 		{
 			eventClose();
 		}

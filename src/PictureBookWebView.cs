@@ -56,10 +56,10 @@ public class PictureBookWebView : ActionWebView
 			ButtonCloseDelegate() ;
 		
 		// 外部から登録してある処理実行
-		if(eventClose != null)
+		else if(eventClose != null)
 		{
-			// When ButtonCloseDelegate is set from Start, eventClose runs twice: once inside the
-			// delegate and once here.
+			// When ButtonCloseDelegate is set from Start, eventClose already runs inside the
+			// delegate, so it is called here only when no delegate is set.
 			eventClose();
 		}
 	}

@@ -25,8 +25,9 @@ public class PolicyWebView : ActionWebView {
 		if( ButtonCloseDelegate != null ) {
 			ButtonCloseDelegate ();
 		}
-		// eventClose runs once, through the close delegate, or directly when no delegate is set.
-		if (ButtonCloseDelegate == null && eventClose != null) {
+		// eventClose already runs inside the close delegate, so it is called here only when no
+		// delegate is set.
+		else if (eventClose != null) {
 			eventClose();
 		}
 	}

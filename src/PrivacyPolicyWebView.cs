@@ -24,9 +24,9 @@ public class PrivacyPolicyWebView : ActionWebView {
 		if( ButtonCloseDelegate != null ) {
 			ButtonCloseDelegate ();
 		}
-		// eventClose can run twice here, once in the close delegate and once directly, so handlers
-		// must cope with a repeat call.
-		if (eventClose != null) {
+		// eventClose already runs inside the close delegate, so it is called here only when no
+		// delegate is set.
+		else if (eventClose != null) {
 			eventClose();
 		}
 	}
