@@ -110,10 +110,15 @@ public class PictureExplanation : MonoBehaviour
 
 	void Apply()
 	{
-		var pict	= original.GetComponent<UITexture>();
-		pict.mainTexture = (Texture2D)ResourceLoader.Load(m_pict_paths[0]);
+		for (int i = 0; i < m_pict_paths.Length; ++i)
+		{
+			var pict	= (i == 0) ? original.GetComponent<UITexture>() : NGUITools.AddChild(grid.gameObject, original.gameObject).GetComponent<UITexture>();
+			pict.mainTexture = (Texture2D)ResourceLoader.Load(m_pict_paths[i]);
 
-		m_ui_textures.Add(pict);
+			m_ui_textures.Add(pict);
+			m_indices[pict.gameObject.GetInstanceID()] = i;
+		}
+		grid.Reposition();
 		StartCoroutine( WaitForTapInterval() );
 	}
 	
