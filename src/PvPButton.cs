@@ -47,6 +47,7 @@ public class PvPButton : MonoBehaviour
 			m_prev_ga_enable = ga_enable;
 			m_prev_conquest_enable = conquest_enable;
 			SwitchCostLabel( m_prev_ga_enable, m_prev_conquest_enable );
+			m_prev_pvp_cost_max = int.MinValue;
 		}
 
 		// With GA or conquest on, the PvP count uses the shared label; otherwise it uses the
@@ -77,8 +78,8 @@ public class PvPButton : MonoBehaviour
 		if ( m_pvp_cost_single )
 		{
 			// The text is redrawn only when cost or maximum changes. The single and shared labels
-			// share these cached values, so after a switch the newly shown label is not redrawn
-			// until a value changes.
+			// share these cached values, which are reset on a switch so the newly shown label is
+			// redrawn.
 			if ( m_prev_pvp_cost != UserDataManager.Param.pvp_cost ||
 					m_prev_pvp_cost_max != UserDataManager.Param.pvp_cost_max )
 			{
