@@ -49,19 +49,26 @@ public class PvPCostConsume : ResourceConsumeBase
         else if (rep == StaminaRecoveryDialog.Reply.UsePotion)
         {
             var stamina_potion = UserDataManager.GetItemData(9, 0);
-            // With no potion held, nothing is sent and the sequence never ends.
+            // With no potion held, nothing is sent and the sequence ends unconsumed.
             if (stamina_potion != null && 0 < stamina_potion.num)
             {
                 m_connecting = new ConnectBase();
                 m_connecting.Request(GameUseItemRequest.Create(9, 0, 1), (bool success, ServerWebResponse res) =>
                 {
-                    // The local potion count and PvP cost are set directly whether or not the
+                    // The local potion count and PvP cost are set directly once the
                     // request succeeded.
-                    stamina_potion.num--;
-                    //  通信してないのでパラメータ書き換えちゃいます
-                    UserDataManager.Param.pvp_cost = UserDataManager.Param.pvp_cost_max;
+                    if (success)
+                    {
+                        stamina_potion.num--;
+                        //  通信してないのでパラメータ書き換えちゃいます
+                        UserDataManager.Param.pvp_cost = UserDataManager.Param.pvp_cost_max;
+                    }
                     EndInstruction(false, 0);
                 });
+            }
+            else
+            {
+                EndInstruction(false, 0);
             }
         }
         else

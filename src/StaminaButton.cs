@@ -57,8 +57,11 @@ public class StaminaButton : MonoBehaviour
                 m_connecting = new ConnectBase();
                 m_connecting.Request(GameUseItemRequest.Create(8, 0, 1), (success, res) =>
                 {
-                    // The local count is lowered in the callback whether or not success is true.
-                    stamina_potion.num--;
+                    // The local count is lowered in the callback once the request succeeded.
+                    if (success)
+                    {
+                        stamina_potion.num--;
+                    }
                 });
             }
         }
