@@ -270,6 +270,7 @@ public class PvPLogCell : OpenAjustCell
 		if(replay == true)
 		{
 			// 再生ボタン操作可
+			this.m_button_replay.isEnabled = GameFunction.IsEnabled(this.m_replay_lock.type);
 			this.m_replay_lock.LockViewing(is_first);
 		}
 		else
