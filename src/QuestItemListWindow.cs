@@ -434,7 +434,8 @@ public class QuestItemListWindow : WindowContentBase
 			if (IsClearedQuest(quest.boss_quest_id) == true)
 			{
 				SvQuestRewardClearBonus[]	bonus_list = BaseDataManager.GetQuestClearBonus(quest.id);
-				item_list.AddRange(bonus_list);
+				if (bonus_list != null)
+					item_list.AddRange(bonus_list);
 			}
 		}
 		return	item_list;
