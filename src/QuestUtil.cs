@@ -690,7 +690,8 @@ public class QuestUtil   // クエストに関する汎用処理
 		{
 			// Series are tried in the order given and the first series that holds the area decides
 			// the scene.
-			Scene scene = FindMapSceneByAreaId(map_data.area_id, 4, 10, 5);	//イベントマップから検索(ここにイベントタイプあり)
+			Scene scene = FindMapSceneByAreaId(map_data.area_id, 2, 10, 5);	//イベントマップから検索(ここにイベントタイプあり)
+			if (scene == Scene.None) scene = Scene.event_map;
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(scene));
 		}
 		else if (map_data.is_hard_mode == 1)
