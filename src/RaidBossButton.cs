@@ -185,10 +185,9 @@ public class RaidBossButton : MonoBehaviour
                 if(end > now)
                 {
                     string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
-                    // This continue skips the yield, so an empty string makes the loop run again
-                    // in the same frame without waiting.
-                    if(string.IsNullOrEmpty(remain_time)) continue;
-                    m_remain_time.text = remain_time;
+                    // An empty string leaves the previous text in place until the next update.
+                    if(string.IsNullOrEmpty(remain_time) == false)
+                        m_remain_time.text = remain_time;
                 }
                 else
                 {

@@ -49,10 +49,9 @@ public class RaidBossSelectCell : MonoBehaviour
                 if(boss.id != -1L)
                 {
                     string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
-                    // This continue skips the yield, so an empty string makes the loop run again
-                    // within the same frame.
-                    if(string.IsNullOrEmpty(remain_time)) continue;
-                    m_remain_time.text = remain_time;
+                    // An empty string leaves the previous text in place until the next update.
+                    if(string.IsNullOrEmpty(remain_time) == false)
+                        m_remain_time.text = remain_time;
                 }
             }
             else
