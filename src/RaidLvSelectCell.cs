@@ -61,9 +61,8 @@ public class RaidLvSelectCell : MonoBehaviour
             Debug.LogErrorFormat("クエストベースが存在しません. quest_id:{0}", quest_id);
             return;
         }
-        // The click callback is passed on as null here, so a cell set up by quest ID never reports
-        // clicks.
-        Setup(index, quest, null, null);
+        // The click callback is passed on here, so a cell set up by quest ID reports its clicks.
+        Setup(index, quest, null, onClicked);
     }
     // ライドのレベル選択Cellの情報を設定
     public void Setup(int index, SvQuestData quest_base, SvQuestAllData quest = null, System.Action<int> onClicked = null)
