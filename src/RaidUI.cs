@@ -237,7 +237,8 @@ public class RaidUI : MonoBehaviour
                     string remain_time = Raid.Text.RemainTime((long)TimeUtil.MillisecToSecond(end - now));
                     if (string.IsNullOrEmpty(remain_time))
                     {
-                        // continue skips the yield, so the loop runs again in the same frame.
+                        // Waits one frame, then the loop runs again.
+                        yield return null;
                         continue;
                     }
                     m_remain_time.text = remain_time;
@@ -328,6 +329,10 @@ public class RaidUI : MonoBehaviour
         int quest_id = data.SelectedQuestID;
 
         SvQuestData quest_data_base = QuestUtil.GetBaseQuestByID(quest_id);
+        if (quest_data_base == null)
+        {
+            return;
+        }
 
         QuestUtil.SetLastQuest(quest_id);
 
