@@ -78,6 +78,8 @@ public class RankingWindow : MonoBehaviour, IClosable
 
 			public void Create(SvRankingPlayer[] ranking_players)
 			{
+				if (ranking_players == null)
+					ranking_players = new SvRankingPlayer[0];
 				m_item_max = ranking_players.Length;
 				m_units    = new Unit[CalcBlockArrayMax()];
 
