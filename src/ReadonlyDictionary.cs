@@ -25,10 +25,10 @@ public class ReadonlyDictionary<T> : IEnumerable, IEnumerable<KeyValuePair<long,
 
 	public static ReadonlyDictionary<T> Data( Dictionary<long,T> datas )
 	{
-		// All callers share one instance per T; each call to Data rebinds it, so any earlier
-		// wrapper now reads the newest dictionary.
-		s_instance.datas = datas;
-		return s_instance;
+		// Each call to Data returns its own wrapper bound to the given dictionary.
+		var instance = new ReadonlyDictionary<T>( );
+		instance.datas = datas;
+		return instance;
 	}
 
 	public T this[ long key ]
