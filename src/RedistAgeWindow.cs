@@ -61,9 +61,12 @@ public class RedistAgeWindow : WindowContentBase
 	{
 		if ( m_closed != null )
 		{
-			// Both fields are parsed on every close; text that is not an integer throws before
-			// base.Close runs.
-			m_closed( m_response,  int.Parse( m_input_year.value ), int.Parse( m_input_month.value ));
+			// Both fields are parsed on every close; text that is not an integer closes the window
+			// as denied, so no birth date is accepted.
+			int year, month;
+			bool is_number = int.TryParse( m_input_year.value, out year );
+			is_number &= int.TryParse( m_input_month.value, out month );
+			m_closed( is_number ? m_response : WindowResponse.Reply.Deny, year, month );
 		}
 		base.Close();
 	}
