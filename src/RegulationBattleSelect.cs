@@ -312,6 +312,14 @@ public class RegulationBattleSelect
 								}
 							});
 						}
+						else
+						{
+							UserDataManager.SetUserShipFromSortieShipData(backup_sortie);
+							if (close_all_dialog != null)
+							{
+								close_all_dialog();
+							}
+						}
 					}
 					else
 					{
@@ -590,7 +598,7 @@ public class RegulationBattleSelect
 		heroes.Sort((SvUserHeroData a, SvUserHeroData b) => { return b.level - a.level; });
 
 		// 指揮官が足りない場合は終了
-		if (heroes.Count < decks.Count)
+		if (heroes.Count < decks.Count || mother_ship == null)
 		{
 			return;
 		}
