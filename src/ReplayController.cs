@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /*!
  * @brief	戦闘リプレイ再生クラス
@@ -126,9 +127,11 @@ public class ReplayController : MonoBehaviour
     //-----------------------------------------------------------------------------
     public void SaveReplayWork( int round )
     {
-        // Array.Copy copies references, so the saved round and m_command share the same
-        // ReplayCommand objects; a later Init or SetCommand changes the saved round too.
-        Array.Copy( m_command, 0, s_command_work[round], 0, m_command.Length );
+        // Each command is copied into the round's own objects, so later recording leaves it intact.
+        for (int i = 0; i < m_command.Length; ++i)
+        {
+            s_command_work[round][i].Copy( m_command[i] );
+        }
     }
 
     //-----------------------------------------------------------------------------
@@ -136,8 +139,11 @@ public class ReplayController : MonoBehaviour
     //-----------------------------------------------------------------------------
     public void LoadReplayWork( int round )
     {
-        // Also copies references. After loading, playback uses the round's own objects.
-        Array.Copy( s_command_work[round], 0, m_command, 0, s_command_work[round].Length );
+        // Copies values into the playback objects, so the round's saved data stays separate.
+        for (int i = 0; i < s_command_work[round].Length; ++i)
+        {
+            m_command[i].Copy( s_command_work[round][i] );
+        }
     }
 
 
@@ -322,19 +328,19 @@ public class ReplayController : MonoBehaviour
                 text += com.tmp_idx[j];
                 text += ",";
             }
-            // Floats are written with the current culture, and SetReplayCommandString parses them
-            // with the current culture too.
-            text += com.tmp_pos.x;
+            // Floats are written with the invariant culture, and SetReplayCommandString parses them
+            // with the invariant culture too.
+            text += com.tmp_pos.x.ToString(CultureInfo.InvariantCulture);
             text += ",";
-            text += com.tmp_pos.y;
+            text += com.tmp_pos.y.ToString(CultureInfo.InvariantCulture);
             text += ",";
-            text += com.tmp_pos.z;
+            text += com.tmp_pos.z.ToString(CultureInfo.InvariantCulture);
             text += ",";
-            text += com.tmp_pos_2.x;
+            text += com.tmp_pos_2.x.ToString(CultureInfo.InvariantCulture);
             text += ",";
-            text += com.tmp_pos_2.y;
+            text += com.tmp_pos_2.y.ToString(CultureInfo.InvariantCulture);
             text += ",";
-            text += com.tmp_pos_2.z;
+            text += com.tmp_pos_2.z.ToString(CultureInfo.InvariantCulture);
             text += ",";
         }
         return text;
@@ -367,17 +373,17 @@ public class ReplayController : MonoBehaviour
                 com.tmp_idx[j] = int.Parse(split[offset]);
                 ++offset;
             }
-            com.tmp_pos.x = float.Parse(split[offset]);
+            com.tmp_pos.x = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
-            com.tmp_pos.y = float.Parse(split[offset]);
+            com.tmp_pos.y = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
-            com.tmp_pos.z = float.Parse(split[offset]);
+            com.tmp_pos.z = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
-            com.tmp_pos_2.x = float.Parse(split[offset]);
+            com.tmp_pos_2.x = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
-            com.tmp_pos_2.y = float.Parse(split[offset]);
+            com.tmp_pos_2.y = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
-            com.tmp_pos_2.z = float.Parse(split[offset]);
+            com.tmp_pos_2.z = float.Parse(split[offset], CultureInfo.InvariantCulture);
             ++offset;
         }
     }

@@ -115,7 +115,7 @@ public class TextReader
 	/// <returns>The float.</returns>
 	public float ReadFloat()
     {
-        return float.Parse( GetToken() );
+        return float.Parse( GetToken(), System.Globalization.CultureInfo.InvariantCulture );
     }
 
 	/// <summary>

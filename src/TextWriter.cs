@@ -53,7 +53,7 @@ public class TextWriter : IDisposable
     }
     public void WriteFloat( Single val )
     {
-        m_stream.Write( val );
+        m_stream.Write( val.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
         WriteCannma();
     }
     public void WriteString( String val )
