@@ -111,9 +111,12 @@ public abstract class ResourceConsumeBase
 			///AsyncならSequence終了後にAsyncの処理を行わせる
 			if ( m_is_sync == false )
 			{
-				// In async mode this runs even after BeginConnection: the caller's response runs
-				// at once with success false and no response, then the amount is spent locally.
-				this.OnServerResponce(false, null );
+				// In async mode the amount is spent locally at once; without a request the caller's
+				// response runs with success false and no response.
+				if ( this.IsConnectionEnable() == false )
+				{
+					this.OnServerResponce(false, null );
+				}
 				this.EndInstruction(true, value);
 			}
 		}
@@ -141,8 +144,9 @@ public abstract class ResourceConsumeBase
 	
 		if( m_sequence_finished != null )
 		{
-			m_sequence_finished( consume );
+			Action<bool> finished = m_sequence_finished;
 			m_sequence_finished = null;
+			finished( consume );
 		}
 	
 		m_dialog = null;
