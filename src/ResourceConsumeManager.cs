@@ -416,6 +416,7 @@ public class ResourceConsumeManager
         // last row cost the last row's gems.
         int resultCp = rcrbList[indexCount].cp; //result default value set max value
         //入力値が最小値より小さければ最小値をCPにする
+        if (convertAmount <= rcrbList[0].resource) { return rcrbList[0].cp; }
         //上記のケース以外であれば間の値でCPを求め
         for (int dataIndex = indexCount; 0 <= dataIndex; --dataIndex)
         {
@@ -441,8 +442,7 @@ public class ResourceConsumeManager
                 break;
             }
         }
-        // Amounts at or below the first row find no lower bound and return the top row's gems, not
-        // the first row's.
+        // Amounts at or below the first row return the first row's gems.
         return resultCp;
     }
 }
