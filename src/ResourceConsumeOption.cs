@@ -6,7 +6,7 @@ public static class ResourceConsumeOption
 	///	資材の支払が完了した後、資材プールから自動的に代金を差し引くかを指定する。 
 	/// SyncによりResourceConsumeが管理せずに資材の管理を行うシーン向け
 	/// </summary>
-	public static bool s_auto_subtract = false;
+	public static bool s_auto_subtract = true;
 	/// <summary>
 	/// serverからのUserDataを消費するかどうか。
 	/// SyncによりResourceConsumeが資材プールを処理しないシーンで使用する
@@ -33,7 +33,7 @@ public static class ResourceConsumeOption
 	{
 		s_ask_use_cp = true;
 		s_userdata_pool = false;
-		// The reset value of auto subtract is true, unlike the false field default used before the
+		// The reset value of auto subtract is true, matching the field default used before the
 		// first reset.
 		s_auto_subtract = true;
 		s_play_se = true;
