@@ -1190,6 +1190,7 @@ public class SceneManager : SingletonBase<SceneManager>
 				// The scene is only handed on once the connection, table loads and bundle loads
 				// have all finished.
 				m_Proc.Func = WaitSceneLoad;
+				m_SceneObjScript = null;
 				
 				if( m_SceneObject != null )
 				{
