@@ -340,7 +340,7 @@ public class ScoutUI : PubShopUIBase
 					SetHeroInfoWindow(hero_data);
 					break;
 				case ScoutCategoryDef.Crew:
-					break;
+					return;
 				case ScoutCategoryDef.Item:
 					m_item_window.SetItem(item.ItemType, item.ItemId, item.Num);
 					m_current_opening_window = m_item_window;
