@@ -173,8 +173,8 @@ public class SeManager
 
 	public static void Unload()
 	{
-		// The sheet is only unloaded, and the state reset, when the state is already NONE.
-		if (m_initialized != INIT_TYPE.NONE) {
+		// The sheet is only unloaded, and the state reset, when the state is not NONE.
+		if (m_initialized == INIT_TYPE.NONE) {
 			return;
 		}
 		CriAtomWrapper.UnloadSE ("SE");
