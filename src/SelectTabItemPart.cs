@@ -324,10 +324,10 @@ public class SelectTabItemPart : MonoBehaviour {
 	private void SetTexMaterial(int unit_category, int hero_id)
 	{
 		// 情報を取得する
+		m_sv_hero_data = null;
 		if (BaseDataManager.GetBaseData().heroList.ContainsKey(hero_id))
 		{
-			// A hero id not in the list keeps the hero data from the previous item this row
-			// showed.
+			// A hero id not in the list leaves no hero data for this item.
 			m_sv_hero_data = BaseDataManager.GetBaseData().heroList[hero_id];
 		}
 
