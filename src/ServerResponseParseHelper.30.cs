@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -457,9 +458,9 @@ public partial class ServerResponseParseHelper
 	// 指定名称のfloatを取得
 	private static void ParseFloat_Core( object item, string stName, ref float fieldFloat, ref StringBuilder stringBuilder )
 	{
-		// float.TryParse reads with the current culture, so the decimal separator it expects
-		// follows the device setting. Parsed values round to the nearest float.
-		if( float.TryParse( item.ToString(), out fieldFloat ) == false )
+		// float.TryParse reads with the invariant culture, so the decimal separator it expects
+		// is always a period. Parsed values round to the nearest float.
+		if( float.TryParse( item.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fieldFloat ) == false )
 		{
 			stringBuilder.AppendLine("convert error " + stName);
 		}
@@ -540,7 +541,7 @@ public partial class ServerResponseParseHelper
 	{
 		// Integer text also parses here, so "3" becomes 3.0. The same culture rule as float
 		// applies.
-		if( double.TryParse( item.ToString(), out fieldDouble ) == false )
+		if( double.TryParse( item.ToString(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out fieldDouble ) == false )
 		{
 			stringBuilder.AppendLine("convert error " + stName);
 		}
