@@ -198,9 +198,7 @@ public class ServerWebAccessControl : MonoBehaviour, IServerWebAccessControl
 		{
 			if( instanceDic[ServerType] == this )
 			{
-				// The key stays with a null value, so a later Init for this type is still rejected
-				// as a duplicate.
-				instanceDic[ServerType] = null;
+				instanceDic.Remove( ServerType );
 			}
 		}
 	}

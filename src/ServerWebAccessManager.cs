@@ -424,7 +424,7 @@ public class ServerWebAccessManager : MonoBehaviour
 		{
 			if( instanceDic[ServerType] == this )
 			{
-				instanceDic[ServerType] = null;
+				instanceDic.Remove( ServerType );
 			}
 		}
 	}
