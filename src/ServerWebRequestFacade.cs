@@ -180,9 +180,8 @@ public class ServerWebRequestFacade : SingletonBase<ServerWebRequestFacade>
 			yield break;
 		}
 		IEnumerator en = oResponse.ParseResponse(resultDict);
-		// This first yield hands the enumerator itself to Unity, which runs it as a nested
-		// coroutine and can step it before the manual MoveNext loop below.
-		yield return en;
+		// This first yield waits one frame before the manual MoveNext loop below.
+		yield return null;
 			
 		// Steps ParseResponse by hand and gives up the frame only when the time budget is used, so
 		// several steps can run within one frame.
@@ -199,7 +198,7 @@ public class ServerWebRequestFacade : SingletonBase<ServerWebRequestFacade>
 			float nextTime = Time.realtimeSinceStartup;
 			if((nextTime - lastTime) >= maxWaitTime && (nextTime - lastTime2) >= minProcTime)
 			{
-				yield return en;
+				yield return null;
 				lastTime = nextTime;
 				lastTime2 = Time.realtimeSinceStartup;
 			}
