@@ -1073,7 +1073,7 @@ public class Ship : ShipBase
 
 	public void HideRouteLine()
 	{
-		m_route_line.Hide();
+		if( m_route_line != null ) { m_route_line.Hide(); }
 		m_show_route = false;
 	}
 
@@ -1195,11 +1195,10 @@ public class Ship : ShipBase
 				for( int sub_i = 0; sub_i < subShipObj.Count; ++sub_i )
 				{
 					total_ship_obj.Add( subShipObj[sub_i] );
-					// The grid is marked using the parent base object's size and position, once
-					// for each sub-object.
-					grid_w = ship_obj.GetGridRangeWidth();
-					grid_h = ship_obj.GetGridRangeHeight();
-					UpdatePathGridSolidity( ship_obj.GetPosition(), grid_w, grid_h, true );
+					// The grid is marked using each sub-object's own size and position.
+					grid_w = subShipObj[sub_i].GetGridRangeWidth();
+					grid_h = subShipObj[sub_i].GetGridRangeHeight();
+					UpdatePathGridSolidity( subShipObj[sub_i].GetPosition(), grid_w, grid_h, true );
 					total_ship_obj_cnt++;
 				}
 			}
