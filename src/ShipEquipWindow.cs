@@ -275,6 +275,10 @@ public class ShipEquipWindow : WindowContentBase
 	protected override void OnClosed()
 	{
 		base.OnClosed();
+		if (ClosedDelegate != null)
+		{
+			ClosedDelegate();
+		}
 		// The window is destroyed on every close and never reused.
 		DestroyWindow();
 	}
