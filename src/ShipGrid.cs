@@ -120,7 +120,7 @@ public class ShipGrid : SimpleAI.Grid
 		float sin_val = BtlFunc.BtlSin(rot_z);
 		float cos_val = BtlFunc.BtlCos(rot_z);
 		
-		return  height * cos_val + Width * sin_val;
+		return  height * cos_val + width * sin_val;
 	}
 
 	/// <summary>
