@@ -52,9 +52,10 @@ public class ShipGridData : GridDataBase{
 				if(cell == null)
 				{
 					Debug.LogWarning("Gridデータが作成されていません");
-					// Stops at the first null cell. The file is then left short of cells, and
-					// TextRead would fail reading it back.
-					return;
+					// A null cell is written as a default cell so the file keeps the full cell count
+					// that TextRead expects.
+					new ShipCell().TextWrite(tw);
+					continue;
 				}
 				cell.TextWrite(tw);
 			}
