@@ -288,11 +288,14 @@ public class ShipInfoWindowShipPart : ShipInfoWindowPartBase
         // 砲を搭載している？
         if (IsHaveCannon(level_data))
         {
-            // The cannon takes the first unused icon; this assumes at least one of the BASEOBJ_MAX
-            // slots went unused.
-            int icon_index = m_used_baseobj_icons.Count;
-            AddUsedIcon(m_baseobj_icon[icon_index]);
-            m_baseobj_icon[icon_index].SetCannon(m_user_ship_data.ship_id, m_user_ship_data.level, true);
+            // The cannon takes the first icon no slot used; with all BASEOBJ_MAX slots in use
+            // there is no icon left for it.
+            int icon_index = System.Array.FindIndex(m_baseobj_icon, icon => !m_used_baseobj_icons.Contains(icon));
+            if (icon_index >= 0)
+            {
+                AddUsedIcon(m_baseobj_icon[icon_index]);
+                m_baseobj_icon[icon_index].SetCannon(m_user_ship_data.ship_id, m_user_ship_data.level, true);
+            }
         }
 
         m_baseobj_view.ResetPosition();
