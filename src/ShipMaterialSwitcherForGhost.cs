@@ -41,7 +41,7 @@ public class ShipMaterialSwitcherForGhost : ShipMaterialSwitcher
         // Only the first node whose name contains the decoy tag is handled; later matches are
         // ignored.
         foreach( Transform node in ship_nodes ){
-            if( node.name.IndexOf( DECOY_NODE ) > -1 ){
+            if( node != null && node.name.IndexOf( DECOY_NODE ) > -1 ){
 
                 if( is_battle ){
                     // The decoy shows only while is_over is false, and its renderers get the decoy

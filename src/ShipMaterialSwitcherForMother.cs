@@ -38,7 +38,7 @@ public class ShipMaterialSwitcherForMother : ShipMaterialSwitcher
 
         // Only the first node whose name contains the base object tag is recolored.
         foreach( Transform node in ship_nodes ){
-            if( node.name.IndexOf( BASE_OBJ_01 ) > -1 ){
+            if( node != null && node.name.IndexOf( BASE_OBJ_01 ) > -1 ){
 
                 MeshRenderer[] mesh_renderers = node.GetComponentsInChildren<MeshRenderer>( true );
 
