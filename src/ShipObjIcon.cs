@@ -79,6 +79,7 @@ public class ShipObjIcon : IconBase
 		m_level = -1;
 		m_ship_id = -1;
 		m_ship_level = -1;
+		m_is_cannon = false;
 	}
 
 	// ベース母艦、CVS母艦、潜母母艦改装用アイコン.
@@ -132,8 +133,7 @@ public class ShipObjIcon : IconBase
 		this.m_common_label.gameObject.SetActive(false);
 		this.m_build_icon.gameObject.SetActive(false);
 		this.SetTexture(ShipObjectUtil.GetMainCannonTexturePath(ship_id, level));
-		// Only set here and never cleared, so a pooled icon reused for equipment keeps reporting
-		// IsCannon.
+		// Only set here; Init and SetShipObj clear it when the icon is reused for equipment.
 		m_is_cannon = true;
 	}
 
@@ -142,6 +142,7 @@ public class ShipObjIcon : IconBase
 	{
 		// Unlike SetBaseObj, this skips Init, so m_ship_id and m_ship_level keep earlier values.
 		this.gameObject.SetActive(true);
+		m_is_cannon = false;
 		m_slot = slot;
 		m_obj_id = obj_id;
 		m_level = level;
@@ -167,6 +168,7 @@ public class ShipObjIcon : IconBase
 	public void SetShipObj(SvShipAllData user_ship_data, int slot, bool is_button=true)
 	{
 		this.gameObject.SetActive(true);
+		m_is_cannon = false;
 		SvShipObjectOne user_ship_object_one = GetShipObjDataSlot(user_ship_data, slot);
 		if(user_ship_object_one != null)
 		{
