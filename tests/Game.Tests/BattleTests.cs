@@ -178,6 +178,35 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void FiringConeHoldsTheTargetAheadAndNotTheOneBehind()
+	{
+		// A unit at the origin facing +z (rotation 0) with a 90 degree cone and range 10.
+		Assert.True(BtlFunc.IsInsideOfRange(Vector3.zero, new Vector3(1, 0, 5), 10f, 0f, 100f, -100f, 90f, 0f));
+		Assert.False(BtlFunc.IsInsideOfRange(Vector3.zero, new Vector3(1, 0, -5), 10f, 0f, 100f, -100f, 90f, 0f));
+	}
+
+	[Fact]
+	public void CappedAreaAttackTakesTheStrongestEvenWhenTwoHaveEqualHp()
+	{
+		CharaCrew me = Chara<CharaCrew>(0, 0, Vector3.zero);
+		CharaCrew weak = Chara<CharaCrew>(1, 0, Vector3.zero);
+		CharaCrew strong = Chara<CharaCrew>(1, 1, Vector3.zero);
+		CharaCrew equal = Chara<CharaCrew>(1, 2, Vector3.zero);
+		weak.m_param = new CharaSoldierParam { hp = 100 };
+		strong.m_param = new CharaSoldierParam { hp = 500 };
+		equal.m_param = new CharaSoldierParam { hp = 500 };
+		Battle(Player(0, new CharaBase[] { me }), Player(1, new CharaBase[] { weak, strong, equal }));
+		BtlFunc.Init();
+
+		// An area attack on the two units with the most HP.
+		AttackData attack = new AttackData { atk_tgt = ATK_TGT.AREA_MAX_HP, single_hit_count = 2 };
+		List<BtlObject> found = new List<BtlObject> { weak, strong, equal };
+		me.SearchBtlObjectListForSingleHitCount(ref found, attack);
+
+		Assert.Equal(new BtlObject[] { strong, equal }, found);
+	}
+
+	[Fact]
 	public void NextChainRoundSendsEachUnitsDamageTotal()
 	{
 		GameServerStub.Server server = new GameServerStub.Server();
