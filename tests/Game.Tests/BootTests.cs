@@ -128,6 +128,25 @@ public class BootTests : IDisposable
 	}
 
 	[Fact]
+	public void DownloadThatCannotBeStoredEndsInAnError()
+	{
+		Scene<GetUrlMain>("get_url");
+		Assert.True(EngineHost.RunUntil(() => GetUrlMain.Instance.isDone, 3000), string.Join("\n", m_errors));
+
+		// A plain file of the asset host, whose place in the download folder is taken by a folder.
+		DownloadData data = new DownloadData { type = ABD.FILE_TYPE_RAWDATA, path = "Assets/Download/Data/", file = "Localization_AssetBundle", ext = "txt", id = "localization" };
+		Directory.CreateDirectory(ABD.GetAssetDownloadPath() + data.path + data.file + "." + data.ext);
+		AssetBundleDownloadRoutine routine = new GameObject("download").AddComponent<AssetBundleDownloadRoutine>();
+		routine.AddDownload(data);
+		Assert.True(routine.DownloadStart(false, 0));
+
+		Assert.True(EngineHost.RunUntil(() => !routine.IsDownload, 3000), string.Join("\n", m_errors));
+		Assert.NotNull(routine.Exception);
+		Assert.Equal(DownloadData.STATE.DL_ERROR, data.state);
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
 	public void CommonLoadBringsTheServersTablesAndLocalization()
 	{
 		// The first scene's managers of the download.
