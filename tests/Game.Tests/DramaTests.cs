@@ -162,4 +162,12 @@ public class DramaTests : IDisposable
 		Assert.Null(CommandParser.CreateCommand(new[] { "", "JUMP", "1" }, 1));
 		Assert.Equal(new[] { COMMAND.WAIT }, new CommandParser(",JUMP,1\n,WAIT,10").Commands.Select(c => c.CmdType));
 	}
+
+	[Fact]
+	public void BlankLineIsLeftOutAndTheLinesAfterItParsed()
+	{
+		var parser = new CommandParser(",WAIT,10\n\n,WAIT,20");
+
+		Assert.Equal(new[] { 10, 20 }, parser.Commands.Select(c => ((WaitCommand)c).millisec));
+	}
 }
