@@ -225,4 +225,23 @@ public class MasterDataTests : IDisposable
 		DataTableManager.Unload("sim");
 		Assert.Null(DataTableManager.GetData<BtlMotionData>(8));
 	}
+
+	[Fact]
+	public void TableMissingFromTheDownloadLeavesTheLaterTablesRead()
+	{
+		// Of the conquest tables only the second, the site effects, is in the download.
+		string text = "ConquestBattleSiteEffectData,1,5,1.5,1,1,1,1,1,0,0,";
+		MemoryStream zip = new MemoryStream();
+		using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+		using (StreamWriter writer = new StreamWriter(archive.CreateEntry("Assets/Download/Data/GameConst/conquest_battle_site_effect_data.txt").Open()))
+			writer.Write(text);
+		DownloadData data = new DownloadData { type = "asset", path = "Assets/Download/Data/GameConst/", file = "conquest_battle_site_effect_data", ext = "txt", category = "const" };
+		data.asset = AssetBundle.LoadFromMemory(zip.ToArray());
+		ABD.DataDictionary[data.path + data.file + "." + data.ext] = data;
+
+		Assert.True(DataTableManager.Load("conquest_battles_attack_map"));
+		Assert.True(EngineHost.RunUntil(() => !DataTableManager.IsLoading(), 10));
+		Assert.Equal(1.5f, DataTableManager.GetData<ConquestBattleSiteEffectData>(5).atk_rate);
+		DataTableManager.Unload("conquest_battles_attack_map");
+	}
 }
