@@ -94,4 +94,19 @@ public class GachaTests : IDisposable
 		pack.state_1.discounted_point = 0;
 		Assert.Equal(0, GachaUtil.GetPlayableNumPerResource(pack.state_1));
 	}
+
+	[Fact]
+	public void APackWithoutAGroupIsLeftOffThePage()
+	{
+		UnityEngine.GameObject go = new UnityEngine.GameObject("page");
+		go.SetActive(false);
+		GachaPage_Premium page = go.AddComponent<GachaPage_Premium>();
+		SetField(page, "m_table", Child<UITable>(go, "table"));
+		page.m_grid = Child<UIGrid>(go, "grid");
+		go.SetActive(true);
+
+		// An event-only pack comes with group 0.
+		page.RebuildGacha(new[] { new SvGachaPack { id = 5, group_enable_id = 0 } }, null);
+		Assert.Empty(page.Contents);
+	}
 }

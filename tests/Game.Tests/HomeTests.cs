@@ -331,6 +331,31 @@ public class HomeTests : GameDataTest
 	}
 
 	[Fact]
+	public void LevelUpGaugeStartsFromTheExperienceBeforeTheGain()
+	{
+		m_base.heroList[100] = new SvHeroData { id = 100, growth_type = 1 };
+		m_base.heroGrowthTypeList = new[] { new SvHeroGrowthTypeData { growth_type = 1, level = new[] {
+			new SvHeroLevelData { level_id = 1, req_exp = 0 },
+			new SvHeroLevelData { level_id = 2, req_exp = 100 },
+			new SvHeroLevelData { level_id = 3, req_exp = 250 },
+		} } };
+		m_base.heroRarityList[2] = new SvHeroRarityData { id = 2, levelcap = 3 };
+		Apply();
+		GameObject go = new GameObject("exp_gauge");
+		go.SetActive(false);
+		ExpGauge gauge = go.AddComponent<ExpGauge>();
+		SetField(gauge, "m_exp_remain_label", Child<UILabel>(go, "remain"));
+		SetField(gauge, "m_exp_value", Child<UILabel>(go, "value"));
+		UISprite bar = Child<UISprite>(go, "bar");
+		SetField(gauge, "m_exp_gauge", bar);
+		go.SetActive(true);
+
+		// Level 1 with 40 of 100, then 90 more: the bar starts at 0.4.
+		gauge.LevelUpDirection(100, 1, 2, 2, 40, 130, null, null);
+		Assert.Equal(0.4f, bar.fillAmount, 3);
+	}
+
+	[Fact]
 	public void TrainingGivesMaterialExperienceAndCapsNewCrewSlots()
 	{
 		Define(DefineDataType.MATERIAL_BASIC_EXP, 100f);
