@@ -157,6 +157,33 @@ public class DramaTests : IDisposable
 	}
 
 	[Fact]
+	public void LoginDramaWithNoNameEndsTheLoginInsertion()
+	{
+		// The game-server stand-in answers GetLoginDrama with an empty drama name.
+		GameServerStub.Server server = new GameServerStub.Server();
+		ClearAccessManagerSlots();
+		NetworkContext.commonURL = server.Start();
+		try
+		{
+			new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+			EngineHost.RunFrames(2);
+			UserDataManager.LoginDrama = 5;
+			DialogInsertionManager manager = new GameObject().AddComponent<DialogInsertionManager>();
+			manager.EvalInsertion(InsertionPlaceDef.AGITO, InsertionDialogType.LoginDrama);
+			Assert.True(manager.IsAnyDialogActive);
+			Assert.True(EngineHost.RunUntil(() => !manager.IsAnyDialogActive, 20000));
+			Assert.Equal("game/GetLoginDrama.do", server.Requests[server.Requests.Count - 1].Path);
+			Assert.Equal(0, UserDataManager.LoginDrama);
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			UserDataManager.LoginDrama = 0;
+			server.Stop();
+		}
+	}
+
+	[Fact]
 	public void UnknownCommandIsLeftOut()
 	{
 		Assert.Null(CommandParser.CreateCommand(new[] { "", "JUMP", "1" }, 1));
