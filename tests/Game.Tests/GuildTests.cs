@@ -91,4 +91,19 @@ public class GuildTests : GameDataTest
 		Assert.Equal(2, list.GetRanking(pvp, guild.guild_member[0]));
 		Assert.Equal(3, list.GetRanking(pvp, guild.guild_member[1]));
 	}
+
+	[Fact]
+	public void ASearchResultWithoutALeaderEntryStillFillsThePanel()
+	{
+		GuildProfileBase profile = new GameObject("profile").AddComponent<GuildProfileBase>();
+		profile.SetGuildSearchResult(new SvGuildSearchResult {
+			guild_id = 7,
+			guild_header = new SvGuildHeader { member_num = 3, max_member_num = 20 },
+			guild_profile = new SvGuildProfile { guild_name = "Gulls" },
+		});
+
+		Assert.Equal(string.Empty, profile.LeaderName);
+		Assert.Equal(0, profile.Power);
+		Assert.Equal(3, profile.MemberNum);
+	}
 }
