@@ -73,4 +73,45 @@ public class ShopTests : IDisposable
 		Assert.False(InAppPurchaseControl.Instance.IsWaitingForPurchase());
 		Assert.Empty(m_errors);
 	}
+
+	[Fact]
+	public void AgeWindowLeftWithABlankYearDeniesThePurchaseAndSendsNoAge()
+	{
+		// The purchase limit by age: the server refuses the start until the player registers a birth date.
+		m_replies["/socialsv/google/StartIapPurchaseGoogle.do"] = "{\"res\":50208}";
+		SetStatic(typeof(UIManager), "m_Root", new GameObject("ui_root").AddComponent<UIRoot>());
+		try
+		{
+			// The age window's prefab: frame, the two fields and the button.
+			GameObject holder = new GameObject("packed");
+			holder.SetActive(false);
+			GameObject root = new GameObject("redist_age_window");
+			root.transform.parent = holder.transform;
+			WindowFrame(root);
+			RedistAgeWindow content = root.AddComponent<RedistAgeWindow>();
+			SetField(content, "m_input_year", Child<UIInput>(root, "year"));
+			SetField(content, "m_input_month", Child<UIInput>(root, "month"));
+			SetField(content, "m_button", Child<UIEventListener>(root, "button"));
+			Resources.Packed["Prefabs/Interfaces/Common/redist_age_window"] = root;
+
+			new IapPurchaseFacade("gem_100", ok => { });
+			RedistAgeWindow window = null;
+			Assert.True(EngineHost.RunUntil(() => (window = UnityEngine.Object.FindObjectOfType<RedistAgeWindow>()) != null, 200000));
+
+			// The player clears the year and presses the button.
+			window.transform.Find("year").GetComponent<UIInput>().value = string.Empty;
+			UIEventListener button = window.transform.Find("button").GetComponent<UIEventListener>();
+			button.onClick(button.gameObject);
+
+			// No birth date goes to the server (an accepted age would be sent at once).
+			Assert.False(EngineHost.RunUntil(() => m_paths.Count > 1, 2000));
+			Assert.Equal(new[] { "/socialsv/google/StartIapPurchaseGoogle.do" }, m_paths.ToArray());
+			Assert.False(InAppPurchaseControl.Instance.IsWaitingForPurchase());
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			SetStatic(typeof(UIManager), "m_Root", null);
+		}
+	}
 }
