@@ -25,4 +25,15 @@ public class RankingTests
 		Assert.Equal(5L, cache.GetPvPParty(11).party[0].key);
 		Assert.False(cache.IsAlreadyCache(21));
 	}
+
+	[Fact]
+	public void AFirstPeriodWithoutPreviousOrNearPlayersStillBuildsTheBlocks()
+	{
+		// The first PvP period's reply has no previous-period list and no near list (null arrays).
+		RankingWindow.PvPPartyCache cache = new RankingWindow.PvPPartyCache(RankingWindow.TabType.Max, 10);
+		cache.CreateBlock(RankingWindow.TabType.TotalRanking, new[] { new SvRankingPlayer { user_id = 1 } });
+		cache.CreateBlock(RankingWindow.TabType.PlayerRanking, null);
+		cache.CreateBlock(RankingWindow.TabType.PrevRanking, null);
+		Assert.Equal(new[] { 1 }, cache.GetUserID(RankingWindow.TabType.TotalRanking, 0));
+	}
 }
