@@ -79,4 +79,35 @@ public class NetworkTests : IDisposable
 		Assert.IsType<JSONFormatException>(got.exception);
 		Assert.False(ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting);
 	}
+
+	[Fact]
+	public void ReplyThatFailsToParseEndsInTheErrorHandler()
+	{
+		// A list field sent as a string: its parse throws, which the response records.
+		m_reply = "{\"res\":0,\"presents\":\"none\"}";
+		ServerWebResponse got = null;
+		bool? ok = null;
+		new ConnectBase().Request(GameGetUserPresentRequest.Create(),
+			(success, res) => { ok = success; got = res; }, false, false, res => true);
+
+		Assert.True(EngineHost.RunUntil(() => ok != null, 3000));
+		Assert.False(ok);
+		Assert.IsType<InvalidCastException>(got.exception);
+	}
+
+	[Fact]
+	public void AccessObjectsDestroyedAndSetUpAgainServeTheNextRequest()
+	{
+		UnityEngine.Object.Destroy(GameObject.Find("webaccess_facade"));
+		EngineHost.RunFrames(1);
+		new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+		EngineHost.RunFrames(2);
+
+		m_reply = "{\"res\":0}";
+		bool? ok = null;
+		new ConnectBase().Request(GameGetUserPresentRequest.Create(), (success, res) => { ok = success; }, false, false);
+
+		Assert.True(EngineHost.RunUntil(() => ok != null, 3000));
+		Assert.True(ok);
+	}
 }
