@@ -353,7 +353,8 @@ public class ShipObject : BtlObject
     m_coli_type			= m_cl_ship_obj_data.coli_type;
     m_height				= m_cl_ship_obj_data.height;
     // Init adds this level's add_ammo to the owner's cannons, so calling Init again adds it again.
-    AddCannonShot(m_sv_level_data.add_ammo);
+    if (m_sv_level_data != null)
+      AddCannonShot(m_sv_level_data.add_ammo);
 
   }
   public override int GetEffectPlayStockMax()
@@ -773,6 +774,8 @@ public class ShipObject : BtlObject
       {
           for(int i=0; i<SubShipObjs.Count; i++)
           {
+              if (!SubShipObjs[i].IsLive())
+                  continue;
               int old_hp = SubShipObjs[i].m_param.hp;
               SubShipObjs[i].m_param.hp = 0;
               SubShipObjs[i].DamageOnShip(old_hp, 0, old_hp);
