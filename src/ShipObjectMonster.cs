@@ -76,7 +76,7 @@ public class ShipObjectMonster : ShipObject
         if (!IsLive()) return;
 
         // 被ダメージ処理
-        base.Damage(atk_object, atk_type, attack_data, hit_data, fly_object, attack_param, passive_param, huki_rot_y, false);
+        base.Damage(atk_object, atk_type, attack_data, hit_data, fly_object, attack_param, passive_param, huki_rot_y, is_dot);
 
         // ノックバック無効でなければ
         if (!m_passive_param.knock_back_off)
