@@ -166,14 +166,19 @@ public class ShipObjectUtil : MonoBehaviour {
 	/// Finds the first non-zero hit id of the object's attack. The attack comes from the weapon,
 	/// else the trap, else the ram, checked in that order. Weapon ids count only when &gt; 0, while
 	/// trap and ram ids count when &gt; -1, so 0 is a valid trap or ram id. Returns false when no
-	/// attack id is found or every hit id is 0. cl_obj_data and the looked-up table rows are not
-	/// null-checked.
+	/// attack id is found, every hit id is 0 or cl_obj_data is null. The looked-up table rows are
+	/// not null-checked.
 	/// </summary>
 	private static bool TryGetAttackHitData ( ClShipObjectData cl_obj_data, out AttackHitData hit_data )
 	{
 		hit_data = null;
 		int attack_id = 0;
 		// そのパラメータが取れないならnullで帰る
+		
+		if ( cl_obj_data == null )
+		{
+			return false;
+		}
 		
 		if ( cl_obj_data.weapon_id > 0 )
 		{
@@ -736,7 +741,7 @@ public class ShipObjectUtil : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// obj_data is dereferenced without a null check. The bomb's hit must target a friendly target
+	/// A null obj_data gives no value. The bomb's hit must target a friendly target
 	/// and carry a status change. That value is scaled by spportCoeff, not pasivCoeff.
 	/// </summary>
 	public static string GetHeroSuport ( ClShipObjectData obj_data, SvShipObjectLevelData obj_level_data )
@@ -745,7 +750,7 @@ public class ShipObjectUtil : MonoBehaviour {
 		float value = 0.0f ;
 
 		// サポート力は爆弾を見る
-		AttackHitData hit_data = GetBombHitData( obj_data.weapon_id ) ;				
+		AttackHitData hit_data = ( obj_data != null ) ? GetBombHitData( obj_data.weapon_id ) : null ;				
 		
 		if ( hit_data != null )
 		{
