@@ -288,10 +288,9 @@ public class ShipObjectWeapon : ShipObjectComponent
 	{
 		if(m_wepn_data.use_find_tgt)
 		{//攻撃範囲を表示する.
-			float range_rate = m_ship_obj.GetAttackRangeRate();
             TargetGetData tgd = GetTargetGetData(true);
 
-            float range = tgd.search_range_out * range_rate;
+            float range = tgd.search_range_out;
 			AttackRangePool.ShowAttackRangeCircle(m_ship_obj.m_ship_idx,gameObject.transform.position,range,m_wepn_data.search_range_in);
 		}
 	}
