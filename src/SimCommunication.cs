@@ -22,8 +22,8 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	
 	/// <summary>
 	/// Each request method sets this to false, and its callback sets it to true only when the
-	/// request succeeds. After a failed request it stays false, so a coroutine polling isDone keeps
-	/// waiting.
+	/// request succeeds; the ship move callback sets it either way. After other failed requests it
+	/// stays false, so a coroutine polling isDone keeps waiting.
 	/// </summary>
 	private bool m_Done = false;
 	
@@ -291,8 +291,8 @@ public class SimCommunication : SingletonBase<SimCommunication>
 																ship_id_list[2],
 																ship_id_list[3]),dlgt:  CallbackMoveUserShip);
 														
-			// This loop only ends when CallbackMoveUserShip succeeds, so a failed move keeps the
-			// coroutine alive.
+			// This loop ends when CallbackMoveUserShip answers, whether the move succeeded or
+			// failed.
 			while (isDone == false)
 			{
 				yield return null;
@@ -675,8 +675,8 @@ public class SimCommunication : SingletonBase<SimCommunication>
 		{
 			GameGetUserShipResponse resp = response as GameGetUserShipResponse;
 			
-			// Results are appended to ships without clearing it first, so calling GetUserShip
-			// again adds the same ships a second time.
+			// The ship list is cleared and rebuilt from the results on each call.
+			ships.Clear();
 			if (resp.ships.Length != 0)
 			{
 						foreach( SvShipAllData one in resp.ships)
@@ -789,9 +789,9 @@ public class SimCommunication : SingletonBase<SimCommunication>
 	 */
 	void CallbackMoveUserShip(bool success, ServerWebResponse response)
 	{
+		m_Done = true;
 		if (success)
 		{
-			m_Done = true;
 			m_Proc.Func = null;
 		}
 	}
