@@ -305,9 +305,9 @@ public class SimFunc
 		for( int i=0; i < size; i++)
 		{
 			// nullじゃないやつの一番レベルが大きいやつを探す
-			for(int j=0; j<data.level.Length; j++)
+			for(int j=data.level.Length - 1; j>=0; j--)
 			{
-				// For each slot i, the first level whose object id is non-zero decides which
+				// For each slot i, the highest level whose object id is non-zero decides which
 				// object fills that slot.
 				int obj_id = data.level[j].obj_list[i];
 				
