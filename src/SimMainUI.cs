@@ -451,11 +451,12 @@ public class SimMainUI : MonoBehaviour
 	/// <param name="go">ボタンのゲームオブジェクト</param>
 	void OnClickTapjoyOfferWall(GameObject go)
 	{
-		if (hasTapjoyOfferWall && offerwallPlacement != null)
+		if (!hasTapjoyOfferWall || offerwallPlacement == null)
 		{
-			offerwallPlacement.ShowContent();
+			return;
 		}
-		// The volume is saved and then set to zero even when no content was shown. It is only
+		offerwallPlacement.ShowContent();
+		// The volume is saved and then set to zero only when content was asked to show. It is only
 		// restored when Tapjoy raises OnContentDismiss.
 		if (GameFunction.IsEnabledFunction(GameFunction.Type.BGM, GameFunction.Value.ON))
 		{

@@ -626,13 +626,13 @@ public class UIResult : MonoBehaviour
             {
                 case WindowResponse.Reply.Yes:
                     // The video is shown only when a reward is active and a placement exists. The
-                    // BGM is muted either way when the player says yes.
+                    // BGM is muted only then.
                     if (hasTapjoyMovieReward && movieRewardPlacement != null)
                     {
                         movieRewardPlacement.ShowContent();
                     }
 
-                    if (GameFunction.IsEnabledFunction(GameFunction.Type.BGM, GameFunction.Value.ON))
+                    if (hasTapjoyMovieReward && movieRewardPlacement != null && GameFunction.IsEnabledFunction(GameFunction.Type.BGM, GameFunction.Value.ON))
                     {
                         // The current volume is kept so VideoComplete can restore it after the
                         // video.
