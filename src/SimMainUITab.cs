@@ -177,21 +177,20 @@ public class SimMainUITab : MonoBehaviour
     }
 
     /// <summary>
-    /// Push and the fall-through change happen even while an animation is still playing, but
-    /// m_is_open flips only when the clip actually starts. A click during the close animation
-    /// therefore leaves the tab flagged closed while it captures input.
+    /// Push and the fall-through change happen only when the open clip actually starts, together
+    /// with m_is_open. A click during the close animation is therefore ignored.
     /// </summary>
     private void OpenTab()
     {
-        StaticManager.Push(gameObject);
         if (!m_tab_obj.GetComponent<Animation>().isPlaying)
         {
+            StaticManager.Push(gameObject);
             m_tab_obj.GetComponent<Animation>().Play(m_open_anim.name);
             PlayAlphaTween(true);
             m_is_open = true;
+            // Routes taps that hit no widget to this object, whose OnClick closes the tab.
+            UICamera.fallThrough = gameObject;
         }
-        // Routes taps that hit no widget to this object, whose OnClick closes the tab.
-        UICamera.fallThrough = gameObject;
 
     }
 
@@ -220,6 +219,8 @@ public class SimMainUITab : MonoBehaviour
     {
         if (m_is_open)
         {
+            StaticManager.Pop(gameObject);
+            OnAlphaTweenFinished();
             if (UICamera.fallThrough == gameObject)
             {
                 UICamera.fallThrough = m_closed_fall_through;
