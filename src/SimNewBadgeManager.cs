@@ -114,8 +114,8 @@ public class SimNewBadgeManager : SingletonBase<SimNewBadgeManager>
         bool battle_badge = false;
 		// Walks the bits from low to high, stopping once mask passes gm_def_badge. Example:
 		// 4+16=20 visits masks 1, 2, 4, 8 and 16. Bits that are not set give flag 0 and fall to
-		// default. This ordering means the plain mission and guild badges are evaluated after
-		// their NEW variants and can defer to them.
+		// default. The plain mission and guild badges read the NEW flags directly, so they defer
+		// to their NEW variants whatever the order.
 		for(int mask=1; mask <= gm_def_badge; mask <<= 1) {
 			int flag = gm_def_badge&mask;
             switch (flag)
@@ -142,7 +142,7 @@ public class SimNewBadgeManager : SingletonBase<SimNewBadgeManager>
                 {
                     var badge_flg = UserDataManager.IsBadgeValid(BADGE_GOAL_MISSION);
                     badge_flg |= UserDataManager.IsBadgeValid(BADGE_AWAKE_MISSION);
-                    if (badge_flg && m_misison_new_badge && m_misison_new_badge.activeSelf)//NEWのほうとバッティングしそうだったら非表示
+                    if (badge_flg && m_misison_new_badge && (UserDataManager.IsBadgeValid(BADGE_NEW_MISSION) || UserDataManager.IsBadgeValid(BADGE_NEW_GOAL_MISSION) || UserDataManager.IsBadgeValid(BADGE_NEW_AWAKE_MISSION)))//NEWのほうとバッティングしそうだったら非表示
                     {
                         m_misison_badge.SetActive(false);
                     }
@@ -267,7 +267,7 @@ public class SimNewBadgeManager : SingletonBase<SimNewBadgeManager>
                         bool b = UserDataManager.IsBadgeValid(BADGE_GUILD_CHAT);
                         bool e = UserDataManager.IsBadgeValid(BADGE_GUILD_OTHER);
                         bool badge = b | e;
-                        bool new_enabled = m_guild_btn_new_badge && m_guild_btn_new_badge.activeSelf;
+                        bool new_enabled = m_guild_btn_new_badge && (UserDataManager.IsBadgeValid(BADGE_GUILD_CHALLENGE) || UserDataManager.IsBadgeValid(BADGE_GUILD_GACHA));
                         if (badge && new_enabled)
                         {
                             m_guild_btn_badge.SetActive(false);
