@@ -50,7 +50,7 @@ public class SimQusetEventBadgeManager : SingletonBase<SimQusetEventBadgeManager
 
 		foreach(var badge in m_badge_dic.Values)
 		{
-			if(badge == null){continue;}
+			if(badge == null || badge.m_root == null){continue;}
 
 			// With no active event the text stays empty and the old label is kept; only the badge
 			// root is hidden.
