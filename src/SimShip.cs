@@ -597,6 +597,7 @@ public class SimShip : SimTapObject
                     m_asset_list.Remove(old_path);
                 }
             }
+            m_asset_list.AddRange(path_list);
             SimShipAssetManager.UpdateAssetBundleLoadTargetPaths(path_list, old_path_list);
         }
     }
