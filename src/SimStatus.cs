@@ -73,7 +73,7 @@ public class SimStatus : MonoBehaviour
         }
 
         // 上限以下ならアニメーション
-        if (m_gold < UserDataManager.Param.gold_max)
+        if (m_gold < UserDataManager.Param.gold_max || UserDataManager.Param.gold < UserDataManager.Param.gold_max)
         {
 			m_gold_anim.Play(m_gold, UserDataManager.Param.gold, UserDataManager.Param.gold_max);
         }
@@ -95,7 +95,7 @@ public class SimStatus : MonoBehaviour
         }
 
         // 上限以下ならアニメーション
-        if (m_food < UserDataManager.Param.food_max)
+        if (m_food < UserDataManager.Param.food_max || UserDataManager.Param.food < UserDataManager.Param.food_max)
         {
 			m_food_anim.Play(m_food, UserDataManager.Param.food, UserDataManager.Param.food_max);
         }
