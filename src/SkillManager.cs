@@ -133,6 +133,9 @@ public class SkillManager : MonoBehaviour {
 		// Children are not given the stored layer back. They always return to DEFAULT, whatever
 		// layer they were on before.
 		foreach (Renderer one in rend) {
+			if (one.gameObject == go) {
+				continue;
+			}
 			if (flag) {
 				one.gameObject.layer = (int)PrjLayer.SKILL;
 			} else {
@@ -143,6 +146,9 @@ public class SkillManager : MonoBehaviour {
 		ParticleSystem[] ps = go.GetComponentsInChildren<ParticleSystem>();
 		foreach (ParticleSystem par in ps)
 		{
+			if (par.gameObject == go) {
+				continue;
+			}
 			if (flag) {
 				par.gameObject.layer = (int)PrjLayer.SKILL;
 			} else {
@@ -667,7 +673,9 @@ public class SkillManager : MonoBehaviour {
 		if (is_cannoneer) {
 			Ship ship = BtlMain.GetBtlMain().GetShip(hero.m_pl_idx, hero.m_my_ship_idx);
 			ShipObject muzzle = ship.GetBasicFacility();
-			angle_y = muzzle.GetSkillRotY();
+			if (muzzle != null) {
+				angle_y = muzzle.GetSkillRotY();
+			}
 		} else {
 			angle_y = hero.transform.rotation.eulerAngles.y;
 		}
@@ -820,7 +828,9 @@ public class SkillManager : MonoBehaviour {
 			//生きていたら
 			Ship ship = BtlMain.GetBtlMain().GetShip(m_stop_skill_hero.m_pl_idx, m_stop_skill_hero.m_my_ship_idx);
 			ShipObjectWeaponSkill ship_ws = ship.GetShipObjectWeaponSkill(skill_data.ship_skill_attack_idx);
-			ship_ws.BackRotationBeforeSkill();
+			if (ship_ws != null) {
+				ship_ws.BackRotationBeforeSkill();
+			}
 		}
 	}
 
