@@ -342,7 +342,7 @@ public abstract class SortFilterWindow : MonoBehaviour
 		int select_button_index = 0;
 		for( int i = 0; i<m_sort_buttons.Length; i++ )
 		{
-			if(m_sort_buttons[i].gameObject.activeSelf && m_sort_buttons[i].ToggleValue)
+			if(m_sort_buttons[i] != null && m_sort_buttons[i].gameObject.activeSelf && m_sort_buttons[i].ToggleValue)
 			{
 				select_button_index = i;
 				break;
