@@ -15,14 +15,13 @@ public class SortListDojoMember {
 	
     //ソート関数  
 	public int CompareFunc(int a, int b) {
-		// Both conditions return -1 whatever the inputs, so only an out-of-range condition reaches
-		// the id comparison.
+		// Both conditions currently fall through to the id comparison, so the order stays consistent.
 		switch(m_dojo_member_sort_condition) {
 		case DojoMemberSortCondition.DOJO_MEMBER_SORT_LEVEL:
-			return -1;
+			break;
 
 		case DojoMemberSortCondition.DOJO_MEMBER_SORT_LOGIN:
-			return -1;
+			break;
 		}
 		
 		// user_id 順をデフォルトソート
