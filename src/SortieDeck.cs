@@ -234,6 +234,7 @@ public class SortieDeck : SortieSelectAddOnBase
 	{
 		if (m_deck_backup != null)
 		{
+			m_selected						= m_deck_backup.index;
 			UIToggle toggle					= m_cells[m_deck_backup.index].gameObject.GetComponent<UIToggle>();
 			toggle.value					= true;
 			m_deck_name.text				= string.IsNullOrEmpty(m_deck_backup.name) ?  string.Format(Localization.Get("SORTIE_SELECT_DECK_NAME"), m_deck_backup.index ) : m_deck_backup.name;
@@ -274,6 +275,7 @@ public class SortieDeck : SortieSelectAddOnBase
 	private void OnClickDeckToggle(int index)
 	{
 		SetDeck(index);
+		m_selected							= index;
 		EnableSaveButton(index == 0 ? false : true);
 
 		if (index == 0)
