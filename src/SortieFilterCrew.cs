@@ -105,22 +105,21 @@ public class SortieFilterCrew
     {
         int count = Enum.GetValues(typeof(FilterCategoryCrewType)).Length;
         bool isAllFalse = true;
-        bool retVal = true;
+        bool retVal = false;
         for(int i=0; i<count; i++)
         {
-            // Every checked condition must hold for a crew to pass, so checking both rarity 1 and
-            // rarity 2 passes no one.
+            // One checked condition that holds is enough for a crew to pass, so checking both
+            // rarity 1 and rarity 2 passes the crew of either rarity.
             if (m_filter_skill[i])
             {
                 isAllFalse = false;
-                if (!CheckHasSkill(crew,(FilterCategoryCrewType)i))
+                if (CheckHasSkill(crew,(FilterCategoryCrewType)i))
                 {
-                    retVal = false;
+                    retVal = true;
                 }
             }
         }
-        // If no condition is checked, retVal stays true anyway. The isAllFalse test only repeats
-        // that outcome.
+        // If no condition is checked, every crew passes.
         if(retVal) return true;
         if (isAllFalse) return true;
         return false;
