@@ -308,18 +308,23 @@ public class SortieSelect : MonoBehaviour {
 			if ( ship_data.ship_type == BTL_SHIP_TYPE.CORE ) {
 				ship.sortie_index = -1;
 				// Only the strongest core ship keeps sortie_index 100. The core ship it replaces
-				// is reset to -1. The new one does not get 100 set here.
+				// is reset to -1 and the new one gets 100.
 				if ( mother_ship == null ) {
 					ship.sortie_index = 100;
 					mother_ship = ship;
 				} else if ( FightingPower.CalcFightingPowerShip( ship, true ) > FightingPower.CalcFightingPowerShip( mother_ship, true ) ) {
 					mother_ship.sortie_index = -1;
+					ship.sortie_index = 100;
 					mother_ship = ship;
 				}
 			} else {
 				ship.sortie_index = -1;
 				ships.Add( ship );
 			}
+		}
+
+		if ( mother_ship == null ) {
+			return null;
 		}
 
 		if ( event_special ) {
@@ -427,8 +432,8 @@ public class SortieSelect : MonoBehaviour {
 		int numberOfHeroes = 0;
 		if (1 < max) {
 			// Orders ships by level, highest first. On a tie the higher average object level goes
-			// first, then the lower key. CeilToInt turns a float gap such as 0.3 into 1 so small
-			// differences still sort. Casting the key difference to int can overflow for keys that
+			// first, then the lower key. Any float gap, however small, still sorts. Casting the
+			// key difference to int can overflow for keys that
 			// are far apart.
 			ships.Sort( (SvShipAllData a, SvShipAllData b) => {
 				var la = a.level;
@@ -439,7 +444,7 @@ public class SortieSelect : MonoBehaviour {
 					if (fa == fb) {
 						return (int)(a.key - b.key);
 					}
-					return Mathf.CeilToInt(fb - fa);
+					return fb > fa ? 1 : -1;
 				} else {
 					return lb - la;
 				}
