@@ -530,11 +530,13 @@ public partial class SortieSelectWindow : WindowContentBase
 						{
 							var s = new SvShipAllData();
 							SimFunc.CloneShipAllData(UserDataManager.Ships[ship.ship_id], s);
-							// Here each hero_id is looked up without checking that the key exists.
-							// The grand arena branch below checks, and skips ships whose hero is
-							// not found.
-							s.soldiers = new SvSoldierTeamObj[1] { UserDataManager.Soldiers[ship.hero_id] };
-							ships.Add(s);
+							// Like the grand arena branch below, each hero_id is checked first, and
+							// ships whose hero is not found are skipped.
+							if(UserDataManager.Soldiers.ContainsKey(ship.hero_id))
+							{
+								s.soldiers = new SvSoldierTeamObj[1] { UserDataManager.Soldiers[ship.hero_id] };
+								ships.Add(s);
+							}
 						}
 					}
 					if(!BattleCondition.CanPlayBattle(reg.id, BattleCondition.JudgePhase.SortieSelect, ships.ToArray(), true, true, false))
