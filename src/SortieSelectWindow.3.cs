@@ -175,6 +175,10 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			ResourceConsumeManager.PlayInstruction(ConsumeType.Stamina, CampaignUtil.GetCost(QuestUtil.GetLastBaseQuest().stamina_cost, CampaignTypeDef.QUEST_REQ_STAMINA_RATE, QuestUtil.GetLastAreaId(), QuestUtil.GetLastQuestType(), QuestUtil.GetLastQuestId()), delegate(bool b)
 			{
+				if (!b)
+				{
+					return;
+				}
 				SortieHelperWindow.Open(m_friend, m_friend_index, m_is_guild_chain, delegate(int index)
 				{
 					if (index != -1)
