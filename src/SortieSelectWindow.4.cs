@@ -866,6 +866,8 @@ public partial class SortieSelectWindow : WindowContentBase
 				{
 					// ドラッグフラグオフ
 					m_is_obj_dragging = false;
+					m_sortie_scroll.enabled = m_sortie_scroll_enabled;
+					m_sortie_scroll_view.enabled = m_sortie_scroll_enabled;
 
 					// ---------------------------------------------------------------------						
 					// ドラッグ終了したら表示を削除 > sel_icon.gameObject.SetActive(false);すると、選択艦画面にゴーストが残る

@@ -142,6 +142,8 @@ public partial class SortieSelectWindow : WindowContentBase {
 
 			// 他の操作のON（スクロール位置初期化対策）
 			m_is_obj_dragging = false;
+			m_sortie_scroll.enabled = m_sortie_scroll_enabled;
+			m_sortie_scroll_view.enabled = m_sortie_scroll_enabled;
 
 			sel_icon.eventDragEnd = null;
 			sel_icon.SetDraggable(false, null);
