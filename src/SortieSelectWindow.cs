@@ -344,9 +344,14 @@ public partial class SortieSelectWindow : WindowContentBase
                 //SET Ship for hero page
                 m_ship_pool_grid = m_ship_pool_grid_single;
 
-                // The single grid is only filled here when it is empty; if it already holds icons
-                // from the ship-and-commander view, they and their list entries are reused.
-                if (m_ship_pool_grid_single.transform.childCount == 0)
+                // The single grid is rebuilt here, so the icon list always matches the visible grid
+                // whichever layout was shown before.
+                for (var i = m_ship_pool_grid_single.transform.childCount - 1; i >= 0; i--)
+                {
+                    var child = m_ship_pool_grid_single.transform.GetChild(i);
+                    child.parent = null;
+                    GameObject.Destroy(child.gameObject);
+                }
                 {
                     m_ship_pool_object_list.Clear();
 
@@ -355,6 +360,7 @@ public partial class SortieSelectWindow : WindowContentBase
                     {
                         pool_ship_object_list.Add(CreateShipIcon(ship, GetSelectedList(ship).Contains(ship), m_ship_pool_grid_single.transform, OnClickPoolShipIcon, OnPressPoolShipIcon));
                     }
+                    m_ship_pool_grid_single.repositionNow = true;
                 }
                 UpdateHeroContent();
                 break;
