@@ -229,7 +229,7 @@ class StageEffectOne : BtlObject
 				}
 
 				// ダメージテーブルにデータを保存
-				if (tgt_object.CheckAndSetDamageData(attack_data, hit_data, attack_uniq)) {
+				if (tgt_object.CheckAndSetDamageData(attack_data, hit_data, uniq_id)) {
 
 					// ステータス変動
 					StatusChangeData status_change_data = DataTableManager.GetData<StatusChangeData>(hit_data.status_change);
