@@ -169,6 +169,8 @@ public class StaminaRecoveryDialog : WindowContentBase
 	protected override void OnOpend()
 	{
 		base.OnOpend();
+		if (m_opened != null)
+			m_opened();
 	}
 
 	protected override void OnClosed()
