@@ -128,11 +128,11 @@ public class StringTagProcessor {
 			Initialize();
 		}
 
+		icon_names.Clear();
 		if(str.Length <= ignore_length) {
 			return str;
 		}
 
-		icon_names.Clear();
 		// The Match walks the original input, so reassigning str inside the loop does not change
 		// which tags are visited.
 		for(Match m = regex.Match(str); m.Success; m = m.NextMatch()) {
@@ -281,9 +281,9 @@ public class StringTagProcessor {
 	
 		IconPlace[] place = label.m_placer = new IconPlace[icon_names.Count];
 
-		// An existing non-empty array is reused as is; only a missing or empty one is sized to the
+		// An existing array large enough is reused as is; a missing or smaller one is sized to the
 		// icon count.
-		if(label.m_icons == null || label.m_icons.Length == 0) {
+		if(label.m_icons == null || label.m_icons.Length < icon_names.Count) {
 			label.m_icons = new GameObject[icon_names.Count];
 		}
 	
