@@ -65,7 +65,7 @@ public class Team
 			// Member[loop] comes from crew_list[loop - 1] because of the hero slot.
 			SvUserCrewData SettingCrew = soldier_team_obj.crew_list[loop-1];
 			//User Crew
-			Member[loop] = new BtlUnitOneData(SettingCrew.crew_id, SettingCrew.level, SettingCrew.rarity, 0, SettingCrew.hp, SettingCrew.atk, 100, 1.0f, 1.0f, null);
+			Member[loop] = new BtlUnitOneData(SettingCrew.crew_id, SettingCrew.level, 100, 0, SettingCrew.rarity, SettingCrew.hp, SettingCrew.atk, 1.0f, 1.0f, null);
 		}
 	}
 }
