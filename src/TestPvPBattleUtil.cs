@@ -9,6 +9,7 @@ public class TestPvPBattleUtil : MonoBehaviour
 	/// </summary>
 	bool m_Done = false;
 	bool m_PvPBatlleRequestFinish = false;
+	int m_result = 1;
 	public bool isDone
 	{
 		get { return m_Done; }
@@ -40,6 +41,7 @@ public class TestPvPBattleUtil : MonoBehaviour
 			yield break;
 		}
 			
+		m_result = result;
 		yield return StartCoroutine(ReadyPvPBattle ());
 
 		// The chain runs through callbacks, so this waits for the end request's callback rather
@@ -118,7 +120,7 @@ public class TestPvPBattleUtil : MonoBehaviour
 	void CallbackStartPvPBattle(bool success, ServerWebResponse response)
 	{
 		battle_resp = response as GameStartPvPBattleResponse;
-		StartCoroutine (PvPBattleFinish (1 , battle_resp.pvp_battle_id));
+		StartCoroutine (PvPBattleFinish (m_result , battle_resp.pvp_battle_id));
 	}
 
 	/// <summary>
