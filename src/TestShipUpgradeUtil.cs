@@ -10,6 +10,7 @@ public class TestShipUpgradeUtil : MonoBehaviour
 //============================================
 	private ConnectBase m_Connector = new ConnectBase();
 	private long user_ship_id;
+	private bool m_UpgradeWait = false;
 
 
 //============================================	
@@ -17,7 +18,12 @@ public class TestShipUpgradeUtil : MonoBehaviour
 	{
 		UnityEngine.Debug.Log("------UpgradeShip------");
 		m_Done = false;
-		StartCoroutine(IUpgradeShipData (ship_id , col_x , col_y , placement_id,ship_level));
+		StartCoroutine(IUpgradeThenUpdate (ship_id , col_x , col_y , placement_id,ship_level , user_data_update));
+	}
+
+	private IEnumerator IUpgradeThenUpdate(long ship_id, int col_x , int col_y ,int placement_id , int ship_level , bool user_data_update)
+	{
+		yield return StartCoroutine(IUpgradeShipData (ship_id , col_x , col_y , placement_id,ship_level));
 		if(user_data_update)
 			StartCoroutine(IGetUserData());
 		else
@@ -31,6 +37,7 @@ public class TestShipUpgradeUtil : MonoBehaviour
 			Debug.LogWarning("NetworkContext.commonURL 初期化できていない");
 			yield break;
 		}
+		m_UpgradeWait = true;
 		m_Connector.Request(
 			GameUpgradeUserShipRequest.Create(
 				ship_id,
@@ -39,6 +46,9 @@ public class TestShipUpgradeUtil : MonoBehaviour
 				placement_id,
 				ship_level),
 			this.CallbackUserUpdate);
+		while (m_UpgradeWait) {
+			yield return null;
+		}
 	}
 
 
@@ -63,6 +73,7 @@ public class TestShipUpgradeUtil : MonoBehaviour
 
 	private void CallbackUserUpdate(bool success, ServerWebResponse response)
 	{
+		m_UpgradeWait = false;
 		if (success)
 		{
 
@@ -91,6 +102,7 @@ public class TestShipUpgradeUtil : MonoBehaviour
 
 	public void ShipCreate (int ship_id , int ship_level)
 	{
+		m_Done = false;
 		StartCoroutine (IShipCreate (ship_id, ship_level));
 	}
 
