@@ -279,11 +279,11 @@ public class TowerUI : MonoBehaviour {
         }
 
         // 特定のクエストボタンのみ押下状態に遷移させる
-        for(int i = 0; i < m_btns.Values.Count; i++) {
-            if(i == btn_index) {
-                m_btns[i].Select();
+        foreach(var pair in m_btns) {
+            if(pair.Key == btn_index) {
+                pair.Value.Select();
             } else {
-                m_btns[i].Unselect();
+                pair.Value.Unselect();
             }
         }
     }
@@ -297,8 +297,8 @@ public class TowerUI : MonoBehaviour {
 
     // 絞ってるレベル帯のリストが閉じられたらクエストボタンを開放
     private void ResetButtons() {
-        for (int i = 0; i < m_btns.Values.Count; i++) {
-            m_btns[i].Unselect();
+        foreach (var btn in m_btns.Values) {
+            btn.Unselect();
         }
 		m_last_quest_index = 0;
     }
