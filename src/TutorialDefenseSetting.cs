@@ -50,7 +50,11 @@ public class TutorialDefenseSetting : TutorialPhaseSequenceBase {
 	}
 
 	private void TapPvp() {
-		m_sim_main = SceneManager.GetSceneObject("sim").GetComponent<SimMain>();
+		GameObject sim_object = SceneManager.GetSceneObject("sim");
+		if (sim_object == null) {
+			return;
+		}
+		m_sim_main = sim_object.GetComponent<SimMain>();
 
 		// In the newer sim UI the PvP button sits inside the right multi-button, which must be
 		// opened first.
