@@ -66,6 +66,9 @@ public class TutorialGameSummary : TutorialPhaseBase
 		}
 		// ここから通知
 		m_Connector.Request(GameGetUserAchievementRequest.Create(0, 0), (success, response) => {
+			if (!success) {
+				return;
+			}
 			var response2 = (GameGetUserAchievementResponse)response;
 			// Only the achievement of type 1 is claimed, and only when is_receivable is 1.
 			// Otherwise nothing is shown.
