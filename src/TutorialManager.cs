@@ -568,17 +568,16 @@ public class TutorialManager : SingletonBase<TutorialManager> {
   }
 
   /// <summary>
-  /// The array is OR-ed as flags and then stored as the progress bitmask. This only matches the
-  /// bit-index test in IsIngameTutorialDone when the flag values are combined so that they form
-  /// that mask.
+  /// Each id in the array sets the bit at its enum value, and the result is stored as the progress
+  /// bitmask. This matches the bit-index test in IsIngameTutorialDone.
   /// </summary>
   public static void SetProgress_Ingame(TutorialIngameDef[] phase) {
-    TutorialIngameDef flags = TutorialIngameDef.None;
+    long flags = 0;
     foreach (TutorialIngameDef log in phase) {
-      flags |= log;
+      flags |= (1L << (int)log);
     }
 
-    SetProgress_Ingame((long)flags);
+    SetProgress_Ingame(flags);
   }
 
   /// <summary>
@@ -589,12 +588,12 @@ public class TutorialManager : SingletonBase<TutorialManager> {
   }
 
   public static void SetProgress_Ingame2(TutorialIngame2Def[] phase) {
-    TutorialIngame2Def flags = TutorialIngame2Def.None;
+    long flags = 0;
     foreach (TutorialIngame2Def log in phase) {
-      flags |= log;
+      flags |= (1L << (int)log);
     }
 
-    SetProgress_Ingame2((long)flags);
+    SetProgress_Ingame2(flags);
   }
 
   public static void SetProgress_Ingame2(long progress) {
