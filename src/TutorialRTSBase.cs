@@ -204,8 +204,18 @@ public abstract class TutorialRTSBase : TutorialPhaseSequenceBase
 		List<SvShipAllData> list_ship = new List<SvShipAllData>();
 		foreach( SvShipAllData ship_data in UserDataManager.Ships.Values )
 		{
-			// Unlike Begin, this adds every ship without filtering out unassigned ships or
-			// resource ships.
+			// As in Begin, unassigned ships and resource ships are left out.
+			if( ship_data.sortie_index < 0 )
+			{
+				continue;
+			}
+
+			ClShipData ship_data_common = DataTableManager.GetData<ClShipData>( ship_data.ship_id );
+			if( ship_data_common.ship_type == BTL_SHIP_TYPE.RESOURCE_GOLD || ship_data_common.ship_type == BTL_SHIP_TYPE.RESOURCE_FOOD )
+			{
+				continue;
+			}
+
 			list_ship.Add( ship_data );
 		}
 		SortieSelect.RestrictOneHero( list_ship );
