@@ -86,8 +86,9 @@ public class TutorialSortieSelect3 : TutorialPhaseSequenceBase {
 	/** 終了 */
 	public override void End()
 	{
-		// Throws if the m104 command never ran in this phase, since m_focus is then null.
-		Object.Destroy(m_focus.gameObject);
+		// m_focus is null if the m104 command never ran in this phase.
+		if (m_focus != null)
+			Object.Destroy(m_focus.gameObject);
 		base.End();
 	}
 
