@@ -175,7 +175,8 @@ public class TutorialTreatCrew1 : TutorialPhaseSequenceBase
     {
         UnityEngine.GameObject.Destroy(m_circle.gameObject);
         // The arrow is created in Init_tap_inn. A tap before that reaches this line with no arrow.
-        UnityEngine.GameObject.Destroy(m_arrow.gameObject);
+        if (m_arrow != null)
+            UnityEngine.GameObject.Destroy(m_arrow.gameObject);
 
         go.SendMessage("OnClick");
 
