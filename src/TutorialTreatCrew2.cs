@@ -129,11 +129,11 @@ public class TutorialTreatCrew2 : TutorialPhaseSequenceBase
     private void Open_hero_list()
     {
         var window = m_sim_main.GetSimUI.m_hero_list.m_full_window;
-        // The timer is set only when the list gets opened here. If the list was already open,
-        // Wait_hero_list reads the timer left from earlier.
+        // The timer is set in both cases, so Wait_hero_list always has a timer to read.
         if (window.gameObject.activeSelf)
         {
             // すでに開いている
+            timer = new TimeCounter(0.5f, true);
         }
         else
         {
