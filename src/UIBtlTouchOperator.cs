@@ -395,10 +395,11 @@ public class UIBtlTouchOperator : BtlUIComponent
 		else
 		{
 			ShipObjectBasic ship_ball = m_hit.collider.gameObject.GetComponent<ShipObjectBasic>();
-			if( ship_ball && BtlFunc.IsPlayer( ship_ball.m_pl_idx ) )
+			if( ship_ball )
 			{
 				// 自陣母艦をタップしたらスルー
-				if( BtlMain.GetBtlMain().IsMotherShip( ship_ball.m_pl_idx, ship_ball.m_ship_idx ) )
+				if( BtlFunc.IsPlayer( ship_ball.m_pl_idx ) &&
+					BtlMain.GetBtlMain().IsMotherShip( ship_ball.m_pl_idx, ship_ball.m_ship_idx ) )
 					return;
 
 				// 当たった点から補正する
