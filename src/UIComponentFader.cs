@@ -102,6 +102,7 @@ public class UIComponentFader : MonoBehaviour
 		// On an inactive object no fade runs, the state stays as it was and eventFadeEnd is not
 		// raised.
 		if( gameObject.activeSelf ){
+			StopAllCoroutines();
 			StartCoroutine( Fade( dir ) );
 		}
 	}
