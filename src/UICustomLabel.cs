@@ -80,6 +80,7 @@ public class UICustomLabel : UILabel
 				text = translatedText;
 			return translatedText;
 		}
+		updatableTagText = string.Empty;
 		text = str;
 		return str;
 
