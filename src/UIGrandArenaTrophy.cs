@@ -29,9 +29,9 @@ public class UIGrandArenaTrophy : MonoBehaviour {
 
     /// <summary>
     /// Unity calls Awake only when the name is spelled exactly that way. As written, this method is
-    /// not a Unity message.
+    /// a Unity message.
     /// </summary>
-    void Awke() {
+    void Awake() {
         for(int i = 0;i < m_states.Length;i++) {
             m_states[i].gameObject.SetActive(i == State.NONE);
             Animation anim = m_states[i].gameObject.GetComponent<Animation>();
@@ -66,8 +66,8 @@ public class UIGrandArenaTrophy : MonoBehaviour {
 
         Animation anim = m_states[state].GetComponent<Animation>();
         if(anim) { anim.enabled = play_anim; }
-        // Only the chosen state is turned on. States that were already active stay active.
-        m_states[state].gameObject.SetActive(true);
+        // Only the chosen state is turned on. All other states are turned off.
+        for(int i = 0;i < m_states.Length;i++) { m_states[i].gameObject.SetActive(i == state); }
     }
 
     /// <summary>   
