@@ -45,11 +45,10 @@ public class UIInstantMessage : SingletonBase<UIInstantMessage>
                 c.SetActive(true);
                 messages[i] = c.GetComponent<UIInstantMessageText>();
                 messages[i].SetText(strs[i], _duration);
-                messages[i].eventAlphaDone = OnAlphaFadeDone;
                 messages[i].eventVanished = OnVanished;
             }
-            // Every line reports its fade, so a set with several lines calls onAlphaFadeDone once
-            // per line.
+            // Only the first line reports its fade, so a set with several lines calls
+            // onAlphaFadeDone once.
             messages[0].eventAlphaDone = OnAlphaFadeDone;
         }
         void OnAlphaFadeDone(UIInstantMessageText text)
