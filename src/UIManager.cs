@@ -527,6 +527,7 @@ public class UIManager : SingletonBase<UIManager>
 		List<GameObject> list = new List<GameObject>();
 		foreach (GameObject go in m_UiList.Values)
 		{
+			if (go == null) continue;
 			if (go.name == name)
 			{
 				list.Add(go);
