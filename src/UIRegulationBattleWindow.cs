@@ -106,6 +106,9 @@ public class UIRegulationBattleWindow : WindowContentBase
 	protected override void OnClosed()
 	{
 		base.OnClosed();
+		if (eventWindowResponce != null) {
+			eventWindowResponce();
+		}
 		// Closing always destroys the window, so every Open builds a new one.
 		DestroyWindow();
 	}
