@@ -255,8 +255,12 @@ public class UIShipSelector : BtlUIComponent
 				UIBtlHeroShipButton[] array = heroShipButtons;
 				foreach (UIBtlHeroShipButton uIBtlHeroShipButton in array)
 				{
+					if (uIBtlHeroShipButton.m_hero == null)
+					{
+						continue;
+					}
 					uIBtlHeroShipButton.SetIconActive(uIBtlHeroShipButton.m_hero.m_skill_controller.IsSkillReady());
-					// After the battle starts, every button switches from spawning to skill mode;
+					// After the battle starts, every button with a hero switches from spawning to skill mode;
 					// the icon shows whether the skill is ready.
 					uIBtlHeroShipButton.SetSkillMode(flag: true);
 				}
