@@ -268,10 +268,10 @@ public class UIWarMedal : BtlUIComponent {
 		} else if ( state == STAR_GET_STATE.GET_FLAG ) {
 			// 母艦を取った場合は 敵の母艦から飛んでいかせる
 			Ship s = BtlMain.GetBtlMain().GetMotherShip(AD_TYPE.DEFENSE);
-			// The mothership's world position is projected to screen, then converted to viewport
+			// The mothership's world position is projected to screen, then converted to world
 			// coordinates of the UI camera, and z is flattened.
 			Vector3 pos = BtlMain.GetBtlMain().m_btl_camera.m_camera.WorldToScreenPoint(s.GetShipPosition());
-			Vector3 input = UICamera.currentCamera.ScreenToViewportPoint( pos );
+			Vector3 input = UICamera.currentCamera.ScreenToWorldPoint( pos );
 			input.z = 0;
 			return input;
 		}
