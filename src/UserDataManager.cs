@@ -377,7 +377,7 @@ public class UserDataManager : SingletonBase<UserDataManager>
 		}
 		if(team.crew_list == null)
 		{
-			s_userdata.soldiers[team.hero.user_hero_id].crew_list = new SvUserCrewData[]{};
+			team.crew_list = new SvUserCrewData[]{};
 		}
 		else
 		{
@@ -1166,7 +1166,7 @@ public class UserDataManager : SingletonBase<UserDataManager>
 			{
 				bool isFoundObj = false;
 				// 消えたオブジェクトを探す
-				foreach(var add_obj in user_ship.objdata )
+				foreach(var add_obj in ship.objdata )
 				{
 					if( obj.user_ship_obj_id == add_obj.user_ship_obj_id )
 					{
