@@ -819,9 +819,9 @@ public class ShipCannon : BtlObject
 
 		BtlMain btl_main = BtlMain.GetBtlMain();
 
-		// m_fly_attacks is shared between calls. A second Shoot before the coroutine runs replaces
-		// the pending launches.
-		m_fly_attacks.Clear();
+		// Each call builds its own list of launches, which is handed to its coroutine when it starts.
+		m_fly_attacks = new List<Action>(BtlDef.ATTACK_FLY_ONE_MAX);
+		List<Action> fly_attacks = m_fly_attacks;
 
 		int motion_uniq = BtlFunc.GetIncreaseAttackMotionUniq();
 		for (int i = 0; i < BtlDef.ATTACK_FLY_ONE_MAX; i++)
@@ -840,9 +840,10 @@ public class ShipCannon : BtlObject
 					offset.x += fly_data.tgt_offset_tate * nn + fly_data.tgt_offset_yoko * nc;
 					offset.z += fly_data.tgt_offset_tate * nc - fly_data.tgt_offset_yoko * nn;
 					rot_y = BtlFunc.CalcTargetAngleXZ(GetPosition() + offset, pos);
+					float fly_rot_y = rot_y;
 
 					m_fly_attacks.Add(() => 
-						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, rot_y, IsNoTimeStop(), null, null, Vector3.zero, Vector3.zero, 0f); }
+						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, fly_rot_y, IsNoTimeStop(), null, null, Vector3.zero, Vector3.zero, 0f); }
 					);
 
 					tgt_pos_flag = true;
@@ -850,16 +851,18 @@ public class ShipCannon : BtlObject
 				else if (fly_data.fly_type == FLY_TYPE.TARGET_BOM)
 				{
 					rot_y = BtlFunc.CalcTargetAngleXZ(tgt_pos, pos);
+					float fly_rot_y = rot_y;
 					m_fly_attacks.Add(() => 
-						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, rot_y, IsNoTimeStop(), null, enemy_ship, tgt_pos, offset_pos, offset_rot_y); }
+						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, fly_rot_y, IsNoTimeStop(), null, enemy_ship, tgt_pos, offset_pos, offset_rot_y); }
 					);
 					tgt_pos_flag = true;
 				}
 				else if (fly_data.fly_type == FLY_TYPE.TARGET_TAP)
 				{
 					rot_y = BtlFunc.CalcTargetAngleXZ(tgt_pos, pos);
+					float fly_rot_y = rot_y;
 					m_fly_attacks.Add(() => 
-						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, rot_y, IsNoTimeStop(), null, enemy_ship, tgt_pos, offset_pos, offset_rot_y); }
+						{ btl_main.m_fly_manager.SetFlyObject(owner_pl_idx, this, null, m_attack_data, motion_uniq, fly_id, pos, fly_rot_y, IsNoTimeStop(), null, enemy_ship, tgt_pos, offset_pos, offset_rot_y); }
 					);
 					tgt_pos_flag = true;
 				}
@@ -876,6 +879,7 @@ public class ShipCannon : BtlObject
 			Action _shoot = () =>
 			{
 				// 例外的 コルーチンはサブでやる
+				m_fly_attacks = fly_attacks;
 				StartCoroutine(_Shoot(rot_y, wait_time));
 			};
 
@@ -896,9 +900,10 @@ public class ShipCannon : BtlObject
 	/// </summary>
 	private IEnumerator _Shoot( float rot_y, float wait_time )
 	{
+		var fly_attacks = m_fly_attacks;
 		yield return new WaitForSeconds(wait_time);
 
-		foreach (var a in m_fly_attacks)
+		foreach (var a in fly_attacks)
 		{
 			a();
 		}
