@@ -270,6 +270,39 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void FacilityWithoutServerLevelDataFinishesItsInit()
+	{
+		GameObject go = new GameObject("facility");
+		go.SetActive(false);
+		ShipObject facility = go.AddComponent<ShipObject>();
+		// What ShipObject.Load leaves when the server has no level data for the facility's level
+		// (it logs a warning and goes on): the battle object loaded, the client data, no components.
+		facility.Load(null, null, BTL_OBJ_TYPE.SHIP_OBJ, 0, -1);
+		facility.m_cl_ship_obj_data = new ClShipObjectData { height = 4f };
+		facility.m_components = new ShipObjectComponent[0];
+		Assert.Null(facility.m_sv_level_data);
+
+		Assert.Null(Record.Exception(() => facility.Init(0)));
+		Assert.Equal(4f, facility.m_height);
+	}
+
+	[Fact]
+	public void SkillCameraGivesARenderedObjectItsOwnLayerBack()
+	{
+		GameObject holder = new GameObject("skill_manager");
+		holder.SetActive(false);
+		SkillManager skill_manager = holder.AddComponent<SkillManager>();
+		GameObject effect = new GameObject("effect");
+		effect.layer = 9;
+		effect.AddComponent<MeshRenderer>();
+
+		skill_manager.SetSkillCameraObject(effect, true);
+		Assert.Equal((int)PrjLayer.SKILL, effect.layer);
+		skill_manager.SetSkillCameraObject(effect, false);
+		Assert.Equal(9, effect.layer);
+	}
+
+	[Fact]
 	public void ReplayCommandsAreWrittenAndReadBack()
 	{
 		GameObject go = new GameObject("replay");
