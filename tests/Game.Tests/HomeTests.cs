@@ -142,6 +142,45 @@ public class HomeTests : GameDataTest
 		Assert.Equal(SHIP, id);
 	}
 
+	[Fact]
+	public void LeavingTheIslandGoesOnWhenTheServerRefusesTheShipMoves()
+	{
+		// res 301 is a plain error (state 1): its dialog, then the request's callback with failure.
+		m_base.resCodeList = new[] { new SvResCodeData { res = 301, state = 1 } };
+		Apply();
+		ClearAccessManagerSlots();
+		using (ReplyServer server = new ReplyServer(request => "{\"res\":301}"))
+		{
+			NetworkContext.commonURL = server.RootURL + "socialsv/";
+			new GameObject("network").AddComponent<ServerWebAccessInitializer>();
+			EngineHost.RunFrames(2);
+			// The dialog has no prefab here: its request is taken and shows nothing.
+			NetworkExceptionDialog.Disabled = true;
+			try
+			{
+				// The island with one ship moved since the last send (its scene's sequences not running).
+				GameObject island = new GameObject("sim");
+				island.SetActive(false);
+				FleetSetManager fleet = island.AddComponent<FleetSetManager>();
+				typeof(FleetSetManager).GetMethod("AddMovedShipList", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(fleet, new object[] { 7L, 10, 20, 1 });
+				SimMain sim = island.AddComponent<SimMain>();
+				SetField(sim, "m_fleet_set_manager", fleet);
+				SetStatic(typeof(SimMain), "s_sim_main", sim);
+				SimCommunication com = new GameObject("sim_com").AddComponent<SimCommunication>();
+
+				// The scene change first waits for the moves to be sent; a refused send ends the wait too.
+				System.Collections.IEnumerator move = com.MoveAllUserShip();
+				Assert.True(EngineHost.RunUntil(() => !move.MoveNext(), 3000));
+			}
+			finally
+			{
+				NetworkExceptionDialog.Disabled = false;
+				SetStatic(typeof(SimMain), "s_sim_main", null);
+			}
+		}
+	}
+
 	// ---- landmarks
 
 	[Fact]
