@@ -62,6 +62,28 @@ public class HomeTests : GameDataTest
 		Assert.Equal(1, SimFunc.UpdateUserResource(SimFunc.STRANGE_RESOURCE));
 	}
 
+	[Fact]
+	public void ResourceBarFollowsGoldSpentFromTheCap()
+	{
+		m_user.param = new SvUserParam { gold = 1000, gold_max = 1000 };
+		m_user.cp = new SvUserCP();
+		Apply();
+
+		GameObject bar = new GameObject("sim_status");
+		bar.SetActive(false);
+		SimStatus status = bar.AddComponent<SimStatus>();
+		UILabel label = Child<UILabel>(bar, "gold_label");
+		SetField(status, "m_gold_label", label);
+		SetField(status, "m_gold_gauge", Child<UISprite>(bar, "gold_gauge"));
+		bar.SetActive(true);
+		EngineHost.RunFrames(60);
+
+		// Gold spent while at the cap: the bar counts down to what is left.
+		UserDataManager.Param.gold = 400;
+		EngineHost.RunFrames(60);
+		Assert.StartsWith("400/", label.text);
+	}
+
 	// ---- home island: time of day
 
 	[Fact]
