@@ -156,6 +156,23 @@ public class HeroTests : GameDataTest
 	}
 
 	[Fact]
+	public void CrewFilterShowsTheCrewOfEachCheckedRarity()
+	{
+		List<SvUserCrewData> crews = new List<SvUserCrewData> {
+			new SvUserCrewData { user_crew_id = 1, rarity = 1 },
+			new SvUserCrewData { user_crew_id = 2, rarity = 2 },
+			new SvUserCrewData { user_crew_id = 3, rarity = 3 },
+		};
+		SortieFilterCrew filter = new SortieFilterCrew();
+		filter.Init();
+
+		// The crew list's filter window checks rarity 1 and rarity 2.
+		filter.SetFilter(new[] { (int)SortieFilterCrew.FilterCategoryCrewType.FILTER_CONDITION_CREW_RARERITY_1,
+			(int)SortieFilterCrew.FilterCategoryCrewType.FILTER_CONDITION_CREW_RARERITY_2 });
+		Assert.Equal(new long[] { 1, 2 }, crews.FindAll(filter.ScreeningCrew).ConvertAll(c => c.user_crew_id).ToArray());
+	}
+
+	[Fact]
 	public void HeroListKeepsItsSortConditionsAndStartsInAcquisitionOrder()
 	{
 		SortHero.SortHeroCondition[] conditions = new SortHero.SortHeroCondition[2];
