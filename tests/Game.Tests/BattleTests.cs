@@ -105,6 +105,24 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void CrewMembersOfATeamGetTheirOwnRarityHpAndAttack()
+	{
+		SvSoldierTeamObj team_data = new SvSoldierTeamObj();
+		team_data.hero = new SvUserHeroData { user_hero_id = 11, hero_id = 301, hp = 900, atk = 90 };
+		team_data.crew_list = new SvUserCrewData[] { new SvUserCrewData { crew_id = 501, level = 7, rarity = 3, hp = 450, atk = 45 } };
+
+		Team team = new Team();
+		team.Setup(0, 0, team_data);
+
+		BtlUnitOneData crew = team.Member[1];
+		Assert.Equal(501, crew.id);
+		Assert.Equal(7, crew.lv);
+		Assert.Equal(3, crew.rarity);
+		Assert.Equal(450, crew.hp);
+		Assert.Equal(45, crew.atk);
+	}
+
+	[Fact]
 	public void BattleIsWonWhenEveryEnemyHeroIsDown()
 	{
 		CharaHero enemy_hero = Chara<CharaHero>(1, 0, Vector3.zero);
