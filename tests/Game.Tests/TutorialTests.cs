@@ -65,6 +65,31 @@ public class TutorialTests : IDisposable
 	}
 
 	[Fact]
+	public void CrewTutorialWaitsOnAHeroListThatIsAlreadyOpen()
+	{
+		// The "sim" scene with the hero list window open (the scene's objects inactive, so no prefab
+		// is loaded; the list's window is active itself).
+		GameObject sim = new GameObject("sim");
+		sim.SetActive(false);
+		SimMain sim_main = sim.AddComponent<SimMain>();
+		SimUI sim_ui = sim.AddComponent<SimUI>();
+		sim_ui.m_hero_list = sim.AddComponent<HeroListWindowNew>();
+		GameObject window = new GameObject("hero_list");
+		window.transform.parent = sim.transform;
+		sim_ui.m_hero_list.m_full_window = window.AddComponent<FullWindow>();
+		SetField(sim_main, "m_sim_ui", sim_ui);
+		SetStatic(typeof(SceneManager), "m_SceneObject", sim);
+
+		// s103 finds no crew window, so it goes to the hero list and waits there, frame after frame,
+		// for a selected hero.
+		TutorialTreatCrew2 phase = new TutorialTreatCrew2();
+		typeof(TutorialTreatCrew2).GetMethod("OnTutorialCommand", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Invoke(phase, new object[] { "s103" });
+		phase.Update();
+		phase.Update();
+	}
+
+	[Fact]
 	public void IntroFromTheBootDownloadReportsItsStepAndGoesOnToTheSummary()
 	{
 		StartServer();
