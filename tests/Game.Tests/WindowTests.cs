@@ -144,6 +144,36 @@ public class WindowTests : IDisposable
 		Assert.Empty(m_errors);
 	}
 
+	[Fact]
+	public void ShortTextWithATagMarkAfterAnIconTextIsShownAsItIs()
+	{
+		// The icon that the labels' icon tags place.
+		GameObject holder = new GameObject("packed");
+		holder.SetActive(false);
+		UISprite icon = Child<UISprite>(holder, "UIIcon");
+		icon.atlas = Child<UIAtlas>(holder, "atlas");
+		icon.gameObject.AddComponent<UIIcon>();
+		Resources.Packed["Prefabs/Interfaces/UIIcon"] = icon.gameObject;
+		SetStatic(typeof(StringTagProcessor), "initialized", false);
+		try
+		{
+			UICustomLabel price = new GameObject("price").AddComponent<UICustomLabel>();
+			price.SetTagText("<icon=gold_24> 500");
+			Assert.Single(price.m_icons);
+
+			// A label short enough not to be scanned for tags.
+			UICustomLabel level = new GameObject("level").AddComponent<UICustomLabel>();
+			Assert.Equal("Lv<10", level.SetTagText("Lv<10"));
+			Assert.Equal("Lv<10", level.text);
+			Assert.Null(level.m_icons);
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			SetStatic(typeof(StringTagProcessor), "initialized", false);
+		}
+	}
+
 	static int[] Sorted(IEnumerable<int> keys)
 	{
 		List<int> list = new List<int>(keys);
