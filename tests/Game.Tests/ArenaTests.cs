@@ -105,4 +105,24 @@ public class ArenaTests : IDisposable
 		Assert.True(GrandArenaSelect.CanStartBattle(false, out reason));
 		Assert.Equal(string.Empty, reason);
 	}
+
+	[Fact]
+	public void ARoundTrophyShowsOnlyTheMarkOfItsResult()
+	{
+		// The trophy as its prefab holds it: the none, win and lose marks, the none mark shown.
+		GameObject root = new GameObject("trophy");
+		root.SetActive(false);
+		UIGrandArenaTrophy trophy = root.AddComponent<UIGrandArenaTrophy>();
+		GameObject[] marks = { new GameObject("none"), new GameObject("win"), new GameObject("lose") };
+		foreach (GameObject mark in marks) mark.transform.parent = root.transform;
+		marks[1].SetActive(false);
+		marks[2].SetActive(false);
+		SetField(trophy, "m_states", marks);
+		root.SetActive(true);
+
+		trophy.Set(1);
+		Assert.Equal(new[] { false, true, false }, Array.ConvertAll(marks, m => m.activeSelf));
+		trophy.Set(0);
+		Assert.Equal(new[] { false, false, true }, Array.ConvertAll(marks, m => m.activeSelf));
+	}
 }
