@@ -138,6 +138,19 @@ public class HeroTests : GameDataTest
 	}
 
 	[Fact]
+	public void TeamWithoutHeroOrCrewsIsKeptUnderKeyZeroWithAnEmptyCrewList()
+	{
+		Hero(100, 10);
+		m_user.soldiers = new[] { new SvSoldierTeamObj(), Team(1, 100) };
+		m_user.soldiers[1].crew_list = null;
+		Apply();
+
+		Assert.Equal(new long[] { 0, 1 }, new List<long>(UserDataManager.Soldiers.Keys).ToArray());
+		Assert.Empty(UserDataManager.Soldiers[0].crew_list);
+		Assert.Empty(UserDataManager.Soldiers[1].crew_list);
+	}
+
+	[Fact]
 	public void HeroListSortsByItsConditionThenGoldFirstThenNewestFirst()
 	{
 		Hero(100, 10, 0);	// green
