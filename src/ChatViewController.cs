@@ -333,7 +333,7 @@ public class ChatViewController : SingletonBase<ChatViewController>
 			} else {
 				// On this error code, the room is given its title locally and the join is retried
 				// after one second.
-				if (SingletonBase<ChatManager>.Instance.ErrorResCode == 1803) {
+				if (SingletonBase<ChatManager>.Instance.ErrorResCode == (int)ServerDefine.ErrorResponseCode.GROUP_ROOM_ALREADY_CREATED) {
 					SingletonBase<ChatManager>.Instance.GetGroupRoom(chan).title = ChatUtil.GetChannelText(chan);
 					RetryJoinGroupRoom(chan, delg); // リトライ
 				}

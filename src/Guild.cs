@@ -162,38 +162,38 @@ public class Guild
 		{
 		// The player is no longer in a guild. The local ID is cleared and the previous scene is
 		// restored.
-		case 2109:
+		case ResCode.GUILD_PERMISSION_DENIED:
 			// ギルド未参加ではないので、ギルド関連の情報をクリア.
 			RemoveGuild(response.exception.Message);
 			return true;
 
-		case 2304:
-		case 2306:
-		case 2307:
-		case 2309:
-		case 2123:
-		case 2124:
-		case 2125:
-		case 2103:
+		case ResCode.GVG_EVENT_NOT_FOUND:
+		case ResCode.GVG_PERMISSION_DENIED:
+		case ResCode.GVG_GUILD_NOT_FOUND:
+		case ResCode.GVG_PHASE_PERMISSION_DENIED:
+		case ResCode.GUILD_REQUEST_OFF:
+		case ResCode.GUILD_ALREADY_JOINED:
+		case ResCode.GUILD_ALREADY_LEFT:
+		case ResCode.GUILD_DUPLICATE_CREATION:
 			// ギルドTOPへ戻る.
 			TransitionGuildTop(response.exception.Message);
 			return true;
 
-		case 2201:
-		case 2202:
-		case 2203:
-		case 2204:
-		case 2205:
-		case 2207:
-		case 10000:
+		case ResCode.GUILD_CHAIN_MULTIPLE_SORTIE:
+		case ResCode.GUILD_CHAIN_STATUS_CHANGED:
+		case ResCode.GUILD_CHAIN_TIME_OVER:
+		case ResCode.GUILD_CHAIN_NOT_FOUND:
+		case ResCode.GUILD_CHAIN_ALL_END:
+		case ResCode.GUILD_CHAIN_GUILD_NOT_FOUND:
+		case ResCode.ILLEGAL_ARGUMENT:
 			GuildChainStartError(response.exception.Message);
 			return true;
 
-		case 2301:
-		case 2302:
-		case 2303:
-		case 2305:
-		case 2312:
+		case ResCode.GVG_MULTIPLE_SORTIE:
+		case ResCode.GVG_STATUS_CHANGED:
+		case ResCode.GVG_TIME_OVER:
+		case ResCode.GVG_ALL_END:
+		case ResCode.GVG_BATTLE_PHASE_END:
 			GvGStartError(response.exception.Message);
 			return true;
 		}

@@ -551,11 +551,11 @@ public class GvGMain : SceneObject
 
   #region エラーハンドル
   /// <summary>
-  /// Returning true means this code handled the error itself; for code 2304 it leaves the screen.
+  /// Returning true means this code handled the error itself; for GVG_EVENT_NOT_FOUND it leaves the screen.
   /// </summary>
   private bool OnServerErrorMessage( ServerWebResponse resp )
   {
-    if( resp.res_code == 2304 )
+    if( resp.res_code == ResCode.GVG_EVENT_NOT_FOUND )
     {
       SendMessageBack();
       return true;

@@ -5,7 +5,6 @@ public class ServerDefine
 {
 	public enum ErrorResponseCode
 	{
-		// ChatViewController tests the same code as 1803.
 		GROUP_ROOM_ALREADY_CREATED = ResCode.CHAT_GROUPROOM_CREATE_ALREADY_EXIST,
 		// No file gives these two; they take the next free values of the chat band (ResCode 18xx).
 		BAN_WORD = 1804,
