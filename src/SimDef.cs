@@ -765,7 +765,7 @@ public class SimFunc
 		int count = 0;
 		foreach (SvShipAllData ship_all_data in UserDataManager.Ships.Values)
 		{
-			if (ship_all_data.placement_id == 1)		// 1 = 艦隊
+			if (ship_all_data.placement_id == SimSupport.PLACEMENT_CITY_ID)		// 1 = 艦隊
 			{
 				count++;
 			}

@@ -656,7 +656,7 @@ public class SimMainUI : MonoBehaviour
 			
 			// The button is needed if any counted ship is unplaced (placement_id 0) or has level
 			// 0. It is hidden only when no ship meets either condition.
-			if (ship.placement_id == 0)//未配置
+			if (ship.placement_id == SimSupport.PLACEMENT_HARBOR_ID)//未配置
 			{
 				return true;
 			}

@@ -20,7 +20,7 @@ public class SimShipAssetManager : MonoBehaviour {
         foreach (var ship_data in UserDataManager.Ships.Values)
         {
             // Only ships with placement_id 1 are counted as placed on the base.
-            if (ship_data.placement_id == 1)
+            if (ship_data.placement_id == SimSupport.PLACEMENT_CITY_ID)
             {
                 m_asset_list.AddRange(ShipBase.GetAssetPath(ship_data));
                 m_asset_list.AddRange(ShipObject.GetAssetPath(ship_data, false));
@@ -122,7 +122,7 @@ public class SimShipAssetManager : MonoBehaviour {
 
         foreach (var ship_data in UserDataManager.Ships.Values)
         {
-            if (ship_data.placement_id == 1)
+            if (ship_data.placement_id == SimSupport.PLACEMENT_CITY_ID)
             {
                 m_friend_asset_list.AddRange(ShipBase.GetAssetPath(ship_data));
                 m_friend_asset_list.AddRange(ShipObject.GetAssetPath(ship_data, false));
