@@ -95,8 +95,7 @@ public class ChatFriendWindow : WindowContentBase
 	// Select
 	private void OnClicked_Request(GameObject obj)
 	{
-		// The 6 is passed through to SendRequest unchanged.
-		FriendUtil.CreateRequestFriend(m_Connector, this.CallbackRequestFriend).SendRequest(m_friend_data.user_id, 6);
+		FriendUtil.CreateRequestFriend(m_Connector, this.CallbackRequestFriend).SendRequest(m_friend_data.user_id, GameDef.APOLLO_FRIEND_REQ_CHAT);
 	}
 
 	private void OnClicked_Visit(GameObject obj)

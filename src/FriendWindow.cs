@@ -286,8 +286,7 @@ public class FriendWindow : MonoBehaviour
     /// <param name="user_id">対象の id.</param>
     void RequestFriendRequest(int user_id)
     {
-        // The trailing 1 is passed to SendRequest unchanged.
-        FriendUtil.CreateRequestFriend(m_Connector, CallbackRequestFriendRequest).SendRequest(user_id, 1);
+        FriendUtil.CreateRequestFriend(m_Connector, CallbackRequestFriendRequest).SendRequest(user_id, GameDef.APOLLO_FRIEND_REQ_SEARCH);
     }
 
     /// <summary>

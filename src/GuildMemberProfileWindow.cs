@@ -832,7 +832,7 @@ public class GuildMemberProfileWindow : WindowContentBase
 				FriendUtil.CreateRequestFriend(
 					m_Connector,
 					CallbackRequestFriend
-				).SendRequest( m_member_data.user_id, 7 );
+				).SendRequest( m_member_data.user_id, GameDef.APOLLO_FRIEND_REQ_GUILD_TOP );
 			};
 			m_friend_request_label.text = Localization.Get( "GUILD_MEMBER_PROFILE_EDIT_WINDOW_FRIEND_REQUEST" );
 		}

@@ -540,7 +540,7 @@ public class UIResultPvP : MonoBehaviour
 	{		
 		// The request and visit buttons are disabled right after the send, before any reply
 		// arrives. If the request fails, they stay disabled and the callback opens nothing.
-		FriendUtil.CreateRequestFriend(this.m_Connector, this.CallbackRequestFriend).SendRequest(this.m_opponet_param.user_id, 3);
+		FriendUtil.CreateRequestFriend(this.m_Connector, this.CallbackRequestFriend).SendRequest(this.m_opponet_param.user_id, GameDef.APOLLO_FRIEND_REQ_AFTER_PVP);
 		
 		// 二重押し防止
 		this.m_request_ui_button.isEnabled = false;
