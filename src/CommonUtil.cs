@@ -46,18 +46,18 @@ public static class CommonUtil
 	public static bool IsParameter( int item_def ){
 		// Must match the ids handled in GetUserParam; id 52 is read there but is not treated as a
 		// parameter here.
-		if(	item_def == 32 ||			//トラベルポイント
-			item_def == 1 ||			//リソース
-			item_def == 2 ||			//食料
-			item_def == 31 ||			//チケット
-			item_def == 27 ||			//スーパードック
-			item_def == 29 ||			//竜石
-			item_def == 25 ||			//PvP
-			item_def == 19 ||			//スタミナ
-			item_def == 28 ||			//VIPポイント
-			item_def == 26 ||			//無料ガチャのポイント
-			item_def == 3 ||			//CP
-			item_def == 3000			//有償CP
+		if(	item_def == ItemDef.TRAVEL_POINT ||			//トラベルポイント
+			item_def == ItemDef.GOLD ||			//リソース
+			item_def == ItemDef.FOOD ||			//食料
+			item_def == ItemDef.GA_COST_RECOVERY ||			//チケット
+			item_def == ItemDef.DECORATION_POINT ||			//スーパードック
+			item_def == ItemDef.PERIDOT_POINT ||			//竜石
+			item_def == ItemDef.PVP_RECOVERY ||			//PvP
+			item_def == ItemDef.STAMINA_RECOVERY ||			//スタミナ
+			item_def == ItemDef.VIP_POINT ||			//VIPポイント
+			item_def == ItemDef.FREE_GACHA_POINT ||			//無料ガチャのポイント
+			item_def == ItemDef.CP ||			//CP
+			item_def == ItemDef.BUY_CP			//有償CP
 			)
 		{
 			return true;
@@ -72,23 +72,23 @@ public static class CommonUtil
 	/// <returns></returns>
 	public static int GetUserParam( int item_def ){
 		switch(item_def){
-			case 2:	return UserDataManager.Param.food;
-			case 1:	return UserDataManager.Param.gold;
+			case ItemDef.FOOD:	return UserDataManager.Param.food;
+			case ItemDef.GOLD:	return UserDataManager.Param.gold;
 
-			case 26:return UserDataManager.Param.free_gacha_point;
-			case 29:return UserDataManager.Param.peridot_point;
+			case ItemDef.FREE_GACHA_POINT:return UserDataManager.Param.free_gacha_point;
+			case ItemDef.PERIDOT_POINT:return UserDataManager.Param.peridot_point;
 
-			case 3:
+			case ItemDef.CP:
 				return UserDataManager.Cp.cp_total;
-			case 3000:
+			case ItemDef.BUY_CP:
 				return UserDataManager.Cp.cp_buy;
-			case 32:return UserDataManager.Param.travel_point;
-			case 28:return UserDataManager.Param.vip_point;
-			case 27:return UserDataManager.Param.deco_point;
-			case 31:return UserDataManager.Param.ga_cost;
-			case 19:return UserDataManager.Param.stamina;
-			case 25:return UserDataManager.Param.pvp_cost;
-			case 52:return UserDataManager.Param.conquest_reward_point;
+			case ItemDef.TRAVEL_POINT:return UserDataManager.Param.travel_point;
+			case ItemDef.VIP_POINT:return UserDataManager.Param.vip_point;
+			case ItemDef.DECORATION_POINT:return UserDataManager.Param.deco_point;
+			case ItemDef.GA_COST_RECOVERY:return UserDataManager.Param.ga_cost;
+			case ItemDef.STAMINA_RECOVERY:return UserDataManager.Param.stamina;
+			case ItemDef.PVP_RECOVERY:return UserDataManager.Param.pvp_cost;
+			case ItemDef.CONQUEST_EXCHANGE_POINT:return UserDataManager.Param.conquest_reward_point;
 		}
 		// Unknown item ids give zero rather than an error.
 		return 0;

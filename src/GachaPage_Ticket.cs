@@ -67,7 +67,7 @@ public class GachaPage_Ticket : GachaPageBase
 	void CountBadge(ref Dictionary<int, int> counter, SvGachaState state)
 	{
 		// チケット
-		if (state.item_category == 10)
+		if (state.item_category == ItemDef.GACHA_TICKET)
 		{
 			var item = UserDataManager.GetItemData(state.item_category, state.item_id);
 			// Tickets the player does not own add nothing.

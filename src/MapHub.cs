@@ -761,7 +761,7 @@ public class MapHub : BinaryData
         Transform child;
         // The category numbers 4 and 6 pick a ship or hero icon; any other category gets a generic
         // item icon.
-        if (item.category == 4/*ItemUtil.CATEGORY_SHIP*/)
+        if (item.category == ItemDef.SHIP)
         {
             ShipIcon icon = ShipIcon.Create();
             icon.SetShip(item.id, 1, false);
@@ -769,7 +769,7 @@ public class MapHub : BinaryData
             icon.DisableLevel();
             child = icon.transform;
         }
-        else if (item.category == 6/*ItemUtil.CATEGORY_HERO*/)
+        else if (item.category == ItemDef.HERO)
         {
             HeroIcon icon = HeroIcon.Create();
             icon.SetHero(item.id, 1, false);
@@ -802,23 +802,23 @@ public class MapHub : BinaryData
             label.text = text;
             return;
         }
-        if (item.category == 4/*ItemUtil.CATEGORY_SHIP*/)
+        if (item.category == ItemDef.SHIP)
         {
             label.text = Localization.Get("MAP_SYMBOL_SHIP");
         }
-        else if (item.category == 18/*ItemUtil.CATEGORY_WANTED_POSTER*/)
+        else if (item.category == ItemDef.HERO_WANTED_POSTER)
         {
             label.text = Localization.Get("MAP_SYMBOL_WANTED_POSTER");
         }
-        else if (item.category == 20/*ItemUtil.CATEGORY_LANDMARK*/)
+        else if (item.category == ItemDef.LANDMARK)
         {
             label.text = Localization.Get("MAP_SYMBOL_LANDMARK");
         }
-        else if (item.category == 17/*ItemUtil.CATEGORY_PICTURE*/)
+        else if (item.category == ItemDef.SHIP_DESIGN_DRAWING)
         {
             label.text = Localization.Get("MAP_SYMBOL_DRAWING");
         }
-        else if (item.category == 6/* ItemUtil.CATEGORY_HERO*/)
+        else if (item.category == ItemDef.HERO)
         {
             label.text = Localization.Get("MAP_SYMBOL_AWAKE");
         }
@@ -870,7 +870,7 @@ public class MapHub : BinaryData
             {
                 if (m_container_2d.m_feature_icon1_sprite)
                 {
-                    if (items[0].category == 6/*ItemUtil.CATEGORY_HERO*/)
+                    if (items[0].category == ItemDef.HERO)
                     {
                         m_container_2d.m_feature_icon1_sprite.spriteName = "map_symbol_icon_item_02";
                     }

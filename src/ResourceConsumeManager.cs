@@ -309,19 +309,19 @@ public class ResourceConsumeManager
         // tell them apart.
         switch (item_def)
         {
-        case 26: return ConsumeType.GachaPoint;
-        case 27: return ConsumeType.DecoPoint;
-        case 29 : return ConsumeType.PeridotPoint;
-        case 32: return ConsumeType.TravelPoint;
-        case 34: return ConsumeType.CommonGuildPoint;
-        case 33: return ConsumeType.PlayerGuildPoint;
-        case 36: return ConsumeType.DockyardPoint;
+        case ItemDef.FREE_GACHA_POINT: return ConsumeType.GachaPoint;
+        case ItemDef.DECORATION_POINT: return ConsumeType.DecoPoint;
+        case ItemDef.PERIDOT_POINT : return ConsumeType.PeridotPoint;
+        case ItemDef.TRAVEL_POINT: return ConsumeType.TravelPoint;
+        case ItemDef.GUILD_POINT: return ConsumeType.CommonGuildPoint;
+        case ItemDef.MY_GUILD_POINT: return ConsumeType.PlayerGuildPoint;
+        case ItemDef.DOCKYARD_POINT: return ConsumeType.DockyardPoint;
         // 56 converts here but CanConvert returns false for it, and for 36.
-        case 56: return ConsumeType.CREW_LIMIT_BREAK_FOOD;
-        case 1: return ConsumeType.Gold;
-        case 2: return ConsumeType.Food;
-        case 3: return ConsumeType.CP;
-        case 3000: return ConsumeType.BUY_CP;
+        case ItemDef.CREW_LIMIT_BREAK_FOOD: return ConsumeType.CREW_LIMIT_BREAK_FOOD;
+        case ItemDef.GOLD: return ConsumeType.Gold;
+        case ItemDef.FOOD: return ConsumeType.Food;
+        case ItemDef.CP: return ConsumeType.CP;
+        case ItemDef.BUY_CP: return ConsumeType.BUY_CP;
         default:return ConsumeType.Gold;
             
         }
@@ -333,16 +333,16 @@ public class ResourceConsumeManager
     {
         switch (item_def)
         {
-            case 26:
-            case 27:
-            case 29:
-            case 32:
-            case 34:
-            case 33:
-            case 1:
-            case 2:
-            case 3:
-            case 3000:
+            case ItemDef.FREE_GACHA_POINT:
+            case ItemDef.DECORATION_POINT:
+            case ItemDef.PERIDOT_POINT:
+            case ItemDef.TRAVEL_POINT:
+            case ItemDef.GUILD_POINT:
+            case ItemDef.MY_GUILD_POINT:
+            case ItemDef.GOLD:
+            case ItemDef.FOOD:
+            case ItemDef.CP:
+            case ItemDef.BUY_CP:
                 return true;
             default: return false;
         }
