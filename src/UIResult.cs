@@ -570,7 +570,7 @@ public class UIResult : MonoBehaviour
     {
         // A friend share quest here is one that is friend-share opened, rare (is_rare == 1) and
         // opened by this user.
-        return UserDataManager.Quests.Values.Where(q => QuestUtil.IsFriendShareOpened(q.quest_id) && QuestUtil.GetBaseQuestByID(q.quest_id).is_rare == 1 && q.open_user_id == UserDataManager.UserID).ToArray();
+        return UserDataManager.Quests.Values.Where(q => QuestUtil.IsFriendShareOpened(q.quest_id) && QuestUtil.GetBaseQuestByID(q.quest_id).is_rare == CommonQuestType.SPECIAL_QUEST_TYPE.RARE && q.open_user_id == UserDataManager.UserID).ToArray();
     }
 
     void CopyItemData()
