@@ -57,17 +57,17 @@ public class AchievementWindow : MonoBehaviour
 		{
 			// The third tab is shown only when its area badge bit is set; each area uses its own
 			// set of bits for layout and tab markers.
-			m_window.SetTabLayout(UserDataManager.IsBadgeValid(32768) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
-			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(1024));
-			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(512));
-			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(8192));
+			m_window.SetTabLayout(UserDataManager.IsBadgeValid(GameDef.BADGE_ACHIEVEMENT_SPECIAL) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
+			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(GameDef.BADGE_DAILY_MISSION_NEW));
+			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(GameDef.BADGE_ACHIEVEMENT_NEW));
+			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(GameDef.BADGE_ACHIEVEMENT_SPECIAL_NEW));
 		}
 		else
 		{
-			m_window.SetTabLayout(UserDataManager.IsBadgeValid(65536) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
-			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(4096));
-			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(2048));
-			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(16384));
+			m_window.SetTabLayout(UserDataManager.IsBadgeValid(GameDef.BADGE_GUILD_ACHIEVEMENT_SPECIAL) ? ScrollListWithTabWindow.TabLayout.Three : ScrollListWithTabWindow.TabLayout.Two);
+			m_window.SetToggleNew(TabType.DailyMission, UserDataManager.IsBadgeValid(GameDef.BADGE_GUILD_DAILY_MISSION_NEW));
+			m_window.SetToggleNew(TabType.Achivement, UserDataManager.IsBadgeValid(GameDef.BADGE_GUILD_ACHIEVEMENT_NEW));
+			m_window.SetToggleNew(TabType.AchivementSpecial, UserDataManager.IsBadgeValid(GameDef.BADGE_GUILD_ACHIEVEMENT_SPECIAL_NEW));
 		}
 
 		// The daily mission tab is selected before the change events are registered, so this first

@@ -158,9 +158,8 @@ public class GrandArenaLogWindow : MonoBehaviour
 
 		// サブメニュー未読マークの更新
 		if(SingletonBase<SimNewBadgeManager>.Instance != null) {
-            // 64 is the badge id passed to InvalidateBadge; the badge is refreshed even when
-            // nothing new was sent.
-            SingletonBase<SimNewBadgeManager>.Instance.InvalidateBadge(64);
+            // The badge is refreshed even when nothing new was sent.
+            SingletonBase<SimNewBadgeManager>.Instance.InvalidateBadge(GameDef.BADGE_GA_LOG);
         }
     }
     

@@ -533,11 +533,11 @@ public class SimMainUI : MonoBehaviour
 	/// <param name="delay"></param>
 	void PlayMailTween(bool forward, float delay)
 	{
-		// On opening, the mail tween only plays while badge 1 is valid. On closing it always plays
+		// On opening, the mail tween only plays while the BADGE_MAIL_BOX badge is valid. On closing it always plays
 		// in reverse, so the mail panel never stays out.
 		if (forward)
 		{
-			if (UserDataManager.IsBadgeValid(1))
+			if (UserDataManager.IsBadgeValid(GameDef.BADGE_MAIL_BOX))
 			{
 				// 画面開始時のみ未読があれば通常の演出を行う
 				m_mail_tween.delay = delay;
