@@ -1,4 +1,4 @@
-using PdfFields = UnityEngine.WWWForm;
+using UnityEngine;
 
 public class GameGuildBattleMapRequest : ServerWebRequestFunctions
 {
@@ -31,7 +31,7 @@ public class GameGuildBattleMapRequest : ServerWebRequestFunctions
 	{
 		// The endpoint path is appended to the base URL, so the base must end with a slash.
 		string url = stBaseURL + "game/GuildBattleMap.do";
-		PdfFields fields = new PdfFields();
+		WWWForm fields = new WWWForm();
 		fields.AddField( "guild_id", guild_id.ToString() );
 
 		ServerWebRequest req = new ServerWebRequest( url, fields, rspDelegate, rspErrDelegate,
