@@ -1,5 +1,4 @@
 using UnityEngine;
-using ValueType = System.Int64;
 
 /// <summary>
 /// リソース獲得量ラベル
