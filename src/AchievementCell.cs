@@ -224,7 +224,7 @@ public class AchievementCell : MonoBehaviour {
         m_complete_button.SetActive(is_complete);
         m_imcomplete_button.SetActive(!is_complete);
 
-        ((UIButton)m_reward_button.gameObject.GetComponent<UIButton>()).isEnabled = is_complete;
+        m_reward_button.gameObject.GetComponent<UIButton>().isEnabled = is_complete;
     }
 
     // 達成済みuniqかどうか

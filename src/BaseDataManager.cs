@@ -348,7 +348,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
         {
             foreach (SvCrewGrowthTypeData growth_type in basedata.crewGrowthTypeList)
 			{
-				if(m_crew_level.ContainsKey((int)growth_type.growth_type) == false)
+				if(m_crew_level.ContainsKey(growth_type.growth_type) == false)
 				{
 					m_crew_level[growth_type.growth_type] = new Dictionary<int, SvCrewLevelData>();
 				}
@@ -365,7 +365,7 @@ public class BaseDataManager : SingletonBase<BaseDataManager>
         {
             foreach (SvMapHubData hub in basedata.mapHubList)
 			{
-				if(m_map_hub.ContainsKey((int)hub.area_id) == false)
+				if(m_map_hub.ContainsKey(hub.area_id) == false)
                 {
                     m_map_hub[hub.area_id] = new Dictionary<int, SvMapHubData>();
 				}

@@ -390,17 +390,17 @@ public static class BattleCondition
 
             case BattleConditionTypeDef.HERO_COLOR_DISABLED:
                 // 赤以外禁止
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_DISABLED"), HeroUtil.GetHeroColorTypeText((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_DISABLED"), HeroUtil.GetHeroColorTypeText(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_COLOR_LIMIT:
                 // 赤のみ
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_LIMIT"), HeroUtil.GetHeroColorTypeText((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_LIMIT"), HeroUtil.GetHeroColorTypeText(value1));
                 break;
                 
             case BattleConditionTypeDef.HERO_COLOR_COUNT:
                 // 赤〇隻以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_COUNT"), HeroUtil.GetHeroColorTypeText((int)value1), value2);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COLOR_COUNT"), HeroUtil.GetHeroColorTypeText(value1), value2);
                 break;
 
             case BattleConditionTypeDef.HERO_UNIT_TYPE_DISABLED:
@@ -416,102 +416,102 @@ public static class BattleCondition
 
             case BattleConditionTypeDef.HERO_ID_CONTAIN:
                 // 金剛LV80以上 を編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_CONTAIN"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType((int)value1)), HeroUtil.GetName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_CONTAIN"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType(value1)), HeroUtil.GetName(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_ID_DISABLED:
                 // 金剛LV80以上 を編成禁止
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_DISABLED"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType((int)value1)), HeroUtil.GetName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_DISABLED"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType(value1)), HeroUtil.GetName(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_ID_HAVE:
                 // 金剛を編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_HAVE"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType((int)value1)), HeroUtil.GetName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_ID_HAVE"), HeroUtil.GetHeroColorTypeText(HeroUtil.GetHeroColorType(value1)), HeroUtil.GetName(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_PERSONAL_ID_CONTAIN:
                 // XXX を編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_CONTAIN"), HeroUtil.GetNamePersonalID((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_CONTAIN"), HeroUtil.GetNamePersonalID(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_PERSONAL_ID_DISABLED:
                 // XXX を編成禁止
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_DISABLED"), HeroUtil.GetNamePersonalID((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_DISABLED"), HeroUtil.GetNamePersonalID(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_PERSONAL_ID_HAVE:
                 // XXX を編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_HAVE"), HeroUtil.GetNamePersonalID((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_PERSONAL_ID_HAVE"), HeroUtil.GetNamePersonalID(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_RARITY_OVER:
                 // レア度5以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_RARITY_OVER"), (int)value1);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_RARITY_OVER"), value1);
                 break;
             
             case BattleConditionTypeDef.HERO_RARITY_UNDER:
                 // レア度3以下
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_RARITY_UNDER"), (int)value1);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_RARITY_UNDER"), value1);
                 break;
 
             case BattleConditionTypeDef.SHIP_COLOR_DISABLED:
                 // 艦の色、青以外禁止
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_COLOR_DISABLED"), ShipUtil.GetShipColorTypeText((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_COLOR_DISABLED"), ShipUtil.GetShipColorTypeText(value1));
                 break;
             
             case BattleConditionTypeDef.SHIP_COLOR_COUNT:
                 // 艦の色、青が四隻以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_COLOR_COUNT"), ShipUtil.GetShipColorTypeText((int)value1), value2);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_COLOR_COUNT"), ShipUtil.GetShipColorTypeText(value1), value2);
                 break;
 
             case BattleConditionTypeDef.SHIP_CONTAIN:
                 // XXX型艦の計7隻を編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_CONTAIN"), ShipUtil.GetShipName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_CONTAIN"), ShipUtil.GetShipName(value1));
                 break;
 
             case BattleConditionTypeDef.SHIP_DISABLED:
                 // XXX型艦の計7隻を編成禁止
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_DISABLED"), ShipUtil.GetShipName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_SHIP_DISABLED"), ShipUtil.GetShipName(value1));
                 break;
 
             case BattleConditionTypeDef.LEAGUE_OVER:
                 // XXX以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_LEAGUE_OVER"), LeagueUtil.GetLeagueName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_LEAGUE_OVER"), LeagueUtil.GetLeagueName(value1));
                 break;
 
             case BattleConditionTypeDef.LEAGUE_UNDER:
                 // XXX以下
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_LEAGUE_UNDER"), LeagueUtil.GetLeagueName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_LEAGUE_UNDER"), LeagueUtil.GetLeagueName(value1));
                 break;
 
             case BattleConditionTypeDef.GA_LEAGUE_OVER:
                 // GAシーズンXXX以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_GA_LEAGUE_OVER"), LeagueUtil.GetLeagueName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_GA_LEAGUE_OVER"), LeagueUtil.GetLeagueName(value1));
                 break;
 
             case BattleConditionTypeDef.GA_LEAGUE_UNDER:
                 // GAシーズンXXX以下
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_GA_LEAGUE_UNDER"), LeagueUtil.GetLeagueName((int)value1));
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_GA_LEAGUE_UNDER"), LeagueUtil.GetLeagueName(value1));
                 break;
 
             case BattleConditionTypeDef.HERO_BASE_RARITY_OVER:
                 // 初期レア度5以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_BASE_RARITY_OVER"), (int)value1);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_BASE_RARITY_OVER"), value1);
                 break;
 
             case BattleConditionTypeDef.HERO_BASE_RARITY_UNDER:
                 // 初期レア度3以下
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_BASE_RARITY_UNDER"), (int)value1);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_BASE_RARITY_UNDER"), value1);
                 break;
 
             case BattleConditionTypeDef.HERO_COUNT:
                 // 6隻以上
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COUNT"), (int)value1);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_COUNT"), value1);
                 break;
 
             case BattleConditionTypeDef.HERO_UNIT_TYPE_COUNT:
                 // 戦艦XX隻編成必須
-                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_UNIT_TYPE_COUNT"), HeroUtil.GetUnitTypeName((UNIT_TYPE)value1), (int)value2);
+                ret = string.Format(Localization.Get("BATTLE_CONDITION_HERO_UNIT_TYPE_COUNT"), HeroUtil.GetUnitTypeName((UNIT_TYPE)value1), value2);
                 break;
 
             case BattleConditionTypeDef.LEGEND_HERO_DISABLED:

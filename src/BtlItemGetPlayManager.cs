@@ -76,7 +76,7 @@ public class BtlItemGetPlayManager : MonoBehaviour
 
 	private BtlItemGetPlayer CreateItemGetPlayer()
 	{
-		GameObject obj = Instantiate(m_prefab) as GameObject;
+		GameObject obj = Instantiate(m_prefab);
 
 		// Markers are created hidden. Play is what shows them.
 		obj.SetActive(false);

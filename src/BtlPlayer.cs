@@ -583,7 +583,7 @@ public class BtlPlayer {
                 cnt += (int)chara.GetMaxHP();
             }
         }
-        return (int)(cnt);
+        return cnt;
     }
 
 	public int CalcHP()

@@ -27,7 +27,7 @@ public class BtlSkillCursorManager : MonoBehaviour
 		// active ones.
 		for(int i=0;i<m_skill_cursor.Length;i++) {
 			// プレハブからオブジェクト作成
-			GameObject ins_obj = (GameObject)Instantiate(m_skill_cursor_prefab);
+			GameObject ins_obj = Instantiate(m_skill_cursor_prefab);
 
 			// カーソルのオブジェクト生成
 			m_skill_cursor[i] = ins_obj.GetComponent<BtlSkillCursor>();

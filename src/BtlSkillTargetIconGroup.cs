@@ -63,7 +63,7 @@ public class BtlSkillTargetIconGroup : MonoBehaviour
 
 	private void CreateOne(BtlSkillTargetIconManager.GroupData group)
 	{
-		GameObject icon_instance = GameObject.Instantiate(m_prefab_icon) as GameObject;
+		GameObject icon_instance = GameObject.Instantiate(m_prefab_icon);
 		// Icons go under the grid so it can lay them out, while arrows stay under the group at the
 		// target point.
 		icon_instance.transform.SetParent(m_grid.transform);
@@ -71,7 +71,7 @@ public class BtlSkillTargetIconGroup : MonoBehaviour
 		icon_instance.transform.localRotation = Quaternion.identity;
 		icon_instance.transform.localScale = Vector3.one;
 		
-		GameObject arrow_instance = GameObject.Instantiate(m_prefab_arrow) as GameObject;
+		GameObject arrow_instance = GameObject.Instantiate(m_prefab_arrow);
 		arrow_instance.transform.SetParent(this.transform);
 		arrow_instance.transform.localPosition = Vector3.zero;
 		arrow_instance.transform.localRotation = Quaternion.identity;

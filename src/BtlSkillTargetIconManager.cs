@@ -171,7 +171,7 @@ public class BtlSkillTargetIconManager : MonoBehaviour
 
 	private void CreateInstance(BtlSkillTargetIconGroup[] skill_icon_group_list, GameObject prefab, int idx)
 	{
-		GameObject ins_obj = (GameObject)Instantiate(prefab);
+		GameObject ins_obj = Instantiate(prefab);
 		skill_icon_group_list[idx] = ins_obj.GetComponent<BtlSkillTargetIconGroup>();
 		Vector3 org_scale = skill_icon_group_list[idx].transform.localScale;
 		skill_icon_group_list[idx].transform.parent = this.transform;

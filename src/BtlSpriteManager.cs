@@ -42,7 +42,7 @@ public class BtlSpriteManager : MonoBehaviour
 			m_name_flag[id] = true;
 			for (int i = 0; i < count; i++)
 			{
-				GameObject obj = (GameObject)Instantiate(prefab);
+				GameObject obj = Instantiate(prefab);
 				Vector3 scale = obj.transform.localScale;
 				obj.transform.parent = this.transform;
 				obj.transform.localScale = scale;

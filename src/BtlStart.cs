@@ -278,10 +278,10 @@ public class BtlStart
 	static public void SetGrandAreanaNextBattle()
 	{
 		// 自分の編成に移動
-		UserDataManager.SetUserShipFromSortieShipData(UserDataManager.DeckList[3][(int)GameWork.s_btl_start_data.round].deck);
+		UserDataManager.SetUserShipFromSortieShipData(UserDataManager.DeckList[3][GameWork.s_btl_start_data.round].deck);
 		// プレイヤーデータ更新
-		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.PLAYER];
-		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY] = GameWork.s_btl_start_data.ga_player_data[(int)GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.ENEMY];
+		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.PLAYER] = GameWork.s_btl_start_data.ga_player_data[GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.PLAYER];
+		GameWork.s_btl_start_data.player_data[(int)PLAYER_TYPE.ENEMY] = GameWork.s_btl_start_data.ga_player_data[GameWork.s_btl_start_data.round][(int)PLAYER_TYPE.ENEMY];
 
 		// 戦闘ＢＧＭ情報、ＢＧ情報
 		SetDefaultBattleBG();
@@ -848,7 +848,7 @@ public class BtlStart
 			foreach (var key in list.Keys)
 			{
 				var _id = ((IdKey)key).id;
-				var _data = (ConquestSiteLevelData)DataTableManager.GetData<ConquestSiteLevelData>(_id);
+				var _data = DataTableManager.GetData<ConquestSiteLevelData>(_id);
 				if (_data.group_id != group_id)
 				{
 					continue;
@@ -942,7 +942,7 @@ public class BtlStart
 		SceneManager.AddChild(obj);
 		// The selection component runs del once the fleet is chosen. The maximum is the number of
 		// ships allowed to sort out.
-		SortieSelect ss = obj.AddComponent<SortieSelect>() as SortieSelect;
+		SortieSelect ss = obj.AddComponent<SortieSelect>();
 		ss.SetDelegate(del);
 		ss.SetMax(max_sortie);
 	}
@@ -950,7 +950,7 @@ public class BtlStart
 	{
 		GameObject obj = new GameObject("SortieSelect");
 		SceneManager.AddChild(obj);
-		SortieSelect ss = obj.AddComponent<SortieSelect>() as SortieSelect;
+		SortieSelect ss = obj.AddComponent<SortieSelect>();
 		ss.SetDelegate(del);
 		ss.SetMax(max_sortie);
 		// The conquest flag switches the selection screen to conquest rules.
@@ -1082,7 +1082,7 @@ public class BtlStart
 				SvSoldierTeamObj[] sodier_list = new SvSoldierTeamObj[data.ship_all_data.soldiers.Length + 1];
 				for (int idx = 0; idx < data.ship_all_data.soldiers.Length; ++idx)
 				{
-					sodier_list[idx] = (SvSoldierTeamObj)data.ship_all_data.soldiers[idx];
+					sodier_list[idx] = data.ship_all_data.soldiers[idx];
 				}
 				sodier_list[sodier_list.Length - 1] = friend_hero;
 				data.ship_all_data.soldiers = sodier_list;
@@ -1855,10 +1855,10 @@ public class BtlStart
 		// Sends the current chain battle's result and asks for the next enemy. It reads the live
 		// battle state, so it must be called while BtlMain exists.
 		bool is_win = BtlMain.GetBtlMain().m_game_param.IsWin();
-		int star_cnt = (int)BtlMain.GetBtlMain().m_game_param.CalcStarCount();
+		int star_cnt = BtlMain.GetBtlMain().m_game_param.CalcStarCount();
 		// Item counts are sent as 0 on a loss, whatever was collected.
-		int got_item = is_win ? (int)BtlMain.GetBtlMain().m_game_param.m_got_item_count : 0;
-		int got_item_sp = is_win ? (int)BtlMain.GetBtlMain().m_game_param.m_sp_item_count : 0;
+		int got_item = is_win ? BtlMain.GetBtlMain().m_game_param.m_got_item_count : 0;
+		int got_item_sp = is_win ? BtlMain.GetBtlMain().m_game_param.m_sp_item_count : 0;
 		// The next round is requested before the local round counter moves.
 		int next_round = GameWork.s_btl_start_data.round + 1;
 		long battle_id = GameWork.s_map_start_data.m_quest_battle_id;

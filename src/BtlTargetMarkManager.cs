@@ -45,7 +45,7 @@ public class BtlTargetMarkManager : MonoBehaviour
         if (mark_list[idx] != null)
             return;
 
-        GameObject gobj = (GameObject)GameObject.Instantiate(prefab);
+        GameObject gobj = GameObject.Instantiate(prefab);
         mark_list[idx] = (BtlTargetMark)gobj.GetComponent(typeof(BtlTargetMark));
         // The local scale is saved before reparenting and restored afterwards, so the prefab keeps
         // its own scale under this transform.

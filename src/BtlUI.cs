@@ -1083,7 +1083,7 @@ public class BtlUI : MonoBehaviour
 	
 	private int GetNextEnemyCost()
 	{
-		return ( int ) GameWork.s_btl_start_data.next_ready_cost ;
+		return GameWork.s_btl_start_data.next_ready_cost ;
 	}
 
 	private ConsumeType GetNextEnemyResource()

@@ -1132,7 +1132,7 @@ public class CharaHero : CharaBase
 	
 	static private string GetTexPath( SvHeroData hero_data, bool awaken, CharacterData.CHARA_TEX_SIZE tex_size )
 	{
-		HeroAwakeningTypeDef awaken_type = (HeroAwakeningTypeDef)(awaken ? HeroAwakeningTypeDef.Awakening : HeroAwakeningTypeDef.Normal);
+		HeroAwakeningTypeDef awaken_type = awaken ? HeroAwakeningTypeDef.Awakening : HeroAwakeningTypeDef.Normal;
 		return HeroUtil.GetTexturePath(hero_data.chara_id, tex_size, awaken_type);
 	}
 	

@@ -383,7 +383,7 @@ public class CharacterModelPreviewTexture : ModelPreviewTexture
 	void CreateBackBoard()
 	{
 		GameObject backborad_prefab	= ResourceLoader.Load( "Assets/Resources/Prefabs/Interfaces/Common/preview_background_plane.prefab" ) as GameObject;
-		GameObject backbord_obj		= GameObject.Instantiate( backborad_prefab ) as GameObject;
+		GameObject backbord_obj		= GameObject.Instantiate( backborad_prefab );
 		backbord_obj.transform.parent = m_model_root.transform;
 		// Pushed 100 units forward so it sits behind the model.
 		backbord_obj.transform.localPosition = Vector3.forward * 100.0f;
@@ -474,7 +474,7 @@ public class CharacterModelPreviewTexture : ModelPreviewTexture
 
 			if( prefab != null )
 			{
-				GameObject			effect		= GameObject.Instantiate( prefab ) as GameObject;
+				GameObject			effect		= GameObject.Instantiate( prefab );
 				effect.transform.parent			= m_model_base.GetNodeTransform( play_data.eff_node );
 				effect.transform.localPosition	= new Vector3( play_data.off_x , play_data.off_y , play_data.off_z );
 				effect.transform.localScale		= new Vector3( play_data.sx , play_data.sy , play_data.sz );

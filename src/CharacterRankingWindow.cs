@@ -143,12 +143,12 @@ public class CharacterRankingWindow : WindowContentBase
 			foreach (SvRotationBanner item in list)
 			{
 				if (item.start_time != 0 &&
-					TimeUtil.Now < TimeUtil.GetDateTime((long)item.start_time))
+					TimeUtil.Now < TimeUtil.GetDateTime(item.start_time))
 				{
 					continue;
 				}
 				if (item.end_time != 0 &&
-					TimeUtil.GetDateTime((long)item.end_time) < TimeUtil.Now)
+					TimeUtil.GetDateTime(item.end_time) < TimeUtil.Now)
 				{
 					continue;
 				}
@@ -175,12 +175,12 @@ public class CharacterRankingWindow : WindowContentBase
 		}
 		if (w.error == null)
 		{
-			tex = w.textureNonReadable as Texture2D;
+			tex = w.textureNonReadable;
 			w.Dispose();
 		}
 		if (tex != null)
 		{
-			m_banner.mainTexture = tex as Texture2D;
+			m_banner.mainTexture = tex;
 		}
 	}
 
@@ -333,7 +333,7 @@ public class CharacterRankingWindow : WindowContentBase
 			// Cells are built on the first result only and reused afterwards.
 			if (m_cells[i] == null)
 			{
-				var go = GameObject.Instantiate(m_prefab) as GameObject;
+				var go = GameObject.Instantiate(m_prefab);
 				go.transform.parent = m_grid.transform;
 				go.transform.localPosition = Vector3.zero;
 				go.transform.localScale = Vector3.one;

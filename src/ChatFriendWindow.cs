@@ -50,7 +50,7 @@ public class ChatFriendWindow : WindowContentBase
 		m_friend_name.text = m_friend_data.name;
 		m_friend_level.text = string.Format(Localization.Get("RESULT_FRIEND_REQUEST_PLAYER_LV"), m_friend_data.level);
 		// The request button is disabled when the player is already a friend.
-		m_request_button.GetComponent<UIButton>().isEnabled = (m_friend_data.status != (int)FriendWindow.FriendStatus.Friend);
+		m_request_button.GetComponent<UIButton>().isEnabled = (m_friend_data.status != FriendWindow.FriendStatus.Friend);
 
 		SetIcon();
 		SetLeagueLabel();

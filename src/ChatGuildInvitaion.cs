@@ -31,7 +31,7 @@ public class ChatGuildInvitaion : MonoBehaviour
 
 	void Awake()
 	{
-		m_input.characterLimit = (int)ChatDef.CHARACTER_LIMIT;
+		m_input.characterLimit = ChatDef.CHARACTER_LIMIT;
 
 		m_input.onChange.Clear();
 		EventDelegate.Add(m_input.onChange, OnChanged_Input);

@@ -144,24 +144,24 @@ public class ChatLogCell : MonoBehaviour {
 			switch (parse_data.tag_type) {
 			case ChatMessageProcessor.Tag.Type.User:
 				listener = target.GetComponent<UIEventListener>();
-				SetDelegate(listener, OpenFriendDialog, (int)parse_data.id, parse_data.options);
+				SetDelegate(listener, OpenFriendDialog, parse_data.id, parse_data.options);
 				SetScrollEvent(listener);
 				break;
 			case ChatMessageProcessor.Tag.Type.Hero:
 				listener = target.GetComponentInChildren<UIEventListener>();
-				SetDelegate(listener, OpenHeroDialog, (int)parse_data.id, parse_data.options);
+				SetDelegate(listener, OpenHeroDialog, parse_data.id, parse_data.options);
 				SetScrollEvent(listener);
 				break;
 			// options[0] must hold the deadline as a boxed long; a different boxed numeric type
 			// throws when unboxed.
 			case ChatMessageProcessor.Tag.Type.Quest:
 				listener = target.GetComponentInChildren<UIEventListener>();
-				SetDelegate(listener, OpenQuestDialog, (int)parse_data.id, parse_data.options);
+				SetDelegate(listener, OpenQuestDialog, parse_data.id, parse_data.options);
 				SetScrollEvent(listener);
 				break;
 			case ChatMessageProcessor.Tag.Type.Invitation:
 				listener = target.GetComponentInChildren<UIEventListener>();
-				SetDelegate(listener, OpenGuildDialog, (int)parse_data.id, parse_data.options);
+				SetDelegate(listener, OpenGuildDialog, parse_data.id, parse_data.options);
 				SetScrollEvent(listener);
 				break;
 			default:
@@ -196,7 +196,7 @@ public class ChatLogCell : MonoBehaviour {
 
 		// タグ事
 		UIEventListener listener = col.GetComponent<UIEventListener>();
-		SetDelegate(listener, OpenFriendDialog, (int)m_chat_msg.user_id);
+		SetDelegate(listener, OpenFriendDialog, m_chat_msg.user_id);
 		// スクロールイベント
 		SetScrollEvent(listener);
 	}

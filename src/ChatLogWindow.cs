@@ -371,7 +371,7 @@ public class ChatLogWindow : WindowContentBase {
 		foreach (var info in SingletonBase<ChatManager>.Instance.GroupRoomList)
         {
             //to spawn
-            var obj = Object.Instantiate(m_channel_toggle_prefab) as GameObject;
+            var obj = Object.Instantiate(m_channel_toggle_prefab);
             var toggle = obj.GetComponent<ChatChannelToggle>();
 			toggle.Setup(info.chan);
             toggle.eventClicked += OnClicked_Channel;

@@ -76,7 +76,7 @@ public class ComposeResult : MonoBehaviour
 		foreach( IconBase icon in icons )
 		{
 			icon.transform.parent = transform;
-			ComposeEffMoveIcon effect = Instantiate( m_move_effect ) as ComposeEffMoveIcon;
+			ComposeEffMoveIcon effect = Instantiate( m_move_effect );
 			effect.transform.parent = transform;
 			effect.gameObject.SetActive( true );
 			effect.Set( icon, icon.transform.position, base_pos );

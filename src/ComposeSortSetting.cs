@@ -117,7 +117,7 @@ public class ComposeSortSetting : MonoBehaviour
 
 		for (int i=1; i<max; ++i)
 		{
-			var	tmp				= UnityEngine.Object.Instantiate(m_sort_condition_tmp) as GameObject;
+			var	tmp				= UnityEngine.Object.Instantiate(m_sort_condition_tmp);
 			tmp.transform.parent= m_tab.transform;
 
 			tmp.GetComponent<SortCategoryButton>().Initialize(i);

@@ -268,7 +268,7 @@ public class CrewSettingCrewPart : MonoBehaviour {
 		// 進化可能条件を検索
 		if(crew_data != null && crew_rarity_data != null)
 		{
-			can_evoleve = (int)crew_data.enable_limitbreak == 1 && (int)crew_rarity_data.enable_limitbreak == 1;
+			can_evoleve = crew_data.enable_limitbreak == 1 && crew_rarity_data.enable_limitbreak == 1;
 		}
 
 		m_reinforce_button.gameObject.SetActive( can_reinforce );

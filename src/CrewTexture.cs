@@ -657,7 +657,7 @@ public class CrewTexture : UITexture
 	{
 		// The copy keeps the original's parent and local transform, so it overlays the original
 		// exactly.
-		var obj = Instantiate( original ) as GameObject;
+		var obj = Instantiate( original );
 
 		obj.transform.parent = original.transform.parent;	// 元と同じParentに
 		obj.transform.localPosition = original.transform.localPosition;

@@ -77,7 +77,7 @@ public class DramaBranchSelecter : MonoBehaviour
 
 	private GameObject InstantiateButton(Transform parent)
 	{
-		var newobj = GameObject.Instantiate(m_button_orig) as GameObject;
+		var newobj = GameObject.Instantiate(m_button_orig);
 		newobj.transform.parent = parent;
 		newobj.transform.localPosition = Vector3.zero;
 		newobj.transform.localScale = Vector3.one;

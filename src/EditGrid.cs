@@ -412,7 +412,7 @@ public class EditGrid : MonoBehaviour
         {
             Destroy(m_ship.gameObject);
         }
-        GameObject go   = Instantiate(m_prefab_ship) as GameObject;
+        GameObject go   = Instantiate(m_prefab_ship);
         m_ship          = go.AddComponent<EditGridShip>();
 
         // Loadを利用して読み込み.

@@ -51,7 +51,7 @@ public class EditGridShip : Ship
 
 		// 当たり判定のモデル
 		GameObject col = ResourceLoader.Load(GetMdlPath(m_cl_level_data.col_mdl, m_cl_ship_data.ship_type)) as GameObject;
-		mesh_for_shipmdl = (col != null) ? Instantiate(col) as GameObject : new GameObject(m_cl_level_data.col_mdl);
+		mesh_for_shipmdl = (col != null) ? Instantiate(col) : new GameObject(m_cl_level_data.col_mdl);
 		mesh_for_shipmdl.transform.parent = transform;
 		mesh_for_shipmdl.transform.localPosition = Vector3.zero;
 		foreach (Transform t in mesh_for_shipmdl.GetComponentsInChildren<Transform>(true))

@@ -161,11 +161,11 @@ public class ComposeHeroList : MonoBehaviour
 					{
 						// The difference of the two ids is the comparison result, e.g. ids 7 and 3
 						// give 4, so 3 sorts first.
-						return ((int)a.SvData.id - (int)b.SvData.id);
+						return (a.SvData.id - b.SvData.id);
 					}
 					else
 					{
-						return ((int)a.SvData.category - (int)b.SvData.category);
+						return (a.SvData.category - b.SvData.category);
 					}
 				}
 				return no_have_sort1 - no_have_sort2;
@@ -263,7 +263,7 @@ public class ComposeHeroList : MonoBehaviour
 	private bool IsTrainingUnableSelect( SvUserHeroData hero )
 	{
 		SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[ hero.rarity ];
-		SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ hero.rarity - (int)hero.evolve_count ];
+		SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ hero.rarity - hero.evolve_count ];
 		if( hero.level == rarity_data.levelcap &&
 			hero.slot_num == init_rarity_data.max_slot_num )
 		{
@@ -821,7 +821,7 @@ public class ComposeHeroList : MonoBehaviour
 							if( base_data != null && i != select_index && m_type == ComposeSelectType.Training )
 							{
 								SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity ];
-								SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity - (int)base_data.evolve_count ];
+								SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity - base_data.evolve_count ];
 								// The base has reached its level cap but has fewer slots than its
 								// initial rarity's maximum. In that state only heroes with the
 								// same personal_id can be materials.
@@ -867,7 +867,7 @@ public class ComposeHeroList : MonoBehaviour
 							if( base_data != null && m_type == ComposeSelectType.Training )
 							{
 								SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity ];
-								SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity - (int)base_data.evolve_count ];
+								SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity - base_data.evolve_count ];
 								// At the level cap with slots still open, only category 300 items
 								// stay usable. Once the slots are full, category 300 items are
 								// blocked too.

@@ -69,7 +69,7 @@ namespace Drama
 				case ASSET.EFFECT:
 					{
 						this.LoadAsset(ref file_name, ref asset);
-						effects.Add(file_name, (Object)asset);
+						effects.Add(file_name, asset);
 						break;
 					}
 				default:
