@@ -40,7 +40,7 @@ public class GachaBannerBoxView : MonoBehaviour {
 		}
 
 		GameObject prefab = (GameObject)ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Gacha/box_gacha_banner.prefab");
-		GameObject go = (GameObject)GameObject.Instantiate(prefab);
+		GameObject go = GameObject.Instantiate(prefab);
 		GachaBannerBoxView view = go.GetComponent<GachaBannerBoxView>();
 		view.SetParentNode(parent);
 		return view;

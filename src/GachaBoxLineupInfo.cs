@@ -23,7 +23,7 @@ public class GachaBoxLineupInfo : MonoBehaviour {
 		// An empty or null message makes no cell, so callers must test the result for null.
 		if(string.IsNullOrEmpty(text)) { return null; }
 		GameObject prefab = (GameObject)ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Gacha/box_gacha_info.prefab");
-		GameObject obj = (GameObject)Instantiate(prefab);
+		GameObject obj = Instantiate(prefab);
 		var cell = obj.GetComponent<GachaBoxLineupInfo>();
 		cell.SetInfoText(text);
 		return cell;

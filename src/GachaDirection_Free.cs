@@ -266,7 +266,7 @@ public class GachaDirection_Free : MonoBehaviour
         m_current = Treasure.Normal;
 
         foreach(var item  in items) {
-            int rarity = ItemUtil.GetItemRarity((int)item.category, item.id);
+            int rarity = ItemUtil.GetItemRarity(item.category, item.id);
 
             // Rarity above 6 is Legend and stops the scan. Rarity 5 or 6 is Rare. Anything lower
             // leaves m_dest unchanged.
@@ -354,7 +354,7 @@ public class GachaDirection_Free : MonoBehaviour
             if (item.category == 6 || item.category == 47) {
                     if(	HeroUtil.IsLegendByHeroId(item.id)) {
 						GameObject root_go = m_icons[m_icons.Count-1].gameObject;
-						GameObject effect = GameObject.Instantiate(m_icon_rare_eff_prefab) as GameObject;
+						GameObject effect = GameObject.Instantiate(m_icon_rare_eff_prefab);
 
 						effect.transform.parent = root_go.transform;
 						effect.transform.localPosition = Vector3.zero;

@@ -337,7 +337,7 @@ public class GachaDirection_Premium : SingletonBase<GachaDirection_Premium>
 	}
 	private GameObject CreateHero(string path)
 	{
-		var anim_root			= GameObject.Instantiate(m_hero_anim_root) as GameObject;
+		var anim_root			= GameObject.Instantiate(m_hero_anim_root);
 		anim_root.transform.parent	= m_root.transform;
 		
 		var model			= ResourceLoader.Load(path);

@@ -111,7 +111,7 @@ public class GachaItemPreviewList : MonoBehaviour
 			// An entry marked neither pickup nor semi-pickup is not shown.
 			if (lineup.is_pickup == 1)
 			{
-				GameObject obj = (GameObject)UnityEngine.Object.Instantiate(pickup_hero_cell_prefab);
+				GameObject obj = UnityEngine.Object.Instantiate(pickup_hero_cell_prefab);
 				GachaItemPreviewCell cell = obj.GetComponent<GachaItemPreviewCell>();
 				cell.SetItem(lineup.hero_data);
 				cell_grid.AddChild(obj.transform);

@@ -155,7 +155,7 @@ public static class GachaUtil
                 if (item == null)
                 {
                     // No owned item at all counts as a shortage; tickets get their own message.
-                    if (state.item_category == (int)ItemDef.GACHA_TICKET)
+                    if (state.item_category == ItemDef.GACHA_TICKET)
                         DialogMessage.Open(DIALOG_KIND.GACHA_TICKET_SHORTAGE, null, null);
                     else
                         DialogMessage.Open(DIALOG_KIND.GACHA_ITEM_SHORTAGE, null, null);
@@ -164,7 +164,7 @@ public static class GachaUtil
                 
                 if (item.num < state.discounted_point)
                 {
-                    if (state.item_category == (int)ItemDef.GACHA_TICKET)
+                    if (state.item_category == ItemDef.GACHA_TICKET)
                     {
                         SvItemGachaTicketData itemGachaTicketData = BaseDataManager.GetGachaTicketData(state.item_category, state.item_id);
                         if (itemGachaTicketData != null && itemGachaTicketData.is_travel_point == 1)
@@ -186,17 +186,17 @@ public static class GachaUtil
             else //不足条件判定(ドリーム,スタミナ)
             {
                 int category = GetPrimaryState_BetweenG1G2(pack).item_category;
-                if (category == (int)ItemDef.FREE_GACHA_POINT)
+                if (category == ItemDef.FREE_GACHA_POINT)
                 {
                     DialogMessage.Open(DIALOG_KIND.GACHA_NORMAL_POINT_SHORTAGE, null, null);
                     return false;
                 }
-                else if (category == (int)ItemDef.TRAVEL_POINT)
+                else if (category == ItemDef.TRAVEL_POINT)
                 {
                     DialogMessage.Open(DIALOG_KIND.GACHA_TRAVEL_POINT_SHORTAGE, null, null);
                     return false;
                 }
-                else if (category == (int)ItemDef.CP)
+                else if (category == ItemDef.CP)
                 {
                     // Paid currencies open the purchase flow for the current price instead of a
                     // plain shortage message; a category with no branch here returns true.
@@ -212,13 +212,13 @@ public static class GachaUtil
                     ResourceConsumeManager.PlayInstruction(ConsumeType.BUY_CP, price);
                     return false;
                 }
-                else if (category == (int)ItemDef.GOLD)
+                else if (category == ItemDef.GOLD)
                 {
                     int price = GetPrice(pack);
                     ResourceConsumeManager.PlayInstruction(ConsumeType.Gold, price);
                     return false;
                 }
-                else if (category == (int)ItemDef.FOOD)
+                else if (category == ItemDef.FOOD)
                 {
                     int price = GetPrice(pack);
                     ResourceConsumeManager.PlayInstruction(ConsumeType.Food, price);

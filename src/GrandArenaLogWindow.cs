@@ -314,7 +314,7 @@ public class GrandArenaLogWindow : MonoBehaviour
 					// Each cell is anchored to the one before it; the first gets null.
 					cell.SetAnchor(anchor);
 					anchor = cell.m_next_anchor;
-					(cell as GrandArenaLogCell).SetDefenceLogData(m_logs_defence[i], this);
+					cell.SetDefenceLogData(m_logs_defence[i], this);
 				}
 
 				m_window.SetRepositionNow();
@@ -350,7 +350,7 @@ public class GrandArenaLogWindow : MonoBehaviour
 					GrandArenaLogCell cell = instance_gobj.GetComponent<GrandArenaLogCell>();
 					cell.SetAnchor(anchor);
 					anchor = cell.m_next_anchor;
-					(cell as GrandArenaLogCell).SetAttackLogData(m_logs_attack[i], this);
+					cell.SetAttackLogData(m_logs_attack[i], this);
 				}
 				
 				m_window.SetRepositionNow();

@@ -125,7 +125,7 @@ public class GuildJoinRequestList : MonoBehaviour
 	{
 		for (int i = 0; i < m_guild_list.Length; i++)
 		{
-			GameObject searchResultCell = GameObject.Instantiate(m_cell_prefab) as GameObject;
+			GameObject searchResultCell = GameObject.Instantiate(m_cell_prefab);
 			GuildJoinRequestCell guild_cell = searchResultCell.GetComponent<GuildJoinRequestCell>();
 			guild_cell.SetJoinRequestCell(this, m_guild_list[i]);
 			m_ui_grid.AddChild(searchResultCell.transform);

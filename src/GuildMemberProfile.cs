@@ -209,11 +209,11 @@ public class GuildMemberProfile : MonoBehaviour
 			// hours shows 1 day, and 90 seconds shows 1 minute.
 			if ( subtraction.Days > 0 )			// 1日よりも確実に前
 			{
-				text					+= string.Format(Localization.Get("GUILD_PROFILE_LAST_PLAY_TIME_DAYS"), (int)subtraction.Days);
+				text					+= string.Format(Localization.Get("GUILD_PROFILE_LAST_PLAY_TIME_DAYS"), subtraction.Days);
 			}
 			else if ( subtraction.Hours > 0 )	// 1時間よりも確実に前
 			{
-				text					+= string.Format(Localization.Get("GUILD_PROFILE_LAST_PLAY_TIME_HOURS"), (int)subtraction.Hours);
+				text					+= string.Format(Localization.Get("GUILD_PROFILE_LAST_PLAY_TIME_HOURS"), subtraction.Hours);
 			}
 			else
 			{
@@ -221,7 +221,7 @@ public class GuildMemberProfile : MonoBehaviour
 				// A last access time ahead of now gives a negative span, which shows as 0 minutes.
 				if ( subtraction.Minutes >= 0 )	// 90秒前とかなら１分前
 				{
-					minutes				= (int)subtraction.Minutes;
+					minutes				= subtraction.Minutes;
 				}
 				text					+= string.Format(Localization.Get("GUILD_PROFILE_LAST_PLAY_TIME_MINUTES"), minutes);
 			}

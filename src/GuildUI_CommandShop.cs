@@ -31,7 +31,7 @@ public class GuildUI_CommandShop : GuildUIContentBase
   public static GuildUIContentBase Create()
   {
     GameObject src = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Guild/guild_command_shop.prefab") as GameObject;
-    GameObject go = GameObject.Instantiate(src) as GameObject;
+    GameObject go = GameObject.Instantiate(src);
     var content = go.GetComponent<GuildUIContentBase>();
 
     return content;

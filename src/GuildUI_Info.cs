@@ -31,7 +31,7 @@ public class GuildUI_Info : GuildUIContentBase
   public static GuildUIContentBase Create()
   {
     GameObject src = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Guild/guild_info_tab.prefab") as GameObject;
-    GameObject go = GameObject.Instantiate(src) as GameObject;
+    GameObject go = GameObject.Instantiate(src);
     var content = go.GetComponent<GuildUIContentBase>();
 
     return content;
@@ -113,7 +113,7 @@ public class GuildUI_Info : GuildUIContentBase
         if (m_pending_list == null)
         {
           GameObject src = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Guild/guild_user_list.prefab") as GameObject;
-          GameObject go = GameObject.Instantiate(src) as GameObject;
+          GameObject go = GameObject.Instantiate(src);
           m_pending_list = go.GetComponent<GuildPendingMemberList>();
           m_pending_list.gameObject.transform.parent = transform;
           m_pending_list.gameObject.transform.position = Vector3.zero;

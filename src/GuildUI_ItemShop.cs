@@ -23,7 +23,7 @@ public class GuildUI_ItemShop : GuildUIContentBase
   public static GuildUIContentBase Create()
   {
     GameObject src = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Guild/guild_itemshop.prefab") as GameObject;
-    GameObject go = GameObject.Instantiate(src) as GameObject;
+    GameObject go = GameObject.Instantiate(src);
     var content = go.GetComponent<GuildUIContentBase>();
     
     return content;

@@ -18,7 +18,7 @@ public class GuildUI_Kari : GuildUIContentBase
   public static GuildUIContentBase Create()
   {
     GameObject src = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Guild/guild_top_kari.prefab") as GameObject;
-    GameObject go = GameObject.Instantiate(src) as GameObject;
+    GameObject go = GameObject.Instantiate(src);
     var content = go.GetComponent<GuildUIContentBase>();
     
     return content;

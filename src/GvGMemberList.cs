@@ -199,7 +199,7 @@ public class GvGMemberList : MonoBehaviour
 
             foreach (var item in list)
             {
-                GameObject obj = GameObject.Instantiate(m_prefab) as GameObject;
+                GameObject obj = GameObject.Instantiate(m_prefab);
                 GvGMemberListCell cell = obj.GetComponent<GvGMemberListCell>();
 
                 obj.transform.parent = m_grid.transform;
@@ -220,7 +220,7 @@ public class GvGMemberList : MonoBehaviour
                 }
                 else
                 {
-                    GameObject obj = GameObject.Instantiate(m_prefab) as GameObject;
+                    GameObject obj = GameObject.Instantiate(m_prefab);
                     GvGMemberListCell cell = obj.GetComponent<GvGMemberListCell>();
 
                     obj.transform.parent = m_grid.transform;

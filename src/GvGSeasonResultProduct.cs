@@ -129,7 +129,7 @@ public class GvGSeasonResultProduct : MonoBehaviour
 
     private void CreateCell(SvGvGTermResult term_result)
     {
-        GameObject obj = Instantiate(m_prefab) as GameObject;
+        GameObject obj = Instantiate(m_prefab);
 
         obj.transform.parent = m_grid.transform;
         obj.transform.localScale = Vector3.one;

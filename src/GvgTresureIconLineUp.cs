@@ -108,7 +108,7 @@ public class GvgTresureIconLineUp: MonoBehaviour {
 	}
 
 	private UISprite CreateIcon() {
-		GameObject go = GameObject.Instantiate(m_icon.gameObject) as GameObject;
+		GameObject go = GameObject.Instantiate(m_icon.gameObject);
 		go.SetActive(true);
 		UISprite us = go.GetComponent<UISprite>();
 		return us;

@@ -55,7 +55,7 @@ public class HeroCrewSlot : MonoBehaviour
     {
         for (Int32 i = 0; i < num; ++i)
         {
-            GameObject obj = GameObject.Instantiate(dupricate.gameObject) as GameObject;
+            GameObject obj = GameObject.Instantiate(dupricate.gameObject);
             m_crew_icons.Add(obj.GetComponent<UISprite>());
             obj.transform.parent = this.transform;
             obj.gameObject.SetActive(false);

@@ -293,7 +293,7 @@ public class HeroGetDirection : MonoBehaviour
 
         for (int i = 0; i < rare; i++ )
         {
-            GameObject obj = GameObject.Instantiate(starOriginalIcon) as GameObject;
+            GameObject obj = GameObject.Instantiate(starOriginalIcon);
             // 伝説キャラの場合は専用スタアイコンを使います。
             if (is_legend_hero)
             {

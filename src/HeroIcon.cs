@@ -114,7 +114,7 @@ public class HeroIcon : IconBase
 	//==========================================
 
 	// 選択した時のマーカーオブジェクト
-	private GameObject[] m_selected_markers = new GameObject[(int)((int)Marker.Multi + 1)];
+	private GameObject[] m_selected_markers = new GameObject[(int)Marker.Multi + 1];
 
 	private SvHeroData m_sv_hero_data = null;
 	private SvUserHeroData m_user_hero_data = null;
@@ -249,7 +249,7 @@ public class HeroIcon : IconBase
 	public bool FrameVisible
 	{
 		get {
-			return (bool)m_hero_type_frame.enabled;
+			return m_hero_type_frame.enabled;
 		}
 		set {
 			m_hero_type_frame.enabled = value;

@@ -143,7 +143,7 @@ public class HeroInfoContent : MonoBehaviour
 	public static HeroInfoContent Create( Transform parent )
 	{
 		GameObject source = (GameObject)ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/sim_hero_info_new.prefab");
-		GameObject result = UnityEngine.Object.Instantiate(source) as GameObject;
+		GameObject result = UnityEngine.Object.Instantiate(source);
 		HeroInfoContent content = result.GetComponent<HeroInfoContent>();
 		
 		// Depth is taken from the panel above the given parent, so this works before the content

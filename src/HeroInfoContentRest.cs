@@ -19,7 +19,7 @@ public class HeroInfoContentRest : HeroInfoContent
 	public static HeroInfoContentRest Create(Transform parent)
 	{
 		GameObject source = (GameObject)ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/sim_hero_info_new_rest.prefab");
-		GameObject result = UnityEngine.Object.Instantiate(source) as GameObject;
+		GameObject result = UnityEngine.Object.Instantiate(source);
 		HeroInfoContentRest content = result.GetComponent<HeroInfoContentRest>();
 		
 		content.SetPanelDepth(parent);

@@ -128,7 +128,7 @@ public class HeroJobChangeScene : MonoBehaviour {
 		int i = 0;
 		foreach( var itm in job_data_after.materials )
 		{
-			var obj = GameObject.Instantiate( materialOriginal ) as GameObject;
+			var obj = GameObject.Instantiate( materialOriginal );
 			obj.transform.parent = materialCenter;
 			obj.transform.localScale = Vector3.one;
 			// Only the holder is rotated. Material counter-rotates the icon so it stays upright.

@@ -25,7 +25,7 @@ public class HeroRestWindow : WindowContentBase
 
 	public static HeroRestWindow CreateAndOpen(HeroListWindowNewRest rest, HeroListWindowNewRest.RestState type, List<SvSoldierTeamObj> list )
 	{
-		HeroRestWindow window = (HeroRestWindow)WindowBase.Create<HeroRestWindow>(
+		HeroRestWindow window = WindowBase.Create<HeroRestWindow>(
 			"Assets/Resources/Prefabs/Interfaces/Sim/hero_rest_window.prefab",
 			PANEL_TYPE.UI_DIALOG
 		);

@@ -110,7 +110,7 @@ public class HeroSortSetting : MonoBehaviour
 		m_btn_list.Add(m_sort_condition_tmp.GetComponent<HeroCategoryButton>());
 		for (int i=1, j = (int)SortHero.SortHeroCategory.NUM; i<j; ++i)
 		{
-			var _btn_cond = GameObject.Instantiate(m_sort_condition_tmp) as GameObject;
+			var _btn_cond = GameObject.Instantiate(m_sort_condition_tmp);
 			_btn_cond.transform.SetParent(m_tab.transform, false);
 			
 			_btn_cond.GetComponent<HeroCategoryButton>().Initialize(i,OnClickedSetCondition);

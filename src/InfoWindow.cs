@@ -91,7 +91,7 @@ public class InfoWindow : MonoBehaviour
 
 				// Only the regulation prefab has the entry button label, so it is set only on that
 				// branch.
-				window.m_entry_button_text.text = (string)Localization.Get("REGULATION_BATTLE_DEFENCE_SET");
+				window.m_entry_button_text.text = Localization.Get("REGULATION_BATTLE_DEFENCE_SET");
 
 			}
 			else

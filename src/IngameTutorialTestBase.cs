@@ -194,7 +194,7 @@ public class IngameTutorialTestBase : MonoBehaviour
         //ドラマプレイヤが出来る前に押さないようにする
         yield return new WaitForSeconds(2f);
 
-        DramaPlayer dp = (DramaPlayer)GameObject.FindObjectOfType<DramaPlayer>();
+        DramaPlayer dp = GameObject.FindObjectOfType<DramaPlayer>();
 
         if(dp == null)
         {
@@ -211,7 +211,7 @@ public class IngameTutorialTestBase : MonoBehaviour
     protected IEnumerator WaitForTapFocusCircle()
     {
         FocusCircle fc = null;
-        fc = (FocusCircle)GameObject.FindObjectOfType<FocusCircle> ();
+        fc = GameObject.FindObjectOfType<FocusCircle> ();
 
         //撃つと即終了するので少し待つ
         if (fc != null) {

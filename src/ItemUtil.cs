@@ -478,7 +478,7 @@ public class ItemUtil{
 		var ret = 0;
 
 		foreach (var ownedItem in in_list) {
-			if (ownedItem.category==(int)ItemDef.HERO_WANTED_POSTER_LEGEND &&
+			if (ownedItem.category==ItemDef.HERO_WANTED_POSTER_LEGEND &&
 			    ownedItem.id == hero_id) {
 				ret += ownedItem.num;
 			}
@@ -712,8 +712,8 @@ public class ItemUtil{
 		case ItemDef.MONKEY_LADY:
 			return GetTrainingItemRarity(item_category, item_id);
 		case 6:
-		case (int)ItemDef.HERO_WANTED_POSTER:
-		case (int)ItemDef.HERO_WANTED_POSTER_LEGEND:
+		case ItemDef.HERO_WANTED_POSTER:
+		case ItemDef.HERO_WANTED_POSTER_LEGEND:
 			var heroData = BaseDataManager.GetBaseData().heroList[item_id];
 			if (heroData != null) {
 				return heroData.init_rarity;
@@ -733,8 +733,8 @@ public class ItemUtil{
 			var legend_medals = new List<SvItemData>();
 			
 			//当該ヒーローに該当するメダルだけ取ってくる＆全部0枚なら何もしない
-			if( UserDataManager.Items.ContainsKey(((int)ItemDef.HERO_WANTED_POSTER_LEGEND)) ) {
-				foreach(var item in UserDataManager.Items[((int)ItemDef.HERO_WANTED_POSTER_LEGEND)].Values) {
+			if( UserDataManager.Items.ContainsKey(ItemDef.HERO_WANTED_POSTER_LEGEND) ) {
+				foreach(var item in UserDataManager.Items[ItemDef.HERO_WANTED_POSTER_LEGEND].Values) {
 					// Zero-count entries are skipped so they never reach the heroList lookup.
 					if(item.num==0) continue;
 					legend_medals.Add(item);
@@ -888,14 +888,14 @@ public class ItemUtil{
 	}
 	
 	public static bool IsShipDesignDrawing(int item_category){
-		return item_category == (int)ItemDef.SHIP_DESIGN_DRAWING ||
-			item_category == (int)ItemDef.SHIP_ADVANCED_DESIGN_DRAWING ||
-			item_category == (int)ItemDef.SHIP_SUPER_DESIGN_DRAWING;
+		return item_category == ItemDef.SHIP_DESIGN_DRAWING ||
+			item_category == ItemDef.SHIP_ADVANCED_DESIGN_DRAWING ||
+			item_category == ItemDef.SHIP_SUPER_DESIGN_DRAWING;
 	}
 	
 	public static bool IsHeroExchangeableItem(int item_category){
-		return item_category == (int)ItemDef.HERO_WANTED_POSTER ||
-			item_category == (int)ItemDef.HERO_WANTED_POSTER_LEGEND;
+		return item_category == ItemDef.HERO_WANTED_POSTER ||
+			item_category == ItemDef.HERO_WANTED_POSTER_LEGEND;
 	}
 
 	public static int GetPileagePoint() {

@@ -4,7 +4,7 @@ public class JobChangeUtil {
 	/// </summary>
 	public static bool IsJobChangeItem(int item_category) {
 		switch(item_category) {
-		case (int)ItemDef.JOB_CHANGE_MATERIAL : return true;
+		case ItemDef.JOB_CHANGE_MATERIAL : return true;
 		}
 		return false;
 	}

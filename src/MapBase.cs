@@ -845,13 +845,13 @@ public class MapBase : MonoBehaviour
 			}
 
 			battle_result_datas[0] = new SvItemData();
-			battle_result_datas[0].category = (int)ItemDef.GOLD;
+			battle_result_datas[0].category = ItemDef.GOLD;
 			battle_result_datas[0].num = GameWork.s_btl_result_data.result_data.win_gold;
 			battle_result_datas[1] = new SvItemData();
-			battle_result_datas[1].category = (int)ItemDef.FOOD;
+			battle_result_datas[1].category = ItemDef.FOOD;
 			battle_result_datas[1].num = GameWork.s_btl_result_data.result_data.win_food;
 			battle_result_datas[2] = new SvItemData();
-			battle_result_datas[2].category = (int)ItemDef.CP;
+			battle_result_datas[2].category = ItemDef.CP;
 			battle_result_datas[2].num = GameWork.s_btl_result_data.result_data.win_cp;
 
 			int index = 0;
@@ -861,13 +861,13 @@ public class MapBase : MonoBehaviour
 				{
 					switch (item.reward_data.category)
 					{
-						case (int)ItemDef.GOLD:
+						case ItemDef.GOLD:
 							battle_result_datas[0].num += item.reward_data.num;
 							break;
-						case (int)ItemDef.FOOD:
+						case ItemDef.FOOD:
 							battle_result_datas[1].num += item.reward_data.num;
 							break;
-						case (int)ItemDef.CP:
+						case ItemDef.CP:
 							battle_result_datas[2].num += item.reward_data.num;
 							break;
 						default:

@@ -51,7 +51,7 @@ public class MapEvent : MapBase
 		System.Collections.Generic.Dictionary<int, int> invailds = new System.Collections.Generic.Dictionary<int, int>();
 		System.Collections.Generic.Dictionary<int, int> expiration = new System.Collections.Generic.Dictionary<int, int>();
 		foreach( var base_quest in QuestUtil.GetBaseQuestBySeries( m_series.GetIds() ) ) {
-			var q = QuestUtil.GetUserQuestByID( base_quest.id ) as SvQuestAllData;
+			var q = QuestUtil.GetUserQuestByID( base_quest.id );
 
 			bool is_now = false;
 			if( q != null ) {

@@ -149,19 +149,19 @@ public class MapEventCampaign : MonoBehaviour
 					var total_sec = (int)remain.TotalSeconds;
 					if (total_sec < 60)
 					{
-						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_SEC"), (int)remain.Seconds);
+						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_SEC"), remain.Seconds);
 					}
 					else if (total_sec < 60 * 60)
 					{
-						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_MIN"), (int)remain.TotalMinutes, (int)remain.Seconds);
+						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_MIN"), (int)remain.TotalMinutes, remain.Seconds);
 					}
 					else if (total_sec < 60 * 60 * 24)
 					{
-						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_HOUR"), (int)remain.TotalHours, (int)remain.Minutes);
+						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_HOUR"), (int)remain.TotalHours, remain.Minutes);
 					}
 					else
 					{
-						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_DAY"), (int)remain.TotalDays, (int)remain.Hours);
+						m_remain.text = string.Format(Localization.Get("CHEST_MAP_FEAVER_TIME_REMAIN_DAY"), (int)remain.TotalDays, remain.Hours);
 					}
 				}
 			}

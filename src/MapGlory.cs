@@ -75,7 +75,7 @@ public class MapGlory : MapBase {
 
 	protected override void LoadUI() {
 		UIManager.BeginGroup("map");
-		GameObject ui = (GameObject)UIManager.Create(GetUIPrefab(), PANEL_TYPE.UI_MAIN);
+		GameObject ui = UIManager.Create(GetUIPrefab(), PANEL_TYPE.UI_MAIN);
 		ui.GetComponent<UIPanel>().depth++;
 		m_hud = ui.GetComponent<MapUIGlory>();
 		m_map_main.m_map_ui = m_hud;

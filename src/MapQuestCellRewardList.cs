@@ -329,7 +329,7 @@ public class MapQuestCellRewardList : MonoBehaviour
 
 		if(frame == null)
 		{
-			var go = Instantiate(m_icon_prefab) as GameObject;
+			var go = Instantiate(m_icon_prefab);
 			go.transform.parent = icon.transform;
 			go.transform.localPosition = Vector3.zero;
 			go.transform.localScale = Vector3.one;

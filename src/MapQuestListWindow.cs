@@ -147,7 +147,7 @@ public class MapQuestListWindow : WindowContentBase
 
 		for (int i = 0; i < max; i++)
 		{
-			GameObject go = Instantiate(m_cell_prefab) as GameObject;
+			GameObject go = Instantiate(m_cell_prefab);
 			go.SetActive(true);
 			go.transform.parent = m_scroll_list.transform;
 			go.transform.localScale = Vector3.one;

@@ -12,7 +12,7 @@ public class MapQuestListWindowConditionBox : MonoBehaviour {
 
 	public static MapQuestListWindowConditionBox Open(int quest_id) {
 		GameObject prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Map/map_quest_condition_info.prefab") as GameObject;
-		GameObject obj = (GameObject)Instantiate(prefab);
+		GameObject obj = Instantiate(prefab);
 		MapQuestListWindowConditionBox result = obj.GetComponent<MapQuestListWindowConditionBox>();
 		result.Setup(quest_id);
 		return result;

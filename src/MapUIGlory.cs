@@ -144,7 +144,7 @@ public class MapUIGlory : MapUI
 	{
 		List<SvQuestRewardClearBonus>	item_list = new List<SvQuestRewardClearBonus>();
 
-		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>((int)GameDef.MAP_SERIES_NORMAL).GetIds());
+		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL).GetIds());
 		foreach (var quest in base_quests)
 		{
 			if (IsClearedQuest(quest.boss_quest_id) == true)

@@ -214,7 +214,7 @@ public class ModelViewerMain : MonoBehaviour
 		var obj_temp = ResourceLoader.Load(fullpath) as GameObject;
 		if (obj_temp != null)
 		{
-			var mdl_obj = (GameObject) GameObject.Instantiate(obj_temp) as GameObject;
+			var mdl_obj = GameObject.Instantiate(obj_temp);
 			if (mdl_obj != null)
 			{
 				mdl_obj.transform.parent = m_model_root.transform;
@@ -269,7 +269,7 @@ public class ModelViewerMain : MonoBehaviour
 				var obj_temp = ResourceLoader.Load(fullpath) as GameObject;
 				if (obj_temp != null)
 				{
-					var mdl_obj = (GameObject) GameObject.Instantiate(obj_temp) as GameObject;
+					var mdl_obj = GameObject.Instantiate(obj_temp);
 					mdl_obj.transform.parent = this.transform;
 					if (mdl_obj != null)
 					{
