@@ -75,7 +75,7 @@ public class ObjectPoolBase<Type> : MonoBehaviour where Type : MonoBehaviour
             // GetPooledObject.
             for (int j = 0; j < prepare_count; ++j)
             {
-                GameObject obj = Instantiate(pool_prefab) as GameObject;
+                GameObject obj = Instantiate(pool_prefab);
                 // Pooled objects are parented under the pool and reset to the local origin, so a
                 // freshly taken object starts at the pool's transform.
                 obj.transform.parent = this.transform;
@@ -120,7 +120,7 @@ public class ObjectPoolBase<Type> : MonoBehaviour where Type : MonoBehaviour
         // null rather than growing.
         if (list.Count < max_count)
         {
-            GameObject obj = Instantiate(pool_prefab) as GameObject;
+            GameObject obj = Instantiate(pool_prefab);
             obj.transform.parent = this.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.transform.localRotation = Quaternion.identity;

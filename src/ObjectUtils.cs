@@ -26,7 +26,7 @@ public static class ObjectUtils
 	public static T Instantiate<T>(T prefab, Transform parent, string name = null ) where T : Component
 	{
 		// A null prefab gives null instead of throwing; callers must check the result.
-		T obj = (prefab != null) ? GameObject.Instantiate( prefab ) as T : null;
+		T obj = (prefab != null) ? GameObject.Instantiate( prefab ) : null;
         if( obj != null )
 		{
 			SetChild( obj.gameObject, parent, name );

@@ -85,7 +85,7 @@ public class OptionContext
 		}
 		get {
 			int result = SystemFunction.LoadInt(keySoundVolumeBGM, DEFAULT_VOLUME_BGM);
-			return (int)result;
+			return result;
 		}
 	}
 
@@ -99,7 +99,7 @@ public class OptionContext
 		}
 		get {
 			int result = SystemFunction.LoadInt(keySoundVolumeSE, DEFAULT_VOLUME_SE);
-			return (int)result;
+			return result;
 		}
 	}
 	

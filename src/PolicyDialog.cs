@@ -23,7 +23,7 @@ public class PolicyDialog : WindowContentBase
 	private GameObject go_policy_webview = null;
 
 	protected override void Awake(){
-		go_policy_webview = Instantiate(prefab_policy_webview) as GameObject;
+		go_policy_webview = Instantiate(prefab_policy_webview);
 		go_policy_webview.transform.parent = this.transform;
 		go_policy_webview.transform.localPosition = Vector3.zero;
 		go_policy_webview.transform.localScale = Vector3.one;

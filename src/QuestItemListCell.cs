@@ -60,7 +60,7 @@ public class QuestItemListCell : MonoBehaviour
 	 */
 	private void SetRewardCategory(SvItemData item, int quest_reward_type)
 	{
-		if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_FIXED)
+		if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_FIXED)
 		{
 			m_cell_bg.color = BG_COLOR_SPECIAL;
 
@@ -68,12 +68,12 @@ public class QuestItemListCell : MonoBehaviour
 			m_reward_category_bg.spriteName = REWARD_CATEGORY_BG_SP;
 			m_reward_category_title.text = Localization.Get("ITEM_FIXED_DROP");
 		}
-		else if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_NONE)
+		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_NONE)
 		{
 			m_reward_category_root.SetActive(false);
 			m_cell_bg.color = BG_COLOR_DROP;
 		}
-		else if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
+		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
 				|| quest_reward_type == 2)
 		{
 			m_cell_bg.color = BG_COLOR_FIRST_CLEAR;
@@ -94,15 +94,15 @@ public class QuestItemListCell : MonoBehaviour
 			widget.color = Color.gray;
 		}
 
-		if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_FIXED)
+		if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_FIXED)
 		{
 			m_cell_bg.color = BG_COLOR_SPECIAL;
 		}
-		else if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_NONE)
+		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_NONE)
 		{
 			m_cell_bg.color = BG_COLOR_DROP;
 		}
-		else if (quest_reward_type == (int)GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
+		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
 				|| quest_reward_type == 2)
 		{
 			m_cell_bg.color = BG_COLOR_FIRST_CLEAR;

@@ -329,14 +329,14 @@ public class QuestItemListWindow : WindowContentBase
 		foreach (var item in hero_wanted_poster_items )
 		{
 			var cell = AddCell();
-			cell.Setup(item, (int)GameDef.QUEST_REWARD_TYPE_NONE);
-			cell.SetRewardCategory_Done((int)GameDef.QUEST_REWARD_TYPE_NONE);
+			cell.Setup(item, GameDef.QUEST_REWARD_TYPE_NONE);
+			cell.SetRewardCategory_Done(GameDef.QUEST_REWARD_TYPE_NONE);
 		}
 	}
 
 	private QuestItemListCell AddCell()
 	{
-		GameObject obj = (GameObject)Instantiate(m_cell_prefab);
+		GameObject obj = Instantiate(m_cell_prefab);
 		obj.transform.parent = m_drop_item_grid.transform;
 		obj.transform.localPosition = Vector3.zero;
 		obj.transform.localScale = Vector3.one;
@@ -352,7 +352,7 @@ public class QuestItemListWindow : WindowContentBase
 				continue;
 
 			var cell = AddCell();
-			cell.Setup(item, (int)GameDef.QUEST_REWARD_TYPE_NONE);
+			cell.Setup(item, GameDef.QUEST_REWARD_TYPE_NONE);
 		}
 
 		// The grid only lays out new cells on its next update after this flag is set.
@@ -428,7 +428,7 @@ public class QuestItemListWindow : WindowContentBase
 	{
 		List<SvQuestRewardClearBonus>	item_list = new List<SvQuestRewardClearBonus>();
 
-		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries( DataTableManager.GetData<MapSeries>( (int)GameDef.MAP_SERIES_NORMAL ).GetIds() );
+		List<SvQuestData>	base_quests = QuestUtil.GetBaseQuestBySeries( DataTableManager.GetData<MapSeries>( GameDef.MAP_SERIES_NORMAL ).GetIds() );
 		foreach (var quest in base_quests)
 		{
 			if (IsClearedQuest(quest.boss_quest_id) == true)

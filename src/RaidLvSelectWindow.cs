@@ -494,7 +494,7 @@ public class RaidLvSelectWindow : WindowContentBase
         // nothing.
         while (true)
         {
-            long now = (long)TimeManager.CurrentTime;
+            long now = TimeManager.CurrentTime;
 
             if (end <= now)
             {

@@ -755,7 +755,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 		m_window.SetToggleChangeEvent(3, OnClickPrevRanking);
 		m_window.HideCenterLabel();
 
-		m_reward_info = m_window.m_root_list[(int)TabType.Reward].GetComponent<RankingRewardInfo>();
+		m_reward_info = m_window.m_root_list[TabType.Reward].GetComponent<RankingRewardInfo>();
 		m_guild_ranking_datas = new Dictionary<int, GameGetGuildRankingResponse>();		
 		m_player_ranking_datas = new Dictionary<int, UserRankingCache>();
 		m_strech_cell_caches = new StrechCellCache[TabType.Max];
@@ -766,7 +766,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 
 		// Number of users whose parties are requested at once. A missing or invalid value below 1
 		// falls back to 10.
-		int use_max = (int)Mathf.FloorToInt(BaseDataManager.GetDefineData(DefineDataType.PVP_PARTY_GET_NUM));
+		int use_max = Mathf.FloorToInt(BaseDataManager.GetDefineData(DefineDataType.PVP_PARTY_GET_NUM));
 		use_max = use_max < 1 ? 10 : use_max;
 		m_pvp_party_cache = new PvPPartyCache( TabType.Max, use_max);
 
@@ -1203,7 +1203,7 @@ public class RankingWindow : MonoBehaviour, IClosable
 				{
 					foreach (var reward in Rewards)
 					{
-						GameObject reward_cell_obj = (GameObject)(SceneManager.Instantiate(m_reward_cell_prefab) as GameObject);
+						GameObject reward_cell_obj = SceneManager.Instantiate(m_reward_cell_prefab) as GameObject;
 						reward_cell_obj.transform.parent = m_reward_grid.transform;
 						reward_cell_obj.transform.localPosition = Vector3.zero;
 						reward_cell_obj.transform.localScale = Vector3.one;

@@ -159,7 +159,7 @@ public class RegulationBattleSelect
 				continue;
 			}
 			
-			ClShipData cl_data = DataTableManager.GetData<ClShipData>((int)ship.ship_id);
+			ClShipData cl_data = DataTableManager.GetData<ClShipData>(ship.ship_id);
 			if(cl_data.ship_type == BTL_SHIP_TYPE.RESOURCE_GOLD || cl_data.ship_type == BTL_SHIP_TYPE.RESOURCE_FOOD)
 			{
 				continue;
@@ -411,7 +411,7 @@ public class RegulationBattleSelect
 				{
 					// Throws if the deck refers to a ship the user no longer owns.
 					SvShipAllData user_ship = UserDataManager.Ships[sortie_ship.ship_id];
-					ClShipData user_cl_data = DataTableManager.GetData<ClShipData>((int)user_ship.ship_id);
+					ClShipData user_cl_data = DataTableManager.GetData<ClShipData>(user_ship.ship_id);
 					if(user_cl_data.ship_type == BTL_SHIP_TYPE.MOTHER)
 					{
 						is_mother_ship = true;
@@ -465,14 +465,14 @@ public class RegulationBattleSelect
 			return false;
 		}
 
-		ClShipData cl_data = DataTableManager.GetData<ClShipData>((int)ship.ship_id);
+		ClShipData cl_data = DataTableManager.GetData<ClShipData>(ship.ship_id);
 
 		// 3列で、すでに6隻乗っていたら
 		int counter = 0;
 		foreach (SvSortieShipData sortie_ship in sortie_ships)
 		{
 			SvShipAllData user_ship = UserDataManager.Ships[sortie_ship.ship_id];
-			ClShipData user_cl_data = DataTableManager.GetData<ClShipData>((int)user_ship.ship_id);
+			ClShipData user_cl_data = DataTableManager.GetData<ClShipData>(user_ship.ship_id);
 			if (user_cl_data.sortie_line_type == cl_data.sortie_line_type)
 			{
 				counter++;
@@ -495,14 +495,14 @@ public class RegulationBattleSelect
 		}
 
 		// ランダムだと，別の人との配備可能になっていないとだめなところを，いったん配備可能な人を選択.
-		SvShipData sv_ship = BaseDataManager.GetSvShipData((int)ship.ship_id);
+		SvShipData sv_ship = BaseDataManager.GetSvShipData(ship.ship_id);
 		// First choice is a hero whose color matches the ship and who shares no personal_id with a
 		// hero already in the deck; otherwise any hero without such a clash. Returns -1 when none
 		// fits.
 		int ret = heroes.FindIndex((SvUserHeroData a) =>
 		{
 			// ちゃんと船の色と指揮官の色が違わないか
-			if (BaseDataManager.GetBaseData().heroList[(int)a.hero_id].color == sv_ship.color)
+			if (BaseDataManager.GetBaseData().heroList[a.hero_id].color == sv_ship.color)
 			{
 				return HasntSameHero(sortie_ships, a);
 			}
@@ -526,10 +526,10 @@ public class RegulationBattleSelect
 	// sortie_ships に、 a と同じヒーローが乗ってないか
 	static bool HasntSameHero(List<SvSortieShipData> sortie_ships, SvUserHeroData a)
 	{
-		int t = BaseDataManager.GetBaseData().heroList[(int)a.hero_id].personal_id;
+		int t = BaseDataManager.GetBaseData().heroList[a.hero_id].personal_id;
 		foreach (SvSortieShipData b in sortie_ships)
 		{
-			if (BaseDataManager.GetBaseData().heroList[(int)UserDataManager.Heroes[b.hero_id].hero_id].personal_id == t)
+			if (BaseDataManager.GetBaseData().heroList[UserDataManager.Heroes[b.hero_id].hero_id].personal_id == t)
 			{
 				return false;
 			}
@@ -638,7 +638,7 @@ public class RegulationBattleSelect
 					sortie_ship.hero_id = heroes[hero_index].user_hero_id;
 					heroes.RemoveAt(hero_index);
 
-					ClShipData cl_data = DataTableManager.GetData<ClShipData>((int)ship.ship_id);
+					ClShipData cl_data = DataTableManager.GetData<ClShipData>(ship.ship_id);
 					switch (cl_data.sortie_line_type)
 					{
 						case BTL_SORTIE_LINE_TYPE.FRONT:

@@ -58,7 +58,7 @@ public class SecondPage : DramaCollectionPageBase
 				// areas use the event cell.
 				if (md.GetBanner() == string.Empty)
 				{
-					button = GameObject.Instantiate(orig_button) as GameObject;
+					button = GameObject.Instantiate(orig_button);
 					var arec = button.GetComponent<MapAreaJumpCell>();
 					arec.SetUiAtlas(atlas);
 					arec.SetBG(string.Format("area_bg_{0}", map_id));
@@ -67,7 +67,7 @@ public class SecondPage : DramaCollectionPageBase
 				}
 				else
 				{
-					button = GameObject.Instantiate(orig_button_event) as GameObject;
+					button = GameObject.Instantiate(orig_button_event);
 					var arec = button.GetComponent<MapSpecialEventAreaCell>();
 					arec.SetBG(md.GetBanner());
 					arec.SetAreaID(map_id);

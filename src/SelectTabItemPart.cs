@@ -240,7 +240,7 @@ public class SelectTabItemPart : MonoBehaviour {
 		foreach(var temp in m_widgets){
 			// Adds to the current depths, so calling this twice on the same row raises the depths
 			// twice.
-			temp.depth += (int)depth;
+			temp.depth += depth;
 		}
 	}
 

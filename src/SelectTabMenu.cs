@@ -43,7 +43,7 @@ public class SelectTabMenu : MonoBehaviour
 	public static SelectTabMenu CreateTabMenu(GameObject parent, PANEL_TYPE panel = PANEL_TYPE.UI_MAIN)
 	{
 		GameObject prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Common/select_tab_item.prefab") as GameObject;
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
 		Transform anchorTransform = UIManager.GetAnchorTransform(panel, UIAnchor.Side.Center);
 		gameObject.transform.parent = anchorTransform;
 		gameObject.transform.localScale = Vector3.one;

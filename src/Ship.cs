@@ -197,7 +197,7 @@ public class Ship : ShipBase
 		m_can_move_to_any_line						= true;
 		m_stop_count								= 0;
 
-		m_current_line		= (BTL_SORTIE_LINE_TYPE)m_cl_ship_data.sortie_line_type;
+		m_current_line		= m_cl_ship_data.sortie_line_type;
 		m_sinking_state		= SHIP_SINKING_STATE.NONE;
 
 		m_eff_play_controller.Init();
@@ -1446,7 +1446,7 @@ public class Ship : ShipBase
 		if( m_my_player != null )
 		{
 			Vector3 pos			= Vector3.zero;
-			pos					= m_my_player.m_line_manager.GetLinePos( (BTL_SORTIE_LINE_TYPE)m_cl_ship_data.sortie_line_type, m_forward );
+			pos					= m_my_player.m_line_manager.GetLinePos( m_cl_ship_data.sortie_line_type, m_forward );
 			// The ship is moved back by its head offset so that its head, not its centre, sits on
 			// the lane position.
 			pos					-= GetPartOffset( SHIP_PART_TYPE.Head );
@@ -1750,7 +1750,7 @@ public class Ship : ShipBase
 
 	private void RegistMoveDelegate()
 	{
-		switch( (SHIP_MOVE_TYPE)m_cl_ship_data.move_type )
+		switch( m_cl_ship_data.move_type )
 		{
 			// 通常直進
 		case SHIP_MOVE_TYPE.STRAIGHT:
@@ -1780,7 +1780,7 @@ public class Ship : ShipBase
 			{
 				// The move across lanes happens only once. After that, every move goes straight
 				// ahead.
-				if( m_can_move_to_any_line ) { MoveToAnyLine( (BTL_SORTIE_LINE_TYPE)m_cl_ship_data.move_to_line ); }
+				if( m_can_move_to_any_line ) { MoveToAnyLine( m_cl_ship_data.move_to_line ); }
 				else { MoveByDistance( dist ); }
 			};
 			break;

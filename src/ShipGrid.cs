@@ -64,7 +64,7 @@ public class ShipGrid : SimpleAI.Grid
 	public int CellCount{ get{ return m_numberOfRows * m_numberOfColumns; } }
 	public int RowCount{ get{ return m_numberOfRows; } }
 	public int ColumnCount{ get{ return m_numberOfColumns; } }
-	public ShipCell[] ShipCells{ get{ return m_ship_grid_data.GetCells() as ShipCell[]; } }
+	public ShipCell[] ShipCells{ get{ return m_ship_grid_data.GetCells(); } }
 	public PathGrid PathGrid{ get{ return m_path_grid; } }
 	public int ShipSizeX{ get{ return m_ship_grid_data.m_size_x; } }
 	public int ShipSizeY{ get{ return m_ship_grid_data.m_size_y; } }

@@ -161,7 +161,7 @@ public class ShipInfoWindow : WindowSystem
 	public static ShipInfoWindow Create()
 	{
 		GameObject prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/sim_ship_info_new.prefab") as GameObject;
-		GameObject instObj = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		GameObject instObj = UnityEngine.Object.Instantiate(prefab);
 		Transform root = UIManager.GetAnchorTransform(PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center);
 		
 		instObj.transform.parent = root;

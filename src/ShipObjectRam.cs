@@ -97,7 +97,7 @@ public class ShipObjectRam : ShipObjectComponent
 
         // エフェクト再生→ダメージ判定
         if (m_ship_obj.IsEffectPlay(Eff_ID)) m_ship_obj.EndEffectPlayImmediate(Eff_ID, 0.01f);
-        for (int eff_ct = 0; eff_ct < (int)BtlDef.ATTACK_EFF_ONE_MAX; eff_ct++)
+        for (int eff_ct = 0; eff_ct < BtlDef.ATTACK_EFF_ONE_MAX; eff_ct++)
         {
             // 設定されていなければ無視
             if (attack_data.eff_play[eff_ct] == 0) continue;
@@ -106,7 +106,7 @@ public class ShipObjectRam : ShipObjectComponent
         }
         // SE再生
         if (attack_data.hit_se != "NONE") SeManager.PlaySE(attack_data.hit_se);
-        for (int hit_ct = 0; hit_ct < (int)BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
+        for (int hit_ct = 0; hit_ct < BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
         {
             // 設定されていなければ無視
             if (attack_data.hit[hit_ct] == 0) continue;

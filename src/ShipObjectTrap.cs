@@ -106,7 +106,7 @@ public class ShipObjectTrap : ShipObjectComponent
         {
             if (!relased)
             {
-                for (int hit_ct = 0; hit_ct < (int)BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
+                for (int hit_ct = 0; hit_ct < BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
                 {
                     // 設定されていなければ無視
                     if (attack_data.hit[hit_ct] == 0) continue;
@@ -140,7 +140,7 @@ public class ShipObjectTrap : ShipObjectComponent
         if (!relased)
         {
             // 爆発時の攻撃を実行する
-            for (int hit_ct = 0; hit_ct < (int)BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
+            for (int hit_ct = 0; hit_ct < BtlDef.ATTACK_HIT_ONE_MAX; hit_ct++)
             {
                 // 設定されていなければ無視
                 if (attack_data.hit[hit_ct] == 0) continue;

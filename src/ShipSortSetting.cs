@@ -86,7 +86,7 @@ public class ShipSortSetting : MonoBehaviour
 		// Six category buttons in all: the template plus five clones.
 		int SORT_SHIP_CATEGORY_MAX_NUM = 6;
 		for(int i = 1; i < SORT_SHIP_CATEGORY_MAX_NUM; i++){
-			var go =  GameObject.Instantiate(m_sort_condition_tmp) as GameObject;
+			var go =  GameObject.Instantiate(m_sort_condition_tmp);
 			// False keeps the clone's local transform instead of its world position.
 			go.transform.SetParent(m_tab.transform , false );
 			go.GetComponent<HeroCategoryButton>().Initialize(i, OnClickedSetCondition );

@@ -247,7 +247,7 @@ public class ShipUpgradeInfoWindow : WindowContentBase
     private ShipObjInfoCell CreateCell(SvShipAllData user_ship_data, int slot)
     {
         // セルを生成
-        GameObject obj = Instantiate(m_obj_info_cell_prefab) as GameObject;
+        GameObject obj = Instantiate(m_obj_info_cell_prefab);
         ShipObjInfoCell cell = obj.GetComponent<ShipObjInfoCell>();
 
         // セルに情報を渡して再設定
@@ -262,7 +262,7 @@ public class ShipUpgradeInfoWindow : WindowContentBase
     private ShipObjInfoCell CreateCellCannon(SvShipAllData user_ship_data)
     {
         // セルを生成
-        GameObject obj = Instantiate(m_obj_info_cell_prefab) as GameObject;
+        GameObject obj = Instantiate(m_obj_info_cell_prefab);
         ShipObjInfoCell cell = obj.GetComponent<ShipObjInfoCell>();
 
         // セルに情報を渡して再設定

@@ -125,7 +125,7 @@ public class SimBannerList : MonoBehaviour
 
 		// Banners outside their time window are dropped here once; SetList checks again on every
 		// open so banners that expire later get hidden.
-		m_banner_list = BaseDataManager.GetRotationBanner((int)GameDef.BANNER_DISPLAY_GROUP_SIM_MAIN).ToArray();
+		m_banner_list = BaseDataManager.GetRotationBanner(GameDef.BANNER_DISPLAY_GROUP_SIM_MAIN).ToArray();
 		List<SvRotationBanner> list = new List<SvRotationBanner>();
 		foreach(SvRotationBanner banner in m_banner_list)
 		{

@@ -51,7 +51,7 @@ public class SimLevelUpAnimation : MonoBehaviour
     public static void Create(GameObject target, Vector3 offset)
     {
         var prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/landmark_levelup_anim.prefab") as GameObject;
-        var instance = Object.Instantiate(prefab) as GameObject;
+        var instance = Object.Instantiate(prefab);
 
         var parent_transform = UIManager.GetLayerTransform(PANEL_TYPE.UI_MAIN);
 
@@ -67,7 +67,7 @@ public class SimLevelUpAnimation : MonoBehaviour
     public static void Create(GameObject target, Vector3 offset, string text)
     {
         var prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/landmark_levelup_anim.prefab") as GameObject;
-        var instance = Object.Instantiate(prefab) as GameObject;
+        var instance = Object.Instantiate(prefab);
         
         var parent_transform = UIManager.GetLayerTransform(PANEL_TYPE.UI_MAIN);
         

@@ -247,7 +247,7 @@ public class SimShip : SimTapObject
 
             // The top level is taken as the length of the server level array, so the collider is
             // always sized for the max-level hull.
-            var level = (int)(sv_ship_data.level.Length);
+            var level = sv_ship_data.level.Length;
 
             m_max_level_data = DataTableManager.GetLevelData<ClShipLevelData>(this.m_ship_id, level);
         }

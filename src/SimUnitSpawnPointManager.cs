@@ -94,7 +94,7 @@ public class SimUnitSpawnPointManager : MonoBehaviour {
 
 		// 都度シャッフル
 		// シャッフルのたびに毎回seed値を設定しないと、同じパターンになるっぽ
-		UnityEngine.Random.seed = (int)(DateTime.Now.Second);
+		UnityEngine.Random.seed = DateTime.Now.Second;
 		// A random comparer gives an unstable order rather than a uniform shuffle; Sort may also
 		// throw on an inconsistent comparer.
 		m_valid_cources.Sort((a, b) => UnityEngine.Random.Range(-100, 100));

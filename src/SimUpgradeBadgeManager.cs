@@ -60,7 +60,7 @@ public class SimUpgradeBadgeManager : MonoBehaviour
 	GameObject Createbadge()
 	{
 		// prefabからbadgeを生成してくる
-		var obj = Object.Instantiate(m_badge_prefab) as GameObject;
+		var obj = Object.Instantiate(m_badge_prefab);
 		obj.transform.parent = transform;
 
 		obj.transform.localPosition = Vector3.zero;

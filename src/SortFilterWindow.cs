@@ -414,7 +414,7 @@ public abstract class SortFilterWindow : MonoBehaviour
 		{
 			if(m_filter_buttons[i] == null)
 			{
-				var obj = GameObject.Instantiate(m_filter_button_tmp.gameObject) as GameObject;
+				var obj = GameObject.Instantiate(m_filter_button_tmp.gameObject);
 				obj.SetActive(true);
 				obj.transform.parent = m_filter_grid.transform;
 				obj.transform.localScale = Vector3.one;
@@ -475,7 +475,7 @@ public abstract class SortFilterWindow : MonoBehaviour
 		{
 			if(m_sort_buttons[i] == null)
 			{
-				var obj = GameObject.Instantiate(m_sort_button_tmp.gameObject) as GameObject;
+				var obj = GameObject.Instantiate(m_sort_button_tmp.gameObject);
 				m_sort_buttons[i] = obj.GetComponent<SortCategoryButton>();
 				obj.SetActive(true);
 				obj.transform.parent = m_sort_grid.transform;

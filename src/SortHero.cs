@@ -48,7 +48,7 @@ public class SortHero {
         if (key != null) {
             for (int i = 0; i < conditions.Length; ++i) {
                 PlayerPrefs.SetInt(key + SortHero.HeroCondIndexKey + i, (int)conditions[i].category);
-                PlayerPrefs.SetInt(key + SortHero.HeroOrderIndexKey + i, (int)(conditions[i].order == SortOrder.ASCEND ? 1 : 0));
+                PlayerPrefs.SetInt(key + SortHero.HeroOrderIndexKey + i, conditions[i].order == SortOrder.ASCEND ? 1 : 0);
             }
             PlayerPrefs.Save();
         }

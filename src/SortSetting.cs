@@ -105,7 +105,7 @@ public class SortSetting : SortieSelectAddOnBase
         // gives the template plus five clones.
         for (int i = 1; i < category_max; i++)
         {
-            GameObject button = GameObject.Instantiate(m_sort_condition_tmp) as GameObject;
+            GameObject button = GameObject.Instantiate(m_sort_condition_tmp);
             button.transform.SetParent(m_tab.transform);
             button.GetComponent<SortCategoryButton>().Initialize(i);
             m_btn_list.Add(button.GetComponent<SortCategoryButton>());

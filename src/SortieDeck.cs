@@ -82,7 +82,7 @@ public class SortieDeck : SortieSelectAddOnBase
 			// unused template is left in the grid.
 			if (i > 0)
 			{
-				one = (GameObject)GameObject.Instantiate(m_deck_cell_one);
+				one = GameObject.Instantiate(m_deck_cell_one);
 			}
 			else
 			{

@@ -222,7 +222,7 @@ public class SortieFilterHero
 		SvHeroData herodata = BaseDataManager.GetBaseData().heroList[hero.hero_id];
 		// The unit type is looked up before the all-clear check. A missing hero entry therefore
 		// fails even when no type filter is active.
-		ClUnitTypeData data = DataTableManager.GetData<ClUnitTypeData>((int)herodata.unit_type);
+		ClUnitTypeData data = DataTableManager.GetData<ClUnitTypeData>(herodata.unit_type);
 		if (Filter_t.IsAllFalse(m_filter_type))
 		{
 			return true;

@@ -295,7 +295,7 @@ public class StringTagProcessor {
 			int idx = str.IndexOf(icon_names[i]);
 			place[i].start_idx = idx;
 
-			GameObject iconobj = (GameObject)GameObject.Instantiate(icon_prefab);
+			GameObject iconobj = GameObject.Instantiate(icon_prefab);
 			UIIcon uiicon = iconobj.GetComponent<UIIcon>();
 			place[i].icon = uiicon;
 			label.m_icons[i] = uiicon.gameObject;

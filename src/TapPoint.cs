@@ -24,13 +24,13 @@ public class TapPoint : MonoBehaviour
     void Awake()
     {
 		GameObject go;
-		go = GameObject.Instantiate(m_tap_prefab) as GameObject;
+		go = GameObject.Instantiate(m_tap_prefab);
 		UIManager.SetParent(go.transform, transform);
 
 		m_tap	= go.GetComponent<ParticleSystem>();
 		m_tap.Stop();
 
-		go = GameObject.Instantiate(m_trail_prefab) as GameObject;
+		go = GameObject.Instantiate(m_trail_prefab);
 		UIManager.SetParent(go.transform, transform);
 		
 		m_trail = go.GetComponent<ParticleSystem>();

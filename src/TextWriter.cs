@@ -48,7 +48,7 @@ public class TextWriter : IDisposable
     }
     public void WriteInt32( Int32 val )
     {
-        m_stream.Write( (int)val );
+        m_stream.Write( val );
         WriteCannma();
     }
     public void WriteFloat( Single val )

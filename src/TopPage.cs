@@ -77,7 +77,7 @@ public class TopPage : DramaCollectionPageBase
 
 	public GameObject DuplicateButton(int index)
 	{
-		var newgo = GameObject.Instantiate(orig_button) as GameObject;
+		var newgo = GameObject.Instantiate(orig_button);
 		var ulabel = newgo.GetComponentInChildren<UILabel>();
 		ulabel.text = buttons[index].title;
 		UIEventListener.Get(newgo).onClick = buttons[index].callback;

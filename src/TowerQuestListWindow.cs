@@ -116,7 +116,7 @@ public class TowerQuestListWindow : WindowContentBase {
 		Transform prev_anchor = null;
 		for(int index = 0; index < num; index++)
 		{
-			GameObject obj = (GameObject)Instantiate(m_cell_prefab);
+			GameObject obj = Instantiate(m_cell_prefab);
 			obj.SetActive(true);
 			obj.transform.parent = m_scroll_list.transform;
 			obj.transform.localScale = Vector3.one;

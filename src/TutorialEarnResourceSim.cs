@@ -106,7 +106,7 @@ public class TutorialEarnResourceSim : TutorialPhaseSequenceBase
 				// The circle is twice the sprite height on both axes, lifted 15 units. The
 				// collider height sets the tap area.
 				m_tutorial.m_focus.SetTarget_3D(go, 
-				                                (int)sprite.height * 2, (int)sprite.height * 2,
+				                                sprite.height * 2, sprite.height * 2,
 				                                new Vector3( 0, 15f, 0 ),
 				                                (int)collider.size.y, (int)collider.size.y, WaitTapGoldShip);
 				m_tutorial.m_arrow.SetTarget(m_tutorial.m_focus, UIAnchor.Side.Top);

@@ -261,7 +261,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
       ServerSimpleJSON simple_json = new ServerSimpleJSON(json.text, true);
       // ユーザーデータの更新
       ServerResponseParseHelper.ParseStruct_UserData(
-         (Dictionary<string, object>)simple_json.parse(),
+         simple_json.parse(),
           "user_data",
           ref data,
           ref builder
@@ -725,7 +725,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
         foreach (SvUserHeroData h in UserDataManager.Heroes.Values) {
           // heroRarityList is indexed directly by rarity. The hero can evolve once its level
           // reaches the rarity's level cap.
-          SvHeroRarityData data = (SvHeroRarityData)BaseDataManager.GetBaseData().heroRarityList[h.rarity];
+          SvHeroRarityData data = BaseDataManager.GetBaseData().heroRarityList[h.rarity];
           if (h.level >= data.levelcap) {
             if (HeroUtil.IsRental(h)) {
               continue;
@@ -904,7 +904,7 @@ public class TutorialManager : SingletonBase<TutorialManager> {
 
       case TutorialIngameDef.MAP_ShareQuest:
         // クエストが入っているか
-        if (QuestUtil.GetUserQuestsByKind((int)GameDef.QUEST_FRIEND_SHARE) .Count != 0) {
+        if (QuestUtil.GetUserQuestsByKind(GameDef.QUEST_FRIEND_SHARE) .Count != 0) {
           check = true;
         }
         break;

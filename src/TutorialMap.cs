@@ -114,7 +114,7 @@ public class TutorialMapHard : TutorialPhaseSequenceBase
 	protected override void OnDramaLoadDone()
 	{
 		int series = SingletonBase<MapMain>.Instance.m_map_func.GetMapSeries();
-		if (series == (int)GameDef.MAP_SERIES_NORMAL) {
+		if (series == GameDef.MAP_SERIES_NORMAL) {
 			GameWork.s_map_start_data.m_is_open_quest = true;
 			// Takes the first area id. This needs the series to list at least one id.
 			GameWork.s_map_start_data.m_open_quest_area = DataTableManager.GetData<MapSeries>(series).GetIds()[0];

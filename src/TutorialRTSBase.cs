@@ -133,7 +133,7 @@ public abstract class TutorialRTSBase : TutorialPhaseSequenceBase
 			// 表示する敵艦の指定
 			TextAsset text_asset = TutorialJSONLoader.Load( m_battle_start_json );
 			ServerSimpleJSON json = new ServerSimpleJSON( text_asset.text, true );
-			IEnumerator e = ServerResponseParseHelper.ParseClass_GameStartQuestBattleResponse( (Dictionary<string, System.Object>)json.parse(), response );
+			IEnumerator e = ServerResponseParseHelper.ParseClass_GameStartQuestBattleResponse( json.parse(), response );
 			// The parser is a coroutine; draining it here makes parsing finish synchronously
 			// before the callback.
 			while(e.MoveNext()){}
@@ -147,7 +147,7 @@ public abstract class TutorialRTSBase : TutorialPhaseSequenceBase
 			GameEndQuestBattleResponse response = new GameEndQuestBattleResponse();
 			TextAsset text_asset = TutorialJSONLoader.Load( m_battle_end_json );
 			ServerSimpleJSON json = new ServerSimpleJSON( text_asset.text, true );
-			IEnumerator e = ServerResponseParseHelper.ParseClass_GameEndQuestBattleResponse( (Dictionary<string, System.Object>)json.parse(), response );
+			IEnumerator e = ServerResponseParseHelper.ParseClass_GameEndQuestBattleResponse( json.parse(), response );
 			while(e.MoveNext()){}
 
 			callback(true, response);
@@ -167,7 +167,7 @@ public abstract class TutorialRTSBase : TutorialPhaseSequenceBase
 			GameGetUserDataResponse response = new GameGetUserDataResponse();
 			TextAsset text_asset = TutorialJSONLoader.Load( m_battle_result_json );
 			ServerSimpleJSON json = new ServerSimpleJSON( text_asset.text, true );
-			IEnumerator e = ServerResponseParseHelper.ParseClass_GameGetUserDataResponse( (Dictionary<string, System.Object>)json.parse(), response );
+			IEnumerator e = ServerResponseParseHelper.ParseClass_GameGetUserDataResponse( json.parse(), response );
 			while(e.MoveNext()){}
 
 			// The callback reloads user data from the sample, which resets the fleet order; it is

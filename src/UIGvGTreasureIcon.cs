@@ -58,7 +58,7 @@ public class UIGvGTreasureIcon : BtlUIComponent {
 	}
 
 	TreasureIcon CreateIcon(int index, bool got){
-		GameObject new_icon_obj = (GameObject)GameObject.Instantiate(m_prefab);
+		GameObject new_icon_obj = GameObject.Instantiate(m_prefab);
 		// The prefab is parented to the grid, with position reset and scale forced to one so the
 		// grid spaces it correctly.
 		new_icon_obj.transform.parent = m_grid.transform;

@@ -161,7 +161,7 @@ public class UIInstantMessage : SingletonBase<UIInstantMessage>
     {
         string path = "Assets/Resources/Prefabs/Interfaces/Common/instant_message.prefab";
         var prefab = (GameObject)ResourceLoader.Load(path);
-        var result = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        var result = UnityEngine.Object.Instantiate(prefab);
         var attach_trans = UIManager.GetAnchorTransform(PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center);
         result.transform.parent = attach_trans;
         result.transform.localScale = Vector3.one;

@@ -191,7 +191,7 @@ public class UIPlayerParameter : SingletonBase<UIPlayerParameter>
 		// destroyed, so its effects stay in the hierarchy.
 		var prefab_path = "Assets/Resources/Prefabs/Interfaces/Common/common_pl_parameter.prefab";
 		var prefab = (GameObject)ResourceLoader.Load( prefab_path );
-		var player_param = (GameObject)Instantiate( prefab );
+		var player_param = Instantiate( prefab );
 
 		//Mainレイヤーの子供に設定
 		Transform anchor_tr = UIManager.GetAnchorTransform( PANEL_TYPE.UI_MAIN, UIAnchor.Side.Center );
@@ -734,7 +734,7 @@ public class UIPlayerParameter : SingletonBase<UIPlayerParameter>
 
 		if( parent != null )
 		{
-			var obj = Instantiate( m_resource_eff_prefab ) as GameObject;
+			var obj = Instantiate( m_resource_eff_prefab );
 			obj.transform.parent = parent;
 			obj.transform.localPosition = Vector3.zero;
 			obj.transform.localScale = Vector3.one;

@@ -73,7 +73,7 @@ public class UIRegulationBattleInfoList : MonoBehaviour
 				&& 0 < m_condition_data_list[i].image_path_list.Count) {
 				// Icon tables start inactive and are filled and shown only after their textures
 				// finish loading.
-				m_condition_data_list[i].icon_table = GameObject.Instantiate(m_icon_table) as UIRegulationBattleWindowIconTable;
+				m_condition_data_list[i].icon_table = GameObject.Instantiate(m_icon_table);
 				// The zero-padded index keeps rows in list order if the table sorts children by
 				// name, e.g. "002_text" before "010_images".
 				m_condition_data_list[i].icon_table.name = i.ToString("000") + "_images";
@@ -86,7 +86,7 @@ public class UIRegulationBattleInfoList : MonoBehaviour
 				m_condition_data_list[i].icon_table.gameObject.SetActive(false);
 			} else {
 				UISprite sprite = new UISprite();
-				sprite = GameObject.Instantiate(m_title) as UISprite;
+				sprite = GameObject.Instantiate(m_title);
 				sprite.name = i.ToString("000") + "_text";
 				sprite.transform.SetParent(m_table.transform, false);
 				sprite.transform.Translate(Vector3.zero);

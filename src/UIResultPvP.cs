@@ -523,7 +523,7 @@ public class UIResultPvP : MonoBehaviour
 			float t = this.m_rank_anim_curve.Evaluate((1.0f * frame) / this.m_rank_anim_play_frame);
 			// CeilToInt rounds the in-between ranks upward (toward the worse number) until the
 			// curve reaches its end.
-			int count = (int)(Mathf.CeilToInt(Mathf.Lerp(from, to, t)));
+			int count = Mathf.CeilToInt(Mathf.Lerp(from, to, t));
 			
 			this.m_rank_num_label.text = LeagueUtil.GetRankText(count);
 			this.m_regu_rank_num_label.text = LeagueUtil.GetRankText(count);

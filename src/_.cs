@@ -709,7 +709,7 @@ public class ShipCannon : BtlObject
 		m_level = level;
 
 		// ClShipCannonDataを取得
-		m_cl_cannon_data = DataTableManager.GetData<ClShipCannonData>(cannon_id) as ClShipCannonData;
+		m_cl_cannon_data = DataTableManager.GetData<ClShipCannonData>(cannon_id);
 		
 		// レベル
 		if (m_level < 1)

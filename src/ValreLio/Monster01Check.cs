@@ -230,7 +230,7 @@ namespace ValreLio
 			// PlayQueued returns the model to idle once the intro clip ends.
 			anim.CrossFade("intro");
             anim.PlayQueued("idle");
-			var aura = Instantiate(introEffectPrefab) as GameObject;
+			var aura = Instantiate(introEffectPrefab);
 			aura.transform.position = monster.transform.position;
 			// Euler(0,0,0) is the identity, so the effect takes the monster's rotation unchanged.
 			aura.transform.rotation = monster.transform.rotation * Quaternion.Euler(0,0,0);
@@ -253,7 +253,7 @@ namespace ValreLio
             // blade is thrown.
             timer = bladeFrame * 1f/30f;
             mode = Mode.PrepareBlade;
-			var aura = Instantiate(bladeAuraPrefab) as GameObject;
+			var aura = Instantiate(bladeAuraPrefab);
 			aura.transform.position = effBladeAuraNode.transform.position;
             // The aura is turned 180 degrees about Y relative to the bone.
             aura.transform.rotation = effBladeAuraNode.transform.rotation * Quaternion.Euler(0,180,0);
@@ -273,7 +273,7 @@ namespace ValreLio
 		{
 			timer = 5;
             mode = Mode.ControlBlade;
-			bullet = Instantiate(bladeBulletPrefab) as GameObject;
+			bullet = Instantiate(bladeBulletPrefab);
             // The blade starts at the monster root, not at the aura bone.
             bullet.transform.position = monster.transform.position;
             bullet.transform.rotation = monster.transform.rotation;
@@ -288,7 +288,7 @@ namespace ValreLio
 		
 		void DoPrepareBullet()
 		{
-			var muzzle = Instantiate(bulletMuzzlePrefab) as GameObject;
+			var muzzle = Instantiate(bulletMuzzlePrefab);
 			muzzle.transform.position = effBulletNode.transform.position;
             muzzle.transform.rotation = effBulletNode.transform.rotation * Quaternion.Euler(0, 180, 0);
 			muzzle.transform.localScale = Vector3.one;
@@ -309,7 +309,7 @@ namespace ValreLio
 		{
 			timer = 5;
             mode = Mode.ControlBullet;
-			bullet = Instantiate(bulletPrefab) as GameObject;
+			bullet = Instantiate(bulletPrefab);
 			bullet.transform.position = effBulletNode.transform.position;
             bullet.transform.rotation = effBulletNode.transform.rotation;
 			bullet.transform.localScale = Vector3.one;
@@ -328,7 +328,7 @@ namespace ValreLio
             // Same 30 fps conversion: 65 frames is about 2.17 seconds until the impact.
             timer = tackleFrame * 1f/30f;
             mode = Mode.PrepareTackle;
-			var aura = Instantiate(tackleAuraPrefab) as GameObject;
+			var aura = Instantiate(tackleAuraPrefab);
 			aura.transform.position = effTackleAuraNode.transform.position;
 			aura.transform.rotation = effTackleAuraNode.transform.rotation;
 			aura.transform.parent = effTackleAuraNode.transform;
@@ -345,7 +345,7 @@ namespace ValreLio
             // Mode None with the timer already below zero leaves Update idle, so the impact spawns
             // only once.
             mode = Mode.None;
-			var impact = Instantiate(tackleImpactPrefab) as GameObject;
+			var impact = Instantiate(tackleImpactPrefab);
 			impact.transform.position = monster.transform.position;
 			impact.transform.rotation = monster.transform.rotation;
 			var ps = impact.GetComponentsInChildren<ParticleSystem>();
@@ -360,7 +360,7 @@ namespace ValreLio
 		{
 			// No idle is queued, so the death pose holds until Alive is pressed.
 			anim.CrossFade("death");
-			var effect = Instantiate(deathEffectPrefab) as GameObject;
+			var effect = Instantiate(deathEffectPrefab);
 			effect.transform.position = monster.transform.position;
 			effect.transform.localScale = Vector3.one;
 			effect.transform.rotation = monster.transform.rotation;
@@ -382,7 +382,7 @@ namespace ValreLio
 		{
 			anim.CrossFade("damage");
             anim.PlayQueued("idle");
-			var damage = Instantiate(damagePrefab) as GameObject;
+			var damage = Instantiate(damagePrefab);
 			damage.transform.position = monster.transform.position;
 			damage.transform.localScale = Vector3.one;
 			damage.transform.rotation = monster.transform.rotation;

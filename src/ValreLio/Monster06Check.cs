@@ -193,7 +193,7 @@ namespace ValreLio
 			timer = 5;
             mode = Mode.Bullet;
 			// The bullet is not parented, so it flies free of the weapon bone.
-			bullet = Instantiate(bulletPrefab) as GameObject;
+			bullet = Instantiate(bulletPrefab);
 			bullet.transform.position = effNode.transform.position;
             bullet.transform.rotation = effNode.transform.rotation;
 			bullet.transform.localScale = Vector3.one;
@@ -204,7 +204,7 @@ namespace ValreLio
 				particle.Play();
 			}
 
-            var muzzle = Instantiate(muzzlePrefab) as GameObject;
+            var muzzle = Instantiate(muzzlePrefab);
             muzzle.transform.position = effNode.transform.position;
             // Only the muzzle is turned 180 degrees about Y. The bullet keeps the bone's rotation.
             muzzle.transform.rotation = effNode.transform.rotation * Quaternion.Euler(0,180,0);
@@ -220,7 +220,7 @@ namespace ValreLio
 		void BufStart()
 		{
 		    mode = Mode.None;
-			var start = Instantiate(bufStartEffectPrefab) as GameObject;
+			var start = Instantiate(bufStartEffectPrefab);
 			start.transform.position = effBufNode.transform.position;
 			start.transform.rotation = effBufNode.transform.rotation;
 			// The start and loop effects both follow the buff bone. This script never removes
@@ -234,7 +234,7 @@ namespace ValreLio
 			}
 
 			{
-				var loopAura = Instantiate(bufLoopEffectPrefab) as GameObject;
+				var loopAura = Instantiate(bufLoopEffectPrefab);
 				loopAura.transform.position = effBufNode.transform.position;
 				loopAura.transform.rotation = effBufNode.transform.rotation;
 				loopAura.transform.parent = effBufNode.transform;
@@ -253,7 +253,7 @@ namespace ValreLio
             anim.PlayQueued("idle");
 			timer = 5;
             mode = Mode.Breath;
-			bullet = Instantiate(breathPrefab) as GameObject;
+			bullet = Instantiate(breathPrefab);
 			bullet.transform.position = effNode.transform.position;
 			bullet.transform.localScale = Vector3.one;
 			bullet.transform.rotation = effNode.transform.rotation;
@@ -270,7 +270,7 @@ namespace ValreLio
 		void DoDeath()
 		{
 			anim.CrossFade("death");
-			var effect = Instantiate(deathEffectPrefab) as GameObject;
+			var effect = Instantiate(deathEffectPrefab);
 			effect.transform.position = monster.transform.position;
 			effect.transform.localScale = Vector3.one;
 			effect.transform.rotation = monster.transform.rotation;
@@ -304,7 +304,7 @@ namespace ValreLio
             timer = 1.7333333f;
             mode = Mode.BufStart;
 
-			var aura = Instantiate(bufAuraEffectPrefab) as GameObject;
+			var aura = Instantiate(bufAuraEffectPrefab);
 			aura.transform.position = effBufNode.transform.position;
 			aura.transform.rotation = effBufNode.transform.rotation;
 			aura.transform.parent = effBufNode.transform;

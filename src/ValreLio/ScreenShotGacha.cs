@@ -137,7 +137,7 @@ namespace ValreLio
 				if(flipflop % 2 == 0)
 				{
 					//追加
-					go = Instantiate(charas[this.count]) as GameObject;
+					go = Instantiate(charas[this.count]);
 					Animation anim = go.GetComponent<Animation>();
 					// Only direct children are checked, so a deeper "hip" is not scaled.
 					foreach(Transform t in go.transform)

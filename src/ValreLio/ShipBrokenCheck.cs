@@ -81,7 +81,7 @@ namespace ValreLio
                 if (isBroken)
                 {
                     hideNode.SetActive(false);
-                    eff = Instantiate(brokenEffectPrefab) as GameObject;
+                    eff = Instantiate(brokenEffectPrefab);
                     eff.transform.position = hideNode.transform.position;
                     // The effect goes under the hidden node's parent, not the node itself, because
                     // that node is inactive and would hide its children.
