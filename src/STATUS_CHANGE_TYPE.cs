@@ -209,7 +209,7 @@ public enum STATUS_CHANGE_TYPE
 	DAMAGE_RESIST,
 	ST_CHANGE_ATTACK,
 	SUFFERACTION_DAMAGE,
-	// Read by battle code of a later version (BtlObject.5/.7, CharaBase, ShipObject, BtlTargetSearch);
+	// Read by battle code of a later version (BtlObject.ParamsAndSkillRange/.DefeatAndHitEffects, CharaBase, ShipObject, BtlTargetSearch);
 	// no status change data of this version sets them, so they keep their initial values.
 	ADV_SPECIAL_HEAL_UP,
 	ALL_STAGE_CHANGE_UP_RATE,
