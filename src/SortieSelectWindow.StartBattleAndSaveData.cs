@@ -41,9 +41,9 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			// Sortie indices are reset before SortSelectedShips gives the selected ships new ones,
 			// so ships that were dropped do not keep a stale slot.
-			foreach (SvShipAllData item in m_ship_pool)
+			foreach (SvShipAllData ship in m_ship_pool)
 			{
-				item.sortie_index = -1;
+				ship.sortie_index = -1;
 			}
 			SortSelectedShips(GetSelectedAllShips());
 			RegulationBattleSelect.CreateDeck(m_ga_deck_index, SortieSelectType.current_type);
@@ -55,9 +55,9 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		else if (m_is_grandareana)
 		{
-			foreach (SvShipAllData item2 in m_ship_pool)
+			foreach (SvShipAllData ship in m_ship_pool)
 			{
-				item2.sortie_index = -1;
+				ship.sortie_index = -1;
 			}
 			SortSelectedShips(GetSelectedAllShips());
 			GrandArenaSelect.CreateDeck(m_ga_deck_index, m_is_defence);
@@ -73,8 +73,8 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		else if (m_is_gvg)
 		{
-			System.Collections.Generic.List<SvShipAllData> selected_ships3 = GetSelectedAllShips();
-			SetSortiePlayerData(selected_ships3, null);
+			System.Collections.Generic.List<SvShipAllData> selected_ships = GetSelectedAllShips();
+			SetSortiePlayerData(selected_ships, null);
 			PutUserHeroes(delegate
 			{
 				if (!(this == null))
@@ -86,18 +86,18 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		else if (m_is_defence)
 		{
-			foreach (SvShipAllData item3 in m_ship_pool)
+			foreach (SvShipAllData ship in m_ship_pool)
 			{
-				item3.sortie_index = -1;
+				ship.sortie_index = -1;
 			}
 			SortSelectedShips(GetSelectedAllShips());
-			foreach (SvShipAllData item4 in m_ship_pool)
+			foreach (SvShipAllData ship in m_ship_pool)
 			{
 				// Ships left out of the defence deck give up their heroes, so a hero cannot stay
 				// assigned to a ship that is not sortied.
-				if (item4.sortie_index == -1 && IsHeroSet(item4))
+				if (ship.sortie_index == -1 && IsHeroSet(ship))
 				{
-					UserDataManager.RemoveHeroFromShip(item4.key, item4.soldiers[0].hero);
+					UserDataManager.RemoveHeroFromShip(ship.key, ship.soldiers[0].hero);
 				}
 			}
 			PutUserHeroes(delegate
@@ -116,9 +116,9 @@ public partial class SortieSelectWindow : WindowContentBase
 				if (b)
 				{
 					bool isRegulationBattle = GameWork.GetWork<StaticWorkRegulation>().IsRegulationBattle;
-					int set_deck_scene_id2 = isRegulationBattle ? 8 : -1;
-					System.Collections.Generic.List<SvShipAllData> selected_ships4 = GetSelectedAllShips();
-					SetSortiePlayerData(selected_ships4, m_friend_selected);
+					int set_deck_scene_id = isRegulationBattle ? 8 : -1;
+					System.Collections.Generic.List<SvShipAllData> selected_ships = GetSelectedAllShips();
+					SetSortiePlayerData(selected_ships, m_friend_selected);
 					PutUserHeroes(delegate
 					{
 						if (!(this == null))
@@ -131,8 +131,8 @@ public partial class SortieSelectWindow : WindowContentBase
 								{
 									if (!(this == null))
 									{
-										SortieSelect.RestrictOneHero(selected_ships4);
-										SaveShips(selected_ships4.ToArray());
+										SortieSelect.RestrictOneHero(selected_ships);
+										SaveShips(selected_ships.ToArray());
 										eventWindowResponse(WindowResponse.Reply.Accept);
 										m_window_base.Close();
 									}
@@ -147,7 +147,7 @@ public partial class SortieSelectWindow : WindowContentBase
 								}
 							});
 						}
-					}, true, set_deck_scene_id2);
+					}, true, set_deck_scene_id);
 				}
 			};
 			// Simulation battles skip the PvP cost prompt; real battles continue only if the cost
@@ -245,25 +245,25 @@ public partial class SortieSelectWindow : WindowContentBase
 
 	private void SetGvgDefense()
 	{
-		foreach (SvShipAllData item in m_ship_pool)
+		foreach (SvShipAllData ship in m_ship_pool)
 		{
-			item.sortie_index = -1;
+			ship.sortie_index = -1;
 		}
 		SortSelectedShips(GetSelectedAllShips());
-		System.Collections.Generic.List<long> list = new System.Collections.Generic.List<long>();
-		System.Collections.Generic.List<long> list2 = new System.Collections.Generic.List<long>();
-		System.Collections.Generic.List<int> list3 = new System.Collections.Generic.List<int>();
-		foreach (SvShipAllData item2 in GetSelectedAllShips())
+		System.Collections.Generic.List<long> ship_keys = new System.Collections.Generic.List<long>();
+		System.Collections.Generic.List<long> hero_ids = new System.Collections.Generic.List<long>();
+		System.Collections.Generic.List<int> sortie_indexes = new System.Collections.Generic.List<int>();
+		foreach (SvShipAllData ship in GetSelectedAllShips())
 		{
-			list.Add(item2.key);
+			ship_keys.Add(ship.key);
 			// Every selected ship must carry a hero in its first soldier slot, since its
 			// user_hero_id is sent with the deck.
-			list2.Add(item2.soldiers[0].hero.user_hero_id);
-			list3.Add(item2.sortie_index);
+			hero_ids.Add(ship.soldiers[0].hero.user_hero_id);
+			sortie_indexes.Add(ship.sortie_index);
 		}
 		// Ship keys, hero ids and sortie indices go to the server as three parallel lists in the
 		// same order, along with the deck's fighting power.
-		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(list.ToArray()), m_connector.GetUnderScoreString(list2.ToArray()), m_connector.GetUnderScoreString(list3.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus), 0), delegate(bool success, ServerWebResponse response)
+		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(ship_keys.ToArray()), m_connector.GetUnderScoreString(hero_ids.ToArray()), m_connector.GetUnderScoreString(sortie_indexes.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus), 0), delegate(bool success, ServerWebResponse response)
 		{
 			if (!(this == null))
 			{
@@ -311,52 +311,52 @@ public partial class SortieSelectWindow : WindowContentBase
 	private void SetExpeditionIcon()
 	{
 		SetExpeditionShipIcon();
-		foreach (SvUserHeroData item in m_hero_pool)
+		foreach (SvUserHeroData hero in m_hero_pool)
 		{
-			ReflectExpeditionHero(item);
+			ReflectExpeditionHero(hero);
 		}
 		UpdatePoolHeroIcon();
 		UpdatePoolShipIcon();
 		UpdateRemainCount();
 		UpdateSelectedIcon();
-		foreach (SortieShip item2 in m_enemy_object_list)
+		foreach (SortieShip enemy in m_enemy_object_list)
 		{
-			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(item2.m_sv_ship_all_data.key))
+			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(enemy.m_sv_ship_all_data.key))
 			{
 				continue;
 			}
-			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[item2.m_sv_ship_all_data.key];
-			int num = ShipUtil.CalcHP(item2.m_sv_ship_all_data, svSaveShip);
-			if (num == 0)
+			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[enemy.m_sv_ship_all_data.key];
+			int ship_hp = ShipUtil.CalcHP(enemy.m_sv_ship_all_data, svSaveShip);
+			if (ship_hp == 0)
 			{
-				item2.SetDefeat();
+				enemy.SetDefeat();
 			}
 			else
 			{
-				int num2 = ShipUtil.CalcMaxHP(item2.m_sv_ship_all_data);
+				int ship_max_hp = ShipUtil.CalcMaxHP(enemy.m_sv_ship_all_data);
 				// Ship bar fraction is current over max, e.g. 1200 of 3000 gives 0.4. The zero
 				// case is handled separately so a sunk ship shows as defeated instead of an empty
 				// bar.
-				float num3 = (float)num / (float)num2;
-				item2.SetHP(num3);
+				float ship_hp_rate = (float)ship_hp / (float)ship_max_hp;
+				enemy.SetHP(ship_hp_rate);
 			}
-			if (!(item2.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(item2.m_hero_icon.UserData.user_hero_id))
+			if (!(enemy.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(enemy.m_hero_icon.UserData.user_hero_id))
 			{
 				continue;
 			}
-			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[item2.m_hero_icon.UserData.user_hero_id];
+			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[enemy.m_hero_icon.UserData.user_hero_id];
 			if (svSaveHero.hp == 0)
 			{
-				item2.m_hero_icon.SetDefeat();
+				enemy.m_hero_icon.SetDefeat();
 				continue;
 			}
 			// The gauge uses only the first skill of the enemy hero's data.
-			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[item2.m_hero_icon.SvData.skill_data[0].skill_id];
-			float data = SetSkillRate(svHeroSkillData, svSaveHero);
+			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[enemy.m_hero_icon.SvData.skill_data[0].skill_id];
+			float skill_rate = SetSkillRate(svHeroSkillData, svSaveHero);
 			// Saved hero hp is divided by 1000, so a stored 750 shows as 0.75 of the bar; a value
 			// of 0 was already routed to SetDefeat above.
 			float hp = (float)svSaveHero.hp / 1000f;
-			item2.m_hero_icon.SetHPSkill(hp, data);
+			enemy.m_hero_icon.SetHPSkill(hp, skill_rate);
 		}
 	}
 
@@ -366,42 +366,42 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			return;
 		}
-		foreach (ShipIcon item in m_ship_pool_object_list)
+		foreach (ShipIcon icon in m_ship_pool_object_list)
 		{
-			if (GameWork.s_btl_start_data.save_my_ship.ContainsKey(item.m_sv_ship_all_data.key))
+			if (GameWork.s_btl_start_data.save_my_ship.ContainsKey(icon.m_sv_ship_all_data.key))
 			{
-				SvShipAllData pool_ship = item.m_sv_ship_all_data;
+				SvShipAllData pool_ship = icon.m_sv_ship_all_data;
 				SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_my_ship[pool_ship.key];
 				// Finds the deck slot holding this pool ship so its bar and removal stay in step
 				// with the pool icon; null when the ship is not in the deck.
-				SortieShip selected_ship = m_selected_object_list.Find((SortieShip a) => a.m_sv_ship_all_data.key == item.m_sv_ship_all_data.key);
-				int num = ShipUtil.CalcHP(item.m_sv_ship_all_data, svSaveShip);
+				SortieShip selected_ship = m_selected_object_list.Find((SortieShip a) => a.m_sv_ship_all_data.key == icon.m_sv_ship_all_data.key);
+				int hp = ShipUtil.CalcHP(icon.m_sv_ship_all_data, svSaveShip);
 				// A ship left with zero hp is taken out of the deck, so an expedition cannot be
 				// started with a sunk ship.
-				if (num == 0)
+				if (hp == 0)
 				{
-					item.SetDefeat();
+					icon.SetDefeat();
 					if (selected_ship != null)
 					{
 						int index = GetSelectedList(pool_ship).FindIndex((SvShipAllData o) => o == pool_ship);
-						RemoveSelectedShip(index, item);
+						RemoveSelectedShip(index, icon);
 					}
 				}
 				else
 				{
-					int num2 = ShipUtil.CalcMaxHP(item.m_sv_ship_all_data);
-					float num3 = (float)num / (float)num2;
-					item.SetHP(num3);
+					int max_hp = ShipUtil.CalcMaxHP(icon.m_sv_ship_all_data);
+					float hp_rate = (float)hp / (float)max_hp;
+					icon.SetHP(hp_rate);
 					if (selected_ship != null)
 					{
-						selected_ship.SetHP(num3);
+						selected_ship.SetHP(hp_rate);
 					}
 				}
 			}
 			else
 			{
 				// Ships with no carried-over record start the expedition at full health.
-				item.SetHP(1f);
+				icon.SetHP(1f);
 			}
 		}
 	}
@@ -431,9 +431,9 @@ public partial class SortieSelectWindow : WindowContentBase
 			return;
 		}
 		long[] array = used_hero_ids;
-		foreach (long item in array)
+		foreach (long hero_id in array)
 		{
-			GameWork.s_btl_start_data.guild_chain_used_hero.Add(item);
+			GameWork.s_btl_start_data.guild_chain_used_hero.Add(hero_id);
 		}
 	}
 
@@ -486,120 +486,120 @@ public partial class SortieSelectWindow : WindowContentBase
 		SetGvGSaveDataBtl(save_data);
 		if (used_hero_ids != null)
 		{
-			foreach (long num in used_hero_ids)
+			foreach (long hero_id in used_hero_ids)
 			{
-				GameWork.s_btl_start_data.gvg_used_hero.Add(num);
+				GameWork.s_btl_start_data.gvg_used_hero.Add(hero_id);
 			}
 		}
 		if (used_ship_ids == null)
 		{
 			return;
 		}
-		foreach (long num2 in used_ship_ids)
+		foreach (long ship_id in used_ship_ids)
 		{
-			GameWork.s_btl_start_data.gvg_used_ship.Add(num2);
+			GameWork.s_btl_start_data.gvg_used_ship.Add(ship_id);
 		}
 	}
 
 	private void SetGuildChainIcon()
 	{
-		foreach (SvUserHeroData item in m_hero_pool)
+		foreach (SvUserHeroData hero in m_hero_pool)
 		{
-			ReflectGuildChainHero(item);
+			ReflectGuildChainHero(hero);
 		}
 		UpdatePoolHeroIcon();
 		UpdatePoolShipIcon();
 		UpdateRemainCount();
 		UpdateSelectedIcon();
-		foreach (SortieShip item2 in m_enemy_object_list)
+		foreach (SortieShip enemy in m_enemy_object_list)
 		{
-			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(item2.m_sv_ship_all_data.key))
+			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(enemy.m_sv_ship_all_data.key))
 			{
 				continue;
 			}
-			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[item2.m_sv_ship_all_data.key];
-			int num = ShipUtil.CalcHP(item2.m_sv_ship_all_data, svSaveShip);
-			if (num == 0)
+			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[enemy.m_sv_ship_all_data.key];
+			int ship_hp = ShipUtil.CalcHP(enemy.m_sv_ship_all_data, svSaveShip);
+			if (ship_hp == 0)
 			{
-				item2.SetDefeat();
+				enemy.SetDefeat();
 			}
 			else
 			{
-				int num2 = ShipUtil.CalcMaxHP(item2.m_sv_ship_all_data);
-				float num3 = (float)num / (float)num2;
-				item2.SetHP(num3);
+				int ship_max_hp = ShipUtil.CalcMaxHP(enemy.m_sv_ship_all_data);
+				float ship_hp_rate = (float)ship_hp / (float)ship_max_hp;
+				enemy.SetHP(ship_hp_rate);
 			}
-			if (!(item2.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(item2.m_hero_icon.UserData.user_hero_id))
+			if (!(enemy.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(enemy.m_hero_icon.UserData.user_hero_id))
 			{
 				continue;
 			}
-			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[item2.m_hero_icon.UserData.user_hero_id];
+			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[enemy.m_hero_icon.UserData.user_hero_id];
 			if (svSaveHero.hp == 0)
 			{
-				item2.m_hero_icon.SetDefeat();
+				enemy.m_hero_icon.SetDefeat();
 				continue;
 			}
-			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[item2.m_hero_icon.SvData.skill_data[0].skill_id];
-			float data = SetSkillRate(svHeroSkillData, svSaveHero.skill_wait, svSaveHero.skill);
+			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[enemy.m_hero_icon.SvData.skill_data[0].skill_id];
+			float skill_rate = SetSkillRate(svHeroSkillData, svSaveHero.skill_wait, svSaveHero.skill);
 			float hp = (float)svSaveHero.hp / 1000f;
-			item2.m_hero_icon.SetHPSkill(hp, data);
+			enemy.m_hero_icon.SetHPSkill(hp, skill_rate);
 		}
 	}
 
 	private void SetGvGIcon()
 	{
-		foreach (ShipIcon item in m_ship_pool_object_list)
+		foreach (ShipIcon icon in m_ship_pool_object_list)
 		{
-			SvShipAllData pool_ship = item.m_sv_ship_all_data;
-			SortieShip selected_ship = m_selected_object_list.Find((SortieShip a) => a.m_sv_ship_all_data.key == item.m_sv_ship_all_data.key);
+			SvShipAllData pool_ship = icon.m_sv_ship_all_data;
+			SortieShip selected_ship = m_selected_object_list.Find((SortieShip a) => a.m_sv_ship_all_data.key == icon.m_sv_ship_all_data.key);
 			// In attack mode, ships already used in this war are removed from the deck, except the
 			// mother ship, which stays selectable. Defence decks skip this check.
 			if (!m_is_defence && GameWork.s_btl_start_data.gvg_used_ship.Contains(pool_ship.key) && selected_ship != null && (bool)selected_ship && !ShipUtil.IsMotherShip(pool_ship.ship_id))
 			{
 				int index = GetSelectedList(pool_ship).FindIndex((SvShipAllData o) => o == pool_ship);
-				RemoveSelectedShip(index, item);
+				RemoveSelectedShip(index, icon);
 			}
 		}
-		foreach (SvUserHeroData item2 in m_hero_pool)
+		foreach (SvUserHeroData hero in m_hero_pool)
 		{
-			ReflectGvGHero(item2);
+			ReflectGvGHero(hero);
 		}
 		UpdatePoolHeroIcon();
 		UpdatePoolShipIcon();
 		UpdateRemainCount();
 		UpdateSelectedIcon();
-		foreach (SortieShip item3 in m_enemy_object_list)
+		foreach (SortieShip enemy in m_enemy_object_list)
 		{
-			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(item3.m_sv_ship_all_data.key))
+			if (!GameWork.s_btl_start_data.save_enemy_ship.ContainsKey(enemy.m_sv_ship_all_data.key))
 			{
 				continue;
 			}
-			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[item3.m_sv_ship_all_data.key];
-			int num = ShipUtil.CalcHP(item3.m_sv_ship_all_data, svSaveShip);
-			if (num == 0)
+			SvSaveShip svSaveShip = GameWork.s_btl_start_data.save_enemy_ship[enemy.m_sv_ship_all_data.key];
+			int ship_hp = ShipUtil.CalcHP(enemy.m_sv_ship_all_data, svSaveShip);
+			if (ship_hp == 0)
 			{
-				item3.SetDefeat();
+				enemy.SetDefeat();
 			}
 			else
 			{
-				int num2 = ShipUtil.CalcMaxHP(item3.m_sv_ship_all_data);
-				float num3 = (float)num / (float)num2;
-				item3.SetHP(num3);
+				int ship_max_hp = ShipUtil.CalcMaxHP(enemy.m_sv_ship_all_data);
+				float ship_hp_rate = (float)ship_hp / (float)ship_max_hp;
+				enemy.SetHP(ship_hp_rate);
 			}
-			if (!(item3.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(item3.m_hero_icon.UserData.user_hero_id))
+			if (!(enemy.m_hero_icon != null) || !GameWork.s_btl_start_data.save_enemy_hero.ContainsKey(enemy.m_hero_icon.UserData.user_hero_id))
 			{
 				continue;
 			}
-			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[item3.m_hero_icon.UserData.user_hero_id];
+			SvSaveHero svSaveHero = GameWork.s_btl_start_data.save_enemy_hero[enemy.m_hero_icon.UserData.user_hero_id];
 			if (svSaveHero.hp == 0)
 			{
-				item3.m_hero_icon.SetDefeat();
+				enemy.m_hero_icon.SetDefeat();
 				continue;
 			}
-			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[item3.m_hero_icon.SvData.skill_data[0].skill_id];
-			float data = SetSkillRate(svHeroSkillData, svSaveHero.skill_wait, svSaveHero.skill);
+			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[enemy.m_hero_icon.SvData.skill_data[0].skill_id];
+			float skill_rate = SetSkillRate(svHeroSkillData, svSaveHero.skill_wait, svSaveHero.skill);
 			float hp = (float)svSaveHero.hp / 1000f;
-			item3.m_hero_icon.SetHPSkill(hp, data);
+			enemy.m_hero_icon.SetHPSkill(hp, skill_rate);
 		}
 	}
 
@@ -641,15 +641,15 @@ public partial class SortieSelectWindow : WindowContentBase
 			}
 			SvHeroData svHeroData = BaseDataManager.GetBaseData().heroList[hero.hero_id];
 			SvHeroSkillData svHeroSkillData = BaseDataManager.GetBaseData().heroSkillList[svHeroData.skill_data[0].skill_id];
-			float data = SetSkillRate(svHeroSkillData, svSaveHero);
+			float skill_rate = SetSkillRate(svHeroSkillData, svSaveHero);
 			float hp = (float)svSaveHero.hp / 1000f;
 			if ((bool)ship_hero)
 			{
-				ship_hero.m_hero_icon.SetHPSkill(hp, data);
+				ship_hero.m_hero_icon.SetHPSkill(hp, skill_rate);
 			}
 			if ((bool)selected_hero)
 			{
-				selected_hero.m_hero_icon.SetHPSkill(hp, data);
+				selected_hero.m_hero_icon.SetHPSkill(hp, skill_rate);
 			}
 		}
 		else
@@ -693,14 +693,14 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			return;
 		}
-		System.Collections.Generic.HashSet<long> hashSet = new System.Collections.Generic.HashSet<long>();
+		System.Collections.Generic.HashSet<long> other_deck_hero_ids = new System.Collections.Generic.HashSet<long>();
 		if (m_is_defence)
 		{
 			// For defence, heroes already placed in another deck at the same location are dropped
 			// from this one, so one hero cannot defend two decks.
-			hashSet = GvGUtil.OtherGvgDeckHeroIdList(m_gvg_location, m_gvg_deck_index);
+			other_deck_hero_ids = GvGUtil.OtherGvgDeckHeroIdList(m_gvg_location, m_gvg_deck_index);
 		}
-		if ((hashSet != null && hashSet.Contains(hero.user_hero_id)) || (!m_is_defence && GameWork.s_btl_start_data.gvg_used_hero.Contains(hero.user_hero_id)))
+		if ((other_deck_hero_ids != null && other_deck_hero_ids.Contains(hero.user_hero_id)) || (!m_is_defence && GameWork.s_btl_start_data.gvg_used_hero.Contains(hero.user_hero_id)))
 		{
 			DropHeroFromShipByUserHeroId(hero);
 		}
@@ -777,14 +777,14 @@ public partial class SortieSelectWindow : WindowContentBase
 	private float SetSkillRate(SvHeroSkillData skill_data, SvSaveHero save_hero)
 	{
 		float num = 0f;
-		float num2 = 0f;
+		float charge_time = 0f;
 		if (save_hero.skill_wait > 0)
 		{
-			num2 = skill_data.first_wait_time;
-			return (num2 - (float)save_hero.skill_wait / 1000f) / num2;
+			charge_time = skill_data.first_wait_time;
+			return (charge_time - (float)save_hero.skill_wait / 1000f) / charge_time;
 		}
-		num2 = skill_data.interval;
-		return (num2 - (float)save_hero.skill / 1000f) / num2;
+		charge_time = skill_data.interval;
+		return (charge_time - (float)save_hero.skill / 1000f) / charge_time;
 	}
 
 	/// <summary>
@@ -795,13 +795,13 @@ public partial class SortieSelectWindow : WindowContentBase
 	private float SetSkillRate(SvHeroSkillData skill_data, float wait_value, float interval_value)
 	{
 		float num = 0f;
-		float num2 = 0f;
+		float charge_time = 0f;
 		if (wait_value > 0f)
 		{
-			num2 = skill_data.first_wait_time;
-			return (num2 - wait_value / 1000f) / num2;
+			charge_time = skill_data.first_wait_time;
+			return (charge_time - wait_value / 1000f) / charge_time;
 		}
-		num2 = skill_data.interval;
-		return (num2 - interval_value / 1000f) / num2;
+		charge_time = skill_data.interval;
+		return (charge_time - interval_value / 1000f) / charge_time;
 	}
 }
