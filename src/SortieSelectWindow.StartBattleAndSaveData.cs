@@ -154,7 +154,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			// is confirmed.
 			if (GameWork.s_map_start_data.IsSimulationBattle)
 			{
-				call_back(obj: true);
+				call_back(true);
 			}
 			else
 			{
@@ -184,7 +184,7 @@ public partial class SortieSelectWindow : WindowContentBase
 					if (index != -1)
 					{
 						m_friend_index = index;
-						SvFriendProfileData svFriendProfileData = (m_friend_selected = m_friend[index]);
+						m_friend_selected = m_friend[index];
 						System.Collections.Generic.List<SvShipAllData> selected_ships = GetSelectedAllShips();
 						// A deck with an expired rental hero is refused, and the window stays
 						// open.
@@ -430,8 +430,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			return;
 		}
-		long[] array = used_hero_ids;
-		foreach (long hero_id in array)
+		foreach (long hero_id in used_hero_ids)
 		{
 			GameWork.s_btl_start_data.guild_chain_used_hero.Add(hero_id);
 		}
@@ -776,7 +775,6 @@ public partial class SortieSelectWindow : WindowContentBase
 	/// </summary>
 	private float SetSkillRate(SvHeroSkillData skill_data, SvSaveHero save_hero)
 	{
-		float num = 0f;
 		float charge_time = 0f;
 		if (save_hero.skill_wait > 0)
 		{
@@ -794,7 +792,6 @@ public partial class SortieSelectWindow : WindowContentBase
 	/// </summary>
 	private float SetSkillRate(SvHeroSkillData skill_data, float wait_value, float interval_value)
 	{
-		float num = 0f;
 		float charge_time = 0f;
 		if (wait_value > 0f)
 		{
