@@ -148,30 +148,30 @@ public partial class SortieSelectWindow : WindowContentBase
 			m_single_start_button_caption.gameObject.SetActive(false);
 			if (!GameWork.s_map_start_data.m_is_pvp_battle)
 			{
-				SvQuestData lastBaseQuest2 = QuestUtil.GetLastBaseQuest();
+				SvQuestData lastBaseQuest = QuestUtil.GetLastBaseQuest();
 				string label_format = "<icon=font_stamina_icon_32>{0}";
 				// A chest-key quest shows a single key cost when any of the 32 bits of
 				// activate_parameter is set. The loop stops at the first set bit, so the cost
 				// never exceeds 1.
-				if (lastBaseQuest2.activate_condition == 7 && QuestUtil.IsEnableChestEventKey())
+				if (lastBaseQuest.activate_condition == 7 && QuestUtil.IsEnableChestEventKey())
 				{
-					int num = 1;
-					for (int num2 = 0; num2 < 32; num2++)
+					int bit = 1;
+					for (int i = 0; i < 32; i++)
 					{
-						if ((lastBaseQuest2.activate_parameter & num) != 0)
+						if ((lastBaseQuest.activate_parameter & bit) != 0)
 						{
 							label_format += " <icon=font_kora_key_icon_32>1";
 							break;
 						}
-						num <<= 1;
+						bit <<= 1;
 					}
 				}
 				// The stamina cost is read from a fresh GetLastBaseQuest call, not from
-				// lastBaseQuest2. The other values come from lastBaseQuest2, which is assumed
+				// lastBaseQuest. The other values come from lastBaseQuest, which is assumed
 				// non-null here.
-				m_campaign_parts.SetNumber(label_format, QuestUtil.GetLastBaseQuest().stamina_cost, lastBaseQuest2.area_id, lastBaseQuest2.type, lastBaseQuest2.id);
+				m_campaign_parts.SetNumber(label_format, QuestUtil.GetLastBaseQuest().stamina_cost, lastBaseQuest.area_id, lastBaseQuest.type, lastBaseQuest.id);
 				m_diagram.SetActive(true);
-				SetMission(lastBaseQuest2.id);
+				SetMission(lastBaseQuest.id);
 			}
 			else
 			{
@@ -230,16 +230,16 @@ public partial class SortieSelectWindow : WindowContentBase
 			}
 			m_conquest_button.gameObject.SetActive(true);
 			ConquestSiteLevelData conquestSiteLevelData = GameWork.s_btl_start_data.conquest_site_level_data;
-			string text = string.Empty;
+			string explanation = string.Empty;
 			if (conquestSiteLevelData != null && DataTableManager.GetText(conquestSiteLevelData.explanation_id_for_enemy) != null)
 			{
-				string text2 = Localization.Get("CONQUEST_BATTLES_BASE_EFFECT_ENEMY_USE_TEXT");
+				string caption = Localization.Get("CONQUEST_BATTLES_BASE_EFFECT_ENEMY_USE_TEXT");
 				// Strips a six-digit colour tag pair such as [ff0000]text[-] from the enemy
 				// explanation text. The whole text is then wrapped in red.
-				text += Regex.Replace(DataTableManager.GetText(conquestSiteLevelData.explanation_id_for_enemy), "\\[[0-9a-f]{6}\\](.*)\\[\\-\\]", "$1", RegexOptions.IgnoreCase);
+				explanation += Regex.Replace(DataTableManager.GetText(conquestSiteLevelData.explanation_id_for_enemy), "\\[[0-9a-f]{6}\\](.*)\\[\\-\\]", "$1", RegexOptions.IgnoreCase);
 				m_conquest_skill_explanation_label.gameObject.SetActive(false);
 				m_conquest_skill_explanation_enemy_label.gameObject.SetActive(true);
-				m_conquest_skill_explanation_enemy_label.text = text2 + string.Format("[ff0000]{0}[-]", text);
+				m_conquest_skill_explanation_enemy_label.text = caption + string.Format("[ff0000]{0}[-]", explanation);
 			}
 			onActionForBattleSkip = GameWork.s_btl_start_data.onActionForBattleSkip;
 		}
@@ -250,15 +250,15 @@ public partial class SortieSelectWindow : WindowContentBase
 		// Heroes not allowed in this battle mode are taken off their ships before the pool is
 		// stored. The same check runs again below on the selected list, because that list may have
 		// been rebuilt from the saved line-up.
-		foreach (SvShipAllData item in pool)
+		foreach (SvShipAllData ship in pool)
 		{
-			if (IsHeroSet(item))
+			if (IsHeroSet(ship))
 			{
-				SvUserHeroData svUserHeroData = UserDataManager.Heroes[item.soldiers[0].hero.user_hero_id];
+				SvUserHeroData hero = UserDataManager.Heroes[ship.soldiers[0].hero.user_hero_id];
 				bool is_groly_quest = QuestUtil.IsGrolyQuest(QuestUtil.GetLastQuestId());
-				if (SortieSelect.IsUnableSelectRentalHero(svUserHeroData, m_is_defence, GameWork.s_map_start_data.m_is_pvp_battle, m_is_grandareana, m_is_gvg, is_groly_quest))
+				if (SortieSelect.IsUnableSelectRentalHero(hero, m_is_defence, GameWork.s_map_start_data.m_is_pvp_battle, m_is_grandareana, m_is_gvg, is_groly_quest))
 				{
-					UserDataManager.RemoveHeroFromShip(item.key, svUserHeroData);
+					UserDataManager.RemoveHeroFromShip(ship.key, hero);
 				}
 			}
 		}
@@ -268,11 +268,11 @@ public partial class SortieSelectWindow : WindowContentBase
 		m_sortie_force_scroll = false;
 		// In plain defence (not arena or GvG), a hero's ship is swapped to its defence assignment,
 		// so icons show the defence line-up instead of the attack one.
-		foreach (SvShipAllData item2 in pool)
+		foreach (SvShipAllData ship in pool)
 		{
-			if (!m_is_grandareana && !m_is_gvg && m_is_defence && IsHeroSet(item2))
+			if (!m_is_grandareana && !m_is_gvg && m_is_defence && IsHeroSet(ship))
 			{
-				item2.soldiers[0].hero.user_ship_id = item2.soldiers[0].hero.defense_user_ship_id;
+				ship.soldiers[0].hero.user_ship_id = ship.soldiers[0].hero.defense_user_ship_id;
 			}
 		}
 		if (!m_is_grandareana && !m_is_defence)
@@ -283,40 +283,40 @@ public partial class SortieSelectWindow : WindowContentBase
 			if (m_is_sortie_loaded)
 			{
 				selected.Clear();
-				foreach (SvShipAllData value3 in UserDataManager.Ships.Values)
+				foreach (SvShipAllData ship in UserDataManager.Ships.Values)
 				{
-					if (value3.level != 0)
+					if (ship.level != 0)
 					{
-						ClShipData data = DataTableManager.GetData<ClShipData>(value3.ship_id);
-						if (value3.sortie_index != -1)
+						ClShipData data = DataTableManager.GetData<ClShipData>(ship.ship_id);
+						if (ship.sortie_index != -1)
 						{
-							selected.Add(value3);
+							selected.Add(ship);
 						}
 					}
 				}
 			}
 		}
-		foreach (SvShipAllData item3 in selected)
+		foreach (SvShipAllData ship in selected)
 		{
-			if (IsHeroSet(item3))
+			if (IsHeroSet(ship))
 			{
-				SvUserHeroData svUserHeroData2 = UserDataManager.Heroes[item3.soldiers[0].hero.user_hero_id];
-				bool is_groly_quest2 = QuestUtil.IsGrolyQuest(QuestUtil.GetLastQuestId());
-				if (SortieSelect.IsUnableSelectRentalHero(svUserHeroData2, m_is_defence, GameWork.s_map_start_data.m_is_pvp_battle, m_is_grandareana, m_is_gvg, is_groly_quest2))
+				SvUserHeroData hero = UserDataManager.Heroes[ship.soldiers[0].hero.user_hero_id];
+				bool is_groly_quest = QuestUtil.IsGrolyQuest(QuestUtil.GetLastQuestId());
+				if (SortieSelect.IsUnableSelectRentalHero(hero, m_is_defence, GameWork.s_map_start_data.m_is_pvp_battle, m_is_grandareana, m_is_gvg, is_groly_quest))
 				{
-					UserDataManager.RemoveHeroFromShip(item3.key, svUserHeroData2);
+					UserDataManager.RemoveHeroFromShip(ship.key, hero);
 				}
 			}
 		}
 		// This same defence swap is applied to every hero, and the hero pool is filled from all
 		// heroes. m_hero_pool is not cleared here, so a second call would add every hero again.
-		foreach (SvUserHeroData value2 in UserDataManager.Heroes.Values)
+		foreach (SvUserHeroData hero in UserDataManager.Heroes.Values)
 		{
 			if (!m_is_grandareana && !m_is_gvg && m_is_defence)
 			{
-				value2.user_ship_id = value2.defense_user_ship_id;
+				hero.user_ship_id = hero.defense_user_ship_id;
 			}
-			m_hero_pool.Add(value2);
+			m_hero_pool.Add(hero);
 		}
 		if (m_hero_sort_list == null)
 		{
@@ -324,43 +324,43 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		m_hero_content_single.Initialize(m_hero_filter.ScreeningHeroNum(m_hero_pool), HeroScrollIn, HeroScrollOut, 0, HeroRefresh);
 		m_hero_content_double.Initialize(m_hero_filter.ScreeningHeroNum(m_hero_pool), HeroScrollIn, HeroScrollOut, 0, HeroRefresh);
-		foreach (SvShipAllData item4 in selected)
+		foreach (SvShipAllData ship in selected)
 		{
-			if (!m_is_grandareana && !m_is_gvg && m_is_defence && IsHeroSet(item4))
+			if (!m_is_grandareana && !m_is_gvg && m_is_defence && IsHeroSet(ship))
 			{
-				item4.soldiers[0].hero.user_ship_id = item4.soldiers[0].hero.defense_user_ship_id;
+				ship.soldiers[0].hero.user_ship_id = ship.soldiers[0].hero.defense_user_ship_id;
 			}
-			List<SvShipAllData> selectedList = GetSelectedList(item4);
-			ClShipData data2 = DataTableManager.GetData<ClShipData>(item4.ship_id);
-			int num3 = 0;
-			// An unknown line type leaves num3 at 0, so the ship is always treated as not fitting.
-			switch (data2.sortie_line_type)
+			List<SvShipAllData> selectedList = GetSelectedList(ship);
+			ClShipData ship_data = DataTableManager.GetData<ClShipData>(ship.ship_id);
+			int line_capacity = 0;
+			// An unknown line type leaves line_capacity at 0, so the ship is always treated as not fitting.
+			switch (ship_data.sortie_line_type)
 			{
 			case BTL_SORTIE_LINE_TYPE.BACK:
-				num3 = m_player_back.Length;
+				line_capacity = m_player_back.Length;
 				break;
 			case BTL_SORTIE_LINE_TYPE.MIDDLE:
-				num3 = m_player_center.Length;
+				line_capacity = m_player_center.Length;
 				break;
 			case BTL_SORTIE_LINE_TYPE.FRONT:
-				num3 = m_player_front.Length;
+				line_capacity = m_player_front.Length;
 				break;
 			}
 			// A ship whose battle line is already full is dropped from the line-up with
 			// sortie_index -1 rather than being shown.
-			if (selectedList.Count >= num3)
+			if (selectedList.Count >= line_capacity)
 			{
-				item4.sortie_index = -1;
+				ship.sortie_index = -1;
 				continue;
 			}
-			selectedList.Add(item4);
+			selectedList.Add(ship);
 			if (m_is_editable)
 			{
-				m_selected_object_list.Add(CreateIcon(item4, false, OnClickSelectedIcon, OnClickSelectedHeroIcon, OnPressSelectedIcon, OnPressSelectedHeroIcon));
+				m_selected_object_list.Add(CreateIcon(ship, false, OnClickSelectedIcon, OnClickSelectedHeroIcon, OnPressSelectedIcon, OnPressSelectedHeroIcon));
 			}
 			else
 			{
-				m_selected_object_list.Add(CreateIcon(item4, false, null, null, null, null));
+				m_selected_object_list.Add(CreateIcon(ship, false, null, null, null, null));
 			}
 		}
 		// The front and centre lines are renumbered and reordered through the slot table, using
@@ -376,10 +376,10 @@ public partial class SortieSelectWindow : WindowContentBase
 		EventDelegate.Add(m_sortie_scroll.onChange, OnChangeSortieScroll);
 		// Records each pool ship's hero (0 when none) and sortie_index after all the adjustments
 		// above, so later changes can be compared against or reverted to this state.
-		foreach (SvShipAllData item8 in pool)
+		foreach (SvShipAllData ship in pool)
 		{
-			m_backup_ship_heroes[item8.key] = (IsHeroSet(item8) ? item8.soldiers[0].hero.user_hero_id : 0);
-			m_backup_ship_sortie[item8.key] = item8.sortie_index;
+			m_backup_ship_heroes[ship.key] = (IsHeroSet(ship) ? ship.soldiers[0].hero.user_hero_id : 0);
+			m_backup_ship_sortie[ship.key] = ship.sortie_index;
 		}
 		m_ship_scroll.value = 0f;
 		LoadAddOn(m_addon);
@@ -442,13 +442,13 @@ public partial class SortieSelectWindow : WindowContentBase
 		// First sort by the saved sortie_index so the relative order the player chose survives the
 		// renumbering below.
 		ships.Sort((SvShipAllData a, SvShipAllData b) => a.sortie_index - b.sortie_index);
-		int num = 0;
+		int offset = 0;
 		foreach (SvShipAllData ship in ships)
 		{
 			// Renumber to consecutive values from base_index. With base 300 and three ships, the
 			// indices become 300, 301, 302.
-			ship.sortie_index = base_index + num;
-			num++;
+			ship.sortie_index = base_index + offset;
+			offset++;
 		}
 		// Reorder by the table slot of each renumbered index. With 3 ships at 300..302, the slots
 		// are 1,0,2, so the ship at 301 comes first and the ship at 300 second. The indices stay
@@ -473,16 +473,16 @@ public partial class SortieSelectWindow : WindowContentBase
 		if (follow_ships != null && follow_ships.Length != 0)
 		{
 			SvGuildChainRoundData[] array = follow_ships;
-			foreach (SvGuildChainRoundData svGuildChainRoundData in array)
+			foreach (SvGuildChainRoundData round_data in array)
 			{
 				// m_chain_first_count ends as the lowest round number seen, including first_round.
-				if (m_chain_first_count > svGuildChainRoundData.round)
+				if (m_chain_first_count > round_data.round)
 				{
-					m_chain_first_count = svGuildChainRoundData.round;
+					m_chain_first_count = round_data.round;
 				}
-				if (!m_enemy_wave_ship_list.ContainsKey(svGuildChainRoundData.round))
+				if (!m_enemy_wave_ship_list.ContainsKey(round_data.round))
 				{
-					m_enemy_wave_ship_list.Add(svGuildChainRoundData.round, svGuildChainRoundData);
+					m_enemy_wave_ship_list.Add(round_data.round, round_data);
 				}
 			}
 		}
@@ -494,18 +494,18 @@ public partial class SortieSelectWindow : WindowContentBase
 		// m_chain_count must be a round added by SetEnemyWaveList, or the dictionary lookup
 		// throws.
 		SvShipAllData[] party = m_enemy_wave_ship_list[m_chain_count].party;
-		bool flag = false;
+		bool is_huge = false;
 		if (m_is_gvg)
 		{
 			// GvG treats any party that is not a fleet as a huge enemy; other modes test for a
 			// huge enemy directly.
-			flag = !IsFleet(party);
+			is_huge = !IsFleet(party);
 		}
 		else
 		{
-			flag = IsHugeEnemy(party);
+			is_huge = IsHugeEnemy(party);
 		}
-		if (flag)
+		if (is_huge)
 		{
 			m_enemy_huge_root.SetActive(true);
 			SetHugeEnemyIcon(party);
@@ -513,9 +513,9 @@ public partial class SortieSelectWindow : WindowContentBase
 		else
 		{
 			GameObject[] enemy_normal_root = m_enemy_normal_root;
-			foreach (GameObject gameObject in enemy_normal_root)
+			foreach (GameObject root in enemy_normal_root)
 			{
-				gameObject.SetActive(true);
+				root.SetActive(true);
 			}
 			SetEnemyIcon(party);
 		}
@@ -661,43 +661,43 @@ public partial class SortieSelectWindow : WindowContentBase
 		SortieSelectAddOnBase.SITUATION situation = GetSituation();
 		SortieSelectWindow win = this;
 		SortieSelectAddOnSetting[] array = addons;
-		foreach (SortieSelectAddOnSetting sortieSelectAddOnSetting in array)
+		foreach (SortieSelectAddOnSetting setting in array)
 		{
 			// Settings that already have an instance are skipped, so loading twice does not
 			// duplicate add-ons.
-			if (!(sortieSelectAddOnSetting.instance != null))
+			if (!(setting.instance != null))
 			{
-				GameObject gameObject = (GameObject)SceneManager.Instantiate(sortieSelectAddOnSetting.prefab);
-				Transform transform = gameObject.transform;
-				transform.parent = sortieSelectAddOnSetting.rootNode;
-				transform.localScale = Vector3.one;
-				transform.localPosition = Vector3.zero;
-				UIManager.Manage(gameObject, sortieSelectAddOnSetting.addPanel);
-				sortieSelectAddOnSetting.instance = gameObject.GetComponent<SortieSelectAddOnBase>();
+				GameObject addon_object = (GameObject)SceneManager.Instantiate(setting.prefab);
+				Transform addon_transform = addon_object.transform;
+				addon_transform.parent = setting.rootNode;
+				addon_transform.localScale = Vector3.one;
+				addon_transform.localPosition = Vector3.zero;
+				UIManager.Manage(addon_object, setting.addPanel);
+				setting.instance = addon_object.GetComponent<SortieSelectAddOnBase>();
 				// If Init refuses the situation, the object is destroyed and the instance cleared,
 				// so the add-on does not appear for this mode.
-				if (!sortieSelectAddOnSetting.instance.Init(win, situation))
+				if (!setting.instance.Init(win, situation))
 				{
-					sortieSelectAddOnSetting.instance = null;
-					UIManager.DestroyUIObject(gameObject);
+					setting.instance = null;
+					UIManager.DestroyUIObject(addon_object);
 					continue;
 				}
-				switch (sortieSelectAddOnSetting.instance.trigger)
+				switch (setting.instance.trigger)
 				{
 				case SortieSelectAddOnBase.TRIGGER.BUTTON:
-					UIEventListener triggerButton = sortieSelectAddOnSetting.triggerButton;
+					UIEventListener triggerButton = setting.triggerButton;
 					// Copy to a local so the click delegate captures this add-on and not a later
 					// loop value.
-					SortieSelectAddOnBase instance = sortieSelectAddOnSetting.instance;
+					SortieSelectAddOnBase instance = setting.instance;
 					triggerButton.onClick = delegate
 					{
 						instance.Activate(win);
 					};
 					// Button-triggered add-ons start hidden until their button is pressed.
-					sortieSelectAddOnSetting.instance.Deactivate();
+					setting.instance.Deactivate();
 					break;
 				case SortieSelectAddOnBase.TRIGGER.START:
-					sortieSelectAddOnSetting.instance.Activate(this);
+					setting.instance.Activate(this);
 					break;
 				}
 			}
@@ -707,12 +707,12 @@ public partial class SortieSelectWindow : WindowContentBase
 	private void UnloadAddOn(SortieSelectAddOnSetting[] addons)
 	{
 		SortieSelectAddOnSetting[] array = addons;
-		foreach (SortieSelectAddOnSetting sortieSelectAddOnSetting in array)
+		foreach (SortieSelectAddOnSetting setting in array)
 		{
-			if (!(sortieSelectAddOnSetting.instance == null))
+			if (!(setting.instance == null))
 			{
-				UIManager.DestroyUIObject(sortieSelectAddOnSetting.instance.gameObject.GetInstanceID());
-				sortieSelectAddOnSetting.instance = null;
+				UIManager.DestroyUIObject(setting.instance.gameObject.GetInstanceID());
+				setting.instance = null;
 			}
 		}
 	}
