@@ -472,8 +472,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		m_chain_first_count = first_round;
 		if (follow_ships != null && follow_ships.Length != 0)
 		{
-			SvGuildChainRoundData[] array = follow_ships;
-			foreach (SvGuildChainRoundData round_data in array)
+			foreach (SvGuildChainRoundData round_data in follow_ships)
 			{
 				// m_chain_first_count ends as the lowest round number seen, including first_round.
 				if (m_chain_first_count > round_data.round)
@@ -512,8 +511,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		}
 		else
 		{
-			GameObject[] enemy_normal_root = m_enemy_normal_root;
-			foreach (GameObject root in enemy_normal_root)
+			foreach (GameObject root in m_enemy_normal_root)
 			{
 				root.SetActive(true);
 			}
@@ -660,8 +658,7 @@ public partial class SortieSelectWindow : WindowContentBase
 	{
 		SortieSelectAddOnBase.SITUATION situation = GetSituation();
 		SortieSelectWindow win = this;
-		SortieSelectAddOnSetting[] array = addons;
-		foreach (SortieSelectAddOnSetting setting in array)
+		foreach (SortieSelectAddOnSetting setting in addons)
 		{
 			// Settings that already have an instance are skipped, so loading twice does not
 			// duplicate add-ons.
@@ -706,8 +703,7 @@ public partial class SortieSelectWindow : WindowContentBase
 
 	private void UnloadAddOn(SortieSelectAddOnSetting[] addons)
 	{
-		SortieSelectAddOnSetting[] array = addons;
-		foreach (SortieSelectAddOnSetting setting in array)
+		foreach (SortieSelectAddOnSetting setting in addons)
 		{
 			if (!(setting.instance == null))
 			{
