@@ -11,8 +11,8 @@ public partial class SortieSelectWindow : WindowContentBase
         {
             // A rental hero whose use_cnt is negative gets no use-count badge; zero and above
             // shows it.
-            bool flag = hero_icon.UserData.rental.use_cnt >= 0;
-            hero_icon.SetActiveRentalUseNum(flag);
+            bool show_use_num = hero_icon.UserData.rental.use_cnt >= 0;
+            hero_icon.SetActiveRentalUseNum(show_use_num);
 
             bool isGrolyQuest = QuestUtil.IsGrolyQuest(QuestUtil.GetLastQuestId());
             // A non-empty reason locks a rental hero outright: the click handler only shows the
@@ -56,12 +56,12 @@ public partial class SortieSelectWindow : WindowContentBase
         }
         else
         {
-            bool flag2 = false;
+            bool is_in_another_deck = false;
             // Grand arena attack decks pass 3 and defence decks pass 4; the same pair is passed to
             // DropDeck below, so the check and the drop act on the same deck.
             if (m_is_grandareana && HeroUtil.IsSetAnotherDeck((!m_is_defence) ? 3 : 4, m_ga_deck_index, hero_icon.UserData.user_hero_id))
             {
-                flag2 = true;
+                is_in_another_deck = true;
                 hero_icon.Extend_UnableSelect((!m_is_defence) ? HeroIconExtend_UnableSelect.Situation.AnotherDeck : HeroIconExtend_UnableSelect.Situation.AnotherDeckDefence);
                 hero_icon.SelectedNum = 0;
                 hero_icon.SetGeneralCaption(string.Empty);
@@ -70,8 +70,8 @@ public partial class SortieSelectWindow : WindowContentBase
                 // worked out again.
                 hero_icon.eventClicked = delegate(IconBase another_icon)
                 {
-                    UIDialogData ui_dialog_data2 = new UIDialogData(Localization.Get("SORTIE_SELECT_CAPTION_ANOTHER_DECK_DROP"), Localization.Get("SORTIE_SELECT_CONFIRM_ANOTHER_DECK_DROP"), DialogBase.Type.NoYes, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
-                    DialogMessage.Open(ui_dialog_data2, null, delegate(WindowResponse.Reply rep)
+                    UIDialogData ui_dialog_data = new UIDialogData(Localization.Get("SORTIE_SELECT_CAPTION_ANOTHER_DECK_DROP"), Localization.Get("SORTIE_SELECT_CONFIRM_ANOTHER_DECK_DROP"), DialogBase.Type.NoYes, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
+                    DialogMessage.Open(ui_dialog_data, null, delegate(WindowResponse.Reply rep)
                     {
                         if (rep == WindowResponse.Reply.YES)
                         {
@@ -84,7 +84,7 @@ public partial class SortieSelectWindow : WindowContentBase
                 };
             }
 
-            if (flag2 == false)
+            if (is_in_another_deck == false)
             {
                 hero_icon.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.None);
                 hero_icon.SelectedNum = 0;
@@ -130,17 +130,17 @@ public partial class SortieSelectWindow : WindowContentBase
                 // Remaining uses are counted per hero_id, not per user_hero_id, so copies of the
                 // same hero share one count. Example: max 3, used 2 gives 1 left; used 3 or more
                 // locks the hero and shows 0.
-                int num = GameWork.s_btl_start_data.conquest_usable_hero_max_num;
+                int remaining_uses = GameWork.s_btl_start_data.conquest_usable_hero_max_num;
                 if (GameWork.s_btl_start_data.conquest_used_hero_info.ContainsKey(hero_icon.UserData.hero_id))
                 {
-                    num -= GameWork.s_btl_start_data.conquest_used_hero_info[hero_icon.UserData.hero_id].used_num;
-                    if (num <= 0)
+                    remaining_uses -= GameWork.s_btl_start_data.conquest_used_hero_info[hero_icon.UserData.hero_id].used_num;
+                    if (remaining_uses <= 0)
                     {
                         hero_icon.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.GvgSortie);
-                        num = 0;
+                        remaining_uses = 0;
                     }
                 }
-                hero_icon.SetConquestUseNum(num);
+                hero_icon.SetConquestUseNum(remaining_uses);
             }
         }
         else if (m_is_expedition)
@@ -158,8 +158,8 @@ public partial class SortieSelectWindow : WindowContentBase
                     float skillRate = SetSkillRate(svHeroSkillData, svSaveHero);
                     // Saved hp is treated as parts per thousand of full hp, so 1000 gives 1.0 and
                     // 250 gives 0.25. An hp of exactly 0 shows the hero as defeated instead.
-                    float num2 = (float)svSaveHero.hp / 1000f;
-                    hero_icon.SetHPSkill(num2, skillRate);
+                    float hp = (float)svSaveHero.hp / 1000f;
+                    hero_icon.SetHPSkill(hp, skillRate);
                 }
             }
             else
@@ -258,55 +258,55 @@ public partial class SortieSelectWindow : WindowContentBase
         {
             aldSend = true;
         }
-        HashSet<long> hashSet = new HashSet<long>();
+        HashSet<long> other_deck_ship_ids = new HashSet<long>();
         if (m_is_gvg && m_is_defence)
         {
-            hashSet = GvGUtil.OtherGvgDeckShipIdList(m_gvg_location, m_gvg_deck_index);
+            other_deck_ship_ids = GvGUtil.OtherGvgDeckShipIdList(m_gvg_location, m_gvg_deck_index);
         }
-        foreach (ShipIcon item in m_ship_pool_object_list)
+        foreach (ShipIcon icon in m_ship_pool_object_list)
         {
-            SvShipAllData sv_ship_all_data = item.m_sv_ship_all_data;
+            SvShipAllData sv_ship_all_data = icon.m_sv_ship_all_data;
             // Ships that fail the filter are moved under the exclusion object and hidden at the
             // bottom of the loop, so the grid only repositions visible children.
             if (m_ship_filter.ScreeningShip(sv_ship_all_data))
             {
-                item.transform.parent = m_ship_pool_grid.transform;
-                item.transform.localScale = new Vector3(1f, 1f, 1f);
+                icon.transform.parent = m_ship_pool_grid.transform;
+                icon.transform.localScale = new Vector3(1f, 1f, 1f);
                 // The icon is turned off and on again so it refreshes after being re-parented.
-                item.gameObject.SetActive(false);
-                item.gameObject.SetActive(true);
+                icon.gameObject.SetActive(false);
+                icon.gameObject.SetActive(true);
                 // The ship data is fetched again from UserDataManager so that hero boarding
                 // changes made since the pool was built show up.
-                item.m_sv_ship_all_data = UserDataManager.Ships[item.m_sv_ship_all_data.key];
+                icon.m_sv_ship_all_data = UserDataManager.Ships[icon.m_sv_ship_all_data.key];
 
                 ShipIconExtend_UnableSelect.Situation situation = ShipIconExtend_UnableSelect.Situation.None;
 
                 // Lock reasons are checked in priority order, and only the first match is shown:
                 // fleet full, line full for this ship's line type, then the mode-specific rule.
-                if (aldSend && item.Selected == false)
+                if (aldSend && icon.Selected == false)
                 {
                     situation = ShipIconExtend_UnableSelect.Situation.SortieSelectNoMore;
                 }
-                else if (!item.Selected && !CheckSelectAdd(item.m_sv_ship_all_data))
+                else if (!icon.Selected && !CheckSelectAdd(icon.m_sv_ship_all_data))
                 {
                     situation = ShipIconExtend_UnableSelect.Situation.SortieSelectNoMoreType;
                 }
                 else if (m_is_grandareana)
                 {
-                    if (ShipUtil.IsSetAnotherDeck((!m_is_defence) ? 3 : 4, m_ga_deck_index, item.m_sv_ship_all_data.key))
+                    if (ShipUtil.IsSetAnotherDeck((!m_is_defence) ? 3 : 4, m_ga_deck_index, icon.m_sv_ship_all_data.key))
                     {
                         situation = ((!m_is_defence) ? ShipIconExtend_UnableSelect.Situation.AnotherDeck : ShipIconExtend_UnableSelect.Situation.AnotherDeckDefence);
                     }
                 }
                 else if (m_is_gvg)
                 {
-                    if (m_is_defence && hashSet.Contains(item.m_sv_ship_all_data.key))
+                    if (m_is_defence && other_deck_ship_ids.Contains(icon.m_sv_ship_all_data.key))
                     {
                         situation = ShipIconExtend_UnableSelect.Situation.GvgDeck;
                     }
-                    else if (!m_is_defence && !ShipUtil.IsMotherShip(item.m_sv_ship_all_data.ship_id))
+                    else if (!m_is_defence && !ShipUtil.IsMotherShip(icon.m_sv_ship_all_data.ship_id))
                     {
-                        if (GameWork.s_btl_start_data.gvg_used_ship.Contains(item.m_sv_ship_all_data.key))
+                        if (GameWork.s_btl_start_data.gvg_used_ship.Contains(icon.m_sv_ship_all_data.key))
                         {
                             situation = ShipIconExtend_UnableSelect.Situation.GvgSortie;
                         }
@@ -314,16 +314,16 @@ public partial class SortieSelectWindow : WindowContentBase
                 }
                 else
                 {
-                    if (IsClearConditionShip(item) == false)
+                    if (IsClearConditionShip(icon) == false)
                     {
                         situation = ShipIconExtend_UnableSelect.Situation.BattleCondition;
                     }
                 }
-                item.Extend_UnableSelect(situation);
-                item.SetHeroIcon();
+                icon.Extend_UnableSelect(situation);
+                icon.SetHeroIcon();
                 if (situation == ShipIconExtend_UnableSelect.Situation.AnotherDeck || situation == ShipIconExtend_UnableSelect.Situation.AnotherDeckDefence)
                 {
-                    item.eventClicked = delegate(IconBase another_icon)
+                    icon.eventClicked = delegate(IconBase another_icon)
                     {
                         UIDialogData ui_dialog_data = new UIDialogData(Localization.Get("SORTIE_SELECT_CAPTION_ANOTHER_DECK_DROP"), Localization.Get("SORTIE_SELECT_CONFIRM_ANOTHER_DECK_DROP"), DialogBase.Type.NoYes, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
                         DialogMessage.Open(ui_dialog_data, null, delegate(WindowResponse.Reply rep)
@@ -341,17 +341,17 @@ public partial class SortieSelectWindow : WindowContentBase
 
                 // The mode-specific hero markers run again here so the hero shown on each ship
                 // matches the hero pool.
-                if (item.m_hero_icon != null && item.m_hero_icon.UserData != null)
+                if (icon.m_hero_icon != null && icon.m_hero_icon.UserData != null)
                 {
-                    ReflectExpeditionHero(item.m_hero_icon.UserData);
-                    ReflectGvGHero(item.m_hero_icon.UserData);
-                    ReflectConquestHero(item.m_hero_icon.UserData);
+                    ReflectExpeditionHero(icon.m_hero_icon.UserData);
+                    ReflectGvGHero(icon.m_hero_icon.UserData);
+                    ReflectConquestHero(icon.m_hero_icon.UserData);
                 }
                 continue;
             }
 
-            item.transform.parent = m_exclusion_icon_obj.transform;
-            item.gameObject.SetActive(false);
+            icon.transform.parent = m_exclusion_icon_obj.transform;
+            icon.gameObject.SetActive(false);
         }
 
         switch (m_pool_grid_type)
@@ -503,9 +503,9 @@ public partial class SortieSelectWindow : WindowContentBase
 
     private bool IsHugeEnemy(SvShipAllData[] enemies)
     {
-        foreach (SvShipAllData svShipAllData in enemies)
+        foreach (SvShipAllData enemy in enemies)
         {
-            ClShipData data = DataTableManager.GetData<ClShipData>(svShipAllData.ship_id);
+            ClShipData data = DataTableManager.GetData<ClShipData>(enemy.ship_id);
             if (data.ship_type == BTL_SHIP_TYPE.MONSTER || data.ship_type == BTL_SHIP_TYPE.FORT)
             {
                 return true;
@@ -522,9 +522,9 @@ public partial class SortieSelectWindow : WindowContentBase
 
     private bool IsFleet(SvShipAllData[] enemies)
     {
-        foreach (SvShipAllData svShipAllData in enemies)
+        foreach (SvShipAllData enemy in enemies)
         {
-            ClShipData data = DataTableManager.GetData<ClShipData>(svShipAllData.ship_id);
+            ClShipData data = DataTableManager.GetData<ClShipData>(enemy.ship_id);
             if (data.ship_type == BTL_SHIP_TYPE.MONSTER || data.ship_type == BTL_SHIP_TYPE.FORT)
             {
                 return false;
@@ -535,18 +535,18 @@ public partial class SortieSelectWindow : WindowContentBase
 
     private void SetHugeEnemyIcon(SvShipAllData[] enemies)
     {
-        foreach (GameObject gameObject in m_enemy_normal_root)
+        foreach (GameObject root in m_enemy_normal_root)
         {
-            gameObject.SetActive(false);
+            root.SetActive(false);
         }
-        foreach (SvShipAllData svShipAllData in enemies)
+        foreach (SvShipAllData enemy in enemies)
         {
-            ClShipData data = DataTableManager.GetData<ClShipData>(svShipAllData.ship_id);
+            ClShipData data = DataTableManager.GetData<ClShipData>(enemy.ship_id);
             // Only the first MONSTER, FORT or DEFAULT ship sets the label and texture.
             if (data.ship_type == BTL_SHIP_TYPE.MONSTER || data.ship_type == BTL_SHIP_TYPE.FORT || data.ship_type == BTL_SHIP_TYPE.DEFAULT)
             {
-                m_enemy_label.text = BaseDataManager.GetBaseData().shipList[svShipAllData.ship_id].ship_name;
-                m_enemy_huge_texture.SetTexture(ShipBase.GetShipTexturePath(svShipAllData.ship_id, svShipAllData.level));
+                m_enemy_label.text = BaseDataManager.GetBaseData().shipList[enemy.ship_id].ship_name;
+                m_enemy_huge_texture.SetTexture(ShipBase.GetShipTexturePath(enemy.ship_id, enemy.level));
                 break;
             }
         }
@@ -700,17 +700,17 @@ public partial class SortieSelectWindow : WindowContentBase
         }
         if (players != null)
         {
-            int num = 0;
+            int filled_count = 0;
             Transform[] array = players;
             for (int i = 0; i < array.Length; i++)
             {
-                Transform transform = array[i];
-                if (transform.childCount != 0)
+                Transform slot = array[i];
+                if (slot.childCount != 0)
                 {
-                    num++;
+                    filled_count++;
                 }
             }
-            if (num >= sortie_max)
+            if (filled_count >= sortie_max)
             {
                 return false;
             }
@@ -729,10 +729,10 @@ public partial class SortieSelectWindow : WindowContentBase
     {
         // Colliders are turned off first so the icon cannot be touched while it flies away. It is
         // destroyed when the tween ends, and scrolling is turned back on then too.
-        Collider[] componentsInChildren = go.GetComponentsInChildren<Collider>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Collider[] colliders = go.GetComponentsInChildren<Collider>();
+        for (int i = 0; i < colliders.Length; i++)
         {
-            componentsInChildren[i].enabled = false;
+            colliders[i].enabled = false;
         }
         m_sortie_scroll.enabled = false;
         m_sortie_scroll_view.enabled = false;
@@ -830,12 +830,12 @@ public partial class SortieSelectWindow : WindowContentBase
                 int j = m_hero_pool.FindIndex(o => m_selected_ship.soldiers[0].hero.user_hero_id == o.user_hero_id);
                 if (j != -1)
                 {
-                    int index2 = m_ship_pool.FindIndex(o => o.key == m_hero_pool[j].user_ship_id);
+                    int hero_ship_index = m_ship_pool.FindIndex(o => o.key == m_hero_pool[j].user_ship_id);
                     UserDataManager.RemoveHeroFromShip(m_hero_pool[j].user_ship_id, m_hero_pool[j]);
                     m_selected_ship.soldiers = new SvSoldierTeamObj[0];
-                    if (index2 != -1)
+                    if (hero_ship_index != -1)
                     {
-                        m_ship_pool_object_list[index2].SetHeroIcon();
+                        m_ship_pool_object_list[hero_ship_index].SetHeroIcon();
                         m_selected_object_list.Find(o => o.m_sv_ship_all_data.key == m_selected_ship.key).SetHero(null, m_is_grandareana, m_is_conquest);
                     }
                 }
