@@ -701,10 +701,9 @@ public partial class SortieSelectWindow : WindowContentBase
         if (players != null)
         {
             int filled_count = 0;
-            Transform[] array = players;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < players.Length; i++)
             {
-                Transform slot = array[i];
+                Transform slot = players[i];
                 if (slot.childCount != 0)
                 {
                     filled_count++;
