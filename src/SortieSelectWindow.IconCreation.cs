@@ -56,19 +56,19 @@ public partial class SortieSelectWindow : WindowContentBase
 	{
 		HeroIcon icon = t.GetComponent<HeroIcon>();
         SvUserHeroData hero = m_hero_pool[index];
-        int num = 0;
+        int filtered_index = 0;
         foreach (SvUserHeroData user in m_hero_pool)
         {
             if (m_hero_filter.ScreeningHero(user))
             {
                 // Index counts only heroes that pass the filter, so the pool entry at index is
                 // just a fallback when fewer than index+1 heroes pass.
-                if (num == index)
+                if (filtered_index == index)
                 {
                     hero = user;
                     break;
                 }
-                ++num;
+                ++filtered_index;
             }
         }
 		// Toggling the object off and on resets the recycled icon before new hero data is applied.
@@ -91,17 +91,17 @@ public partial class SortieSelectWindow : WindowContentBase
 		SvUserHeroData hero = m_hero_pool[index];
         // Same filtered-index lookup as HeroScrollIn; both must stay in step with ScreeningHeroNum
         // used to size the scroll content.
-        int num = 0;
+        int filtered_index = 0;
         foreach (SvUserHeroData user in m_hero_pool)
         {
             if (m_hero_filter.ScreeningHero(user))
             {
-                if (num == index)
+                if (filtered_index == index)
                 {
                     hero = user;
                     break;
                 }
-                ++num;
+                ++filtered_index;
             }
         }       
 		// The icon is rebuilt only when the filtered hero at this slot changed; rebuilding an icon
