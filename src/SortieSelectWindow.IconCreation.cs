@@ -469,7 +469,7 @@ public partial class SortieSelectWindow : WindowContentBase
 		foreach (var ship in pool)
 		{
 			// Hero and sortie assignments are backed up per ship key. 0 stands for no hero.
-			m_backup_ship_heroes[ship.key] = IsHeroSet(ship) ? (long)ship.soldiers[0].hero.user_hero_id : 0L;
+			m_backup_ship_heroes[ship.key] = IsHeroSet(ship) ? ship.soldiers[0].hero.user_hero_id : 0L;
 			m_backup_ship_sortie[ship.key] = ship.sortie_index;
 		}
 		m_ship_scroll.value = 0;
