@@ -218,7 +218,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 				if (ships != null && cl_ship.sortie_line_type == sortie_line_type) {
 
 					// リストをセットして再描画
-					var array = GetSelectedList(pool_ship);
+					var line_ships = GetSelectedList(pool_ship);
 
 					// 新規ドラッグ以外
 					if (tmp_pos == -1) {
@@ -240,15 +240,15 @@ public partial class SortieSelectWindow : WindowContentBase {
 						// list, so its target index is shifted by one instead. Example: hovering
 						// slot 1 with tmp_pos -1 inserts at index 2.
 						if (tmp_pos >= 0) {
-							array.RemoveAt(tmp_pos);
+							line_ships.RemoveAt(tmp_pos);
 						} else {
 							tmp_new_pos++;
 						}
-						array.Insert(tmp_new_pos, pool_ship);
+						line_ships.Insert(tmp_new_pos, pool_ship);
 						// Remember the slot the ship now sits in so the next hover and the end of
 						// the drag know where it is.
 						tmp_pos = tmp_new_pos;
-						UpdateSelectedIcon(array, ships, null_positions, false, pool_ship);
+						UpdateSelectedIcon(line_ships, ships, null_positions, false, pool_ship);
 					}
 					return true;
 				}
@@ -272,17 +272,17 @@ public partial class SortieSelectWindow : WindowContentBase {
 			}
 
 			// 取り外した艦を選択状態から削除
-			int sel_index2 = GetSelectedList(sel_icon.m_sv_ship_all_data).FindIndex(a =>{
+			int line_index = GetSelectedList(sel_icon.m_sv_ship_all_data).FindIndex(a =>{
 				return (sel_icon.m_sv_ship_all_data.key == a.key);
 			});
-			if (sel_index2 >= 0) {
+			if (line_index >= 0) {
 				int remove_index = m_selected_object_list.FindIndex(a =>{
-					return (a.m_sv_ship_all_data.key == select_ships[sel_index2].key);
+					return (a.m_sv_ship_all_data.key == select_ships[line_index].key);
 				});
 
 				var disp_ship = m_selected_object_list[remove_index];
 				m_selected_object_list.RemoveAt(remove_index);
-				select_ships.RemoveAt(sel_index2);
+				select_ships.RemoveAt(line_index);
 
 				// 選択状態のままだったらカーソル移動
 				if (m_selected_object_list.Count > 0) {
@@ -570,13 +570,13 @@ public partial class SortieSelectWindow : WindowContentBase {
                 break;
             }
 
-            List<SvShipAllData> array = GetSelectedList(pool_ship);
+            List<SvShipAllData> line_ships = GetSelectedList(pool_ship);
             // A ship whose line is already full gets sortie_index -1 and stays out of the
             // formation.
-            if (array.Count >= max_count) {
+            if (line_ships.Count >= max_count) {
                 pool_ship.sortie_index = -1;
             } else {
-                array.Add(pool_ship);
+                line_ships.Add(pool_ship);
                 m_selected_object_list.Add(
 					CreateIcon(
 					pool_ship, false, OnClickSelectedIcon, OnClickSelectedHeroIcon, OnPressSelectedIcon, OnPressSelectedHeroIcon));
