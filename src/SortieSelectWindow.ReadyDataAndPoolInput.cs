@@ -192,7 +192,7 @@ public partial class SortieSelectWindow : WindowContentBase
 				// ギルド連戦
 				m_connector.Request(
 
-					GameGuildChainReadyQuestBattleRequest.Create( QuestUtil.GetLastQuestId(), (int)UserDataManager.GuildID ),
+					GameGuildChainReadyQuestBattleRequest.Create( QuestUtil.GetLastQuestId(), UserDataManager.GuildID ),
 					( bool success, ServerWebResponse r ) =>
 					{
 						if( this == null )

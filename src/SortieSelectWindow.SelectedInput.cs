@@ -595,7 +595,7 @@ public partial class SortieSelectWindow : WindowContentBase {
         // 選択中の艦以外の表示、英雄をセット
         ShipIcon ship_icon;
         foreach (var icon in m_ship_pool_object_list) { 
-            ship_icon = (ShipIcon)icon;
+            ship_icon = icon;
             ship_icon.SetHeroIcon();
             
 			// 遠征組の戻しを表示
