@@ -673,7 +673,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			m_is_obj_dragging = false;
 
 			ShipIcon icon = icon_base as ShipIcon;
-			SvShipAllData	pool_ship = icon.m_sv_ship_all_data as SvShipAllData;
+			SvShipAllData	pool_ship = icon.m_sv_ship_all_data;
 
 			// 未選択なら選択状態にする
 			if( !GetSelectedList( pool_ship ).Contains( pool_ship ) )
@@ -738,7 +738,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			ShipIcon		icon = icon_base as ShipIcon;
 
             // 艦のアセットID
-            SvShipAllData	pool_ship = icon.m_sv_ship_all_data as SvShipAllData;
+            SvShipAllData	pool_ship = icon.m_sv_ship_all_data;
 
             // 艦の型番
             ClShipData cl_ship = DataTableManager.GetData<ClShipData>( pool_ship.ship_id );
@@ -994,7 +994,7 @@ public partial class SortieSelectWindow : WindowContentBase
 					else
 					{
 						// フレンド情報取得
-						SetHeroToShip( ((HeroIcon)icon).UserData );
+						SetHeroToShip( icon.UserData );
 
 						// カウント
 						UpdateRemainCount();

@@ -364,7 +364,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 		if (sel_icon.eventDragEnd != null)
 			return;
 
-        SvUserHeroData user_hero = (SvUserHeroData)sel_icon.UserData;
+        SvUserHeroData user_hero = sel_icon.UserData;
 		sel_icon.SetHero(user_hero, HeroUtil.IsAwoken(user_hero.hero_id), 0, 0, 0, true);
 		if(m_is_conquest){
 			sel_icon.SetConquestBattleSpecialEffectText();
@@ -634,7 +634,7 @@ public partial class SortieSelectWindow : WindowContentBase {
         UIDialogData dialog_data = new UIDialogData(Localization.Get("SORTIE_SELECT_CAPTION_ALL_DROP"), Localization.Get("SORTIE_SELECT_CONFIRM_ALL_DROP"), DialogBase.Type.NoYes, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
         m_auto_select_dialog = DialogMessage.Open(dialog_data, null, (rep_data) =>
         {
-            WindowResponse.Reply rep = (WindowResponse.Reply)rep_data;
+            WindowResponse.Reply rep = rep_data;
             if (rep == WindowResponse.Reply.YES)
             {
                 // Clearing everything is done by applying an empty selection.
@@ -780,13 +780,13 @@ public partial class SortieSelectWindow : WindowContentBase {
 				//GvG上でのボーナス反映前の戦力を出しておく・・・
 				int pow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray());
 				//ボーナス込み戦力
-				int bonusPow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(),((MapStartData)GameWork.s_map_start_data).m_color_bonus);
+				int bonusPow = FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(),GameWork.s_map_start_data.m_color_bonus);
 				
 				if(bonusPow > pow){
 					m_power.gameObject.SetActive(false);
 					m_color_bonus_obj.SetActive(true);
 					//ボーナスのアイコンとテキスト
-					string spriteName = GetColorBonusIconName(((MapStartData)GameWork.s_map_start_data).m_bonus_color_type);
+					string spriteName = GetColorBonusIconName(GameWork.s_map_start_data.m_bonus_color_type);
 					if(spriteName != null && spriteName.Length > 0){
 						m_color_bonus_icon.gameObject.SetActive(true);
 						m_color_bonus_icon.spriteName = spriteName;
@@ -815,7 +815,7 @@ public partial class SortieSelectWindow : WindowContentBase {
 					m_power.gameObject.SetActive(false);
 					m_color_bonus_obj.SetActive(true);
 					//ボーナスのアイコンとテキスト
-					string spriteName = GetColorBonusIconName(((MapStartData)GameWork.s_map_start_data).m_bonus_color_type);
+					string spriteName = GetColorBonusIconName(GameWork.s_map_start_data.m_bonus_color_type);
 					if(spriteName != null && spriteName.Length > 0){
 						m_color_bonus_icon.gameObject.SetActive(true);
 						m_color_bonus_icon.spriteName = spriteName;
