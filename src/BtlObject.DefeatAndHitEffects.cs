@@ -545,7 +545,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 			SetEffectPlay(EFFECT_PLAY_CHAIN_HEAL, 0, 0, IsNoTimeStop(), false);
 
 			//フォントの表示
-			eventDamaged((BtlObject)this, (int)heal_val, DAMAGE_LABEL_TYPE.HEAL, offset_y);
+			eventDamaged(this, (int)heal_val, DAMAGE_LABEL_TYPE.HEAL, offset_y);
 		}
 	}
 
@@ -932,7 +932,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 		int buff_rate = BtlFunc.ToPercentage(turn_rate, BtlDef.STATUS_BONUS_RATE);
 		//100%分ひいておく
 		buff_rate -= 100;
-		buff_rate = (int)BtlFunc.BtlAbsI((int)buff_rate);
+		buff_rate = BtlFunc.BtlAbsI(buff_rate);
 
 		log_base = log_base.Replace("{0}", m_name);
 		log_base = log_base.Replace("{1}", st_log);
