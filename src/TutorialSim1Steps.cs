@@ -265,7 +265,7 @@ public class TutorialSim1_BuildShip_3 : TutorialSimBase
             m_focus.circle.enabled = false;
             m_done = true;
         };
-        m_focus.SetTarget(build_target, (int)(spr.width*2), (int)(spr.width*2), new Vector3(), del);
+        m_focus.SetTarget(build_target, spr.width*2, spr.width*2, new Vector3(), del);
         m_arrow.SetTarget(spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
@@ -489,7 +489,7 @@ public class TutorialSim1_UpgradeShip_1 : TutorialSimBase
             m_sim_main.GetSimUI.m_sim_arrow.SetActivePosArrow(false);
             m_done = true;
         };
-        m_focus.SetTarget(build_target, (int)(spr.width * 2), (int)(spr.width * 2), new Vector3(), del);
+        m_focus.SetTarget(build_target, spr.width * 2, spr.width * 2, new Vector3(), del);
         m_arrow.SetTarget(spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
@@ -572,7 +572,7 @@ public class TutorialSim1_MapButton_1 : TutorialSimBase
             m_done = true;
         };
 
-        m_focus.SetTarget(build_target, (int)(spr.width*2), (int)(spr.height*2), new Vector3(), del);
+        m_focus.SetTarget(build_target, spr.width*2, spr.height*2, new Vector3(), del);
         m_arrow.SetTarget(spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
@@ -596,7 +596,7 @@ public class TutorialSim1_MapButton_1 : TutorialSimBase
             m_done = true;
         };
 
-        m_focus.SetTarget(cell_go, (int)(cell_spr.width * 2), (int)(cell_spr.height * 2), new Vector3(), click_cell);
+        m_focus.SetTarget(cell_go, cell_spr.width * 2, cell_spr.height * 2, new Vector3(), click_cell);
         m_arrow.SetTarget(cell_spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
@@ -621,7 +621,7 @@ public class TutorialSim1_MapButton_1 : TutorialSimBase
             };
         };
 
-        m_focus.SetTarget(build_target, (int)(spr.width*2), (int)(spr.height*2), new Vector3(), del);
+        m_focus.SetTarget(build_target, spr.width*2, spr.height*2, new Vector3(), del);
         m_arrow.SetTarget(spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
