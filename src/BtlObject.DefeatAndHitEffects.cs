@@ -473,9 +473,9 @@ public abstract partial class BtlObject : MonoBehaviour {
 				// float and is truncated to int.
 				int unit_type_value = (int)hit_data.change_val;
 				UNIT_TYPE type = (UNIT_TYPE)unit_type_value;
-				CharaHero obj = this as CharaHero;
-				if (obj != null) {
-					return obj.m_cl_unit_type_data.unit_type == type;
+				CharaHero hero = this as CharaHero;
+				if (hero != null) {
+					return hero.m_cl_unit_type_data.unit_type == type;
 				}
 				// A non-hero object falls through to the final false.
 				break;

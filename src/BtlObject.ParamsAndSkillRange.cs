@@ -64,7 +64,7 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 				// The effect is stopped by default; underwater mode only narrows which effects get
 				// stopped.
-				bool flag = true;
+				bool stop_effect = true;
 				//水中効果ONでは、全ステイタス変化で同一エフェクト確認
 				if (underwater) {
 					// In underwater mode only effects flagged for underwater are stopped, and only
@@ -78,18 +78,18 @@ public abstract partial class BtlObject : MonoBehaviour {
 
 							if (sc_data.eff_play == data.eff_play && data.under_water == 0) {
 								//同じエフェクトが含まれる場合だめ
-								flag = false;
+								stop_effect = false;
 								break;
 							}
 						}
 					}
 					else {
-						flag = false;
+						stop_effect = false;
 					}
 				}
 
 
-				if (flag) {
+				if (stop_effect) {
 					int eff_id = sc_data.eff_play;
 					// Effect ID 0 means the status has no effect, so there is nothing to end.
 					if (eff_id != 0) {

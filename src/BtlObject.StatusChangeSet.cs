@@ -267,7 +267,7 @@ public abstract partial class BtlObject : MonoBehaviour
 	public int SetStatusChange(int st_id, BtlObject atk_object, string skill_name = null)
     {
         int data_no = StatusPlayData.NO_STEP;
-		int flag = 0;
+		int reused_slot = 0;
 		int now_eff_idx = StatusPlayData.NO_STEP;
 
 		StatusChangeData st_data = DataTableManager.GetData<StatusChangeData>(st_id);
@@ -371,7 +371,7 @@ public abstract partial class BtlObject : MonoBehaviour
             for ( int ii = 0; ii < BtlDef.STATUS_COUNT_MAX; ii++ ){
                 if (m_status_change[ii].id == st_id) {
                     data_no = ii;
-                    flag = 1; // 既に同じステータス変化が入っていた
+                    reused_slot = 1; // 既に同じステータス変化が入っていた
                     now_eff_idx = m_status_change[data_no].eff_play_stock_idx;
 					if (st_data.multiple == STATUS_CHANGE_SAME_TYPE.PLUS) { // 重複してかけると更新の場合は、スタック数を加算
 						m_status_change[data_no].plus_count++;
@@ -496,7 +496,7 @@ public abstract partial class BtlObject : MonoBehaviour
 				if (st_data.eff_play != 0 && IsPlayStatusChangeEffect(st_data)) {
 	                // A reused slot keeps the effect that is already playing instead of starting a
 	                // second copy.
-	                if (flag == 0) {
+	                if (reused_slot == 0) {
 	                    int eff_id = st_data.eff_play;
 	                    float time = BtlFunc.ChangeFrame2Sec(st_data.time, BtlDef.EXCEL_FRAME_RATE);
 	                    m_status_change[data_no].eff_play_stock_idx = SetEffectPlay(eff_id, 0f, 0f, false, true, time);
