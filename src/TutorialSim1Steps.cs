@@ -170,8 +170,8 @@ public class TutorialSim1_BuildShip_2 : TutorialSimBase
     {
         tab = SelectTabMenu.s_select_tab_menu;
         // Assumes the tab menu from the previous step is still open and has at least one item.
-        GameObject item1 = tab.m_list.m_items[0].icon.gameObject;
-        BoxCollider bc = item1.GetComponentInChildren<BoxCollider>();
+        GameObject first_item = tab.m_list.m_items[0].icon.gameObject;
+        BoxCollider bc = first_item.GetComponentInChildren<BoxCollider>();
         UISprite spr = tab.m_list.m_items[0].icon.BG;
         ship_all_data = null;
         // Picks the first owned ship at level 0, meaning not yet built. If none exists,
@@ -195,7 +195,7 @@ public class TutorialSim1_BuildShip_2 : TutorialSimBase
                 UITweener.Method.EaseInOut);
             m_proc.Func = WaitMoveCamera;
         };
-        m_focus.SetTarget(item1, (int)(bc.size.x * 2.5f), (int)(bc.size.y * 2.5f), new Vector3(), del);
+        m_focus.SetTarget(first_item, (int)(bc.size.x * 2.5f), (int)(bc.size.y * 2.5f), new Vector3(), del);
         m_arrow.SetTarget(spr, UIAnchor.Side.Top, new Vector3());
         m_proc.Func = null;
     }
