@@ -787,9 +787,9 @@ public partial class SortieSelectWindow : WindowContentBase
 	
 	private void PutUserHeroesSub(Action callback, bool force_sortie)
 	{
-		System.Collections.Generic.List<long> keys = new System.Collections.Generic.List<long>();
-		System.Collections.Generic.List<long> hero_user_ids = new System.Collections.Generic.List<long>();
-		System.Collections.Generic.List<int> sortie_indexes = new System.Collections.Generic.List<int>();
+		List<long> keys = new List<long>();
+		List<long> hero_user_ids = new List<long>();
+		List<int> sortie_indexes = new List<int>();
 		
 		foreach(SvShipAllData ship in m_ship_pool)
 		{
@@ -931,9 +931,9 @@ public partial class SortieSelectWindow : WindowContentBase
     /// </summary>
 	private void CreateShipsDataAndSetConquestDeck(Action onActionBattleSkip = null)
     {
-        System.Collections.Generic.List<long> keys = new System.Collections.Generic.List<long>();
-        System.Collections.Generic.List<long> hero_user_ids = new System.Collections.Generic.List<long>();
-        System.Collections.Generic.List<int> sortie_indexes = new System.Collections.Generic.List<int>();
+        List<long> keys = new List<long>();
+        List<long> hero_user_ids = new List<long>();
+        List<int> sortie_indexes = new List<int>();
 
         // The first call assigns sortie_index and sorts only the temporary list it is given. The
         // fresh list fetched next is the one sent, read through the same ship objects.
