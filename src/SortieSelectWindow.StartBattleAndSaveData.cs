@@ -250,20 +250,20 @@ public partial class SortieSelectWindow : WindowContentBase
 			ship.sortie_index = -1;
 		}
 		SortSelectedShips(GetSelectedAllShips());
-		System.Collections.Generic.List<long> ship_keys = new System.Collections.Generic.List<long>();
-		System.Collections.Generic.List<long> hero_ids = new System.Collections.Generic.List<long>();
+		System.Collections.Generic.List<long> keys = new System.Collections.Generic.List<long>();
+		System.Collections.Generic.List<long> hero_user_ids = new System.Collections.Generic.List<long>();
 		System.Collections.Generic.List<int> sortie_indexes = new System.Collections.Generic.List<int>();
 		foreach (SvShipAllData ship in GetSelectedAllShips())
 		{
-			ship_keys.Add(ship.key);
+			keys.Add(ship.key);
 			// Every selected ship must carry a hero in its first soldier slot, since its
 			// user_hero_id is sent with the deck.
-			hero_ids.Add(ship.soldiers[0].hero.user_hero_id);
+			hero_user_ids.Add(ship.soldiers[0].hero.user_hero_id);
 			sortie_indexes.Add(ship.sortie_index);
 		}
 		// Ship keys, hero ids and sortie indices go to the server as three parallel lists in the
 		// same order, along with the deck's fighting power.
-		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(ship_keys.ToArray()), m_connector.GetUnderScoreString(hero_ids.ToArray()), m_connector.GetUnderScoreString(sortie_indexes.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus), 0), delegate(bool success, ServerWebResponse response)
+		m_connector.Request(GameGvgSetDeckRequest.Create(m_gvg_location, m_gvg_deck_index, m_connector.GetUnderScoreString(keys.ToArray()), m_connector.GetUnderScoreString(hero_user_ids.ToArray()), m_connector.GetUnderScoreString(sortie_indexes.ToArray()), FightingPower.CalcFightingPowerShipAll(GetSelectedAllShips().ToArray(), GameWork.s_map_start_data.m_color_bonus), 0), delegate(bool success, ServerWebResponse response)
 		{
 			if (!(this == null))
 			{
