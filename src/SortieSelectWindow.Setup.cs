@@ -42,7 +42,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			{
 				m_is_event = true;
 			}
-			if (lastBaseQuest != null && lastBaseQuest.type == 9)
+			if (lastBaseQuest != null && lastBaseQuest.type == GameDef.QUEST_EXPEDITION)
 			{
 				m_is_expedition = true;
 			}

@@ -232,8 +232,8 @@ public partial class SortieSelectWindow : WindowContentBase
 				});
 			}
 		};
-		// Quest type 19 skips the "no helper" confirmation dialog and goes straight on.
-		if (QuestUtil.GetLastBaseQuest().type == 19)
+		// Glory quests (QUEST_GLORY) skip the "no helper" confirmation dialog and go straight on.
+		if (QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_GLORY)
 		{
 			func(WindowResponse.Reply.Accept);
 		}
@@ -608,9 +608,9 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			return;
 		}
-		// Carried-over health applies only to quests of type 9; for other quests, icons stay as
+		// Carried-over health applies only to expedition quests; for other quests, icons stay as
 		// they are.
-		if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type != 9)
+		if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type != GameDef.QUEST_EXPEDITION)
 		{
 			return;
 		}
@@ -671,8 +671,8 @@ public partial class SortieSelectWindow : WindowContentBase
 		{
 			return;
 		}
-		// Used-hero locks apply only to quests of type 12.
-		if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type != 12)
+		// Used-hero locks apply only to guild chain quests.
+		if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type != GameDef.QUEST_GUILD_CHAIN)
 		{
 			return;
 		}

@@ -657,7 +657,7 @@ public partial class SortieSelectWindow : WindowContentBase
         {
             key = "SORTIE_PVP";
         }
-        else if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == 9)
+        else if (QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == GameDef.QUEST_EXPEDITION)
         {
             key = "SORTIE_EXPEDITION";
         }
