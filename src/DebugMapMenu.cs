@@ -28,91 +28,90 @@ public class DebugMapMenu : AbstractDebugMenu
 
 	public override void OnGUI()
 	{
-		// Layout grid: each column is 200 wide and each row 75 tall, starting at (50,50); num5 is
-		// the column, num6 the row.
-		float num = 50f;
-		float num2 = 50f;
-		float num3 = 200f;
-		float num4 = 75f;
-		int num5 = 0;
-		int num6 = 0;
+		// Layout grid: each column is 200 wide and each row 75 tall, starting at (50,50).
+		float left = 50f;
+		float top = 50f;
+		float column_width = 200f;
+		float row_height = 75f;
+		int column = 0;
+		int row = 0;
 		if (SceneManager.CurrentScene.name == "title")
 		{
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "MAP SCENE"))
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "MAP SCENE"))
 			{
 				SceneManager.ChangeScene("map", SceneManager.Type.Object, true, true, false, true, true, new KeyValuePair<string, object>[0]);
 			}
-			num5++;
+			column++;
 		}
 		else if (SingletonBase<MapMain>.Instance != null)
 		{
 			// Repeats the else-if check, so it is always true here.
 			if (SingletonBase<MapMain>.Instance != null)
 			{
-				if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "QUEST SKIP\n" + SingletonBase<MapMain>.Instance.m_quest_skip))
+				if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "QUEST SKIP\n" + SingletonBase<MapMain>.Instance.m_quest_skip))
 				{
 					SingletonBase<MapMain>.Instance.m_quest_skip = !SingletonBase<MapMain>.Instance.m_quest_skip;
 				}
-				num5++;
+				column++;
 			}
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "ERROR TEST"))
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "ERROR TEST"))
 			{
 				// Replays the chosen result code through MapCommunication as if the server had
 				// sent it.
 				SingletonBase<MapCommunication>.Instance.GetResCode(BaseDataManager.GetBaseData().resCodeList[this.m_error_index].res);
 			}
-			num5++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "ERROR CODE:" + BaseDataManager.GetBaseData().resCodeList[this.m_error_index].res))
+			column++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "ERROR CODE:" + BaseDataManager.GetBaseData().resCodeList[this.m_error_index].res))
 			{
 				this.m_error_index++;
 				// Wraps the index over resCodeList; an empty list makes this modulo throw.
 				this.m_error_index %= BaseDataManager.GetBaseData().resCodeList.Length;
 			}
-			num5++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "SELECTED_ICON\nBG_DRAGGABLE" + SortieSelectWindow.SELECTED_ICON_BG_DRAGGABLE))
+			column++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "SELECTED_ICON\nBG_DRAGGABLE" + SortieSelectWindow.SELECTED_ICON_BG_DRAGGABLE))
 			{
 				SortieSelectWindow.SELECTED_ICON_BG_DRAGGABLE = true;
 			}
-			num5 = 0;
-			num6++;
+			column = 0;
+			row++;
 			// Any text that does not parse becomes 0 because of ToInt(0); the field is read back
 			// every frame.
-			SingletonBase<MapMain>.Instance.m_quest_skip_count = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + SingletonBase<MapMain>.Instance.m_quest_skip_count) ?? string.Empty).ToInt(0);
-			GUI.Label(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4 + 30f, 140f, 60f), "クエストn回クリア");
-			num5++;
-			SingletonBase<MapMain>.Instance.m_auto_stop_quest_id = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + SingletonBase<MapMain>.Instance.m_auto_stop_quest_id) ?? string.Empty).ToInt(0);
-			GUI.Label(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4 + 30f, 140f, 60f), "QUEST_AUTOここまで");
-			num5 = 0;
-			num6++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "共有発生\nダイアログ:" + DebugMapMenu.forceOpenSharedQuestDialog))
+			SingletonBase<MapMain>.Instance.m_quest_skip_count = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + SingletonBase<MapMain>.Instance.m_quest_skip_count) ?? string.Empty).ToInt(0);
+			GUI.Label(this.GetRect(left + (float)column * column_width, top + (float)row * row_height + 30f, 140f, 60f), "クエストn回クリア");
+			column++;
+			SingletonBase<MapMain>.Instance.m_auto_stop_quest_id = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + SingletonBase<MapMain>.Instance.m_auto_stop_quest_id) ?? string.Empty).ToInt(0);
+			GUI.Label(this.GetRect(left + (float)column * column_width, top + (float)row * row_height + 30f, 140f, 60f), "QUEST_AUTOここまで");
+			column = 0;
+			row++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "共有発生\nダイアログ:" + DebugMapMenu.forceOpenSharedQuestDialog))
 			{
 				DebugMapMenu.forceOpenSharedQuestDialog = !DebugMapMenu.forceOpenSharedQuestDialog;
 			}
-			num5++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "ロック解除\nダイアログ:" + DebugMapMenu.forceOpenUnlockedQuestDialog))
+			column++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "ロック解除\nダイアログ:" + DebugMapMenu.forceOpenUnlockedQuestDialog))
 			{
 				DebugMapMenu.forceOpenUnlockedQuestDialog = !DebugMapMenu.forceOpenUnlockedQuestDialog;
 			}
-			num5++;
+			column++;
 			if (SingletonBase<MapMain>.Instance.m_map_func.GetType() == typeof(MapExpedition))
 			{
-				if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), "おかわり演出"))
+				if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), "おかわり演出"))
 				{
 					MapExpedition mapExpedition = (MapExpedition)SingletonBase<MapMain>.Instance.m_map_func;
 					mapExpedition.RifillDirectionTest();
 				}
-				num5++;
+				column++;
 			}
-			num5 = 0;
-			num6++;
+			column = 0;
+			row++;
 			// Row skipped on purpose to leave a gap before the condition rows.
-			num6++;
-			string text = BattleCondition.GetConditionText(BattleCondition.s_debug_condition_id, BattleCondition.s_debug_value_1, BattleCondition.s_debug_value_2);
-			if (text == string.Empty)
+			row++;
+			string condition_text = BattleCondition.GetConditionText(BattleCondition.s_debug_condition_id, BattleCondition.s_debug_value_1, BattleCondition.s_debug_value_2);
+			if (condition_text == string.Empty)
 			{
-				text = "なし";
+				condition_text = "なし";
 			}
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 60f), "出撃条件\n" + text))
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 60f), "出撃条件\n" + condition_text))
 			{
 				BattleCondition.s_debug_condition_id++;
 				// Wraps only after going past the enum's count, so values from 0 up to the count
@@ -122,19 +121,19 @@ public class DebugMapMenu : AbstractDebugMenu
 					BattleCondition.s_debug_condition_id = 0;
 				}
 			}
-			num5++;
-			num5++;
-			BattleCondition.s_debug_value_1 = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + BattleCondition.s_debug_value_1) ?? string.Empty).ToInt(0);
-			num5++;
-			BattleCondition.s_debug_value_2 = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + BattleCondition.s_debug_value_2) ?? string.Empty).ToInt(0);
-			num5 = 0;
-			num6++;
-			string text2 = BattleMission.GetMissionText(BattleMission.s_debug_mission_id, BattleMission.s_debug_value_1, BattleMission.s_debug_value_2);
-			if (text2 == string.Empty)
+			column++;
+			column++;
+			BattleCondition.s_debug_value_1 = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + BattleCondition.s_debug_value_1) ?? string.Empty).ToInt(0);
+			column++;
+			BattleCondition.s_debug_value_2 = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + BattleCondition.s_debug_value_2) ?? string.Empty).ToInt(0);
+			column = 0;
+			row++;
+			string mission_text = BattleMission.GetMissionText(BattleMission.s_debug_mission_id, BattleMission.s_debug_value_1, BattleMission.s_debug_value_2);
+			if (mission_text == string.Empty)
 			{
-				text2 = "なし";
+				mission_text = "なし";
 			}
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 60f), "ミッション\n" + text2))
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 60f), "ミッション\n" + mission_text))
 			{
 				BattleMission.s_debug_mission_id++;
 				if (BattleMission.s_debug_mission_id > Enum.GetNames(typeof(BattleMissionTypeDef)).Length)
@@ -142,34 +141,34 @@ public class DebugMapMenu : AbstractDebugMenu
 					BattleMission.s_debug_mission_id = 0;
 				}
 			}
-			num5++;
-			num5++;
-			BattleMission.s_debug_value_1 = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + BattleMission.s_debug_value_1) ?? string.Empty).ToInt(0);
-			num5++;
-			BattleMission.s_debug_value_2 = (GUI.TextField(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 120f, 60f), string.Empty + BattleMission.s_debug_value_2) ?? string.Empty).ToInt(0);
-			num5 = 0;
-			num6++;
+			column++;
+			column++;
+			BattleMission.s_debug_value_1 = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + BattleMission.s_debug_value_1) ?? string.Empty).ToInt(0);
+			column++;
+			BattleMission.s_debug_value_2 = (GUI.TextField(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 120f, 60f), string.Empty + BattleMission.s_debug_value_2) ?? string.Empty).ToInt(0);
+			column = 0;
+			row++;
 			GUI.color = Color.black;
-			GUI.Label(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 40f), "現在のFORCE_UI_MODE = " + DebugMapMenu.ForceUISetting.ToString());
+			GUI.Label(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 40f), "現在のFORCE_UI_MODE = " + DebugMapMenu.ForceUISetting.ToString());
 			GUI.color = Color.white;
-			num6++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 60f), "FORCE_UI_MODE.OLD"))
+			row++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 60f), "FORCE_UI_MODE.OLD"))
 			{
 				DebugMapMenu.ForceUISetting = DebugMapMenu.FORCE_UI_MODE.OLD;
 			}
-			num5++;
-			num5++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 60f), "FORCE_UI_MODE.NEW"))
+			column++;
+			column++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 60f), "FORCE_UI_MODE.NEW"))
 			{
 				DebugMapMenu.ForceUISetting = DebugMapMenu.FORCE_UI_MODE.NEW;
 			}
-			num5++;
-			num5++;
-			if (GUI.Button(this.GetRect(num + (float)num5 * num3, num2 + (float)num6 * num4, 300f, 60f), "FORCE_UI_MODE.NONE"))
+			column++;
+			column++;
+			if (GUI.Button(this.GetRect(left + (float)column * column_width, top + (float)row * row_height, 300f, 60f), "FORCE_UI_MODE.NONE"))
 			{
 				DebugMapMenu.ForceUISetting = DebugMapMenu.FORCE_UI_MODE.NONE;
 			}
-			num5 = 0;
+			column = 0;
 		}
 	}
 
