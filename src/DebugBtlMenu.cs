@@ -12,59 +12,58 @@ public class DebugBtlMenu : AbstractDebugMenu
 		{
 			return;
 		}
-		// Buttons sit 140 apart in a row and rows 100 apart; num is the column and num2 the row,
-		// reset for each row.
+		// Buttons sit 140 apart in a row and rows 100 apart; the column is reset for each row.
 		int width = 120;
 		int height = 60;
-		int num = 0;
-		int num2 = 0;
+		int column = 0;
+		int row = 0;
 		GUIScaler instance = GUIScaler.Instance;
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "REPLAY : " + BtlDef.TEST_REPLAY))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "REPLAY : " + BtlDef.TEST_REPLAY))
 		{
 			BtlDef.TEST_REPLAY = !BtlDef.TEST_REPLAY;
 		}
-		num = 0;
-		num2++;
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "OCEAN_NO : " + DebugBtlMenu.Ocean.Type))
+		column = 0;
+		row++;
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "OCEAN_NO : " + DebugBtlMenu.Ocean.Type))
 		{
 			DebugBtlMenu.Ocean.ChangeType();
 		}
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "OCEAN_HARD : " + DebugBtlMenu.Ocean.IsHard))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "OCEAN_HARD : " + DebugBtlMenu.Ocean.IsHard))
 		{
 			DebugBtlMenu.Ocean.ChangeHard();
 		}
-		num = 0;
-		num2++;
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "ITEMGET:" + BtlDef.TEST_FORCE_ITEMGET))
+		column = 0;
+		row++;
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "ITEMGET:" + BtlDef.TEST_FORCE_ITEMGET))
 		{
 			BtlDef.TEST_FORCE_ITEMGET = !BtlDef.TEST_FORCE_ITEMGET;
 		}
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "RESULT_TEST : " + BtlDef.TEST_RESULT))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "RESULT_TEST : " + BtlDef.TEST_RESULT))
 		{
 			BtlDef.TEST_RESULT = !BtlDef.TEST_RESULT;
 		}
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "DBG BTL LOG : " + BtlDef.TEST_DEBUG_BTL_LOG))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "DBG BTL LOG : " + BtlDef.TEST_DEBUG_BTL_LOG))
 		{
 			BtlDef.TEST_DEBUG_BTL_LOG = !BtlDef.TEST_DEBUG_BTL_LOG;
 		}
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "FRIEND_LEADER : " + BtlDef.TEST_FRIEND_LEADER))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "FRIEND_LEADER : " + BtlDef.TEST_FRIEND_LEADER))
 		{
 			BtlDef.TEST_FRIEND_LEADER = !BtlDef.TEST_FRIEND_LEADER;
 		}
-		num = 0;
-		num2++;
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "SP_SHIP:" + BtlDef.TEST_FORCE_SPSHIP))
+		column = 0;
+		row++;
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "SP_SHIP:" + BtlDef.TEST_FORCE_SPSHIP))
 		{
 			BtlDef.TEST_FORCE_SPSHIP = !BtlDef.TEST_FORCE_SPSHIP;
 		}
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "RAID_RESULT" + BtlDef.TEST_DEBUG_RAID_RESULT))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "RAID_RESULT" + BtlDef.TEST_DEBUG_RAID_RESULT))
 		{
 			BtlDef.TEST_DEBUG_RAID_RESULT = !BtlDef.TEST_DEBUG_RAID_RESULT;
 		}
-		num = 0;
-		num2++;
+		column = 0;
+		row++;
 		// The label text is shown exactly as written in the button.
-		if (GUI.Button(instance.GetRect(50f + (float)(num++ * 140), 50f + 100f * (float)num2, (float)width, (float)height), "英雄カットイン:" + BtlDef.TEST_DEBUG_SKILL_CUTIN_LEGEND))
+		if (GUI.Button(instance.GetRect(50f + (float)(column++ * 140), 50f + 100f * (float)row, (float)width, (float)height), "英雄カットイン:" + BtlDef.TEST_DEBUG_SKILL_CUTIN_LEGEND))
 		{
 			BtlDef.TEST_DEBUG_SKILL_CUTIN_LEGEND = !BtlDef.TEST_DEBUG_SKILL_CUTIN_LEGEND;
 		}
