@@ -190,10 +190,10 @@ public class DebugBtlMenu : AbstractDebugMenu
 			get
 			{
 				// Example: index 2 with hard on gives "_other_rtsarea_ocean_02_01_h_".
-				string text = string.Format("_other_rtsarea_ocean_{0}_01_", DebugBtlMenu.Ocean.s_ocean_type[DebugBtlMenu.Ocean.s_ocean_id]);
+				string text = string.Format(DebugBtlMenu.Ocean.MDL_FORMAT_NORMAL, DebugBtlMenu.Ocean.s_ocean_type[DebugBtlMenu.Ocean.s_ocean_id]);
 				if (DebugBtlMenu.Ocean.s_hard)
 				{
-					text += "h_";
+					text += DebugBtlMenu.Ocean.MDL_HARD_SUFFIX;
 				}
 				return text;
 			}
