@@ -125,10 +125,10 @@ public abstract class DialogBase : WindowContentBase
 			base.eventReply = callback;
 			// Both positions are read before either is written. Otherwise the swap would leave
 			// both buttons in the same spot.
-			Vector3 localPosition = m_button_deny.transform.localPosition;
-			Vector3 localPosition2 = m_button_accept.transform.localPosition;
-			m_button_accept.transform.localPosition = localPosition;
-			m_button_deny.transform.localPosition = localPosition2;
+			Vector3 deny_position = m_button_deny.transform.localPosition;
+			Vector3 accept_position = m_button_accept.transform.localPosition;
+			m_button_accept.transform.localPosition = deny_position;
+			m_button_deny.transform.localPosition = accept_position;
 			m_button_accept.onClick = OnClicked;
 			m_button_deny.onClick = OnClicked;
 			m_button_accept.gameObject.SetActive(true);
@@ -318,15 +318,15 @@ public abstract class DialogBase : WindowContentBase
 		ColorCode.ApplyColor_String(ref context, ColorType.JackBlack);
 		m_window_title = title;
 		m_text.SetTagText(context);
-		Vector2 vector = NGUIText.CalculatePrintedSize(m_text.text);
+		Vector2 printed_size = NGUIText.CalculatePrintedSize(m_text.text);
 		// The width is clamped between the minimum and the panel width. For example, printed text
 		// 500 wide in a 400 panel with a 350 minimum becomes 400.
-		float width = Mathf.Clamp(vector.x, scroll_panel_size_min.x, m_scroll_view.panel.width);
-		float num = Mathf.Clamp((float)m_text.height, scroll_panel_size_min.y, m_scroll_view.panel.height);
+		float width = Mathf.Clamp(printed_size.x, scroll_panel_size_min.x, m_scroll_view.panel.width);
+		float height = Mathf.Clamp((float)m_text.height, scroll_panel_size_min.y, m_scroll_view.panel.height);
 		// This is the unused panel height. The window shrinks by this amount, and the content
 		// moves by half of it to stay centred. For example, a panel 300 high with text 170 high
 		// gives 130, so the content shifts by 65.
-		float num2 = m_scroll_view.panel.height - num;
+		float unused_height = m_scroll_view.panel.height - height;
 		m_text.width = (int)width;
 		if (m_text.m_icons != null && 0 < m_text.m_icons.Length)
 		{
@@ -334,17 +334,17 @@ public abstract class DialogBase : WindowContentBase
 			// line up with the new line wrapping.
 			m_text.SetTagText(context);
 		}
-		int num3 = 5;
+		int margin = 5;
 		// A margin of 5 is added to the clip width.
-		m_scroll_view.panel.SetRect(0f, m_scroll_view.panel.baseClipRegion.y, width + (float)num3, num);
+		m_scroll_view.panel.SetRect(0f, m_scroll_view.panel.baseClipRegion.y, width + (float)margin, height);
 		m_text_frame.width = (int)(m_scroll_view.panel.width + spacing_between_panel_frame.x);
 		m_text_frame.height = (int)(m_scroll_view.panel.height + spacing_between_panel_frame.y);
 		m_window_size.x = (float)m_text_frame.width + spacing_between_panel_window;
-		m_window_size.y = m_window_size.y - num2;
+		m_window_size.y = m_window_size.y - unused_height;
 		m_window.SetSize(this);
-		m_scroll_view.transform.localPosition += Vector3.up * (0f - num2 * 0.5f);
-		m_text_frame.transform.localPosition += Vector3.up * (0f - num2 * 0.5f);
-		m_position_node.transform.localPosition += Vector3.up * (num2 * 0.5f);
+		m_scroll_view.transform.localPosition += Vector3.up * (0f - unused_height * 0.5f);
+		m_text_frame.transform.localPosition += Vector3.up * (0f - unused_height * 0.5f);
+		m_position_node.transform.localPosition += Vector3.up * (unused_height * 0.5f);
 		// Text taller than the panel is pinned to the top, so scrolling starts at its first line.
 		if (m_scroll_view.panel.height < (float)m_text.height)
 		{

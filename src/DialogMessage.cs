@@ -20,23 +20,23 @@ public class DialogMessage : DialogBase
 	{
 		// The deny label stays empty when the row has none, and it is always localized, even when
 		// localize is false.
-		string text = string.Empty;
+		string btn_deny = string.Empty;
 		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
 		{
-			text = Localization.Get(dialog_data.btn_txt_deny);
+			btn_deny = Localization.Get(dialog_data.btn_txt_deny);
 		}
-		string text2 = dialog_data.context;
-		string text3 = dialog_data.title;
-		string text4 = dialog_data.btn_txt_accept;
+		string context = dialog_data.context;
+		string title = dialog_data.title;
+		string btn_accept = dialog_data.btn_txt_accept;
 		// With localize false the context, title and accept text are used as stored in the row, so
 		// the row must already hold display text.
 		if (localize)
 		{
-			text2 = Localization.Get(text2);
-			text3 = Localization.Get(text3);
-			text4 = Localization.Get(text4);
+			context = Localization.Get(context);
+			title = Localization.Get(title);
+			btn_accept = Localization.Get(btn_accept);
 		}
-		return Open(dialog_data.dialog_type, text2, text3, text4, text, opened, closed, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
+		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
 	}
 
 	/// <summary>
@@ -64,23 +64,23 @@ public class DialogMessage : DialogBase
 	public static DialogBase OpenMini(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog_mini.prefab";
-		string text = string.Empty;
+		string btn_deny = string.Empty;
 		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
 		{
-			text = Localization.Get(dialog_data.btn_txt_deny);
+			btn_deny = Localization.Get(dialog_data.btn_txt_deny);
 		}
-		string text2 = dialog_data.context;
-		string text3 = dialog_data.title;
-		string text4 = dialog_data.btn_txt_accept;
+		string context = dialog_data.context;
+		string title = dialog_data.title;
+		string btn_accept = dialog_data.btn_txt_accept;
 		if (localize)
 		{
-			text2 = Localization.Get(text2);
-			text3 = Localization.Get(text3);
-			text4 = Localization.Get(text4);
+			context = Localization.Get(context);
+			title = Localization.Get(title);
+			btn_accept = Localization.Get(btn_accept);
 		}
 		DialogBase dialogBase = WindowBase.Create<DialogBase>(path, panel, side, "mini_dialog_");
 		dialogBase.SetDelegate(opened, closed);
-		dialogBase.SetTexts(dialog_data.dialog_type, text2, text3, text4, text, (NGUIText.Alignment)dialog_data.alignment);
+		dialogBase.SetTexts(dialog_data.dialog_type, context, title, btn_accept, btn_deny, (NGUIText.Alignment)dialog_data.alignment);
 		if (open_default)
 		{
 			dialogBase.Open();

@@ -33,21 +33,21 @@ public class DialogPossessResource : DialogBase
 	public static DialogPossessResource Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, int item_type, int item_id, int amount, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
 	{
 		// The deny label is always localized when present, whatever the localize flag says.
-		string text = string.Empty;
+		string btn_deny = string.Empty;
 		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
 		{
-			text = Localization.Get(dialog_data.btn_txt_deny);
+			btn_deny = Localization.Get(dialog_data.btn_txt_deny);
 		}
-		string text2 = dialog_data.context;
-		string text3 = dialog_data.title;
-		string text4 = dialog_data.btn_txt_accept;
+		string context = dialog_data.context;
+		string title = dialog_data.title;
+		string btn_accept = dialog_data.btn_txt_accept;
 		if (localize)
 		{
-			text2 = Localization.Get(text2);
-			text3 = Localization.Get(text3);
-			text4 = Localization.Get(text4);
+			context = Localization.Get(context);
+			title = Localization.Get(title);
+			btn_accept = Localization.Get(btn_accept);
 		}
-		return Open(dialog_data.dialog_type, text2, text3, text4, text, opened, closed, item_type, item_id, amount, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
+		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, item_type, item_id, amount, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
 	}
 
 	/// <summary>
