@@ -36,7 +36,7 @@ public class DialogMessage : DialogBase
 			title = Localization.Get(title);
 			btn_accept = Localization.Get(btn_accept);
 		}
-		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
+		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, dialog_data.alignment, side, panel, open_default);
 	}
 
 	/// <summary>
@@ -80,7 +80,7 @@ public class DialogMessage : DialogBase
 		}
 		DialogBase dialogBase = WindowBase.Create<DialogBase>(path, panel, side, "mini_dialog_");
 		dialogBase.SetDelegate(opened, closed);
-		dialogBase.SetTexts(dialog_data.dialog_type, context, title, btn_accept, btn_deny, (NGUIText.Alignment)dialog_data.alignment);
+		dialogBase.SetTexts(dialog_data.dialog_type, context, title, btn_accept, btn_deny, dialog_data.alignment);
 		if (open_default)
 		{
 			dialogBase.Open();

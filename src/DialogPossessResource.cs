@@ -47,7 +47,7 @@ public class DialogPossessResource : DialogBase
 			title = Localization.Get(title);
 			btn_accept = Localization.Get(btn_accept);
 		}
-		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, item_type, item_id, amount, (NGUIText.Alignment)dialog_data.alignment, side, panel, open_default);
+		return Open(dialog_data.dialog_type, context, title, btn_accept, btn_deny, opened, closed, item_type, item_id, amount, dialog_data.alignment, side, panel, open_default);
 	}
 
 	/// <summary>
