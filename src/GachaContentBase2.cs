@@ -99,10 +99,10 @@ public abstract class GachaContentBase2 : MonoBehaviour
 			// reach a button that was just shown.
 			if (m_button.gameObject.activeSelf)
 			{
-				UIButton[] components = m_button.GetComponents<UIButton>();
-				foreach (UIButton uIButton in components)
+				UIButton[] buttons = m_button.GetComponents<UIButton>();
+				foreach (UIButton button in buttons)
 				{
-					uIButton.isEnabled = enable;
+					button.isEnabled = enable;
 				}
 			}
 		}
@@ -199,24 +199,24 @@ public abstract class GachaContentBase2 : MonoBehaviour
 	/// </summary>
 	protected GachaBanner CreateBanner(SvGachaPack pack, Transform banner_parent)
 	{
-		UnityEngine.Object @object = null;
-		if (@object != null)
+		UnityEngine.Object banner_prefab = null;
+		if (banner_prefab != null)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(@object);
-			gameObject.transform.parent = banner_parent;
-			gameObject.transform.localScale = UnityEngine.Vector3.one;
-			gameObject.transform.localPosition = UnityEngine.Vector3.zero;
-			List<SvGachaLineup> list = new List<SvGachaLineup>();
+			GameObject banner_object = (GameObject)UnityEngine.Object.Instantiate(banner_prefab);
+			banner_object.transform.parent = banner_parent;
+			banner_object.transform.localScale = UnityEngine.Vector3.one;
+			banner_object.transform.localPosition = UnityEngine.Vector3.zero;
+			List<SvGachaLineup> pickup_list = new List<SvGachaLineup>();
 			foreach (SvGachaLineup lineup in pack.lineup_list)
 			{
 				if (lineup.is_pickup == 1)
 				{
-					list.Add(lineup);
+					pickup_list.Add(lineup);
 				}
 			}
-			GachaBanner component = gameObject.GetComponent<GachaBanner>();
-			component.Init(pack.banner, list.ToArray(), false);
-			return component;
+			GachaBanner banner = banner_object.GetComponent<GachaBanner>();
+			banner.Init(pack.banner, pickup_list.ToArray(), false);
+			return banner;
 		}
 		return null;
 	}
@@ -232,13 +232,13 @@ public abstract class GachaContentBase2 : MonoBehaviour
 				pack.name,
 				count.ToString()
 			});
-			SvGachaState primaryState_BetweenG1G = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
+			SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
 			// The total on the accept button is the unit price times count, e.g. 5 × 10 = 50.
-			int num = GachaUtil.GetPrice(pack) * count;
+			int total_price = GachaUtil.GetPrice(pack) * count;
 			DialogBase.SetButtonAcceptFormatString(new string[2]
 			{
-				IconTagDef.Get_32(primaryState_BetweenG1G.item_category, primaryState_BetweenG1G.item_id),
-				SimFunc.GetResourcesStr(num)
+				IconTagDef.Get_32(primary_state.item_category, primary_state.item_id),
+				SimFunc.GetResourcesStr(total_price)
 			});
 			int id;
 			// Dialog text id depends on box or normal draw and on direction_type; only
@@ -325,30 +325,30 @@ public abstract class GachaContentBase2 : MonoBehaviour
 		string text = Localization.Get("GACHA_NUM");
 		// Mathf.Max keeps the shown count and price at least one draw, even when GetMatomeNum
 		// returns 0.
-		int num = Mathf.Max(1, GachaUtil.GetMatomeNum(pack_1));
-		m_button_1.SetName(string.Format(text, num) + IconTagDef.Get_32(pack_1.state_1.item_category, pack_1.state_1.item_id) + SimFunc.GetResourcesStr(GachaUtil.GetPrice(pack_1) * num));
-		int num2 = Mathf.Max(1, GachaUtil.GetMatomeNum(pack_2));
-		m_button_10.SetName(string.Format(text, num2) + IconTagDef.Get_32(pack_2.state_1.item_category, pack_2.state_1.item_id) + SimFunc.GetResourcesStr(GachaUtil.GetPrice(pack_2) * num2));
+		int matome_num_1 = Mathf.Max(1, GachaUtil.GetMatomeNum(pack_1));
+		m_button_1.SetName(string.Format(text, matome_num_1) + IconTagDef.Get_32(pack_1.state_1.item_category, pack_1.state_1.item_id) + SimFunc.GetResourcesStr(GachaUtil.GetPrice(pack_1) * matome_num_1));
+		int matome_num_2 = Mathf.Max(1, GachaUtil.GetMatomeNum(pack_2));
+		m_button_10.SetName(string.Format(text, matome_num_2) + IconTagDef.Get_32(pack_2.state_1.item_category, pack_2.state_1.item_id) + SimFunc.GetResourcesStr(GachaUtil.GetPrice(pack_2) * matome_num_2));
 	}
 
 	protected virtual void SetButton(SvGachaPack pack_1, SvGachaPack pack_2)
 	{
-		bool flag = GachaUtil.IsMatomeGacha(pack_1);
-		SvGachaState primaryState_BetweenG = GachaUtil.GetPrimaryState_BetweenG1G2(pack_1);
+		bool is_matome = GachaUtil.IsMatomeGacha(pack_1);
+		SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack_1);
 		// A usable item ticket (point_type 5 with at least one playable draw) forces the single
 		// ticket layout.
-		bool flag2 = GachaUtil.GetPlayableNumPerResource(primaryState_BetweenG) > 0 && primaryState_BetweenG.point_type == 5;
+		bool has_ticket = GachaUtil.GetPlayableNumPerResource(primary_state) > 0 && primary_state.point_type == 5;
 		// The ticket button is also used for a non-bulk pack with no second pack.
-		bool flag3 = flag2 || (!flag && pack_2 == null);
-		m_button_ticket.SetActive(flag3);
-		m_button_1.SetActive(!flag3);
-		m_button_10.SetActive(!flag3);
+		bool use_ticket_button = has_ticket || (!is_matome && pack_2 == null);
+		m_button_ticket.SetActive(use_ticket_button);
+		m_button_1.SetActive(!use_ticket_button);
+		m_button_10.SetActive(!use_ticket_button);
 		string text = Localization.Get("GACHA_NUM");
 		// The single button shows pack_1.num draws at the discounted price.
-		string singleText = string.Format(text, pack_1.num) + IconTagDef.Get_32(primaryState_BetweenG.item_category, primaryState_BetweenG.item_id) + SimFunc.GetResourcesStr(primaryState_BetweenG.discounted_point);
-		if (flag2)
+		string singleText = string.Format(text, pack_1.num) + IconTagDef.Get_32(primary_state.item_category, primary_state.item_id) + SimFunc.GetResourcesStr(primary_state.discounted_point);
+		if (has_ticket)
 		{
-			if (flag)
+			if (is_matome)
 			{
 				SetMatomeGachaButton(pack_1, singleText);
 			}
@@ -357,24 +357,24 @@ public abstract class GachaContentBase2 : MonoBehaviour
 				m_button_ticket.SetName(singleText);
 			}
 		}
-		else if (flag)
+		else if (is_matome)
 		{
 			SetMatomeGachaButton(pack_1, singleText);
 		}
 		else if (pack_2 != null)
 		{
 			m_button_1.SetName(singleText);
-			SvGachaState primaryState_BetweenG2 = GachaUtil.GetPrimaryState_BetweenG1G2(pack_2);
-			int num = pack_2.num;
-			int num2 = primaryState_BetweenG2.discounted_point;
+			SvGachaState primary_state_2 = GachaUtil.GetPrimaryState_BetweenG1G2(pack_2);
+			int count = pack_2.num;
+			int price = primary_state_2.discounted_point;
 			// When pack_2's second state has point_type 4, the bulk button shows the bulk count
 			// and count × discounted price, e.g. 10 × 50 = 500.
 			if (pack_2.state_2.point_type == 4)
 			{
-				num = GachaUtil.GetMatomeNum(pack_2);
-				num2 = num * primaryState_BetweenG2.discounted_point;
+				count = GachaUtil.GetMatomeNum(pack_2);
+				price = count * primary_state_2.discounted_point;
 			}
-			string name = string.Format(text, num) + IconTagDef.Get_32(primaryState_BetweenG2.item_category, primaryState_BetweenG2.item_id) + SimFunc.GetResourcesStr(num2);
+			string name = string.Format(text, count) + IconTagDef.Get_32(primary_state_2.item_category, primary_state_2.item_id) + SimFunc.GetResourcesStr(price);
 			m_button_10.SetName(name);
 		}
 		else
@@ -410,9 +410,9 @@ public abstract class GachaContentBase2 : MonoBehaviour
 					UIManager.BeginGroup(ui_group_name);
 					GameObject prefab = UIManager.Create("Assets/Resources/Prefabs/Interfaces/Gacha/gacha_provide_webview.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center);
 					UIManager.EndGroup();
-					GachaProvidePercentageWebview component = prefab.GetComponent<GachaProvidePercentageWebview>();
-					component.Open(url);
-					component.eventClose = delegate
+					GachaProvidePercentageWebview webview = prefab.GetComponent<GachaProvidePercentageWebview>();
+					webview.Open(url);
+					webview.eventClose = delegate
 					{
 						UIManager.ClearGroup(ui_group_name);
 					};
