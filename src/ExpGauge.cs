@@ -60,19 +60,19 @@ public class ExpGauge : MonoBehaviour
 			m_exp_remain_label.text = Localization.Get("HERO_INFO_REMAIN_NEXT_LEVEL");
 		}
 		SvHeroRarityData svHeroRarityData = BaseDataManager.GetBaseData().heroRarityList[rariry];
-		int num = 0;
+		int remain_exp = 0;
 		if (level < svHeroRarityData.levelcap)
 		{
-			num = HeroUtil.GetNextLevelRequierExp(hero_id, level, rariry, now_exp);
+			remain_exp = HeroUtil.GetNextLevelRequierExp(hero_id, level, rariry, now_exp);
 		}
-		int num2 = BeforeExp(hero_id, level);
-		int num3 = now_exp - num2;
-		float num4 = (float)num3 / (float)(num3 + num);
-		m_exp_gauge.fillAmount = num4;
+		int level_exp = BeforeExp(hero_id, level);
+		int gained_exp = now_exp - level_exp;
+		float rate = (float)gained_exp / (float)(gained_exp + remain_exp);
+		m_exp_gauge.fillAmount = rate;
 		string text = Localization.Get("HERO_INFO_EXP");
 		if (m_exp_value != null)
 		{
-			m_exp_value.text = string.Format(text, num);
+			m_exp_value.text = string.Format(text, remain_exp);
 		}
 	}
 
@@ -91,20 +91,20 @@ public class ExpGauge : MonoBehaviour
 		m_exp_value.gameObject.SetActive(value: false);
 		m_exp_gauge.gameObject.SetActive(value: true);
 		SvHeroRarityData svHeroRarityData = BaseDataManager.GetBaseData().heroRarityList[rariry];
-		int num = 0;
+		int remain_exp = 0;
 		if (after_level < svHeroRarityData.levelcap)
 		{
-			num = HeroUtil.GetNextLevelRequierExp(hero_id, after_level, rariry, after_exp);
-			int num2 = after_exp - BeforeExp(hero_id, after_level);
-			m_remain_rate = (float)num2 / (float)(num2 + num);
+			remain_exp = HeroUtil.GetNextLevelRequierExp(hero_id, after_level, rariry, after_exp);
+			int after_gained_exp = after_exp - BeforeExp(hero_id, after_level);
+			m_remain_rate = (float)after_gained_exp / (float)(after_gained_exp + remain_exp);
 		}
 		else
 		{
 			m_remain_rate = 0f;
 		}
-		num = HeroUtil.GetNextLevelRequierExp(hero_id, before_level, rariry, before_exp);
-		int num3 = before_exp - BeforeExp(hero_id, before_level);
-		m_levelup_timer = (float)num3 / (float)(num3 + num);
+		remain_exp = HeroUtil.GetNextLevelRequierExp(hero_id, before_level, rariry, before_exp);
+		int before_gained_exp = before_exp - BeforeExp(hero_id, before_level);
+		m_levelup_timer = (float)before_gained_exp / (float)(before_gained_exp + remain_exp);
 		m_exp_gauge.fillAmount = m_levelup_timer;
 		m_levelup_count = after_level - before_level;
 		m_levelup_callback = levelup_callback;
