@@ -67,8 +67,7 @@ public class ExpGauge : MonoBehaviour
 		}
 		int level_exp = BeforeExp(hero_id, level);
 		int gained_exp = now_exp - level_exp;
-		float rate = (float)gained_exp / (float)(gained_exp + remain_exp);
-		m_exp_gauge.fillAmount = rate;
+		m_exp_gauge.fillAmount = (float)gained_exp / (float)(gained_exp + remain_exp);
 		string text = Localization.Get("HERO_INFO_EXP");
 		if (m_exp_value != null)
 		{
