@@ -26,61 +26,61 @@ namespace BitEnumExtension
     {
       if (!self.GetType().IsEnum)
         return (T[]) null;
-      long num1 = System.Convert.ToInt64(self);
-      string str = System.Convert.ToString(num1, 2);
+      long value_bits = System.Convert.ToInt64(self);
+      string str = System.Convert.ToString(value_bits, 2);
       // The array is sized for every declared member, then trimmed to the number of members that
       // match.
       int length = global::System.Enum.GetValues(typeof (T)).Length;
-      T[] objArray = new T[length];
-      int index1 = 0;
+      T[] matches = new T[length];
+      int match_count = 0;
       System.Array values = global::System.Enum.GetValues(typeof (T));
-      int index2 = 0;
-      for (int length1 = values.Length; index2 < length1; ++index2)
+      int i = 0;
+      for (int value_count = values.Length; i < value_count; ++i)
       {
         // Each declared member that shares any bit with the value is added. Multi-bit members, or
         // zero-valued ones that never match, make the count differ from the bit count.
-        if (((long) values.GetValue(index2) & num1) != 0L)
+        if (((long) values.GetValue(i) & value_bits) != 0L)
         {
-          objArray[index1] = (T) values.GetValue(index2);
-          ++index1;
+          matches[match_count] = (T) values.GetValue(i);
+          ++match_count;
         }
       }
-      System.Array.Resize(ref objArray, index1);
-      return objArray;
+      System.Array.Resize(ref matches, match_count);
+      return matches;
     }
 
     public static T[] ToEnumArray_enum32<T>(this T self) where T : struct
     {
       if (!self.GetType().IsEnum)
         return (T[]) null;
-      int num1 = System.Convert.ToInt32(self);
-      string str = System.Convert.ToString(num1, 2);
+      int value_bits = System.Convert.ToInt32(self);
+      string str = System.Convert.ToString(value_bits, 2);
       int length = global::System.Enum.GetValues(typeof (T)).Length;
-      T[] objArray = new T[length];
-      int index1 = 0;
+      T[] matches = new T[length];
+      int match_count = 0;
       System.Array values = global::System.Enum.GetValues(typeof (T));
-      int index2 = 0;
-      for (int length1 = values.Length; index2 < length1; ++index2)
+      int i = 0;
+      for (int value_count = values.Length; i < value_count; ++i)
       {
-        if (((int) values.GetValue(index2) & num1) != 0)
+        if (((int) values.GetValue(i) & value_bits) != 0)
         {
-          objArray[index1] = (T) values.GetValue(index2);
-          ++index1;
+          matches[match_count] = (T) values.GetValue(i);
+          ++match_count;
         }
       }
-      System.Array.Resize(ref objArray, index1);
-      return objArray;
+      System.Array.Resize(ref matches, match_count);
+      return matches;
     }
 
     public static bool HasFlag(this System.Enum self, System.Enum flag)
     {
       if (self.GetType() != flag.GetType())
         return false;
-      int num1 = System.Convert.ToInt32(self);
-      int num2 = System.Convert.ToInt32(flag);
+      int self_bits = System.Convert.ToInt32(self);
+      int flag_bits = System.Convert.ToInt32(flag);
       // True only when every bit of flag is set in self. A flag of 0 is always true, and enums of
       // different types always return false.
-      return (num1 & num2) == num2;
+      return (self_bits & flag_bits) == flag_bits;
     }
   }
 }
