@@ -8,7 +8,7 @@ namespace BitEnumExtension
     public static string GetEnumFlagString<T>(this T self) where T : struct
     {
       if (!self.GetType().IsEnum)
-        return (string) null;
+        return null;
       // Binary digits of the value with no leading zeros, for example 5 gives "101". Returns null
       // for non-enum structs.
       return System.Convert.ToString(System.Convert.ToInt32(self), 2);
@@ -25,7 +25,7 @@ namespace BitEnumExtension
     public static T[] ToEnumArray_enum64<T>(this T self) where T : struct
     {
       if (!self.GetType().IsEnum)
-        return (T[]) null;
+        return null;
       long value_bits = System.Convert.ToInt64(self);
       string str = System.Convert.ToString(value_bits, 2);
       // The array is sized for every declared member, then trimmed to the number of members that
@@ -52,7 +52,7 @@ namespace BitEnumExtension
     public static T[] ToEnumArray_enum32<T>(this T self) where T : struct
     {
       if (!self.GetType().IsEnum)
-        return (T[]) null;
+        return null;
       int value_bits = System.Convert.ToInt32(self);
       string str = System.Convert.ToString(value_bits, 2);
       int length = global::System.Enum.GetValues(typeof (T)).Length;
