@@ -27,7 +27,6 @@ namespace BitEnumExtension
       if (!self.GetType().IsEnum)
         return null;
       long value_bits = System.Convert.ToInt64(self);
-      string str = System.Convert.ToString(value_bits, 2);
       // The array is sized for every declared member, then trimmed to the number of members that
       // match.
       int length = global::System.Enum.GetValues(typeof (T)).Length;
@@ -54,7 +53,6 @@ namespace BitEnumExtension
       if (!self.GetType().IsEnum)
         return null;
       int value_bits = System.Convert.ToInt32(self);
-      string str = System.Convert.ToString(value_bits, 2);
       int length = global::System.Enum.GetValues(typeof (T)).Length;
       T[] matches = new T[length];
       int match_count = 0;
