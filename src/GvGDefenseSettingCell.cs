@@ -44,7 +44,7 @@ public class GvGDefenseSettingCell : MonoBehaviour
 
 	public void SetDefenseDeck(int location, int index, GvGDefenseSettingWindow defense_window)
 	{
-		SvSortieShipData[] array = null;
+		SvSortieShipData[] deck = null;
 		this.m_location_id = location;
 		this.m_index = index;
 		this.m_edit_deck.onClick = new UIEventListener.VoidDelegate(this.OnClickEditButton);
@@ -53,28 +53,28 @@ public class GvGDefenseSettingCell : MonoBehaviour
 		// empty state.
 		if (UserDataManager.GvGDeckList.Count > 0 && UserDataManager.GvGDeckList.ContainsKey(location) && UserDataManager.GvGDeckList[location].ContainsKey(index))
 		{
-			array = UserDataManager.GvGDeckList[location][index].deck;
+			deck = UserDataManager.GvGDeckList[location][index].deck;
 		}
-		if (array != null)
+		if (deck != null)
 		{
-			Transform transform = this.m_icon_grid.transform;
-			SvSortieShipData[] array2 = array;
-			for (int i = 0; i < array2.Length; i++)
+			Transform grid_transform = this.m_icon_grid.transform;
+			SvSortieShipData[] deck_array = deck;
+			for (int i = 0; i < deck_array.Length; i++)
 			{
-				SvSortieShipData svSortieShipData = array2[i];
-				if (svSortieShipData == null)
+				SvSortieShipData sortie_ship = deck_array[i];
+				if (sortie_ship == null)
 				{
 					continue;
 				}
 				// Indexing by ship_id means a ship listed twice is stored once.
-				this.m_deck_ships[svSortieShipData.ship_id] = svSortieShipData;
+				this.m_deck_ships[sortie_ship.ship_id] = sortie_ship;
 				ShipIcon shipIcon = ShipIcon.Create();
-				shipIcon.SetSortieShip(svSortieShipData, false);
-				Transform transform2 = shipIcon.transform;
-				transform2.parent = transform;
-				transform2.localPosition = Vector3.zero;
-				transform2.localRotation = Quaternion.identity;
-				transform2.localScale = Vector3.one;
+				shipIcon.SetSortieShip(sortie_ship, false);
+				Transform icon_transform = shipIcon.transform;
+				icon_transform.parent = grid_transform;
+				icon_transform.localPosition = Vector3.zero;
+				icon_transform.localRotation = Quaternion.identity;
+				icon_transform.localScale = Vector3.one;
 			}
 			this.m_deck_none.SetActive(false);
 			this.m_icon_grid.repositionNow = true;
@@ -104,10 +104,10 @@ public class GvGDefenseSettingCell : MonoBehaviour
 		}
 		// Old icons are removed from the grid before they are destroyed, so the grid does not lay
 		// out dead children.
-		foreach (Transform current in this.m_icon_grid.GetChildList())
+		foreach (Transform icon in this.m_icon_grid.GetChildList())
 		{
-			this.m_icon_grid.RemoveChild(current);
-			UnityEngine.Object.Destroy(current.gameObject);
+			this.m_icon_grid.RemoveChild(icon);
+			UnityEngine.Object.Destroy(icon.gameObject);
 		}
 		this.m_deck_ships.Clear();
 		this.SetDefenseDeck(this.m_location_id, this.m_index, this.m_defense_window);
@@ -138,41 +138,41 @@ public class GvGDefenseSettingCell : MonoBehaviour
 	private void OnClickEditButton(GameObject go)
 	{
 		GameWork.s_map_start_data.m_is_pvp_battle = false;
-		List<SvShipAllData> list = new List<SvShipAllData>();
-		List<SvShipAllData> list2 = new List<SvShipAllData>();
+		List<SvShipAllData> ship_list = new List<SvShipAllData>();
+		List<SvShipAllData> selected_list = new List<SvShipAllData>();
 		// Defence deck size comes from define data; a value of zero or less falls back to 5.
-		int num = (int)BaseDataManager.GetDefineData(DefineDataType.GUILD_GVG_DEFENSE_MAX);
-		if (num <= 0)
+		int deck_max = (int)BaseDataManager.GetDefineData(DefineDataType.GUILD_GVG_DEFENSE_MAX);
+		if (deck_max <= 0)
 		{
-			num = 5;
+			deck_max = 5;
 		}
-		list.Clear();
-		list2.Clear();
+		ship_list.Clear();
+		selected_list.Clear();
 		if (UserDataManager.GvGDeckList.ContainsKey(this.m_location_id) && UserDataManager.GvGDeckList[this.m_location_id].ContainsKey(this.m_index) && UserDataManager.GvGDeckList[this.m_location_id][this.m_index] != null)
 		{
 			// The stored deck is copied into the user ship data before the list is built, so the
 			// sortie window starts from the saved state.
 			UserDataManager.SetUserShipFromSortieShipData(UserDataManager.GvGDeckList[this.m_location_id][this.m_index].deck);
 		}
-		foreach (SvShipAllData current in UserDataManager.Ships.Values)
+		foreach (SvShipAllData ship in UserDataManager.Ships.Values)
 		{
 			// Ships at level 0 and gold or food resource ships are left out. Ships in this slot's
 			// deck are also added as preselected.
-			if (current.level != 0)
+			if (ship.level != 0)
 			{
-				ClShipData data = DataTableManager.GetData<ClShipData>(current.ship_id);
+				ClShipData data = DataTableManager.GetData<ClShipData>(ship.ship_id);
 				if (data.ship_type == BTL_SHIP_TYPE.RESOURCE_GOLD || data.ship_type == BTL_SHIP_TYPE.RESOURCE_FOOD)
 				{
 					continue;
 				}
-				list.Add(current);
-				if (this.m_deck_ships.ContainsKey(current.key) && this.m_deck_ships[current.key] != null)
+				ship_list.Add(ship);
+				if (this.m_deck_ships.ContainsKey(ship.key) && this.m_deck_ships[ship.key] != null)
 				{
-					list2.Add(current);
+					selected_list.Add(ship);
 				}
 			}
 		}
-		SortieSelect.m_window = SortieSelectWindow.Open(list, list2, num, new Action<WindowResponse.Reply>(this.OnCloseSortieWindow), true, false, 0, false, true, this.m_location_id, this.m_index, SortieSelectType.TYPE.LEGACY);
+		SortieSelect.m_window = SortieSelectWindow.Open(ship_list, selected_list, deck_max, new Action<WindowResponse.Reply>(this.OnCloseSortieWindow), true, false, 0, false, true, this.m_location_id, this.m_index, SortieSelectType.TYPE.LEGACY);
 	}
 
 	private void OnCloseSortieWindow(WindowResponse.Reply rep)
