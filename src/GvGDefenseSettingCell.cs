@@ -58,10 +58,9 @@ public class GvGDefenseSettingCell : MonoBehaviour
 		if (deck != null)
 		{
 			Transform grid_transform = this.m_icon_grid.transform;
-			SvSortieShipData[] deck_array = deck;
-			for (int i = 0; i < deck_array.Length; i++)
+			for (int i = 0; i < deck.Length; i++)
 			{
-				SvSortieShipData sortie_ship = deck_array[i];
+				SvSortieShipData sortie_ship = deck[i];
 				if (sortie_ship == null)
 				{
 					continue;
