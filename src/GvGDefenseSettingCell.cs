@@ -84,7 +84,7 @@ public class GvGDefenseSettingCell : MonoBehaviour
 			this.m_edit_comment.text = Localization.Get("GVG_DEFENSE_DECK_EDIT_TEXT");
 		}
 		// Editing is allowed only in phase 1; any other phase disables the button.
-		if (GvGMain.GvgData.PhaseId != 1)
+		if (GvGMain.GvgData.PhaseId != GvGDataWork.PROVISION)
 		{
 			this.SetDeckEditable(false, string.Empty);
 		}
@@ -124,7 +124,7 @@ public class GvGDefenseSettingCell : MonoBehaviour
 			this.m_edit_button_txt.text = Localization.Get("GVG_DEFENSE_DECK_EDIT_DISABLE");
 		}
 		// Outside phase 1 the phase message always replaces any msg passed in.
-		if (GvGMain.GvgData.PhaseId != 1)
+		if (GvGMain.GvgData.PhaseId != GvGDataWork.PROVISION)
 		{
 			this.m_edit_comment.text = Localization.Get("GVG_DEFENSE_INVALID_PHASE");
 		}
