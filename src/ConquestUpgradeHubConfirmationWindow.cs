@@ -51,7 +51,7 @@ public class ConquestUpgradeHubConfirmationWindow : WindowContentBase
 	}
 
 	/// <summary>
-	/// Fills the labels from the site level rows of the current conquest group; num ends as the
+	/// Fills the labels from the site level rows of the current conquest group; max_level ends as the
 	/// highest level in that group.
 	/// </summary>
 	public void SetInfomation(int currentHubLevel, string upgradeCostGold, string upgradeCostMaterial)
@@ -60,13 +60,13 @@ public class ConquestUpgradeHubConfirmationWindow : WindowContentBase
 		int term_id = conquest.term_id;
 		int conquest_base_id = GameWork.s_btl_start_data.conquest_base_id;
 		int conquestGroupId = BaseDataManager.GetConquestGroupId(term_id, conquest_base_id);
-		List<ConquestSiteLevelData> list = new List<ConquestSiteLevelData>();
+		List<ConquestSiteLevelData> level_list = new List<ConquestSiteLevelData>();
 		Dictionary<IPrimaryKey, object> datas = DataTableManager.GetDatas<ConquestSiteLevelData>();
-		string text = string.Empty;
-		string text2 = string.Empty;
+		string before_text = string.Empty;
+		string after_text = string.Empty;
 		string text3 = string.Empty;
-		string text4 = string.Empty;
-		int num = 0;
+		string explanation_text = string.Empty;
+		int max_level = 0;
 		foreach (IdKey idKey in datas.Keys)
 		{
 			int id = idKey.id;
@@ -77,44 +77,44 @@ public class ConquestUpgradeHubConfirmationWindow : WindowContentBase
 			{
 				continue;
 			}
-			// With no matching rows num stays 0, and a current level of 0 then counts as maximum.
-			if (num < data.lv)
+			// With no matching rows max_level stays 0, and a current level of 0 then counts as maximum.
+			if (max_level < data.lv)
 			{
-				num = data.lv;
+				max_level = data.lv;
 			}
-			list.Add(data);
+			level_list.Add(data);
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < level_list.Count; i++)
 		{
 			// Shows the next level's explanation, e.g. current 2 of max 5 gives "2/5" before and
 			// "3/5" after.
-			if (list[i].lv == currentHubLevel + 1)
+			if (level_list[i].lv == currentHubLevel + 1)
 			{
-				text4 = DataTableManager.GetText(list[i].explanation_id);
-				text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, num);
-				text2 = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel + 1, num);
+				explanation_text = DataTableManager.GetText(level_list[i].explanation_id);
+				before_text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, max_level);
+				after_text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel + 1, max_level);
 				break;
 			}
 		}
 		// At maximum there is no next-level row, so the current level's explanation is shown and
 		// before and after are the same.
-		this.isAlreadyMaximum = (currentHubLevel == num);
+		this.isAlreadyMaximum = (currentHubLevel == max_level);
 		if (this.isAlreadyMaximum)
 		{
-			for (int j = 0; j < list.Count; j++)
+			for (int j = 0; j < level_list.Count; j++)
 			{
-				if (list[j].lv == currentHubLevel)
+				if (level_list[j].lv == currentHubLevel)
 				{
-					text4 = DataTableManager.GetText(list[j].explanation_id);
-					text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, num);
-					text2 = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, num);
+					explanation_text = DataTableManager.GetText(level_list[j].explanation_id);
+					before_text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, max_level);
+					after_text = string.Format(Localization.Get("CONQUEST_UPGRADE_BASE_NECESSARY_RESOURCES"), currentHubLevel, max_level);
 					break;
 				}
 			}
 		}
-		this.beforeHubLevel.text = text;
-		this.afterHubLevel.text = text2;
-		this.skillExplanationText.text = text4;
+		this.beforeHubLevel.text = before_text;
+		this.afterHubLevel.text = after_text;
+		this.skillExplanationText.text = explanation_text;
 		this.upgradeCostExplanationGoldText.text = upgradeCostGold;
 		this.upgradeCostExplanationMaterialText.text = upgradeCostMaterial;
 		this.m_window.TitleText = Localization.Get("CONQUEST_BATTLES_SETTING_BASE_TEXT");
