@@ -64,7 +64,6 @@ public class ConquestUpgradeHubConfirmationWindow : WindowContentBase
 		Dictionary<IPrimaryKey, object> datas = DataTableManager.GetDatas<ConquestSiteLevelData>();
 		string before_text = string.Empty;
 		string after_text = string.Empty;
-		string text3 = string.Empty;
 		string explanation_text = string.Empty;
 		int max_level = 0;
 		foreach (IdKey idKey in datas.Keys)
