@@ -61,11 +61,11 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 			// hub icon.
 			m_tutorial.m_map_main.m_map_func.LookAtHub(1, 2, Vector3.zero, 0.3f);
 			GameObject hubIconObject = m_tutorial.m_map_main.m_map_func.GetHubIconObject(1, 2);
-			MapHubContainer component = hubIconObject.GetComponent<MapHubContainer>();
-			m_tutorial.m_arrow.SetTarget(component.m_icon_button_object.GetComponent<UIWidget>(), UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
-			BoxCollider component2 = component.m_icon_button_object.GetComponent<BoxCollider>();
+			MapHubContainer hub_container = hubIconObject.GetComponent<MapHubContainer>();
+			m_tutorial.m_arrow.SetTarget(hub_container.m_icon_button_object.GetComponent<UIWidget>(), UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
+			BoxCollider button_collider = hub_container.m_icon_button_object.GetComponent<BoxCollider>();
 			// Focus area is twice the collider size; a 40x30 collider gives an 80x60 circle.
-			m_tutorial.m_focus.SetTarget(component.m_icon_button_object, (int)(component2.size.x * 2f), (int)(component2.size.y * 2f), Vector3.zero, WaitTapHub);
+			m_tutorial.m_focus.SetTarget(hub_container.m_icon_button_object, (int)(button_collider.size.x * 2f), (int)(button_collider.size.y * 2f), Vector3.zero, WaitTapHub);
 			// Clearing Func stops this setup from running again on later frames.
 			m_proc.Func = null;
 		}
@@ -164,11 +164,11 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 		{
 			MapQuestListWindow questListDummy = m_tutorial.m_map_main.m_map_quest_list.m_quest_list_window;
 			MapQuestListWindowCell mapQuestListWindowCell = questListDummy.QuestCells[0];
-			UIButton component = mapQuestListWindowCell.StartButton.GetComponent<UIButton>();
-			UISprite component2 = component.tweenTarget.GetComponent<UISprite>();
-			Bounds bounds = component2.CalculateBounds();
+			UIButton start_button = mapQuestListWindowCell.StartButton.GetComponent<UIButton>();
+			UISprite button_sprite = start_button.tweenTarget.GetComponent<UISprite>();
+			Bounds bounds = button_sprite.CalculateBounds();
 			m_tutorial.m_focus.SetTarget(mapQuestListWindowCell.StartButton, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, WaitTapStartBattle);
-			m_tutorial.m_arrow.SetTarget(component2, UIAnchor.Side.Left, new Vector3(0f, 0f, 0f));
+			m_tutorial.m_arrow.SetTarget(button_sprite, UIAnchor.Side.Left, new Vector3(0f, 0f, 0f));
 			m_proc.Func = null;
 		}
 
@@ -211,10 +211,10 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 
 		private void SetBattleStart()
 		{
-			UISprite component = SortieSelect.m_window.m_start_button.gameObject.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>();
-			Bounds bounds = component.CalculateBounds();
+			UISprite button_sprite = SortieSelect.m_window.m_start_button.gameObject.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>();
+			Bounds bounds = button_sprite.CalculateBounds();
 			m_tutorial.m_focus.SetTarget(SortieSelect.m_window.m_start_button.gameObject, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, WaitTapBattleStart);
-			m_tutorial.m_arrow.SetTarget(component, UIAnchor.Side.Left, new Vector3(0f, 0f, 0f));
+			m_tutorial.m_arrow.SetTarget(button_sprite, UIAnchor.Side.Left, new Vector3(0f, 0f, 0f));
 			m_proc.Func = null;
 		}
 

@@ -76,10 +76,10 @@ public class TutorialMap2 : TutorialPhaseSequenceBase
 			m_tutorial.m_focus = FocusCircle.Create();
 			m_tutorial.m_arrow = PointingArrow.Create();
 			GameObject okButton = MapShipGotWindow.GetOkButton();
-			UIButton component = okButton.GetComponent<UIButton>();
-			UISprite component2 = component.tweenTarget.GetComponent<UISprite>();
-			m_tutorial.m_arrow.SetTarget(component2, UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
-			m_tutorial.m_focus.SetTarget(okButton, component2.width * 2, component2.height * 2, Vector3.zero, WaitTapDialog);
+			UIButton button = okButton.GetComponent<UIButton>();
+			UISprite button_sprite = button.tweenTarget.GetComponent<UISprite>();
+			m_tutorial.m_arrow.SetTarget(button_sprite, UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
+			m_tutorial.m_focus.SetTarget(okButton, button_sprite.width * 2, button_sprite.height * 2, Vector3.zero, WaitTapDialog);
 		}
 
 		private void WaitTapDialog(GameObject go)
@@ -148,9 +148,9 @@ public class TutorialMap2 : TutorialPhaseSequenceBase
 		private void SetSimButton()
 		{
 			GameObject obj_sim_button = m_tutorial.m_map_main.m_map_ui.m_obj_sim_button;
-			UISprite component = obj_sim_button.GetComponent<UISprite>();
-			Bounds bounds = component.CalculateBounds();
-			m_tutorial.m_arrow.SetTarget(component, UIAnchor.Side.Top, new Vector3(0f, 0f, 0f));
+			UISprite sim_sprite = obj_sim_button.GetComponent<UISprite>();
+			Bounds bounds = sim_sprite.CalculateBounds();
+			m_tutorial.m_arrow.SetTarget(sim_sprite, UIAnchor.Side.Top, new Vector3(0f, 0f, 0f));
 			m_tutorial.m_focus.SetTarget(obj_sim_button, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, WaitTapSim);
 			m_proc.Func = null;
 		}
