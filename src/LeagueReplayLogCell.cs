@@ -229,29 +229,29 @@ public class LeagueReplayLogCell : OpenAjustCell
 	{
 		m_window = window;
 		m_replay_log = replay_log;
-		bool flag = false;
+		bool is_atk_win = false;
 		if (m_type == League.Type.PvP)
 		{
 			// In PvP the attacker's is_win decides the whole match.
-			flag = m_replay_log.atk_player.is_win == 1;
+			is_atk_win = m_replay_log.atk_player.is_win == 1;
 		}
 		else
 		{
 			// Outside PvP the attacker wins the match only with more than one round won, so 2 wins
 			// out of 3 counts as a win and 1 win counts as a loss.
-			int num = 0;
+			int atk_win_count = 0;
 			SvGARoundLogData[] ga_log = replay_log.ga_log;
-			foreach (SvGARoundLogData svGARoundLogData in ga_log)
+			foreach (SvGARoundLogData round_log in ga_log)
 			{
-				if (svGARoundLogData.result == 1)
+				if (round_log.result == 1)
 				{
-					num++;
+					atk_win_count++;
 				}
 			}
-			flag = num > 1;
+			is_atk_win = atk_win_count > 1;
 		}
-		m_atk_player.SetPlayerData(m_replay_log.atk_player, flag);
-		m_def_player.SetPlayerData(m_replay_log.def_player, !flag);
+		m_atk_player.SetPlayerData(m_replay_log.atk_player, is_atk_win);
+		m_def_player.SetPlayerData(m_replay_log.def_player, !is_atk_win);
 		m_btl_time.text = string.Format(Localization.Get("LEAGUE_PLINFO_LAST_ATK_TIME"), LeagueUtil.GetTimeText(replay_log.battle_date));
 		// Replay viewing is locked when can_replay is 0.
 		m_replay_lock.LockViewing(replay_log.can_replay == 0);
@@ -259,43 +259,43 @@ public class LeagueReplayLogCell : OpenAjustCell
 
 	private void SetDeck()
 	{
-		int num = 0;
-		int num2 = 0;
+		int atk_is_win = 0;
+		int def_is_win = 0;
 		SvShipAllData[] atk_party;
-		SvShipAllData[] array;
+		SvShipAllData[] def_party;
 		if (m_type == League.Type.PvP)
 		{
 			SvPvPReplayLogData pvp_log = m_replay_log.pvp_log;
 			atk_party = pvp_log.atk_party;
-			array = pvp_log.def_party;
-			num = m_replay_log.atk_player.is_win;
-			num2 = m_replay_log.def_player.is_win;
+			def_party = pvp_log.def_party;
+			atk_is_win = m_replay_log.atk_player.is_win;
+			def_is_win = m_replay_log.def_player.is_win;
 		}
 		else
 		{
 			// The deck shown is the one for the round matching the selected tab, so ga_log needs
 			// at least as many entries as there are tabs.
-			SvGARoundLogData svGARoundLogData = m_replay_log.ga_log[SelectTabIndex];
-			atk_party = svGARoundLogData.attack_party;
-			array = svGARoundLogData.defence_party;
-			switch (svGARoundLogData.result)
+			SvGARoundLogData round_log = m_replay_log.ga_log[SelectTabIndex];
+			atk_party = round_log.attack_party;
+			def_party = round_log.defence_party;
+			switch (round_log.result)
 			{
 			case -1:
-				num = -1;
-				num2 = -1;
+				atk_is_win = -1;
+				def_is_win = -1;
 				break;
 			case 1:
-				num = 1;
-				num2 = 0;
+				atk_is_win = 1;
+				def_is_win = 0;
 				break;
 			case 0:
-				num = 0;
-				num2 = 1;
+				atk_is_win = 0;
+				def_is_win = 1;
 				break;
 			}
 		}
-		m_atk_player.SetDeckData(atk_party, num);
-		m_def_player.SetDeckData(array, num2);
+		m_atk_player.SetDeckData(atk_party, atk_is_win);
+		m_def_player.SetDeckData(def_party, def_is_win);
 	}
 
 	private void ResetSelectTab()
