@@ -61,12 +61,12 @@ public class LeagueReplayLogCell : OpenAjustCell
 			string spriteName;
 			if (is_win)
 			{
-				spriteName = "log_win_tex";
+				spriteName = SPRITE_NAME.BG_WIN;
 				text = Localization.Get("LEAGUE_REPLAY_CELL_WIN");
 			}
 			else
 			{
-				spriteName = "log_lose_tex";
+				spriteName = SPRITE_NAME.BG_LOSE;
 				text = Localization.Get("LEAGUE_REPLAY_CELL_LOSE");
 			}
 			m_btl_result_bg.spriteName = spriteName;
