@@ -101,15 +101,15 @@ public class HeroList : MonoBehaviour
 		{
 			this.m_heros = heros;
 			this.m_select_max = select_max;
-			foreach (HeroList.HeroListIcon current in this.m_heros)
+			foreach (HeroList.HeroListIcon hero in this.m_heros)
 			{
 				if (select_max == 1)
 				{
-					current.SelectMode = HeroIcon.Marker.Single;
+					hero.SelectMode = HeroIcon.Marker.Single;
 				}
 				else
 				{
-					current.SelectMode = HeroIcon.Marker.Multi;
+					hero.SelectMode = HeroIcon.Marker.Multi;
 				}
 			}
 		}
@@ -117,9 +117,9 @@ public class HeroList : MonoBehaviour
 		public void OnClearClicked(GameObject go)
 		{
 			SeManager.PlayCancel();
-			foreach (HeroList.HeroListIcon current in this.m_selected_heros)
+			foreach (HeroList.HeroListIcon hero in this.m_selected_heros)
 			{
-				current.SelectedNum = 0;
+				hero.SelectedNum = 0;
 			}
 			this.m_selected_heros.Clear();
 		}
@@ -337,15 +337,15 @@ public class HeroList : MonoBehaviour
 	/// </summary>
 	public HeroList.HeroListIcon GetFirstHero()
 	{
-		foreach (HeroList.HeroListIcon current in this.m_heros)
+		foreach (HeroList.HeroListIcon hero in this.m_heros)
 		{
-			if (current.icon != null)
+			if (hero.icon != null)
 			{
-				if (this.UnableSelectRentalHero && HeroUtil.IsRental(current.UserData))
+				if (this.UnableSelectRentalHero && HeroUtil.IsRental(hero.UserData))
 				{
 					continue;
 				}
-				return current;
+				return hero;
 			}
 		}
 		return null;
@@ -365,11 +365,11 @@ public class HeroList : MonoBehaviour
 		{
 			this.m_heros.Clear();
 		}
-		foreach (SvUserHeroData current in UserDataManager.Heroes.Values)
+		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
 			HeroList.HeroListIcon heroListIcon = new HeroList.HeroListIcon();
-			heroListIcon.UserData = current;
-			if (this.m_filter.ScreeningHero(current))
+			heroListIcon.UserData = user_hero;
+			if (this.m_filter.ScreeningHero(user_hero))
 			{
 				heroListIcon.eventClicked = new Action<HeroList.HeroListIcon>(this.OnHeroClicked);
 				this.m_heros.Add(heroListIcon);
@@ -388,33 +388,33 @@ public class HeroList : MonoBehaviour
 		this.m_heros[index].icon = null;
 		if (parent.childCount > 0)
 		{
-			HeroIcon component = parent.GetComponent<HeroIcon>();
-			if (component != null)
+			HeroIcon hero_icon = parent.GetComponent<HeroIcon>();
+			if (hero_icon != null)
 			{
-				component.RentalVisible = true;
-				component.gameObject.SetActive(false);
-				component.gameObject.SetActive(true);
+				hero_icon.RentalVisible = true;
+				hero_icon.gameObject.SetActive(false);
+				hero_icon.gameObject.SetActive(true);
 				int eventEffectValue_ItemDrop = HeroUtil.GetEventEffectValue_ItemDrop(this.m_heros[index].UserData.hero_id, false);
 				float eventEffectValue_Exp = HeroUtil.GetEventEffectValue_Exp(this.m_heros[index].UserData.hero_id, false);
-				float num;
-				float num2;
-				float num3;
-				float num4;
-				float eventEffectValue_Param_IgnoreArea = HeroUtil.GetEventEffectValue_Param_IgnoreArea(out num, out num2, out num3, out num4, this.m_heros[index].UserData.hero_id);
-				component.SetHero(this.m_heros[index].UserData, this.m_heros[index].IsAwoken, eventEffectValue_ItemDrop, eventEffectValue_Exp, eventEffectValue_Param_IgnoreArea, true);
-				component.SelectMode = this.m_heros[index].SelectMode;
-				component.SelectedNum = this.m_heros[index].SelectedNum;
-				component.eventClicked = new Action<IconBase>(this.OnIconClicked);
+				float hp_rate;
+				float atk_rate;
+				float cannon_skill_rate;
+				float cannon_interval_rate;
+				float eventEffectValue_Param_IgnoreArea = HeroUtil.GetEventEffectValue_Param_IgnoreArea(out hp_rate, out atk_rate, out cannon_skill_rate, out cannon_interval_rate, this.m_heros[index].UserData.hero_id);
+				hero_icon.SetHero(this.m_heros[index].UserData, this.m_heros[index].IsAwoken, eventEffectValue_ItemDrop, eventEffectValue_Exp, eventEffectValue_Param_IgnoreArea, true);
+				hero_icon.SelectMode = this.m_heros[index].SelectMode;
+				hero_icon.SelectedNum = this.m_heros[index].SelectedNum;
+				hero_icon.eventClicked = new Action<IconBase>(this.OnIconClicked);
 				// A barred rental shows a reason message on click instead of being selected.
 				if (this.UnableSelectRentalHero && HeroUtil.IsRental(this.m_heros[index].UserData))
 				{
-					component.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.Rental);
-					component.eventClicked = delegate(IconBase _icon)
+					hero_icon.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.Rental);
+					hero_icon.eventClicked = delegate(IconBase _icon)
 					{
 						SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("RENTAL_UNABLE_SELECT_REASON"));
 					};
 				}
-				this.m_heros[index].icon = component;
+				this.m_heros[index].icon = hero_icon;
 			}
 		}
 	}
