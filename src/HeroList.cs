@@ -438,7 +438,7 @@ public class HeroList : MonoBehaviour
 	/// </summary>
 	protected void OnIconClicked(IconBase icon_base)
 	{
-		HeroIcon hero_icon = (HeroIcon)((object)icon_base);
+		HeroIcon hero_icon = (HeroIcon)icon_base;
 		HeroList.HeroListIcon heroListIcon = this.m_heros.Find((HeroList.HeroListIcon a) => a.UserData.user_hero_id == hero_icon.UserData.user_hero_id);
 		if (heroListIcon != null && heroListIcon.eventClicked != null)
 		{
