@@ -271,7 +271,7 @@ public class HeroList : MonoBehaviour
 	{
 		this.m_sort_list = new SortListHero();
 		this.m_sort_hero = new SortHero();
-		this.m_sorthero_condition = new SortHero.SortHeroCondition[3];
+		this.m_sorthero_condition = new SortHero.SortHeroCondition[HeroList.SORT_CONDITION_NUM];
 		this.m_filter = new SortieFilterHero();
 		this.m_filter.Init();
 		this.m_sorthero_condition[0] = new SortHero.SortHeroCondition(SortHero.SortHeroCategory.GET, SortOrder.ASCEND);
