@@ -118,41 +118,41 @@ public class GachaContent_Box : GachaContentBase
 			SetButton(pack_1, pack_2);
 		}
 		string text = string.Empty;
-		SvGachaState primaryState_BetweenG = GachaUtil.GetPrimaryState_BetweenG1G2(pack_1);
+		SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack_1);
 		// Balances are shown as the possessed amount; item category 3 shows none for pack_1.
-		if (primaryState_BetweenG.item_category != 3)
+		if (primary_state.item_category != 3)
 		{
-			if (primaryState_BetweenG.point_type == 2)
+			if (primary_state.point_type == 2)
 			{
-				text = text + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primaryState_BetweenG.item_category, primaryState_BetweenG.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(primaryState_BetweenG.item_category));
+				text = text + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primary_state.item_category, primary_state.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(primary_state.item_category));
 			}
-			else if (primaryState_BetweenG.point_type == 5)
+			else if (primary_state.point_type == 5)
 			{
-				int num = 0;
-				SvItemData itemData = UserDataManager.GetItemData(primaryState_BetweenG.item_category, primaryState_BetweenG.item_id);
-				if (itemData != null)
+				int item_num = 0;
+				SvItemData item_data = UserDataManager.GetItemData(primary_state.item_category, primary_state.item_id);
+				if (item_data != null)
 				{
-					num = itemData.num;
+					item_num = item_data.num;
 				}
-				text = text + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primaryState_BetweenG.item_category, primaryState_BetweenG.item_id) + num;
+				text = text + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primary_state.item_category, primary_state.item_id) + item_num;
 			}
 		}
 		if (pack_2 != null)
 		{
-			SvGachaState primaryState_BetweenG2 = GachaUtil.GetPrimaryState_BetweenG1G2(pack_2);
-			if (primaryState_BetweenG2.point_type == 2)
+			SvGachaState primary_state_2 = GachaUtil.GetPrimaryState_BetweenG1G2(pack_2);
+			if (primary_state_2.point_type == 2)
 			{
-				text = text + "      " + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primaryState_BetweenG2.item_category, primaryState_BetweenG2.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(primaryState_BetweenG2.item_category));
+				text = text + "      " + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primary_state_2.item_category, primary_state_2.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(primary_state_2.item_category));
 			}
-			else if (primaryState_BetweenG2.point_type == 5)
+			else if (primary_state_2.point_type == 5)
 			{
-				int num2 = 0;
-				SvItemData itemData2 = UserDataManager.GetItemData(primaryState_BetweenG2.item_category, primaryState_BetweenG2.item_id);
-				if (itemData2 != null)
+				int item_num_2 = 0;
+				SvItemData item_data_2 = UserDataManager.GetItemData(primary_state_2.item_category, primary_state_2.item_id);
+				if (item_data_2 != null)
 				{
-					num2 = itemData2.num;
+					item_num_2 = item_data_2.num;
 				}
-				text = text + "      " + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primaryState_BetweenG2.item_category, primaryState_BetweenG2.item_id) + num2;
+				text = text + "      " + Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(primary_state_2.item_category, primary_state_2.item_id) + item_num_2;
 			}
 		}
 		// A server message on pack_1 replaces the balance text.
@@ -164,33 +164,33 @@ public class GachaContent_Box : GachaContentBase
 		{
 			m_label_notes.SetTagText(text);
 		}
-		bool flag = !string.IsNullOrEmpty(pack_1.term_message);
-		m_title_2.gameObject.SetActive(flag);
-		m_title_2_term.gameObject.SetActive(flag);
-		m_title.gameObject.SetActive(!flag);
-		string text2 = pack_1.name;
-		if (flag)
+		bool has_term = !string.IsNullOrEmpty(pack_1.term_message);
+		m_title_2.gameObject.SetActive(has_term);
+		m_title_2_term.gameObject.SetActive(has_term);
+		m_title.gameObject.SetActive(!has_term);
+		string title = pack_1.name;
+		if (has_term)
 		{
-			m_title_2.text = text2;
+			m_title_2.text = title;
 			m_title_2_term.text = pack_1.term_message;
 		}
 		else
 		{
-			m_title.text = text2;
+			m_title.text = title;
 		}
 		// The banner is only rebuilt when packs were added or the stock changed since the last
 		// draw.
 		if (m_banner != null && (need_refresh || last_left_num != pack_1.box_gacha.left_num))
 		{
-			List<SvGachaLineup> list = new List<SvGachaLineup>();
+			List<SvGachaLineup> pickup_list = new List<SvGachaLineup>();
 			foreach (SvGachaLineup lineup in pack_1.lineup_list)
 			{
 				if (lineup.is_pickup == 1)
 				{
-					list.Add(lineup);
+					pickup_list.Add(lineup);
 				}
 			}
-			m_banner.Refresh(pack_1.banner, list.ToArray());
+			m_banner.Refresh(pack_1.banner, pickup_list.ToArray());
 			if ((bool)m_banner_box_view)
 			{
 				m_banner_box_view.Set(pack_1.banner);
@@ -239,11 +239,11 @@ public class GachaContent_Box : GachaContentBase
 		base.SetMatomeGachaButton(gacha_pack, single_text);
 		// In bulk mode all buttons stay usable while any stock is left, without checking the draw
 		// size against it.
-		int num = gacha_pack.box_gacha.left_num;
-		bool flag = num > 0;
-		m_button_ticket.SetEnable(flag);
-		m_button_1.SetEnable(flag);
-		m_button_10.SetEnable(flag);
+		int left_num = gacha_pack.box_gacha.left_num;
+		bool has_stock = left_num > 0;
+		m_button_ticket.SetEnable(has_stock);
+		m_button_1.SetEnable(has_stock);
+		m_button_10.SetEnable(has_stock);
 	}
 
 	private bool IsEnoughLeftNum(SvGachaPack pack)
@@ -281,13 +281,13 @@ public class GachaContent_Box : GachaContentBase
 	private void OnClick_Gacha(SvGachaPack pack, bool selected_multi = false)
 	{
 		int count = 1;
-		SvGachaState primaryState_BetweenG = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
-		int item_category = primaryState_BetweenG.item_category;
-		int item_id = primaryState_BetweenG.item_id;
-		bool flag = GachaUtil.IsMatomeGacha(pack);
+		SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
+		int item_category = primary_state.item_category;
+		int item_id = primary_state.item_id;
+		bool is_matome = GachaUtil.IsMatomeGacha(pack);
 		// For a bulk pack a single click is cut to count 0 when the balance is below one price.
 		// CreateConfirmDialog then decides whether a count of 0 may open a dialog.
-		if (flag)
+		if (is_matome)
 		{
 			if (selected_multi)
 			{
@@ -329,9 +329,9 @@ public class GachaContent_Box : GachaContentBase
 		// Redrawing after the result reuses the same button's pack, as current at that moment.
 		GachaUI.SetGachaOneMoreAction(delegate
 		{
-			SvGachaPack pack2 = (buttonType == ButtonType.BUTTON_1) ? pack_1 : pack_2;
-			count = GachaUtil.GetMatomeNum(pack2);
-			CreateConfirmDialog(pack2, count, true);
+			SvGachaPack button_pack = (buttonType == ButtonType.BUTTON_1) ? pack_1 : pack_2;
+			count = GachaUtil.GetMatomeNum(button_pack);
+			CreateConfirmDialog(button_pack, count, true);
 		});
 	}
 }
