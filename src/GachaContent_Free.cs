@@ -67,14 +67,14 @@ public class GachaContent_Free : GachaContentBase
 		// The balance comes from the user parameter for the category, so this assumes a parameter
 		// currency, not an item.
 		m_label_notes.SetTagText(Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(item_category, item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(item_category)));
-		bool flag = !string.IsNullOrEmpty(m_gacha_pack.term_message);
-		m_title_root.SetActive(!flag);
-		m_title_2_root.SetActive(flag);
-		m_title_2.gameObject.SetActive(flag);
-		m_title_2_term.gameObject.SetActive(flag);
-		m_title.gameObject.SetActive(!flag);
+		bool has_term = !string.IsNullOrEmpty(m_gacha_pack.term_message);
+		m_title_root.SetActive(!has_term);
+		m_title_2_root.SetActive(has_term);
+		m_title_2.gameObject.SetActive(has_term);
+		m_title_2_term.gameObject.SetActive(has_term);
+		m_title.gameObject.SetActive(!has_term);
 		string text = m_gacha_pack.name;
-		if (flag)
+		if (has_term)
 		{
 			m_title_2.text = text;
 			m_title_2_term.text = m_gacha_pack.term_message;
@@ -99,7 +99,7 @@ public class GachaContent_Free : GachaContentBase
 	{
 		int matomeNum = GachaUtil.GetMatomeNum(m_gacha_pack);
 		string text = Localization.Get("GACHA_NUM");
-		string text2 = string.Format(text, 1) + IconTagDef.Get_32(m_gacha_pack.state_1.item_category, m_gacha_pack.state_1.item_id) + SimFunc.GetResourcesStr(m_gacha_pack.state_1.discounted_point);
+		string single_text = string.Format(text, 1) + IconTagDef.Get_32(m_gacha_pack.state_1.item_category, m_gacha_pack.state_1.item_id) + SimFunc.GetResourcesStr(m_gacha_pack.state_1.discounted_point);
 		// A bulk count of 0 or 1 shows only the single button; 2 or more shows the single and bulk
 		// buttons.
 		if (matomeNum == 0)
@@ -107,7 +107,7 @@ public class GachaContent_Free : GachaContentBase
 			m_button_single.SetActive(true);
 			m_button_1.SetActive(false);
 			m_button_10.SetActive(false);
-			m_button_single.SetName(text2);
+			m_button_single.SetName(single_text);
 			m_button_single.SetImage();
 		}
 		else if (matomeNum == 1)
@@ -115,7 +115,7 @@ public class GachaContent_Free : GachaContentBase
 			m_button_single.SetActive(true);
 			m_button_1.SetActive(false);
 			m_button_10.SetActive(false);
-			m_button_single.SetName(text2);
+			m_button_single.SetName(single_text);
 			m_button_single.SetImage();
 		}
 		else
@@ -123,7 +123,7 @@ public class GachaContent_Free : GachaContentBase
 			m_button_single.SetActive(false);
 			m_button_1.SetActive(true);
 			m_button_10.SetActive(true);
-			m_button_1.SetName(text2);
+			m_button_1.SetName(single_text);
 			m_button_1.SetImage();
 			m_button_10.SetName(string.Format(text, matomeNum) + IconTagDef.Get_32(m_gacha_pack.state_1.item_category, m_gacha_pack.state_1.item_id) + SimFunc.GetResourcesStr(GachaUtil.GetPrice(m_gacha_pack) * matomeNum));
 			m_button_10.SetImage();
@@ -133,9 +133,9 @@ public class GachaContent_Free : GachaContentBase
 	private void OnClick_Gacha(SvGachaPack pack, bool selected_multi = false)
 	{
 		int count = 1;
-		SvGachaState primaryState_BetweenG = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
-		int item_category = primaryState_BetweenG.item_category;
-		int item_id = primaryState_BetweenG.item_id;
+		SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack);
+		int item_category = primary_state.item_category;
+		int item_id = primary_state.item_id;
 		if (selected_multi)
 		{
 			count = GachaUtil.GetMatomeNum(pack);
