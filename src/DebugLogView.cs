@@ -153,25 +153,25 @@ public class DebugLogView : SingletonBase<DebugLogView>
         // Two boxes are drawn over the whole screen, stacking their shading behind the overlay.
         GUI.Box(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty);
         GUI.Box(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty);
-        float num = (float)Screen.width;
-        float num2 = (float)Screen.height;
+        float screen_width = (float)Screen.width;
+        float screen_height = (float)Screen.height;
         GUILayout.BeginVertical(new GUILayoutOption[0]);
         GUILayout.BeginHorizontal(new GUILayoutOption[]
         {
-            GUILayout.Width(num)
+            GUILayout.Width(screen_width)
         });
         if (GUILayout.Button("  <  ", new GUILayoutOption[]
         {
-            GUILayout.Width(num * 0.08f),
-            GUILayout.Height(num2 * 0.1f)
+            GUILayout.Width(screen_width * 0.08f),
+            GUILayout.Height(screen_height * 0.1f)
         }))
         {
             this.m_DebugDisplayIndex--;
         }
         if (GUILayout.Button("LIST", new GUILayoutOption[]
         {
-            GUILayout.Width(num * 0.15f),
-            GUILayout.Height(num2 * 0.1f)
+            GUILayout.Width(screen_width * 0.15f),
+            GUILayout.Height(screen_height * 0.1f)
         }))
         {
             this.m_ViewDebugList = !this.m_ViewDebugList;
@@ -182,8 +182,8 @@ public class DebugLogView : SingletonBase<DebugLogView>
         }
         if (GUILayout.Button("  >  ", new GUILayoutOption[]
         {
-            GUILayout.Width(num * 0.08f),
-            GUILayout.Height(num2 * 0.1f)
+            GUILayout.Width(screen_width * 0.08f),
+            GUILayout.Height(screen_height * 0.1f)
         }))
         {
             this.m_DebugDisplayIndex++;
@@ -204,16 +204,16 @@ public class DebugLogView : SingletonBase<DebugLogView>
         string text = string.Format("Block\n[{0}]", (!collider) ? "OFF" : "ON");
         if (GUILayout.Button(text, new GUILayoutOption[]
         {
-            GUILayout.Width(num * 0.15f),
-            GUILayout.Height(num2 * 0.1f)
+            GUILayout.Width(screen_width * 0.15f),
+            GUILayout.Height(screen_height * 0.1f)
         }))
         {
             this.SetCollider(!collider);
         }
         if (GUILayout.Button("COPY", new GUILayoutOption[]
         {
-            GUILayout.Width(num * 0.15f),
-            GUILayout.Height(num2 * 0.1f)
+            GUILayout.Width(screen_width * 0.15f),
+            GUILayout.Height(screen_height * 0.1f)
         }))
         {
             // Copies errors first, then warnings, then all logs, each limited to 14500 characters.
@@ -298,11 +298,11 @@ public class DebugLogView : SingletonBase<DebugLogView>
         DebugLogView.DebugDisplay debugDisplay = this.m_DebugDisplayList.Find((DebugLogView.DebugDisplay a) => a.obj == obj && a.funcname == funcname);
         if (obj != null && debugDisplay == null)
         {
-            DebugLogView.DebugDisplay debugDisplay2 = new DebugLogView.DebugDisplay();
-            debugDisplay2.obj = obj;
-            debugDisplay2.funcname = funcname;
-            debugDisplay2.title = title;
-            this.m_DebugDisplayList.Add(debugDisplay2);
+            DebugLogView.DebugDisplay new_display = new DebugLogView.DebugDisplay();
+            new_display.obj = obj;
+            new_display.funcname = funcname;
+            new_display.title = title;
+            this.m_DebugDisplayList.Add(new_display);
         }
     }
 
@@ -319,14 +319,14 @@ public class DebugLogView : SingletonBase<DebugLogView>
     {
         // The shared "Label" style is changed for this one label and restored afterwards so other
         // labels keep their font and size.
-        GUIStyle gUIStyle = "Label";
-        Font font = gUIStyle.font;
-        int fontSize = gUIStyle.fontSize;
-        gUIStyle.font = this.m_font;
-        gUIStyle.fontSize = 24;
-        GUILayout.Label(this.m_LogClusters[(int)type].GetLog(), gUIStyle, new GUILayoutOption[0]);
-        gUIStyle.font = font;
-        gUIStyle.fontSize = fontSize;
+        GUIStyle label_style = "Label";
+        Font font = label_style.font;
+        int fontSize = label_style.fontSize;
+        label_style.font = this.m_font;
+        label_style.fontSize = 24;
+        GUILayout.Label(this.m_LogClusters[(int)type].GetLog(), label_style, new GUILayoutOption[0]);
+        label_style.font = font;
+        label_style.fontSize = fontSize;
     }
 
     private void DebugInfoLog()
@@ -367,14 +367,14 @@ public class DebugLogView : SingletonBase<DebugLogView>
 
     private void DebugList()
     {
-        float num = (float)Screen.height;
+        float screen_height = (float)Screen.height;
         for (int i = 0; i < this.m_DebugDisplayList.Count; i++)
         {
             // Selecting another entry jumps to that page and closes the list; unticking the
             // current entry only closes the list.
             if (GUILayout.Toggle(i == this.m_DebugDisplayIndex, this.m_DebugDisplayList[i].title, new GUILayoutOption[]
             {
-                GUILayout.Height(num * 0.1f)
+                GUILayout.Height(screen_height * 0.1f)
             }))
             {
                 if (this.m_DebugDisplayIndex != i)
