@@ -22,7 +22,7 @@ public class DebugLogView : SingletonBase<DebugLogView>
 
         public LogCluster()
         {
-            this.stringBuilder = new StringBuilder(131072);
+            this.stringBuilder = new StringBuilder(DebugLogView.LogCluster.LOG_CAPACITY);
         }
 
         /// <summary>
