@@ -199,8 +199,8 @@ public class GvGBattleActionLogCell : OpenAjustCell
         this.SetSwitchShipMode(true);
         this.SetSide(log_data.is_attack == 1);
         this.SetHeroIcon(log_data.is_attack == 1, log_data);
-        int pointmax_ = this.PointMax(log_data);
-        this.SetResult(log_data.is_attack == 1, log_data.is_succeed == 1, log_data.total_get_point, pointmax_);
+        int point_max = this.PointMax(log_data);
+        this.SetResult(log_data.is_attack == 1, log_data.is_succeed == 1, log_data.total_get_point, point_max);
         this.SetReplayButton();
         this.SetReplayLock(log_data.can_replay == 0);
         // Must run last: Open reads m_log_data and m_selected_player_mode, which are set above.
@@ -220,14 +220,14 @@ public class GvGBattleActionLogCell : OpenAjustCell
         SvShipAllData[] enemy = log_data.enemy;
         for (int i = 0; i < enemy.Length; i++)
         {
-            SvShipAllData svShipAllData = enemy[i];
-            if (svShipAllData.objdata != null)
+            SvShipAllData enemy_ship = enemy[i];
+            if (enemy_ship.objdata != null)
             {
-                SvShipObjectOne[] objdata = svShipAllData.objdata;
+                SvShipObjectOne[] objdata = enemy_ship.objdata;
                 for (int j = 0; j < objdata.Length; j++)
                 {
-                    SvShipObjectOne svShipObjectOne = objdata[j];
-                    ClShipObjectData data = DataTableManager.GetData<ClShipObjectData>(svShipObjectOne.obj_id);
+                    SvShipObjectOne ship_object = objdata[j];
+                    ClShipObjectData data = DataTableManager.GetData<ClShipObjectData>(ship_object.obj_id);
                     if (data.recover_data == RECOVER_DATA.GVG_TREASURE_RECOVER)
                     {
                         result++;
@@ -240,28 +240,28 @@ public class GvGBattleActionLogCell : OpenAjustCell
 
     private void SetPlayerName(SvGvgBattleLog log_data)
     {
-        string text = log_data.name;
+        string player_name = log_data.name;
         // An empty name falls back to the name of the base where the battle took place.
-        if (text == string.Empty)
+        if (player_name == string.Empty)
         {
-            text = this.BaseName(log_data.is_attack == 1, log_data.location_id);
+            player_name = this.BaseName(log_data.is_attack == 1, log_data.location_id);
         }
-        string text2 = log_data.enemy_name;
-        if (text2 == string.Empty)
+        string enemy_name = log_data.enemy_name;
+        if (enemy_name == string.Empty)
         {
-            text2 = this.BaseName(log_data.is_attack == 1, log_data.location_id);
+            enemy_name = this.BaseName(log_data.is_attack == 1, log_data.location_id);
         }
         // The left label always shows the attacking player's side. On defence the two names swap
         // places, so the player's own name moves to the right with the offense icon.
         if (log_data.is_attack == 1)
         {
-            this.m_player_name.SetTagText(text + "<icon=font_offense_icon_32>");
-            this.m_enemy_name.SetTagText("<icon=font_defense_icon_32>" + text2);
+            this.m_player_name.SetTagText(player_name + "<icon=font_offense_icon_32>");
+            this.m_enemy_name.SetTagText("<icon=font_defense_icon_32>" + enemy_name);
         }
         else
         {
-            this.m_player_name.SetTagText(text2 + "<icon=font_defense_icon_32>");
-            this.m_enemy_name.SetTagText("<icon=font_offense_icon_32>" + text);
+            this.m_player_name.SetTagText(enemy_name + "<icon=font_defense_icon_32>");
+            this.m_enemy_name.SetTagText("<icon=font_offense_icon_32>" + player_name);
         }
     }
 
@@ -299,22 +299,22 @@ public class GvGBattleActionLogCell : OpenAjustCell
         string result = string.Empty;
         if (!attack)
         {
-            foreach (SvGvGLocation current in GvGMain.GvgData.MySide.locations)
+            foreach (SvGvGLocation location in GvGMain.GvgData.MySide.locations)
             {
-                if (current.location_id == location_id)
+                if (location.location_id == location_id)
                 {
-                    result = current.name;
+                    result = location.name;
                     break;
                 }
             }
         }
         else
         {
-            foreach (SvGvGLocation current2 in GvGMain.GvgData.EnemySide.locations)
+            foreach (SvGvGLocation location in GvGMain.GvgData.EnemySide.locations)
             {
-                if (current2.location_id == location_id)
+                if (location.location_id == location_id)
                 {
-                    result = current2.name;
+                    result = location.name;
                     break;
                 }
             }
@@ -406,49 +406,49 @@ public class GvGBattleActionLogCell : OpenAjustCell
 
     private void SetAttackResult(bool win, int point_crnt, int point_max)
     {
-        string empty = string.Empty;
+        string result_text = string.Empty;
         if (win)
         {
             // Capturing every box (and at least one) counts as taking the base; any other win only
             // broke the enemy. Two of two boxes gives suppression, one of two gives break.
             if (point_max > 0 && point_crnt >= point_max)
             {
-                empty = Localization.Get("GVG_LOG_BASE_SUPPRESSION");
+                result_text = Localization.Get("GVG_LOG_BASE_SUPPRESSION");
             }
             else
             {
-                empty = Localization.Get("GVG_LOG_BREAK_ENEMY");
+                result_text = Localization.Get("GVG_LOG_BREAK_ENEMY");
             }
         }
         else
         {
-            empty = Localization.Get("GVG_LOG_ATTACK_FAIL");
+            result_text = Localization.Get("GVG_LOG_ATTACK_FAIL");
         }
         // Without boxes the result goes in the second label and the box grid is hidden.
         if (point_max > 0)
         {
             this.m_result_text_1.gameObject.SetActive(true);
             this.m_result_text_2.gameObject.SetActive(false);
-            this.m_result_text_1.text = empty;
+            this.m_result_text_1.text = result_text;
             this.m_gvg_box_grid.gameObject.SetActive(true);
             // Icons past point_max are hidden. Within it, the first point_crnt icons are filled
             // and the rest empty. Icons beyond the array length are never shown.
             for (int i = 0; i < this.m_gvg_box_icon.Length; i++)
             {
-                string text = string.Empty;
+                string box_sprite = string.Empty;
                 if (i < point_max)
                 {
                     if (i < point_crnt)
                     {
-                        text = "gvg_box";
+                        box_sprite = "gvg_box";
                     }
                     else
                     {
-                        text = "gvg_box_none";
+                        box_sprite = "gvg_box_none";
                     }
                 }
-                this.m_gvg_box_icon[i].gameObject.SetActive(text != string.Empty);
-                this.m_gvg_box_icon[i].spriteName = text;
+                this.m_gvg_box_icon[i].gameObject.SetActive(box_sprite != string.Empty);
+                this.m_gvg_box_icon[i].spriteName = box_sprite;
             }
             this.m_gvg_box_grid.repositionNow = true;
         }
@@ -456,7 +456,7 @@ public class GvGBattleActionLogCell : OpenAjustCell
         {
             this.m_result_text_1.gameObject.SetActive(false);
             this.m_result_text_2.gameObject.SetActive(true);
-            this.m_result_text_2.text = empty;
+            this.m_result_text_2.text = result_text;
             this.m_gvg_box_grid.gameObject.SetActive(false);
         }
         this.SetResultWinOrLose(win);
@@ -464,44 +464,44 @@ public class GvGBattleActionLogCell : OpenAjustCell
 
     private void SetDefenseResult(bool win, int point_crnt, int point_max)
     {
-        string empty = string.Empty;
+        string result_text = string.Empty;
         // win describes the attacker, so on defence a failed attack is the player's success.
         if (!win)
         {
-            empty = Localization.Get("GVG_LOG_DEFENSE_SUCCESS");
+            result_text = Localization.Get("GVG_LOG_DEFENSE_SUCCESS");
         }
         else if (point_max > 0 && point_crnt >= point_max)
         {
-            empty = Localization.Get("GVG_LOG_BASE_FALL");
+            result_text = Localization.Get("GVG_LOG_BASE_FALL");
         }
         else
         {
-            empty = Localization.Get("GVG_LOG_DEFENSE_FAIL");
+            result_text = Localization.Get("GVG_LOG_DEFENSE_FAIL");
         }
         if (point_max > 0)
         {
             this.m_result_text_1.gameObject.SetActive(true);
             this.m_result_text_2.gameObject.SetActive(false);
-            this.m_result_text_1.text = empty;
+            this.m_result_text_1.text = result_text;
             this.m_gvg_box_grid.gameObject.SetActive(true);
             for (int i = 0; i < this.m_gvg_box_icon.Length; i++)
             {
-                string text = string.Empty;
+                string box_sprite = string.Empty;
                 if (i < point_max)
                 {
                     // For the defender, the first point_crnt boxes show as lost and the rest as
                     // kept.
                     if (i < point_crnt)
                     {
-                        text = "gvg_box_lost";
+                        box_sprite = "gvg_box_lost";
                     }
                     else
                     {
-                        text = "gvg_box";
+                        box_sprite = "gvg_box";
                     }
                 }
-                this.m_gvg_box_icon[i].gameObject.SetActive(text != string.Empty);
-                this.m_gvg_box_icon[i].spriteName = text;
+                this.m_gvg_box_icon[i].gameObject.SetActive(box_sprite != string.Empty);
+                this.m_gvg_box_icon[i].spriteName = box_sprite;
             }
             this.m_gvg_box_grid.repositionNow = true;
         }
@@ -509,7 +509,7 @@ public class GvGBattleActionLogCell : OpenAjustCell
         {
             this.m_result_text_1.gameObject.SetActive(false);
             this.m_result_text_2.gameObject.SetActive(true);
-            this.m_result_text_2.text = empty;
+            this.m_result_text_2.text = result_text;
             this.m_gvg_box_grid.gameObject.SetActive(false);
         }
         // Inverted because win is the attacker's result.
@@ -547,9 +547,9 @@ public class GvGBattleActionLogCell : OpenAjustCell
         SvShipAllData[] party = this.GetParty();
         for (int i = 0; i < party.Length; i++)
         {
-            SvShipAllData svShipAllData = party[i];
+            SvShipAllData ship = party[i];
             ShipIcon shipIcon = ShipIcon.Create();
-            shipIcon.SetShip(svShipAllData, false);
+            shipIcon.SetShip(ship, false);
             shipIcon.SetHeroIcon();
             // Icons in the log are display only; collider and button are turned off so taps go to
             // the row.
