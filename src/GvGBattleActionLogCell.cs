@@ -330,10 +330,8 @@ public class GvGBattleActionLogCell : OpenAjustCell
 
     private void SetSide(bool attack)
     {
-        // Literals match the BG_ and FRAME_ constants: attack uses bg_3 and frame_56, defence uses
-        // bg_4 and frame_60.
-        this.m_side_bg.spriteName = ((!attack) ? "log_cell_bg_4" : "log_cell_bg_3");
-        this.m_side_frame.spriteName = ((!attack) ? "common_frame_60" : "common_frame_56");
+        this.m_side_bg.spriteName = ((!attack) ? GvGBattleActionLogCell.BG_DEFENSE_SPRITE_NAME : GvGBattleActionLogCell.BG_ATTACK_SPRITE_NAME);
+        this.m_side_frame.spriteName = ((!attack) ? GvGBattleActionLogCell.FRAME_DEFENSE_SPRITE_NAME : GvGBattleActionLogCell.FRAME_ATTACK_SPRITE_NAME);
     }
 
     private void SetSwitchShipMode(bool selected_player)
@@ -440,11 +438,11 @@ public class GvGBattleActionLogCell : OpenAjustCell
                 {
                     if (i < point_crnt)
                     {
-                        box_sprite = "gvg_box";
+                        box_sprite = GvGBattleActionLogCell.BOX_ICON;
                     }
                     else
                     {
-                        box_sprite = "gvg_box_none";
+                        box_sprite = GvGBattleActionLogCell.BOX_ICON_NONE;
                     }
                 }
                 this.m_gvg_box_icon[i].gameObject.SetActive(box_sprite != string.Empty);
@@ -493,11 +491,11 @@ public class GvGBattleActionLogCell : OpenAjustCell
                     // kept.
                     if (i < point_crnt)
                     {
-                        box_sprite = "gvg_box_lost";
+                        box_sprite = GvGBattleActionLogCell.BOX_ICON_LOST;
                     }
                     else
                     {
-                        box_sprite = "gvg_box";
+                        box_sprite = GvGBattleActionLogCell.BOX_ICON;
                     }
                 }
                 this.m_gvg_box_icon[i].gameObject.SetActive(box_sprite != string.Empty);
