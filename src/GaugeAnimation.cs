@@ -161,8 +161,8 @@ public class GaugeAnimation : MonoBehaviour
 	{
 		// Each segment, either one full lap or a partial one, takes m_duration seconds. With max
 		// 100 going from 50 to 250, the segments are 50→100, 0→100 and 0→50.
-		float num = endValue() - startValue();
-		return num * Time.deltaTime / m_duration;
+		float segment = endValue() - startValue();
+		return segment * Time.deltaTime / m_duration;
 	}
 
 	private float startValue()
@@ -295,13 +295,13 @@ public class GaugeAnimation : MonoBehaviour
 	{
 		// The number of whole gauges crossed, using integer truncation. From 50 to 250 with max
 		// 100, this gives 2 - 0 = 2.
-		int num = (int)(m_from / m_max);
-		int num2 = (int)(m_to / m_max);
+		int from_laps = (int)(m_from / m_max);
+		int to_laps = (int)(m_to / m_max);
 		if (m_to > m_from)
 		{
-			return num2 - num;
+			return to_laps - from_laps;
 		}
-		return num - num2;
+		return from_laps - to_laps;
 	}
 
 	public void SetAmount(float value, float max)
@@ -322,14 +322,14 @@ public class GaugeAnimation : MonoBehaviour
 
 	public void SetLabelValue(float value, float max)
 	{
-		string text = string.Format(m_label_value_format, (int)value);
+		string value_text = string.Format(m_label_value_format, (int)value);
 		// Values above max are wrapped in m_color_code and NGUI's closing tag [-].
 		if (m_max_over && value > max)
 		{
-			ColorChange(ref text);
+			ColorChange(ref value_text);
 		}
-		string text2 = string.Format(m_label_value_format, (int)max);
-		m_label.text = string.Format(m_label_total_format, text, text2);
+		string max_text = string.Format(m_label_value_format, (int)max);
+		m_label.text = string.Format(m_label_total_format, value_text, max_text);
 	}
 
 	private void ColorChange(ref string text)
