@@ -44,22 +44,22 @@ public class UIShipSelector : BtlUIComponent
 
 	public override void Init()
 	{
-		int num = 0;
+		int pl_idx = 0;
 		// Always reads player slot 0.
-		BtlStartPlayerData btlStartPlayerData = BtlMain.GetBtlMain().m_start_data.player_data[num];
+		BtlStartPlayerData btlStartPlayerData = BtlMain.GetBtlMain().m_start_data.player_data[pl_idx];
 		BtlStartShipData[] ship_data = btlStartPlayerData.ship_data;
-		List<UIBtlHeroShipButton> list = CreateShipButton(btlStartPlayerData, ship_data);
-		heroShipButtons = list.ToArray();
+		List<UIBtlHeroShipButton> button_list = CreateShipButton(btlStartPlayerData, ship_data);
+		heroShipButtons = button_list.ToArray();
 		if (0 < heroShipButtons.Length)
 		{
 			grid.Reposition();
 		}
 		if (hideRoot != null)
 		{
-			UITweener[] components = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener uITweener in components)
+			UITweener[] tweeners = hideRoot.GetComponents<UITweener>();
+			foreach (UITweener tweener in tweeners)
 			{
-				uITweener.ResetToBeginning();
+				tweener.ResetToBeginning();
 			}
 		}
 		BtlPlayer btlPlayer = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.PLAYER);
@@ -75,12 +75,12 @@ public class UIShipSelector : BtlUIComponent
 
 	private void CheckScrollView()
 	{
-		float x = panel.GetViewSize().x;
+		float view_width = panel.GetViewSize().x;
 		float cellWidth = grid.cellWidth;
 		// If the visible width fits more cells than there are heroes, scrolling is turned off.
-		int num = (int)(x / cellWidth);
+		int visible_cells = (int)(view_width / cellWidth);
 		BtlPlayer btlPlayer = BtlMain.GetBtlMain().GetBtlPlayer(PLAYER_TYPE.PLAYER);
-		if (num > btlPlayer.m_hero.Length)
+		if (visible_cells > btlPlayer.m_hero.Length)
 		{
 			scroll_view.enabled = false;
 		}
@@ -99,51 +99,51 @@ public class UIShipSelector : BtlUIComponent
 
 	private List<UIBtlHeroShipButton> CreateShipButton(BtlStartPlayerData player_data, BtlStartShipData[] ship_datas)
 	{
-		List<UIBtlHeroShipButton> list = new List<UIBtlHeroShipButton>();
+		List<UIBtlHeroShipButton> button_list = new List<UIBtlHeroShipButton>();
 		for (int i = 0; i < ship_datas.Length; i++)
 		{
 			SvShipAllData ship_all_data = ship_datas[i].ship_all_data;
 			if (ship_all_data.soldiers.Length == 0)
 			{
 				// Team index -1 marks a ship button with no hero; GetHeroID then returns 0.
-				list.Add(CreateButton(player_data, i, -1, ship_datas[i]));
+				button_list.Add(CreateButton(player_data, i, -1, ship_datas[i]));
 			}
 			else
 			{
 				for (int j = 0; j < ship_all_data.soldiers.Length; j++)
 				{
-					SvSoldierTeamObj svSoldierTeamObj = ship_all_data.soldiers[j];
+					SvSoldierTeamObj soldier_team = ship_all_data.soldiers[j];
 					// Soldier slots with a hero id of 0 or less get no button.
-					if (svSoldierTeamObj.hero.hero_id > 0)
+					if (soldier_team.hero.hero_id > 0)
 					{
-						list.Add(CreateButton(player_data, i, j, ship_datas[i]));
+						button_list.Add(CreateButton(player_data, i, j, ship_datas[i]));
 					}
 				}
 			}
 		}
-		return list;
+		return button_list;
 	}
 
 	private UIBtlHeroShipButton CreateButton(BtlStartPlayerData player_data, int ship_idx, int team_hero_idx, BtlStartShipData ship_data)
 	{
-		int num = 0;
-		GameObject gameObject = (GameObject)SceneManager.Instantiate(buttonPrefab);
-		grid.AddChild(gameObject.transform);
-		gameObject.transform.localPosition = Vector3.zero;
-		gameObject.transform.localScale = Vector3.one;
-		UIBtlHeroShipButton uIBtlHeroShipButton = gameObject.AddComponent<UIBtlHeroShipButton>();
-		uIBtlHeroShipButton.group = 0;
-		bool flag = BtlFunc.IsFriendHero(num, ship_idx, team_hero_idx);
-		FRIEND_NAME_TYPE friendNameType = BtlFunc.GetFriendNameType(player_data.helper_data, flag);
+		int pl_idx = 0;
+		GameObject button_object = (GameObject)SceneManager.Instantiate(buttonPrefab);
+		grid.AddChild(button_object.transform);
+		button_object.transform.localPosition = Vector3.zero;
+		button_object.transform.localScale = Vector3.one;
+		UIBtlHeroShipButton button = button_object.AddComponent<UIBtlHeroShipButton>();
+		button.group = 0;
+		bool is_friend = BtlFunc.IsFriendHero(pl_idx, ship_idx, team_hero_idx);
+		FRIEND_NAME_TYPE friendNameType = BtlFunc.GetFriendNameType(player_data.helper_data, is_friend);
 		int heroID = GetHeroID(team_hero_idx, ship_data);
 		int btl_ship_id = ship_data.btl_ship_id;
-		bool flag2 = team_hero_idx != -1 && CharaHero.IsAwokenHero(ship_data.ship_all_data.soldiers[team_hero_idx].hero);
-		uIBtlHeroShipButton.Load(btl_ship_id, heroID, flag2, friendNameType);
-		uIBtlHeroShipButton.SetInfo(ship_idx, team_hero_idx);
+		bool is_awoken = team_hero_idx != -1 && CharaHero.IsAwokenHero(ship_data.ship_all_data.soldiers[team_hero_idx].hero);
+		button.Load(btl_ship_id, heroID, is_awoken, friendNameType);
+		button.SetInfo(ship_idx, team_hero_idx);
 		// Set true as soon as any button is created and never cleared in this class.
 		HasRemain = true;
-		uIBtlHeroShipButton.OnClickEvent += OnClick;
-		return uIBtlHeroShipButton;
+		button.OnClickEvent += OnClick;
+		return button;
 	}
 
 	private int GetHeroID(int team_hero_idx, BtlStartShipData ship_data)
@@ -163,11 +163,11 @@ public class UIShipSelector : BtlUIComponent
 	public override void Exec()
 	{
 		UIBtlHeroShipButton[] array = heroShipButtons;
-		foreach (UIBtlHeroShipButton uIBtlHeroShipButton in array)
+		foreach (UIBtlHeroShipButton button in array)
 		{
-			if (!(uIBtlHeroShipButton == null))
+			if (!(button == null))
 			{
-				uIBtlHeroShipButton.Exec();
+				button.Exec();
 			}
 		}
 		if (hideRoot != null )
@@ -178,47 +178,47 @@ public class UIShipSelector : BtlUIComponent
 			{
 				return;
 			}
-			UITweener[] components = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener uITweener in components)
+			UITweener[] tweeners = hideRoot.GetComponents<UITweener>();
+			foreach (UITweener tweener in tweeners)
 			{
-				uITweener.enabled = true;
-				uITweener.PlayForward();
+				tweener.enabled = true;
+				tweener.PlayForward();
 			}
 		}
 	}
 
 	private void OnSelectionChanged(UISelectButton selectedBtn)
 	{
-		UIBtlHeroShipButton uIBtlHeroShipButton = selectedBtn as UIBtlHeroShipButton;
-		if (uIBtlHeroShipButton != null)
+		UIBtlHeroShipButton button = selectedBtn as UIBtlHeroShipButton;
+		if (button != null)
 		{
-			if (uIBtlHeroShipButton.m_is_skill_mode)
+			if (button.m_is_skill_mode)
 			{
-				CharaSkillController.CHECK_SKILL_TARGET_TYPE cHECK_SKILL_TARGET_TYPE = uIBtlHeroShipButton.m_hero.m_skill_controller.CheckSkillTarget();
-				if (cHECK_SKILL_TARGET_TYPE == CharaSkillController.CHECK_SKILL_TARGET_TYPE.OK)
+				CharaSkillController.CHECK_SKILL_TARGET_TYPE check_result = button.m_hero.m_skill_controller.CheckSkillTarget();
+				if (check_result == CharaSkillController.CHECK_SKILL_TARGET_TYPE.OK)
 				{
 					// AI skill play is switched off only for the duration of the manual tap, then
 					// the earlier value is restored.
 					bool skill_play_ai = BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai;
 					BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai = false;
-					bool flag = false;
-					bool flag2 = BtlUI.Instance.touchOperator.TapChara(uIBtlHeroShipButton.m_hero, flag);
+					bool one_tap = false;
+					bool tapped = BtlUI.Instance.touchOperator.TapChara(button.m_hero, one_tap);
 					BtlMain.GetBtlMain().m_skill_manager.m_skill_play_ai = skill_play_ai;
-					if (flag2)
+					if (tapped)
 					{
 						// Skill button is turned off only when the tap was accepted.
-						uIBtlHeroShipButton.SetSkill(flag: false);
+						button.SetSkill(flag: false);
 					}
 				}
-				else if (cHECK_SKILL_TARGET_TYPE == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_TARGET)
+				else if (check_result == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_TARGET)
 				{
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("BTL_SKILL_NO_TARGET"));
 				}
-				else if (cHECK_SKILL_TARGET_TYPE == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_SHIP_OBJ)
+				else if (check_result == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_SHIP_OBJ)
 				{
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("BTL_SKILL_NO_SHIP_OBJ"));
 				}
-				else if (cHECK_SKILL_TARGET_TYPE == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_SHIP_TYPE)
+				else if (check_result == CharaSkillController.CHECK_SKILL_TARGET_TYPE.NO_SHIP_TYPE)
 				{
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("BTL_SKILL_NO_SHIP_TYPE"));
 				}
@@ -227,7 +227,7 @@ public class UIShipSelector : BtlUIComponent
 			{
 				// In spawn mode a selection stores the ship index; selecting any button other than
 				// a hero-ship button clears it to -1.
-				selectedIndex = uIBtlHeroShipButton.m_ship_idx;
+				selectedIndex = button.m_ship_idx;
 			}
 		}
 		else
@@ -253,16 +253,16 @@ public class UIShipSelector : BtlUIComponent
 			if (heroShipButtons != null)
 			{
 				UIBtlHeroShipButton[] array = heroShipButtons;
-				foreach (UIBtlHeroShipButton uIBtlHeroShipButton in array)
+				foreach (UIBtlHeroShipButton button in array)
 				{
-					if (uIBtlHeroShipButton.m_hero == null)
+					if (button.m_hero == null)
 					{
 						continue;
 					}
-					uIBtlHeroShipButton.SetIconActive(uIBtlHeroShipButton.m_hero.m_skill_controller.IsSkillReady());
+					button.SetIconActive(button.m_hero.m_skill_controller.IsSkillReady());
 					// After the battle starts, every button with a hero switches from spawning to skill mode;
 					// the icon shows whether the skill is ready.
-					uIBtlHeroShipButton.SetSkillMode(flag: true);
+					button.SetSkillMode(flag: true);
 				}
 			}
 		}
