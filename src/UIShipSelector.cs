@@ -132,7 +132,7 @@ public class UIShipSelector : BtlUIComponent
 		button_object.transform.localPosition = Vector3.zero;
 		button_object.transform.localScale = Vector3.one;
 		UIBtlHeroShipButton button = button_object.AddComponent<UIBtlHeroShipButton>();
-		button.group = 0;
+		button.group = BUTTON_GROUP;
 		bool is_friend = BtlFunc.IsFriendHero(pl_idx, ship_idx, team_hero_idx);
 		FRIEND_NAME_TYPE friendNameType = BtlFunc.GetFriendNameType(player_data.helper_data, is_friend);
 		int heroID = GetHeroID(team_hero_idx, ship_data);
