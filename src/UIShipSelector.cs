@@ -56,8 +56,7 @@ public class UIShipSelector : BtlUIComponent
 		}
 		if (hideRoot != null)
 		{
-			UITweener[] tweeners = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener tweener in tweeners)
+			foreach (UITweener tweener in hideRoot.GetComponents<UITweener>())
 			{
 				tweener.ResetToBeginning();
 			}
@@ -162,8 +161,7 @@ public class UIShipSelector : BtlUIComponent
 
 	public override void Exec()
 	{
-		UIBtlHeroShipButton[] array = heroShipButtons;
-		foreach (UIBtlHeroShipButton button in array)
+		foreach (UIBtlHeroShipButton button in heroShipButtons)
 		{
 			if (!(button == null))
 			{
@@ -178,8 +176,7 @@ public class UIShipSelector : BtlUIComponent
 			{
 				return;
 			}
-			UITweener[] tweeners = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener tweener in tweeners)
+			foreach (UITweener tweener in hideRoot.GetComponents<UITweener>())
 			{
 				tweener.enabled = true;
 				tweener.PlayForward();
@@ -252,8 +249,7 @@ public class UIShipSelector : BtlUIComponent
 			BtlMain.GetBtlMain().BattleStart();
 			if (heroShipButtons != null)
 			{
-				UIBtlHeroShipButton[] array = heroShipButtons;
-				foreach (UIBtlHeroShipButton button in array)
+				foreach (UIBtlHeroShipButton button in heroShipButtons)
 				{
 					if (button.m_hero == null)
 					{
