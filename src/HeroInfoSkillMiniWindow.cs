@@ -43,18 +43,18 @@ public class HeroInfoSkillMiniWindow : MonoBehaviour
 	/// </summary>
 	private void SetInterval(float time)
 	{
-		string text = Localization.Get("HERO_INFO_SKILL_INTERVAL");
-		string text2 = string.Empty;
+		string label_format = Localization.Get("HERO_INFO_SKILL_INTERVAL");
+		string interval_text = string.Empty;
 		if (time > 0f)
 		{
 			string format = Localization.Get("HERO_INFO_INTERVAL_TIME");
-			text2 = string.Format(format, (int)time);
+			interval_text = string.Format(format, (int)time);
 		}
 		else
 		{
-			text2 = Localization.Get("HERO_INFO_USUALLY");
+			interval_text = Localization.Get("HERO_INFO_USUALLY");
 		}
-		this.m_interval.text = string.Format(text, text2);
+		this.m_interval.text = string.Format(label_format, interval_text);
 	}
 
 	private void OnClickCloseButton(GameObject go)

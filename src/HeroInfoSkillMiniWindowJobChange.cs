@@ -36,8 +36,8 @@ public class HeroInfoSkillMiniWindowJobChange : MonoBehaviour
 		this.SetActiveSkill(skillOneData.skill_id);
 		// The define value is 1-based and converted to an index, so a value of 3 selects
 		// job_change_skills[2].
-		int num = (int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL) - 1;
-		this.SetJCSkill(svHeroData.job_change_skills[num]);
+		int jc_skill_index = (int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL) - 1;
+		this.SetJCSkill(svHeroData.job_change_skills[jc_skill_index]);
 		this.SetCloseButton(close_button_enable);
 	}
 
@@ -70,18 +70,18 @@ public class HeroInfoSkillMiniWindowJobChange : MonoBehaviour
 
 	private void SetInterval(float time)
 	{
-		string text = Localization.Get("HERO_INFO_SKILL_INTERVAL");
-		string text2 = string.Empty;
+		string label_format = Localization.Get("HERO_INFO_SKILL_INTERVAL");
+		string interval_text = string.Empty;
 		if (time > 0f)
 		{
 			string format = Localization.Get("HERO_INFO_INTERVAL_TIME");
-			text2 = string.Format(format, (int)time);
+			interval_text = string.Format(format, (int)time);
 		}
 		else
 		{
-			text2 = Localization.Get("HERO_INFO_USUALLY");
+			interval_text = Localization.Get("HERO_INFO_USUALLY");
 		}
-		this.m_skill_interval.text = string.Format(text, text2);
+		this.m_skill_interval.text = string.Format(label_format, interval_text);
 	}
 
 	/// <summary>
