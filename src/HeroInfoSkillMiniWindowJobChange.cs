@@ -92,8 +92,7 @@ public class HeroInfoSkillMiniWindowJobChange : MonoBehaviour
 	{
 		this.m_close_button.SetActive(close_button_enable);
 		this.m_fade.SetActive(close_button_enable);
-		UIEventListener uIEventListener = UIEventListener.Get(this.m_close_button);
-		uIEventListener.onClick = new UIEventListener.VoidDelegate(this.OnClickCloseButton);
+		UIEventListener.Get(this.m_close_button).onClick = new UIEventListener.VoidDelegate(this.OnClickCloseButton);
 	}
 
 	private void OnClickCloseButton(GameObject go)
