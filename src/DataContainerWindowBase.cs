@@ -75,14 +75,14 @@ public class DataContainerWindowBase : WindowContentBase
 	public void SetButtonEnable(bool enable)
 	{
 		UIButtonColor.State state = (enable ? UIButtonColor.State.Normal : UIButtonColor.State.Disabled);
-		UIButtonColor component = m_btn_confirm.gameObject.GetComponent<UIButtonColor>();
-		component.SetState(state, immediate: true);
-		component.GetComponent<Collider>().enabled = enable;
+		UIButtonColor button_color = m_btn_confirm.gameObject.GetComponent<UIButtonColor>();
+		button_color.SetState(state, immediate: true);
+		button_color.GetComponent<Collider>().enabled = enable;
 		if (!enable)
 		{
 			// A button disabled here is dropped from the restore list, so reopening the window
 			// does not re-enable it.
-			disabledCollider.Remove(component.GetComponent<Collider>());
+			disabledCollider.Remove(button_color.GetComponent<Collider>());
 		}
 	}
 
@@ -128,14 +128,14 @@ public class DataContainerWindowBase : WindowContentBase
 	public static void SetButtonText_Scout(DataContainerWindowBase window, ScoutCategoryDef category, ConsumeType type, int price)
 	{
 		window.SetButtonEnable(enable: true);
-		string arg = IconTagDef.Get_24(type);
+		string icon_tag = IconTagDef.Get_24(type);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
-		bool flag = false;
+		bool is_short = false;
 		if (!DataContainerWindowBase.HasEnoghScoutResourceType(type, price))
 		{
-			flag = true;
+			is_short = true;
 		}
-		string text = string.Format("{0} {1}", arg, resourcesStr);
+		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
 		string localization_id;
 		// Items and design drawings use the item title; every other category uses the general
 		// title.
@@ -147,7 +147,7 @@ public class DataContainerWindowBase : WindowContentBase
 		{
 			localization_id = "SCOUT_INFO_WINDOW_BUTTON_TITLE";
 		}
-		if (flag)
+		if (is_short)
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.LessResource);
 		}
@@ -180,14 +180,14 @@ public class DataContainerWindowBase : WindowContentBase
 		// Shows held/required, for example 3/10. This is coloured as short while held is below
 		// required.
 		string text = string.Format("{0} {1}/{2}", IconTagDef.Get_24(itemData.category), itemData.num, svHeroData.wanted_poster);
-		string text2 = string.Empty;
+		string title = string.Empty;
 		if (ItemUtil.CanUse(itemData))
 		{
-			text2 = Localization.Get("SCOUT_INFO_WINDOW_BUTTON_TITLE");
+			title = Localization.Get("SCOUT_INFO_WINDOW_BUTTON_TITLE");
 		}
 		else
 		{
-			result = ItemUtil.GetMethodString(itemData, out text2);
+			result = ItemUtil.GetMethodString(itemData, out title);
 			if (result == null)
 			{
 				window.SetButtonEnable(enable: false);
@@ -201,23 +201,23 @@ public class DataContainerWindowBase : WindowContentBase
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.JackBlack);
 		}
-		window.SetButtonText(text2, text);
+		window.SetButtonText(title, text);
 		return result;
 	}
 
 	public static void SetButtonText_DecoPoint(DataContainerWindowBase window, int price)
 	{
-		string arg = IconTagDef.Get_24(27);
+		string icon_tag = IconTagDef.Get_24(27);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
-		string text = string.Format("{0} {1}", arg, resourcesStr);
-		bool flag = false;
+		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
+		bool is_short = false;
 		// Short only when the deco points are strictly below the price; an equal amount counts as
 		// enough.
 		if (UserDataManager.Param.deco_point < price)
 		{
-			flag = true;
+			is_short = true;
 		}
-		if (flag)
+		if (is_short)
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.LessResource);
 		}
@@ -230,15 +230,15 @@ public class DataContainerWindowBase : WindowContentBase
 
 	public static void SetButtonText_GaShop(DataContainerWindowBase window, int price)
 	{
-		string arg = IconTagDef.Get_24(29);
+		string icon_tag = IconTagDef.Get_24(29);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
-		string text = string.Format("{0} {1}", arg, resourcesStr);
-		bool flag = false;
+		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
+		bool is_short = false;
 		if (UserDataManager.Param.peridot_point < price)
 		{
-			flag = true;
+			is_short = true;
 		}
-		if (flag)
+		if (is_short)
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.LessResource);
 		}
@@ -251,17 +251,17 @@ public class DataContainerWindowBase : WindowContentBase
 
 	public static void SetButtonText_GuildShop(DataContainerWindowBase window, int point_type, int price)
 	{
-		string arg = IconTagDef.Get_24(point_type);
+		string icon_tag = IconTagDef.Get_24(point_type);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
-		string text = string.Format("{0} {1}", arg, resourcesStr);
-		bool flag = false;
+		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
+		bool is_short = false;
 		// Guild shop points are checked through ResourceConsumeManager instead of the switch
 		// below.
 		if (!ResourceConsumeManager.HasEnough(ResourceConsumeManager.ConvertConsumeTypeFromItemDef(point_type), price))
 		{
-			flag = true;
+			is_short = true;
 		}
-		if (flag)
+		if (is_short)
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.LessResource);
 		}
@@ -274,15 +274,15 @@ public class DataContainerWindowBase : WindowContentBase
 
 	public static void SetButtonText_Dockyard(DataContainerWindowBase window, ConsumeType type, int price)
 	{
-		string arg = IconTagDef.Get_24(type);
+		string icon_tag = IconTagDef.Get_24(type);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
-		string text = string.Format("{0} {1}", arg, resourcesStr);
-		bool flag = false;
+		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
+		bool is_short = false;
 		if (!DataContainerWindowBase.HasEnoghScoutResourceType(type, price))
 		{
-			flag = true;
+			is_short = true;
 		}
-		if (flag)
+		if (is_short)
 		{
 			ColorCode.ApplyColor_String(ref text, ColorType.LessResource);
 		}
