@@ -171,11 +171,11 @@ public class DataContainerWindowBase : WindowContentBase
 		// Legend heroes and other heroes read their posters from different item categories.
 		if (HeroUtil.IsLegendByHeroId(hero_id))
 		{
-			itemData = UserDataManager.GetItemData(47, hero_id);
+			itemData = UserDataManager.GetItemData(ItemDef.HERO_WANTED_POSTER_LEGEND, hero_id);
 		}
 		else
 		{
-			itemData = UserDataManager.GetItemData(18, hero_id);
+			itemData = UserDataManager.GetItemData(ItemDef.HERO_WANTED_POSTER, hero_id);
 		}
 		// Shows held/required, for example 3/10. This is coloured as short while held is below
 		// required.
@@ -207,7 +207,7 @@ public class DataContainerWindowBase : WindowContentBase
 
 	public static void SetButtonText_DecoPoint(DataContainerWindowBase window, int price)
 	{
-		string icon_tag = IconTagDef.Get_24(27);
+		string icon_tag = IconTagDef.Get_24(ItemDef.DECORATION_POINT);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
 		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
 		bool is_short = false;
@@ -230,7 +230,7 @@ public class DataContainerWindowBase : WindowContentBase
 
 	public static void SetButtonText_GaShop(DataContainerWindowBase window, int price)
 	{
-		string icon_tag = IconTagDef.Get_24(29);
+		string icon_tag = IconTagDef.Get_24(ItemDef.PERIDOT_POINT);
 		string resourcesStr = SimFunc.GetResourcesStr(price);
 		string text = string.Format("{0} {1}", icon_tag, resourcesStr);
 		bool is_short = false;
