@@ -1703,12 +1703,12 @@ public class UserDataManager : SingletonBase<UserDataManager>
 			}
 		}
 		// 配列拡張して足す.
-		var list2 = new List<SvShipObjectOne>( ship.objdata );
+		var objdata_list = new List<SvShipObjectOne>( ship.objdata );
 		// The appended entry comes from the shipObjs dictionary, not from the argument, so the
 		// item must already be registered there. InsertShipobj and UpdateShipobj both write to
 		// shipObjs before calling this method.
-		list2.Add( s_userdata.shipObjs[shipobj.user_ship_obj_id] );
-		s_userdata.ships[user_ship_id].objdata = list2.ToArray();
+		objdata_list.Add( s_userdata.shipObjs[shipobj.user_ship_obj_id] );
+		s_userdata.ships[user_ship_id].objdata = objdata_list.ToArray();
 	}
 
 	/// <summary>
