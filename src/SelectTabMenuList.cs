@@ -353,12 +353,12 @@ public class SelectTabMenuList : MonoBehaviour
 		this.m_items[index].icon = null;
 		if (parent.childCount > 0)
 		{
-			SelectTabItemPart component = parent.GetComponent<SelectTabItemPart>();
-			if (component != null)
+			SelectTabItemPart item_part = parent.GetComponent<SelectTabItemPart>();
+			if (item_part != null)
 			{
-				component.Setup(this.m_items[index].ItemData, this.SelectItem, this.SelectInfo);
-				component.m_item_button.onDrag = new UIEventListener.VectorDelegate(this.OnDragItem);
-				this.m_items[index].icon = component;
+				item_part.Setup(this.m_items[index].ItemData, this.SelectItem, this.SelectInfo);
+				item_part.m_item_button.onDrag = new UIEventListener.VectorDelegate(this.OnDragItem);
+				this.m_items[index].icon = item_part;
 			}
 		}
 	}
@@ -380,9 +380,9 @@ public class SelectTabMenuList : MonoBehaviour
 				// item must be a hero present in Heroes, or the lookup throws.
 				this.m_items.Sort(delegate(SelectTabMenuListItem a, SelectTabMenuListItem b)
 				{
-					SvUserHeroData a2 = UserDataManager.Heroes[a.ItemData.personal_id];
-					SvUserHeroData b2 = UserDataManager.Heroes[b.ItemData.personal_id];
-					return this.m_sort_list_hero.CompareFunc(a2, b2);
+					SvUserHeroData hero_a = UserDataManager.Heroes[a.ItemData.personal_id];
+					SvUserHeroData hero_b = UserDataManager.Heroes[b.ItemData.personal_id];
+					return this.m_sort_list_hero.CompareFunc(hero_a, hero_b);
 				});
 			}
 			// Row count is reset after sorting so visible rows rebind to the new order.
@@ -395,19 +395,19 @@ public class SelectTabMenuList : MonoBehaviour
 		if (this.DragOutItem != null)
 		{
 			Vector2 mousePosition = Input.mousePosition;
-			Vector2 vector = mousePosition;
-			Vector2 vector2 = mousePosition - delta;
+			Vector2 current_position = mousePosition;
+			Vector2 previous_position = mousePosition - delta;
 			RaycastHit? raycastHit;
 			// This counts as a drag-out only when the previous pointer position hit UI and the
 			// current one does not, which means the pointer has just left the panel.
-			if (UIManager.TryGetHit(ref vector2, out raycastHit) && !UIManager.TryGetHit(ref vector, out raycastHit))
+			if (UIManager.TryGetHit(ref previous_position, out raycastHit) && !UIManager.TryGetHit(ref current_position, out raycastHit))
 			{
-				float f = BtlFunc.BtlATan2(delta.y, delta.x);
-				float num = BtlFunc.RADtoDEG(f);
-				float num2 = 90f;
+				float angle_rad = BtlFunc.BtlATan2(delta.y, delta.x);
+				float angle = BtlFunc.RADtoDEG(angle_rad);
+				float up_angle = 90f;
 				// Only drags within 60 degrees either side of straight up trigger drag-out, so
 				// between 30 and 150 degrees.
-				if (num > num2 - this.m_dragout_angle && num < num2 + this.m_dragout_angle)
+				if (angle > up_angle - this.m_dragout_angle && angle < up_angle + this.m_dragout_angle)
 				{
 					foreach (SelectTabMenuListItem selectTabMenuListItem in this.m_items)
 					{
