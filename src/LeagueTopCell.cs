@@ -82,10 +82,10 @@ public class LeagueTopCell : MonoBehaviour
 		m_caption.text = menu.caption;
 		m_point.text = LeagueUtil.GetPointText(deco_point);
 		int league_id = menu.league.league_id;
-		bool flag = LeagueUtil.IsAggregating(menu.open_state);
+		bool is_aggregating = LeagueUtil.IsAggregating(menu.open_state);
 		// While results are being aggregated, the not-entered part is shown even for a player who
 		// has an entry.
-		if (!flag && LeagueUtil.IsEntry(league_id))
+		if (!is_aggregating && LeagueUtil.IsEntry(league_id))
 		{
 			m_info_parts[0].SetActive(true);
 			m_league_icon.spriteName = LeagueUtil.GetLeagueIconSprite(league_id);
@@ -97,19 +97,19 @@ public class LeagueTopCell : MonoBehaviour
 			m_rank.text = ((menu.league.rank > 0) ? menu.league.rank.ToString() : Localization.Get("LEAGUE_RANK_OUT"));
 			m_capacity.text = string.Format(Localization.Get("LEAGUE_SELECT_CAPACITY"), menu.league.capacity);
 			m_rank_status.text = LeagueUtil.GetRankStatusText(menu.league.rank_status);
-			int num = menu.rank_up_num;
-			m_rank_up.text = string.Format(Localization.Get("LEAGUE_SELECT_RANK_UP_NUM"), num);
-			m_rank_up_root.gameObject.SetActive(num > 0);
-			int num2 = menu.rank_down_num;
-			m_rank_down.text = string.Format(Localization.Get("LEAGUE_SELECT_RANK_DOWN_NUM"), num2);
-			m_rank_down_root.gameObject.SetActive(num2 > 0);
+			int rank_up_num = menu.rank_up_num;
+			m_rank_up.text = string.Format(Localization.Get("LEAGUE_SELECT_RANK_UP_NUM"), rank_up_num);
+			m_rank_up_root.gameObject.SetActive(rank_up_num > 0);
+			int rank_down_num = menu.rank_down_num;
+			m_rank_down.text = string.Format(Localization.Get("LEAGUE_SELECT_RANK_DOWN_NUM"), rank_down_num);
+			m_rank_down_root.gameObject.SetActive(rank_down_num > 0);
 		}
 		else
 		{
 			m_info_parts[1].SetActive(true);
 		}
 		// The locks receive true when aggregation is not running and false while it is.
-		bool is_aggregate_lock = !flag;
+		bool is_aggregate_lock = !is_aggregating;
 		for (int i = 0; i < m_league_locks.Length; i++)
 		{
 			m_league_locks[i].LockAggregate(is_aggregate_lock);

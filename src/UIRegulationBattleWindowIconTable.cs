@@ -65,11 +65,11 @@ public class UIRegulationBattleWindowIconTable : MonoBehaviour
 	{
 		// Extra rows beyond the first, e.g. 7 icons at 5 per line give (7-1)/5 = 1; with no icons
 		// this is 0 and nothing is added.
-		int num = (m_ids.Count - 1) / m_grid.maxPerLine;
+		int extra_rows = (m_ids.Count - 1) / m_grid.maxPerLine;
 		// One cell height per extra row plus a fixed 80, e.g. cellHeight 100 and 1 extra row add
 		// 180.
-		int num2 = (int)m_grid.cellHeight * num + 80;
-		m_bg.height = default_bg_height + num2;
+		int extra_height = (int)m_grid.cellHeight * extra_rows + 80;
+		m_bg.height = default_bg_height + extra_height;
 	}
 
 	private void OnClick_Icon(IconBase icon)
@@ -80,11 +80,11 @@ public class UIRegulationBattleWindowIconTable : MonoBehaviour
 			bool isAwake = HeroUtil.IsAwoken(heroIcon.SvData.id);
 			SeManager.PlayOpenWindow();
 			UIManager.BeginGroup("hero_picture_book");
-			GameObject gameObject = UIManager.Create("Assets/Resources/Prefabs/Interfaces/Sim/hero_picturebook.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
+			GameObject picture_book_object = UIManager.Create("Assets/Resources/Prefabs/Interfaces/Sim/hero_picturebook.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
 			UIManager.EndGroup();
-			HeroPictureBookWebview component = gameObject.GetComponent<HeroPictureBookWebview>();
-			component.Open(heroIcon.SvData.id);
-			component.eventClose = delegate
+			HeroPictureBookWebview webview = picture_book_object.GetComponent<HeroPictureBookWebview>();
+			webview.Open(heroIcon.SvData.id);
+			webview.eventClose = delegate
 			{
 				// Closing the picture book clears the whole dialog group created just above.
 				UIManager.ClearGroup("hero_picture_book");
