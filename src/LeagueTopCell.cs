@@ -87,7 +87,7 @@ public class LeagueTopCell : MonoBehaviour
 		// has an entry.
 		if (!is_aggregating && LeagueUtil.IsEntry(league_id))
 		{
-			m_info_parts[0].SetActive(true);
+			m_info_parts[(int)PartsType.ENTRY].SetActive(true);
 			m_league_icon.spriteName = LeagueUtil.GetLeagueIconSprite(league_id);
 			m_league_name.text = LeagueUtil.GetLeagueName(league_id);
 			string block = menu.league.block_name;
@@ -106,7 +106,7 @@ public class LeagueTopCell : MonoBehaviour
 		}
 		else
 		{
-			m_info_parts[1].SetActive(true);
+			m_info_parts[(int)PartsType.NOT_ENTRY].SetActive(true);
 		}
 		// The locks receive true when aggregation is not running and false while it is.
 		bool is_aggregate_lock = !is_aggregating;

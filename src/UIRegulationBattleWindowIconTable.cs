@@ -68,7 +68,7 @@ public class UIRegulationBattleWindowIconTable : MonoBehaviour
 		int extra_rows = (m_ids.Count - 1) / m_grid.maxPerLine;
 		// One cell height per extra row plus a fixed 80, e.g. cellHeight 100 and 1 extra row add
 		// 180.
-		int extra_height = (int)m_grid.cellHeight * extra_rows + 80;
+		int extra_height = (int)m_grid.cellHeight * extra_rows + ADJUST_POS_Y;
 		m_bg.height = default_bg_height + extra_height;
 	}
 
@@ -94,7 +94,7 @@ public class UIRegulationBattleWindowIconTable : MonoBehaviour
 		{
 			ItemIcon itemIcon = (ItemIcon)icon;
 			SvItemData svData = itemIcon.SvData;
-			if (svData.category == 18 || svData.category == 47)
+			if (svData.category == ItemDef.HERO_WANTED_POSTER || svData.category == ItemDef.HERO_WANTED_POSTER_LEGEND)
 			{
 				int itemRarity = ItemUtil.GetItemRarity(svData.category, svData.id);
 				bool isAwaken = HeroUtil.IsAwoken(svData.id);
