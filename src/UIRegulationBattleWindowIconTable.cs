@@ -32,22 +32,21 @@ public class UIRegulationBattleWindowIconTable : MonoBehaviour
 		// this count.
 		m_ids.Add(id);
 		IconBase iconBase = null;
-		int idx = id;
 		if (is_ship)
 		{
 			ShipIcon shipIcon = ShipIcon.Create();
-			shipIcon.SetShip(idx, 1, true);
+			shipIcon.SetShip(id, 1, true);
 			shipIcon.DisableLevel();
 			iconBase = shipIcon;
 		}
 		else
 		{
 			HeroIcon heroIcon = HeroIcon.Create();
-			heroIcon.SetHero(idx, 1, HeroUtil.IsAwoken(idx), 0, 0f, 0f, false);
+			heroIcon.SetHero(id, 1, HeroUtil.IsAwoken(id), 0, 0f, 0f, false);
 			// Only heroes added with type -1 show the event's special effect text.
 			if (type == -1)
 			{
-				heroIcon.SetTravelPointText(RegulationBattleUtil.GetRegulationBattleSpacialEffect(regulation_id, idx));
+				heroIcon.SetTravelPointText(RegulationBattleUtil.GetRegulationBattleSpacialEffect(regulation_id, id));
 			}
 			heroIcon.LevelVisible = false;
 			iconBase = heroIcon;
