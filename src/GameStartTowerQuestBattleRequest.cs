@@ -45,13 +45,13 @@ public class GameStartTowerQuestBattleRequest : ServerWebRequestFunctions
 		// key repeats once per entry, so [3,7] sends campaign_id=3 and campaign_id=7.
 		if (this.campaign_id != null && this.campaign_id.Length > 0)
 		{
-			int num = 0;
-			int[] array = this.campaign_id;
-			while (num < array.Length)
+			int i = 0;
+			int[] ids = this.campaign_id;
+			while (i < ids.Length)
 			{
-				int num2 = array[num];
-				wwwform.AddField("campaign_id", num2.ToString());
-				num++;
+				int id = ids[i];
+				wwwform.AddField("campaign_id", id.ToString());
+				i++;
 			}
 		}
 		return new ServerWebRequest(url, wwwform, rspDelegate, rspErrDelegate, errmsgHandler, errmsgHandlerFatal, "GameStartTowerQuestBattle", funcs)

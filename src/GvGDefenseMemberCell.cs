@@ -31,13 +31,13 @@ public class GvGDefenseMemberCell : MonoBehaviour
 				ShipIcon shipIcon = ShipIcon.Create();
 				shipIcon.SetShip(svShipAllData, false);
 				shipIcon.SetHeroIcon(svShipAllData);
-				Transform transform = shipIcon.transform;
-				Transform transform2 = this.m_ship_icons[i].transform;
+				Transform icon_transform = shipIcon.transform;
+				Transform slot_transform = this.m_ship_icons[i].transform;
 				this.m_ship_icons[i].SetActive(true);
-				transform.parent = transform2;
-				transform.localPosition = Vector3.zero;
-				transform.localRotation = Quaternion.identity;
-				transform.localScale = Vector3.one;
+				icon_transform.parent = slot_transform;
+				icon_transform.localPosition = Vector3.zero;
+				icon_transform.localRotation = Quaternion.identity;
+				icon_transform.localScale = Vector3.one;
 			}
 		}
 		this.m_member_name.text = member_name;
