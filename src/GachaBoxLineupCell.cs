@@ -85,9 +85,9 @@ public class GachaBoxLineupCell : MonoBehaviour
   public static GachaBoxLineupCell Create(SvGachaLineup[] items, string title)
   {
     string path                   = "Assets/Resources/Prefabs/Interfaces/Gacha/box_gacha_cell.prefab";
-    UnityEngine.Object obj        = ResourceLoader.Load(path);
-    GameObject      obj2          = (GameObject)Instantiate(obj);
-    GachaBoxLineupCell      cell  = obj2.GetComponent<GachaBoxLineupCell>();
+    UnityEngine.Object prefab     = ResourceLoader.Load(path);
+    GameObject      cell_object   = (GameObject)Instantiate(prefab);
+    GachaBoxLineupCell      cell  = cell_object.GetComponent<GachaBoxLineupCell>();
     cell.Set(items, title);
     return cell;
   }
