@@ -342,13 +342,13 @@ public class TowerQuestListCell : OpenAjustCell {
 			{
 				foreach(var fixed_id in quest_data.reward_fixed_list)
 				{
-					var array = BaseDataManager.GetQuestFixedRewardPackList(fixed_id );
-					if(fixed_id == 0 || array == null)
+					var fixed_item_list = BaseDataManager.GetQuestFixedRewardPackList(fixed_id );
+					if(fixed_id == 0 || fixed_item_list == null)
 					{
 						continue;
 					}
 
-					foreach(var item in array) {
+					foreach(var item in fixed_item_list) {
 						if(fixed_item_data_list.Find((SvFixedItemData a)=>{ return (a.reward.category == item.reward.category && a.reward.id == item.reward.id && a.reward.num == item.reward.num);} ) == null)
 						{
 							fixed_item_data_list.Add(item);
