@@ -302,9 +302,9 @@ public class ShipObject : BtlObject
       ShipObjectWeapon sow = obj as ShipObjectWeapon;
       if( sow != null )
       {
-        foreach( ShipObjectComponent obj2 in m_components )
+        foreach( ShipObjectComponent psv_obj in m_components )
         {
-          ShipObjectWeaponSkillPsv skillpsv = obj2 as ShipObjectWeaponSkillPsv;
+          ShipObjectWeaponSkillPsv skillpsv = psv_obj as ShipObjectWeaponSkillPsv;
           if( skillpsv != null )
           {
             sow.AddPassiveShot( skillpsv.AttackShot );
@@ -1030,8 +1030,8 @@ public class ShipObject : BtlObject
     if (limit_over)
     {
       int max = GetMaxHPShield();
-      int damage2 = max - m_param.shield_hp;
-      if (0 < damage2)
+      int shield_damage = max - m_param.shield_hp;
+      if (0 < shield_damage)
       {
         return true;
       }
@@ -1919,8 +1919,8 @@ public class ShipObject : BtlObject
             if (hero != null && hero.IsCannoneer())
             {
               float maxTime = hero.m_skill_controller.GetReloadMaxTimeNext(hero.m_skill_controller.IsActiveSkillAttackHitData(hit_data));
-              float time_charge2 = st_data.val * coef * maxTime;
-              hero.ChargeActiveSkillTime(time_charge2);
+              float rate_time_charge = st_data.val * coef * maxTime;
+              hero.ChargeActiveSkillTime(rate_time_charge);
             }
           }
         };
