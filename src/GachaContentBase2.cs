@@ -38,10 +38,10 @@ public abstract class GachaContentBase2 : MonoBehaviour
 				switch (m_state.point_type)
 				{
 				case 3:
-					text += IconTagDef.Get_20(3, 0);
+					text += IconTagDef.Get_20(ItemDef.CP, 0);
 					break;
 				case 2:
-					text += IconTagDef.Get_20(26, 0);
+					text += IconTagDef.Get_20(ItemDef.FREE_GACHA_POINT, 0);
 					break;
 				case 5:
 					text += IconTagDef.Get_20(m_state.item_category, m_state.item_id);

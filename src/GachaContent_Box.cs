@@ -120,7 +120,7 @@ public class GachaContent_Box : GachaContentBase
 		string text = string.Empty;
 		SvGachaState primary_state = GachaUtil.GetPrimaryState_BetweenG1G2(pack_1);
 		// Balances are shown as the possessed amount; item category 3 shows none for pack_1.
-		if (primary_state.item_category != 3)
+		if (primary_state.item_category != ItemDef.CP)
 		{
 			if (primary_state.point_type == 2)
 			{

@@ -351,25 +351,25 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	{
 		m_feaver_drink_root.SetActive(true);
 		// Item category 43 is used for the icon, the owned count and the use request.
-		ClItemData item = DataTableManager.GetData<ClItemData>(43);
+		ClItemData item = DataTableManager.GetData<ClItemData>(ItemDef.EFFECT);
 		m_feaver_drink_tex.SetTexture("Assets/Download/Textures/Item/S/" + item.item_icon_name + ".png");//fever drink
 		int feaver_drink_id = MapChestEvent.m_event_data.effect_item_id;//feaver drink id
 		int own_num = 0;
-		if(UserDataManager.Items.ContainsKey(43) && UserDataManager.Items[43].ContainsKey(feaver_drink_id)) {
+		if(UserDataManager.Items.ContainsKey(ItemDef.EFFECT) && UserDataManager.Items[ItemDef.EFFECT].ContainsKey(feaver_drink_id)) {
 			// Both the category and the id inside it are checked before reading the count.
-			own_num = UserDataManager.Items[43][feaver_drink_id].num;
+			own_num = UserDataManager.Items[ItemDef.EFFECT][feaver_drink_id].num;
 		}
 		// The button is enabled only while the user owns at least one drink; the count is captured
 		// here and kept up to date by the click handler.
 		m_feaver_drink_button.GetComponent<UIButton>().isEnabled = (own_num>0);
 		m_feaver_drink_button.onClick = (GameObject go) => {
 			
-			UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>(49);
+			UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.DIALOG_CONFIRM_USE_ITEM);
 			DialogBase.SetContextFormatStrings(new string[] { Localization.Get(item.explanation_id) + "\n<icon=font_item_fever_drink_24>x1" });
 			DialogPossessResource.Open(dialog_data, null, delegate(WindowResponse.Reply rep) {
 				if (rep == WindowResponse.Reply.Yes) {
 					ConnectBase cb = new ConnectBase();
-					GameUseItemRequest req = GameUseItemRequest.Create(43, feaver_drink_id, 1);
+					GameUseItemRequest req = GameUseItemRequest.Create(ItemDef.EFFECT, feaver_drink_id, 1);
 					cb.Request(req, (success, resp) => {
 		                if (success) {
 				            //防止刚降下来的开满状态
@@ -391,14 +391,14 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	
 							// The local stock and the captured count are both decremented, so the
 							// button turns off after the last drink without another fetch.
-							UserDataManager.Items[43][feaver_drink_id].num--;
+							UserDataManager.Items[ItemDef.EFFECT][feaver_drink_id].num--;
 							own_num--;
 							m_feaver_drink_button.GetComponent<UIButton>().isEnabled = (own_num>0);
 							SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("CHEST_MAP_FEAVER_DRINK_USE"), ColorType.InstMessage_Accept);
 						}
 					});
 				}
-			}, 43, 0, own_num);
+			}, ItemDef.EFFECT, 0, own_num);
 		};
 	}
 	
