@@ -60,8 +60,7 @@ public class DataContainerWindowBase : WindowContentBase
 		disabledCollider.Clear();
 		// Every enabled BoxCollider is turned off while the window is closed, so nothing in it can
 		// be clicked. The list records which ones OnOpend should turn back on.
-		BoxCollider[] componentsInChildren = base.gameObject.GetComponentsInChildren<BoxCollider>();
-		foreach (BoxCollider boxCollider in componentsInChildren)
+		foreach (BoxCollider boxCollider in base.gameObject.GetComponentsInChildren<BoxCollider>())
 		{
 			if (boxCollider.enabled)
 			{

@@ -99,8 +99,7 @@ public abstract class GachaContentBase2 : MonoBehaviour
 			// reach a button that was just shown.
 			if (m_button.gameObject.activeSelf)
 			{
-				UIButton[] buttons = m_button.GetComponents<UIButton>();
-				foreach (UIButton button in buttons)
+				foreach (UIButton button in m_button.GetComponents<UIButton>())
 				{
 					button.isEnabled = enable;
 				}

@@ -240,8 +240,7 @@ public class LeagueReplayLogCell : OpenAjustCell
 			// Outside PvP the attacker wins the match only with more than one round won, so 2 wins
 			// out of 3 counts as a win and 1 win counts as a loss.
 			int atk_win_count = 0;
-			SvGARoundLogData[] ga_log = replay_log.ga_log;
-			foreach (SvGARoundLogData round_log in ga_log)
+			foreach (SvGARoundLogData round_log in replay_log.ga_log)
 			{
 				if (round_log.result == 1)
 				{
