@@ -370,15 +370,15 @@ public class AchievementWindow : MonoBehaviour
 					{
 					foreach (var v2 in achievement.reward_list) 
 					{
-						// Category 34 adds only to the guild totals; category 33 adds to both the
-						// member and guild totals. For example, a category 33 reward with num 5
+						// Guild points add only to the guild totals; my guild points add to both the
+						// member and guild totals. For example, a my guild point reward with num 5
 						// raises all four counters by 5.
-						if (v2.category == 34)
+						if (v2.category == ItemDef.GUILD_POINT)
 						{
 							Guild.GuildData.guild_header.guild_point+=v2.num;
 							Guild.GuildData.guild_header.total_guild_point+=v2.num;
 						}
-						else if (v2.category == 33)
+						else if (v2.category == ItemDef.MY_GUILD_POINT)
 						{
 							pop.guild_point+=v2.num;
 							pop.total_guild_point+=v2.num;
@@ -528,12 +528,12 @@ public class AchievementWindow : MonoBehaviour
 					{
 					foreach (var v2 in mission.reward_list) 
 					{
-						if (v2.category == 34)
+						if (v2.category == ItemDef.GUILD_POINT)
 						{
 							Guild.GuildData.guild_header.guild_point+=v2.num;
 							Guild.GuildData.guild_header.total_guild_point+=v2.num;
 						}
-						else if (v2.category == 33)
+						else if (v2.category == ItemDef.MY_GUILD_POINT)
 						{
 							pop.guild_point+=v2.num;
 							pop.total_guild_point+=v2.num;

@@ -867,11 +867,11 @@ public class ComposeSelect : MonoBehaviour, IComposeComponent {
 				List<int> recoveryItems = new List<int>();
 				List<int> charaExpItems = new List<int>();
 				foreach (SvItemTrainingData trainingDt in m_consume_item_datas) {
-					// Item categories 100 and 300 go into separate request arrays; items in other
+					// Monkeys and monkey ladies go into separate request arrays; items in other
 					// categories are left out of the combine request.
-					if (trainingDt.item_category == 100) {
+					if (trainingDt.item_category == ItemDef.MONKEY) {
 						recoveryItems.Add(trainingDt.item_id);
-					} else if (trainingDt.item_category == 300) {
+					} else if (trainingDt.item_category == ItemDef.MONKEY_LADY) {
 						charaExpItems.Add(trainingDt.item_id);
 					}
 				}

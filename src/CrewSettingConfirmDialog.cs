@@ -415,7 +415,7 @@ public class CrewSettingConfirmDialog : MonoBehaviour
         }
 
         int item_num = 0;
-        SvItemData item = UserDataManager.GetItemData(56, 0);
+        SvItemData item = UserDataManager.GetItemData(ItemDef.CREW_LIMIT_BREAK_FOOD, 0);
         if (item != null)
         {
             item_num = item.num;

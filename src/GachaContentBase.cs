@@ -58,10 +58,10 @@ public abstract class GachaContentBase : MonoBehaviour {
 				// アイコンが変化するのは後々あるかもなので
 				switch (m_state.point_type){
 				case 3:
-					sale_text += IconTagDef.Get_20(3, 0);
+					sale_text += IconTagDef.Get_20(ItemDef.CP, 0);
 					break;
 				case 2:
-					sale_text += IconTagDef.Get_20(26, 0);
+					sale_text += IconTagDef.Get_20(ItemDef.FREE_GACHA_POINT, 0);
 					break;
 				case 5:
 					sale_text += IconTagDef.Get_20(m_state.item_category,m_state.item_id);
@@ -98,7 +98,7 @@ public abstract class GachaContentBase : MonoBehaviour {
 			string image = string.Empty;
 			UIAtlas atlas = null;
 			// マナか否かで表示画像変更
-			if (m_state != null && m_state.item_category == 3000) {
+			if (m_state != null && m_state.item_category == ItemDef.BUY_CP) {
 				// マナ担保
 				atlas = atlas_btn_2;
 				image = "common_button_34";
@@ -270,7 +270,7 @@ public abstract class GachaContentBase : MonoBehaviour {
 			GachaBanner banner = go.GetComponent< GachaBanner >();
 			// This reads pack.state_1, so state_1 must not be null for any pack that builds a
 			// banner.
-			banner.Init( pack.banner , lineup_list.ToArray() , pack.state_1.item_category == 3000 );
+			banner.Init( pack.banner , lineup_list.ToArray() , pack.state_1.item_category == ItemDef.BUY_CP );
 			return banner;
 		}
 		return null;

@@ -84,7 +84,7 @@ public class GachaContent_Rare : GachaContentBase
 		string state_info = string.Empty;
 		// Owned amounts are shown only for point types 2 (a user parameter) and 5 (an inventory
 		// item), and other types add nothing.
-		if (state.item_category != 3) { // ガチャポイントは保有数表示を行わない
+		if (state.item_category != ItemDef.CP) { // ガチャポイントは保有数表示を行わない
 			if (state.point_type == 2) {
 				state_info += Localization.Get("GACHA_POSSESS") + IconTagDef.Get_24(state.item_category, state.item_id) + SimFunc.GetResourcesStr(CommonUtil.GetUserParam(state.item_category));
 			} else if (state.point_type == 5) {

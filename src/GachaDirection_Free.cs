@@ -312,9 +312,9 @@ public class GachaDirection_Free : MonoBehaviour
         m_icons = new List<IconBase>(items.Length);
 
         foreach(var item  in items) {
-			// Category 7 shows a fixed placeholder crew icon, with every field set to 1, not the
+			// A crew shows a fixed placeholder crew icon, with every field set to 1, not the
 			// drawn crew.
-			if(item.category == 7){
+			if(item.category == ItemDef.CREW){
 				CrewIcon icon = CrewIcon.Create();
 				SvUserCrewData data = new SvUserCrewData();
 				data.visual_id = 1;
@@ -327,7 +327,7 @@ public class GachaDirection_Free : MonoBehaviour
 				icon.Extend_TouchInfoFrame();
 
 				m_icons.Add(icon);
-			}else if (item.category == 6) {
+			}else if (item.category == ItemDef.HERO) {
                 HeroIcon icon = HeroIcon.Create();
                 var rarity = HeroUtil.GetInitRarity(item.id);
                 var hero_data = HeroUtil.Convert2UserData(item.id, 1, rarity, 0, HeroUtil.GetInitSlotNum(item.id), HeroUtil.IsAwoken(item.id), 0);
@@ -351,7 +351,7 @@ public class GachaDirection_Free : MonoBehaviour
 
             // Legend heroes get an extra sparkle effect, parented to their icon so that it moves
             // with it.
-            if (item.category == 6 || item.category == 47) {
+            if (item.category == ItemDef.HERO || item.category == ItemDef.HERO_WANTED_POSTER_LEGEND) {
                     if(	HeroUtil.IsLegendByHeroId(item.id)) {
 						GameObject root_go = m_icons[m_icons.Count-1].gameObject;
 						GameObject effect = GameObject.Instantiate(m_icon_rare_eff_prefab);

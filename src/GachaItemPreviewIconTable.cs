@@ -82,9 +82,9 @@ public class GachaItemPreviewIconTable : MonoBehaviour
 		{
 			ItemIcon item_icon = (ItemIcon)icon;
 			SvItemData item = item_icon.SvData;
-			// Categories 18 and 47 open the character window, the same as hero icons do.
-			if (item.category == 18
-				|| item.category == 47)		// 召喚獣, 巫術
+			// Wanted posters open the character window, the same as hero icons do.
+			if (item.category == ItemDef.HERO_WANTED_POSTER
+				|| item.category == ItemDef.HERO_WANTED_POSTER_LEGEND)		// 召喚獣, 巫術
 			{
 				int rarity = ItemUtil.GetItemRarity(item.category, item.id);
 				bool enahnced = HeroUtil.IsAwoken(item.id);

@@ -20,17 +20,17 @@ public class GachaPage_Free : GachaPageBase
 	}
 
 	/// <summary>
-	/// Returns true only for travel-point resources: category 32, or category 10 tickets flagged
-	/// is_travel_point. Category 26 only raises max_num.
+	/// Returns true only for travel-point resources: travel points, or gacha tickets flagged
+	/// is_travel_point. Free gacha points only raise max_num.
 	/// </summary>
 	bool GetBadgeNum(SvGachaState state, ref int max_num, ref int ev_max_num)
 	{
-		if (state.item_category == 32)	// トラベルポイント
+		if (state.item_category == ItemDef.TRAVEL_POINT)	// トラベルポイント
 		{
 			ev_max_num = Mathf.Max(ev_max_num, GachaUtil.GetPlayableNumPerResource(state));
 			return true;
 		}
-		else if (state.item_category == 10)
+		else if (state.item_category == ItemDef.GACHA_TICKET)
 		{
 			var item = BaseDataManager.GetGachaTicketData(state.item_category, state.item_id);
 			if (item.is_travel_point > 0)
@@ -39,7 +39,7 @@ public class GachaPage_Free : GachaPageBase
 				return true;
 			}
 		}
-		else if (state.item_category == 26)
+		else if (state.item_category == ItemDef.FREE_GACHA_POINT)
 		{
 			max_num = Mathf.Max(max_num, GachaUtil.GetPlayableNumPerResource(state));
 		}

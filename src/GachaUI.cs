@@ -309,7 +309,7 @@ public class GachaUI : MonoBehaviour
     {
         // 消費アイテム無料ガチャはタブ2、state_1.item_categoryがpoint_type == 5を検査する
         // 定数も他で取れず、ハードコードしているが、使いまわしの多いイベントガチャなので特に問題視しない
-        return i.state_1.point_type == 5 && i.state_1.item_category == 10 && i.state_1.item_id == 600;
+        return i.state_1.point_type == 5 && i.state_1.item_category == ItemDef.GACHA_TICKET && i.state_1.item_id == 600;
     }
 
     // 結果演出

@@ -60,9 +60,9 @@ public class GuildShop : MonoBehaviour
         int id = item.item.id;
         DataContainerWindowBase open_window = null;
 
-        // Categories 7 and 37 open the crew window and go through the crew capacity check below.
-        if(category == 7 ||
-           category == 37)
+        // Crews and unique crews open the crew window and go through the crew capacity check below.
+        if(category == ItemDef.CREW ||
+           category == ItemDef.UNIQ_CREW)
         {
             m_crew_window.m_window.TitleText = ItemUtil.GetItemName(category, id);
             m_crew_window.SetCrew(item.crew);
@@ -91,8 +91,8 @@ public class GuildShop : MonoBehaviour
                 }
 
                 // クルーのエントリーが空いているか
-                if(category == 7 ||
-                   category == 37)
+                if(category == ItemDef.CREW ||
+                   category == ItemDef.UNIQ_CREW)
                 {
                     int num = CrewUtil.GetUnsetCrewCount();
                     // Blocks the purchase when the count from GetUnsetCrewCount has already

@@ -254,10 +254,10 @@ public class GuildShopCell : MonoBehaviour
 
         switch (guild_shop_item.item.category)
         {
-            // Categories 7 and 37 get a crew icon built from item.crew; every other category gets
+            // Crews and unique crews get a crew icon built from item.crew; every other category gets
             // a plain item icon without a collider.
-            case 7:   // クルー
-            case 37:
+            case ItemDef.CREW:   // クルー
+            case ItemDef.UNIQ_CREW:
                 CrewIcon crewIcon = CrewIcon.Create();
                 crewIcon.SetCrew(guild_shop_item.crew, false);
                 icon = crewIcon.transform;

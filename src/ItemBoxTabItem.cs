@@ -54,10 +54,10 @@ public class ItemBoxTabItem : ItemBoxTab
 			MapSeries series = DataTableManager.GetData<MapSeries>(campaign.param1);
 			// Only the first area of the campaign's map series is checked.
 			int areaId = series.GetIds()[0];
-			if (UserDataManager.Areas.ContainsKey(areaId) && UserDataManager.Items.ContainsKey(43))
+			if (UserDataManager.Areas.ContainsKey(areaId) && UserDataManager.Items.ContainsKey(ItemDef.EFFECT))
 			{
 				List<SvEventData> events = BaseDataManager.GetEventDataByAreaId(areaId);
-				foreach (SvItemData item in UserDataManager.Items[43].Values)
+				foreach (SvItemData item in UserDataManager.Items[ItemDef.EFFECT].Values)
 				{
 					foreach (SvEventData eventData in events)
 					{
@@ -104,7 +104,7 @@ public class ItemBoxTabItem : ItemBoxTab
 		// first.
 		cell.Init();
 		CreateCellOne(cell, item);
-		if (item.category == 35)
+		if (item.category == ItemDef.JOB_CHANGE_MATERIAL)
 		{
 			cell.SetButtonText(Localization.Get("ITEM_BOX_BUTTON_JOB_CHANGE_ITEM"));
 			if (UserDataManager.Areas.ContainsKey(101))
@@ -114,22 +114,22 @@ public class ItemBoxTabItem : ItemBoxTab
 		}
 		else if (ItemUtil.CanUse(item))
 		{
-			// Categories 1000 and 2000 are resource tickets and get the two-button layout.
-			if (item.category == 1000 || item.category == 2000)
+			// Resource tickets get the two-button layout.
+			if (item.category == ItemDef.GOLD_RESOURCE_TICKET || item.category == ItemDef.FOOD_RESOURCE_TICKET)
 			{
 				SetTicketCell(cell, item);
 			}
 			else
 			{
-				if (item.category == 100 || item.category == 200 || item.category == 300)
+				if (item.category == ItemDef.MONKEY || item.category == ItemDef.PARROT || item.category == ItemDef.MONKEY_LADY)
 				{
 					cell.SetLock(TutorialIngameDef.SIM_Training);
 				}
 				switch (item.category)
 				{
-				// Categories 45 and 56 show a use caption and delegate but with a disabled button.
-				case 45:
-				case 56:
+				// Quest unlock items and crew limit break food show a use caption and delegate but with a disabled button.
+				case ItemDef.QUEST_UNLOCK:
+				case ItemDef.CREW_LIMIT_BREAK_FOOD:
 					cell.DisableButton();
 					break;
 				}
@@ -175,7 +175,7 @@ public class ItemBoxTabItem : ItemBoxTab
 		int fit = 0;
 		switch (item.category)
 		{
-		case 1000:
+		case ItemDef.GOLD_RESOURCE_TICKET:
 			space = UserDataManager.Param.gold_max - UserDataManager.Param.gold;
 			// Example: gold_max 10000, gold 7500, id 1000, num 5 gives fit 2, so 2 are used; if
 			// fit is 0 the result is 0.
@@ -189,7 +189,7 @@ public class ItemBoxTabItem : ItemBoxTab
 				canUse = fit;
 			}
 			break;
-		case 2000:
+		case ItemDef.FOOD_RESOURCE_TICKET:
 			space = UserDataManager.Param.food_max - UserDataManager.Param.food;
 			fit = space / item.id;
 			if (fit > item.num)
@@ -215,7 +215,7 @@ public class ItemBoxTabItem : ItemBoxTab
 		// Branches on item_def_id of the category's data row, not on the category itself.
 		switch (itemData.item_def_id)
 		{
-		case 8:
+		case ItemDef.STAMINA_RECOVERY_POTION:
 			DialogPossessResource.Open(dialogData, null, (WindowResponse.Reply rep) =>
 			{
 				if (rep == WindowResponse.Reply.Yes)
@@ -224,7 +224,7 @@ public class ItemBoxTabItem : ItemBoxTab
 				}
 			}, itemData.item_def_id, 0, item.num, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 			break;
-		case 9:
+		case ItemDef.PVP_RECOVERY_POTION:
 			// A full PvP cost only shows a warning; no dialog opens.
 			if (UserDataManager.Param.pvp_cost >= UserDataManager.Param.pvp_cost_max)
 			{
@@ -241,7 +241,7 @@ public class ItemBoxTabItem : ItemBoxTab
 				}, itemData.item_def_id, 0, item.num, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 			}
 			break;
-		case 30:
+		case ItemDef.GA_COST_RECOVERY_POTION:
 			if (UserDataManager.Param.ga_cost >= UserDataManager.Param.ga_cost_max)
 			{
 				SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ITEM_BOX_WARNING_GP_POTION"));
@@ -257,7 +257,7 @@ public class ItemBoxTabItem : ItemBoxTab
 				}, itemData.item_def_id, 0, item.num, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 			}
 			break;
-		case 44:
+		case ItemDef.GUILD_CHAIN_COST_RECOVERY_POTION:
 			if (!CampaignUtil.IsCampaignValid(CampaignTypeDef.GUILD_CHAIN))
 			{
 				SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ITEM_BOX_WARNING_GUILD_CHAIN_POTION1"));
@@ -277,10 +277,10 @@ public class ItemBoxTabItem : ItemBoxTab
 				}, itemData.item_def_id, 0, item.num, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 			}
 			break;
-		case 1000:
+		case ItemDef.GOLD_RESOURCE_TICKET:
 			if (UserDataManager.Param.gold >= UserDataManager.Param.gold_max)
 			{
-				if (IsResourceShipLevelMax(1000))
+				if (IsResourceShipLevelMax(ItemDef.GOLD_RESOURCE_TICKET))
 				{
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ITEM_BOX_WARNING_RESOURCE_TICKET_FULL_SHIP_MAX"));
 				}
@@ -307,10 +307,10 @@ public class ItemBoxTabItem : ItemBoxTab
 				UseItem(go, cell, item, 1);
 			}
 			break;
-		case 2000:
+		case ItemDef.FOOD_RESOURCE_TICKET:
 			if (UserDataManager.Param.food >= UserDataManager.Param.food_max)
 			{
-				if (IsResourceShipLevelMax(2000))
+				if (IsResourceShipLevelMax(ItemDef.FOOD_RESOURCE_TICKET))
 				{
 					SingletonBase<UIInstantMessage>.Instance.Add(Localization.Get("ITEM_BOX_WARNING_RESOURCE_TICKET_FULL_SHIP_MAX"));
 				}
@@ -337,21 +337,21 @@ public class ItemBoxTabItem : ItemBoxTab
 				UseItem(go, cell, item, 1);
 			}
 			break;
-		case 10:
-		case 26:
+		case ItemDef.GACHA_TICKET:
+		case ItemDef.FREE_GACHA_POINT:
 			m_close_callback();
 			SimGround.UnmanageObject();
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.gacha));
 			break;
-		case 100:
-		case 200:
-		case 300:
+		case ItemDef.MONKEY:
+		case ItemDef.PARROT:
+		case ItemDef.MONKEY_LADY:
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.compose));
 			break;
-		case 43:
+		case ItemDef.EFFECT:
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.chest_map));
 			break;
-		case 45:
+		case ItemDef.QUEST_UNLOCK:
 			// The first playable quest unlocked by this item is opened; if none can be played, the
 			// event map opens instead.
 			Dictionary<int, SvQuestLockData> questLocks = BaseDataManager.GetBaseData().questLockList;
@@ -366,7 +366,7 @@ public class ItemBoxTabItem : ItemBoxTab
 			}
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.event_map));
 			break;
-		case 50:
+		case ItemDef.HERO_SELL_MEDAL:
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.exchange_store));
 			break;
 		}
@@ -376,7 +376,7 @@ public class ItemBoxTabItem : ItemBoxTab
 	{
 		switch (item_def)
 		{
-		case 1000:
+		case ItemDef.GOLD_RESOURCE_TICKET:
 			foreach (SvShipAllData ship in UserDataManager.Ships.Values)
 			{
 				ClShipData shipData = DataTableManager.GetData<ClShipData>(ship.ship_id);
@@ -391,7 +391,7 @@ public class ItemBoxTabItem : ItemBoxTab
 				}
 			}
 			break;
-		case 2000:
+		case ItemDef.FOOD_RESOURCE_TICKET:
 			foreach (SvShipAllData ship in UserDataManager.Ships.Values)
 			{
 				ClShipData shipData = DataTableManager.GetData<ClShipData>(ship.ship_id);
@@ -478,7 +478,7 @@ public class ItemBoxTabItem : ItemBoxTab
 			SvItemData otherItem = other.GetItem();
 			if (otherItem != null)
 			{
-				if (otherItem.category == 1000 || otherItem.category == 2000)
+				if (otherItem.category == ItemDef.GOLD_RESOURCE_TICKET || otherItem.category == ItemDef.FOOD_RESOURCE_TICKET)
 				{
 					SetTicketCell(other, otherItem);
 				}

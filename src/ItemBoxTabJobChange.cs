@@ -1,14 +1,14 @@
 /// <summary>
-/// Tab listing category 35 items with a count of at least one.
+/// Tab listing job change materials with a count of at least one.
 /// </summary>
 public class ItemBoxTabJobChange : ItemBoxTab
 {
 	public override void LoadItemData()
 	{
 		m_items = new System.Collections.Generic.List<SvItemData>();
-		if (UserDataManager.Items.ContainsKey(35))
+		if (UserDataManager.Items.ContainsKey(ItemDef.JOB_CHANGE_MATERIAL))
 		{
-			foreach (SvItemData item in UserDataManager.Items[35].Values)
+			foreach (SvItemData item in UserDataManager.Items[ItemDef.JOB_CHANGE_MATERIAL].Values)
 			{
 				if (item.num != 0)
 				{

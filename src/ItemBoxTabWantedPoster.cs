@@ -15,22 +15,22 @@ public class ItemBoxTabWantedPoster : ItemBoxTab
 
 	public override void LoadItemData()
 	{
-		// Only items with a nonzero count from categories 18 and 47 are listed.
+		// Only wanted posters and legend wanted posters with a nonzero count are listed.
 		m_items = new List<SvItemData>();
 
 		// カテゴリ 18(索敵書)
-		if(UserDataManager.Items.ContainsKey(18))
+		if(UserDataManager.Items.ContainsKey(ItemDef.HERO_WANTED_POSTER))
 		{
-			foreach(SvItemData has_item in UserDataManager.Items[18].Values)
+			foreach(SvItemData has_item in UserDataManager.Items[ItemDef.HERO_WANTED_POSTER].Values)
 			{
 				if (has_item.num != 0)
 					m_items.Add(has_item);
 			}
 		}
 		// カテゴリ 47(レッドボックス)
-		if(UserDataManager.Items.ContainsKey(47))
+		if(UserDataManager.Items.ContainsKey(ItemDef.HERO_WANTED_POSTER_LEGEND))
 		{
-			foreach(SvItemData has_item in UserDataManager.Items[47].Values)
+			foreach(SvItemData has_item in UserDataManager.Items[ItemDef.HERO_WANTED_POSTER_LEGEND].Values)
 			{
 				if (has_item.num != 0)
 					m_items.Add(has_item);

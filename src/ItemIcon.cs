@@ -136,9 +136,9 @@ public class ItemIcon : IconBase
 		SetFrame( m_cl_item_data != null ? m_cl_item_data.item_icon_frame : null );
 		SetOtherItem( num, id);
 		
-		// Category 48 reuses the job-change star row with legend stars, so it must run after
+		// Legend crews reuse the job-change star row with legend stars, so it must run after
 		// SetOtherItem, which would otherwise hide that row.
-		if (item_category == 48)
+		if (item_category == ItemDef.CREW_LEGEND)
 		{
 			SetCrewLengend(false, num);
 		}
@@ -167,7 +167,7 @@ public class ItemIcon : IconBase
 
 		SetOtherItem( 1, SvData.id );
 		
-		if (SvData.category == 48)
+		if (SvData.category == ItemDef.CREW_LEGEND)
 		{
 			SetCrewLengend(false, m_sv_item_data.num);
 		}
@@ -176,7 +176,7 @@ public class ItemIcon : IconBase
 	/* テスト用 アイテム情報を設定 */
 	public void SetMaterialTest()
 	{
-		SetItem( 35, 0, 1 );
+		SetItem( ItemDef.JOB_CHANGE_MATERIAL, 0, 1 );
 	}
 
 	/* データ設定 */
@@ -350,7 +350,7 @@ public class ItemIcon : IconBase
 			}
 		}
 		// 艦船は完成艦
-		else if( category == 4 )
+		else if( category == ItemDef.SHIP )
 		{
 			string tex_path = ShipBase.GetShipTexturePath( id, 1 );
 			SetTexture( tex_path );
@@ -359,15 +359,15 @@ public class ItemIcon : IconBase
 		// 設計図の場合は設計上の艦船画像を表示
 		else if( ItemUtil.IsShipDesignDrawing( category ) )
 		{
-			// Design drawings use ship texture category 1 unless they are category 46 (10) or 54
-			// (16).
+			// Design drawings use ship texture category 1 unless they are advanced (10) or super
+			// (16) design drawings.
 			int category_id = 1;
 			switch( category )
 			{
-				case 46:
+				case ItemDef.SHIP_ADVANCED_DESIGN_DRAWING:
 					category_id = 10;
 					break;
-				case 54:
+				case ItemDef.SHIP_SUPER_DESIGN_DRAWING:
 					category_id = 16;
 					break;
 			}
@@ -377,7 +377,7 @@ public class ItemIcon : IconBase
 			m_spr_category.spriteName = m_cl_item_data.item_icon_name;
 		}
 		// ガチャチケ
-		else if( category == 10 )
+		else if( category == ItemDef.GACHA_TICKET )
 		{
 			SvItemGachaTicketData gacha_item_data = BaseDataManager.GetGachaTicketData( category, id );
 			// With no ticket data the previous texture and category sprite are left as they were.
@@ -409,7 +409,7 @@ public class ItemIcon : IconBase
 			SetTexture( path );
 			m_spr_category.gameObject.SetActive( false );
 		}
-		else if( category == 42 )
+		else if( category == ItemDef.KEY )
 		{
 			// No null check here: missing key data throws.
 			SvItemKeyData key_data = BaseDataManager.GetItemKeyData(id);
@@ -417,7 +417,7 @@ public class ItemIcon : IconBase
 			SetTexture( path );
 			m_spr_category.gameObject.SetActive( false );
 		}
-		else if( category == 45 )
+		else if( category == ItemDef.QUEST_UNLOCK )
 		{
 			SvItemQuestUnlockData key_data = BaseDataManager.GetItemQuestUnlockData(id);
 			if( key_data != null ){
@@ -426,7 +426,7 @@ public class ItemIcon : IconBase
 				m_spr_category.gameObject.SetActive( false );
 			}
 		}
-		else if( category == 51 )
+		else if( category == ItemDef.EXCHANGE_POINT )
 		{
 			SvItemExchangePointData key_data = BaseDataManager.GetItemExchangePointData(id);
 			string path = ITEM_ICON_TEX_PATH + key_data.icon_name;

@@ -117,9 +117,9 @@ public class ItemInfoWindow : DataContainerWindowBase {
 		DestroyObject(icon.gameObject.GetComponent<BoxCollider>());
 
 		//	アイテムの名前
-		SetTitle( ItemUtil.GetItemName(4, ship_id) );
+		SetTitle( ItemUtil.GetItemName(ItemDef.SHIP, ship_id) );
 		//	アイテムの説明
-		string txt_explain = ItemUtil.GetItemExplanation(4, ship_id);
+		string txt_explain = ItemUtil.GetItemExplanation(ItemDef.SHIP, ship_id);
 		if( show_confirm_button ) {
 			text_explain.text = txt_explain;
 		} else {

@@ -39,8 +39,7 @@ public class ItemUtil{
 			}
 		}
 		else if(param.name_type == ITEM_NAME_TYPE.CREW){
-			// Kind 48 gets the legend crew label.
-			if (item_kind == 48) {
+			if (item_kind == ItemDef.CREW_LEGEND) {
 				ret = Localization.Get("ITEM_CREW_LEGEND");
 			}
 			else {
@@ -627,7 +626,7 @@ public class ItemUtil{
 				explanation = keyItem.explanation;
 				break;
 			default:
-				if (item_kind == 45) {
+				if (item_kind == ItemDef.QUEST_UNLOCK) {
 					var questUnlockItem = BaseDataManager.GetItemQuestUnlockData(item_id);
 					if (questUnlockItem != null) {
 						explanation = questUnlockItem.explanation;
@@ -711,7 +710,7 @@ public class ItemUtil{
 		case ItemDef.PARROT:
 		case ItemDef.MONKEY_LADY:
 			return GetTrainingItemRarity(item_category, item_id);
-		case 6:
+		case ItemDef.HERO:
 		case ItemDef.HERO_WANTED_POSTER:
 		case ItemDef.HERO_WANTED_POSTER_LEGEND:
 			var heroData = BaseDataManager.GetBaseData().heroList[item_id];
@@ -816,7 +815,7 @@ public class ItemUtil{
 			foreach(long char_id in crews) {
 				if (UserDataManager.Crews.ContainsKey(char_id)) {
 					var crew = UserDataManager.Crews[char_id];
-					quest_cleared += IconTagDef.Get_24(7, 0) + crew.name + " ★" + crew.rarity + "\n";
+					quest_cleared += IconTagDef.Get_24(ItemDef.CREW, 0) + crew.name + " ★" + crew.rarity + "\n";
 				}
 			}
 
@@ -900,10 +899,10 @@ public class ItemUtil{
 
 	public static int GetPileagePoint() {
 		var ret = 0;
-		// Reads item 600 in category 10 and returns 0 when absent.
+		// Reads gacha ticket 600 and returns 0 when absent.
 		var itemID = 600; //とりあえず指定
-		if( UserDataManager.Items.ContainsKey( 10 ) ){
-			var item = UserDataManager.Items[10];
+		if( UserDataManager.Items.ContainsKey( ItemDef.GACHA_TICKET ) ){
+			var item = UserDataManager.Items[ItemDef.GACHA_TICKET];
 
 			if(item != null && item.ContainsKey(itemID)) {
 				SvItemData data = item[itemID];

@@ -315,11 +315,11 @@ public class MapChestEvent : MapBase {
 
 			bool disp_key = false;
 			for (var i = 0; i < m_parts.m_keys.Length; i++) {
-				// Key pieces are item category 42, ids 1..N matching m_keys order; an owned piece
+				// Key pieces are the key items, ids 1..N matching m_keys order; an owned piece
 				// is hidden (alpha 0).
-				if ( UserDataManager.Items.ContainsKey( 42 ) &&
-					UserDataManager.Items[42].ContainsKey( i+1 ) &&
-					UserDataManager.Items[42][i+1].num > 0 ) {
+				if ( UserDataManager.Items.ContainsKey( ItemDef.KEY ) &&
+					UserDataManager.Items[ItemDef.KEY].ContainsKey( i+1 ) &&
+					UserDataManager.Items[ItemDef.KEY][i+1].num > 0 ) {
 					m_parts.m_keys [i].alpha = 0.0f;
 				} else {
 					disp_key = true;

@@ -269,16 +269,16 @@ public class MapCommunication : SingletonBase<MapCommunication>
 
 				// All three key pieces must be owned; one of each is used locally before the
 				// battle request is sent.
-				if ( UserDataManager.Items.ContainsKey( 42 ) &&
-				     UserDataManager.Items[42].ContainsKey( 1 ) &&
-				     UserDataManager.Items[42][1].num > 0 &&
-				     UserDataManager.Items[42].ContainsKey( 2 ) &&
-				     UserDataManager.Items[42][2].num > 0 &&
-				     UserDataManager.Items[42].ContainsKey( 3 ) &&
-				     UserDataManager.Items[42][3].num > 0 ) {
-					UserDataManager.Items[42][1].num--;
-					UserDataManager.Items[42][2].num--;
-					UserDataManager.Items[42][3].num--;
+				if ( UserDataManager.Items.ContainsKey( ItemDef.KEY ) &&
+				     UserDataManager.Items[ItemDef.KEY].ContainsKey( 1 ) &&
+				     UserDataManager.Items[ItemDef.KEY][1].num > 0 &&
+				     UserDataManager.Items[ItemDef.KEY].ContainsKey( 2 ) &&
+				     UserDataManager.Items[ItemDef.KEY][2].num > 0 &&
+				     UserDataManager.Items[ItemDef.KEY].ContainsKey( 3 ) &&
+				     UserDataManager.Items[ItemDef.KEY][3].num > 0 ) {
+					UserDataManager.Items[ItemDef.KEY][1].num--;
+					UserDataManager.Items[ItemDef.KEY][2].num--;
+					UserDataManager.Items[ItemDef.KEY][3].num--;
 					
 					//エリア用
 					m_map_main.m_map_ui.SetKeyNum ();

@@ -322,18 +322,18 @@ public class MapUI : MonoBehaviour
 		if ( !QuestUtil.IsEnableChestEventKey() ) { return; }
 		for ( int ii = 0; ii < m_key_num.Length; ii++ )
 		{
-			// Item category 42 holds the chest keys; key ii is stored under sub-id ii+1, and a
+			// The key items are the chest keys; key ii is stored under sub-id ii+1, and a
 			// missing entry is shown as zero rather than skipped.
-			if ( UserDataManager.Items.ContainsKey(42) == true
-				&& UserDataManager.Items[42].ContainsKey(ii+1) == true
+			if ( UserDataManager.Items.ContainsKey(ItemDef.KEY) == true
+				&& UserDataManager.Items[ItemDef.KEY].ContainsKey(ii+1) == true
 			)
 			{
-				SvItemData item = UserDataManager.Items[42][ii + 1];
-				m_key_num[ii].SetTagText( IconTagDef.Get_32( 42, ii + 1 ) + item.num );
+				SvItemData item = UserDataManager.Items[ItemDef.KEY][ii + 1];
+				m_key_num[ii].SetTagText( IconTagDef.Get_32( ItemDef.KEY, ii + 1 ) + item.num );
 			}
 			else
 			{
-				m_key_num[ii].SetTagText( IconTagDef.Get_32( 42, ii + 1 ) + 0 );
+				m_key_num[ii].SetTagText( IconTagDef.Get_32( ItemDef.KEY, ii + 1 ) + 0 );
 			}
 		}
 	}

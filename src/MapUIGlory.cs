@@ -178,7 +178,7 @@ public class MapUIGlory : MapUI
 
 		foreach (var item in item_list)
 		{
-			if (item.item.category == 7)
+			if (item.item.category == ItemDef.CREW)
 			{
 				++reword_crew_count;
 			}

@@ -77,8 +77,8 @@ public class PresentBoxWindow : ScrollListWithTabWindow
 		/// The category ids in these two arrays decide which tab a present goes to. Any category
 		/// not listed falls into ITEMS.
 		/// </summary>
-		public static readonly int[] CATEGORY_HERO = new[] { 6, 41, 38, 49 };
-		public static readonly int[] CATEGORY_STAMINA = new []{ 19 };
+		public static readonly int[] CATEGORY_HERO = new[] { ItemDef.HERO, ItemDef.RECOVERY_HERO, ItemDef.RENTAL_HERO, ItemDef.PRESENT_HERO };
+		public static readonly int[] CATEGORY_STAMINA = new []{ ItemDef.STAMINA_RECOVERY };
 		public static readonly Dictionary<int, string> tab_name = new Dictionary<int, string> {
 			{ ALL , "MAIL_BOX_TAB_ALL" },
 			{ STAMINA , "MAIL_BOX_TAB_STAMINA" },

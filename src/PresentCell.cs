@@ -263,10 +263,10 @@ public class PresentCell : MonoBehaviour
 		switch(category)
 		{
 
-		case 1:
-		case 2:
-		case 3:
-			// Categories 1 to 3 are written as an icon tag followed by the count, with no item
+		case ItemDef.GOLD:
+		case ItemDef.FOOD:
+		case ItemDef.CP:
+			// Gold, food and CP are written as an icon tag followed by the count, with no item
 			// name.
 			text += IconTagDef.Get_24(category, id) + num.ToString() + "\n";
 			break;

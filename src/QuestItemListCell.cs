@@ -41,9 +41,9 @@ public class QuestItemListCell : MonoBehaviour
 
 		// Crew categories go through the crew icon path, which falls back to a plain item icon
 		// when param is not a crew id.
-		if (item.category == 7
-			|| item.category == 48
-			|| item.category == 37)
+		if (item.category == ItemDef.CREW
+			|| item.category == ItemDef.CREW_LEGEND
+			|| item.category == ItemDef.UNIQ_CREW)
 		{
 			CreateCrewIcon(item, quest_reward_type);
 		}
@@ -236,10 +236,10 @@ public class QuestItemListCell : MonoBehaviour
 
 	private void SetTextNormalItem(SvItemData item)
 	{
-		if (item.category == 3
-			|| item.category == 7
-			|| item.category == 48
-			|| item.category == 37)
+		if (item.category == ItemDef.CP
+			|| item.category == ItemDef.CREW
+			|| item.category == ItemDef.CREW_LEGEND
+			|| item.category == ItemDef.UNIQ_CREW)
 		{
 			// has not hold count
 			m_has_count.gameObject.SetActive(false);

@@ -401,9 +401,9 @@ public class QuestItemListWindow : WindowContentBase
 		int	crew_count_src = 0;
 		foreach (var item in stockItems)
 		{
-			if (item.item.category == 7
-				|| item.item.category == 48
-				|| item.item.category == 37)
+			if (item.item.category == ItemDef.CREW
+				|| item.item.category == ItemDef.CREW_LEGEND
+				|| item.item.category == ItemDef.UNIQ_CREW)
 			{
 				++crew_count_src;
 			}
@@ -412,9 +412,9 @@ public class QuestItemListWindow : WindowContentBase
 		int	result_crews = 0;
 		foreach (var item in items)
 		{
-			if (item.category == 7
-				|| item.category == 48
-				|| item.category == 37)
+			if (item.category == ItemDef.CREW
+				|| item.category == ItemDef.CREW_LEGEND
+				|| item.category == ItemDef.UNIQ_CREW)
 			{
 				++result_crews;
 			}

@@ -64,9 +64,9 @@ public class QuestItemWindow : WindowContentBase
 
 	private void SetupCell(GameObject prefab, UIGrid grid, SvItemData item, bool fixed_item)
 	{
-		// Category 7 rewards are listed only once quest 108 exists in the user's data and is
+		// Crew rewards are listed only once quest 108 exists in the user's data and is
 		// cleared.
-		if (item.category == 7)
+		if (item.category == ItemDef.CREW)
 		{
 			if (UserDataManager.Quests.ContainsKey(108))
 			{

@@ -331,7 +331,7 @@ public class RaidLvSelectWindow : WindowContentBase
                     icon.transform.localScale = Vector3.one;
                     icon.transform.localPosition = Vector3.zero;
                     //個数を非表示に
-                    if (category == 18 || category == 47)
+                    if (category == ItemDef.HERO_WANTED_POSTER || category == ItemDef.HERO_WANTED_POSTER_LEGEND)
                     {
                         ((ItemIcon)icon).SetNoneNumFlag(true);
                     }

@@ -179,8 +179,8 @@ public class ResourceConsumeManager
                 if (UserDataManager.Param.dockyard_point < 0) UserDataManager.Param.dockyard_point = 0;
                 break;
             case ConsumeType.CREW_LIMIT_BREAK_FOOD:
-                // Item 56 is the limit-break food; missing item data is skipped.
-                var item_data = UserDataManager.GetItemData(56,0);
+                // Missing item data is skipped.
+                var item_data = UserDataManager.GetItemData(ItemDef.CREW_LIMIT_BREAK_FOOD,0);
                 if (item_data != null)
                 {
                     item_data.num -= value;
@@ -259,7 +259,7 @@ public class ResourceConsumeManager
             case ConsumeType.PlayerGuildPoint: return Guild.MyGuildMemberData != null ? value <= Guild.MyGuildMemberData.guild_point : false;
             case ConsumeType.DockyardPoint: return value <= UserDataManager.Param.dockyard_point;
             case ConsumeType.CREW_LIMIT_BREAK_FOOD:
-                var item_data = UserDataManager.GetItemData(56, 0);
+                var item_data = UserDataManager.GetItemData(ItemDef.CREW_LIMIT_BREAK_FOOD, 0);
                 return item_data != null ? value <= item_data.num : false;
 			case ConsumeType.CONQUEST_REWARD_POINT: return value <= UserDataManager.Param.conquest_reward_point;
             // Time and unknown types always report not enough; this check must not decide them.

@@ -44,9 +44,9 @@ public class SimUpgradeBadgeManager : MonoBehaviour
 				SvShipLevelData leveldata = BaseDataManager.GetSvShipLevelData(ship.m_ship_id, ship.m_ship_level + 1);
 				// Only these requirement categories count, and only when drawings are required;
 				// any other level-up shows no badge.
-				if( leveldata.req_item_category == 17
-					|| leveldata.req_item_category == 46 
-					|| leveldata.req_item_category == 54 ) {
+				if( leveldata.req_item_category == ItemDef.SHIP_DESIGN_DRAWING
+					|| leveldata.req_item_category == ItemDef.SHIP_ADVANCED_DESIGN_DRAWING 
+					|| leveldata.req_item_category == ItemDef.SHIP_SUPER_DESIGN_DRAWING ) {
 					//改造図が必要な場合
 					if( 0 < leveldata.req_drawings ) {
 						return SimFunc.IsHaveEnoughDrawing(ship.m_ship_id, ship.m_ship_level);

@@ -101,7 +101,7 @@ public class SortieHelperCell : MonoBehaviour
         }
 
         // The returned tag string is put in front of the points number.
-        string str_token = IconTagDef.Get_20(26, 0);
+        string str_token = IconTagDef.Get_20(ItemDef.FREE_GACHA_POINT, 0);
         m_gacha_point.SetTagText(str_token + " " + help_token_value);
 
         m_event_effect_base.gameObject.SetActive(false);

@@ -107,8 +107,8 @@ public class TravelEventInfo : MonoBehaviour
 			}
 			SetNextRewardActive(true);
 
-			// For category 18 rewards the hero's starting rarity is shown as well.
-			if (category == 18)
+			// For wanted poster rewards the hero's starting rarity is shown as well.
+			if (category == ItemDef.HERO_WANTED_POSTER)
 			{
 				m_next_reward_item_rarity.gameObject.SetActive(true);
 				m_next_reward_item_rarity.text = string.Format(Localization.Get("TRAVEL_MAP_NEXT_REWARD_RARITY"), HeroUtil.GetInitRarity(id));

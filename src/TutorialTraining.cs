@@ -259,14 +259,14 @@ public class TutorialTraining : TutorialPhaseSequenceBase
 
     private void Init_append_monkey()
     {
-        // Grants three of item (category 100, id 1) as training material. If the player has none,
+        // Grants three of the monkey item (id 1) as training material. If the player has none,
         // a new record is made. This happens on the client side only; the false flag is passed as
         // is.
-        var item = UserDataManager.GetItemData(100, 1);
+        var item = UserDataManager.GetItemData(ItemDef.MONKEY, 1);
         if (item == null)
         {
             item = new SvItemData();
-            item.category = 100;
+            item.category = ItemDef.MONKEY;
             item.id = 1;
         }
         item.num += 3;
@@ -309,7 +309,7 @@ public class TutorialTraining : TutorialPhaseSequenceBase
         }
         foreach (var icon in icons)
         {
-            if (icon.SvData.category == 100 && icon.SvData.id == 1)
+            if (icon.SvData.category == ItemDef.MONKEY && icon.SvData.id == 1)
             {
                 target = icon;
                 break;
