@@ -210,7 +210,7 @@ public class ItemBoxTabItem : ItemBoxTab
 		ItemBoxCell cell = go.transform.parent.parent.GetComponent<ItemBoxCell>();
 		SvItemData item = cell.GetItem();
 		ClItemData itemData = DataTableManager.GetData<ClItemData>(item.category);
-		UIDialogData dialogData = DataTableManager.GetData<UIDialogData>(49);
+		UIDialogData dialogData = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.DIALOG_CONFIRM_USE_ITEM);
 		DialogBase.SetContextFormatStrings(new string[] { IconTagDef.Get_24(itemData.item_def_id, 0) + "x1" });
 		// Branches on item_def_id of the category's data row, not on the category itself.
 		switch (itemData.item_def_id)
@@ -411,7 +411,7 @@ public class ItemBoxTabItem : ItemBoxTab
 
 	private void OnClickMultipleUse(GameObject go, ItemBoxCell cell, SvItemData item, int num)
 	{
-		UIDialogData dialogData = DataTableManager.GetData<UIDialogData>(49);
+		UIDialogData dialogData = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.DIALOG_CONFIRM_USE_ITEM);
 		// This icon is built from category and id, unlike the single-use dialog, which uses
 		// item_def_id.
 		DialogBase.SetContextFormatStrings(new string[] { IconTagDef.Get_24(item.category, item.id) + "x" + num });

@@ -21,7 +21,7 @@ public class RaidItemEffectButton : MonoBehaviour
 
     private void OnClicked()
     {
-        UIDialogData data = DataTableManager.GetData<UIDialogData>(49);
+        UIDialogData data = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.DIALOG_CONFIRM_USE_ITEM);
         // The dialog text adds a fixed item icon line with a count of 1, the same single item the
         // request uses.
         DialogBase.SetContextFormatStrings(new string[] { Localization.Get(explanation_key) + "\n<icon=font_item_fever_drink_24>x1" });

@@ -210,13 +210,13 @@ public abstract class ResourceConsumeBase
 			// Food maps to resource 1 and gold to 0 for the icon tag.
 			RESOURCE_TYPE res = (RESOURCE_TYPE)(resource == ConsumeType.Food ? 1 : 0 );
 
-			// Dialog 36 names the player's resource ship; dialog 37 is used when no such ship is
-			// found.
+			// RAISE_RESOURCE_CAPA names the player's resource ship; RAISE_RESOURCE_CAPA_BEFORE_TUTO
+			// is used when no such ship is found.
 			if( ship_id != 0 )
 			{
 				SvShipData svdata = BaseDataManager.GetSvShipData(ship_id);
 
-				UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>(36);
+				UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.RAISE_RESOURCE_CAPA);
 				string title = Localization.Get(dialog_data.title);
 				string context = Localization.Get(dialog_data.context);
 				context = context.Replace("{ship}", svdata.ship_name).Replace("{res}", IconTagDef.Get_24( res ));
@@ -233,7 +233,7 @@ public abstract class ResourceConsumeBase
 			}
 			else
 			{
-				UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>(37);
+				UIDialogData dialog_data = DataTableManager.GetData<UIDialogData>((int)DIALOG_KIND.RAISE_RESOURCE_CAPA_BEFORE_TUTO);
 				string title = Localization.Get(dialog_data.title);
 				string context = Localization.Get(dialog_data.context);
 				context = context.Replace("{res}", IconTagDef.Get_24( res ));
