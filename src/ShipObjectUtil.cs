@@ -185,12 +185,12 @@ public class ShipObjectUtil : MonoBehaviour {
 			ShipObjectWeaponData weapon_data = DataTableManager.GetData<ShipObjectWeaponData>( cl_obj_data.weapon_id ) ;
 			attack_id = weapon_data.attack;
 		}
-		else if ( (int)cl_obj_data.trap_id > -1 )
+		else if ( cl_obj_data.trap_id > SHIP_OBJ_TRAP_ID.NONE )
 		{
 			ShipObjectTrapData trap_data = DataTableManager.GetData<ShipObjectTrapData>( (int)cl_obj_data.trap_id ) ;
 			attack_id = trap_data.attack_id;
 		}
-		else if ( (int)cl_obj_data.ram_id > -1 )
+		else if ( cl_obj_data.ram_id > SHIP_OBJ_RAM_ID.NONE )
 		{
 			ShipObjectRamData ram_data = DataTableManager.GetData<ShipObjectRamData>( (int)cl_obj_data.ram_id ) ;
 			attack_id = ram_data.attack;
