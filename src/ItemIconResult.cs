@@ -59,20 +59,20 @@ public class ItemIconResult : ItemIcon
 	/* 結果画面のタイプを設定 */
 	public void SetQuestRewardType( int quest_reward_type )
 		{
-			// Both markers are cleared first; type 1 is a fixed drop, 2 and 3 both show the clear
+			// Both markers are cleared first; a fixed reward is a fixed drop, both clear bonus types show the clear
 			// bonus, any other value shows neither.
 			m_fixed_drop_obj.SetActive( false );
 			m_clear_bonus_obj.SetActive( false );
 
-			if( quest_reward_type == 1 )
+			if( quest_reward_type == GameDef.QUEST_REWARD_TYPE_FIXED )
 			{
 				m_fixed_drop_obj.SetActive( true );
 			}
-			else if( quest_reward_type == 2 )
+			else if( quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_FIRST )
 			{
 				m_clear_bonus_obj.SetActive( true );
 			}
-			else if( quest_reward_type == 3 )
+			else if( quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM )
 			{
 				m_clear_bonus_obj.SetActive( true );
 			}

@@ -74,7 +74,7 @@ public class QuestItemListCell : MonoBehaviour
 			m_cell_bg.color = BG_COLOR_DROP;
 		}
 		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
-				|| quest_reward_type == 2)
+				|| quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_FIRST)
 		{
 			m_cell_bg.color = BG_COLOR_FIRST_CLEAR;
 
@@ -103,7 +103,7 @@ public class QuestItemListCell : MonoBehaviour
 			m_cell_bg.color = BG_COLOR_DROP;
 		}
 		else if (quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_NUM
-				|| quest_reward_type == 2)
+				|| quest_reward_type == GameDef.QUEST_REWARD_TYPE_CLEAR_BONUS_FIRST)
 		{
 			m_cell_bg.color = BG_COLOR_FIRST_CLEAR;
 		}
