@@ -255,8 +255,8 @@ public class BtlMain : SceneObject {
 		m_start_data.player_data[(int)PLAYER_TYPE.ENEMY].ship_atk = m_start_data.is_player_atk ? false : true;
 
 		var last_quest = QuestUtil.GetLastBaseQuest();
-		// When the last quest is type 20 or 21, no BGM is started here.
-		if (last_quest != null && (last_quest.type == 20 || last_quest.type == 21))
+		// When the last quest is a raid quest, no BGM is started here.
+		if (last_quest != null && (last_quest.type == GameDef.QUEST_RAID || last_quest.type == GameDef.QUEST_RAID_EVNET))
 		{
 		}
 		else
@@ -906,7 +906,7 @@ public class BtlMain : SceneObject {
 
             string drama_name = quest_data.end_drama_name;
             int heroId = 0;
-            if (quest_data.type == 4)
+            if (quest_data.type == GameDef.QUEST_CHARACTER)
             {
                 if (quest_data.awaken_hero_personal_id != 0)
                 {
@@ -927,7 +927,7 @@ public class BtlMain : SceneObject {
                     heroId = HeroUtil.GetUnderAwakeningQuestPlayingHeroId(personal_data.m_personal_data.id);
                 }
 
-                // For quest type 4 an empty end drama name is replaced with a fixed path.
+                // For a character quest an empty end drama name is replaced with a fixed path.
                 if (string.IsNullOrEmpty(drama_name))
                 {
                     drama_name = "CharaStory/dummy/awakening";
@@ -2453,7 +2453,7 @@ public class BtlMain : SceneObject {
 		if (!IsPvPBattle())
 		{// 展示では海賊は最初から自動
 			SvQuestData quest = QuestUtil.GetLastBaseQuest();
-			if (quest != null && quest.type == 9)
+			if (quest != null && quest.type == GameDef.QUEST_EXPEDITION)
 			{
 				BtlMain.GetBtlMain().GetBtlPlayer(1).SetAutoMode(true);
 			}

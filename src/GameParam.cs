@@ -1385,7 +1385,7 @@ public class GameParam
         }
 
         //イベント戦闘なら絶対に外さないといけない
-        if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == 9 ){
+        if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_EXPEDITION ){
             return false;
         }
 

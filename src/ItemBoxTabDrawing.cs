@@ -155,13 +155,13 @@ public class ItemBoxTabDrawing : ItemBoxTab
 		else if (m_quests.ContainsKey(item.id))
 		{
 			SvQuestData quest = m_quests[item.id];
-			// Quest types 7 and 8 go to the event map, 9 to the expedition map, others to the area
+			// Weekly and friend share quests go to the event map, expedition quests to the expedition map, others to the area
 			// map.
-			if (quest.type == 8 || quest.type == 7)
+			if (quest.type == GameDef.QUEST_FRIEND_SHARE || quest.type == GameDef.QUEST_WEEKLY)
 			{
 				SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.event_map));
 			}
-			else if (quest.type == 9)
+			else if (quest.type == GameDef.QUEST_EXPEDITION)
 			{
 				SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.expedition_map));
 			}

@@ -360,9 +360,9 @@ public class MapArea : IdRecord
 
 				var clear_bonuses = BaseDataManager.GetQuestClearBonus(quest.id);
 				var user_quest = QuestUtil.GetUserQuestByID(quest.id);
-				// An uncleared type 4 quest shows its hero and ends the scan for this hub, so
+				// An uncleared character quest shows its hero and ends the scan for this hub, so
 				// later quests cannot replace it.
-				if (user_quest != null && quest.type == 4 && user_quest.is_cleared == 0)
+				if (user_quest != null && quest.type == GameDef.QUEST_CHARACTER && user_quest.is_cleared == 0)
 				{
 					var hpd = BaseDataManager.GetHeroPersonalDataFromQuestID(quest.id);
 					foreach (var hero in BaseDataManager.GetBaseData().heroList.Values)
@@ -402,8 +402,8 @@ public class MapArea : IdRecord
 								}
 							}
 
-							// Type 3 quests do not show their landmark as a reward.
-							if ((quest.win_landmark != 0) && (quest.type != 3))
+							// Special quests do not show their landmark as a reward.
+							if ((quest.win_landmark != 0) && (quest.type != GameDef.QUEST_SPECIAL))
 							{
 								SvItemData item = new SvItemData();
 								item.category = ItemDef.LANDMARK;

@@ -535,7 +535,7 @@ public class MapBase : MonoBehaviour
 		foreach (SvQuestAllData data in QuestUtil.GetUserQuestBySeries(m_series.GetIds()))
 		{
 			SvQuestData quest = QuestUtil.GetBaseQuestByID(data.quest_id);
-			if (quest.type == 8)
+			if (quest.type == GameDef.QUEST_FRIEND_SHARE)
 			{
 				MapHub hub = GetArea(quest.area_id).GetHubFromID(quest.position_id);
 				hub.SetFriendShare(true);
@@ -561,7 +561,7 @@ public class MapBase : MonoBehaviour
 				{
 					IncrementBadge(quest);
 				}
-				if ((quest.type == 1) || (quest.type == 9))
+				if ((quest.type == GameDef.QUEST_MAIN) || (quest.type == GameDef.QUEST_EXPEDITION))
 				{
 					SetNextIcon(quest,	true);
 				}
@@ -668,7 +668,7 @@ public class MapBase : MonoBehaviour
 			SvQuestData quest = QuestUtil.GetBaseQuestByID(data.quest_id);
 			if (data.is_cleared == 1)
 			{
-				if (quest.type == 9)
+				if (quest.type == GameDef.QUEST_EXPEDITION)
 				{
 					HubSetDisabledColor(quest.area_id, quest.position_id);
 				}
@@ -747,7 +747,7 @@ public class MapBase : MonoBehaviour
 		foreach (SvQuestAllData item in quests)
 		{
 			current_hub.IncrementBadge();
-			if (QuestUtil.GetBaseQuestByID(item.quest_id).type == 1)
+			if (QuestUtil.GetBaseQuestByID(item.quest_id).type == GameDef.QUEST_MAIN)
 			{
 				current_hub.SetNext(true);
 			}
@@ -1062,7 +1062,7 @@ public class MapBase : MonoBehaviour
                 continue;
 			}
 
-			if (newQuestData.type != 1)
+			if (newQuestData.type != GameDef.QUEST_MAIN)
 			{
 				continue;
 			}
@@ -1246,9 +1246,9 @@ public class MapBase : MonoBehaviour
 	{
 		SvQuestData data = QuestUtil.GetLastBaseQuest();
 		int open_quest_id = 0;
-		// Only quest types 3 and 4 look for a quest whose activate_parameter names this quest; the
+		// Only special and character quests look for a quest whose activate_parameter names this quest; the
 		// first match wins.
-		if (data.type == 4 || data.type == 3)
+		if (data.type == GameDef.QUEST_CHARACTER || data.type == GameDef.QUEST_SPECIAL)
 		{
 			foreach (SvQuestData q in BaseDataManager.GetBaseData().questList.Values)
 			{

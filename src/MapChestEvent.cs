@@ -207,7 +207,7 @@ public class MapChestEvent : MapBase {
 		{
 			// Only the first type-16 quest inside its time window is enabled; the loop stops
 			// there.
-			if( quest_data.type == 16 ){	//宝箱
+			if( quest_data.type == GameDef.QUEST_CHEST_EVENT ){	//宝箱
 				//期間中かチェック
 				if( TimeUtil.GetDateTime(quest_data.start_time) > now || TimeUtil.GetDateTime(quest_data.end_time) < now ) {
 					continue;

@@ -246,13 +246,13 @@ public class MapCommunication : SingletonBase<MapCommunication>
 		}
 
 
-		if( QuestUtil.GetLastBaseQuest().type == 9 ){			// 遠征戦か？
+		if( QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_EXPEDITION ){			// 遠征戦か？
 			
 			m_Connector.Request(
 				GameStartExpeditionBattleRequest.Create( quest_id, m_Connector.GetUnderScoreString( sortie_keys.ToArray() ), m_Connector.GetUnderScoreString( sortie_indexes.ToArray() ) ),
 				CallbackStartQuestBattleSkip, false );
-		}else if( QuestUtil.GetLastBaseQuest().type == 10 ||
-		          QuestUtil.GetLastBaseQuest().type == 11 ){		// 宝箱探索か？
+		}else if( QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_TREASURE ||
+		          QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_EXPEDITION_TREASURE ){		// 宝箱探索か？
 			
 			m_Connector.Request(
 				GameOpenTreasureBoxRequest.Create( quest_id ),
@@ -263,7 +263,7 @@ public class MapCommunication : SingletonBase<MapCommunication>
 			//======================================================================================
 			//宝箱イベント用
 			if( 
-				QuestUtil.GetLastBaseQuest().type == 16 &&
+				QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_CHEST_EVENT &&
 				QuestUtil.IsEnableChestEventKey () ) {
 				bool is_success_use_key = false;
 
@@ -392,7 +392,7 @@ public class MapCommunication : SingletonBase<MapCommunication>
 	private void CallbackStartQuestBattleSkip( bool success, ServerWebResponse response )
 	{
 		if( success ) {
-			if( QuestUtil.GetLastBaseQuest().type == 9 ){		// 遠征戦か？
+			if( QuestUtil.GetLastBaseQuest().type == GameDef.QUEST_EXPEDITION ){		// 遠征戦か？
 				GameStartExpeditionBattleResponse res = response as GameStartExpeditionBattleResponse;
 
 				// クエスト終了(遠征戦)リクエスト(成功扱い)

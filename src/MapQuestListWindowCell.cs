@@ -127,9 +127,9 @@ public class MapQuestListWindowCell : OpenAjustCell {
 		// up the drink button.
 		SetFeaverDrinkButton(base_quest);
 
-		// Type 8 quests get a countdown on the start button until expiration_time; SetLockedQuest
-		// skips type 8, so the two timers never compete for onUpdate.
-		SetFriendShare(base_quest.type == 8, TimeUtil.GetDateTime(quest_one.expiration_time));
+		// Friend share quests get a countdown on the start button until expiration_time; SetLockedQuest
+		// skips them, so the two timers never compete for onUpdate.
+		SetFriendShare(base_quest.type == GameDef.QUEST_FRIEND_SHARE, TimeUtil.GetDateTime(quest_one.expiration_time));
 		SetLockedQuest();
 		SetDropItemButton(base_quest);
 		SetGuildChainMode(base_quest.type);
@@ -179,7 +179,7 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	private void SetLockedQuest() {
 		// The timer runs only for locked quests the user can already play, that is, quests already
 		// unlocked whose unlock lasts until expiration_time.
-		if (QuestUtil.IsLockedQuest(m_quest_data.id) && m_quest_data.type != 8 && QuestUtil.CanPlayLockedQuest(m_quest_data.id)) {
+		if (QuestUtil.IsLockedQuest(m_quest_data.id) && m_quest_data.type != GameDef.QUEST_FRIEND_SHARE && QuestUtil.CanPlayLockedQuest(m_quest_data.id)) {
 			m_locked_quest_end = TimeUtil.GetDateTime(m_quest_all_data.expiration_time);
 			onUpdate = OnUpdate_LockedQuest;
 		}
@@ -239,9 +239,9 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	}
 
 	void SetExpendStamina(int stamina_num, int area_id, int quest_type, int quest_id, int activate_condition, int activate_parameter) {
-		// Guild chain quests (type 12) show the shared guild chain stamina against its defined
+		// Guild chain quests show the shared guild chain stamina against its defined
 		// maximum instead of the quest's own cost.
-		if (quest_type == 12){
+		if (quest_type == GameDef.QUEST_GUILD_CHAIN){
 			string stamina = string.Format(Localization.Get("GUILD_CHAIN_QUEST_CELL_STAMINA"), UserDataManager.Param.guild_chain_stamina, BaseDataManager.GetDefineData(DefineDataType.GUILD_CHAIN_STAMINA_MAX));
 			m_stamina_text.SetTagText(stamina);
 		} else {
@@ -449,8 +449,8 @@ public class MapQuestListWindowCell : OpenAjustCell {
 	}
 
 	private void SetGuildChainMode(int quest_type) {
-		// Only type 12 switches the objects over; nothing here restores them for other types.
-		if (quest_type == 12) {
+		// Only a guild chain quest switches the objects over; nothing here restores them for other types.
+		if (quest_type == GameDef.QUEST_GUILD_CHAIN) {
 			m_guild_chain_ranking_button.onClick = OnClickGuildChainRanking;
 			m_guild_chain_log_button.onClick = OnClickGuildChainLog;
 

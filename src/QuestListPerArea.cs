@@ -17,8 +17,8 @@ public class QuestListPerArea {
 	 */
 	public void AddQuest(SvQuestData dat) {
 		m_quests.Add(dat);
-		// Type 1 quests also go into the story list, so they appear in both lists.
-		if(dat.type == 1) {
+		// Main quests also go into the story list, so they appear in both lists.
+		if(dat.type == GameDef.QUEST_MAIN) {
 			m_story_quests.Add(dat);
 		}
 	}

@@ -45,9 +45,9 @@ public class QuestUtil   // クエストに関する汎用処理
 	{
 		if (m_last_base_quest != null && m_last_user_quest != null && TutorialManager.IsIntroDone)
 		{
-			// Types 19 and 9 are never offered for replay, even when they are repeatable and
+			// Glory and expedition quests are never offered for replay, even when they are repeatable and
 			// cleared.
-			if( m_last_base_quest.type == 19 ||  m_last_base_quest.type == 9)
+			if( m_last_base_quest.type == GameDef.QUEST_GLORY ||  m_last_base_quest.type == GameDef.QUEST_EXPEDITION)
 			{
 				return false;
 			}
@@ -417,9 +417,9 @@ public class QuestUtil   // クエストに関する汎用処理
 				}
 			}
 			
-			// True only for a type 8 quest in an opened area whose expiration time is still in the
+			// True only for a friend share quest in an opened area whose expiration time is still in the
 			// future.
-			if (data.type == 8 && UserDataManager.Areas.ContainsKey(data.area_id) && UserDataManager.Areas[data.area_id] && quest.has_expiration == 1 && TimeUtil.GetDateTime(quest.expiration_time, true) > TimeUtil.Now)
+			if (data.type == GameDef.QUEST_FRIEND_SHARE && UserDataManager.Areas.ContainsKey(data.area_id) && UserDataManager.Areas[data.area_id] && quest.has_expiration == 1 && TimeUtil.GetDateTime(quest.expiration_time, true) > TimeUtil.Now)
 			{
 				return true;
 			}
@@ -436,9 +436,9 @@ public class QuestUtil   // クエストに関する汎用処理
 		{
 			if (quest.area_id == area_id)
 			{
-				// Types 3, 4 and 6 are ignored, so an area can be complete while they are
+				// Special, character and event quests are ignored, so an area can be complete while they are
 				// uncleared; an area with no other quests counts as complete.
-				if (quest.type == 4 || quest.type == 6 || quest.type == 3)
+				if (quest.type == GameDef.QUEST_CHARACTER || quest.type == GameDef.QUEST_EVENT || quest.type == GameDef.QUEST_SPECIAL)
 				{
 					continue;
 				}
@@ -962,8 +962,8 @@ public class QuestUtil   // クエストに関する汎用処理
 
 	static public bool IsPlayableQuest(int quest_type)
 	{
-		// Type 12 is playable only when the player belongs to a guild, with GuildID nonzero.
-		if( quest_type == 12)
+		// A guild chain quest is playable only when the player belongs to a guild, with GuildID nonzero.
+		if( quest_type == GameDef.QUEST_GUILD_CHAIN)
 		{
 			if(UserDataManager.GuildID == 0)
 			{
