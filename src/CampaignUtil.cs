@@ -370,13 +370,13 @@ public class CampaignUtil
 			{
 				// 東リオレウス操船記
 				case 1:
-					var add_area_id = DataTableManager.GetData<MapSeries>(7).GetIds();
+					var add_area_id = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL_2ND).GetIds();
 					// Union removes duplicate ids shared by both series.
 					target_area_id = target_area_id.Union(add_area_id).ToArray();
 					break;
 				// 神秘へのいざない
 				case 6:
-					var add2_area_id = DataTableManager.GetData<MapSeries>(8).GetIds();
+					var add2_area_id = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD_2ND).GetIds();
 					target_area_id = target_area_id.Union(add2_area_id).ToArray();
 					break;
 			}

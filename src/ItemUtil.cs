@@ -310,12 +310,12 @@ public class ItemUtil{
 	/// </summary>
 	public static SvQuestData GetMethodString(SvItemData item, out string method_str) {
 		var questLists = new List<List<SvQuestData>>();
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(1).GetIds()));
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(7).GetIds()));
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(12).GetIds()));
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(6).GetIds()));
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(8).GetIds()));
-		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(13).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL_2ND).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL_3RD).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD_2ND).GetIds()));
+		questLists.Add(QuestUtil.GetBaseQuestBySeries(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD_3RD).GetIds()));
 
 		var seriesQuests = new List<SvQuestData>();
 		seriesQuests.AddRange(questLists[0]);//アテナエウム

@@ -292,24 +292,24 @@ public class MapEventAreaSelectWindow : WindowContentBase
 
 			// クリック後繊維しないエリア
 			var series_ids = new List<int>();
-			// Series 1, 6, 7 and 8 are read without a null check, so their table rows must exist;
-			// 12 and 13 are optional.
-			series_ids.AddRange(DataTableManager.GetData<MapSeries>(1).GetIds());
-			series_ids.AddRange(DataTableManager.GetData<MapSeries>(6).GetIds());
+			// The normal and hard series and their 2nd parts are read without a null check, so their
+			// table rows must exist; the 3rd parts are optional.
+			series_ids.AddRange(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL).GetIds());
+			series_ids.AddRange(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds());
 
 			// 2
-			series_ids.AddRange(DataTableManager.GetData<MapSeries>(7).GetIds());
-			series_ids.AddRange(DataTableManager.GetData<MapSeries>(8).GetIds());
+			series_ids.AddRange(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL_2ND).GetIds());
+			series_ids.AddRange(DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD_2ND).GetIds());
 
 			// 3
-			var serise_data = DataTableManager.GetData<MapSeries>(12);
+			var serise_data = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_NORMAL_3RD);
 			if(serise_data != null)
 			{
 				series_ids.AddRange(serise_data.GetIds());
 			}
 
 			// 3
-			var serise_data_jikai = DataTableManager.GetData<MapSeries>(13);
+			var serise_data_jikai = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD_3RD);
 			if(serise_data_jikai != null)
 			{
 				series_ids.AddRange(serise_data_jikai.GetIds());
