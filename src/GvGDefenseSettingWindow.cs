@@ -55,18 +55,18 @@ public class GvGDefenseSettingWindow : WindowContentBase
 
 	public static GvGDefenseSettingWindow Open(int location_id, Action closed = null)
 	{
-		GvGDefenseSettingWindow gvGDefenseSettingWindow = WindowBase.Create<GvGDefenseSettingWindow>("Assets/Resources/Prefabs/Interfaces/GvG/gvg_defense_setting_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
-		gvGDefenseSettingWindow.SetTitle(Localization.Get("GVG_DEFENSE_TITLE"));
-		gvGDefenseSettingWindow.m_location_id = location_id;
+		GvGDefenseSettingWindow window = WindowBase.Create<GvGDefenseSettingWindow>("Assets/Resources/Prefabs/Interfaces/GvG/gvg_defense_setting_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
+		window.SetTitle(Localization.Get("GVG_DEFENSE_TITLE"));
+		window.m_location_id = location_id;
 		// The request fills limits and member decks, then calls SetUp. The cells stay unset until
 		// the server answers.
-		gvGDefenseSettingWindow.GetDefenseSetting(location_id);
+		window.GetDefenseSetting(location_id);
 		if (closed != null)
 		{
-			gvGDefenseSettingWindow.eventWindowResponse = closed;
+			window.eventWindowResponse = closed;
 		}
-		gvGDefenseSettingWindow.Open();
-		return gvGDefenseSettingWindow;
+		window.Open();
+		return window;
 	}
 
 	public void SetUp()
@@ -77,17 +77,17 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		// The base's colour bonus is written to the shared start data. Colour 0 means no bonus, so
 		// every colour gets 1.
 		GameWork.s_map_start_data.m_bonus_color_type = this.m_bonus_color;
-		ColorTypeDef[] array = (ColorTypeDef[])Enum.GetValues(typeof(ColorTypeDef));
-		for (int i = 0; i < array.Length; i++)
+		ColorTypeDef[] color_types = (ColorTypeDef[])Enum.GetValues(typeof(ColorTypeDef));
+		for (int i = 0; i < color_types.Length; i++)
 		{
-			ColorTypeDef colorTypeDef = array[i];
-			if (this.m_bonus_color == (int)colorTypeDef && this.m_bonus_color != 0)
+			ColorTypeDef color_type = color_types[i];
+			if (this.m_bonus_color == (int)color_type && this.m_bonus_color != 0)
 			{
-				GameWork.s_map_start_data.m_color_bonus[(int)colorTypeDef] = this.m_bonus_value;
+				GameWork.s_map_start_data.m_color_bonus[(int)color_type] = this.m_bonus_value;
 			}
 			else
 			{
-				GameWork.s_map_start_data.m_color_bonus[(int)colorTypeDef] = 1f;
+				GameWork.s_map_start_data.m_color_bonus[(int)color_type] = 1f;
 			}
 		}
 		for (int j = 0; j < this.m_deck_cell.Length; j++)
@@ -100,13 +100,13 @@ public class GvGDefenseSettingWindow : WindowContentBase
 			SvGvGMenberDefenseData[] member_decks = this.m_member_decks;
 			for (int k = 0; k < member_decks.Length; k++)
 			{
-				SvGvGMenberDefenseData svGvGMenberDefenseData = member_decks[k];
+				SvGvGMenberDefenseData member_deck = member_decks[k];
 				GameObject original = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/GvG/member_deck_cell.prefab") as GameObject;
-				GameObject gameObject = SceneManager.Instantiate(original) as GameObject;
-				this.m_member_deck_grid.AddChild(gameObject.transform);
-				GvGDefenseMemberCell component = gameObject.GetComponent<GvGDefenseMemberCell>();
-				component.SetUp(svGvGMenberDefenseData.deck, svGvGMenberDefenseData.member_name, this);
-				gameObject.transform.localScale = Vector3.one;
+				GameObject cell_object = SceneManager.Instantiate(original) as GameObject;
+				this.m_member_deck_grid.AddChild(cell_object.transform);
+				GvGDefenseMemberCell member_cell = cell_object.GetComponent<GvGDefenseMemberCell>();
+				member_cell.SetUp(member_deck.deck, member_deck.member_name, this);
+				cell_object.transform.localScale = Vector3.one;
 			}
 			this.m_member_deck_grid.repositionNow = true;
 			this.m_member_deck_scroll_view.ResetPosition();
@@ -180,16 +180,16 @@ public class GvGDefenseSettingWindow : WindowContentBase
 
 	private int GetDefenseDeckCount()
 	{
-		int num = 0;
+		int deck_count = 0;
 		if (UserDataManager.GvGDeckList == null || UserDataManager.GvGDeckList.Count == 0)
 		{
-			return num;
+			return deck_count;
 		}
-		foreach (KeyValuePair<int, Dictionary<int, SvGvGDefenseDeckData>> current in UserDataManager.GvGDeckList)
+		foreach (KeyValuePair<int, Dictionary<int, SvGvGDefenseDeckData>> location_decks in UserDataManager.GvGDeckList)
 		{
-			num += current.Value.Count;
+			deck_count += location_decks.Value.Count;
 		}
-		return num;
+		return deck_count;
 	}
 
 	private int GetLocationMyDeckCount()
@@ -209,13 +209,13 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		{
 			if (success)
 			{
-				GameGvgLocationResponse gameGvgLocationResponse = r as GameGvgLocationResponse;
-				this.m_member_decks = gameGvgLocationResponse.location_decks;
+				GameGvgLocationResponse response = r as GameGvgLocationResponse;
+				this.m_member_decks = response.location_decks;
 				this.m_location_id = location_id;
-				this.m_my_deck_limit = gameGvgLocationResponse.defense_deck_limit;
-				this.m_location_deck_limit = gameGvgLocationResponse.location_deck_limit;
-				this.m_bonus_color = gameGvgLocationResponse.bonus_color;
-				this.m_bonus_value = gameGvgLocationResponse.bonus_value;
+				this.m_my_deck_limit = response.defense_deck_limit;
+				this.m_location_deck_limit = response.location_deck_limit;
+				this.m_bonus_color = response.bonus_color;
+				this.m_bonus_value = response.bonus_value;
 				this.SetUp();
 			}
 		}, true, true, null, null);
@@ -235,17 +235,17 @@ public class GvGDefenseSettingWindow : WindowContentBase
 				// are then refreshed, and the limits are updated from the response before the cost
 				// is recomputed.
 				UserDataManager.ClearUserGvgDeck(this.m_location_id);
-				GameGvgClearDeckResponse gameGvgClearDeckResponse = (GameGvgClearDeckResponse)r;
+				GameGvgClearDeckResponse response = (GameGvgClearDeckResponse)r;
 				if (SingletonBase<GvGMap>.Instance != null)
 				{
-					SingletonBase<GvGMap>.Instance.UpdateLocation(this.m_location_id, gameGvgClearDeckResponse.update_defenders);
+					SingletonBase<GvGMap>.Instance.UpdateLocation(this.m_location_id, response.update_defenders);
 				}
 				for (int i = 0; i < this.m_deck_cell.Length; i++)
 				{
 					this.m_deck_cell[i].RefreshDefenseDeck();
 				}
-				this.m_my_deck_limit = gameGvgClearDeckResponse.defense_deck_limit;
-				this.m_location_deck_limit = gameGvgClearDeckResponse.location_deck_limit;
+				this.m_my_deck_limit = response.defense_deck_limit;
+				this.m_location_deck_limit = response.location_deck_limit;
 				this.RefreshDeckCost();
 			}
 		}, true, true, null, null);
