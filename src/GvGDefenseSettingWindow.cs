@@ -97,10 +97,9 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		}
 		if (this.m_member_decks != null && this.m_member_decks.Length > 0 && this.m_member_deck_prefab != null)
 		{
-			SvGvGMenberDefenseData[] member_decks = this.m_member_decks;
-			for (int k = 0; k < member_decks.Length; k++)
+			for (int k = 0; k < this.m_member_decks.Length; k++)
 			{
-				SvGvGMenberDefenseData member_deck = member_decks[k];
+				SvGvGMenberDefenseData member_deck = this.m_member_decks[k];
 				GameObject original = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/GvG/member_deck_cell.prefab") as GameObject;
 				GameObject cell_object = SceneManager.Instantiate(original) as GameObject;
 				this.m_member_deck_grid.AddChild(cell_object.transform);
@@ -158,7 +157,6 @@ public class GvGDefenseSettingWindow : WindowContentBase
 		// too.
 		this.m_deck_cost.text = string.Format(Localization.Get("GVG_DEFENSE_DECK_COUNT"), this.GetDefenseDeckCount(), this.m_my_deck_limit);
 		int defenseDeckCount = this.GetDefenseDeckCount();
-		int num = 0;
 		for (int i = 0; i < this.m_deck_cell.Length; i++)
 		{
 			if (!this.m_deck_cell[i].IsDeckSet)
@@ -174,7 +172,6 @@ public class GvGDefenseSettingWindow : WindowContentBase
 					this.m_deck_cell[i].SetDeckEditable(false, Localization.Get("GVG_DEFENSE_LOCATION_LIMIT"));
 				}
 			}
-			num++;
 		}
 	}
 
