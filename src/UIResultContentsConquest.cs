@@ -121,10 +121,10 @@ public class UIResultContentsConquest : MonoBehaviour
 			this.m_title_win_label.text = Localization.Get("CONQUEST_RESULT_VICTORY_TEXT");
 			this.m_title_lose_label.text = Localization.Get("CONQUEST_RESULT_LOSE_TEXT");
 			// clear_rate is a percentage; 50 or more shows victory, e.g. 49.9 shows defeat.
-			bool flag = this.conquestResult.clear_rate / 100f >= 0.5f;
-			this.m_title_win_label.gameObject.SetActive(flag);
-			this.m_title_lose_label.gameObject.SetActive(!flag);
-			if (flag)
+			bool is_victory = this.conquestResult.clear_rate / 100f >= 0.5f;
+			this.m_title_win_label.gameObject.SetActive(is_victory);
+			this.m_title_lose_label.gameObject.SetActive(!is_victory);
+			if (is_victory)
 			{
 				SeManager.PlayJingle("ME_04", false);
 			}
@@ -136,7 +136,7 @@ public class UIResultContentsConquest : MonoBehaviour
 			// the ranking.
 			if (my_rank_before > 0)
 			{
-				int num = Mathf.Abs(my_rank_before - my_rank);
+				int rank_change = Mathf.Abs(my_rank_before - my_rank);
 				if (my_rank_before == my_rank)
 				{
 					tagText = Localization.Get("CONQUEST_RESULT_RANK_EQUAL");
@@ -144,12 +144,12 @@ public class UIResultContentsConquest : MonoBehaviour
 				}
 				else if (my_rank_before > my_rank)
 				{
-					tagText = string.Format(Localization.Get("CONQUEST_RESULT_RANK_UP"), num);
+					tagText = string.Format(Localization.Get("CONQUEST_RESULT_RANK_UP"), rank_change);
 					color = this.m_rankup_color;
 				}
 				else
 				{
-					tagText = string.Format(Localization.Get("CONQUEST_RESULT_RANK_DOWN"), num);
+					tagText = string.Format(Localization.Get("CONQUEST_RESULT_RANK_DOWN"), rank_change);
 					color = this.m_rankdown_color;
 				}
 			}
@@ -162,18 +162,18 @@ public class UIResultContentsConquest : MonoBehaviour
 			this.m_rank_up_label.color = color;
 			// Builds a friend profile only from the leader icon fields so the shared hero icon can
 			// be reused; leaderHeroIcon must not be null here.
-			SvFriendProfileData svFriendProfileData = new SvFriendProfileData();
-			svFriendProfileData.hero_id = this.leaderHeroIcon.hero_id;
-			svFriendProfileData.hero_level = this.leaderHeroIcon.hero_level;
-			svFriendProfileData.hero_rarity = this.leaderHeroIcon.hero_rarity;
-			svFriendProfileData.hero_awakening = this.leaderHeroIcon.hero_awakening;
-			svFriendProfileData.hero_job_level = this.leaderHeroIcon.hero_job_level;
-			HeroIcon heroIcon = HeroIcon.Create();
-			heroIcon.SetFriendHero(svFriendProfileData, 0, 0f, 0f, false);
-			heroIcon.SetActiveHeroFrame(true);
+			SvFriendProfileData leader_profile = new SvFriendProfileData();
+			leader_profile.hero_id = this.leaderHeroIcon.hero_id;
+			leader_profile.hero_level = this.leaderHeroIcon.hero_level;
+			leader_profile.hero_rarity = this.leaderHeroIcon.hero_rarity;
+			leader_profile.hero_awakening = this.leaderHeroIcon.hero_awakening;
+			leader_profile.hero_job_level = this.leaderHeroIcon.hero_job_level;
+			HeroIcon leader_icon = HeroIcon.Create();
+			leader_icon.SetFriendHero(leader_profile, 0, 0f, 0f, false);
+			leader_icon.SetActiveHeroFrame(true);
 			int league_id = UserDataManager.Conquest.league_id;
 			this.leagueSprite.spriteName = LeagueUtil.GetLeagueIconSprite(league_id);
-			this.SetIconParent(heroIcon);
+			this.SetIconParent(leader_icon);
 		}
 	}
 
@@ -194,16 +194,16 @@ public class UIResultContentsConquest : MonoBehaviour
 
 	private static string CreateDiffText(int before, int after, bool enable_campain)
 	{
-		int num = after - before;
+		int diff = after - before;
 		// Mathf.Sign returns 1 for zero, so no change shows as "(+0)"; negatives carry their own
 		// minus sign.
-		string str = (Mathf.Sign((float)num) != 1f) ? string.Empty : "+";
-		string text = str + num.ToString();
+		string sign = (Mathf.Sign((float)diff) != 1f) ? string.Empty : "+";
+		string diff_text = sign + diff.ToString();
 		if (enable_campain)
 		{
-			text = ColorCode.GetTextColorCode(text, ColorType.CampaignNo);
+			diff_text = ColorCode.GetTextColorCode(diff_text, ColorType.CampaignNo);
 		}
-		return string.Format("({0})", text);
+		return string.Format("({0})", diff_text);
 	}
 
 	private void OnClickGoBackToSimButton(GameObject go)
