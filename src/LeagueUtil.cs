@@ -144,34 +144,34 @@ public static class LeagueUtil
 	/// </summary>
 	public static int[] GetLeaguIds(League.Type type)
 	{
-		List<int> list = new List<int>();
-		int num = 0;
+		List<int> league_ids = new List<int>();
+		int league_id = 0;
 		switch (type)
 		{
 		case League.Type.PvP:
-			num = 1001;
+			league_id = 1001;
 			break;
 		case League.Type.GA:
-			num = 6001;
+			league_id = 6001;
 			break;
 		case League.Type.Conquest:
-			num = 1001;
+			league_id = 1001;
 			break;
 		default:
-			num = 1001;
+			league_id = 1001;
 			break;
 		}
 		while (true)
 		{
-			ClLeagueData data = DataTableManager.GetData<ClLeagueData>(num);
+			ClLeagueData data = DataTableManager.GetData<ClLeagueData>(league_id);
 			if (data == null)
 			{
 				break;
 			}
-			list.Add(num);
-			num++;
+			league_ids.Add(league_id);
+			league_id++;
 		}
-		return list.ToArray();
+		return league_ids.ToArray();
 	}
 
 	public static string GetLvText(int lv)
@@ -206,8 +206,8 @@ public static class LeagueUtil
 		{
 			return string.Empty;
 		}
-		string text = (wrap ? "LEAGUE_BLOCK_WRAP" : "LEAGUE_BLOCK");
-		return string.Format(Localization.Get(text), block);
+		string key = (wrap ? "LEAGUE_BLOCK_WRAP" : "LEAGUE_BLOCK");
+		return string.Format(Localization.Get(key), block);
 	}
 
 	public static string GetPlayerDetailText()
@@ -245,18 +245,18 @@ public static class LeagueUtil
 
 	public static HeroIcon CreateHeroIcon(Transform icon_root, SvLeagueRankingPlayer player)
 	{
-		HeroIcon heroIcon = HeroIcon.Create();
-		heroIcon.SetDepth(5);
-		Transform transform = heroIcon.transform;
-		transform.parent = icon_root;
-		transform.localPosition = Vector3.zero;
-		transform.localRotation = Quaternion.identity;
-		transform.localScale = Vector3.one;
+		HeroIcon hero_icon = HeroIcon.Create();
+		hero_icon.SetDepth(5);
+		Transform icon_transform = hero_icon.transform;
+		icon_transform.parent = icon_root;
+		icon_transform.localPosition = Vector3.zero;
+		icon_transform.localRotation = Quaternion.identity;
+		icon_transform.localScale = Vector3.one;
 		int hero_id = player.hero_id;
-		bool flag = HeroUtil.IsAwoken((HeroAwakeningTypeDef)player.hero_awakening);
-		SvUserHeroData user_hero_data = HeroUtil.Convert2UserData(hero_id, player.hero_level, player.hero_rarity, 0, 0, flag, player.hero_job_level);
-		heroIcon.SetHero(user_hero_data, flag, HeroUtil.GetEventEffectValue_ItemDrop(hero_id, false), HeroUtil.GetEventEffectValue_Exp(hero_id, false), 0f, false);
-		return heroIcon;
+		bool is_awoken = HeroUtil.IsAwoken((HeroAwakeningTypeDef)player.hero_awakening);
+		SvUserHeroData user_hero_data = HeroUtil.Convert2UserData(hero_id, player.hero_level, player.hero_rarity, 0, 0, is_awoken, player.hero_job_level);
+		hero_icon.SetHero(user_hero_data, is_awoken, HeroUtil.GetEventEffectValue_ItemDrop(hero_id, false), HeroUtil.GetEventEffectValue_Exp(hero_id, false), 0f, false);
+		return hero_icon;
 	}
 
 	public static void CreateHeroDeckOne(SvShipAllData[] party, UIGrid ui_grid)
@@ -266,15 +266,15 @@ public static class LeagueUtil
 		for (int i = 0; i < party.Length; i++)
 		{
 			SvShipAllData ship_data = party[i];
-			ShipIcon shipIcon = ShipIcon.Create();
-			shipIcon.SetShip(ship_data, false);
-			shipIcon.SetHeroIcon();
-			shipIcon.SetActiveCollider(false);
-			shipIcon.gameObject.transform.parent = ui_grid.gameObject.transform;
-			shipIcon.gameObject.transform.localScale = Vector3.one;
-			shipIcon.gameObject.transform.localPosition = Vector3.zero;
-			shipIcon.GetButton().enabled = false;
-			shipIcon.SetDepth(5);
+			ShipIcon ship_icon = ShipIcon.Create();
+			ship_icon.SetShip(ship_data, false);
+			ship_icon.SetHeroIcon();
+			ship_icon.SetActiveCollider(false);
+			ship_icon.gameObject.transform.parent = ui_grid.gameObject.transform;
+			ship_icon.gameObject.transform.localScale = Vector3.one;
+			ship_icon.gameObject.transform.localPosition = Vector3.zero;
+			ship_icon.GetButton().enabled = false;
+			ship_icon.SetDepth(5);
 		}
 		ui_grid.repositionNow = true;
 	}
