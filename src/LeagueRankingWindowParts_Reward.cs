@@ -95,19 +95,19 @@ public class LeagueRankingWindowParts_Reward : LeagueRankingWindowParts_Base
 		}
 		// -1 matches no rank range, so no cell is highlighted unless the selected league is the
 		// player's own league.
-		int num = (m_comm.IsSelectedPlayerLeague ? m_comm.PlayerRank : (-1));
+		int player_rank = (m_comm.IsSelectedPlayerLeague ? m_comm.PlayerRank : (-1));
 		for (int i = 0; i < rewards.Length; i++)
 		{
-			Transform transform = ((GameObject)SceneManager.Instantiate(m_reward_cell_prefab)).transform;
-			transform.parent = m_reward_list.transform;
-			transform.localPosition = Vector3.zero;
-			transform.localScale = Vector3.one;
-			transform.localRotation = Quaternion.identity;
-			SvLeagueRankingReward svLeagueRankingReward = rewards[i];
+			Transform cell_transform = ((GameObject)SceneManager.Instantiate(m_reward_cell_prefab)).transform;
+			cell_transform.parent = m_reward_list.transform;
+			cell_transform.localPosition = Vector3.zero;
+			cell_transform.localScale = Vector3.one;
+			cell_transform.localRotation = Quaternion.identity;
+			SvLeagueRankingReward reward = rewards[i];
 			// Both ends are inclusive, so a range of 4 to 10 highlights rank 4 and rank 10.
-			bool is_self = svLeagueRankingReward.start_rank <= num && num <= svLeagueRankingReward.end_rank;
-			RankingRewardCell component = transform.GetComponent<RankingRewardCell>();
-			component.SetupCell(svLeagueRankingReward.start_rank, svLeagueRankingReward.end_rank, svLeagueRankingReward.items, svLeagueRankingReward.end_rank, svLeagueRankingReward.end_rank_point, is_self);
+			bool is_self = reward.start_rank <= player_rank && player_rank <= reward.end_rank;
+			RankingRewardCell cell = cell_transform.GetComponent<RankingRewardCell>();
+			cell.SetupCell(reward.start_rank, reward.end_rank, reward.items, reward.end_rank, reward.end_rank_point, is_self);
 		}
 		// The scroll view is reset after the cells are added so that it starts at the top of the
 		// new list.
@@ -119,13 +119,13 @@ public class LeagueRankingWindowParts_Reward : LeagueRankingWindowParts_Base
 	private void ClearRewardList()
 	{
 		Transform[] children = m_reward_list.children;
-		foreach (Transform transform in children)
+		foreach (Transform child in children)
 		{
 			// Null children are skipped because the list may hold transforms that were already
 			// destroyed.
-			if (transform != null)
+			if (child != null)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
 	}
