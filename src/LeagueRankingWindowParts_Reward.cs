@@ -118,8 +118,7 @@ public class LeagueRankingWindowParts_Reward : LeagueRankingWindowParts_Base
 
 	private void ClearRewardList()
 	{
-		Transform[] children = m_reward_list.children;
-		foreach (Transform child in children)
+		foreach (Transform child in m_reward_list.children)
 		{
 			// Null children are skipped because the list may hold transforms that were already
 			// destroyed.
