@@ -25,18 +25,18 @@ public class UISkillInfo : BtlUIComponent
 
 	public override void Init()
 	{
-		int num = m_cut_in_prefabs.Length;
-		m_cut_ins = new UISkillCutIn[num];
-		for (int i = 0; i < num; i++)
+		int prefab_count = m_cut_in_prefabs.Length;
+		m_cut_ins = new UISkillCutIn[prefab_count];
+		for (int i = 0; i < prefab_count; i++)
 		{
 			// Each cut-in prefab must carry a UISkillCutIn component.
-			GameObject gameObject = (GameObject)SceneManager.Instantiate(m_cut_in_prefabs[i]);
-			UISkillCutIn component = gameObject.GetComponent<UISkillCutIn>();
-			component.transform.parent = base.transform;
-			component.transform.localPosition = Vector3.zero;
-			component.transform.localScale = Vector3.one;
-			component.Init();
-			m_cut_ins[i] = component;
+			GameObject cut_in_object = (GameObject)SceneManager.Instantiate(m_cut_in_prefabs[i]);
+			UISkillCutIn cut_in = cut_in_object.GetComponent<UISkillCutIn>();
+			cut_in.transform.parent = base.transform;
+			cut_in.transform.localPosition = Vector3.zero;
+			cut_in.transform.localScale = Vector3.one;
+			cut_in.Init();
+			m_cut_ins[i] = cut_in;
 		}
 		m_skill_bg.SetActive(value: false);
 	}
