@@ -16,8 +16,8 @@ public class TabWindow : MonoBehaviour
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/common_tab_window.prefab";
 		UnityEngine.Object original = ResourceLoader.Load(path);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-		return gameObject.GetComponent<FullWindow>();
+		GameObject window_object = (GameObject)UnityEngine.Object.Instantiate(original);
+		return window_object.GetComponent<FullWindow>();
 	}
 
 	/// <summary>
