@@ -85,10 +85,10 @@ public class CrewIcon : IconBase
 			{
 				// On a mode change, the marker stays visible only if the old marker was showing,
 				// and it moves to the new mode's object.
-				GameObject gameObject = m_selected_markers[(int)m_marker];
-				if (gameObject.activeInHierarchy)
+				GameObject old_marker = m_selected_markers[(int)m_marker];
+				if (old_marker.activeInHierarchy)
 				{
-					gameObject.SetActive(value: false);
+					old_marker.SetActive(value: false);
 					m_selected_markers[(int)value].SetActive(value: true);
 				}
 			}
@@ -220,9 +220,9 @@ public class CrewIcon : IconBase
 		{
 			m_crew_level.effectColor = Color.black;
 		}
-		NGUIColorInheritance component = GetComponent<NGUIColorInheritance>();
-		component.UpdateEffectColor(m_crew_level);
-		component.ForceUpdateColor();
+		NGUIColorInheritance color_inheritance = GetComponent<NGUIColorInheritance>();
+		color_inheritance.UpdateEffectColor(m_crew_level);
+		color_inheritance.ForceUpdateColor();
 	}
 
 	private void SetRarityStars()
@@ -267,27 +267,27 @@ public class CrewIcon : IconBase
 
 	public void Extend_UnableSelect(CrewIconExtend_UnableSelect.Situation situation)
 	{
-		CrewIconExtend_UnableSelect crewIconExtend_UnableSelect = base.gameObject.GetComponent<CrewIconExtend_UnableSelect>();
-		if (crewIconExtend_UnableSelect == null)
+		CrewIconExtend_UnableSelect unable_select = base.gameObject.GetComponent<CrewIconExtend_UnableSelect>();
+		if (unable_select == null)
 		{
-			crewIconExtend_UnableSelect = base.gameObject.AddComponent<CrewIconExtend_UnableSelect>();
+			unable_select = base.gameObject.AddComponent<CrewIconExtend_UnableSelect>();
 		}
-		crewIconExtend_UnableSelect.situation = situation;
+		unable_select.situation = situation;
 		// None disables the component rather than removing it, so a later call reuses it.
 		if (situation == CrewIconExtend_UnableSelect.Situation.None)
 		{
-			crewIconExtend_UnableSelect.enabled = false;
+			unable_select.enabled = false;
 			return;
 		}
-		crewIconExtend_UnableSelect.enabled = true;
-		crewIconExtend_UnableSelect.Apply();
+		unable_select.enabled = true;
+		unable_select.Apply();
 	}
 
-	public void SetFixedDropLabel(bool flag)
+	public void SetFixedDropLabel(bool active)
 	{
 		if (m_fixed_drop_obj != null)
 		{
-			m_fixed_drop_obj.SetActive(flag);
+			m_fixed_drop_obj.SetActive(active);
 		}
 	}
 }
