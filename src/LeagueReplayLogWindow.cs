@@ -60,15 +60,15 @@ public class LeagueReplayLogWindow : WindowContentBase
 		m_cell_caches = new Dictionary<int, LeagueReplayLogCell>();
 		// An empty log shows the no-log object and leaves the list uninitialised; a null log array
 		// would throw here.
-		bool flag = m_replay_log.Length > 0;
-		if (flag)
+		bool has_log = m_replay_log.Length > 0;
+		if (has_log)
 		{
 			// The cell prefab is picked by the numeric value of the league type, so m_prefabs has
 			// to be ordered to match League.Type.
 			m_log_list.prefab = m_prefabs[(int)m_league_type];
 			m_log_list.Initialize(m_replay_log.Length, ScrollInEvent, ScrollOutEvent);
 		}
-		m_no_log.gameObject.SetActive(!flag);
+		m_no_log.gameObject.SetActive(!has_log);
 	}
 
 	protected override void OnClosed()
@@ -115,30 +115,30 @@ public class LeagueReplayLogWindow : WindowContentBase
 
 	private void UpdateCellAnchor()
 	{
-		Transform transform = null;
+		Transform prev_anchor = null;
 		// Cells are chained in index order, each one anchored to the m_next_anchor of the one
 		// before it, and the first to null; this is rebuilt every time a cell scrolls in or out.
 		foreach (KeyValuePair<int, LeagueReplayLogCell> item in m_cell_caches.OrderBy((KeyValuePair<int, LeagueReplayLogCell> cell) => cell.Key))
 		{
-			item.Value.SetAnchor(transform);
-			transform = item.Value.m_next_anchor;
+			item.Value.SetAnchor(prev_anchor);
+			prev_anchor = item.Value.m_next_anchor;
 		}
 	}
 
 	private void ScrollInEvent(int index, Transform go)
 	{
-		LeagueReplayLogCell component = go.GetComponent<LeagueReplayLogCell>();
-		component.Setup(this, m_replay_log[index]);
+		LeagueReplayLogCell cell = go.GetComponent<LeagueReplayLogCell>();
+		cell.Setup(this, m_replay_log[index]);
 		// Dictionary.Add throws if the index is already cached, so every scroll-in has to be
 		// paired with a scroll-out.
-		m_cell_caches.Add(index, component);
+		m_cell_caches.Add(index, cell);
 		UpdateCellAnchor();
 	}
 
 	private void ScrollOutEvent(int index, Transform go)
 	{
-		LeagueReplayLogCell component = go.GetComponent<LeagueReplayLogCell>();
-		component.Dispose();
+		LeagueReplayLogCell cell = go.GetComponent<LeagueReplayLogCell>();
+		cell.Dispose();
 		m_cell_caches.Remove(index);
 		UpdateCellAnchor();
 	}
