@@ -43,15 +43,15 @@ public class SelectTabMenu : MonoBehaviour
 	public static SelectTabMenu CreateTabMenu(GameObject parent, PANEL_TYPE panel = PANEL_TYPE.UI_MAIN)
 	{
 		GameObject prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Common/select_tab_item.prefab") as GameObject;
-		GameObject gameObject = UnityEngine.Object.Instantiate(prefab);
+		GameObject menu_object = UnityEngine.Object.Instantiate(prefab);
 		Transform anchorTransform = UIManager.GetAnchorTransform(panel, UIAnchor.Side.Center);
-		gameObject.transform.parent = anchorTransform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.name = parent.name + "_tab_menu";
-		UIManager.Manage(gameObject, true);
-		SelectTabMenu result = gameObject.GetComponent<SelectTabMenu>();
+		menu_object.transform.parent = anchorTransform;
+		menu_object.transform.localScale = Vector3.one;
+		menu_object.name = parent.name + "_tab_menu";
+		UIManager.Manage(menu_object, true);
+		SelectTabMenu result = menu_object.GetComponent<SelectTabMenu>();
 		// Left inactive so the caller can wire callbacks before OpenAnim runs.
-		gameObject.SetActive(false);
+		menu_object.SetActive(false);
 		return result;
 	}
 
@@ -298,19 +298,19 @@ public class SelectTabMenu : MonoBehaviour
 	public void CloseAndDestroy()
 	{
 		this.InitDelegate();
-		bool flag = false;
+		bool destroy_set = false;
 		TweenPosition[] tween_pos = this.m_tween_pos;
 		for (int i = 0; i < tween_pos.Length; i++)
 		{
-			TweenPosition tweenPosition = tween_pos[i];
-			tweenPosition.enabled = true;
-			tweenPosition.PlayReverse();
+			TweenPosition tween = tween_pos[i];
+			tween.enabled = true;
+			tween.PlayReverse();
 			// The destroy callback goes on only the first active tween, so the object is destroyed
 			// once. If no tween is active, nothing destroys it.
-			if (!flag && tweenPosition.gameObject.activeSelf)
+			if (!destroy_set && tween.gameObject.activeSelf)
 			{
-				tweenPosition.AddOnFinished(new EventDelegate(new EventDelegate.Callback(this.OnFinishCloseAnim)));
-				flag = true;
+				tween.AddOnFinished(new EventDelegate(new EventDelegate.Callback(this.OnFinishCloseAnim)));
+				destroy_set = true;
 			}
 		}
 		// The StaticManager entry is removed right away, while the object stays alive until the
@@ -329,9 +329,9 @@ public class SelectTabMenu : MonoBehaviour
 		TweenPosition[] tween_pos = this.m_tween_pos;
 		for (int i = 0; i < tween_pos.Length; i++)
 		{
-			TweenPosition tweenPosition = tween_pos[i];
-			tweenPosition.enabled = true;
-			tweenPosition.PlayForward();
+			TweenPosition tween = tween_pos[i];
+			tween.enabled = true;
+			tween.PlayForward();
 		}
 	}
 
