@@ -299,10 +299,9 @@ public class SelectTabMenu : MonoBehaviour
 	{
 		this.InitDelegate();
 		bool destroy_set = false;
-		TweenPosition[] tween_pos = this.m_tween_pos;
-		for (int i = 0; i < tween_pos.Length; i++)
+		for (int i = 0; i < this.m_tween_pos.Length; i++)
 		{
-			TweenPosition tween = tween_pos[i];
+			TweenPosition tween = this.m_tween_pos[i];
 			tween.enabled = true;
 			tween.PlayReverse();
 			// The destroy callback goes on only the first active tween, so the object is destroyed
@@ -326,10 +325,9 @@ public class SelectTabMenu : MonoBehaviour
 	public void OpenAnim()
 	{
 		SeManager.PlayOpenWindow();
-		TweenPosition[] tween_pos = this.m_tween_pos;
-		for (int i = 0; i < tween_pos.Length; i++)
+		for (int i = 0; i < this.m_tween_pos.Length; i++)
 		{
-			TweenPosition tween = tween_pos[i];
+			TweenPosition tween = this.m_tween_pos[i];
 			tween.enabled = true;
 			tween.PlayForward();
 		}
