@@ -109,18 +109,18 @@ public class SelectTabMenuList : MonoBehaviour
 	{
 		this.m_sort_list_hero = new SortListHero();
 		this.m_items = new List<SelectTabMenuListItem>();
-		foreach (SvUserHeroData svUserHeroData in UserDataManager.Heroes.Values)
+		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
-			SelectTabMenuListItem selectTabMenuListItem = new SelectTabMenuListItem();
-			if (svUserHeroData.user_hero_id != now_user_hero_id)
+			SelectTabMenuListItem list_item = new SelectTabMenuListItem();
+			if (user_hero.user_hero_id != now_user_hero_id)
 			{
-				selectTabMenuListItem.ItemData = this.GetHeroData(svUserHeroData.user_hero_id, unable_select_rental);
-				this.m_items.Add(selectTabMenuListItem);
+				list_item.ItemData = this.GetHeroData(user_hero.user_hero_id, unable_select_rental);
+				this.m_items.Add(list_item);
 			}
 			else
 			{
-				selectTabMenuListItem.ItemData = this.GetSelectedHeroData(svUserHeroData.user_hero_id);
-				this.m_items.Add(selectTabMenuListItem);
+				list_item.ItemData = this.GetSelectedHeroData(user_hero.user_hero_id);
+				this.m_items.Add(list_item);
 			}
 		}
 		this.ListItems(this.m_items);
@@ -133,21 +133,21 @@ public class SelectTabMenuList : MonoBehaviour
 	{
 		this.m_sort_list_hero = new SortListHero();
 		this.m_items = new List<SelectTabMenuListItem>();
-		foreach (SvUserHeroData svUserHeroData in UserDataManager.Heroes.Values)
+		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
 			// Only heroes not assigned to any ship are listed. The first test adds nothing unless
 			// user_ship_id is 0, and then the second test rejects the hero anyway.
-			if (svUserHeroData.user_ship_id != user_ship_id && svUserHeroData.user_ship_id == 0L)
+			if (user_hero.user_ship_id != user_ship_id && user_hero.user_ship_id == 0L)
 			{
-				SelectTabMenuListItem selectTabMenuListItem = new SelectTabMenuListItem();
-				selectTabMenuListItem.ItemData = this.GetHeroData(svUserHeroData.user_hero_id, false);
+				SelectTabMenuListItem list_item = new SelectTabMenuListItem();
+				list_item.ItemData = this.GetHeroData(user_hero.user_hero_id, false);
 				// Heroes sharing a personal_id with a hero already on a ship are still listed, but
 				// they are marked as not settable.
-				if (this.IsSameHeroOnboard(svUserHeroData.user_hero_id))
+				if (this.IsSameHeroOnboard(user_hero.user_hero_id))
 				{
-					selectTabMenuListItem.ItemData.none_text = Localization.Get("CANT_SET_SAME_HERO");
+					list_item.ItemData.none_text = Localization.Get("CANT_SET_SAME_HERO");
 				}
-				this.m_items.Add(selectTabMenuListItem);
+				this.m_items.Add(list_item);
 			}
 		}
 		this.ListItems(this.m_items);
@@ -158,9 +158,9 @@ public class SelectTabMenuList : MonoBehaviour
 	{
 		// Throws when the id is not in Heroes; callers pass ids taken from that same dictionary.
 		int personal_id = UserDataManager.Heroes[user_hero_id].personal_id;
-		foreach (SvUserHeroData svUserHeroData in UserDataManager.Heroes.Values)
+		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
-			if (svUserHeroData.user_hero_id != user_hero_id && svUserHeroData.personal_id == personal_id && svUserHeroData.user_ship_id != 0L)
+			if (user_hero.user_hero_id != user_hero_id && user_hero.personal_id == personal_id && user_hero.user_ship_id != 0L)
 			{
 				return true;
 			}
@@ -171,18 +171,18 @@ public class SelectTabMenuList : MonoBehaviour
 	public void SetShipList()
 	{
 		this.m_items = new List<SelectTabMenuListItem>();
-		foreach (SvShipAllData svShipAllData in UserDataManager.Ships.Values)
+		foreach (SvShipAllData ship_data in UserDataManager.Ships.Values)
 		{
 			// Keeps unbuilt ships (level 0) or unplaced ones (placement 0). Food and gold resource
 			// ships are hidden until that tutorial step is done.
-			if (svShipAllData.level == 0 || svShipAllData.placement_id == 0)
+			if (ship_data.level == 0 || ship_data.placement_id == 0)
 			{
-				ClShipData data = DataTableManager.GetData<ClShipData>(svShipAllData.ship_id);
+				ClShipData data = DataTableManager.GetData<ClShipData>(ship_data.ship_id);
 				if ((data.ship_type != BTL_SHIP_TYPE.RESOURCE_FOOD && data.ship_type != BTL_SHIP_TYPE.RESOURCE_GOLD) || TutorialManager.IsIngameTutorialDone(TutorialIngameDef.MAP_ResourceShip))
 				{
-					SelectTabMenuListItem selectTabMenuListItem = new SelectTabMenuListItem();
-					selectTabMenuListItem.ItemData = this.GetShipData(svShipAllData.key);
-					this.m_items.Add(selectTabMenuListItem);
+					SelectTabMenuListItem list_item = new SelectTabMenuListItem();
+					list_item.ItemData = this.GetShipData(ship_data.key);
+					this.m_items.Add(list_item);
 				}
 			}
 		}
@@ -192,28 +192,28 @@ public class SelectTabMenuList : MonoBehaviour
 	public void SetShipList(long user_ship_id, bool dock_in = true, bool dock_out = true, bool include_resouce_ship = true)
 	{
 		this.m_items = new List<SelectTabMenuListItem>();
-		foreach (SvShipAllData svShipAllData in UserDataManager.Ships.Values)
+		foreach (SvShipAllData ship_data in UserDataManager.Ships.Values)
 		{
 			// dock_in false keeps only built, placed ships; dock_out false also drops placement 1.
-			if (dock_in || (svShipAllData.level != 0 && svShipAllData.placement_id != 0))
+			if (dock_in || (ship_data.level != 0 && ship_data.placement_id != 0))
 			{
-				if (dock_out || svShipAllData.placement_id != 1)
+				if (dock_out || ship_data.placement_id != 1)
 				{
-					if (!include_resouce_ship && ShipUtil.IsResouce(svShipAllData.ship_id))
+					if (!include_resouce_ship && ShipUtil.IsResouce(ship_data.ship_id))
 					{
 						continue;
 					}
-					ClShipData data = DataTableManager.GetData<ClShipData>(svShipAllData.ship_id);
-					SelectTabMenuListItem selectTabMenuListItem = new SelectTabMenuListItem();
-					if (user_ship_id == svShipAllData.key)
+					ClShipData data = DataTableManager.GetData<ClShipData>(ship_data.ship_id);
+					SelectTabMenuListItem list_item = new SelectTabMenuListItem();
+					if (user_ship_id == ship_data.key)
 					{
-						selectTabMenuListItem.ItemData = this.GetSelectedShipData(svShipAllData.key);
+						list_item.ItemData = this.GetSelectedShipData(ship_data.key);
 					}
 					else
 					{
-						selectTabMenuListItem.ItemData = this.GetShipData(svShipAllData.key);
+						list_item.ItemData = this.GetShipData(ship_data.key);
 					}
-					this.m_items.Add(selectTabMenuListItem);
+					this.m_items.Add(list_item);
 				}
 			}
 		}
@@ -225,118 +225,118 @@ public class SelectTabMenuList : MonoBehaviour
 		this.m_items = new List<SelectTabMenuListItem>();
 		foreach (long ship_id in docking_ship_ids)
 		{
-			SelectTabMenuListItem selectTabMenuListItem = new SelectTabMenuListItem();
-			selectTabMenuListItem.ItemData = this.GetShipData(ship_id);
-			this.m_items.Add(selectTabMenuListItem);
+			SelectTabMenuListItem list_item = new SelectTabMenuListItem();
+			list_item.ItemData = this.GetShipData(ship_id);
+			this.m_items.Add(list_item);
 		}
 		this.ListItems(this.m_items);
 	}
 
 	private TabItemData GetHeroData(long user_hero_id, bool unable_select_rental = false)
 	{
-		TabItemData tabItemData = new TabItemData();
+		TabItemData item_data = new TabItemData();
 		if (UserDataManager.Heroes.ContainsKey(user_hero_id))
 		{
-			HeroWork heroWork = new HeroWork(user_hero_id);
+			HeroWork hero_work = new HeroWork(user_hero_id);
 			// personal_id holds the user hero id, not the hero's personal_id. OnSortChange uses it
 			// as the Heroes key.
-			tabItemData.personal_id = user_hero_id;
-			tabItemData.texture_path = heroWork.GetTexturePath(CharacterData.CHARA_TEX_SIZE.M_SIZE);
-			tabItemData.unit_type = heroWork.UnitType;
-			tabItemData.level = heroWork.Level;
-			tabItemData.crew_num = HeroUtil.GetCrewNum(user_hero_id);
-			tabItemData.crew_capacity = HeroUtil.GetCrewCapacity(user_hero_id);
-			tabItemData.rarity = UserDataManager.Heroes[user_hero_id].rarity;
-			tabItemData.is_info_button = true;
-			tabItemData.is_leader = heroWork.IsLeader;
-			tabItemData.is_awoken = heroWork.IsAwoken;
-			tabItemData.id = heroWork.HeroId;
-			tabItemData.job_level = heroWork.JobLevel;
-			tabItemData.is_travel_point = true;
-			tabItemData.rental_text = HeroUtil.GetRentedText(UserDataManager.Heroes[user_hero_id].rental);
+			item_data.personal_id = user_hero_id;
+			item_data.texture_path = hero_work.GetTexturePath(CharacterData.CHARA_TEX_SIZE.M_SIZE);
+			item_data.unit_type = hero_work.UnitType;
+			item_data.level = hero_work.Level;
+			item_data.crew_num = HeroUtil.GetCrewNum(user_hero_id);
+			item_data.crew_capacity = HeroUtil.GetCrewCapacity(user_hero_id);
+			item_data.rarity = UserDataManager.Heroes[user_hero_id].rarity;
+			item_data.is_info_button = true;
+			item_data.is_leader = hero_work.IsLeader;
+			item_data.is_awoken = hero_work.IsAwoken;
+			item_data.id = hero_work.HeroId;
+			item_data.job_level = hero_work.JobLevel;
+			item_data.is_travel_point = true;
+			item_data.rental_text = HeroUtil.GetRentedText(UserDataManager.Heroes[user_hero_id].rental);
 			// Rented heroes are only greyed out when the caller asks for it; they are still
 			// listed.
-			if (!string.IsNullOrEmpty(tabItemData.rental_text) && unable_select_rental)
+			if (!string.IsNullOrEmpty(item_data.rental_text) && unable_select_rental)
 			{
-				tabItemData.none_text = Localization.Get("RENTAL_UNABLE_SELECT_HERO_SUMMARY");
+				item_data.none_text = Localization.Get("RENTAL_UNABLE_SELECT_HERO_SUMMARY");
 			}
 		}
-		return tabItemData;
+		return item_data;
 	}
 
 	private TabItemData GetSelectedHeroData(long user_hero_id)
 	{
-		TabItemData tabItemData = new TabItemData();
+		TabItemData item_data = new TabItemData();
 		if (UserDataManager.Heroes.ContainsKey(user_hero_id))
 		{
-			HeroWork heroWork = new HeroWork(user_hero_id);
-			tabItemData.personal_id = user_hero_id;
-			tabItemData.texture_path = heroWork.GetTexturePath(CharacterData.CHARA_TEX_SIZE.M_SIZE);
-			tabItemData.unit_type = heroWork.UnitType;
-			tabItemData.level = heroWork.Level;
-			tabItemData.crew_num = HeroUtil.GetCrewNum(user_hero_id);
-			tabItemData.crew_capacity = HeroUtil.GetCrewCapacity(user_hero_id);
-			tabItemData.rarity = UserDataManager.Heroes[user_hero_id].rarity;
-			tabItemData.is_info_button = true;
-			tabItemData.is_leader = heroWork.IsLeader;
-			tabItemData.is_awoken = heroWork.IsAwoken;
-			tabItemData.id = heroWork.HeroId;
-			tabItemData.job_level = heroWork.JobLevel;
-			tabItemData.none_text = Localization.Get("HERO_ICON_SELECTING");
-			tabItemData.is_travel_point = true;
-			tabItemData.rental_text = HeroUtil.GetRentedText(UserDataManager.Heroes[user_hero_id]);
+			HeroWork hero_work = new HeroWork(user_hero_id);
+			item_data.personal_id = user_hero_id;
+			item_data.texture_path = hero_work.GetTexturePath(CharacterData.CHARA_TEX_SIZE.M_SIZE);
+			item_data.unit_type = hero_work.UnitType;
+			item_data.level = hero_work.Level;
+			item_data.crew_num = HeroUtil.GetCrewNum(user_hero_id);
+			item_data.crew_capacity = HeroUtil.GetCrewCapacity(user_hero_id);
+			item_data.rarity = UserDataManager.Heroes[user_hero_id].rarity;
+			item_data.is_info_button = true;
+			item_data.is_leader = hero_work.IsLeader;
+			item_data.is_awoken = hero_work.IsAwoken;
+			item_data.id = hero_work.HeroId;
+			item_data.job_level = hero_work.JobLevel;
+			item_data.none_text = Localization.Get("HERO_ICON_SELECTING");
+			item_data.is_travel_point = true;
+			item_data.rental_text = HeroUtil.GetRentedText(UserDataManager.Heroes[user_hero_id]);
 		}
-		return tabItemData;
+		return item_data;
 	}
 
 	private TabItemData GetShipData(long user_ship_id)
 	{
-		TabItemData tabItemData = new TabItemData();
+		TabItemData item_data = new TabItemData();
 		if (UserDataManager.Ships.ContainsKey(user_ship_id))
 		{
-			tabItemData.personal_id = user_ship_id;
-			SvShipAllData svShipAllData = UserDataManager.Ships[user_ship_id];
-			string shipTexturePath = ShipBase.GetShipTexturePath(svShipAllData.ship_id, svShipAllData.level);
-			tabItemData.texture_path = shipTexturePath;
-			tabItemData.name = ShipBase.GetName(svShipAllData.ship_id);
-			tabItemData.id = svShipAllData.ship_id;
+			item_data.personal_id = user_ship_id;
+			SvShipAllData ship_data = UserDataManager.Ships[user_ship_id];
+			string shipTexturePath = ShipBase.GetShipTexturePath(ship_data.ship_id, ship_data.level);
+			item_data.texture_path = shipTexturePath;
+			item_data.name = ShipBase.GetName(ship_data.ship_id);
+			item_data.id = ship_data.ship_id;
 			// Level 0 means not yet built: no level text is shown and a separate frame is used.
-			if (svShipAllData.level > 0)
+			if (ship_data.level > 0)
 			{
 				string format = Localization.Get("COMMON_ICON_LEVEL");
-				tabItemData.text_02 = string.Format(format, svShipAllData.level);
+				item_data.text_02 = string.Format(format, ship_data.level);
 			}
 			else
 			{
-				tabItemData.non_building_frame = true;
+				item_data.non_building_frame = true;
 			}
 		}
-		return tabItemData;
+		return item_data;
 	}
 
 	private TabItemData GetSelectedShipData(long user_ship_id)
 	{
-		TabItemData tabItemData = new TabItemData();
+		TabItemData item_data = new TabItemData();
 		if (UserDataManager.Ships.ContainsKey(user_ship_id))
 		{
-			tabItemData.personal_id = user_ship_id;
-			SvShipAllData svShipAllData = UserDataManager.Ships[user_ship_id];
-			string shipTexturePath = ShipBase.GetShipTexturePath(svShipAllData.ship_id, svShipAllData.level);
-			tabItemData.texture_path = shipTexturePath;
-			tabItemData.name = ShipBase.GetName(svShipAllData.ship_id);
-			tabItemData.id = svShipAllData.ship_id;
-			if (svShipAllData.level > 0)
+			item_data.personal_id = user_ship_id;
+			SvShipAllData ship_data = UserDataManager.Ships[user_ship_id];
+			string shipTexturePath = ShipBase.GetShipTexturePath(ship_data.ship_id, ship_data.level);
+			item_data.texture_path = shipTexturePath;
+			item_data.name = ShipBase.GetName(ship_data.ship_id);
+			item_data.id = ship_data.ship_id;
+			if (ship_data.level > 0)
 			{
 				string format = Localization.Get("COMMON_ICON_LEVEL");
-				tabItemData.text_02 = string.Format(format, svShipAllData.level);
+				item_data.text_02 = string.Format(format, ship_data.level);
 			}
 			else
 			{
-				tabItemData.non_building_frame = true;
+				item_data.non_building_frame = true;
 			}
-			tabItemData.none_text = Localization.Get("HERO_ICON_SELECTING");
+			item_data.none_text = Localization.Get("HERO_ICON_SELECTING");
 		}
-		return tabItemData;
+		return item_data;
 	}
 
 	private void ListItems(List<SelectTabMenuListItem> items)
@@ -409,11 +409,11 @@ public class SelectTabMenuList : MonoBehaviour
 				// between 30 and 150 degrees.
 				if (angle > up_angle - this.m_dragout_angle && angle < up_angle + this.m_dragout_angle)
 				{
-					foreach (SelectTabMenuListItem selectTabMenuListItem in this.m_items)
+					foreach (SelectTabMenuListItem list_item in this.m_items)
 					{
-						if (selectTabMenuListItem.icon != null && selectTabMenuListItem.icon.m_item_button.gameObject == go)
+						if (list_item.icon != null && list_item.icon.m_item_button.gameObject == go)
 						{
-							this.DragOutItem(selectTabMenuListItem.icon, mousePosition);
+							this.DragOutItem(list_item.icon, mousePosition);
 							break;
 						}
 					}
