@@ -36,16 +36,16 @@ public class UIRegulationBattleWindowCell : MonoBehaviour
 	/// </summary>
 	public void Set(int ranking, int entried, int regulation_id)
 	{
-		SvRegulationBattle regulationBattleData = BaseDataManager.GetRegulationBattleData(regulation_id);
-		if (regulationBattleData == null)
+		SvRegulationBattle regulation_battle = BaseDataManager.GetRegulationBattleData(regulation_id);
+		if (regulation_battle == null)
 		{
 			return;
 		}
-		System.DateTime dateTime = new System.DateTime(regulationBattleData.start_tm_battle);
-		System.DateTime dateTime2 = new System.DateTime(regulationBattleData.end_tm_battle);
-		System.DateTime dateTime3 = TimeUtil.GetDateTime(regulationBattleData.start_tm_battle, true);
-		System.DateTime dateTime4 = TimeUtil.GetDateTime(regulationBattleData.end_tm_battle, true);
-		m_schedule.text = string.Format(Localization.Get("REGULATION_BATTLE_TERM_TEXT"), dateTime3, dateTime4);
+		System.DateTime start_tick_time = new System.DateTime(regulation_battle.start_tm_battle);
+		System.DateTime end_tick_time = new System.DateTime(regulation_battle.end_tm_battle);
+		System.DateTime start_time = TimeUtil.GetDateTime(regulation_battle.start_tm_battle, true);
+		System.DateTime end_time = TimeUtil.GetDateTime(regulation_battle.end_tm_battle, true);
+		m_schedule.text = string.Format(Localization.Get("REGULATION_BATTLE_TERM_TEXT"), start_time, end_time);
 		// A ranking of zero or below is shown as out of rank rather than as a place.
 		m_rank.text = ((ranking <= 0) ? Localization.Get("LEAGUE_RANK_OUT") : (ranking + "位"));
 	}
