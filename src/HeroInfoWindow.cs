@@ -120,11 +120,11 @@ public class HeroInfoWindow : FullWindowBase
 	/// </summary>
 	public static HeroInfoWindow Create()
 	{
-		GameObject gameObject = new GameObject(typeof(HeroInfoWindow).ToString());
-		gameObject.AddComponent<HeroInfoWindow>();
-		HeroInfoWindow heroInfoWindow = (HeroInfoWindow)FullWindowBase.CreateFullWindow(gameObject, PANEL_TYPE.UI_DIALOG);
-		heroInfoWindow.CreateContent(gameObject.transform);
-		return heroInfoWindow;
+		GameObject window_object = new GameObject(typeof(HeroInfoWindow).ToString());
+		window_object.AddComponent<HeroInfoWindow>();
+		HeroInfoWindow window = (HeroInfoWindow)FullWindowBase.CreateFullWindow(window_object, PANEL_TYPE.UI_DIALOG);
+		window.CreateContent(window_object.transform);
+		return window;
 	}
 
 	public void CreateContent(Transform parent)
