@@ -23,15 +23,15 @@ public class GvGDefenseMemberCell : MonoBehaviour
 				{
 					break;
 				}
-				SvShipAllData svShipAllData = member_deck[i];
-				if (svShipAllData == null)
+				SvShipAllData ship_data = member_deck[i];
+				if (ship_data == null)
 				{
 					continue;
 				}
-				ShipIcon shipIcon = ShipIcon.Create();
-				shipIcon.SetShip(svShipAllData, false);
-				shipIcon.SetHeroIcon(svShipAllData);
-				Transform icon_transform = shipIcon.transform;
+				ShipIcon ship_icon = ShipIcon.Create();
+				ship_icon.SetShip(ship_data, false);
+				ship_icon.SetHeroIcon(ship_data);
+				Transform icon_transform = ship_icon.transform;
 				Transform slot_transform = this.m_ship_icons[i].transform;
 				this.m_ship_icons[i].SetActive(true);
 				icon_transform.parent = slot_transform;
