@@ -20,19 +20,19 @@ public class SetUIParam : MonoBehaviour
 	public void SetShip(int ship_id, int now_level)
 	{
 		// The shown level is clamped to at least 1, so an unbuilt ship displays level 1.
-		int now_level2 = Mathf.Clamp(now_level, 1, ShipUtil.GetShipLevelMax(ship_id));
-		SvShipData svShipData = BaseDataManager.GetSvShipData(ship_id);
+		int shown_level = Mathf.Clamp(now_level, 1, ShipUtil.GetShipLevelMax(ship_id));
+		SvShipData ship_data = BaseDataManager.GetSvShipData(ship_id);
 		// The max level is the length of the level table, not GetShipLevelMax.
-		int max_level = svShipData.level.Length;
-		this.Set(now_level2, max_level, svShipData.ship_name);
-		this.SetDeco(svShipData.color);
+		int max_level = ship_data.level.Length;
+		this.Set(shown_level, max_level, ship_data.ship_name);
+		this.SetDeco(ship_data.color);
 	}
 
 	public void SetLandmark(int landmark_id, int now_level)
 	{
-		SvLandmarkData svLandmarkData = BaseDataManager.GetBaseData().landmarkList[landmark_id];
-		int max_level = svLandmarkData.level.Length;
-		this.Set(now_level, max_level, svLandmarkData.landmark_name);
+		SvLandmarkData landmark_data = BaseDataManager.GetBaseData().landmarkList[landmark_id];
+		int max_level = landmark_data.level.Length;
+		this.Set(now_level, max_level, landmark_data.landmark_name);
 		// Landmarks always use colour entry 0 for the decoration.
 		this.SetDeco(0);
 	}
