@@ -633,9 +633,9 @@ public class HeroIcon : IconBase
 
 		// Needs an NGUIColorInheritance on the same object; the outline color is pushed through it
 		// so inherited tint does not overwrite it.
-		NGUIColorInheritance nGUIColorInheritance = GetComponent<NGUIColorInheritance>();
-		nGUIColorInheritance.UpdateEffectColor(m_hero_level);
-		nGUIColorInheritance.ForceUpdateColor();
+		NGUIColorInheritance color_inheritance = GetComponent<NGUIColorInheritance>();
+		color_inheritance.UpdateEffectColor(m_hero_level);
+		color_inheritance.ForceUpdateColor();
 
 		string format = Localization.Get("COMMON_ICON_LEVEL");
 		m_hero_level.text = string.Format(format, level);
