@@ -127,8 +127,8 @@ public class FullWindow : MonoBehaviour
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/common_full_window.prefab";
 		UnityEngine.Object original = ResourceLoader.Load(path);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-		return gameObject.GetComponent<FullWindow>();
+		GameObject window_object = (GameObject)UnityEngine.Object.Instantiate(original);
+		return window_object.GetComponent<FullWindow>();
 	}
 
 	private void Awake()
