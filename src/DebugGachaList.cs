@@ -12,14 +12,14 @@ public class DebugGachaList : MonoBehaviour
 		{
 			for (int i = 0; i < gachas.Length; i++)
 			{
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.gacha_btn_prefab);
+				GameObject button_object = UnityEngine.Object.Instantiate<GameObject>(this.gacha_btn_prefab);
 				this.m_btns[i] = new DebugGachaList.DbgGachaButton();
-				this.m_btns[i].Set(gameObject, gachas[i]);
+				this.m_btns[i].Set(button_object, gachas[i]);
 				// All buttons share one handler; which gacha was pressed comes from the object
 				// name set in Set.
 				this.m_btns[i].listner.onClick = new UIEventListener.VoidDelegate(this.OnClicked_Btn);
-				this.m_grid.AddChild(gameObject.transform);
-				gameObject.transform.localScale = Vector3.one;
+				this.m_grid.AddChild(button_object.transform);
+				button_object.transform.localScale = Vector3.one;
 			}
 		}
 	}
