@@ -98,12 +98,12 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 			// animation, so the cell bounds are final.
 			if (!(questListDummy == null) && !questListDummy.m_window.IsOpening)
 			{
-				MapQuestListWindowCell mapQuestListWindowCell = questListDummy.QuestCells[0];
-				Bounds bounds = mapQuestListWindowCell.BG.CalculateBounds();
+				MapQuestListWindowCell first_cell = questListDummy.QuestCells[0];
+				Bounds bounds = first_cell.BG.CalculateBounds();
 				// The focus is shifted down by half the cell height so the circle lines up with
 				// the cell background.
-				m_tutorial.m_focus.SetTarget(mapQuestListWindowCell.gameObject, mapQuestListWindowCell.BG.width * 2, mapQuestListWindowCell.BG.height * 2, new Vector3(0f, 0f - bounds.size.y / 2f, 0f), WaitTapQuest);
-				m_tutorial.m_arrow.SetTarget(mapQuestListWindowCell.BG.GetComponent<UIWidget>(), UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
+				m_tutorial.m_focus.SetTarget(first_cell.gameObject, first_cell.BG.width * 2, first_cell.BG.height * 2, new Vector3(0f, 0f - bounds.size.y / 2f, 0f), WaitTapQuest);
+				m_tutorial.m_arrow.SetTarget(first_cell.BG.GetComponent<UIWidget>(), UIAnchor.Side.Bottom, new Vector3(0f, 0f, 0f));
 				m_proc.Func = null;
 			}
 		}
@@ -128,8 +128,8 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 		{
 			m_tutorial.m_focus = FocusCircle.Create();
 			MapQuestListWindow questListDummy = m_tutorial.m_map_main.m_map_quest_list.m_quest_list_window;
-			MapQuestListWindowCell mapQuestListWindowCell = questListDummy.QuestCells[0];
-			UISprite staminaBG = mapQuestListWindowCell.StaminaBG;
+			MapQuestListWindowCell first_cell = questListDummy.QuestCells[0];
+			UISprite staminaBG = first_cell.StaminaBG;
 			Bounds bounds = staminaBG.CalculateBounds();
 			m_tutorial.m_focus.SetTarget(staminaBG.gameObject, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, null);
 			m_done = true;
@@ -163,11 +163,11 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 		private void SetStartBattleFocus()
 		{
 			MapQuestListWindow questListDummy = m_tutorial.m_map_main.m_map_quest_list.m_quest_list_window;
-			MapQuestListWindowCell mapQuestListWindowCell = questListDummy.QuestCells[0];
-			UIButton start_button = mapQuestListWindowCell.StartButton.GetComponent<UIButton>();
+			MapQuestListWindowCell first_cell = questListDummy.QuestCells[0];
+			UIButton start_button = first_cell.StartButton.GetComponent<UIButton>();
 			UISprite button_sprite = start_button.tweenTarget.GetComponent<UISprite>();
 			Bounds bounds = button_sprite.CalculateBounds();
-			m_tutorial.m_focus.SetTarget(mapQuestListWindowCell.StartButton, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, WaitTapStartBattle);
+			m_tutorial.m_focus.SetTarget(first_cell.StartButton, (int)(bounds.size.x * 2f), (int)(bounds.size.y * 2f), Vector3.zero, WaitTapStartBattle);
 			m_tutorial.m_arrow.SetTarget(button_sprite, UIAnchor.Side.Left, new Vector3(0f, 0f, 0f));
 			m_proc.Func = null;
 		}
@@ -248,16 +248,16 @@ public class TutorialMap1 : TutorialPhaseSequenceBase
 		{
 			if (type == typeof(GameStartQuestBattleRequest))
 			{
-				GameStartQuestBattleResponse gameStartQuestBattleResponse = new GameStartQuestBattleResponse();
-				TextAsset textAsset = TutorialJSONLoader.Load("RTS2_START");
-				ServerSimpleJSON source = new ServerSimpleJSON(textAsset.text, true);
-				IEnumerator enumerator = ServerResponseParseHelper.ParseClass_GameStartQuestBattleResponse((Dictionary<string, object>)source.parse(), gameStartQuestBattleResponse);
+				GameStartQuestBattleResponse response = new GameStartQuestBattleResponse();
+				TextAsset json_asset = TutorialJSONLoader.Load("RTS2_START");
+				ServerSimpleJSON source = new ServerSimpleJSON(json_asset.text, true);
+				IEnumerator parse_routine = ServerResponseParseHelper.ParseClass_GameStartQuestBattleResponse((Dictionary<string, object>)source.parse(), response);
 				// The parser is a coroutine, so it is drained by hand here to finish parsing in
 				// this same call.
-				while (enumerator.MoveNext())
+				while (parse_routine.MoveNext())
 				{
 				}
-				callback(true, gameStartQuestBattleResponse);
+				callback(true, response);
 				// The step finishes as soon as the sample response is delivered, even if the sound
 				// timer is still running.
 				m_done = true;
