@@ -200,16 +200,16 @@ public class TutorialMap2 : TutorialPhaseSequenceBase
 		// Fakes the return from quest 102 with the bundled end response, so the map opens in its
 		// cleared-battle state.
 		QuestUtil.SetLastQuest(102);
-		GameEndQuestBattleResponse gameEndQuestBattleResponse = new GameEndQuestBattleResponse();
-		TextAsset textAsset = TutorialJSONLoader.Load("RTS2_END");
-		ServerSimpleJSON source = new ServerSimpleJSON(textAsset.text, true);
-		IEnumerator enumerator = ServerResponseParseHelper.ParseClass_GameEndQuestBattleResponse((Dictionary<string, object>)source.parse(), gameEndQuestBattleResponse);
+		GameEndQuestBattleResponse response = new GameEndQuestBattleResponse();
+		TextAsset json_asset = TutorialJSONLoader.Load("RTS2_END");
+		ServerSimpleJSON source = new ServerSimpleJSON(json_asset.text, true);
+		IEnumerator parse_routine = ServerResponseParseHelper.ParseClass_GameEndQuestBattleResponse((Dictionary<string, object>)source.parse(), response);
 		// Drains the parse coroutine at once so the result exists before base.Begin loads the
 		// drama.
-		while (enumerator.MoveNext())
+		while (parse_routine.MoveNext())
 		{
 		}
-		GameWork.s_btl_result_data.result_data = gameEndQuestBattleResponse.result;
+		GameWork.s_btl_result_data.result_data = response.result;
 		GameWork.s_map_start_data.m_is_battle_return = true;
 		GameWork.s_map_start_data.m_is_battle_cleared = true;
 		base.Begin(callbackDone);
