@@ -45,9 +45,9 @@ public class ConquestUpgradeHubConfirmationWindow : WindowContentBase
 	/// </summary>
 	public static ConquestUpgradeHubConfirmationWindow CreateAndOpen(Action clickAction)
 	{
-		ConquestUpgradeHubConfirmationWindow conquestUpgradeHubConfirmationWindow = WindowBase.Create<ConquestUpgradeHubConfirmationWindow>("Assets/Resources/Prefabs/Interfaces/ConquestBattles/conquest_upgrade_hub_confirm_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
+		ConquestUpgradeHubConfirmationWindow window = WindowBase.Create<ConquestUpgradeHubConfirmationWindow>("Assets/Resources/Prefabs/Interfaces/ConquestBattles/conquest_upgrade_hub_confirm_window.prefab", PANEL_TYPE.UI_DIALOG, UIAnchor.Side.Center, null);
 		ConquestUpgradeHubConfirmationWindow.onClickAction = clickAction;
-		return conquestUpgradeHubConfirmationWindow;
+		return window;
 	}
 
 	/// <summary>
