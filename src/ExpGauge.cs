@@ -59,9 +59,9 @@ public class ExpGauge : MonoBehaviour
 		{
 			m_exp_remain_label.text = Localization.Get("HERO_INFO_REMAIN_NEXT_LEVEL");
 		}
-		SvHeroRarityData svHeroRarityData = BaseDataManager.GetBaseData().heroRarityList[rariry];
+		SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[rariry];
 		int remain_exp = 0;
-		if (level < svHeroRarityData.levelcap)
+		if (level < rarity_data.levelcap)
 		{
 			remain_exp = HeroUtil.GetNextLevelRequierExp(hero_id, level, rariry, now_exp);
 		}
@@ -89,9 +89,9 @@ public class ExpGauge : MonoBehaviour
 		m_exp_remain_label.gameObject.SetActive(value: false);
 		m_exp_value.gameObject.SetActive(value: false);
 		m_exp_gauge.gameObject.SetActive(value: true);
-		SvHeroRarityData svHeroRarityData = BaseDataManager.GetBaseData().heroRarityList[rariry];
+		SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[rariry];
 		int remain_exp = 0;
-		if (after_level < svHeroRarityData.levelcap)
+		if (after_level < rarity_data.levelcap)
 		{
 			remain_exp = HeroUtil.GetNextLevelRequierExp(hero_id, after_level, rariry, after_exp);
 			int after_gained_exp = after_exp - BeforeExp(hero_id, after_level);
