@@ -31,29 +31,29 @@ public class HeroInfoSkillMiniWindowJobChange : MonoBehaviour
 		{
 			return;
 		}
-		SvHeroData svHeroData = BaseDataManager.GetBaseData().heroList[hero_data.hero_id];
-		SkillOneData skillOneData = svHeroData.skill_data[0];
-		this.SetActiveSkill(skillOneData.skill_id);
+		SvHeroData hero_base = BaseDataManager.GetBaseData().heroList[hero_data.hero_id];
+		SkillOneData active_skill = hero_base.skill_data[0];
+		this.SetActiveSkill(active_skill.skill_id);
 		// The define value is 1-based and converted to an index, so a value of 3 selects
 		// job_change_skills[2].
 		int jc_skill_index = (int)BaseDataManager.GetDefineData(DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL) - 1;
-		this.SetJCSkill(svHeroData.job_change_skills[jc_skill_index]);
+		this.SetJCSkill(hero_base.job_change_skills[jc_skill_index]);
 		this.SetCloseButton(close_button_enable);
 	}
 
 	private void SetActiveSkill(int skill_id)
 	{
-		SvHeroSkillData svSkillData = this.GetSvSkillData(skill_id);
-		this.m_skill_name.text = svSkillData.name;
-		this.m_skill_caption.SetTagText(svSkillData.explanation);
-		this.SetInterval(svSkillData.first_wait_time);
+		SvHeroSkillData skill_data = this.GetSvSkillData(skill_id);
+		this.m_skill_name.text = skill_data.name;
+		this.m_skill_caption.SetTagText(skill_data.explanation);
+		this.SetInterval(skill_data.first_wait_time);
 	}
 
 	private void SetJCSkill(int jc_skill_id)
 	{
-		SvHeroSkillData svSkillData = this.GetSvSkillData(jc_skill_id);
-		this.m_jc_skill_name.text = svSkillData.name;
-		this.m_jc_skill_caption.SetTagText(svSkillData.explanation);
+		SvHeroSkillData skill_data = this.GetSvSkillData(jc_skill_id);
+		this.m_jc_skill_name.text = skill_data.name;
+		this.m_jc_skill_caption.SetTagText(skill_data.explanation);
 		// Only the active skill shows an interval. The job change interval label is blanked.
 		this.m_jc_skill_interval.text = string.Empty;
 	}
