@@ -546,17 +546,17 @@ public class GvGBattleActionLogCell : OpenAjustCell
         for (int i = 0; i < party.Length; i++)
         {
             SvShipAllData ship = party[i];
-            ShipIcon shipIcon = ShipIcon.Create();
-            shipIcon.SetShip(ship, false);
-            shipIcon.SetHeroIcon();
+            ShipIcon ship_icon = ShipIcon.Create();
+            ship_icon.SetShip(ship, false);
+            ship_icon.SetHeroIcon();
             // Icons in the log are display only; collider and button are turned off so taps go to
             // the row.
-            shipIcon.SetActiveCollider(false);
-            shipIcon.transform.parent = this.m_ship_icon_grid.transform;
-            shipIcon.transform.localScale = Vector3.one;
-            shipIcon.transform.localPosition = Vector3.zero;
-            shipIcon.GetButton().enabled = false;
-            this.m_ship_icon_list.Add(shipIcon);
+            ship_icon.SetActiveCollider(false);
+            ship_icon.transform.parent = this.m_ship_icon_grid.transform;
+            ship_icon.transform.localScale = Vector3.one;
+            ship_icon.transform.localPosition = Vector3.zero;
+            ship_icon.GetButton().enabled = false;
+            this.m_ship_icon_list.Add(ship_icon);
         }
         this.m_ship_icon_grid.repositionNow = true;
     }
