@@ -67,9 +67,9 @@ public class GvGDefenseSettingCell : MonoBehaviour
 				}
 				// Indexing by ship_id means a ship listed twice is stored once.
 				this.m_deck_ships[sortie_ship.ship_id] = sortie_ship;
-				ShipIcon shipIcon = ShipIcon.Create();
-				shipIcon.SetSortieShip(sortie_ship, false);
-				Transform icon_transform = shipIcon.transform;
+				ShipIcon ship_icon = ShipIcon.Create();
+				ship_icon.SetSortieShip(sortie_ship, false);
+				Transform icon_transform = ship_icon.transform;
 				icon_transform.parent = grid_transform;
 				icon_transform.localPosition = Vector3.zero;
 				icon_transform.localRotation = Quaternion.identity;
