@@ -125,7 +125,7 @@ public class HeroListWindowNewRest : FullWindowBase
 
 		m_sort_button.onClick = delegate(GameObject go)
 		{
-			m_sort_dormitory.SetPosition (global::HeroSortSetting.Position.RIGHT);
+			m_sort_dormitory.SetPosition (HeroSortSetting.Position.RIGHT);
 			m_sort_dormitory.OpenWindow (m_hero_list_dormitory.m_key, ref m_hero_list_dormitory.m_sorthero_condition, m_hero_list_dormitory.m_filter, m_hero_list_dormitory.Sort, ResetForFilterDormitory);
 		};
 
@@ -142,7 +142,7 @@ public class HeroListWindowNewRest : FullWindowBase
 
 		m_sort_button_rest.onClick = delegate(GameObject go)
 		{
-			m_sort_rest.SetPosition (global::HeroSortSetting.Position.LEFT);
+			m_sort_rest.SetPosition (HeroSortSetting.Position.LEFT);
 			m_sort_rest.OpenWindow (m_hero_list_rest.m_key, ref m_hero_list_rest.m_sorthero_condition, m_hero_list_rest.m_filter, m_hero_list_rest.Sort, ResetForFilterRest);
 		};
 
@@ -382,10 +382,10 @@ public class HeroListWindowNewRest : FullWindowBase
 		m_hero_info.SetTempObject ();
 		switch (m_mode)
 		{
-			case global::HeroListWindowNewRest.RestState.DORMITORY:
+			case RestState.DORMITORY:
 				m_hero_list_dormitory.ReNumberHero ();
 				break;
-			case global::HeroListWindowNewRest.RestState.REST:
+			case RestState.REST:
 				m_hero_list_rest.ReNumberHero ();
 				break;
 		}
@@ -399,10 +399,10 @@ public class HeroListWindowNewRest : FullWindowBase
 		m_hero_info.SetTempObject ();
 		switch (m_mode)
 		{
-			case global::HeroListWindowNewRest.RestState.DORMITORY:
+			case RestState.DORMITORY:
 				m_hero_list_dormitory.ReNumberHero ();
 				break;
-			case global::HeroListWindowNewRest.RestState.REST:
+			case RestState.REST:
 				m_hero_list_rest.ReNumberHero ();
 				break;
 		}
