@@ -349,7 +349,7 @@ public class GuildProfileBase : MonoBehaviour
 			// The icon is created once and reused; later calls only update its contents.
 			if(HeroIcon == null)
 			{
-				HeroIcon = global::HeroIcon.Create();
+				HeroIcon = HeroIcon.Create();
 				SetIconParent(HeroIcon);
 			}
 			HeroIcon.FrameVisible = true;
@@ -381,7 +381,7 @@ public class GuildProfileBase : MonoBehaviour
 		{
 			if(ShipIcon == null)
 			{
-				ShipIcon = global::ShipIcon.Create();
+				ShipIcon = ShipIcon.Create();
 				SetIconParent(ShipIcon);
 			}
 
@@ -400,7 +400,7 @@ public class GuildProfileBase : MonoBehaviour
 		{
 			if(HeroIcon == null)
 			{
-				HeroIcon = global::HeroIcon.Create();
+				HeroIcon = HeroIcon.Create();
 				SetIconParent(HeroIcon);
 			}
 			HeroIcon.SetNone();
@@ -410,7 +410,7 @@ public class GuildProfileBase : MonoBehaviour
 		{
 			if(ShipIcon == null)
 			{
-				ShipIcon = global::ShipIcon.Create();
+				ShipIcon = ShipIcon.Create();
 				SetIconParent(ShipIcon);
 			}
 			ShipIcon.SetNone();
