@@ -15,10 +15,10 @@ public class FullWindowBase : WindowSystem
 	{
 		get
 		{
-			TabWindow component = m_full_window.gameObject.GetComponent<TabWindow>();
-			if (component != null)
+			TabWindow tabWindow = m_full_window.gameObject.GetComponent<TabWindow>();
+			if (tabWindow != null)
 			{
-				return component.SortButton;
+				return tabWindow.SortButton;
 			}
 			return null;
 		}
@@ -32,19 +32,19 @@ public class FullWindowBase : WindowSystem
 	public static FullWindowBase CreateContentAndFullWindow(string path, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel)
 	{
 		FullWindow fullWindow = FullWindow.Create();
-		UnityEngine.Object original = ResourceLoader.Load(path);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-		gameObject.transform.parent = fullWindow.m_bg_root;
-		gameObject.transform.localScale = Vector3.one;
-		fullWindow.name = gameObject.name + "_full_window";
+		UnityEngine.Object prefab = ResourceLoader.Load(path);
+		GameObject content = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		content.transform.parent = fullWindow.m_bg_root;
+		content.transform.localScale = Vector3.one;
+		fullWindow.name = content.name + "_full_window";
 		Transform anchorTransform = UIManager.GetAnchorTransform(panel, UIAnchor.Side.Center);
 		fullWindow.gameObject.transform.parent = anchorTransform;
 		fullWindow.gameObject.transform.localScale = Vector3.one;
 		UIManager.Manage(fullWindow.gameObject, true);
-		FullWindowBase component = gameObject.GetComponent<FullWindowBase>();
-		component.m_full_window = fullWindow;
-		component.SetActiveFullWindow(false);
-		return component;
+		FullWindowBase window = content.GetComponent<FullWindowBase>();
+		window.m_full_window = fullWindow;
+		window.SetActiveFullWindow(false);
+		return window;
 	}
 
 	/// <summary>
@@ -61,10 +61,10 @@ public class FullWindowBase : WindowSystem
 		fullWindow.gameObject.transform.parent = anchorTransform;
 		fullWindow.gameObject.transform.localScale = Vector3.one;
 		UIManager.Manage(fullWindow.gameObject, true);
-		FullWindowBase component = content.GetComponent<FullWindowBase>();
-		component.m_full_window = fullWindow;
-		component.SetActiveFullWindow(false);
-		return component;
+		FullWindowBase window = content.GetComponent<FullWindowBase>();
+		window.m_full_window = fullWindow;
+		window.SetActiveFullWindow(false);
+		return window;
 	}
 
 	/// <summary>
@@ -74,19 +74,19 @@ public class FullWindowBase : WindowSystem
 	public static FullWindowBase CreateContentAndTabWindow(string path, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel)
 	{
 		FullWindow fullWindow = TabWindow.CreateTabWindow();
-		UnityEngine.Object original = ResourceLoader.Load(path);
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(original);
-		gameObject.transform.parent = fullWindow.m_bg_root;
-		gameObject.transform.localScale = Vector3.one;
-		fullWindow.name = gameObject.name + "_full_window";
+		UnityEngine.Object prefab = ResourceLoader.Load(path);
+		GameObject content = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		content.transform.parent = fullWindow.m_bg_root;
+		content.transform.localScale = Vector3.one;
+		fullWindow.name = content.name + "_full_window";
 		Transform anchorTransform = UIManager.GetAnchorTransform(panel, UIAnchor.Side.Center);
 		fullWindow.gameObject.transform.parent = anchorTransform;
 		fullWindow.gameObject.transform.localScale = Vector3.one;
 		UIManager.Manage(fullWindow.gameObject, true);
-		FullWindowBase component = gameObject.GetComponent<FullWindowBase>();
-		component.m_full_window = fullWindow;
-		component.SetActiveFullWindow(false);
-		return component;
+		FullWindowBase window = content.GetComponent<FullWindowBase>();
+		window.m_full_window = fullWindow;
+		window.SetActiveFullWindow(false);
+		return window;
 	}
 
 	public void SetDepth(GameObject content, UIWidget widget)
@@ -101,11 +101,9 @@ public class FullWindowBase : WindowSystem
 	/// </summary>
 	public void SetDepth(GameObject content, int depth)
 	{
-		UIWidget[] componentsInChildren = content.GetComponentsInChildren<UIWidget>();
-		UIWidget[] array = componentsInChildren;
-		foreach (UIWidget uIWidget in array)
+		foreach (UIWidget widget in content.GetComponentsInChildren<UIWidget>())
 		{
-			uIWidget.depth += depth + 1;
+			widget.depth += depth + 1;
 		}
 	}
 
@@ -152,16 +150,14 @@ public class FullWindowBase : WindowSystem
 		}
 		if (models != null)
 		{
-			MeshRenderer[] array = models;
-			foreach (MeshRenderer meshRenderer in array)
+			foreach (MeshRenderer meshRenderer in models)
 			{
 				// A renderer may have been destroyed while the window was open, so null entries
 				// are skipped.
 				if (meshRenderer != null)
 				{
 					meshRenderer.gameObject.SetActive(true);
-					SimChara[] componentsInChildren = meshRenderer.transform.GetComponentsInChildren<SimChara>();
-					foreach (SimChara simChara in componentsInChildren)
+					foreach (SimChara simChara in meshRenderer.transform.GetComponentsInChildren<SimChara>())
 					{
 						simChara.PlayIdleMotion();
 					}
@@ -191,8 +187,7 @@ public class FullWindowBase : WindowSystem
 		if (SingletonBase<SceneManager>.Instance != null)
 		{
 			models = SingletonBase<SceneManager>.Instance.gameObject.GetComponentsInChildren<MeshRenderer>();
-			MeshRenderer[] array = models;
-			foreach (MeshRenderer meshRenderer in array)
+			foreach (MeshRenderer meshRenderer in models)
 			{
 				meshRenderer.gameObject.SetActive(false);
 			}
@@ -241,11 +236,11 @@ public class FullWindowBase : WindowSystem
 	/// </summary>
 	protected void CreateSortList(string button_title, Func<int, bool> can_sort_change, Action sort_change_error, Action<int> sort_change, string[] sort_value, int default_sort_count = -1)
 	{
-		TabWindow component = m_full_window.gameObject.GetComponent<TabWindow>();
-		if (!(component == null))
+		TabWindow tabWindow = m_full_window.gameObject.GetComponent<TabWindow>();
+		if (!(tabWindow == null))
 		{
-			component.CreateSortList(can_sort_change, sort_change_error, sort_change, sort_value, default_sort_count);
-			component.SetButtonTitle(button_title);
+			tabWindow.CreateSortList(can_sort_change, sort_change_error, sort_change, sort_value, default_sort_count);
+			tabWindow.SetButtonTitle(button_title);
 		}
 	}
 }
