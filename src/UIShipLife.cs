@@ -56,15 +56,15 @@ public class UIShipLife : BtlUIComponent
 			enableEffect = particleDameged != null;
 			duration = animDamaged["HPGaugeDamage"].length;
 		}
-		UISprite component = lifeGauge.GetComponent<UISprite>();
-		if (component != null)
+		UISprite gaugeSprite = lifeGauge.GetComponent<UISprite>();
+		if (gaugeSprite != null)
 		{
-			Vector3[] sides = component.GetSides(component.transform);
+			Vector3[] sides = gaugeSprite.GetSides(gaugeSprite.transform);
 			// Corners 0 and 2 of the sprite give the left and right ends of the gauge in local
 			// space; the damage effect is placed between them.
 			gaugeStart = sides[0];
 			gaugeEnd = sides[2];
-			sprGauge = component;
+			sprGauge = gaugeSprite;
 		}
 		initialized = false;
 	}
@@ -84,8 +84,8 @@ public class UIShipLife : BtlUIComponent
 		beforeDamagedLife.m_max_hp = refCrntLife.m_max_hp;
 		dispLife = refCrntLife.m_hp;
 		initialized = true;
-		BtlStartPlayerData btlStartPlayerData = BtlMain.GetBtlMain().m_start_data.player_data[(int)playerType];
-		m_name_label.text = btlStartPlayerData.name;
+		BtlStartPlayerData playerData = BtlMain.GetBtlMain().m_start_data.player_data[(int)playerType];
+		m_name_label.text = playerData.name;
 	}
 
 	private void OnDestroy()
@@ -115,8 +115,8 @@ public class UIShipLife : BtlUIComponent
 			// time goes from 1 down to 0, so the curve is sampled backwards. Example: before 100,
 			// current 60, curve value 0.5 gives ceil(80) = 80.
 			float time = decreasingTime / duration;
-			float num = decreaseSpeed.Evaluate(time);
-			dispLife = (float)(beforeDamagedLife.m_hp - refCrntLife.m_hp) * num + (float)refCrntLife.m_hp;
+			float rate = decreaseSpeed.Evaluate(time);
+			dispLife = (float)(beforeDamagedLife.m_hp - refCrntLife.m_hp) * rate + (float)refCrntLife.m_hp;
 			dispLife = Mathf.CeilToInt(dispLife);
 			ApplyGauge((int)dispLife, refCrntLife.m_max_hp);
 		}
@@ -147,8 +147,8 @@ public class UIShipLife : BtlUIComponent
 	public void ApplyGauge(float crntLife, float maxLife)
 	{
 		// maxLife of 0 would produce a non-finite ratio.
-		float value = crntLife / maxLife;
-		lifeGauge.SetAmount(value, 0f, 0f);
+		float ratio = crntLife / maxLife;
+		lifeGauge.SetAmount(ratio, 0f, 0f);
 	}
 
 	private void StartDamagedEffect()
@@ -156,16 +156,14 @@ public class UIShipLife : BtlUIComponent
 		animDamaged.Play("HPGaugeDamage");
 		if (particleDameged != null)
 		{
-			ParticleSystem[] array = particleDameged;
-			foreach (ParticleSystem particleSystem in array)
+			foreach (ParticleSystem particleSystem in particleDameged)
 			{
 				particleSystem.Play();
 			}
 		}
-		Vector3 a = gaugeEnd - gaugeStart;
-		a *= beforeDamagedLife.GetRatio();
-		Vector3 localPosition = gaugeStart + a;
-		effDamaged.transform.localPosition = localPosition;
+		Vector3 offset = gaugeEnd - gaugeStart;
+		offset *= beforeDamagedLife.GetRatio();
+		effDamaged.transform.localPosition = gaugeStart + offset;
 		// A hit during a drain restarts it from the HP shown now, so the bar does not jump back
 		// up.
 		if (0f < decreasingTime)
