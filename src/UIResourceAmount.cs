@@ -27,10 +27,10 @@ public class UIResourceAmount : BtlUIComponent
 		BtlMain.GetBtlMain().m_game_param.eventResGet += OnResouceNumChanged;
 		if (playerType == PLAYER_TYPE.PLAYER)
 		{
-			// Index 0 is gold and 1 is food, matching the RESOURCE_TYPE casts used below.
+			// Only gold and food are tracked, indexed by RESOURCE_TYPE as in the casts used below.
 			crntNums = new int[2];
-			crntNums[0] = UserDataManager.Param.gold;
-			crntNums[1] = UserDataManager.Param.food;
+			crntNums[(int)RESOURCE_TYPE.GOLD] = UserDataManager.Param.gold;
+			crntNums[(int)RESOURCE_TYPE.FOOD] = UserDataManager.Param.food;
 		}
 		else
 		{
@@ -55,8 +55,7 @@ public class UIResourceAmount : BtlUIComponent
 
 	private void ApplyLabels()
 	{
-		LabelDef[] array = labels;
-		foreach (LabelDef labelDef in array)
+		foreach (LabelDef labelDef in labels)
 		{
 			// Labels whose resource type falls outside the tracked array are skipped.
 			if (crntNums.Length > (int)labelDef.type)
