@@ -61,7 +61,7 @@ public class UIShipCommand : BtlUIComponent
 			if (IsSelected)
 			{
 				// Only one cannon button exists, so a selection always maps to index 0.
-				return 0;
+				return BUTTON_IDX;
 			}
 			return -1;
 		}
@@ -81,14 +81,14 @@ public class UIShipCommand : BtlUIComponent
 		mother_ship = BtlMain.GetBtlMain().GetMotherShip(PLAYER_TYPE.PLAYER);
 		// Only the first cannon operator is wired to the button; any further operators get no UI
 		// here.
-		ShipCannonOperator[] @operator = mother_ship.GetShipCannonManager().Operator;
-		int cannonID = @operator[0].CannonID;
+		ShipCannonOperator[] operators = mother_ship.GetShipCannonManager().Operator;
+		int cannonID = operators[0].CannonID;
 		ClShipCannonData data = DataTableManager.GetData<ClShipCannonData>(cannonID);
 		cannon_btn.Load(cannonID, $"UI/Battle/Cannons/{data.ui_icon}");
-		cannon_btn.group = 0;
+		cannon_btn.group = BUTTON_GROUP;
 		cannon_btn.SetReloadSecRatio(mother_ship.GetShipCannonManager().GetCannonTimerRatio(0));
 		cannon_btn.IsActive = false;
-		cannon_btn.Init(0, @operator[0].ShotRemain);
+		cannon_btn.Init(BUTTON_IDX, operators[0].ShotRemain);
 		if (movingBulletPrefab != null)
 		{
 			movingBullet = Object.Instantiate<GameObject>(movingBulletPrefab);
@@ -104,10 +104,9 @@ public class UIShipCommand : BtlUIComponent
 		}
 		if (hideRoot != null)
 		{
-			UITweener[] components = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener uITweener in components)
+			foreach (UITweener tweener in hideRoot.GetComponents<UITweener>())
 			{
-				uITweener.ResetToBeginning();
+				tweener.ResetToBeginning();
 			}
 		}
 		UISelectButton.eventSelectionChanged += OnSelectionChanged;
@@ -190,32 +189,31 @@ public class UIShipCommand : BtlUIComponent
 		Vector3 position = camera.WorldToScreenPoint(brokenShipObjPos);
 		position = UICamera.currentCamera.ScreenToWorldPoint(position);
 		position.z = 0f;
-		Vector3 a = Vector3.zero;
+		Vector3 dest = Vector3.zero;
 		if (movingBulletDest != null)
 		{
-			a = movingBulletDest.position;
+			dest = movingBulletDest.position;
 		}
 		movingBullet.transform.position = position;
 		movingBullet.SetActive(true);
 		movingBullet.GetComponent<Animation>().Play();
-		ParticleSystem[] componentsInChildren = movingBullet.GetComponentsInChildren<ParticleSystem>();
-		foreach (ParticleSystem particleSystem in componentsInChildren)
+		foreach (ParticleSystem particleSystem in movingBullet.GetComponentsInChildren<ParticleSystem>())
 		{
 			particleSystem.Play();
 		}
-		TweenPosition componentInChildren = movingBullet.GetComponentInChildren<TweenPosition>();
-		if (componentInChildren != null)
+		TweenPosition tween = movingBullet.GetComponentInChildren<TweenPosition>();
+		if (tween != null)
 		{
-			componentInChildren.worldSpace = true;
-			componentInChildren.value = position;
-			AnimationCurve animationCurve = componentInChildren.animationCurve;
+			tween.worldSpace = true;
+			tween.value = position;
+			AnimationCurve saved_curve = tween.animationCurve;
 			// Tween length matches the animation clip so the flight and the animation end
 			// together; the curve is saved and restored around Begin.
-			TweenPosition.Begin(movingBullet, movingBullet.GetComponent<Animation>().clip.length, a);
-			componentInChildren.animationCurve = animationCurve;
+			TweenPosition.Begin(movingBullet, movingBullet.GetComponent<Animation>().clip.length, dest);
+			tween.animationCurve = saved_curve;
 			// Bullets are only credited when the tween finishes; if the prefab has no
 			// TweenPosition they are never added and the pending total keeps growing.
-			componentInChildren.SetOnFinished(delegate
+			tween.SetOnFinished(delegate
 			{
 				AddBullet(num);
 				AddBulletLabel(num);
@@ -260,11 +258,10 @@ public class UIShipCommand : BtlUIComponent
 			{
 				return;
 			}
-			UITweener[] components = hideRoot.GetComponents<UITweener>();
-			foreach (UITweener uITweener in components)
+			foreach (UITweener tweener in hideRoot.GetComponents<UITweener>())
 			{
-				uITweener.enabled = true;
-				uITweener.PlayForward();
+				tweener.enabled = true;
+				tweener.PlayForward();
 			}
 		}
 	}
