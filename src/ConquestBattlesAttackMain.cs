@@ -53,10 +53,10 @@ public class ConquestBattlesAttackMain : ConquestBattlesMainBase
 
     private void ShowTimeOutDialog()
     {
-        UIDialogData uIDialogData = new UIDialogData("", Localization.Get("CONQUEST_BATTLES_RUN_OUT_OF_TIME"), DialogBase.Type.Confirm, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
+        UIDialogData dialogData = new UIDialogData("", Localization.Get("CONQUEST_BATTLES_RUN_OUT_OF_TIME"), DialogBase.Type.Confirm, Localization.Get("DIALOG_BUTTON_YES"), Localization.Get("DIALOG_BUTTON_NO"));
         // The dialog has no close button or wall close, so the player can only answer it; only Yes
         // sends the result.
-        dialogBase = DialogMessage.Open(uIDialogData, null, delegate (WindowResponse.Reply rep)
+        dialogBase = DialogMessage.Open(dialogData, null, delegate (WindowResponse.Reply rep)
         {
             if (rep == WindowResponse.Reply.Yes)
             {
@@ -162,12 +162,12 @@ public class ConquestBattlesAttackMain : ConquestBattlesMainBase
             // Depth 4 draws the smoke below the icon depth of 5 used elsewhere on these screens.
             smokeComponent.depth = 4;
             
-            var parent = smokeEffect.GetComponentInChildren<ParticleSystem>();
-            var vol = parent.velocityOverLifetime;
+            var smokeParticle = smokeEffect.GetComponentInChildren<ParticleSystem>();
+            var vol = smokeParticle.velocityOverLifetime;
             // A small upward velocity in local space keeps the smoke next to its hub while the
             // camera moves.
             vol.y = new ParticleSystem.MinMaxCurve() { constantMax = 0.1f };
-            parent.simulationSpace = ParticleSystemSimulationSpace.Local;
+            smokeParticle.simulationSpace = ParticleSystemSimulationSpace.Local;
         }
     }
 
@@ -234,14 +234,14 @@ public class ConquestBattlesAttackMain : ConquestBattlesMainBase
                 case ConquestBattlesAttackUI.UIMapStatus.Null:
 
                     //確認ダイアログを被せる
-                    UIDialogData uIDialogData = new UIDialogData(
+                    UIDialogData dialogData = new UIDialogData(
                         Localization.Get("CONQUEST_SUSPEND_ATTACK_TO_AJITO_TITLE_TEXT"),
                         Localization.Get("CONQUEST_SUSPEND_ATTACK_TO_AJITO_MAIN_TEXT"),
                         DialogBase.Type.NoYes,
                         Localization.Get("DIALOG_BUTTON_YES"),
                         Localization.Get("DIALOG_BUTTON_NO")
                         );
-                    dialogBase = DialogMessage.Open(uIDialogData, null, delegate (WindowResponse.Reply rep)
+                    dialogBase = DialogMessage.Open(dialogData, null, delegate (WindowResponse.Reply rep)
                     {
                         if (rep == WindowResponse.Reply.Yes)
                         {
@@ -337,8 +337,8 @@ public class ConquestBattlesAttackMain : ConquestBattlesMainBase
         int destroyedBaseCount = 0;
         for (int i = 0; i < conquestMapHubAttackDeckDatas.Count; i++)
         {
-            var cmd = conquestMapHubAttackDeckDatas[i];
-            if (cmd.is_destroyed == 1)
+            var conquestBaseData = conquestMapHubAttackDeckDatas[i];
+            if (conquestBaseData.is_destroyed == 1)
             {
                 destroyedBaseCount += 1;
             }
