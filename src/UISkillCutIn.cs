@@ -49,15 +49,14 @@ public class UISkillCutIn : MonoBehaviour
 		m_skill_chara_tex.mainTexture = chara_tex;
 		// Playing alone does not rewind a clip that already ran, so every state is set back to
 		// time 0 for a restart.
-		foreach (AnimationState item in m_cut_in_anim)
+		foreach (AnimationState state in m_cut_in_anim)
 		{
-			item.time = 0f;
+			state.time = 0f;
 		}
-		UITweener[] tweeners = m_tweeners;
-		foreach (UITweener uITweener in tweeners)
+		foreach (UITweener tweener in m_tweeners)
 		{
-			uITweener.ResetToBeginning();
-			uITweener.PlayForward();
+			tweener.ResetToBeginning();
+			tweener.PlayForward();
 		}
 	}
 
