@@ -63,51 +63,42 @@ public class HeroInfoSkillList : MonoBehaviour
 		// Cells appear in the order they are added: Tokusei, then event effect cells, legend
 		// skills, the job change skill, the active and passive skills, and last the awoken quest
 		// button.
-		HeroInfoSkillData data = new HeroInfoSkillData(HeroInfoSkillType.Tokusei, hero_id, level, job_level, this.m_skill_set_work.Tokusei, initSlotNum);
-		this.AddCell(data);
+		this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.Tokusei, hero_id, level, job_level, this.m_skill_set_work.Tokusei, initSlotNum));
 		// An event effect cell is built only when current effect data exists, and AddCell still
 		// drops it unless IsSpecialAvailability is true.
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.ITEM_DROP_ADD_NUM) != null)
 		{
-			HeroInfoSkillData data2 = new HeroInfoSkillData(HeroInfoSkillType.SpItemNum, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data2);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpItemNum, hero_id, level, job_level, null, initSlotNum));
 		}
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.ITEM_DROP_ADD_RATE) != null)
 		{
-			HeroInfoSkillData data3 = new HeroInfoSkillData(HeroInfoSkillType.SpItemRate, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data3);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpItemRate, hero_id, level, job_level, null, initSlotNum));
 		}
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.EXPERIENCE) != null)
 		{
-			HeroInfoSkillData data4 = new HeroInfoSkillData(HeroInfoSkillType.SpExp, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data4);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpExp, hero_id, level, job_level, null, initSlotNum));
 		}
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.LEGEND_DROP_ADD_NUM) != null)
 		{
-			HeroInfoSkillData data5 = new HeroInfoSkillData(HeroInfoSkillType.SpLegendNum, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data5);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpLegendNum, hero_id, level, job_level, null, initSlotNum));
 		}
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.LEGEND_DROP_ADD_RATE) != null)
 		{
-			HeroInfoSkillData data6 = new HeroInfoSkillData(HeroInfoSkillType.SpLegendRate, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data6);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpLegendRate, hero_id, level, job_level, null, initSlotNum));
 		}
 		if (HeroUtil.GetCurrentHeroEffectData(hero_id, EventEffectTypeDef.PARAM) != null)
 		{
-			HeroInfoSkillData data7 = new HeroInfoSkillData(HeroInfoSkillType.SpParam, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data7);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.SpParam, hero_id, level, job_level, null, initSlotNum));
 		}
 		SkillOneData[] skillData = this.m_skill_set_work.SkillData;
 		for (int i = 0; i < skillData.Length; i++)
 		{
 			if (skillData[i].crew > 0)
 			{
-				HeroInfoSkillData data8 = new HeroInfoSkillData(HeroInfoSkillType.LegendSkill, hero_id, level, job_level, skillData[i], initSlotNum);
-				this.AddCell(data8);
+				this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.LegendSkill, hero_id, level, job_level, skillData[i], initSlotNum));
 			}
 		}
-		HeroInfoSkillData data9 = new HeroInfoSkillData(HeroInfoSkillType.JobChangeSkill, hero_id, level, job_level, this.m_skill_set_work.JCSkill, initSlotNum);
-		this.AddCell(data9);
+		this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.JobChangeSkill, hero_id, level, job_level, this.m_skill_set_work.JCSkill, initSlotNum));
 		// Index 0 is the active skill and the rest are passive. Skills with crew > 0 were already
 		// listed as legend skills and are skipped here, so a crew skill at index 0 yields no
 		// active cell.
@@ -120,15 +111,13 @@ public class HeroInfoSkillList : MonoBehaviour
 			}
 			if (skillData[j].crew <= 0)
 			{
-				HeroInfoSkillData data10 = new HeroInfoSkillData(skill_type, hero_id, level, job_level, skillData[j], initSlotNum);
-				this.AddCell(data10);
+				this.AddCell(new HeroInfoSkillData(skill_type, hero_id, level, job_level, skillData[j], initSlotNum));
 			}
 		}
 		// Rental heroes never get the awoken quest button.
 		if (!HeroUtil.IsRental(user_hero_id))
 		{
-			HeroInfoSkillData data11 = new HeroInfoSkillData(HeroInfoSkillType.AwokenQuestButton, hero_id, level, job_level, null, initSlotNum);
-			this.AddCell(data11);
+			this.AddCell(new HeroInfoSkillData(HeroInfoSkillType.AwokenQuestButton, hero_id, level, job_level, null, initSlotNum));
 		}
 		// Runs only after every cell is added, so the grid lays out the full list before the
 		// scroll view resets.
@@ -185,10 +174,10 @@ public class HeroInfoSkillList : MonoBehaviour
 
 	private HeroInfoSkillCell CreateCell()
 	{
-		GameObject gameObject = SceneManager.Instantiate(this.m_cell_prefab) as GameObject;
-		this.m_grid.AddChild(gameObject.transform);
-		gameObject.transform.localScale = Vector3.one;
-		return gameObject.GetComponent<HeroInfoSkillCell>();
+		GameObject cell_object = SceneManager.Instantiate(this.m_cell_prefab) as GameObject;
+		this.m_grid.AddChild(cell_object.transform);
+		cell_object.transform.localScale = Vector3.one;
+		return cell_object.GetComponent<HeroInfoSkillCell>();
 	}
 
 	/// <summary>
@@ -197,10 +186,10 @@ public class HeroInfoSkillList : MonoBehaviour
 	/// </summary>
 	private void CrearList()
 	{
-		foreach (Transform current in this.m_grid.GetChildList())
+		foreach (Transform child in this.m_grid.GetChildList())
 		{
-			this.m_grid.RemoveChild(current);
-			UnityEngine.Object.Destroy(current.gameObject);
+			this.m_grid.RemoveChild(child);
+			UnityEngine.Object.Destroy(child.gameObject);
 		}
 	}
 
@@ -212,12 +201,12 @@ public class HeroInfoSkillList : MonoBehaviour
 	{
 		if (this.m_mini_window == null)
 		{
-			GameObject original = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/skill_info_window.prefab") as GameObject;
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(original);
-			gameObject.transform.parent = this.m_mini_window_node.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.transform.localPosition = Vector3.zero;
-			this.m_mini_window = gameObject.GetComponent<HeroInfoSkillMiniWindow>();
+			GameObject prefab = ResourceLoader.Load("Assets/Resources/Prefabs/Interfaces/Sim/skill_info_window.prefab") as GameObject;
+			GameObject window_object = UnityEngine.Object.Instantiate<GameObject>(prefab);
+			window_object.transform.parent = this.m_mini_window_node.transform;
+			window_object.transform.localScale = Vector3.one;
+			window_object.transform.localPosition = Vector3.zero;
+			this.m_mini_window = window_object.GetComponent<HeroInfoSkillMiniWindow>();
 		}
 		this.m_mini_window.SetOffScreen();
 	}
