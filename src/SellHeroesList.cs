@@ -46,8 +46,8 @@ public class SellHeroesList : HeroList
 			// place. For example, with 50 of 50 selected, the 50th is replaced.
 			if (this.m_select_max <= this.m_selected_heros.Count)
 			{
-				HeroList.HeroListIcon heroListIcon = this.m_selected_heros[this.m_selected_heros.Count - 1];
-				heroListIcon.SelectedNum = 0;
+				HeroList.HeroListIcon last_hero = this.m_selected_heros[this.m_selected_heros.Count - 1];
+				last_hero.SelectedNum = 0;
 				this.m_selected_heros.RemoveAt(this.m_selected_heros.Count - 1);
 			}
 			this.m_selected_heros.Add(hero);
@@ -63,8 +63,8 @@ public class SellHeroesList : HeroList
 		{
 			for (int i = 0; i < this.m_selected_heros.Count; i++)
 			{
-				HeroList.HeroListIcon heroListIcon = this.m_selected_heros[i];
-				heroListIcon.SelectedNum = 0;
+				HeroList.HeroListIcon selected_hero = this.m_selected_heros[i];
+				selected_hero.SelectedNum = 0;
 			}
 			this.m_selected_heros.Clear();
 		}
@@ -98,7 +98,7 @@ public class SellHeroesList : HeroList
 	{
 		this.m_sort_list = new SortListHero();
 		this.m_sort_hero = new SortHero();
-		this.m_sorthero_condition = new SortHero.SortHeroCondition[3];
+		this.m_sorthero_condition = new SortHero.SortHeroCondition[HeroList.SORT_CONDITION_NUM];
 		this.m_filter = new SortieFilterHero();
 		this.selectOptionSellHeroes = new SellHeroesList.SelectOptionSellHeroes();
 		this.selectOptionSellHeroes.OnAwake();
@@ -185,12 +185,11 @@ public class SellHeroesList : HeroList
 		{
 			this.m_heros.Clear();
 		}
-		IEnumerable<SvUserHeroData> enumerable = UserDataManager.Heroes.Values;
-		foreach (SvUserHeroData current in enumerable)
+		foreach (SvUserHeroData user_hero in UserDataManager.Heroes.Values)
 		{
 			HeroList.HeroListIcon heroListIcon = new HeroList.HeroListIcon();
-			heroListIcon.UserData = current;
-			if (this.m_filter.ScreeningHero(current))
+			heroListIcon.UserData = user_hero;
+			if (this.m_filter.ScreeningHero(user_hero))
 			{
 				heroListIcon.eventClicked = new Action<HeroList.HeroListIcon>(this.OnHeroClicked);
 				heroListIcon.SelectMode = HeroIcon.Marker.Multi;
@@ -208,23 +207,23 @@ public class SellHeroesList : HeroList
 		this.m_heros[index].icon = null;
 		if (parent.childCount > 0)
 		{
-			HeroIcon component = parent.GetComponent<HeroIcon>();
-			if (component != null)
+			HeroIcon hero_icon = parent.GetComponent<HeroIcon>();
+			if (hero_icon != null)
 			{
-				component.RentalVisible = true;
+				hero_icon.RentalVisible = true;
 				// Toggling active re-runs OnDisable and OnEnable on the reused icon before it is
 				// rebound.
-				component.gameObject.SetActive(false);
-				component.gameObject.SetActive(true);
+				hero_icon.gameObject.SetActive(false);
+				hero_icon.gameObject.SetActive(true);
 
-				component.SetHero(this.m_heros[index].UserData, this.m_heros[index].IsAwoken,
+				hero_icon.SetHero(this.m_heros[index].UserData, this.m_heros[index].IsAwoken,
 					HeroUtil.GetEventEffectValue_ItemDrop(this.m_heros[index].UserData.hero_id, false),
 					HeroUtil.GetEventEffectValue_Exp(this.m_heros[index].UserData.hero_id, false));
-				component.SelectMode = this.m_heros[index].SelectMode;
-				component.SelectedNum = this.m_heros[index].SelectedNum;
-				component.eventClicked = new Action<IconBase>(this.OnIconClicked);
-				component.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.SellHeroes);
-				this.m_heros[index].icon = component;
+				hero_icon.SelectMode = this.m_heros[index].SelectMode;
+				hero_icon.SelectedNum = this.m_heros[index].SelectedNum;
+				hero_icon.eventClicked = new Action<IconBase>(this.OnIconClicked);
+				hero_icon.Extend_UnableSelect(HeroIconExtend_UnableSelect.Situation.SellHeroes);
+				this.m_heros[index].icon = hero_icon;
 			}
 		}
 	}
@@ -269,14 +268,14 @@ public class SellHeroesList : HeroList
 		int result = -1;
 		for (int i = 0; i < this.selectOptionSellHeroes.m_selected_heros.Count; i++)
 		{
-			HeroList.HeroListIcon heroListIcon = this.selectOptionSellHeroes.m_selected_heros[i];
+			HeroList.HeroListIcon selected_hero = this.selectOptionSellHeroes.m_selected_heros[i];
 			for (int j = 0; j < this.m_heros.Count; j++)
 			{
-				HeroList.HeroListIcon heroList = this.m_heros[j];
-				if (heroList.UserData == heroListIcon.UserData)
+				HeroList.HeroListIcon hero = this.m_heros[j];
+				if (hero.UserData == selected_hero.UserData)
 				{
-					heroList.SelectMode = HeroIcon.Marker.Multi;
-					heroList.SelectedNum = i + 1;
+					hero.SelectMode = HeroIcon.Marker.Multi;
+					hero.SelectedNum = i + 1;
 					this.selectOptionSellHeroes.m_selected_heros[i] = this.m_heros[j];
 					result = j;
 					break;
