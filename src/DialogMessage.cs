@@ -16,7 +16,7 @@ public class DialogMessage : DialogBase
 		return Open(data, opened, closed, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 	}
 
-	public static DialogBase Open(UIDialogData dialog_data, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(null)] Action opened, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(null)] Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogBase Open(UIDialogData dialog_data, Action opened = null, Action<WindowResponse.Reply> closed = null, bool localize = true, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
 		// The deny label stays empty when the row has none, and it is always localized, even when
 		// localize is false.
@@ -43,7 +43,7 @@ public class DialogMessage : DialogBase
 	/// Builds the dialog from the shared prefab. The delegates and texts are set before Open so
 	/// that the opened callback and the first frame see them.
 	/// </summary>
-	public static DialogBase Open(DialogBase.Type dialog_type, string context, string title, string btn_accept, string btn_deny, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(NGUIText.Alignment.Left)] NGUIText.Alignment alignment, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogBase Open(DialogBase.Type dialog_type, string context, string title, string btn_accept, string btn_deny, Action opened, Action<WindowResponse.Reply> closed, NGUIText.Alignment alignment = NGUIText.Alignment.Left, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog.prefab";
 		DialogBase dialogBase = WindowBase.Create<DialogBase>(path, panel, side, "dialog_");
@@ -61,7 +61,7 @@ public class DialogMessage : DialogBase
 	/// <summary>
 	/// Same text rules as Open, but it uses the mini prefab and the "mini_dialog_" name prefix.
 	/// </summary>
-	public static DialogBase OpenMini(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogBase OpenMini(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, bool localize = true, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog_mini.prefab";
 		string btn_deny = string.Empty;

@@ -30,7 +30,7 @@ public class DialogPossessResource : DialogBase
 		return Open(data, opened, closed, item_type, item_id, amount, true, UIAnchor.Side.Center, PANEL_TYPE.UI_DIALOG, true);
 	}
 
-	public static DialogPossessResource Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, int item_type, int item_id, int amount, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(true)] bool localize, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogPossessResource Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, int item_type, int item_id, int amount, bool localize = true, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
 		// The deny label is always localized when present, whatever the localize flag says.
 		string btn_deny = string.Empty;
@@ -54,7 +54,7 @@ public class DialogPossessResource : DialogBase
 	/// The object name gets the current millisecond (0 to 999) as a suffix, so names can repeat and
 	/// cannot be relied on as unique.
 	/// </summary>
-	public static DialogPossessResource Open(DialogBase.Type dialog_type, string context, string title, string btn_accept, string btn_deny, Action opened, Action<WindowResponse.Reply> closed, int item_type, int item_id, int amount, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(NGUIText.Alignment.Left)] NGUIText.Alignment alignment, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(UIAnchor.Side.Center)] UIAnchor.Side side, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel, bool open_default = true)
+	public static DialogPossessResource Open(DialogBase.Type dialog_type, string context, string title, string btn_accept, string btn_deny, Action opened, Action<WindowResponse.Reply> closed, int item_type, int item_id, int amount, NGUIText.Alignment alignment = NGUIText.Alignment.Left, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
 		string path = "Assets/Resources/Prefabs/Interfaces/Common/dialog_parameter.prefab";
 		DialogPossessResource dialogPossessResource = WindowBase.Create<DialogPossessResource>(path, panel, side, "dialog_" + DateTime.Now.Millisecond);

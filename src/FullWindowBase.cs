@@ -29,7 +29,7 @@ public class FullWindowBase : WindowSystem
 	/// frame centered on the panel. It returns inactive; the content prefab must carry a
 	/// FullWindowBase.
 	/// </summary>
-	public static FullWindowBase CreateContentAndFullWindow(string path, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel)
+	public static FullWindowBase CreateContentAndFullWindow(string path, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG)
 	{
 		FullWindow fullWindow = FullWindow.Create();
 		UnityEngine.Object prefab = ResourceLoader.Load(path);
@@ -51,7 +51,7 @@ public class FullWindowBase : WindowSystem
 	/// Same as CreateContentAndFullWindow, but it wraps an existing content object instead of
 	/// loading one.
 	/// </summary>
-	public static FullWindowBase CreateFullWindow(GameObject content, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel)
+	public static FullWindowBase CreateFullWindow(GameObject content, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG)
 	{
 		FullWindow fullWindow = FullWindow.Create();
 		content.transform.parent = fullWindow.m_bg_root;
@@ -71,7 +71,7 @@ public class FullWindowBase : WindowSystem
 	/// Same as CreateContentAndFullWindow, but it uses a tab window frame, which is what enables
 	/// SortButton and CreateSortList.
 	/// </summary>
-	public static FullWindowBase CreateContentAndTabWindow(string path, [System.Runtime.InteropServices.Optional, System.Runtime.InteropServices.DefaultParameterValue(PANEL_TYPE.UI_DIALOG)] PANEL_TYPE panel)
+	public static FullWindowBase CreateContentAndTabWindow(string path, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG)
 	{
 		FullWindow fullWindow = TabWindow.CreateTabWindow();
 		UnityEngine.Object prefab = ResourceLoader.Load(path);
