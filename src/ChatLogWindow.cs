@@ -337,7 +337,7 @@ public class ChatLogWindow : WindowContentBase {
 		var manager = SingletonBase<ChatManager>.Instance;
 		// Removing the handler by delegate matches this instance's OnMessageUpdated; Setup assigns
 		// it, replacing any other handler, rather than adding it.
-		manager.OnMessageUpdated = System.Delegate.Remove(manager.OnMessageUpdated, new System.Action(OnMessageUpdated)) as System.Action;
+		manager.OnMessageUpdated -= OnMessageUpdated;
 		ChatBadge.SaveLastUID();
 	}
 

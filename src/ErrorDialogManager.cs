@@ -46,7 +46,7 @@ public class ErrorDialogManager
 	static ErrorDialogManager()
 	{
 		m_RequestQueue = new Queue<Data>();
-		UIManager.InitializedDelegate = (Action)Delegate.Combine(UIManager.InitializedDelegate, new Action(Initialize));
+		UIManager.InitializedDelegate += Initialize;
 	}
 
 	public static void RequestSimple(string message, Action opened, Action closed, Action okButton, string okText)
@@ -81,7 +81,7 @@ public class ErrorDialogManager
 			Data data = m_RequestQueue.Dequeue();
 			// Closed is chained after the caller's closed callback so that the next queued request
 			// opens once this one is dismissed.
-			data.closed = (Action)Delegate.Combine(data.closed, new Action(Closed));
+			data.closed += Closed;
 			DialogBase.SystemDialog.Open(data.message, data.opened, data.closed, data.okButton, data.okText, data.cancelButton, data.cancelText, false);
 			// The flag is set after SystemDialog.Open. If the dialog closed synchronously inside
 			// that call, the flag would stay true and the queue would stall.

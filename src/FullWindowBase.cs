@@ -114,8 +114,8 @@ public class FullWindowBase : WindowSystem
 	public void SetDelegate()
 	{
 		m_full_window.CloseButtonDelegate = OnFullWindowCloseButton;
-		ClosedDelegate = (Action)Delegate.Combine(ClosedDelegate, new Action(OnClosed));
-		OpenedDelegate = (Action)Delegate.Combine(OpenedDelegate, new Action(OnOpened));
+		ClosedDelegate += OnClosed;
+		OpenedDelegate += OnOpened;
 	}
 
 	protected override void OnOpen()
