@@ -65,8 +65,8 @@ public class BtlSkillTargetIcon : MonoBehaviour
 		hero_icon.gameObject.transform.localPosition = Vector3.zero;
 		hero_icon.gameObject.transform.localRotation = Quaternion.identity;
 		hero_icon.gameObject.transform.localScale = Vector3.one;
-		// Layer 18 is hard coded and is not taken from the prefab.
-		hero_icon.gameObject.layer = 18;
+		// The UI_3D layer is hard coded and is not taken from the prefab.
+		hero_icon.gameObject.layer = LayersDefine.UI_3D;
 		bool is_selectable_icon_mode = BtlMain.GetBtlMain().m_skill_manager.IsSelectableIconMode;
 		hero_icon.SetHero(chara.m_user_hero_data, chara.m_awaken, 0, 0f, 0f, is_selectable_icon_mode);
 		m_dead_mark.SetActive(!is_live);

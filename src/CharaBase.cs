@@ -215,7 +215,7 @@ public abstract class CharaBase : BtlObject
 
 		m_tgt_object = null;
 		
-		gameObject.layer = 8;
+		gameObject.layer = LayersDefine.BTL_CHARA;
 		m_motion_id = BTL_MOTION.IDLE;
 		m_motion_data = DataTableManager.GetData<BtlMotionData>((int)m_motion_id);
 		m_next_motion_id = BTL_MOTION.NONE;
@@ -1383,7 +1383,7 @@ public abstract class CharaBase : BtlObject
 	
 	public virtual void SetDead(float dead_timer)
 	{
-		gameObject.layer = 11;
+		gameObject.layer = LayersDefine.BTL_NO_COLLISION;
 		transform.parent = BtlMain.GetBtlMain().m_btl_world.transform;
 		m_state = CHARA_STATE.DEAD;
 
@@ -1464,7 +1464,7 @@ public abstract class CharaBase : BtlObject
 
 	void SetHukitobi()
 	{
-		gameObject.layer = 11;
+		gameObject.layer = LayersDefine.BTL_NO_COLLISION;
 		transform.parent = BtlMain.GetBtlMain().m_btl_world.transform;
 		m_move_controller.m_air = true;
 		
@@ -3863,7 +3863,7 @@ public abstract class CharaBase : BtlObject
 		
 		m_state = CHARA_STATE.LIVE;
 
-		gameObject.layer = 8;
+		gameObject.layer = LayersDefine.BTL_CHARA;
 
 		m_model_base.SetActive(true);
 		Animation anim = m_model_base.m_mdl.GetComponent<Animation>();

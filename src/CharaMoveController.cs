@@ -511,9 +511,9 @@ public abstract class CharaMoveController
 		
 		// ポジション移動
 		SetPosition( m_owner.GetPosition() + m_speed * m_owner.GetFrameTime(), true );
-		// Once the unit starts falling, its GameObject is moved to layer 8.
+		// Once the unit starts falling, its GameObject is moved to the BTL_CHARA layer.
 		if( m_speed.y <= 0.0f ){
-			m_owner.gameObject.layer = 8;
+			m_owner.gameObject.layer = LayersDefine.BTL_CHARA;
 		}
 	}
 

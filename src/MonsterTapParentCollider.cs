@@ -39,8 +39,7 @@ public class MonsterTapParentCollider : TapCollider
 			col_obj.transform.parent = object_.transform;
 			col_obj.transform.localPosition = Vector3.zero;
 			col_obj.transform.localRotation = Quaternion.identity;
-			// Layer 9 is the one given to every tap collider here.
-			col_obj.layer = 9;
+			col_obj.layer = LayersDefine.BTL_SHIP;
 
 			var child_collider = col_obj.AddComponent<MonsterTapChildCollider>();
 			child_collider.SetOwner( Owner );

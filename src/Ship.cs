@@ -1380,7 +1380,7 @@ public class Ship : ShipBase
 		ship_col.transform.localPosition			= Vector3.zero;
 
 		// プレイヤーの時だけタッチを判定させる
-		ship_col.layer								= 9;
+		ship_col.layer								= LayersDefine.BTL_SHIP;
 
 		m_tap_collider								= ship_col.AddComponent<ShipTapCollider>();
 		m_tap_collider.SetOwner(this);

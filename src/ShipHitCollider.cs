@@ -74,8 +74,8 @@ public class ShipHitCollider : MonoBehaviour
 		collider.material.bounciness = m_owner.m_sv_ship_data.bounciness;	// 貫通度設定
 		SetCollider(collider);
 
-		// Layer 14 is what OnCollisionEnter checks to find another ship's hit collider.
-		gameObject.layer = 14;		// レイヤーを変更し、分かるようにしておく
+		// BTL_SHIP_HIT_COLLISION is the layer OnCollisionEnter checks to find another ship's hit collider.
+		gameObject.layer = LayersDefine.BTL_SHIP_HIT_COLLISION;		// レイヤーを変更し、分かるようにしておく
 	}
 
 	//==========================================================
@@ -124,9 +124,9 @@ public class ShipHitCollider : MonoBehaviour
 		// 2. 自分の陣営と相手の陣営が違うならば
 		//
 		// 味方艦でも、停止している艦に当たった場合は衝突モードに入る
-		if(col.gameObject.layer == 14) {
+		if(col.gameObject.layer == LayersDefine.BTL_SHIP_HIT_COLLISION) {
 
-				// Anything else on layer 14 without this component would give null here.
+				// Anything else on that layer without this component would give null here.
 				ShipHitCollider colider = col.gameObject.GetComponent<ShipHitCollider>();
 
 				// 敵味方は陣営で判断

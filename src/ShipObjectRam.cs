@@ -46,8 +46,8 @@ public class ShipObjectRam : ShipObjectComponent
             // Death stops the effect and disables the collider, so a dead ship cannot ram.
             m_owner.eventDead += () => SetColliderEnabled(false); // 死亡時はラムの当たり判定を取らないようにする
             this.AddHitCollider(); // コライダー設置
-            // Layer 14 puts the ram collider in its own layer, apart from tap colliders on 9.
-            gameObject.layer = 14;
+            // BTL_SHIP_HIT_COLLISION puts the ram collider in a layer apart from the tap colliders on BTL_SHIP.
+            gameObject.layer = LayersDefine.BTL_SHIP_HIT_COLLISION;
         }
     }
 

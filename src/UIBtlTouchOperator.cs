@@ -234,12 +234,13 @@ public class UIBtlTouchOperator : BtlUIComponent
 		/*
 		 * targets
 		 */
-		int layer_msk = ( 1 << 9 );		//戦艦
-		// Layers 9 and 12 pick enemy ship parts for cannon fire; layers 8 and 11 are also included
-		// so a tap that misses a ship can still reach the skill cursor and icon branches below.
+		int layer_msk = ( 1 << LayersDefine.BTL_SHIP );		//戦艦
+		// BTL_SHIP and layer 12 pick enemy ship parts for cannon fire; BTL_CHARA and BTL_NO_COLLISION
+		// are also included so a tap that misses a ship can still reach the skill cursor and icon
+		// branches below.
 		layer_msk += ( 1 << 12 );
-		layer_msk += ( 1 << 8 );
-		layer_msk += ( 1 << 11 );
+		layer_msk += ( 1 << LayersDefine.BTL_CHARA );
+		layer_msk += ( 1 << LayersDefine.BTL_NO_COLLISION );
 
 		if( !GetTouchPoint( ref m_hit, layer_msk ) )
 			return;
@@ -258,7 +259,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 		int target_layer = m_hit.collider.gameObject.layer;
 		switch( target_layer )
 		{
-		case 9:	// BtlShip_Layer
+		case LayersDefine.BTL_SHIP:
 		case 12:	// BtlShipObject_Layer
 			// 戦場滞留中のみ発動可能
 			if( BtlMain.GetBtlMain().m_stop_mode == STOP_MODE.NO_STOP &&
@@ -318,8 +319,8 @@ public class UIBtlTouchOperator : BtlUIComponent
 		Vector3 start_pos = Vector3.zero;
 		Vector3 end_pos = Vector3.zero;
 		// The vector points from the previous touch position (pos - delta) to the current one,
-		// both projected onto layer 13 with y flattened to 0. If either raycast misses, it returns
-		// zero.
+		// both projected onto the BTL_TAP_AREA layer with y flattened to 0. If either raycast misses,
+		// it returns zero.
 		if(TryGetScreenToTapArea(pos, out start_pos) && TryGetScreenToTapArea(pos - delta, out end_pos))
 		{
 			return start_pos - end_pos;
@@ -330,7 +331,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 	private bool TryGetScreenToTapArea(Vector2 pos, out Vector3 tap_area_point)
 	{
 		var layer_msk = new LayerMask();
-		layer_msk = ( 1 << 13 );
+		layer_msk = ( 1 << LayersDefine.BTL_TAP_AREA );
 
 		var ray = Camera.main.ScreenPointToRay(pos);
 		// This overwrites the shared m_hit. A drag that calls this between a press and a click
@@ -347,7 +348,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 		return false;
 	}
 
-	private bool GetTouchPoint(ref RaycastHit hit, int layerMask = (1 << 9) + (1 << 12))
+	private bool GetTouchPoint(ref RaycastHit hit, int layerMask = (1 << LayersDefine.BTL_SHIP) + (1 << 12))
 	{
 		if(m_camera == null)
 		{
@@ -915,9 +916,9 @@ public class UIBtlTouchOperator : BtlUIComponent
 			}
 
 			var ray = m_camera.ScreenPointToRay(UICamera.lastTouchPosition);
-			var layer_msk = (1 << 16); //スキル表示
-			// Only a press on the skill range display (layer 16) grabs it. The camera drag stays
-			// disabled until release.
+			var layer_msk = (1 << LayersDefine.BTL_SKILL_YAJIRUSI); //スキル表示
+			// Only a press on the skill range display (the BTL_SKILL_YAJIRUSI layer) grabs it. The camera
+			// drag stays disabled until release.
 			if (Physics.Raycast((ray), out m_hit, 1000.0f, layer_msk))
 			{
 				m_skill_yajirusi = ( m_hit.collider.gameObject.GetComponent<SkillAttackRangeStraight>() );
@@ -971,7 +972,7 @@ public class UIBtlTouchOperator : BtlUIComponent
 		RaycastHit hit;
 		var ray = Camera.main.ScreenPointToRay(UICamera.lastTouchPosition);
 		var layer_msk = new LayerMask();
-		layer_msk = ( (1 << 18) );		//スキルアイコンモード時
+		layer_msk = ( (1 << LayersDefine.UI_3D) );		//スキルアイコンモード時
 		if(Physics.Raycast(ray, out hit, Mathf.Infinity, layer_msk))
 		{
 			GameObject obj = hit.collider.gameObject;
