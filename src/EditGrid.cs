@@ -715,9 +715,9 @@ public class EditGrid : MonoBehaviour
     {
         m_ship.mesh_for_shipmdl.SetActive(true);
 
-        // Bit 9 plus bit 0 means the ray hits colliders on layers 9 and 0 (Default) only; the sum
-        // is 513.
-        int layer_mask = 1 << 9;
+        // The BTL_SHIP bit plus bit 0 means the ray hits colliders on BTL_SHIP and 0 (Default) only;
+        // the sum is 513.
+        int layer_mask = 1 << LayersDefine.BTL_SHIP;
         layer_mask += 1;
 
         float dist = float.MaxValue;
@@ -760,7 +760,7 @@ public class EditGrid : MonoBehaviour
 
         float dist = float.MaxValue;
 
-        int layer_mask = 1 << 9;
+        int layer_mask = 1 << LayersDefine.BTL_SHIP;
         layer_mask += 1;
 
         for( int i = 0; i < ship_cell.Length; i++ )
@@ -848,7 +848,7 @@ public class EditGrid : MonoBehaviour
         float dist          = float.MaxValue;
 
         // 当たり判定不要のレイヤーを加えて．
-        int layer_mask = 1 << 9;
+        int layer_mask = 1 << LayersDefine.BTL_SHIP;
         layer_mask += 1;
 
         // 一定間隔のセル情報を作成.

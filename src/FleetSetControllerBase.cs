@@ -83,8 +83,8 @@ public class FleetSetControllerBase : MonoBehaviour
 
         Ray cameraRay = Camera.main.ScreenPointToRay(pos);
         RaycastHit touchHit;
-        // Only layer 12 is tested, so other colliders, ships included, do not block the ocean hit.
-        LayerMask check_layer = 1 << 12;
+        // Only the BTL_OCEAN layer is tested, so other colliders, ships included, do not block the ocean hit.
+        LayerMask check_layer = 1 << LayersDefine.BTL_OCEAN;
 
         //resultの値で処理を分岐
         if (Physics.Raycast(cameraRay, out touchHit, float.PositiveInfinity, check_layer))
@@ -103,8 +103,8 @@ public class FleetSetControllerBase : MonoBehaviour
         Ray cameraRay = Camera.main.ScreenPointToRay(pos);
         ship = null;
         RaycastHit touchHit;
-        // Only layer 17 is tested; a hit counts only if its SimTapObject has type SHIP.
-        LayerMask check_layer = 1 << 17;
+        // Only the TAP_OBJECT layer is tested; a hit counts only if its SimTapObject has type SHIP.
+        LayerMask check_layer = 1 << LayersDefine.TAP_OBJECT;
         
         //resultの値で処理を分岐
         if (Physics.Raycast(cameraRay, out touchHit, float.PositiveInfinity, check_layer))

@@ -265,14 +265,14 @@ public class FleetSetManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Casts only against layer 12, with no distance limit. On a miss, ocean_point is set to zero
+	/// Casts only against the BTL_OCEAN layer, with no distance limit. On a miss, ocean_point is set to zero
 	/// and the method returns false.
 	/// </summary>
 	bool TryGetScreenToOceanPoint(Vector2 pos, out Vector3 ocean_point)
 	{
 		Ray ray = Camera.main.ScreenPointToRay(pos);
 		RaycastHit hit;
-		LayerMask mask = 1 << 12;
+		LayerMask mask = 1 << LayersDefine.BTL_OCEAN;
 		if(Physics.Raycast(ray, out hit, Mathf.Infinity, mask))
 		{
 			ocean_point = hit.point;

@@ -49,8 +49,8 @@ public class FriendSimUI : MonoBehaviour {
 
     RaycastHit raycast_hit;
     Ray ray = Camera.main.ScreenPointToRay( pos );
-    // Only colliders on layer 17 are hit.
-    LayerMask layer_mask = 1 << 17;
+    // Only colliders on the TAP_OBJECT layer are hit.
+    LayerMask layer_mask = 1 << LayersDefine.TAP_OBJECT;
     if( Physics.Raycast( ray, out raycast_hit, Mathf.Infinity, layer_mask ) ) {
       GameObject raycast_hit_obj = raycast_hit.collider.gameObject;
       // Every collider on that layer is expected to carry a SimTapObject; one without it would

@@ -206,7 +206,7 @@ public class GvGMain : SceneObject
     
     // Must match the layer GvGMap assigns itself in Start so that both are drawn by the same
     // cameras.
-    this.gameObject.layer = 18;
+    this.gameObject.layer = LayersDefine.UI_3D;
     is_loading = true;
 
     // Assigned before base.OnSingletonAwake so anything that runs during base setup can already

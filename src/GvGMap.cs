@@ -59,7 +59,7 @@ public class GvGMap : SingletonBase<GvGMap>
   }
   private void Start()
   {
-    NGUITools.SetLayer( this.gameObject, 18 );
+    NGUITools.SetLayer( this.gameObject, LayersDefine.UI_3D );
   }
 
   protected override void OnSingletonDestroy()
@@ -398,8 +398,8 @@ public class GvGMap : SingletonBase<GvGMap>
     UnityEngine.Object asset = ResourceLoader.Load( "Assets/Resources/Prefabs/Interfaces/GvG/gvg_map.prefab" );
     
     GameObject go_map = (GameObject)SceneManager.Instantiate( asset );
-    // The layer is set to 0 here, then changed to 18 in Start.
-    go_map.layer = 0;
+    // The layer is set to DEFAULT here, then changed to UI_3D in Start.
+    go_map.layer = LayersDefine.DEFAULT;
 
     GvGMap map = go_map.GetComponent<GvGMap>();
 

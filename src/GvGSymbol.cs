@@ -61,7 +61,7 @@ public class GvGSymbol : MonoBehaviour
 
     void Start()
     {
-        NGUITools.SetLayer(gameObject, 18);
+        NGUITools.SetLayer(gameObject, LayersDefine.UI_3D);
     }
 
     //	初期設定

@@ -10,11 +10,11 @@ public class RaidCamera : GameCamera
     public override void Start()
     {
         m_ui_camera = this.gameObject.GetComponent<UICamera>();
-        // Adds layers 0, 17 and 18 to rendering; only layer 18 also gets UI events.
+        // Adds layer 0, TAP_OBJECT and UI_3D to rendering; only UI_3D also gets UI events.
         m_camera.cullingMask |= 1;
-        m_camera.cullingMask |= 1 << 17;
-        m_camera.cullingMask |= 1 << 18;
-        m_ui_camera.eventReceiverMask |= 1 << 18;
+        m_camera.cullingMask |= 1 << LayersDefine.TAP_OBJECT;
+        m_camera.cullingMask |= 1 << LayersDefine.UI_3D;
+        m_ui_camera.eventReceiverMask |= 1 << LayersDefine.UI_3D;
 
         // The camera limits come from initialPos before base.Start, which presumably reads them.
         m_max_camera_size = initialPos.max_size;

@@ -448,8 +448,7 @@ public class ShipInfoWindow : WindowSystem
         Ray ray = m_sim_camera.GetComponent<Camera>().ScreenPointToRay(pos);
 
         RaycastHit hit;
-        // The raycast only looks at layer 12.
-        LayerMask layer_mask = 1 << 12;
+        LayerMask layer_mask = 1 << LayersDefine.BTL_OCEAN;
 
         if (Physics.Raycast(ray, out hit, float.PositiveInfinity, layer_mask))
         {

@@ -34,7 +34,7 @@ public class SimIcon : MonoBehaviour
 		cachedTransform = this.transform;
 		
 		// アイコン自体のLayerは18 (＝HomePortBig>SimObject>Icon)
-		gameObject.layer = 18;
+		gameObject.layer = LayersDefine.UI_3D;
 
 		// Needs a main camera that carries SimCamera when the icon wakes.
 		m_camera =  Camera.main.gameObject.GetComponent<SimCamera>();

@@ -70,7 +70,7 @@ public class SimShipObject : SimTapObject
         m_sim_ship_obj_type = type;
 
         // 当たり判定用レイヤー
-        gameObject.layer = 17;
+        gameObject.layer = LayersDefine.TAP_OBJECT;
 
         // The collider is sized from the type set just above, so the fields have to be assigned
         // before this call.

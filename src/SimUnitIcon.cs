@@ -63,7 +63,7 @@ public class SimUnitIcon : MonoBehaviour {
 		m_candidate = candidate;
 		m_balloon.transform.parent = transform.parent;
 		m_balloon.transform.localScale = Vector3.one;
-		gameObject.layer = 18; // "3DUI"
+		gameObject.layer = LayersDefine.UI_3D;
 		// GetCommuByPriority returns null on an empty candidate list, so callers must pass at
 		// least one candidate before this reads m_current.type.
 		m_current = GetCommuByPriority();

@@ -34,7 +34,7 @@ public class SimUpgradeBadgeManager : MonoBehaviour
 	void Awake () 
 	{
 		// レイヤ設定バグのフォロー
-		gameObject.layer = 18;
+		gameObject.layer = LayersDefine.UI_3D;
 	}
 
 	bool IsUpgradable(SimShip ship) 
