@@ -82,12 +82,12 @@ public class UIBtlTouchOperator : BtlUIComponent
 		Camera[] cams = Camera.allCameras;
 		for(int i=0; i<cams.Length; i++)
 		{
-			if(cams[i].gameObject.layer == 25)
+			if(cams[i].gameObject.layer == LayersDefine.UI_MAIN)
 			{
 				m_ui_camera = cams[i].GetComponent<UICamera>();
-				// The default threshold is cached once from the first camera on layer 25. OnPress
-				// restores it on every release, so Start must run before the first press. If no
-				// camera on layer 25 is found, m_ui_camera stays null and OnPress will throw.
+				// The default threshold is cached once from the first camera on the UI_MAIN layer.
+				// OnPress restores it on every release, so Start must run before the first press. If
+				// no camera on that layer is found, m_ui_camera stays null and OnPress will throw.
 				s_def_click_threshold = m_ui_camera.touchClickThreshold;
 				break;
 			}

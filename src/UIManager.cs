@@ -347,11 +347,11 @@ public class UIManager : SingletonBase<UIManager>
 	/// </summary>
 	public static bool TryGetHit(ref Vector2 screen_pos, out RaycastHit? hit)
 	{
-		// Raycasts only against layers 22 to 25; the same mask is repeated in IsHit.
-		int mask =	(1 << 25) |
-					(1 << 23) |
-					(1 << 24) |
-					(1 << 22);
+		// Raycasts only against the four UI layers; the same mask is repeated in IsHit.
+		int mask =	(1 << LayersDefine.UI_MAIN) |
+					(1 << LayersDefine.UI_SYSTEM) |
+					(1 << LayersDefine.UI_DIALOG) |
+					(1 << LayersDefine.UI_DRAMA);
 
 		Ray ray = m_MainCamera.ScreenPointToRay(screen_pos);
 		RaycastHit ret;
@@ -396,10 +396,10 @@ public class UIManager : SingletonBase<UIManager>
 	/// </summary>
 	public static bool IsHit(ref Vector2 screen_pos)
 	{
-		int mask =	(1 << 25) |
-					(1 << 23) |
-					(1 << 24) |
-					(1 << 22);
+		int mask =	(1 << LayersDefine.UI_MAIN) |
+					(1 << LayersDefine.UI_SYSTEM) |
+					(1 << LayersDefine.UI_DIALOG) |
+					(1 << LayersDefine.UI_DRAMA);
 
 		Ray ray = m_MainCamera.ScreenPointToRay(screen_pos);
 		RaycastHit ret;
