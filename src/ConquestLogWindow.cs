@@ -69,13 +69,13 @@ public class ConquestLogWindow : MonoBehaviour
         m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Two);
 		// Tab 0 is selected before the change events are wired, so this selection does not build a
 		// list. SetList builds it once the server answers.
-		m_window.SelectToggle(0);
-        m_window.SetToggleText(0, Localization.Get("LOG_TAB_DEFENCE"));				// 防衛ログ
-        m_window.SetToggleText(1, Localization.Get("LOG_TAB_ATTACK"));				// 攻撃ログ
-		m_window.SetToggleChangeEvent(0, OnClickDefenceLog);
-		m_window.SetToggleChangeEvent(1, OnClickAttackLog);
-        m_window.SetToggleMarkNum(0, 0);
-        m_window.SetToggleMarkNum(1, 0);
+		m_window.SelectToggle(TabType.Defence);
+        m_window.SetToggleText(TabType.Defence, Localization.Get("LOG_TAB_DEFENCE"));				// 防衛ログ
+        m_window.SetToggleText(TabType.Attack, Localization.Get("LOG_TAB_ATTACK"));				// 攻撃ログ
+		m_window.SetToggleChangeEvent(TabType.Defence, OnClickDefenceLog);
+		m_window.SetToggleChangeEvent(TabType.Attack, OnClickAttackLog);
+        m_window.SetToggleMarkNum(TabType.Defence, 0);
+        m_window.SetToggleMarkNum(TabType.Attack, 0);
         m_window.HideCenterLabel();
         m_log_cell_prefab = ResourceLoader.Load(
             "Assets/Resources/Prefabs/Interfaces/ConquestBattles/conquest_log_cell.prefab") as GameObject;
@@ -217,8 +217,8 @@ public class ConquestLogWindow : MonoBehaviour
             m_window.HideCenterLabel();
             m_window.RemoveChildAll();
             SetDefenceLog();
-            m_window.SetToggleMarkNum(0, 0);
-            m_window.SetToggleMarkNum(1, 0);
+            m_window.SetToggleMarkNum(TabType.Defence, 0);
+            m_window.SetToggleMarkNum(TabType.Attack, 0);
         }
     }
 
@@ -229,25 +229,25 @@ public class ConquestLogWindow : MonoBehaviour
             m_window.HideCenterLabel();
             m_window.RemoveChildAll();
             SetAttackLog();
-            m_window.SetToggleMarkNum(0, 0);
-            m_window.SetToggleMarkNum(1, 0);
+            m_window.SetToggleMarkNum(TabType.Defence, 0);
+            m_window.SetToggleMarkNum(TabType.Attack, 0);
         }
     }
 
     /// <summary>
-    /// Any toggle index other than 1 falls back to the defence list.
+    /// Any toggle index other than TabType.Attack falls back to the defence list.
     /// </summary>
     private void SetList()
     {
         int index = m_window.GetSelectedToggleIndex();
         switch (index)
         {
-            case 0:
+            case TabType.Defence:
             default:
                 SetDefenceLog();
                 break;
 
-            case 1:
+            case TabType.Attack:
                 SetAttackLog();
                 break;
         }

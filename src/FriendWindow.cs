@@ -103,7 +103,7 @@ public class FriendWindow : MonoBehaviour
 
         // Selecting tab 0 before the change events are registered means the list handler does not
         // run here; OnOpen fills the contents instead.
-        m_tab_window.SelectToggle(0);
+        m_tab_window.SelectToggle(TabType.FriendList);
         m_tab_window.SetToggleText(TabType.FriendList, Localization.Get("FRIEND_TAB_FRIEND_LIST"));
         m_tab_window.SetToggleText(TabType.FriendApproval,  Localization.Get("FRIEND_TAB_FRIEND_APPROVAL"));
         m_tab_window.SetToggleText(TabType.FriendSearch, Localization.Get("FRIEND_TAB_FRIEND_SEARCH"));

@@ -82,17 +82,17 @@ public class GrandArenaLogWindow : MonoBehaviour
 		m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Two);
 
 		// リストの初期化
-		m_window.SelectToggle(0);
+		m_window.SelectToggle(TabType.Defence);
 		
 		// タブ切り替えイベントの登録
-		m_window.SetToggleText(0, Localization.Get("LOG_TAB_DEFENCE"));
-		m_window.SetToggleText(1, Localization.Get("LOG_TAB_ATTACK"));
-		m_window.SetToggleChangeEvent(0, this.OnClickDefenceLog);
-		m_window.SetToggleChangeEvent(1, this.OnClickAttackLog);
+		m_window.SetToggleText(TabType.Defence, Localization.Get("LOG_TAB_DEFENCE"));
+		m_window.SetToggleText(TabType.Attack, Localization.Get("LOG_TAB_ATTACK"));
+		m_window.SetToggleChangeEvent(TabType.Defence, this.OnClickDefenceLog);
+		m_window.SetToggleChangeEvent(TabType.Attack, this.OnClickAttackLog);
 		
 		// 新着マークを設定
-		m_window.SetToggleMarkNum(0, 0);
-		m_window.SetToggleMarkNum(1, 0);
+		m_window.SetToggleMarkNum(TabType.Defence, 0);
+		m_window.SetToggleMarkNum(TabType.Attack, 0);
 
 		// 中央ラベルは最初は隠しておく
 		m_window.HideCenterLabel();
@@ -242,8 +242,8 @@ public class GrandArenaLogWindow : MonoBehaviour
 			SetDefenceLog();
 			
 			// 新着マークを設定
-			m_window.SetToggleMarkNum(0, 0);
-			m_window.SetToggleMarkNum(1, 0);
+			m_window.SetToggleMarkNum(TabType.Defence, 0);
+			m_window.SetToggleMarkNum(TabType.Attack, 0);
 		}
 	}
 	
@@ -261,8 +261,8 @@ public class GrandArenaLogWindow : MonoBehaviour
 			SetAttackLog();
 			
 			// 新着マークを設定
-			m_window.SetToggleMarkNum(0, 0);
-			m_window.SetToggleMarkNum(1, 0);
+			m_window.SetToggleMarkNum(TabType.Defence, 0);
+			m_window.SetToggleMarkNum(TabType.Attack, 0);
 		}
 	}
 	
@@ -276,10 +276,10 @@ public class GrandArenaLogWindow : MonoBehaviour
 		{
         // Any unknown tab index falls back to the defence list.
         default:
-		case 0:
+		case TabType.Defence:
 			SetDefenceLog();
 			break;
-		case 1:
+		case TabType.Attack:
 			SetAttackLog();
 			break;
 		}
@@ -418,6 +418,6 @@ public class GrandArenaLogWindow : MonoBehaviour
     /// </summary>
     private void SetNewMarkNum()
     {
-    	m_window.SetToggleMarkNum(0, m_defense_new_count);
+    	m_window.SetToggleMarkNum(TabType.Defence, m_defense_new_count);
     }
 }

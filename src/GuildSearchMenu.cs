@@ -54,9 +54,9 @@ public class GuildSearchMenu : MonoBehaviour
     {
         m_window = GetComponent<ScrollListWithTabWindow>();
         m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Two);
-        m_window.SelectToggle(0);
-        m_window.SetToggleText(0, Localization.Get("GUILD_JOIN_TAB_GUILD_SEARCH"));
-        m_window.SetToggleText(1, Localization.Get("GUILD_JOIN_TAB_JOIN_REQUEST_LIST"));
+        m_window.SelectToggle(TabType.GuildSerach);
+        m_window.SetToggleText(TabType.GuildSerach, Localization.Get("GUILD_JOIN_TAB_GUILD_SEARCH"));
+        m_window.SetToggleText(TabType.JoinRequestList, Localization.Get("GUILD_JOIN_TAB_JOIN_REQUEST_LIST"));
         m_window.SetToggleChangeEvent(TabType.GuildSerach, OnClickGuildSearch);
         m_window.SetToggleChangeEvent(TabType.JoinRequestList, OnClickJoinRequestList);
         HideAllContents();

@@ -43,20 +43,20 @@ public class ItemBoxWindow : MonoBehaviour
 		m_window = GetComponent<ScrollListWithTabWindow>();
 		m_window.OpenedDelegate += OnOpen;
 		m_window.ClosedDelegate += OnClose;
-		m_window.SetToggleText(1, Localization.Get("ITEM_BOX_CAPTION_WANTED_POSTER"));
-		m_window.SetToggleText(2, Localization.Get("ITEM_BOX_CAPTION_DRAWING"));
-		m_window.SetToggleText(0, Localization.Get("ITEM_BOX_CAPTION_ITEM"));
-		m_window.SetToggleText(3, Localization.Get("ITEM_BOX_CAPTION_JOB"));
-		m_window.SetToggleMarkNum(1, 0);
-		m_window.SetToggleMarkNum(2, 0);
-		m_window.SetToggleMarkNum(0, 0);
-		m_window.SetToggleMarkNum(3, 0);
-		m_window.SetToggleChangeEvent(1, OnClickTab);
-		m_window.SetToggleChangeEvent(2, OnClickTab);
-		m_window.SetToggleChangeEvent(0, OnClickTab);
-		m_window.SetToggleChangeEvent(3, OnClickTab);
-		m_window.SelectToggle(0);
-		m_window.SelectReserve(0);
+		m_window.SetToggleText(TabType.WantedPoster, Localization.Get("ITEM_BOX_CAPTION_WANTED_POSTER"));
+		m_window.SetToggleText(TabType.Drawing, Localization.Get("ITEM_BOX_CAPTION_DRAWING"));
+		m_window.SetToggleText(TabType.Item, Localization.Get("ITEM_BOX_CAPTION_ITEM"));
+		m_window.SetToggleText(TabType.Job, Localization.Get("ITEM_BOX_CAPTION_JOB"));
+		m_window.SetToggleMarkNum(TabType.WantedPoster, 0);
+		m_window.SetToggleMarkNum(TabType.Drawing, 0);
+		m_window.SetToggleMarkNum(TabType.Item, 0);
+		m_window.SetToggleMarkNum(TabType.Job, 0);
+		m_window.SetToggleChangeEvent(TabType.WantedPoster, OnClickTab);
+		m_window.SetToggleChangeEvent(TabType.Drawing, OnClickTab);
+		m_window.SetToggleChangeEvent(TabType.Item, OnClickTab);
+		m_window.SetToggleChangeEvent(TabType.Job, OnClickTab);
+		m_window.SelectToggle(TabType.Item);
+		m_window.SelectReserve(TabType.Item);
 	}
 
 	public void SetActive(bool is_active)

@@ -51,7 +51,7 @@ public class OptionWindow : MonoBehaviour
 		// The layout must be set before the toggle text and events for indices 0 to 2 are
 		// assigned.
 		m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Three); //スリータブを設定これ重要
-		m_window.SelectToggle(0);
+		m_window.SelectToggle(TabType.Profile);
 
 		// テキスト
 		m_window.SetToggleText(TabType.Profile, Localization.Get("OPTION_TAB_PROFILE"));

@@ -76,7 +76,7 @@ public class PvPLogWindow : MonoBehaviour
 		m_window.SetDisableDragIfFits(true);
 
 		m_window.SetTabLayout(ScrollListWithTabWindow.TabLayout.Two);
-		m_window.SelectToggle(0);
+		m_window.SelectToggle((int)TYPE.DEFENCE);
 
 		// タブ切り替えイベントの登録
 		m_window.SetToggleText((int)TYPE.DEFENCE, Localization.Get("LOG_TAB_DEFENCE"));

@@ -745,14 +745,14 @@ public class RankingWindow : MonoBehaviour, IClosable
 		m_window.OpenedDelegate += OnOpen;
 		m_window.ClosedDelegate += OnClose;
 		m_window.SelectToggle(start_toggle_index);
-		m_window.SetToggleText(0, Localization.Get("RANKING_TAB_TOTAL_RANKING"));
-		m_window.SetToggleText(1, Localization.Get("RANKING_TAB_PLAYER_RANKING"));
-		m_window.SetToggleText(2, Localization.Get("RANKING_TAB_RANKING_REWARD"));
-		m_window.SetToggleText(3, Localization.Get("RANKING_TAB_RANKING_PREV"));
-		m_window.SetToggleChangeEvent(0, OnClickTotalRanking);
-		m_window.SetToggleChangeEvent(1, OnClickNearPlayerRanking);
-		m_window.SetToggleChangeEvent(2, OnClickReward);
-		m_window.SetToggleChangeEvent(3, OnClickPrevRanking);
+		m_window.SetToggleText(TabType.TotalRanking, Localization.Get("RANKING_TAB_TOTAL_RANKING"));
+		m_window.SetToggleText(TabType.PlayerRanking, Localization.Get("RANKING_TAB_PLAYER_RANKING"));
+		m_window.SetToggleText(TabType.Reward, Localization.Get("RANKING_TAB_RANKING_REWARD"));
+		m_window.SetToggleText(TabType.PrevRanking, Localization.Get("RANKING_TAB_RANKING_PREV"));
+		m_window.SetToggleChangeEvent(TabType.TotalRanking, OnClickTotalRanking);
+		m_window.SetToggleChangeEvent(TabType.PlayerRanking, OnClickNearPlayerRanking);
+		m_window.SetToggleChangeEvent(TabType.Reward, OnClickReward);
+		m_window.SetToggleChangeEvent(TabType.PrevRanking, OnClickPrevRanking);
 		m_window.HideCenterLabel();
 
 		m_reward_info = m_window.m_root_list[TabType.Reward].GetComponent<RankingRewardInfo>();
