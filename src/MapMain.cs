@@ -10,8 +10,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
     public const float STANDARD_PIXEL_WIDTH = 2272f;
     public const float STANDARD_ASPECT = 1.7777778f;
     /// <summary>
-    /// Quest ids that end a continent. Init and DramaWaitEpilogue compare against these same
-    /// numbers as literals.
+    /// Quest ids that end a continent. Init and DramaWaitEpilogue compare against these.
     /// </summary>
     public const int FIRST_END_QUEST = 110;
     public const int SEVENTH_END_QUEST = 719;
@@ -138,7 +137,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
                     }
 
                     // オキアミ大陸を終えているなら、ドラマ演出をスキップ
-                    if (quest_id == 110)
+                    if (quest_id == FIRST_END_QUEST)
                     {
                         // 第二大陸開放フラグ
                         bool area2 = UserDataManager.Areas.ContainsKey(2) && UserDataManager.Areas[2];
@@ -153,7 +152,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
                             m_map_func.ItemDetailDialog(null, false);
                         }
                     }
-                    else if (quest_id == 719) //第７大陸は分岐
+                    else if (quest_id == SEVENTH_END_QUEST) //第７大陸は分岐
                     {
                         //次章クエストが追加されているかチェック
                         bool is_second_season = false;
@@ -162,7 +161,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
                             //725がついているかチェック
                             foreach (SvQuestAllData data in UserDataManager.NewQuests)
                             {
-                                if (data.quest_id == 725)
+                                if (data.quest_id == SEVENTH_SECOND_SEASON_LINK_QUEST)
                                 {
                                     is_second_season = true;
                                     break;
@@ -184,7 +183,7 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
                             m_map_func.ItemDetailDialog(null, false);
                         }
                     }
-                    else if (quest_id == 2001620)   // 第二大陸終了地点
+                    else if (quest_id == SECOND_END_QUEST)   // 第二大陸終了地点
                     {
                         if (UserDataManager.NewQuests != null && UserDataManager.NewQuests.Length > 0)
                         {
@@ -487,15 +486,15 @@ public class MapMain : SingletonBase<MapMain>, ISceneObject {
                 quest_id = QuestUtil.GetLastBaseQuest().id;
             }
             // Continent-final quests show the detail window instead of FinishEpilogueDrama.
-            if (quest_id == 110)
+            if (quest_id == FIRST_END_QUEST)
             {
                 m_map_func.ItemDetailDialog(null, false); // RTSから戻ってきた時用詳細ウィンドウ処理
             }
-            else if (quest_id == 719)
+            else if (quest_id == SEVENTH_END_QUEST)
             {
                 m_map_func.ItemDetailDialog(null, false); // RTSから戻ってきた時用詳細ウィンドウ処理
             }
-            else if (quest_id == 2001620)   // 第二大陸終了地点
+            else if (quest_id == SECOND_END_QUEST)   // 第二大陸終了地点
             {
                 m_map_func.ItemDetailDialog(null, false);
             }
