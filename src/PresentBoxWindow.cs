@@ -123,15 +123,15 @@ public class PresentBoxWindow : ScrollListWithTabWindow
 		{
 			if (IsStamina(item_category)) // スタミナタブ
 			{
-				return 1;
+				return STAMINA;
 			}
 			if (IsHero(item_category)) // ヒーロータブ
 			{
-				return 2;
+				return HEROES;
 			}
 			if (IsItem(item_category)) // アイテムタブ
 			{
-				return 3;
+				return ITEMS;
 			}
 			// IsItem is true whenever the other two checks fail, so this line cannot be reached.
 			return ALL;
