@@ -155,16 +155,16 @@ public class BtlDamageLabel : BtlSpriteBase {
 			this.m_label_type != DAMAGE_LABEL_TYPE.CRITICAL_BIG_ATTACK &&
 			this.m_label_type != DAMAGE_LABEL_TYPE.CRITICAL_BIG_DEFENSE ) {
 				Vector3 pos = this.m_owner.GetPosition() + this.m_offset_pos;
-				// Moves 40% of the remaining gap to 5 each frame: from 0 it goes 2.0, 3.2, 3.92,
-				// easing the label up above the owner.
-				this.m_pos_y += ( 5.0f - this.m_pos_y ) * 0.4f;
+				// Moves 40% of the remaining gap to TARGET_SHIFT_Y each frame: from 0 it goes 2.0, 3.2,
+				// 3.92, easing the label up above the owner.
+				this.m_pos_y += ( TARGET_SHIFT_Y - this.m_pos_y ) * 0.4f;
 				pos.y += this.m_pos_y;
 				this.transform.position = pos;
 			}
 		}
 		if( this.m_owner_objct != null ){
 			Vector3 pos = this.m_owner_objct.transform.position + this.m_offset_pos;
-			this.m_pos_y += ( 5.0f - this.m_pos_y ) * 0.4f;
+			this.m_pos_y += ( TARGET_SHIFT_Y - this.m_pos_y ) * 0.4f;
 			pos.y += this.m_pos_y;
 			this.transform.position = pos;
 		}

@@ -157,8 +157,8 @@ public class ShipSortSetting : MonoBehaviour
 		this.FilteredAct = filtered;
 		
 		SetSortCategoryButton();
-		// Refreshes the text for all three sort keys, matching SORT_CONDITION_NUM.
-		for(int i = 0; i < 3; i++){
+		// Refreshes the text for every sort key.
+		for(int i = 0; i < SORT_CONDITION_NUM; i++){
 			OnClickedSetText(i);
 		}
 		ResetSortCategory();
