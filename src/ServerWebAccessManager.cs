@@ -372,8 +372,8 @@ public class ServerWebAccessManager : MonoBehaviour
 		if(!wk.IsSuccess())
 		{
 			m_Exception = wk.exception;
-			// Timeouts and socket errors 10051, 10060 and 11001 count as retryable; any other
-			// failure falls through to the maintenance or res_code handling.
+			// Timeouts and the socket errors below count as retryable; any other failure falls
+			// through to the maintenance or res_code handling.
 			if(m_Exception is System.TimeoutException)
 			{
 				m_RetryFlg = true;
@@ -385,9 +385,9 @@ public class ServerWebAccessManager : MonoBehaviour
 				//	WSAHOSTNOTFOUND = 11001
 				//	WSAENETUNREACH = 10051
 				switch(sock_err.ErrorCode) {
-				case 10051:
-				case 10060:
-				case 11001:
+				case (int)System.Net.Sockets.SocketError.NetworkUnreachable:
+				case (int)System.Net.Sockets.SocketError.TimedOut:
+				case (int)System.Net.Sockets.SocketError.HostNotFound:
 					m_RetryFlg = true;
 					break;
 				}
