@@ -423,10 +423,10 @@ public class ItemBoxTabItem : ItemBoxTab
 				ClItemData itemData = DataTableManager.GetData<ClItemData>(item.category);
 				switch (itemData.item_def_id)
 				{
-				case 1000:
+				case ItemDef.GOLD_RESOURCE_TICKET:
 					SeManager.PlaySE("SIM_01");
 					break;
-				case 2000:
+				case ItemDef.FOOD_RESOURCE_TICKET:
 					SeManager.PlaySE("SIM_02");
 					break;
 				}
