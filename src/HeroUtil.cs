@@ -1165,50 +1165,50 @@ public static class HeroUtil
 		
 		
 		switch( skill_effect_id ){
-			// Effect id 0 means an empty slot and produces no text, not even the percent suffix.
-			case 0:		return string.Empty;
+			// CREW_SPECIALIST_NONE means an empty slot and produces no text, not even the percent suffix.
+			case GameDef.CREW_SPECIALIST_NONE:		return string.Empty;
 			case GameDef.CREW_SPECIALIST_HP_CHANGE :				ret = Localization.Get("CREW_SET_HP_UP");break;						//体力アップ
 			case GameDef.CREW_SPECIALIST_ATK_CHANGE:			ret = Localization.Get("CREW_SET_ATK_UP");break;					//攻撃力アップ
 			case GameDef.CREW_SPECIALIST_CANNONEER_ATK:		ret = Localization.Get("CREW_SET_CANNON_SKILL_UP");break;			//大砲特技アップ
 			case GameDef.CREW_SPECIALIST_CANNONEER_ATK_SPEED:		ret = Localization.Get("CREW_SET_CANNON_INTERVAL_UP");break;		//大砲クールタイム短縮
-			case 5:		ret = Localization.Get("CREW_SET_SHIP_ATTACK_UP");break;					//シップに対して攻撃力アップ
-			case 6:		ret = Localization.Get("CREW_SET_SOLDIER_ATTACK_UP");break;					//兵士に対して攻撃力アップ
-			case 7:		ret = Localization.Get("CREW_SET_MONSTER_ATTACK_UP");break;					//モンスターに対して攻撃力アップ
-			case 8:		ret = Localization.Get("CREW_SET_SHIP_DEFENSE_UP");break;					//シップから受けるダメージを下げる
-			case 9:		ret = Localization.Get("CREW_SET_SOLDIER_DEFENSE_UP");break;				//兵士から受けるダメージを下げる
-			case 10:	ret = Localization.Get("CREW_SET_MONSTER_DEFENSE_UP");break;				//モンスターから受けるダメージを下げる
+			case GameDef.CREW_SPECIALIST_DAMAGE_CHANGE_SHIP:		ret = Localization.Get("CREW_SET_SHIP_ATTACK_UP");break;					//シップに対して攻撃力アップ
+			case GameDef.CREW_SPECIALIST_DAMAGE_CHANGE_HERO:		ret = Localization.Get("CREW_SET_SOLDIER_ATTACK_UP");break;					//兵士に対して攻撃力アップ
+			case GameDef.CREW_SPECIALIST_DAMAGE_CHANGE_MONSTER:		ret = Localization.Get("CREW_SET_MONSTER_ATTACK_UP");break;					//モンスターに対して攻撃力アップ
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_SHIP:		ret = Localization.Get("CREW_SET_SHIP_DEFENSE_UP");break;					//シップから受けるダメージを下げる
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_HERO:		ret = Localization.Get("CREW_SET_SOLDIER_DEFENSE_UP");break;				//兵士から受けるダメージを下げる
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_MONSTER:	ret = Localization.Get("CREW_SET_MONSTER_DEFENSE_UP");break;				//モンスターから受けるダメージを下げる
 			case GameDef.CREW_SPECIALIST_SKILL_RELOAD:	ret = Localization.Get("CREW_SET_SKILL_INTERVAL_UP");break;			//キャラスキルの発動回数が増える
 			case GameDef.CREW_SPECIALIST_MOVE_SPEED:		ret = Localization.Get("CREW_SET_MOVE_SPEED_UP");break;				//移動速度上昇
 			case GameDef.CREW_SPECIALIST_SWIM_SPEED:		ret = Localization.Get("CREW_SET_SWIM_SPEED_UP");break;				//泳ぐ速さをアップ
 			case GameDef.CREW_SPECIALIST_CRITICAL:			ret = Localization.Get("CREW_SET_CRITICAL_UP");break;				//確率でダメージ１．５倍
 			case GameDef.CREW_SPECIALIST_EXP_CHANGE:				ret = Localization.Get("CREW_SET_EXP_UP");break;					//取得経験値アップ
-			case 16:	ret = Localization.Get("CREW_SET_PARALYSIS_RESIST");break;					//しびれ異常にかからない
-			case 17:	ret = Localization.Get("CREW_SET_POISON_RESIST");break;						//毒
-			case 18:	ret = Localization.Get("CREW_SET_DEBUFF_RESIST");break;						//狂い
-			case 19:	ret = Localization.Get("CREW_SET_CHAIN_HEAL");break;						//クリティカルで確率回復
-			case 20:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_IGNORE");break;
-			case 21:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_HERO_IGNORE");break;
-			case 22:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_SHIP_IGNORE");break;
-			case 23:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_IGNORE");break;
-			case 24:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_HERO_IGNORE");break;
-			case 25:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_SHIP_IGNORE");break;
-			case 26:	ret = Localization.Get("CREW_SET_LIFE_DRAIN");break;
-			case 27:	ret = Localization.Get("CREW_SET_LIFE_DRAIN_HERO");break;
-			case 28:	ret = Localization.Get("CREW_SET_LIFE_DRAIN_SHIP");break;
-			case 29:	ret = Localization.Get("CREW_SET_PERCENT_DAMAGE_CUT");break;
-			case 30:	ret = Localization.Get("CREW_SET_PERCENT_DAMAGE_ADD");break;
-			case 31:	ret = Localization.Get("CREW_SET_AUTO_HEAL");break;							//HP自動回復
-			case 32:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE_CUT");break;
-			case 33:	ret = Localization.Get("CREW_SET_HP_BARRIER_UP");break;
-			case 34:	ret = Localization.Get("CREW_SET_ALL_SPPED_UP");break;
+			case GameDef.CREW_SPECIALIST_PARALYSIS_RESIST:	ret = Localization.Get("CREW_SET_PARALYSIS_RESIST");break;					//しびれ異常にかからない
+			case GameDef.CREW_SPECIALIST_POISON_RESIST:	ret = Localization.Get("CREW_SET_POISON_RESIST");break;						//毒
+			case GameDef.CREW_SPECIALIST_DEBUFF_RESIST:	ret = Localization.Get("CREW_SET_DEBUFF_RESIST");break;						//狂い
+			case GameDef.CREW_SPECIALIST_CHAIN_HEAL:	ret = Localization.Get("CREW_SET_CHAIN_HEAL");break;						//クリティカルで確率回復
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_HERO_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_HERO_HERO_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_HERO_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_HERO_SHIP_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_HERO_SHIP_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_SHIP_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_SHIP_HERO_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_HERO_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_DAMAGE_CUT_SHIP_SHIP_IGNORE:	ret = Localization.Get("CREW_SET_DAMAGE_CUT_SHIP_SHIP_IGNORE");break;
+			case GameDef.CREW_SPECIALIST_LIFE_DRAIN:	ret = Localization.Get("CREW_SET_LIFE_DRAIN");break;
+			case GameDef.CREW_SPECIALIST_LIFE_DRAIN_HERO:	ret = Localization.Get("CREW_SET_LIFE_DRAIN_HERO");break;
+			case GameDef.CREW_SPECIALIST_LIFE_DRAIN_SHIP:	ret = Localization.Get("CREW_SET_LIFE_DRAIN_SHIP");break;
+			case GameDef.CREW_SPECIALIST_PERCENT_DAMAGE_CUT:	ret = Localization.Get("CREW_SET_PERCENT_DAMAGE_CUT");break;
+			case GameDef.CREW_SPECIALIST_PERCENT_DAMAGE_ADD:	ret = Localization.Get("CREW_SET_PERCENT_DAMAGE_ADD");break;
+			case GameDef.CREW_SPECIALIST_AUTO_HEAL:	ret = Localization.Get("CREW_SET_AUTO_HEAL");break;							//HP自動回復
+			case GameDef.CREW_SPECIALIST_CRITICAL_DAMAGE_CUT:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE_CUT");break;
+			case GameDef.CREW_SPECIALIST_HP_BARRIER_UP:	ret = Localization.Get("CREW_SET_HP_BARRIER_UP");break;
+			case GameDef.CREW_SPECIALIST_ALL_SPPED:	ret = Localization.Get("CREW_SET_ALL_SPPED_UP");break;
 			case GameDef.CREW_SPECIALIST_CREW_STATUS_UP:		ret = Localization.Get("CREW_SET_CREW_STATUS_UP");break;			//クルー性能を変化させる。
 			case GameDef.CREW_SPECIALIST_CONVERT_FROM_ATK_TO_CANNONEER_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_ATK_TO_CANNONEER_ATK");break;//戦闘ステータスとして使用する本体の攻撃値を特定ステータス分排出してその分を大砲特技値に上乗せ
 			case GameDef.CREW_SPECIALIST_CONVERT_FROM_CANNONEER_ATK_TO_ATK:	ret = Localization.Get("CREW_SET_CONVERT_FROM_CANNONEER_ATK_TO_ATK");break;	//戦闘ステータスとして使用する本体の大砲特技値を特定ステータス分排出してその分を攻撃値に上乗せ
-			case 38:	ret = Localization.Get("CREW_SET_HP_UP_SHIP");break;
-			case 39:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE");break;
-			case 40:	ret = Localization.Get("CREW_SET_ATK_SPEED_UP");break;
-			case 41:	ret = Localization.Get("CREW_SET_BURN_RESIST");break;
-			case 42:	ret = Localization.Get("CREW_SET_HEALED_RATE_UP");break;
+			case GameDef.CREW_SPECIALIST_HP_CHANGE_SHIP:	ret = Localization.Get("CREW_SET_HP_UP_SHIP");break;
+			case GameDef.CREW_SPECIALIST_CRITICAL_DAMAGE:	ret = Localization.Get("CREW_SET_CRITICAL_DAMAGE");break;
+			case GameDef.CREW_SPECIALIST_ATK_SPEED_CHANGE:	ret = Localization.Get("CREW_SET_ATK_SPEED_UP");break;
+			case GameDef.CREW_SPECIALIST_BURN_RESIST:	ret = Localization.Get("CREW_SET_BURN_RESIST");break;
+			case GameDef.CREW_SPECIALIST_HEALED_RATE_UP:	ret = Localization.Get("CREW_SET_HEALED_RATE_UP");break;
 		}
 		
 		// Zero counts as negative here and gets the minus-percent suffix. An unknown effect id
