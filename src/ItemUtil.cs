@@ -569,19 +569,19 @@ public class ItemUtil{
 		}
 
 		switch (itemParam.item_def_id) {
-		case 17: //船の設計図
+		case ItemDef.SHIP_DESIGN_DRAWING: //船の設計図
 			explanation = string.Format(Localization.Get("ITEM_EXPLANATION_SHIP_DESIGN_DRAWING"), ShipUtil.GetShipName(item_id));
 			break;
-		case 46: //超級国家試験の成績書
+		case ItemDef.SHIP_ADVANCED_DESIGN_DRAWING: //超級国家試験の成績書
 			explanation = string.Format(Localization.Get("ITEM_EXPLANATION_SHIP_ADVANCED_DESIGN_DRAWING"), ShipUtil.GetShipName(item_id));
 			break;
-		case 54: //国家試験の成績書P
+		case ItemDef.SHIP_SUPER_DESIGN_DRAWING: //国家試験の成績書P
 			explanation = string.Format(Localization.Get("ITEM_EXPLANATION_SHIP_SUPER_DESIGN_DRAWING"), ShipUtil.GetShipName(item_id));
 			break;
-		case 18: //指名手配
+		case ItemDef.HERO_WANTED_POSTER: //指名手配
 			explanation = string.Format(Localization.Get("ITEM_EXPLANATION_WANTED_POSTER"), HeroUtil.GetName(item_id));
 			break;
-		case 47: //有名海賊船団の指名手配 
+		case ItemDef.HERO_WANTED_POSTER_LEGEND: //有名海賊船団の指名手配 
 			explanation = string.Format(Localization.Get("ITEM_EXPLANATION_WANTED_POSTER_LEGEND"), HeroUtil.GetName(item_id));
 			break;
 		default:
