@@ -210,7 +210,7 @@ public class MapHub : BinaryData
         {
             foreach (SvQuestData q in quests)
             {
-                if (q.type == 17)
+                if (q.type == GameDef.QUEST_CONDITION)
                 {
                     containts_condition_quest = true;
                 }

@@ -608,7 +608,7 @@ public class QuestUtil   // クエストに関する汎用処理
 			return false;
 		}
 
-		return quest.type == 8;
+		return quest.type == GameDef.QUEST_FRIEND_SHARE;
 	}
 
 	static public bool IsFriendShareOpened(int quest_id)
@@ -627,7 +627,7 @@ public class QuestUtil   // クエストに関する汎用処理
 			return false;
 		}
 
-		if (base_quest.type != 8)
+		if (base_quest.type != GameDef.QUEST_FRIEND_SHARE)
 		{
 			return false;
 		}

@@ -319,7 +319,7 @@ public class RaidTopMain : SceneObject
     }
 
     /// <summary>
-    /// Quest types 20 and 21 count as a raid return only if the battle was also cleared. Clearing
+    /// Raid and raid event quests count as a raid return only if the battle was also cleared. Clearing
     /// the return flag makes this true once per return.
     /// </summary>
     private bool CheckBackFromRTS()
@@ -327,8 +327,8 @@ public class RaidTopMain : SceneObject
         SvQuestData lastQuest = QuestUtil.GetLastBaseQuest();
         if (lastQuest != null)
         {
-            if (lastQuest.type == 20 ||
-                lastQuest.type == 21)
+            if (lastQuest.type == GameDef.QUEST_RAID ||
+                lastQuest.type == GameDef.QUEST_RAID_EVNET)
             {
                 if (GameWork.s_map_start_data.m_is_battle_return &&
                     GameWork.s_map_start_data.m_is_battle_cleared)

@@ -38,7 +38,7 @@ public class SortieSelect : MonoBehaviour {
 
 		bool is_guild_chain = false;
 		if (GameWork.s_map_start_data != null && !GameWork.s_map_start_data.m_is_pvp_battle && QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()) != null &&
-			QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == 12)
+			QuestUtil.GetBaseQuestByID(QuestUtil.GetLastQuestId()).type == GameDef.QUEST_GUILD_CHAIN)
 		{
 			is_guild_chain = true;
 		}
@@ -75,7 +75,7 @@ public class SortieSelect : MonoBehaviour {
 			key = "SORTIE_PVP";
 		} else if( GameWork.s_map_start_data.m_is_gvg_chain_battle ) {
 			key = "SORTIE_GVG";
-		} else if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == 9 ) {
+		} else if( QuestUtil.GetBaseQuestByID( QuestUtil.GetLastQuestId() ).type == GameDef.QUEST_EXPEDITION ) {
 			key = "SORTIE_EXPEDITION";
 		} else {
 			key = "SORTIE_QUEST_" + QuestUtil.GetLastQuestId();

@@ -72,7 +72,7 @@ public class TowerMain : SceneObject {
 	bool CheckBackFromRTS() {
 		SvQuestData base_quest = QuestUtil.GetLastBaseQuest();
 		// m_last_quest_id is set only for this quest type and otherwise stays 0.
-		if(base_quest != null && base_quest.type == 22) {
+		if(base_quest != null && base_quest.type == GameDef.QUEST_TOWER) {
 			m_last_quest_id = base_quest.id;
 			if(GameWork.s_map_start_data.m_is_battle_return == true && GameWork.s_map_start_data.m_is_battle_cleared == true) {
 				// Cleared here so the clear effect plays once per battle return, not on every

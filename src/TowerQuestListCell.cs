@@ -105,7 +105,7 @@ public class TowerQuestListCell : OpenAjustCell {
 		SetButtonActive(base_quest);
 		SetButtonCaption(base_quest.id);
 		SetFeaverDrinkButton(base_quest);
-		SetFriendShare(base_quest.type == 8, TimeUtil.GetDateTime(m_quest_all_data.expiration_time, true));
+		SetFriendShare(base_quest.type == GameDef.QUEST_FRIEND_SHARE, TimeUtil.GetDateTime(m_quest_all_data.expiration_time, true));
 		SetLockedQuest();
 		SetDropItemButton(base_quest);
 		SetConditionIcon(base_quest.id);
@@ -156,7 +156,7 @@ public class TowerQuestListCell : OpenAjustCell {
 	void SetLockedQuest() {
 		// Armed only when the locked quest can already be played. Otherwise SetButtonCaption shows
 		// the unlock condition instead.
-		if(QuestUtil.IsLockedQuest(m_quest_data.id) && m_quest_data.type != 8 && QuestUtil.CanPlayLockedQuest(m_quest_data.id)) {
+		if(QuestUtil.IsLockedQuest(m_quest_data.id) && m_quest_data.type != GameDef.QUEST_FRIEND_SHARE && QuestUtil.CanPlayLockedQuest(m_quest_data.id)) {
 			m_locked_quest_end = TimeUtil.GetDateTime(m_quest_all_data.expiration_time, true);
 			onUpdate = OnUpdate_LockedQuest;
 		}
