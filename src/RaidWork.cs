@@ -36,14 +36,14 @@ public class RaidWork
 		if (resp.decks == null ||
 			resp.decks.Length == 0)
 		{
-			// Fallback deck of type 7 built from the sortie ships, so PlayerDeck never starts from
+			// Fallback raid deck built from the sortie ships, so PlayerDeck never starts from
 			// a null or empty deck list.
 			resp.decks = new SvDeckData[]
 			{
 				new SvDeckData
 				{
 					index = 0,
-					type = 7,
+					type = GameDef.DECK_TYPE_RAID,
 					deck = UserDataManager.CreateSortieShip().ToArray(),
 				},
 			};
@@ -335,8 +335,8 @@ public class RaidWork
 			// 編成タイプでフィルタを掛ける。
 			this.deck_list = new List<SvDeckData>();
 			foreach ( var d in decks ) {
-				// Only decks of type 7 are kept, and they are then ordered by index.
-				if (d.type != 7) continue;
+				// Only raid decks are kept, and they are then ordered by index.
+				if (d.type != GameDef.DECK_TYPE_RAID) continue;
 
 				this.deck_list.Add(d);
 			}
