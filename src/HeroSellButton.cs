@@ -96,7 +96,7 @@ public class HeroSellButton : MonoBehaviour
 		}
 
 		// GA用防衛から外した状態で帰っているか.
-		if(HeroUtil.IsSetDeck( 4, m_selected_hero_id ) == true )
+		if(HeroUtil.IsSetDeck( GameDef.DECK_TYPE_GA_DEFENCE, m_selected_hero_id ) == true )
 		{
 			// 表示及び建物防衛設定へのリンクボタン.
 			DisplayGADefense();
@@ -106,7 +106,7 @@ public class HeroSellButton : MonoBehaviour
 		}
 
 		// GA用攻撃から外した状態で帰っているか.
-		if(HeroUtil.IsSetDeck( 3, m_selected_hero_id ) == true )
+		if(HeroUtil.IsSetDeck( GameDef.DECK_TYPE_GA_ATTACK, m_selected_hero_id ) == true )
 		{
 			// 表示及び建物防衛設定へのリンクボタン.
 			DisplayGAAttack();
@@ -126,7 +126,7 @@ public class HeroSellButton : MonoBehaviour
 		}
 
 		// 魔獣大戦防衛から外した状態で帰っているか.
-		if(HeroUtil.IsSetDeck( 9, m_selected_hero_id ) == true || HeroUtil.IsSetDeck( 11, m_selected_hero_id ) == true )
+		if(HeroUtil.IsSetDeck( GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, m_selected_hero_id ) == true || HeroUtil.IsSetDeck( GameDef.DECK_TYPE_REGULATION_GA_DEFENCE, m_selected_hero_id ) == true )
 		{
 			// 表示.
 			DisplayRegulationDefense();

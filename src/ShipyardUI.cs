@@ -625,11 +625,11 @@ public class ShipyardUI : MonoBehaviour
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_DEFENSE") );
 		}
-		else if(ShipUtil.IsSetDeck(4,m_target_ship_key))
+		else if(ShipUtil.IsSetDeck(GameDef.DECK_TYPE_GA_DEFENCE,m_target_ship_key))
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_GA_DEFENSE") );
 		}
-		else if(ShipUtil.IsSetDeck(3,m_target_ship_key))
+		else if(ShipUtil.IsSetDeck(GameDef.DECK_TYPE_GA_ATTACK,m_target_ship_key))
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_GA_ATTACK") );
 		}
@@ -637,7 +637,7 @@ public class ShipyardUI : MonoBehaviour
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_GVG_DEFENSE") );
 		}
-		else if( ShipUtil.IsSetDeck( 9, m_target_ship_key ) || ShipUtil.IsSetDeck( 11 , m_target_ship_key ) )
+		else if( ShipUtil.IsSetDeck( GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE, m_target_ship_key ) || ShipUtil.IsSetDeck( GameDef.DECK_TYPE_REGULATION_GA_DEFENCE , m_target_ship_key ) )
 		{
 			SingletonBase<UIInstantMessage>.Instance.Add( Localization.Get("HERO_SELL_CANT_SELL_IS_REGULATED") );
 		}
