@@ -120,7 +120,7 @@ public class FriendSimMainUI : MonoBehaviour
       if( unitTypeData != null ) {
         m_leader_type_icon.spriteName = HeroUtil.GetHeroTypeIconName(
             leader_data.hero_id, 
-            (leader_data.awakening_type == 2), 
+            (leader_data.awakening_type == (int)HeroAwakeningTypeDef.Awakening), 
             leader_data.job_level);
       }
       m_leader_job_level.text = HeroUtil.GetHeroJobLevelStr( leader_data.job_level );

@@ -552,7 +552,7 @@ public class GuildMemberProfileWindow : WindowContentBase
 				data.level,
 				data.rarity,
 				data.job_level,
-				data.awakening_type == 2,
+				data.awakening_type == (int)HeroAwakeningTypeDef.Awakening,
 				roll_status,
 				HeroUtil.GetEventEffectValue_ItemDrop( data.hero_id ),
 				HeroUtil.GetEventEffectValue_Exp( data.hero_id ),
@@ -564,7 +564,7 @@ public class GuildMemberProfileWindow : WindowContentBase
 		else
 		{
 			m_hero_icon.SetHeroGuild( hero_id, hero_level, rarity, job_level, 
-			hero_awakening_type == 2,
+			hero_awakening_type == (int)HeroAwakeningTypeDef.Awakening,
 			roll_status,
 			HeroUtil.GetEventEffectValue_ItemDrop( hero_id ),
 			HeroUtil.GetEventEffectValue_Exp( hero_id ),

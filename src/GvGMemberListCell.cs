@@ -83,7 +83,7 @@ public class GvGMemberListCell : MonoBehaviour
                         member.hero_level,
                         member.hero_rarity,
                         member.hero_job_level,
-                        (member.hero_awakening_type == 2),
+                        (member.hero_awakening_type == (int)HeroAwakeningTypeDef.Awakening),
                         member.roll_status,
                         0, /*greyness*/
                         0, /*intervaltime*/
