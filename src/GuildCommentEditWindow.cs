@@ -55,7 +55,7 @@ public class GuildCommentEditWindow : WindowContentBase
 
         // A roll_status below 100 allows editing. At 100 or more, the comment is read-only, with
         // no confirm button and no input collider.
-        bool is_active = roll_status < 100;
+        bool is_active = roll_status < GameDef.GUILD_MEMBER_STATUS_NORMAL;
         m_confirm_button.gameObject.SetActive(is_active);
         m_input_col.enabled = is_active;
         SetInputSetting(comment);

@@ -338,7 +338,7 @@ public class GuildMemberProfileWindow : WindowContentBase
 		if( member.user_id != UserDataManager.UserID )
 		{
 			// 会長以外で管理能力のあるシステムメンバーの場合
-			if( Guild.MyGuildMemberData.roll_status != 100 && member.roll_status >= Guild.MyGuildMemberData.roll_status )
+			if( Guild.MyGuildMemberData.roll_status != GameDef.GUILD_MEMBER_STATUS_NORMAL && member.roll_status >= Guild.MyGuildMemberData.roll_status )
 			{
 				return true;
 			}
@@ -767,9 +767,9 @@ public class GuildMemberProfileWindow : WindowContentBase
 		if( member.user_id != UserDataManager.UserID )
 		{
 			// 会長以外で管理能力のあるシステムメンバーの場合
-			if( member.roll_status != 1 )
+			if( member.roll_status != GameDef.GUILD_MEMBER_STATUS_LEADER )
 			{
-				if( Guild.MyGuildMemberData.roll_status < 100 )
+				if( Guild.MyGuildMemberData.roll_status < GameDef.GUILD_MEMBER_STATUS_NORMAL )
 				{
 					return true;
 				}
@@ -786,12 +786,12 @@ public class GuildMemberProfileWindow : WindowContentBase
 	{
 		List<int> roll_list = new List<int>();
 
-		if( Guild.MyGuildMemberData.roll_status == 1 )
+		if( Guild.MyGuildMemberData.roll_status == GameDef.GUILD_MEMBER_STATUS_LEADER )
 		{
-			roll_list.Add( 1 );
+			roll_list.Add( GameDef.GUILD_MEMBER_STATUS_LEADER );
 		}
-		roll_list.Add( 2 );
-		roll_list.Add( 100 );
+		roll_list.Add( GameDef.GUILD_MEMBER_STATUS_SUB_LEADER );
+		roll_list.Add( GameDef.GUILD_MEMBER_STATUS_NORMAL );
 
 		return roll_list.ToArray();
 	}
@@ -1004,8 +1004,8 @@ public class GuildMemberProfileWindow : WindowContentBase
 
 		// Handing leadership to someone else needs an extra confirmation. Other role changes are
 		// sent straight away as if accepted.
-		if( Guild.MyGuildMemberData.roll_status == 1 &&
-			UseRollType()[m_roll_count] == 1 )
+		if( Guild.MyGuildMemberData.roll_status == GameDef.GUILD_MEMBER_STATUS_LEADER &&
+			UseRollType()[m_roll_count] == GameDef.GUILD_MEMBER_STATUS_LEADER )
 		{
 			UIDialogData dialog_data = new UIDialogData(
 				Localization.Get( "GUILD_WINDOW_TOP_LEADER_TRANSFER_TITLE" ),
@@ -1027,11 +1027,11 @@ public class GuildMemberProfileWindow : WindowContentBase
 		{
 			// 更新前にユーザーデータからメンバーデータに反映
 			m_member_data.roll_status = UseRollType()[m_roll_count];
-			// After leadership is transferred, the local player is demoted to 100 (plain member)
+			// After leadership is transferred, the local player is demoted to a plain member
 			// in the cache.
-			if( UseRollType()[m_roll_count] == 1 )
+			if( UseRollType()[m_roll_count] == GameDef.GUILD_MEMBER_STATUS_LEADER )
 			{
-				Guild.MyGuildMemberData.roll_status = 100;
+				Guild.MyGuildMemberData.roll_status = GameDef.GUILD_MEMBER_STATUS_NORMAL;
 			}
 
 			// 更新が行われたのでパラメーターを更新

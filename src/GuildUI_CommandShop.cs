@@ -41,9 +41,9 @@ public class GuildUI_CommandShop : GuildUIContentBase
   {
     base.Open();
 
-    // m_is_member is true only when roll_status is 100. The comment box shows only then, and the
+    // m_is_member is true only for a plain member. The comment box shows only then, and the
     // list gets the inverse flag.
-    m_is_member = Guild.MyGuildMemberData.roll_status == 100;
+    m_is_member = Guild.MyGuildMemberData.roll_status == GameDef.GUILD_MEMBER_STATUS_NORMAL;
     m_comment_base.enabled = m_is_member;
     m_comment_text.SetActive(m_is_member);
 
