@@ -128,7 +128,7 @@ public class ComposeHeroList : MonoBehaviour
 
 				if( type == ComposeSelectType.Training )
 				{
-					if( item_data.category == 100 || item_data.category == 300 )
+					if( item_data.category == ItemDef.MONKEY || item_data.category == ItemDef.MONKEY_LADY )
 					{
 						Compose.ComposeItemIcon item = new Compose.ComposeItemIcon();
 						item.SvData = item_data;
@@ -137,7 +137,7 @@ public class ComposeHeroList : MonoBehaviour
 				}
 				else if( type == ComposeSelectType.Evolve )
 				{
-					if( item_data.category == 200 )
+					if( item_data.category == ItemDef.PARROT )
 					{
 						Compose.ComposeItemIcon item = new Compose.ComposeItemIcon();
 						item.SvData = item_data;
@@ -851,13 +851,13 @@ public class ComposeHeroList : MonoBehaviour
 
 							ItemIconExtend_UnableSelect.Situation situation = ItemIconExtend_UnableSelect.Situation.ComposeConsumeSelect;
 							// 素材選択時だけ成立する別の選択不可状態を付与している
-							if( m_items[ i ].SvData.category == 300 &&
+							if( m_items[ i ].SvData.category == ItemDef.MONKEY_LADY &&
 								base_data != null )
 							{
 								// 設定していらないはずだが、一応
 								SvItemTrainingData item_traning_data = BaseDataManager.GetItemTraningData( m_items[ i ].SvData.category, m_items[ i ].SvData.id );
 								SvHeroData hero_data = BaseDataManager.GetBaseData().heroList[ base_data.hero_id ];
-								// Category 300 items below the base hero's initial rarity get the
+								// MONKEY_LADY items below the base hero's initial rarity get the
 								// rarity-too-low flag.
 								if( item_traning_data.rarity < hero_data.init_rarity )
 								{
@@ -868,16 +868,16 @@ public class ComposeHeroList : MonoBehaviour
 							{
 								SvHeroRarityData rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity ];
 								SvHeroRarityData init_rarity_data = BaseDataManager.GetBaseData().heroRarityList[ base_data.rarity - base_data.evolve_count ];
-								// At the level cap with slots still open, only category 300 items
-								// stay usable. Once the slots are full, category 300 items are
+								// At the level cap with slots still open, only MONKEY_LADY items
+								// stay usable. Once the slots are full, MONKEY_LADY items are
 								// blocked too.
 								if( base_data.level == rarity_data.levelcap &&
 									base_data.slot_num < init_rarity_data.max_slot_num &&
-									m_items[ i ].SvData.category != 300 )
+									m_items[ i ].SvData.category != ItemDef.MONKEY_LADY )
 								{
 									situation |= ItemIconExtend_UnableSelect.Situation.ComposeNoMoreMaterial;
 								}
-								if( m_items[ i ].SvData.category == 300 &&
+								if( m_items[ i ].SvData.category == ItemDef.MONKEY_LADY &&
 									base_data.slot_num >= init_rarity_data.max_slot_num )
 								{
 									// 練度アイテムでスロット数を満たした。アイテムは素材に選べない
