@@ -206,16 +206,16 @@ public class ItemUtil{
 	public static bool CanUse(SvItemData item) {
 		var itemParam = DataTableManager.GetData<ClItemData>(item.category);
 		switch (item.category) {
-		case 18: //指名手配
-		case 47: //有名海賊船団の指名手配 
+		case ItemDef.HERO_WANTED_POSTER: //指名手配
+		case ItemDef.HERO_WANTED_POSTER_LEGEND: //有名海賊船団の指名手配 
 			var heroData = BaseDataManager.GetBaseData().heroList[item.id];
 			if (item.num >= heroData.wanted_poster) {
 				return true;
 			}
 			return false;
-		case 17: //船の設計図
-		case 46: //超級国家試験の成績書 
-		case 54: //国家試験の成績書P
+		case ItemDef.SHIP_DESIGN_DRAWING: //船の設計図
+		case ItemDef.SHIP_ADVANCED_DESIGN_DRAWING: //超級国家試験の成績書 
+		case ItemDef.SHIP_SUPER_DESIGN_DRAWING: //国家試験の成績書P
 			foreach (var ship in UserDataManager.Ships.Values) {
 				// Ships at level 0 or below are skipped, as is a next level with no data or
 				// needing no drawings.

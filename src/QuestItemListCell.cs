@@ -172,14 +172,14 @@ public class QuestItemListCell : MonoBehaviour
 
 		switch (item.category)
 		{
-		case 18:
-		case 47:
+		case ItemDef.HERO_WANTED_POSTER:
+		case ItemDef.HERO_WANTED_POSTER_LEGEND:
 			SetTextHeroWantedPoster(item);
 			break;
-		// Category 48 is not listed here, so it falls through to SetTextNormalItem even though it
+		// CREW_LEGEND is not listed here, so it falls through to SetTextNormalItem even though it
 		// uses the crew icon.
-		case 7:
-		case 37:
+		case ItemDef.CREW:
+		case ItemDef.UNIQ_CREW:
 			SetTextCrew(item);
 			break;
 		default:

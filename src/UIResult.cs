@@ -261,19 +261,19 @@ public class UIResult : MonoBehaviour
             {
                 bool get_wanted_poster = false;
                 bool get_desing_drowing = false;
-                // Category 18 sets the wanted poster flag. Categories 17, 46 and 54 set the design
-                // drawing flag. Several rewards of one kind still trigger their tutorial only
-                // once.
+                // A wanted poster sets the wanted poster flag; any of the three design drawings sets
+                // the design drawing flag. Several rewards of one kind still trigger their tutorial
+                // only once.
                 foreach (SvQuestRewardData reward in GameWork.s_btl_result_data.result_data.rewards)
                 {
                     switch (reward.reward_data.category)
                     {
-                        case 18:
+                        case ItemDef.HERO_WANTED_POSTER:
                             get_wanted_poster = true;
                             break;
-                        case 17:
-                        case 46:
-                        case 54:
+                        case ItemDef.SHIP_DESIGN_DRAWING:
+                        case ItemDef.SHIP_ADVANCED_DESIGN_DRAWING:
+                        case ItemDef.SHIP_SUPER_DESIGN_DRAWING:
                             get_desing_drowing = true;
                             break;
                     }
@@ -493,12 +493,12 @@ public class UIResult : MonoBehaviour
                 {
                     switch (reward.reward_data.category)
                     {
-                        case 18:
+                        case ItemDef.HERO_WANTED_POSTER:
                             get_wanted_poster = true;
                             break;
-                        case 17:
-                        case 46:
-                        case 54:
+                        case ItemDef.SHIP_DESIGN_DRAWING:
+                        case ItemDef.SHIP_ADVANCED_DESIGN_DRAWING:
+                        case ItemDef.SHIP_SUPER_DESIGN_DRAWING:
                             get_desing_drowing = true;
                             break;
                     }
