@@ -690,18 +690,18 @@ public class QuestUtil   // クエストに関する汎用処理
 		{
 			// Series are tried in the order given and the first series that holds the area decides
 			// the scene.
-			Scene scene = FindMapSceneByAreaId(map_data.area_id, 2, 10, 5);	//イベントマップから検索(ここにイベントタイプあり)
+			Scene scene = FindMapSceneByAreaId(map_data.area_id, GameDef.MAP_SERIES_EVENT, GameDef.MAP_SERIES_CHEST_EVENT, GameDef.MAP_SERIES_TRAVEL);	//イベントマップから検索(ここにイベントタイプあり)
 			if (scene == Scene.None) scene = Scene.event_map;
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(scene));
 		}
 		else if (map_data.is_hard_mode == 1)
 		{
-			Scene scene = FindMapSceneByAreaId(map_data.area_id, 6, 8, 13);	//強襲マップから検索
+			Scene scene = FindMapSceneByAreaId(map_data.area_id, GameDef.MAP_SERIES_HARD, GameDef.MAP_SERIES_HARD_2ND, GameDef.MAP_SERIES_HARD_3RD);	//強襲マップから検索
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(scene));
 		}
 		else
 		{
-			Scene scene = FindMapSceneByAreaId(map_data.area_id, 1, 7, 12, 9, 2);	//戦役マップから検索
+			Scene scene = FindMapSceneByAreaId(map_data.area_id, GameDef.MAP_SERIES_NORMAL, GameDef.MAP_SERIES_NORMAL_2ND, GameDef.MAP_SERIES_NORMAL_3RD, GameDef.MAP_SERIES_JOBCHANGE_VORTEX, GameDef.MAP_SERIES_EVENT);	//戦役マップから検索
 			SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(scene));
 		}
 	}
@@ -759,7 +759,7 @@ public class QuestUtil   // クエストに関する汎用処理
 				SvMapData map_data = BaseDataManager.GetMapData(quest_base.area_id);
 				if (map_data.is_hard_mode == 1)
 				{
-					Scene scene = FindMapSceneByAreaId(map_data.area_id, 6, 8, 13);	//強襲マップから検索
+					Scene scene = FindMapSceneByAreaId(map_data.area_id, GameDef.MAP_SERIES_HARD, GameDef.MAP_SERIES_HARD_2ND, GameDef.MAP_SERIES_HARD_3RD);	//強襲マップから検索
 					// When the area is in none of the listed series the plain map scene is used;
 					// JumpQuest has no such fallback.
 					if (scene == Scene.None) scene = Scene.map;
@@ -767,7 +767,7 @@ public class QuestUtil   // クエストに関する汎用処理
 				}
 				else
 				{
-					Scene scene = FindMapSceneByAreaId(map_data.area_id, 1, 7, 12, 9, 2);	//戦役マップから検索
+					Scene scene = FindMapSceneByAreaId(map_data.area_id, GameDef.MAP_SERIES_NORMAL, GameDef.MAP_SERIES_NORMAL_2ND, GameDef.MAP_SERIES_NORMAL_3RD, GameDef.MAP_SERIES_JOBCHANGE_VORTEX, GameDef.MAP_SERIES_EVENT);	//戦役マップから検索
 					if (scene == Scene.None) scene = Scene.map;
 					SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(scene));
 				}
@@ -811,9 +811,9 @@ public class QuestUtil   // クエストに関する汎用処理
 	static public bool JumpFriendShareHub(int area_id, int hub_id)
 	{
 		//エリアがどのマップ系列にあるか
-		Scene scene = FindMapSceneByAreaId(area_id, 2, 5, 9);
-		// Only series 2, 5 and 9 are searched, so areas outside them cannot be jumped to from
-		// here.
+		Scene scene = FindMapSceneByAreaId(area_id, GameDef.MAP_SERIES_EVENT, GameDef.MAP_SERIES_TRAVEL, GameDef.MAP_SERIES_JOBCHANGE_VORTEX);
+		// Only the event, travel and vortex series are searched, so areas outside them cannot be
+		// jumped to from here.
 		if (scene == Scene.None) return false;
 
 		//ハブ・エリア解放チェック
@@ -901,27 +901,27 @@ public class QuestUtil   // クエストに関する汎用処理
 	{
 		switch (map_series)
 		{
-			case 1:
+			case GameDef.MAP_SERIES_NORMAL:
 				return Scene.map;
-			case 2:
+			case GameDef.MAP_SERIES_EVENT:
 				return Scene.event_map;
-			case 3:
+			case GameDef.MAP_SERIES_EXPEDITION:
 				return Scene.expedition_map;
-			case 10:
+			case GameDef.MAP_SERIES_CHEST_EVENT:
 				return Scene.chest_map;
-			case 5:
+			case GameDef.MAP_SERIES_TRAVEL:
 				return Scene.travel_map;
-			case 6:
+			case GameDef.MAP_SERIES_HARD:
 				return Scene.hard_map;
-			case 7:
+			case GameDef.MAP_SERIES_NORMAL_2ND:
 				return Scene.second_map;
-			case 8:
+			case GameDef.MAP_SERIES_HARD_2ND:
 				return Scene.second_hard_map;
-			case 9:
+			case GameDef.MAP_SERIES_JOBCHANGE_VORTEX:
 				return Scene.vortex_map;
-			case 12:
+			case GameDef.MAP_SERIES_NORMAL_3RD:
 				return Scene.third_map;
-			case 13:
+			case GameDef.MAP_SERIES_HARD_3RD:
 				return Scene.third_hard_map;
 			default:
 				return Scene.None;
