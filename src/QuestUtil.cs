@@ -748,11 +748,11 @@ public class QuestUtil   // クエストに関する汎用処理
 
 		switch (quest_base.type)
 		{
-			case 7:
-			case 8:
+			case GameDef.QUEST_WEEKLY:
+			case GameDef.QUEST_FRIEND_SHARE:
 				SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.event_map));
 				break;
-			case 9:
+			case GameDef.QUEST_EXPEDITION:
 				SceneManager.ChangeScene(SceneUtil.GetSceneChangeParam(Scene.expedition_map));
 				break;
 			default:
