@@ -53,7 +53,7 @@ public class MapBase : MonoBehaviour
 	{
 		get
 		{
-			return 1;
+			return GameDef.MAP_SERIES_NORMAL;
 		}
 	}
 
@@ -61,7 +61,7 @@ public class MapBase : MonoBehaviour
 	{
 		get
 		{
-			return 6;
+			return GameDef.MAP_SERIES_HARD;
 		}
 	}
 
@@ -508,7 +508,7 @@ public class MapBase : MonoBehaviour
 		{
 			m_area[i].CalcProductResources();
 			m_area[i].SetBadge();
-            if (m_map_series != 2 && m_map_series != 3)
+            if (m_map_series != GameDef.MAP_SERIES_EVENT && m_map_series != GameDef.MAP_SERIES_EXPEDITION)
 			{
 				bool nextAreaOpen = false;
 				if (i < m_area.Length - 1)
@@ -756,7 +756,7 @@ public class MapBase : MonoBehaviour
 
 		for (int i = 0; i < m_area.Length; ++i)
 		{
-            if (m_map_series != 2 && m_map_series != 3)
+            if (m_map_series != GameDef.MAP_SERIES_EVENT && m_map_series != GameDef.MAP_SERIES_EXPEDITION)
 			{
 				bool nextAreaOpen = false;
 				if (i < m_area.Length - 1)
@@ -1442,10 +1442,10 @@ public class MapBase : MonoBehaviour
 
 	public bool DrawCourseProcess()
 	{
-		if (m_map_series == 3 || m_map_series == 11)
+		if (m_map_series == GameDef.MAP_SERIES_EXPEDITION || m_map_series == GameDef.MAP_SERIES_GLORY)
 		{
-			// Series 3 and 11 draw a course in 0.5 seconds; the others take 3 seconds (rate 1/3
-			// per second).
+			// Expedition and glory maps draw a course in 0.5 seconds; the others take 3 seconds
+			// (rate 1/3 per second).
 			m_course_rate += Time.deltaTime / 0.5f;
 		}
 		else
@@ -1948,9 +1948,9 @@ public class MapBase : MonoBehaviour
 				SetCameraPosition(m_area[m_current_area_index].GetHub(m_current_hub_index).m_gameobject_3d.transform.position, true);
 
 				MapArea prevArea = GetArea(area_id - 1);
-				// Series 3 requests the treasure at once while the ship moves; other series lock
-				// touch and wait for the ship to arrive.
-				if(m_map_series == 3)
+				// The expedition map requests the treasure at once while the ship moves; other series
+				// lock touch and wait for the ship to arrive.
+				if(m_map_series == GameDef.MAP_SERIES_EXPEDITION)
 				{
 					m_map_ship.MoveToHub(
 						GetArea(area_id),

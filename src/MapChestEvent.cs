@@ -13,7 +13,7 @@ public class MapChestEvent : MapBase {
 //-----------------------------------------------------------------------------
 	public static SvEventData m_event_data = new SvEventData();
 
-	protected override int	m_map_series{ get{ return 10; } }	// 操作マップシリーズ番号
+	protected override int	m_map_series{ get{ return GameDef.MAP_SERIES_CHEST_EVENT; } }	// 操作マップシリーズ番号
 
 	private SvTagProgress m_progress;							// 討伐ゲージ進行値
 	public MapChestEventParts m_parts;							// パーツ部

@@ -6,7 +6,7 @@ public class MapEvent : MapBase
 	/// <summary>
 	/// Series number that picks which quest series this map shows.
 	/// </summary>
-	protected override int	m_map_series { get { return 2; } }
+	protected override int	m_map_series { get { return GameDef.MAP_SERIES_EVENT; } }
 
 	public override void InsertDialog_ExceptBackFromRTS()
 	{

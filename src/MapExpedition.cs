@@ -7,8 +7,7 @@ public class MapExpedition : MapBase
 	{
 		get
 		{
-			// The expedition map uses series 3.
-			return 3;
+			return GameDef.MAP_SERIES_EXPEDITION;
 		}
 	}
 

@@ -6,9 +6,9 @@ public class MapFirst : MapNormal
 	{
 		get
 		{
-			// Normal series 1 is paired with hard series 6, the same pair the event window maps to
-			// "map" and "hard_map".
-			return 1;
+			// The normal series is paired with the hard series, the same pair the event window maps
+			// to "map" and "hard_map".
+			return GameDef.MAP_SERIES_NORMAL;
 		}
 	}
 
@@ -16,7 +16,7 @@ public class MapFirst : MapNormal
 	{
 		get
 		{
-			return 6;
+			return GameDef.MAP_SERIES_HARD;
 		}
 	}
 

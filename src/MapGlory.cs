@@ -11,7 +11,7 @@ public class MapGlory : MapBase {
 	// めんどくさいのでnormalなコード書きよった
 	// glory map symbol state
 	Dictionary<int, Dictionary<int, MapHubGlory> > m_symbols = new Dictionary<int, Dictionary<int, MapHubGlory> >();
-	protected override int m_map_series {get{return 11;}}
+	protected override int m_map_series {get{return GameDef.MAP_SERIES_GLORY;}}
 
 	private bool is_load_done = false;
 

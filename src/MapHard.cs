@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class MapHard : MapNormal {
 
-	protected override int m_map_series {get{return 6;}}
+	protected override int m_map_series {get{return GameDef.MAP_SERIES_HARD;}}
 
 	public override void InsertDialog_ExceptBackFromRTS() {
 		base.InsertDialog_ExceptBackFromRTS();
@@ -34,8 +34,8 @@ public class MapHardFirst : MapHard
 	/// <summary>
 	/// Both the map series and the hard map series must name the same series for each variant.
 	/// </summary>
-	protected override int m_map_series { get { return 6; } }
-	protected override int m_hard_map_series { get { return 6; } }
+	protected override int m_map_series { get { return GameDef.MAP_SERIES_HARD; } }
+	protected override int m_hard_map_series { get { return GameDef.MAP_SERIES_HARD; } }
 	public override void InitLoad()
 	{
 		base.InitLoad();
@@ -48,8 +48,8 @@ public class MapHardFirst : MapHard
 
 public class MapHardSecond : MapHard
 {
-	protected override int m_map_series { get { return 8; } }
-	protected override int m_hard_map_series { get { return 8; } }
+	protected override int m_map_series { get { return GameDef.MAP_SERIES_HARD_2ND; } }
+	protected override int m_hard_map_series { get { return GameDef.MAP_SERIES_HARD_2ND; } }
 	public override void InitLoad()
 	{
 		base.InitLoad();

@@ -13,7 +13,7 @@ public class MapJobChangeVortex : MapBase
     {
         get
         {
-            return 9;
+            return GameDef.MAP_SERIES_JOBCHANGE_VORTEX;
         }
     }
 

@@ -7,12 +7,12 @@ public class MapNormal : MapBase
 
 	protected override int m_map_series
 	{
-		get { return 1; }
+		get { return GameDef.MAP_SERIES_NORMAL; }
 	}
 
 	protected override int m_hard_map_series
 	{
-		get { return 6; }
+		get { return GameDef.MAP_SERIES_HARD; }
 	}
 
 	/// <summary>

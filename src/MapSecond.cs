@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class MapSecond : MapNormal {
 	/// <summary>
-	/// Series 7 for normal maps and 8 for hard maps select this map set.
+	/// The second normal and hard series select this map set.
 	/// </summary>
 	override protected int	m_map_series {
-		get { return	7; }
+		get { return	GameDef.MAP_SERIES_NORMAL_2ND; }
 	}
 
 	override protected int	m_hard_map_series {
-		get	{ return	8; }
+		get	{ return	GameDef.MAP_SERIES_HARD_2ND; }
 	}
 
 

@@ -4,10 +4,10 @@
 public class MapThird : MapNormal
 {
 	/// <summary>
-	/// Series 12 holds the normal maps and 13 the hard maps for this map.
+	/// The third normal series holds the normal maps and the third hard series the hard maps.
 	/// </summary>
-	protected override int m_map_series		{ get { return 12; } }
-	protected override int m_hard_map_series	{ get { return 13; } }
+	protected override int m_map_series		{ get { return GameDef.MAP_SERIES_NORMAL_3RD; } }
+	protected override int m_hard_map_series	{ get { return GameDef.MAP_SERIES_HARD_3RD; } }
 
 	public override void InitLoad()
 	{

@@ -9,23 +9,23 @@ public class MapTravel : MapBase
 	protected override int m_map_series
 	{
 		get {
-			// Series 5 is used when there is no event data or the event type is not 10, 11 or 12.
+			// The travel series is used when there is no event data or it has no free event type.
 			if( m_event_data == null ) {
-				return 5;
+				return GameDef.MAP_SERIES_TRAVEL;
 			}
 
 			switch( m_event_data.event_type ) {
 			case 10:
-				return 14;
+				return GameDef.MAP_SERIES_EVENT_FREE1;
 
 			case 11:
-				return 15;
+				return GameDef.MAP_SERIES_EVENT_FREE2;
 
 			case 12:
-				return 16;
+				return GameDef.MAP_SERIES_EVENT_FREE3;
 			}
 
-			return 5;
+			return GameDef.MAP_SERIES_TRAVEL;
 		}
 	}
 
