@@ -93,8 +93,8 @@ public class MapCommunication : SingletonBase<MapCommunication>
 	/// </summary>
 	public void OpenHardMode()
 	{
-		int[] ids = DataTableManager.GetData<MapSeries>( 6 ).GetIds();
-		// The hard-mode series is the first id of map series 6.
+		int[] ids = DataTableManager.GetData<MapSeries>( GameDef.MAP_SERIES_HARD ).GetIds();
+		// The hard-mode series is the first id of the hard map series.
 		int hard_series_id = ids[0];           //ハードモード(裏)マップシリーズID
 		
 		int hard_open_area_id = (int)BaseDataManager.GetDefineData (DefineDataType.HARD_MODE_OPEN_AREA);

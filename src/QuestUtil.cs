@@ -951,8 +951,8 @@ public class QuestUtil   // クエストに関する汎用処理
 	//強協オープンしているか
 	static public bool IsOpenHardMode()
 	{
-		// Hard mode counts as open when the first area of series 6 is marked open for the player.
-		int id = DataTableManager.GetData<MapSeries>(6).GetIds()[0];
+		// Hard mode counts as open when the first area of the hard series is marked open for the player.
+		int id = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds()[0];
 		if (UserDataManager.Areas.ContainsKey(id))
 		{
 			return UserDataManager.Areas[id];

@@ -310,9 +310,9 @@ public class RTSOpenCheck : RTSOpenCheckUtil
         //難易度ハードを解放
         var m_Connector = new ConnectBase();
         var hard_opend = false;
-        // Hard difficulty is unlocked by opening the first area of map series 6; the wait below
+        // Hard difficulty is unlocked by opening the first area of the hard map series; the wait below
         // ends only when the request callback runs.
-        int hard_first_area = DataTableManager.GetData<MapSeries>(6).GetIds()[0];
+        int hard_first_area = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds()[0];
         m_Connector.Request(
             GameOpenAreaRequest.Create(hard_first_area),
             (b, r) =>

@@ -978,8 +978,8 @@ public class TutorialManager : SingletonBase<TutorialManager> {
           break;
         }
 
-        // The first map of series 6 counts as the hard map. It must be enabled and unlocked.
-        int hardMapId = DataTableManager.GetData<MapSeries>(6).GetIds()[0];
+        // The first map of the hard series counts as the hard map. It must be enabled and unlocked.
+        int hardMapId = DataTableManager.GetData<MapSeries>(GameDef.MAP_SERIES_HARD).GetIds()[0];
         if (BaseDataManager.GetMapEnable(hardMapId) &&
             UserDataManager.Areas.ContainsKey(hardMapId) &&
             UserDataManager.Areas[hardMapId]) {
