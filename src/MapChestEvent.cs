@@ -147,8 +147,8 @@ public class MapChestEvent : MapBase {
 		//イベント情報取得
 		List<SvEventData> event_data_list = BaseDataManager.GetEventDataByAreaId( m_area[ 0 ].GetId() );
 		foreach ( SvEventData event_data in event_data_list ){
-			// The last type-2 event for the first area wins if there are several.
-			if( event_data.event_type == 2 ){
+			// The last chest event for the first area wins if there are several.
+			if( event_data.event_type == GameDef.EVENT_TYPE_CHEST ){
 				m_event_data = event_data;
 			}
 		}

@@ -147,7 +147,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 
 		// ----- 特殊イベント
 		int[] special_events = {
-			10, 11, 12
+			GameDef.EVENT_TYPE_EVENT_FREE1, GameDef.EVENT_TYPE_EVENT_FREE2, GameDef.EVENT_TYPE_EVENT_FREE3
 		};
 
 		// Each special type is fetched separately, and the type is checked again so only entries
@@ -180,7 +180,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		}
 
 		// 期間限定で一定時間のみオープン
-		var regular_events = EventUtil.GetCurrentEventData_ByEvenType(7);
+		var regular_events = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_TOWER);
 
 		// Every current event of this type gets its own tower cell; the event id is stored on the
 		// cell so OnClickTower can read it back.
@@ -194,11 +194,11 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		}
 
 		// ----- 期間限定特殊イベント
-		var limited_events = EventUtil.GetCurrentEventData_ByEvenType(1);
+		var limited_events = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_TRAVEL);
 
 		foreach(var data in limited_events)
 		{
-			if (data.event_type == 1)
+			if (data.event_type == GameDef.EVENT_TYPE_TRAVEL)
 			{
 				int area_id = data.area_ids[0];
 
@@ -370,7 +370,7 @@ public class MapEventAreaSelectWindow : WindowContentBase
 
 		// 栄光の道
 		{
-			var events = EventUtil.GetCurrentEventData_ByEvenType(4);
+			var events = EventUtil.GetCurrentEventData_ByEvenType(GameDef.EVENT_TYPE_GLORY_LINE);
 			if(events.Count > 0)
 			{
 				var glory_cell = this.CreateRegularCell(regular_cell, this.GetTitle(201), 3, 

@@ -15,13 +15,13 @@ public class MapTravel : MapBase
 			}
 
 			switch( m_event_data.event_type ) {
-			case 10:
+			case GameDef.EVENT_TYPE_EVENT_FREE1:
 				return GameDef.MAP_SERIES_EVENT_FREE1;
 
-			case 11:
+			case GameDef.EVENT_TYPE_EVENT_FREE2:
 				return GameDef.MAP_SERIES_EVENT_FREE2;
 
-			case 12:
+			case GameDef.EVENT_TYPE_EVENT_FREE3:
 				return GameDef.MAP_SERIES_EVENT_FREE3;
 			}
 

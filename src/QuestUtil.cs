@@ -76,7 +76,7 @@ public class QuestUtil   // クエストに関する汎用処理
 		{
 			foreach(SvEventData t_event in  event_list)
 			{
-				if(t_event.event_type == 1)
+				if(t_event.event_type == GameDef.EVENT_TYPE_TRAVEL)
 				{
 					return true;
 				}
@@ -985,7 +985,7 @@ public class QuestUtil   // クエストに関する汎用処理
 			foreach (SvEventData e in event_list)
 			{
 				// Any event with a nonzero event_type marks the quest as an event quest;
-				// IsTravelEventArea only accepts event_type 1.
+				// IsTravelEventArea only accepts EVENT_TYPE_TRAVEL.
 				if (e.event_type != 0)
 				{
 					return true;

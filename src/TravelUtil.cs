@@ -42,9 +42,9 @@ public class TravelUtil
 
 		switch(eventData.event_type)
 		{
-		case 10:
-		case 11:
-		case 12:
+		case GameDef.EVENT_TYPE_EVENT_FREE1:
+		case GameDef.EVENT_TYPE_EVENT_FREE2:
+		case GameDef.EVENT_TYPE_EVENT_FREE3:
 			return true;
 		}
 
@@ -64,9 +64,9 @@ public class TravelUtil
 
 		switch (travelEvent.event_type)
 		{
-		case 10:
-		case 11:
-		case 12:
+		case GameDef.EVENT_TYPE_EVENT_FREE1:
+		case GameDef.EVENT_TYPE_EVENT_FREE2:
+		case GameDef.EVENT_TYPE_EVENT_FREE3:
 			return travelEvent.event_ranking > 0;
 		}
 
@@ -82,9 +82,9 @@ public class TravelUtil
 
 		switch ( travelEvent.event_type )
 		{
-			case 10:
-			case 11:
-			case 12:
+			case GameDef.EVENT_TYPE_EVENT_FREE1:
+			case GameDef.EVENT_TYPE_EVENT_FREE2:
+			case GameDef.EVENT_TYPE_EVENT_FREE3:
 				return travelEvent.event_achievement > 0;
 		}
 
@@ -92,8 +92,8 @@ public class TravelUtil
 	}
 
 	/// <summary>
-	/// Banner groups: type 10 gives 4, 11 gives 5, 12 gives 6, and everything else, null included,
-	/// gives 2.
+	/// Banner groups: EVENT_FREE1 gives 4, EVENT_FREE2 gives 5, EVENT_FREE3 gives 6, and everything
+	/// else, null included, gives 2.
 	/// </summary>
 	public static int GetBannerDisplayGroup( SvEventData event_data )
 	{
@@ -101,11 +101,11 @@ public class TravelUtil
 		{
 			switch ( event_data.event_type )
 			{
-				case 10:
+				case GameDef.EVENT_TYPE_EVENT_FREE1:
 					return 4;
-				case 11:
+				case GameDef.EVENT_TYPE_EVENT_FREE2:
 					return 5;
-				case 12:
+				case GameDef.EVENT_TYPE_EVENT_FREE3:
 					return 6;
 			}
 		}
