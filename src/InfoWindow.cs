@@ -130,7 +130,7 @@ public class InfoWindow : MonoBehaviour
 	{
 		SeManager.PlaySelect();
 
-		if (RegulationBattleUtil.IsOpenedOrNotifed(1))
+		if (RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
 		{
 			RegulationBattleSelect.OpenSortieSelectWindow(0, SortieSelectType.TYPE.REGULATION_PVP_DEFENCE, true, () =>
 				{

@@ -40,7 +40,7 @@ public class LoginBonus
 					}
 					GameGetLoginBonusResponse response = (GameGetLoginBonusResponse)resp;
 					UserDataManager.SetDownUserLoginBonusFlag();
-					SvRegulationBattle regulationBattle = RegulationBattleUtil.GetOpenOrNotifyRegulationBattleData(1);
+					SvRegulationBattle regulationBattle = RegulationBattleUtil.GetOpenOrNotifyRegulationBattleData((int)RegulationBattleTypeDef.PVP);
 					if (regulationBattle == null)
 					{
 						SetDownRegulationBattleNotice();

@@ -214,17 +214,17 @@ public class MapEventAreaSelectWindow : WindowContentBase
 		}
 
 		// PvPレギュレーション
-		if (RegulationBattleUtil.IsOpenedOrNotifed(1))
+		if (RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
 		{
-			var r = BaseDataManager.GetRegulationBattle(1);
+			var r = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 			var cell = CreateRegularCell(regular_cell, Localization.Get("REGULATION_BATTLE_BANNER_PVP_TITLE"), 4,
 				TutorialIngameDef.None, TutorialIngame2Def.None, false, OnClickRegulationPvp, r.end_tm_battle, r.start_tm_battle);
 		}
 
 		// GAレギュレーション
-		if (RegulationBattleUtil.IsOpenedOrNotifed(2))
+		if (RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.GA))
 		{
-			var r = BaseDataManager.GetRegulationBattle(2);
+			var r = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 			var cell = CreateRegularCell(regular_cell, Localization.Get("REGULATION_BATTLE_BANNER_GA_TITLE"), 5, 
 				TutorialIngameDef.None, TutorialIngame2Def.None, false, OnClickRegulationGa, r.end_tm_battle, r.start_tm_battle);
 		}
@@ -448,21 +448,21 @@ public class MapEventAreaSelectWindow : WindowContentBase
 
 		// The state is checked again on click because the banner may have been built before the
 		// period ended; time over forces a redownload.
-		if (!RegulationBattleUtil.IsOpenedOrNotifed(1))
+		if (!RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
 		{
 			RegulationBattleUtil.OpenTimeOverWindow(
 				time_over_reprep => {
 					SceneManager.ReDownload();
 				}, null);
 		}
-		else if (RegulationBattleUtil.IsOpened(1)
-		         && RegulationBattleUtil.IsSetDefenceDeck(9))
+		else if (RegulationBattleUtil.IsOpened((int)RegulationBattleTypeDef.PVP)
+		         && RegulationBattleUtil.IsSetDefenceDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE))
 		{
 			var w = UIRegulationBattleWindow.Open(null);
 		}
 		else
 		{
-			var r = BaseDataManager.GetRegulationBattle(1);
+			var r = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 			if (r != null)
 			{
 				InfoWindow.Open(null, r.infoUrl, false, true);
@@ -474,14 +474,14 @@ public class MapEventAreaSelectWindow : WindowContentBase
 	{
 		SeManager.PlaySelect();
 
-		if (RegulationBattleUtil.IsOpened(2)
-		    && RegulationBattleUtil.IsSetDefenceDeck(11))
+		if (RegulationBattleUtil.IsOpened((int)RegulationBattleTypeDef.GA)
+		    && RegulationBattleUtil.IsSetDefenceDeck(GameDef.DECK_TYPE_REGULATION_GA_DEFENCE))
 		{
 			var W = PvPBattleSelectWindow.Open(null);
 		}
 		else
 		{
-			var r = BaseDataManager.GetRegulationBattle(2);
+			var r = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 			if (r != null)
 			{
 				InfoWindow.Open(null, r.infoUrl, false, true);

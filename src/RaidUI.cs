@@ -408,8 +408,8 @@ public class RaidUI : MonoBehaviour
     private MapEventAreaSelectWindow OpenEventAreaWindow( UnityEngine.GameObject go)
     {
         MapEventAreaSelectWindow ret = MapEventAreaSelectWindow.Open( null );
-        // Argument 1 is passed as is, and the result decides whether the event info shows.
-        this.m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(1));
+        // The PvP regulation battle state decides whether the event info shows.
+        this.m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
         return ret;
     }
 }

@@ -113,9 +113,9 @@ public class RegulationBattleUtil {
 			return false;
 		}
 		
-		// A notice is needed only when notice_flg is at least 1 and no type 9 defence deck has
-		// been set.
-		return (1 <= data.notice_flg) && !IsSetDefenceDeck(9);
+		// A notice is needed only when notice_flg is at least 1 and no regulation PvP defence deck
+		// has been set.
+		return (1 <= data.notice_flg) && !IsSetDefenceDeck(GameDef.DECK_TYPE_REGULATION_PVP_DEFENCE);
 	}
 
 	/**

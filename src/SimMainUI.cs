@@ -605,9 +605,9 @@ public class SimMainUI : MonoBehaviour
 	{
 		var win = MapEventAreaSelectWindow.Open(null);
 
-		// Shown only when regulation battle 1 is opened or notified. This is refreshed each time
+		// Shown only when the PvP regulation battle is opened or notified. This is refreshed each time
 		// the window opens.
-		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed(1));
+		m_event_map_info_root.SetActive(RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP));
 
 
 		return win;

@@ -41,9 +41,9 @@ public class SimQusetEventBadgeManager : SingletonBase<SimQusetEventBadgeManager
 
         // Checked after the tower event, so while both apply the regulation battle text wins over
         // the tower text.
-        if (RegulationBattleUtil.IsOpenedOrNotifed(1))
+        if (RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
         {
-            text = RegulationBattleUtil.GetInfoString(1);
+            text = RegulationBattleUtil.GetInfoString((int)RegulationBattleTypeDef.PVP);
 
             active = true;
         }

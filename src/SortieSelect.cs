@@ -217,7 +217,7 @@ public class SortieSelect : MonoBehaviour {
 			// レギュレーション戦
 			if (sortie_select_type == SortieSelectType.TYPE.REGULATION_PVP_ATTACK || sortie_select_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
 			{
-				SvRegulationBattle data = BaseDataManager.GetRegulationBattle(1);
+				SvRegulationBattle data = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 				if (data != null && !BattleCondition.IsClearSortieConditionHeroRegulationBattle(data.id, hero))
 				{
 					continue;
@@ -225,7 +225,7 @@ public class SortieSelect : MonoBehaviour {
 			}
 			else if (sortie_select_type == SortieSelectType.TYPE.REGULATION_GA_ATTACK || sortie_select_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
 			{
-				SvRegulationBattle data = BaseDataManager.GetRegulationBattle(2);
+				SvRegulationBattle data = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 				if (data != null && !BattleCondition.IsClearSortieConditionHeroRegulationBattle(data.id, hero))
 				{
 					continue;
@@ -290,7 +290,7 @@ public class SortieSelect : MonoBehaviour {
 			// レギュレーション戦
 			if (sortie_select_type == SortieSelectType.TYPE.REGULATION_PVP_ATTACK || sortie_select_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
 			{
-				SvRegulationBattle data = BaseDataManager.GetRegulationBattle(1);
+				SvRegulationBattle data = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 				if (data != null && !BattleCondition.IsClearSortieConditionShipRegulationBattle(data.id, ship))
 				{
 					continue;
@@ -298,7 +298,7 @@ public class SortieSelect : MonoBehaviour {
 			}
 			else if (sortie_select_type == SortieSelectType.TYPE.REGULATION_GA_ATTACK || sortie_select_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
 			{
-				SvRegulationBattle data = BaseDataManager.GetRegulationBattle(2);
+				SvRegulationBattle data = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 				if (data != null && !BattleCondition.IsClearSortieConditionShipRegulationBattle(data.id, ship))
 				{
 					continue;

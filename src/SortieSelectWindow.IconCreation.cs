@@ -131,8 +131,7 @@ public partial class SortieSelectWindow : WindowContentBase
                 || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
         {
             icon.SetHero(hero, HeroUtil.IsAwoken(hero.hero_id), 0, 0, 0, true);
-			// Regulation PVP always reads regulation battle 1; the GA branch below reads 2.
-			SvRegulationBattle regulation = BaseDataManager.GetRegulationBattle(1);
+			SvRegulationBattle regulation = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
             List<string> effect = RegulationBattleUtil.GetRegulationBattleSpacialEffect(regulation.id, hero.hero_id);
             icon.SetTravelPointText(effect);
         }
@@ -141,7 +140,7 @@ public partial class SortieSelectWindow : WindowContentBase
                 || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
         {
             icon.SetHero(hero, HeroUtil.IsAwoken(hero.hero_id), 0, 0, 0, true);
-			SvRegulationBattle regulation = BaseDataManager.GetRegulationBattle(2);
+			SvRegulationBattle regulation = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 			List<string> effect = RegulationBattleUtil.GetRegulationBattleSpacialEffect(regulation.id, hero.hero_id);
             icon.SetTravelPointText(effect);
         }

@@ -226,12 +226,12 @@ public partial class SortieSelectWindow : WindowContentBase
         if (SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_ATTACK
             || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
         {
-            battle = BaseDataManager.GetRegulationBattle(1);
+            battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
         }
         else if (SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_ATTACK
             || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
         {
-            battle = BaseDataManager.GetRegulationBattle(2);
+            battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
         }
 
         if (battle != null
@@ -402,12 +402,12 @@ public partial class SortieSelectWindow : WindowContentBase
         if (SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_ATTACK
             || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
         {
-            battle = BaseDataManager.GetRegulationBattle(1);
+            battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
         }
         else if (SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_ATTACK
             || SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
         {
-            battle = BaseDataManager.GetRegulationBattle(2);
+            battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
         }
 
         if (battle != null

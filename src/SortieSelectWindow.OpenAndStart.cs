@@ -269,7 +269,7 @@ public partial class SortieSelectWindow : WindowContentBase
     {
         // Outside LEGACY mode, starting after the regulation period has ended shows the time-over
         // window and forces a redownload instead of validating the formation.
-        if (!SortieSelectType.current_type.Equals(SortieSelectType.TYPE.LEGACY) && !RegulationBattleUtil.IsOpenedOrNotifed(1))
+        if (!SortieSelectType.current_type.Equals(SortieSelectType.TYPE.LEGACY) && !RegulationBattleUtil.IsOpenedOrNotifed((int)RegulationBattleTypeDef.PVP))
         {
             RegulationBattleUtil.OpenTimeOverWindow(new Action<WindowResponse.Reply>(delegate(WindowResponse.Reply reprep) { SceneManager.ReDownload(); }), null);
         }
@@ -504,7 +504,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			case SortieSelectType.TYPE.REGULATION_GA_DEFENCE:
 			{
 				//タイムスケジュールの規制チェック
-				var reg = BaseDataManager.GetRegulationBattle(2);
+				var reg = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 				// Without an active schedule regulation this returns false, so the start is
 				// blocked with no message.
 				if(reg == null )
@@ -550,7 +550,7 @@ public partial class SortieSelectWindow : WindowContentBase
 			case SortieSelectType.TYPE.REGULATION_PVP_DEFENCE:
 			{
 				//レギュレーションバトルの規制チェック
-				var reg = BaseDataManager.GetRegulationBattle(1);
+				var reg = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 				if(reg == null)
 				{
 					//レギュレーションバトルの規制が存在しなければ、無限チェックは行わない

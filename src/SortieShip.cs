@@ -132,9 +132,8 @@ public class SortieShip : IconBase
             SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_GA_DEFENCE)
         {
             m_hero_icon.SetHero(soldier[0].hero, HeroUtil.IsAwoken((HeroAwakeningTypeDef)m_sv_hero_data.awakening_type));
-            // The argument 2 selects the GA regulation battle, and 1 selects the PvP one below. A
-            // null result leaves the icon without a special effect text.
-            SvRegulationBattle regulation_battle = BaseDataManager.GetRegulationBattle(2);
+            // A null result leaves the icon without a special effect text.
+            SvRegulationBattle regulation_battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.GA);
 
             if(regulation_battle != null)
             {
@@ -146,7 +145,7 @@ public class SortieShip : IconBase
             SortieSelectType.current_type == SortieSelectType.TYPE.REGULATION_PVP_DEFENCE)
         {
             m_hero_icon.SetHero(soldier[0].hero, HeroUtil.IsAwoken((HeroAwakeningTypeDef)m_sv_hero_data.awakening_type));
-            SvRegulationBattle regulation_battle = BaseDataManager.GetRegulationBattle(1);
+            SvRegulationBattle regulation_battle = BaseDataManager.GetRegulationBattle((int)RegulationBattleTypeDef.PVP);
 
             if (regulation_battle != null)
             {

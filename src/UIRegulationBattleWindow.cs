@@ -504,7 +504,7 @@ public class UIRegulationBattleWindow : WindowContentBase
 			return;
 		// If the event has closed since the window opened, the time-over dialog closes this window
 		// and triggers a re-download.
-		if (!RegulationBattleUtil.IsOpened(1)) {
+		if (!RegulationBattleUtil.IsOpened((int)RegulationBattleTypeDef.PVP)) {
 			//	時間外ウィンドウ
 			RegulationBattleUtil.OpenTimeOverWindow((reprep) => {
 				Close();
