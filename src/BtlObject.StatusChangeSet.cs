@@ -60,9 +60,9 @@ public abstract partial class BtlObject : MonoBehaviour
 				return true;
 			}
 		}
-		// atk_object is dereferenced here with no null check, so any call that gets this far needs
-		// an attacker. The stage-only resistances apply only when the attacker is the stage.
-		if (atk_object.m_obj_type == BTL_OBJ_TYPE.STAGE) {
+		// The stage-only resistances apply only when the attacker is the stage; an effect with no
+		// attacker skips them.
+		if (atk_object != null && atk_object.m_obj_type == BTL_OBJ_TYPE.STAGE) {
 			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_PARALYSIS, m_passive_param.stage_paralysis_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_PARALYSIS_RESIST], paralysis_eff_id)) {
 				return true;
 			}

@@ -24,6 +24,8 @@ public class BattleTests : IDisposable
 		SetStatic(typeof(BtlMain), "s_battle_main", null);
 		SetStatic(typeof(BaseDataManager), "m_basedata", null);
 		GetStatic<Dictionary<int, List<SvBattleConditionData>>>(typeof(BaseDataManager), "m_condition_data_list").Clear();
+		DataTableManager.AddData(typeof(StatusChangeData), new Dictionary<IPrimaryKey, object>());
+		DataTableManager.AddData(typeof(EffectPlayData), new Dictionary<IPrimaryKey, object>());
 	}
 
 	static T GetStatic<T>(Type type, string name)
@@ -69,6 +71,14 @@ public class BattleTests : IDisposable
 		SetStatic(typeof(BtlMain), "s_battle_main", main);
 		new GameObject("debug_param").AddComponent<BtlDebugParam>();	// the scene's tuning values (BtlDebugParam.DBGPRM)
 		return main;
+	}
+
+	// The status change table as the battle reads it.
+	static void StatusChanges(params StatusChangeData[] rows)
+	{
+		Dictionary<IPrimaryKey, object> table = new Dictionary<IPrimaryKey, object>();
+		foreach (StatusChangeData row in rows) table[row.key] = row;
+		DataTableManager.AddData(typeof(StatusChangeData), table);
 	}
 
 	static SvShipAllData ShipWithHero(int hero_id)
@@ -166,6 +176,22 @@ public class BattleTests : IDisposable
 		Assert.Equal(1.5f, BtlFunc.CalcPassiveDamageRate(atk, def), 3);
 		Assert.Equal(0.6f, BtlFunc.CalcPassiveDamageCutRate(atk, def), 3);
 		Assert.Equal(2.0f, BtlFunc.CalcAttackPowerRate(atk, def), 3);
+	}
+
+	[Fact]
+	public void AnEffectWithNoAttackerClearsTheUnitsDebuffs()
+	{
+		const int WEAKEN = 41, CLEANSE = 42;
+		StatusChanges(new StatusChangeData { key = new IdKey(WEAKEN), st_type = STATUS_CHANGE_TYPE.ATK_DOWN, buff_debuff = 1 },
+			new StatusChangeData { key = new IdKey(CLEANSE), st_type = STATUS_CHANGE_TYPE.CLEAR_DEBUFF });
+		CharaCrew crew = Chara<CharaCrew>(0, 0, Vector3.zero);
+		crew.Load(null, null, BTL_OBJ_TYPE.CHARA, 0, -1);
+		crew.m_status_change[0].Init();
+		crew.m_status_change[0].id = WEAKEN;
+
+		// The fleet's effects reach a unit that boards mid-battle with no attacker.
+		Assert.Equal(StatusPlayData.NO_STEP, crew.SetStatusChange(CLEANSE, null));
+		Assert.Equal(0, crew.m_status_change[0].id);
 	}
 
 	[Fact]
