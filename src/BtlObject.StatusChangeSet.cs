@@ -69,7 +69,7 @@ public abstract partial class BtlObject : MonoBehaviour
 			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_POISON, m_passive_param.stage_poison_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_POISON_RESIST], poison_eff_id)) {
 				return true;
 			}
-			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.AVOID_FLY, m_passive_param.stage_fog_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_AVOID_FLY_RESIST], avoid_fray_eff_id)) {
+			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.STAGE_AVOID_FLY, m_passive_param.stage_fog_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_AVOID_FLY_RESIST], avoid_fray_eff_id)) {
 				return true;
 			}
 			if (CheckStatusChangeResistOne(st_data, atk_object, STATUS_CHANGE_TYPE.BURN, m_passive_param.stage_flane_resist, m_st_change_rate[(int)STATUS_CHANGE_TYPE.STAGE_FLAME_RESIST], flane_eff_id)) {

@@ -81,6 +81,15 @@ public class BattleTests : IDisposable
 		DataTableManager.AddData(typeof(StatusChangeData), table);
 	}
 
+	// A crew member loaded for battle, with its status slots empty as Init leaves them.
+	static CharaCrew LoadedCrew()
+	{
+		CharaCrew crew = Chara<CharaCrew>(0, 0, Vector3.zero);
+		crew.Load(null, null, BTL_OBJ_TYPE.CHARA, 0, -1);
+		foreach (StatusPlayData slot in crew.m_status_change) slot.Init();
+		return crew;
+	}
+
 	static SvShipAllData ShipWithHero(int hero_id)
 	{
 		SvShipAllData ship = new SvShipAllData();
@@ -184,14 +193,31 @@ public class BattleTests : IDisposable
 		const int WEAKEN = 41, CLEANSE = 42;
 		StatusChanges(new StatusChangeData { key = new IdKey(WEAKEN), st_type = STATUS_CHANGE_TYPE.ATK_DOWN, buff_debuff = 1 },
 			new StatusChangeData { key = new IdKey(CLEANSE), st_type = STATUS_CHANGE_TYPE.CLEAR_DEBUFF });
-		CharaCrew crew = Chara<CharaCrew>(0, 0, Vector3.zero);
-		crew.Load(null, null, BTL_OBJ_TYPE.CHARA, 0, -1);
-		crew.m_status_change[0].Init();
+		CharaCrew crew = LoadedCrew();
 		crew.m_status_change[0].id = WEAKEN;
 
 		// The fleet's effects reach a unit that boards mid-battle with no attacker.
 		Assert.Equal(StatusPlayData.NO_STEP, crew.SetStatusChange(CLEANSE, null));
 		Assert.Equal(0, crew.m_status_change[0].id);
+	}
+
+	[Fact]
+	public void StageFogResistanceBlocksTheStagesFogDodge()
+	{
+		const int FOG = 43, RESIST_EFFECT = 583;
+		StatusChanges(new StatusChangeData { key = new IdKey(FOG), st_type = STATUS_CHANGE_TYPE.STAGE_AVOID_FLY, time = 300 });
+		DataTableManager.AddData(typeof(EffectPlayData), new Dictionary<IPrimaryKey, object> {
+			{ new IdKey(RESIST_EFFECT), new EffectPlayData { key = new IdKey(RESIST_EFFECT), eff_node = BTL_NODE.NONE } } });
+		CharaCrew crew = LoadedCrew();
+		crew.m_passive_param.stage_fog_resist = 1f;
+		GameObject stage_go = new GameObject("stage_effect");
+		stage_go.SetActive(false);
+		// One of the stage's effects, as StageEffectOne.Load leaves it.
+		BtlObject stage = (BtlObject)stage_go.AddComponent(typeof(BtlObject).Assembly.GetType("StageEffectOne"));
+		stage.m_obj_type = BTL_OBJ_TYPE.STAGE;
+
+		Assert.Equal(StatusPlayData.NO_STEP, crew.SetStatusChange(FOG, stage));
+		Assert.All(crew.m_status_change, slot => Assert.Equal(0, slot.id));
 	}
 
 	[Fact]
