@@ -95,8 +95,8 @@ public class ShipTapCollider : TapCollider
 			start.z = grid.GetCellPosition(w.bottom).z;
 
 			Vector3 end = Vector3.zero; // x, z の右上がend (y はつかわない)
-			end.x = grid.GetCellPosition(w.right).x;
-			end.z = grid.GetCellPosition(w.top).z;
+			end.x = grid.GetCellPosition(w.right).x + grid.CellSize;
+			end.z = grid.GetCellPosition(w.top).z + grid.CellSize;
 
 			float height = w.height;
 			// コライダーの座標はオブジェクトの中心なのでY軸は高さの半分を足す。

@@ -340,6 +340,30 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void ARaisedDeckCellCanBeTappedOverItsWholeCell()
+	{
+		// A deck of 2 rows and 3 columns of 2-unit cells, its middle top cell raised by 1.5.
+		ShipCell[] cells = new ShipCell[6];
+		for (int i = 0; i < cells.Length; i++) cells[i] = new ShipCell();
+		cells[4].m_height_level = 1;
+		cells[4].m_height = 1.5f;
+		GameObject ship_go = new GameObject("ship");
+		ship_go.SetActive(false);
+		Ship ship = ship_go.AddComponent<Ship>();
+		ship.m_cl_level_data = new ClShipLevelData { coll_size_x = 6f, coll_size_z = 4f };
+		ship.Grid = new ShipGrid(new GameObject("grid_base").transform, new ShipGridData(2, 3, 2f, cells));
+
+		// As Ship.AddTapCollider makes it, the hull at the grid centre.
+		ShipTapCollider tap = new GameObject("ship_col").AddComponent<ShipTapCollider>();
+		tap.SetOwner(ship);
+		tap.CreateCollider(new Vector3(3f, 1f, 2f), 0.0f);
+
+		BoxCollider stair = tap.GetComponents<BoxCollider>()[1];
+		Assert.Equal(new Vector3(2f, 1.5f, 2f), stair.size);
+		Assert.Equal(new Vector3(3f, 1.75f, 3f), stair.center);
+	}
+
+	[Fact]
 	public void FacilityWithoutServerLevelDataFinishesItsInit()
 	{
 		GameObject go = new GameObject("facility");
