@@ -378,9 +378,9 @@ public class UIResultSimulation : MonoBehaviour
 		public override ANIME_PATTERN GetAnimePattern() { return ANIME_PATTERN.FLAGS; }
 		public override int[]			GetAnimeInfo()
 		{
-			// The array holds one entry per star earned, so every entry is 1 and no loss slots are
-			// produced.
-			int[] _r_flag = new int[m_ui_result.m_result_data.m_got_star_count];
+			// The array holds one entry per star a battle can earn: 1 for each star earned, 0 for
+			// each one missed.
+			int[] _r_flag = new int[BitEnumExtension.BitEnum.GetEnumFlagCount(STAR_GET_STATE.MAX)];
 
 			for (int i = 0; i < _r_flag.Length; ++i)
 			{

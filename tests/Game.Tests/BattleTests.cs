@@ -163,6 +163,19 @@ public class BattleTests : IDisposable
 	}
 
 	[Fact]
+	public void APvPResultRaisesAFlagForEachStarEarnedAndALossFlagForEachMissed()
+	{
+		GameObject go = new GameObject("result");
+		go.SetActive(false);
+		UIResult result = go.AddComponent<UIResult>();
+		result.m_result_data = new GameResultData { m_got_star_count = 1 };
+
+		// The flags of the simulated PvP result, as UIResult opens it.
+		UIResultSimulation.UIResultSimulationPvPParam pvp = new UIResultSimulation.UIResultSimulationPvPParam(result, new SvOpponentParam());
+		Assert.Equal(new[] { 1, 0, 0 }, pvp.GetAnimeInfo());
+	}
+
+	[Fact]
 	public void DamageRatesComeFromTheAttackersPassivesAndTheDefendersCuts()
 	{
 		CharaCrew atk = Chara<CharaCrew>(0, 0, Vector3.zero);
