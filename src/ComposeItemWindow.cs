@@ -54,13 +54,11 @@ public class ComposeItemWindow : WindowContentBase
     /// </summary>
     public override void Close()
     {
-		// Closing only goes ahead when a response handler is registered. Without one, Close does
-		// nothing.
 		if( eventWindowResponce != null )
 		{
 	    	eventWindowResponce.Invoke(WindowResponse.Reply.Deny);		
-	   		m_window.Close();			
 		}
+		m_window.Close();
 	}
 	
 	public void SetupInfo( int item_category, int item_id )

@@ -174,6 +174,64 @@ public class WindowTests : IDisposable
 		}
 	}
 
+	// ---- windows opened without a close callback, as their callers open them
+
+	[Fact]
+	public void WindowsOpenedWithoutACloseCallbackCloseOnTheirCloseButton()
+	{
+		ClearAccessManagerSlots();
+		using ReplyServer server = new ReplyServer(request => "{\"res\":0}");
+		NetworkContext.commonURL = server.RootURL + "socialsv/";
+		// The start's root objects (UIManager logs that its ui_root prefab is not here) and a UI root.
+		GameRoot.Create();
+		m_errors.Clear();
+		SetStatic(typeof(UIManager), "m_Root", new GameObject("ui_root").AddComponent<UIRoot>());
+		try
+		{
+			BaseData data = NewBaseData();
+			data.itemTrainingList = new[] { new SvItemTrainingData { item_category = ItemDef.MONKEY, item_id = 1, name = "Monkey", rarity = 1 } };
+			BaseDataManager.SetBaseData(data);
+
+			PackWindow<ComposeItemWindow>("Compose/compose_item_window", "m_description", "m_fravor", "m_texture", "m_rarity_star", "m_rarity_grid");
+			ClosesOnItsCloseButton(ComposeItemWindow.Open(ItemDef.MONKEY, 1));
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			SetStatic(typeof(UIManager), "m_Root", null);
+		}
+	}
+
+	// A window prefab (frame, content and a child for each named field) packed at its Resources path,
+	// under an inactive holder as an asset is, so that only its clone wakes.
+	static void PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
+	{
+		GameObject holder = new GameObject("packed");
+		holder.SetActive(false);
+		GameObject root = new GameObject(path);
+		root.transform.parent = holder.transform;
+		WindowFrame(root);
+		T content = root.AddComponent<T>();
+		foreach (string name in fields)
+		{
+			GameObject child = new GameObject(name);
+			child.transform.parent = root.transform;
+			Type type = typeof(T).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType;
+			SetField(content, name, type == typeof(GameObject) ? child : (object)child.AddComponent(type));
+		}
+		Resources.Packed["Prefabs/Interfaces/" + path] = root;
+	}
+
+	// The player taps the frame's close button once the window is open; the window closes and is destroyed.
+	static void ClosesOnItsCloseButton(WindowContentBase content)
+	{
+		WindowBase window = content.m_window;
+		Assert.True(EngineHost.RunUntil(() => !window.IsOpening, 10));
+		UIEventListener close = window.transform.Find("close").GetComponent<UIEventListener>();
+		close.onClick(close.gameObject);
+		Assert.True(EngineHost.RunUntil(() => window == null, 10));
+	}
+
 	static int[] Sorted(IEnumerable<int> keys)
 	{
 		List<int> list = new List<int>(keys);
