@@ -175,13 +175,11 @@ public class PvPBattleSelectWindow : WindowContentBase
 			m_Connector.Abort();
 		}
 
-		// The window closes only when a closed callback was registered; with none, Close() only
-		// aborts the request and the window stays open.
 		if (eventWindowResponce != null)
 		{
 			eventWindowResponce();
-            m_window.Close();
         }
+		m_window.Close();
 	}
 
 	private void GetLeagueMenu()

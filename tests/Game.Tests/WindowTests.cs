@@ -180,7 +180,9 @@ public class WindowTests : IDisposable
 	public void WindowsOpenedWithoutACloseCallbackCloseOnTheirCloseButton()
 	{
 		ClearAccessManagerSlots();
-		using ReplyServer server = new ReplyServer(request => "{\"res\":0}");
+		// The server refuses every request with a plain error (res 301, state 1).
+		List<string> asked = new List<string>();
+		using ReplyServer server = new ReplyServer(request => { lock (asked) asked.Add(request.Url.AbsolutePath); return "{\"res\":301}"; });
 		NetworkContext.commonURL = server.RootURL + "socialsv/";
 		// The start's root objects (UIManager logs that its ui_root prefab is not here) and a UI root.
 		GameRoot.Create();
@@ -190,14 +192,25 @@ public class WindowTests : IDisposable
 		{
 			BaseData data = NewBaseData();
 			data.itemTrainingList = new[] { new SvItemTrainingData { item_category = ItemDef.MONKEY, item_id = 1, name = "Monkey", rarity = 1 } };
+			data.resCodeList = new[] { new SvResCodeData { res = 301, state = 1 } };
 			BaseDataManager.SetBaseData(data);
+			UserDataManager.SetUserData(NewUserData(), true);
+			// The error dialog has no prefab here: its request is taken and shows nothing.
+			NetworkExceptionDialog.Disabled = true;
 
 			PackWindow<ComposeItemWindow>("Compose/compose_item_window", "m_description", "m_fravor", "m_texture", "m_rarity_star", "m_rarity_grid");
 			ClosesOnItsCloseButton(ComposeItemWindow.Open(ItemDef.MONKEY, 1));
+			// The battle menu once its league data was refused.
+			PackWindow<PvPBattleSelectWindow>("Common/battle_menu_select_window");
+			PvPBattleSelectWindow menu = PvPBattleSelectWindow.Open(null);
+			Assert.True(EngineHost.RunUntil(() => !ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting, 3000));
+			Assert.Equal(new[] { "/socialsv/game/GetLeagueMenu.do" }, asked);
+			ClosesOnItsCloseButton(menu);
 			Assert.Empty(m_errors);
 		}
 		finally
 		{
+			NetworkExceptionDialog.Disabled = false;
 			SetStatic(typeof(UIManager), "m_Root", null);
 		}
 	}
