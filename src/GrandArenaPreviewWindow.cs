@@ -67,13 +67,11 @@ public class GrandArenaPreviewWindow : WindowContentBase
 	/// </summary>
 	public override void Close()
 	{
-		// The back button does nothing unless a close callback was given at Open.
 		if (this.eventWindowResponce != null)
 		{
 			this.eventWindowResponce();
-			
-			m_window.Close();
 		}
+		m_window.Close();
 	}
 
 	/// <summary>

@@ -206,6 +206,12 @@ public class WindowTests : IDisposable
 			Assert.True(EngineHost.RunUntil(() => !ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting, 3000));
 			Assert.Equal(new[] { "/socialsv/game/GetLeagueMenu.do" }, asked);
 			ClosesOnItsCloseButton(menu);
+			// The grand arena decks of the player, none set yet.
+			GrandArenaPreviewWindow preview = PackWindow<GrandArenaPreviewWindow>("Common/sortie_party_preview_window");
+			GrandAreanaDeck deck = Child<GrandAreanaDeck>(preview.gameObject, "deck");
+			SetField(deck, "m_button_text", Child<UILabel>(deck.gameObject, "caption"));
+			SetField(preview, "m_deck", new[] { deck });
+			ClosesOnItsCloseButton(GrandArenaPreviewWindow.Open(new[] { new SvDeckData() }, "Decks"));
 			Assert.Empty(m_errors);
 		}
 		finally
@@ -217,7 +223,7 @@ public class WindowTests : IDisposable
 
 	// A window prefab (frame, content and a child for each named field) packed at its Resources path,
 	// under an inactive holder as an asset is, so that only its clone wakes.
-	static void PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
+	static T PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
 	{
 		GameObject holder = new GameObject("packed");
 		holder.SetActive(false);
@@ -233,6 +239,7 @@ public class WindowTests : IDisposable
 			SetField(content, name, type == typeof(GameObject) ? child : (object)child.AddComponent(type));
 		}
 		Resources.Packed["Prefabs/Interfaces/" + path] = root;
+		return content;
 	}
 
 	// The player taps the frame's close button once the window is open; the window closes and is destroyed.
