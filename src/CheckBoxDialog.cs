@@ -15,8 +15,8 @@ public class CheckBoxDialog : DialogBase
 
 	public static CheckBoxDialog Open(UIDialogData dialog_data, Action opened, Action<WindowResponse.Reply> closed, Action<bool> checkbox_changed, string checkbox_label, bool localize = true, UIAnchor.Side side = UIAnchor.Side.Center, PANEL_TYPE panel = PANEL_TYPE.UI_DIALOG, bool open_default = true)
 	{
-		// This stays empty unless localize is false and a deny text is given. So when localize is
-		// true, no deny label is ever passed.
+		// The deny label stays empty when the data has none, and it is always localized, even when
+		// localize is false.
 		string btnDeny = string.Empty;
 		string context = dialog_data.context;
 		string title = dialog_data.title;
@@ -27,7 +27,7 @@ public class CheckBoxDialog : DialogBase
 			title = Localization.Get(title);
 			btnAccept = Localization.Get(btnAccept);
 		}
-		else if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
+		if (!string.IsNullOrEmpty(dialog_data.btn_txt_deny))
 		{
 			btnDeny = Localization.Get(dialog_data.btn_txt_deny);
 		}

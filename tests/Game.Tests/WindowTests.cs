@@ -174,6 +174,48 @@ public class WindowTests : IDisposable
 		}
 	}
 
+	[Fact]
+	public void CheckBoxDialogFromDialogDataShowsItsDenyLabel()
+	{
+		SetStatic(typeof(UIManager), "m_Root", new GameObject("ui_root").AddComponent<UIRoot>());
+		try
+		{
+			// The check box dialog's prefab: frame, the common dialog's parts, the box and its label.
+			GameObject holder = new GameObject("packed");
+			holder.SetActive(false);
+			GameObject root = new GameObject("checkbox_dialog");
+			root.transform.parent = holder.transform;
+			WindowFrame(root);
+			CheckBoxDialog content = root.AddComponent<CheckBoxDialog>();
+			UIScrollView scroll = Child<UIScrollView>(root, "scroll");
+			scroll.gameObject.AddComponent<UIPanel>().SetRect(0f, 0f, 400f, 300f);
+			SetField(content, "m_scroll_view", scroll);
+			content.m_text = Child<UICustomLabel>(scroll.gameObject, "text");
+			content.m_text_frame = Child<UISprite>(root, "frame");
+			content.m_position_node = Child<UIWidget>(root, "position").transform;
+			content.m_buttons = Child<UIWidget>(root, "buttons").transform;
+			content.m_window_size = new Vector2(500f, 400f);
+			content.m_noYes = new DialogBase.NoYesDialog();
+			content.m_noYes.m_button_accept = Child<UIEventListener>(content.m_buttons.gameObject, "accept");
+			content.m_noYes.m_text_accept = Child<UICustomLabel>(content.m_noYes.m_button_accept.gameObject, "label");
+			content.m_noYes.m_button_deny = Child<UIEventListener>(content.m_buttons.gameObject, "deny");
+			content.m_noYes.m_text_deny = Child<UICustomLabel>(content.m_noYes.m_button_deny.gameObject, "label");
+			content.m_check_box = Child<UIToggle>(root, "check_box");
+			content.m_check_box_label = Child<UILabel>(root, "check_box_label");
+			Resources.Packed["Prefabs/Interfaces/Common/checkbox_dialog"] = root;
+
+			UIDialogData data = new UIDialogData("Download", "Download the new data now?", DialogBase.Type.NoYes, "Now", "Later");
+			CheckBoxDialog dialog = CheckBoxDialog.Open(data, null, rep => { }, check => { }, "Don't ask again");
+			Assert.Equal("Now", dialog.m_noYes.m_text_accept.text);
+			Assert.Equal("Later", dialog.m_noYes.m_text_deny.text);
+			Assert.Empty(m_errors);
+		}
+		finally
+		{
+			SetStatic(typeof(UIManager), "m_Root", null);
+		}
+	}
+
 	// ---- windows opened without a close callback, as their callers open them
 
 	[Fact]
