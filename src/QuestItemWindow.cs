@@ -32,8 +32,7 @@ public class QuestItemWindow : WindowContentBase
 	}
 
 	/// <summary>
-	/// Opens the reward list; the closed callback is stored only when non-null, and Close below
-	/// depends on it being set.
+	/// Opens the reward list; the closed callback is stored only when non-null.
 	/// </summary>
 	public static QuestItemWindow Open(List<SvItemData> items, List<SvFixedItemData> fixed_items, System.Action closed)
 	{
@@ -50,16 +49,15 @@ public class QuestItemWindow : WindowContentBase
 	}
 
 	/// <summary>
-	/// Close only takes effect when a callback was supplied; without one this window ignores close
-	/// requests.
+	/// Tells the callback, when one was supplied, and closes the window.
 	/// </summary>
 	public override void Close()
 	{
 		if (eventWindowResponce != null)
 		{
 			eventWindowResponce();
-			m_window.Close();
 		}
+		m_window.Close();
 	}
 
 	private void SetupCell(GameObject prefab, UIGrid grid, SvItemData item, bool fixed_item)

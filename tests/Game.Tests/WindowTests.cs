@@ -254,6 +254,10 @@ public class WindowTests : IDisposable
 			SetField(deck, "m_button_text", Child<UILabel>(deck.gameObject, "caption"));
 			SetField(preview, "m_deck", new[] { deck });
 			ClosesOnItsCloseButton(GrandArenaPreviewWindow.Open(new[] { new SvDeckData() }, "Decks"));
+			// The rewards of a quest that drops nothing.
+			QuestItemWindow rewards = PackWindow<QuestItemWindow>("Map/quest_item_window", "m_scroll_view");
+			SetField(rewards, "m_list_root", Child<UIGrid>(rewards.gameObject, "list").transform);
+			ClosesOnItsCloseButton(QuestItemWindow.Open(new List<SvItemData>(), new List<SvFixedItemData>(), null));
 			Assert.Empty(m_errors);
 		}
 		finally
