@@ -50,8 +50,6 @@ public class MapLandmarkGotWindow : WindowContentBase
         cs.m_window.TitleText = Localization.Get("QUEST_GOT_LANDMARK_DETAIL_TITLE");
         cs.SetupInfo(landmark_id);
 
-        // With no callback, Close does nothing, because it only closes the window when a listener
-        // is set.
         if (closed != null)
         {
             cs.eventWindowResponce = closed;
@@ -68,9 +66,8 @@ public class MapLandmarkGotWindow : WindowContentBase
             // Every close, including the OK button, reports Deny to the listener before the window
             // closes.
             eventWindowResponce(WindowResponse.Reply.Deny);
-
-            m_window.Close();
         }
+        m_window.Close();
     }
 
     public void SetupInfo(int landmark_id)

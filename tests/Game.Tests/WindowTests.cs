@@ -219,7 +219,7 @@ public class WindowTests : IDisposable
 	// ---- windows opened without a close callback, as their callers open them
 
 	[Fact]
-	public void WindowsOpenedWithoutACloseCallbackCloseOnTheirCloseButton()
+	public void WindowsOpenedWithoutACloseCallbackCloseWhenThePlayerClosesThem()
 	{
 		ClearAccessManagerSlots();
 		// The server refuses every request with a plain error (res 301, state 1).
@@ -241,23 +241,29 @@ public class WindowTests : IDisposable
 			NetworkExceptionDialog.Disabled = true;
 
 			PackWindow<ComposeItemWindow>("Compose/compose_item_window", "m_description", "m_fravor", "m_texture", "m_rarity_star", "m_rarity_grid");
-			ClosesOnItsCloseButton(ComposeItemWindow.Open(ItemDef.MONKEY, 1));
+			ClosesOnTap(ComposeItemWindow.Open(ItemDef.MONKEY, 1));
 			// The battle menu once its league data was refused.
 			PackWindow<PvPBattleSelectWindow>("Common/battle_menu_select_window");
 			PvPBattleSelectWindow menu = PvPBattleSelectWindow.Open(null);
 			Assert.True(EngineHost.RunUntil(() => !ServerWebAccessManager.Instance(SERVER_TYPE.SIM).IsConnecting, 3000));
 			Assert.Equal(new[] { "/socialsv/game/GetLeagueMenu.do" }, asked);
-			ClosesOnItsCloseButton(menu);
+			ClosesOnTap(menu);
 			// The grand arena decks of the player, none set yet.
 			GrandArenaPreviewWindow preview = PackWindow<GrandArenaPreviewWindow>("Common/sortie_party_preview_window");
 			GrandAreanaDeck deck = Child<GrandAreanaDeck>(preview.gameObject, "deck");
 			SetField(deck, "m_button_text", Child<UILabel>(deck.gameObject, "caption"));
 			SetField(preview, "m_deck", new[] { deck });
-			ClosesOnItsCloseButton(GrandArenaPreviewWindow.Open(new[] { new SvDeckData() }, "Decks"));
+			ClosesOnTap(GrandArenaPreviewWindow.Open(new[] { new SvDeckData() }, "Decks"));
 			// The rewards of a quest that drops nothing.
 			QuestItemWindow rewards = PackWindow<QuestItemWindow>("Map/quest_item_window", "m_scroll_view");
 			SetField(rewards, "m_list_root", Child<UIGrid>(rewards.gameObject, "list").transform);
-			ClosesOnItsCloseButton(QuestItemWindow.Open(new List<SvItemData>(), new List<SvFixedItemData>(), null));
+			ClosesOnTap(QuestItemWindow.Open(new List<SvItemData>(), new List<SvFixedItemData>(), null));
+			// The landmark won in a quest, shown until the player presses OK.
+			DataTableManager.AddData(typeof(ClLandmarkLevelData), new Dictionary<IPrimaryKey, object> {
+				{ new LevelKey(11, 1), new ClLandmarkLevelData { preview_texture = "lm_market_01" } },
+			});
+			PackWindow<MapLandmarkGotWindow>("Map/questclear_landmark_window", "m_name", "m_ok_button", "m_texture");
+			ClosesOnTap(MapLandmarkGotWindow.Open(11, null), "m_ok_button");
 			Assert.Empty(m_errors);
 		}
 		finally
@@ -288,12 +294,13 @@ public class WindowTests : IDisposable
 		return content;
 	}
 
-	// The player taps the frame's close button once the window is open; the window closes and is destroyed.
-	static void ClosesOnItsCloseButton(WindowContentBase content)
+	// The player taps the frame's close button (or the named one) once the window is open; the window
+	// closes and is destroyed.
+	static void ClosesOnTap(WindowContentBase content, string button = "close")
 	{
 		WindowBase window = content.m_window;
 		Assert.True(EngineHost.RunUntil(() => !window.IsOpening, 10));
-		UIEventListener close = window.transform.Find("close").GetComponent<UIEventListener>();
+		UIEventListener close = window.transform.Find(button).GetComponent<UIEventListener>();
 		close.onClick(close.gameObject);
 		Assert.True(EngineHost.RunUntil(() => window == null, 10));
 	}
