@@ -318,7 +318,7 @@ public class SimObjInfoWindow2 : WindowContentBase
         if (eventWindowResponce != null) {
             // Deny reports zero levels and zero cost.
             eventWindowResponce(WindowResponse.Reply.Deny, 0, 0);
-            m_window.Close();
         }
+        m_window.Close();
     }
 }

@@ -235,6 +235,10 @@ public class WindowTests : IDisposable
 			BaseData data = NewBaseData();
 			data.itemTrainingList = new[] { new SvItemTrainingData { item_category = ItemDef.MONKEY, item_id = 1, name = "Monkey", rarity = 1 } };
 			data.resCodeList = new[] { new SvResCodeData { res = 301, state = 1 } };
+			// A ship part with three levels.
+			data.shipObjectList = new Dictionary<int, SvShipObjectData> { { 401, new SvShipObjectData { id = 401, obj_name = "Cannon", level = new[] {
+				new SvShipObjectLevelData { level_id = 1 }, new SvShipObjectLevelData { level_id = 2, gold = 100 }, new SvShipObjectLevelData { level_id = 3, gold = 200 },
+			} } } };
 			BaseDataManager.SetBaseData(data);
 			UserDataManager.SetUserData(NewUserData(), true);
 			// The error dialog has no prefab here: its request is taken and shows nothing.
@@ -264,6 +268,11 @@ public class WindowTests : IDisposable
 			});
 			PackWindow<MapLandmarkGotWindow>("Map/questclear_landmark_window", "m_name", "m_ok_button", "m_texture");
 			ClosesOnTap(MapLandmarkGotWindow.Open(11, null), "m_ok_button");
+			// The upgrade of the part at level 1, which the player cancels.
+			SimObjInfoWindow2 upgrade = PackWindow<SimObjInfoWindow2>("Sim/sim_obj_info_window_2", "m_obj_info_cell", "m_upgrade_button", "m_upgrade_label",
+				"m_upgrading_label", "m_upgrade_cost", "m_now_level", "m_next_level", "m_now_gold", "m_up_button", "m_down_button", "m_max_button", "m_max_button_text");
+			SetField(upgrade.transform.Find("m_obj_info_cell").GetComponent<ShipObjInfoCell>(), "m_status", new ShipObjInfoCellStatus[0]);
+			ClosesOnTap(SimObjInfoWindow2.Open(new SvShipObjectOne { obj_id = 401, level = 1 }, null));
 			Assert.Empty(m_errors);
 		}
 		finally
