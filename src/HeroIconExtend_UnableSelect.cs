@@ -257,7 +257,7 @@ public class HeroIconExtend_UnableSelect
 		}
 
 		// 協力防衛戦用部隊編成済み
-		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_CONQUEST_DEFENSE, hero.user_ship_id))
+		if (HeroUtil.IsSetDeck(GameDef.DECK_TYPE_CONQUEST_DEFENSE, hero.user_hero_id))
 		{
 			msg = Localization.Get("CONQUEST_IN_DEFENSE_SETTINGS_TEXT");
 			return true;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The heroes: job change and awakening, the hero list's order and selling, through the game's own
+// The heroes: job change and awakening, compose materials, the hero list's order and selling, through the game's own
 // rules and its reply parsing. Each test builds its own base and user data.
 [Collection("Engine")]
 public class HeroTests : GameDataTest
@@ -101,6 +101,30 @@ public class HeroTests : GameDataTest
 		Assert.Empty(got);
 		EngineHost.RunFrames(60);
 		Assert.Equal(new[] { "open" }, got);
+	}
+
+	// ---- materials
+
+	[Fact]
+	public void AHeroInTheConquestDefenceDeckCannotBeAnEvolutionMaterial()
+	{
+		// Hero 5 rides ship 9 and stands in the conquest defence deck; hero 6 rides ship 5 and is free.
+		m_user.decks = new[] { new SvDeckData { type = GameDef.DECK_TYPE_CONQUEST_DEFENSE,
+			deck = new[] { new SvSortieShipData { ship_id = 9, hero_id = 5 } } } };
+		Apply();
+
+		// The compose list's material icons, asked as ComposeHeroList sets them.
+		HeroIconExtend_UnableSelect.Situation Material(long user_hero_id, long user_ship_id)
+		{
+			GameObject go = new GameObject("hero");
+			go.SetActive(false);
+			HeroIcon icon = go.AddComponent<HeroIcon>();
+			icon.UserData = new SvUserHeroData { user_hero_id = user_hero_id, user_ship_id = user_ship_id };
+			return HeroIconExtend_UnableSelect.IsIconUnable(HeroIconExtend_UnableSelect.Situation.EvolutionConsumeSelect, icon);
+		}
+
+		Assert.Equal(HeroIconExtend_UnableSelect.Situation.EvolutionConsumeSelect, Material(5, 9));
+		Assert.Equal(HeroIconExtend_UnableSelect.Situation.None, Material(6, 5));
 	}
 
 	// ---- hero list and selling
