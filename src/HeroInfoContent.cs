@@ -278,7 +278,7 @@ public class HeroInfoContent : MonoBehaviour
 
 		m_param_part.Setup(hero_id, is_awaken, job_level, level, rarity, s_rare, s_inte, null, start_voice);
 
-		m_attach_part.Setup(hero_id, level);
+		m_attach_part.Setup(hero_id, level, job_level);
 
 		m_param_part.m_chara_tex_button.gameObject.SetActive(false);
 

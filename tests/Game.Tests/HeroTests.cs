@@ -1,8 +1,10 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// The heroes: job change and awakening, compose materials, the hero list's order and selling, through the game's own
+// The heroes: job change and awakening, the hero info, compose materials, the hero list's order and selling, through the game's own
 // rules and its reply parsing. Each test builds its own base and user data.
 [Collection("Engine")]
 public class HeroTests : GameDataTest
@@ -29,6 +31,22 @@ public class HeroTests : GameDataTest
 	static SvSoldierTeamObj Team(long user_hero_id, int hero_id, params SvUserCrewData[] crews)
 	{
 		return new SvSoldierTeamObj { hero = new SvUserHeroData { user_hero_id = user_hero_id, hero_id = hero_id }, crew_list = crews };
+	}
+
+	// An object of a prefab, named, under parent: a plain child, or one with a component of the type;
+	// the game's own parts with a child for each of their serialized object fields, built the same way.
+	static object Part(GameObject parent, string name, Type type)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		if (type == typeof(GameObject)) return go;
+		Component part = go.AddComponent(type);
+		for (Type t = type; t.Assembly == typeof(HeroInfoContent).Assembly; t = t.BaseType)
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.GetValue(part) == null && !f.FieldType.IsAbstract && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+					&& (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
+					f.SetValue(part, Part(go, f.Name, f.FieldType));
+		return part;
 	}
 
 	// ---- job change and awakening
@@ -101,6 +119,47 @@ public class HeroTests : GameDataTest
 		Assert.Empty(got);
 		EngineHost.RunFrames(60);
 		Assert.Equal(new[] { "open" }, got);
+	}
+
+	// ---- hero info
+
+	// The drop ticket's hero info, for a hero the user does not have, at job level 1.
+	[Fact]
+	public void UnownedHerosInfoListsTheTraitOfItsJobLevel()
+	{
+		Hero(100, 10);
+		m_base.heroList[100].unit_type = 1;
+		m_base.heroList[100].init_rarity = 1;
+		m_base.heroList[100].tokusei_data = new SkillOneData { skill_id = 7 };
+		m_base.heroList[100].skill_data = new SkillOneData[0];
+		m_base.heroList[100].job_change_skills = new[] { 0, 0, 8 };
+		m_base.heroRarityList[1] = new SvHeroRarityData { levelcap = 20 };
+		m_base.heroEvolutionList = new Dictionary<int, SvHeroEvolutionData> { { 0, new SvHeroEvolutionData() } };
+		m_base.eventList = new Dictionary<int, SvEventData>();
+		m_base.unitTypeList = new Dictionary<int, SvUnitTypeData> { { 1, new SvUnitTypeData { id = 1, name = "Swordsman", job_change_names = new[] { "Blademaster" } } } };
+		m_base.heroSkillList = new Dictionary<int, SvHeroSkillData> { { 7, new SvHeroSkillData { explanation = "" } }, { 8, new SvHeroSkillData { explanation = "" } } };
+		m_base.defineList = new[] { new SvDefine { key = DefineDataType.JOB_CHANGE_HIGH_GRADE_LEVEL.ToString(), value = 3f } };
+		Apply();
+		DataTableManager.AddData(typeof(ClHeroSkillData), new Dictionary<IPrimaryKey, object> {
+			{ new IdKey(7), new ClHeroSkillData { key = new IdKey(7) } }, { new IdKey(8), new ClHeroSkillData { key = new IdKey(8) } } });
+		DataTableManager.AddData(typeof(ClUnitTypeData), new Dictionary<IPrimaryKey, object> { { new IdKey(1), new ClUnitTypeData { key = new IdKey(1) } } });
+
+		// The pane as its prefabs hold it, under a UI root; it stays inactive, so its model preview loads nothing.
+		GameObject holder = new GameObject("ui_root");
+		holder.SetActive(false);
+		holder.AddComponent<UIRoot>();
+		HeroInfoContent content = (HeroInfoContent)Part(holder, "sim_hero_info_new", typeof(HeroInfoContent));
+		HeroInfoParameterPart param = (HeroInfoParameterPart)Part(holder, "hero_info_part", typeof(HeroInfoParameterPart));
+		HeroInfoAttachmentPart attach = (HeroInfoAttachmentPart)Part(param.gameObject, "attachment", typeof(HeroInfoAttachmentPart));
+		SetField(content, "m_param_part", param);
+		SetField(content, "m_attach_part", attach);
+		SetField(attach.SkillList, "m_cell_prefab", ((Component)Part(holder, "skill_cell", typeof(HeroInfoSkillCell))).gameObject);
+		Resources.Packed["Prefabs/Interfaces/Sim/skill_info_window"] = ((Component)Part(holder, "skill_info_window", typeof(HeroInfoSkillMiniWindow))).gameObject;
+
+		content.Setup(100, false, 1);
+		// The list starts with the trait, named by the job level.
+		HeroInfoSkillCell trait = attach.SkillList.GetComponentsInChildren<HeroInfoSkillCell>(true)[0];
+		Assert.Equal("Blademaster", trait.transform.Find("m_btn_skill_name").GetComponent<UILabel>().text);
 	}
 
 	// ---- materials
