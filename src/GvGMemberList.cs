@@ -93,12 +93,11 @@ public class GvGMemberList : MonoBehaviour
 
     private void Open()
     {
-        // The collider is enabled even when no data exists and the panel does not open.
-        screenCol.enabled = true;
-
+        // The collider is enabled only when data exists and the panel opens.
         if (GvGMain.GvgData != null
             && GvGMain.GvgData.MySide != null)
         {
+            screenCol.enabled = true;
             Setup(GvGMain.GvgData.MySide.members);
 
             StartCoroutine(_Open());

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using Xunit;
 
 // Which heroes and ships the guild-battle defence decks already hold (GvGUtil, on the user's GvG
-// decks and the ship table), leaving out the deck being edited and, for ships, the mother ships.
+// decks and the ship table), leaving out the deck being edited and, for ships, the mother ships;
+// and the guild-battle screen's member tab.
 [Collection("Engine")]
 public class GvGTests : IDisposable
 {
@@ -61,5 +62,28 @@ public class GvGTests : IDisposable
 		Assert.Equal(new HashSet<long> { 2, 4 }, GvGUtil.GvgDeckShipIdList());
 		Assert.Equal(new HashSet<long> { 4 }, GvGUtil.OtherGvgDeckShipIdList(10, 1));
 		Assert.Equal(new HashSet<long> { 2 }, GvGUtil.OtherGvgDeckShipIdList(20, 1));
+	}
+
+	// The member tab tapped while no battle data is loaded (before the screen's data arrives or
+	// during a reload) leaves the screen-wide collider off, so taps still reach the screen.
+	[Fact]
+	public void MemberTabWithoutBattleDataLeavesTheScreenOpenToTaps()
+	{
+		UnityEngine.GameObject root = new UnityEngine.GameObject("member_list");
+		root.SetActive(false);
+		GvGMemberList list = root.AddComponent<GvGMemberList>();
+		UIEventListener tab = Child<UIEventListener>(root, "tab");
+		SetField(list, "m_tab_button", tab.gameObject);
+		SetField(list, "m_animation", Child<UnityEngine.Animation>(root, "animation"));
+		SetField(list, "m_title", Child<UILabel>(root, "title"));
+		UnityEngine.BoxCollider screen = Child<UnityEngine.BoxCollider>(root, "screen");
+		SetField(list, "screenCol", screen);
+		SetField(list, "screenEventListner", screen.gameObject.AddComponent<UIEventListener>());
+		root.SetActive(true);
+
+		tab.onClick(tab.gameObject);
+
+		Assert.False(list.m_is_open);
+		Assert.False(screen.enabled);
 	}
 }
