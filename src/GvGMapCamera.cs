@@ -105,9 +105,8 @@ public class GvGMapCamera : GameCamera
         break;
     }
 
-    // The box position is in world units but goes through ScreenToWorldPoint, and only the Left
-    // side is handled; other sides give zero.
-    pos = m_camera.ScreenToWorldPoint( pos );
+    // The box position is already in world units. Only the Left side is handled; other sides
+    // give zero.
     return pos;
   }
 

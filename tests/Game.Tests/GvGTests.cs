@@ -4,7 +4,7 @@ using Xunit;
 
 // Which heroes and ships the guild-battle defence decks already hold (GvGUtil, on the user's GvG
 // decks and the ship table), leaving out the deck being edited and, for ships, the mother ships;
-// and the guild-battle screen's member tab.
+// and the guild-battle screen's member tab and map camera.
 [Collection("Engine")]
 public class GvGTests : IDisposable
 {
@@ -85,5 +85,27 @@ public class GvGTests : IDisposable
 
 		Assert.False(list.m_is_open);
 		Assert.False(screen.enabled);
+	}
+
+	// The replay's attacker enters at the left edge of the map camera's view (a camera looking down
+	// on the map, as the guild-battle map holds it).
+	[Fact]
+	public void MapCameraLeftEdgeLiesOnTheLeftOfItsView()
+	{
+		UnityEngine.GameObject go = new UnityEngine.GameObject("map_camera");
+		go.SetActive(false);
+		UnityEngine.Camera camera = go.AddComponent<UnityEngine.Camera>();
+		camera.orthographic = true;
+		go.transform.rotation = UnityEngine.Quaternion.Euler(90f, 0f, 0f);
+		go.transform.position = new UnityEngine.Vector3(40f, 500f, 30f);
+		GvGMapCamera map_camera = go.AddComponent<GvGMapCamera>();
+		map_camera.m_root = new UnityEngine.GameObject("ui_root").AddComponent<UIRoot>();
+		map_camera.m_init_camera_size = 5f;
+		go.SetActive(true);
+		UnityEngine.EngineHost.RunFrames(1);
+
+		UnityEngine.Vector3 edge = camera.WorldToScreenPoint(map_camera.GetWorldPostion(UIAnchor.Side.Left));
+
+		Assert.Equal(0f, edge.x, 3);
 	}
 }
