@@ -67,6 +67,8 @@ public class MapAreaSelectWindow : WindowContentBase
 				cvalue.m_badge.SetActive(QuestUtil.HasNextQuest(areas[i].GetId()));
 				cvalue.SetUiAtlas(uiAtlas);
 				cvalue.SetBG(string.Format("area_bg_{0}", areas[i].GetId()));
+				// Areas the cell's own table names (the hard areas) take the sprite it gives them.
+				cvalue.SetBG(areas[i].GetId());
 				cvalue.SetAreaID(areas[i].GetId());
 				map_area_info.m_button_start[i] = cell_object.GetComponent<UIEventListener>();
 			}
