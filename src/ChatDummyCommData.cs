@@ -11,7 +11,7 @@ public class ChatDummyCommData : MonoBehaviour
 	private int[] m_BlackList;
 	private int m_Interval;
 	private string m_ResponseMessage;
-	private ConnectBase m_Connector;
+	private ConnectBase m_Connector = new ConnectBase();
 	private int m_ErrorResCode;
 	/// <summary>
 	/// Counter for generated user ids, so each fake normal message gets a new user.
@@ -259,7 +259,6 @@ public class ChatDummyCommData : MonoBehaviour
 	private bool RequestComm(ServerWebRequestFunctions reqFunc, Action<bool, ServerWebResponse> procDelg,
 										ServerWebAccessManager.ErrorMessageHandler errmsgHandler = null, ServerWebAccessManager.ErrorMessageHandler errmsgHandlerFatal = null)
 	{
-		// m_Connector is never assigned in this class.
 		bool result = m_Connector.Request(reqFunc, procDelg, false, false, errmsgHandler, errmsgHandlerFatal);
 		if (result)
 		{

@@ -107,6 +107,20 @@ public class ChatTests : IDisposable
 	}
 
 	[Fact]
+	public void DummyChatCreatesAGroupRoomThroughTheChatServer()
+	{
+		StartChatServer();
+		Reply("GroupRoomCreate.do", "{\"res\":0,\"group_room_array\":[{\"chan\":3,\"title\":\"crew\",\"user_num\":1}]}");
+		ChatDummyCommData comm = new GameObject("chat").AddComponent<ChatDummyCommData>();
+		bool? created = null;
+
+		Assert.True(comm.RequestGroupRoomCreate(3, "crew", "", success => created = success));
+		Assert.True(EngineHost.RunUntil(() => created != null, 200000));
+		Assert.True(created);
+		Assert.Equal(new[] { "crew" }, comm.GroupRoomList.Select(r => r.title));
+	}
+
+	[Fact]
 	public void MessagesOfUsersOnTheChatStartBlackListAreDropped()
 	{
 		ChatManager chat = RunChat("5", "[2]",
