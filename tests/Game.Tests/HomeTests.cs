@@ -227,25 +227,6 @@ public class HomeTests : GameDataTest
 		SimBuildingManager.DisposeAssetBundleLoadTargetPaths();
 	}
 
-	// A window prefab (frame, content and a child for each named field) packed at its Resources path,
-	// under an inactive holder as an asset is, so that only its clone wakes.
-	static void PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
-	{
-		GameObject holder = new GameObject("packed");
-		holder.SetActive(false);
-		GameObject root = new GameObject(path);
-		root.transform.parent = holder.transform;
-		WindowFrame(root);
-		T content = root.AddComponent<T>();
-		foreach (string name in fields)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = root.transform;
-			SetField(content, name, child.AddComponent(typeof(T).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType));
-		}
-		Resources.Packed["Prefabs/Interfaces/Sim/" + path] = root;
-	}
-
 	[Fact]
 	public void LandmarkUpgradeIsSentFromItsInfoWindowAndStartsTheBuild()
 	{
@@ -280,8 +261,8 @@ public class HomeTests : GameDataTest
 			icon.gameObject.AddComponent<UIIcon>();
 			Resources.Packed["Prefabs/Interfaces/UIIcon"] = icon.gameObject;
 			SetStatic(typeof(StringTagProcessor), "initialized", false);
-			PackWindow<SimLandmarkInfoWindow>("sim_landmark_info_window", "m_name", "m_level", "m_effect", "m_effect_num", "m_flavor", "m_model_preview", "m_effect_caption");
-			PackWindow<SimLandmarkUpgradeInfoWindow>("sim_landmark_upgrade_info_window", "m_upgrade_button", "m_name", "m_level_now", "m_level_after", "m_effect",
+			PackWindow<SimLandmarkInfoWindow>("Sim/sim_landmark_info_window", "m_name", "m_level", "m_effect", "m_effect_num", "m_flavor", "m_model_preview", "m_effect_caption");
+			PackWindow<SimLandmarkUpgradeInfoWindow>("Sim/sim_landmark_upgrade_info_window", "m_upgrade_button", "m_name", "m_level_now", "m_level_after", "m_effect",
 				"m_coefficient_before", "m_coefficient_after", "m_cost", "m_model_preview", "m_upgrade_button_caption", "m_effect_caption", "m_add_info");
 
 			// The building's buttons, as the sim UI holds them.

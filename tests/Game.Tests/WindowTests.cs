@@ -35,20 +35,7 @@ public class WindowTests : IDisposable
 
 		// Content: the common dialog.
 		DialogMessage dialog = root.AddComponent<DialogMessage>();
-		UIScrollView scroll = Child<UIScrollView>(root, "scroll");
-		scroll.gameObject.AddComponent<UIPanel>().SetRect(0f, 0f, 400f, 300f);
-		SetField(dialog, "m_scroll_view", scroll);
-		dialog.m_text = Child<UICustomLabel>(scroll.gameObject, "text");
-		dialog.m_text_frame = Child<UISprite>(root, "frame");
-		dialog.m_position_node = new GameObject("position").transform;
-		dialog.m_buttons = new GameObject("buttons").transform;
-		dialog.m_buttons.parent = root.transform;
-		dialog.m_window_size = new Vector2(500f, 400f);
-		dialog.m_noYes = new DialogBase.NoYesDialog();
-		dialog.m_noYes.m_button_accept = Child<UIEventListener>(dialog.m_buttons.gameObject, "accept");
-		dialog.m_noYes.m_text_accept = Child<UICustomLabel>(dialog.m_noYes.m_button_accept.gameObject, "label");
-		dialog.m_noYes.m_button_deny = Child<UIEventListener>(dialog.m_buttons.gameObject, "deny");
-		dialog.m_noYes.m_text_deny = Child<UICustomLabel>(dialog.m_noYes.m_button_deny.gameObject, "label");
+		DialogParts(dialog, root);
 		root.SetActive(true);
 		dialog.SetWindow(window);
 
@@ -181,28 +168,10 @@ public class WindowTests : IDisposable
 		try
 		{
 			// The check box dialog's prefab: frame, the common dialog's parts, the box and its label.
-			GameObject holder = new GameObject("packed");
-			holder.SetActive(false);
-			GameObject root = new GameObject("checkbox_dialog");
-			root.transform.parent = holder.transform;
-			WindowFrame(root);
-			CheckBoxDialog content = root.AddComponent<CheckBoxDialog>();
-			UIScrollView scroll = Child<UIScrollView>(root, "scroll");
-			scroll.gameObject.AddComponent<UIPanel>().SetRect(0f, 0f, 400f, 300f);
-			SetField(content, "m_scroll_view", scroll);
-			content.m_text = Child<UICustomLabel>(scroll.gameObject, "text");
-			content.m_text_frame = Child<UISprite>(root, "frame");
-			content.m_position_node = Child<UIWidget>(root, "position").transform;
-			content.m_buttons = Child<UIWidget>(root, "buttons").transform;
-			content.m_window_size = new Vector2(500f, 400f);
-			content.m_noYes = new DialogBase.NoYesDialog();
-			content.m_noYes.m_button_accept = Child<UIEventListener>(content.m_buttons.gameObject, "accept");
-			content.m_noYes.m_text_accept = Child<UICustomLabel>(content.m_noYes.m_button_accept.gameObject, "label");
-			content.m_noYes.m_button_deny = Child<UIEventListener>(content.m_buttons.gameObject, "deny");
-			content.m_noYes.m_text_deny = Child<UICustomLabel>(content.m_noYes.m_button_deny.gameObject, "label");
-			content.m_check_box = Child<UIToggle>(root, "check_box");
-			content.m_check_box_label = Child<UILabel>(root, "check_box_label");
-			Resources.Packed["Prefabs/Interfaces/Common/checkbox_dialog"] = root;
+			CheckBoxDialog content = PackWindow<CheckBoxDialog>("Common/checkbox_dialog");
+			DialogParts(content, content.gameObject);
+			content.m_check_box = Child<UIToggle>(content.gameObject, "check_box");
+			content.m_check_box_label = Child<UILabel>(content.gameObject, "check_box_label");
 
 			UIDialogData data = new UIDialogData("Download", "Download the new data now?", DialogBase.Type.NoYes, "Now", "Later");
 			CheckBoxDialog dialog = CheckBoxDialog.Open(data, null, rep => { }, check => { }, "Don't ask again");
@@ -282,25 +251,24 @@ public class WindowTests : IDisposable
 		}
 	}
 
-	// A window prefab (frame, content and a child for each named field) packed at its Resources path,
-	// under an inactive holder as an asset is, so that only its clone wakes.
-	static T PackWindow<T>(string path, params string[] fields) where T : WindowContentBase
+	// The common dialog's parts on root, as its prefab holds them: the scroll view with the text, the
+	// frame, and the accept and deny buttons with their labels.
+	static void DialogParts(DialogBase dialog, GameObject root)
 	{
-		GameObject holder = new GameObject("packed");
-		holder.SetActive(false);
-		GameObject root = new GameObject(path);
-		root.transform.parent = holder.transform;
-		WindowFrame(root);
-		T content = root.AddComponent<T>();
-		foreach (string name in fields)
-		{
-			GameObject child = new GameObject(name);
-			child.transform.parent = root.transform;
-			Type type = typeof(T).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).FieldType;
-			SetField(content, name, type == typeof(GameObject) ? child : (object)child.AddComponent(type));
-		}
-		Resources.Packed["Prefabs/Interfaces/" + path] = root;
-		return content;
+		UIScrollView scroll = Child<UIScrollView>(root, "scroll");
+		scroll.gameObject.AddComponent<UIPanel>().SetRect(0f, 0f, 400f, 300f);
+		SetField(dialog, "m_scroll_view", scroll);
+		dialog.m_text = Child<UICustomLabel>(scroll.gameObject, "text");
+		dialog.m_text_frame = Child<UISprite>(root, "frame");
+		dialog.m_position_node = new GameObject("position").transform;
+		dialog.m_buttons = new GameObject("buttons").transform;
+		dialog.m_buttons.parent = root.transform;
+		dialog.m_window_size = new Vector2(500f, 400f);
+		dialog.m_noYes = new DialogBase.NoYesDialog();
+		dialog.m_noYes.m_button_accept = Child<UIEventListener>(dialog.m_buttons.gameObject, "accept");
+		dialog.m_noYes.m_text_accept = Child<UICustomLabel>(dialog.m_noYes.m_button_accept.gameObject, "label");
+		dialog.m_noYes.m_button_deny = Child<UIEventListener>(dialog.m_buttons.gameObject, "deny");
+		dialog.m_noYes.m_text_deny = Child<UICustomLabel>(dialog.m_noYes.m_button_deny.gameObject, "label");
 	}
 
 	// The player taps the frame's close button (or the named one) once the window is open; the window
