@@ -191,15 +191,12 @@ public class SimObjInfoWindow : WindowContentBase
 		m_window.Close();
 	}
 
-	/// <summary>
-	/// The cancel sound always plays, but the window closes here only when a listener is attached.
-	/// </summary>
 	public override void Close()
 	{
 		SeManager.PlayCancel();
 		if (eventWindowResponce != null) {
 			eventWindowResponce(WindowResponse.Reply.Deny);
-			m_window.Close();
 		}
+		m_window.Close();
 	}
 }

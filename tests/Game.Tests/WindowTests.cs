@@ -242,6 +242,15 @@ public class WindowTests : IDisposable
 				"m_upgrading_label", "m_upgrade_cost", "m_now_level", "m_next_level", "m_now_gold", "m_up_button", "m_down_button", "m_max_button", "m_max_button_text");
 			SetField(upgrade.transform.Find("m_obj_info_cell").GetComponent<ShipObjInfoCell>(), "m_status", new ShipObjInfoCellStatus[0]);
 			ClosesOnTap(SimObjInfoWindow2.Open(new SvShipObjectOne { obj_id = 401, level = 1 }, null));
+			// The single-level upgrade of the same part, which the player cancels.
+			SimObjInfoWindow info = PackWindow<SimObjInfoWindow>("Sim/sim_obj_info_window", "m_now_level", "m_next_level");
+			info.m_obj_info_cell = Child<ShipObjInfoCell>(info.gameObject, "cell");
+			SetField(info.m_obj_info_cell, "m_status", new ShipObjInfoCellStatus[0]);
+			info.m_upgrade_button = Child<UIButton>(info.gameObject, "upgrade");
+			info.m_upgrade_label = Child<UILabel>(info.gameObject, "upgrade_label");
+			info.m_upgrading_label = Child<UICustomLabel>(info.gameObject, "upgrading_label");
+			info.m_upgrade_cost = Child<UICustomLabel>(info.gameObject, "cost");
+			ClosesOnTap(SimObjInfoWindow.Open(new SvShipObjectOne { obj_id = 401, level = 1 }, null));
 			Assert.Empty(m_errors);
 		}
 		finally
