@@ -166,12 +166,11 @@ public class MapShipGotWindow : WindowContentBase
 			return;
 		}
 
-        // Without a registered handler the window never closes here.
         if (eventWindowResponce != null)
         {
             eventWindowResponce(WindowResponse.Reply.Deny);
-    		m_window.Close();
         }
+        m_window.Close();
     }
 
 	public void CloseWithoutCallback()

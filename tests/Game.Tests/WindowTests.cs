@@ -251,6 +251,12 @@ public class WindowTests : IDisposable
 			info.m_upgrading_label = Child<UICustomLabel>(info.gameObject, "upgrading_label");
 			info.m_upgrade_cost = Child<UICustomLabel>(info.gameObject, "cost");
 			ClosesOnTap(SimObjInfoWindow.Open(new SvShipObjectOne { obj_id = 401, level = 1 }, null));
+			// The ship won in a quest, shown until the player presses OK.
+			data.shipList[5001] = new SvShipData { id = 5001, ship_name = "Sloop", level = new[] { new SvShipLevelData { level_id = 1 } } };
+			DataTableManager.AddData(typeof(ClItemData), new Dictionary<IPrimaryKey, object> { { new IdKey(4), new ClItemData { name_type = ITEM_NAME_TYPE.SHIP } } });
+			DataTableManager.AddData(typeof(ClShipLevelData), new Dictionary<IPrimaryKey, object> { { new LevelKey(5001, 1), new ClShipLevelData { texture_name = "sloop" } } });
+			PackWindow<MapShipGotWindow>("Map/questclear_ship_window", "m_ship_name", "m_ok_button", "m_ship_texture");
+			ClosesOnTap(MapShipGotWindow.Open(new[] { 5001 }, null), "m_ok_button");
 			Assert.Empty(m_errors);
 		}
 		finally
