@@ -41,6 +41,7 @@ public class LoginBonus
 					GameGetLoginBonusResponse response = (GameGetLoginBonusResponse)resp;
 					UserDataManager.SetDownUserLoginBonusFlag();
 					SvRegulationBattle regulationBattle = RegulationBattleUtil.GetOpenOrNotifyRegulationBattleData((int)RegulationBattleTypeDef.PVP);
+					s_regulation_id_for_info = regulationBattle != null ? regulationBattle.id : 0;
 					if (regulationBattle == null)
 					{
 						SetDownRegulationBattleNotice();

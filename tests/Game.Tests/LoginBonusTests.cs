@@ -54,6 +54,20 @@ public class LoginBonusTests : GameServerTest
 	}
 
 	[Fact]
+	public void BonusCheckKeepsTheIdOfTheOpenRegulationBattle()
+	{
+		PlayerPrefs.SetString("LOGIN_TIME", "2026-01-01T05:30:00");
+		BaseData data = NewBaseData();
+		data.regulationBattleList[7] = new SvRegulationBattle { id = 7, battle_type = (int)RegulationBattleTypeDef.PVP, start_tm_battle = NOON - HOUR, end_tm_battle = NOON + HOUR };
+		BaseDataManager.SetBaseData(data);
+		EnterHome();
+
+		Assert.True(LoginBonus.NeedRegulationBattleNotice());
+		Assert.Equal(7, LoginBonus.GetRegulationId());
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
 	public void FirstBonusOfANewGameDayLogsInAgain()
 	{
 		// Last login at 04:30 today, which still belongs to the previous game day.
