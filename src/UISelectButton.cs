@@ -132,9 +132,6 @@ public class UISelectButton : MonoBehaviour
 		// IsActive is applied before IsSelected so that isActive is up to date before any
 		// selection notice is sent.
 		IsActive = isActive;		//アクティブを行って選択通知の前にisActiveを更新
-		// Selection on Awake comes before this button is added to s_list, so it cannot be found by
-		// group until then.
-		IsSelected = selectedOnAwake;
 
 		if( anim == null )
 		{
@@ -164,6 +161,11 @@ public class UISelectButton : MonoBehaviour
 				anim[strAnimName].layer = s_animLayer[ stAnimDef.type ];
 			}
 		}
+
+		// Selection on Awake comes after the clips are registered, so its select and blink
+		// animations play, and before this button is added to s_list, so it cannot be found by
+		// group until then.
+		IsSelected = selectedOnAwake;
 
 		s_list.Add( this );
 	}

@@ -128,4 +128,24 @@ public class ChatTests : IDisposable
 			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":2,\"user\":\"B\",\"msg\":\"blocked\"}");
 		Assert.Equal(new long[] { 3 }, chat.GetMessageList(ChatCategoryName.ALL).Select(m => m.uid));
 	}
+
+	// ---- select buttons (no test file of their own)
+
+	[Fact]
+	public void ButtonSelectedOnAwakePlaysItsSelectAndBlinkClips()
+	{
+		GameObject go = new GameObject("select_button");
+		go.SetActive(false);
+		Animation anim = go.AddComponent<Animation>();
+		UISelectButton button = go.AddComponent<UISelectButton>();
+		button.selectedOnAwake = true;
+		button.animStates = new[] {
+			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Select, clip = new AnimationClip { length = 1f } },
+			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Blink, clip = new AnimationClip { length = 1f, wrapMode = WrapMode.Loop } } };
+		go.SetActive(true);
+
+		Assert.True(button.IsSelected);
+		Assert.True(anim.IsPlaying("Select"));
+		Assert.True(anim.IsPlaying("Blink"));
+	}
 }
