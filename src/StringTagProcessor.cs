@@ -46,6 +46,7 @@ public class StringTagProcessor {
 
 	// アイコン置換に必要なもの
 	static List<string> icon_names = new List<string>(3);
+	static List<int> icon_starts = new List<int>(3);		// Translate の結果でアイコン名が始まる位置
 	static GameObject icon_prefab;
 	static BetterList<Vector3> tempVerts = new BetterList<Vector3>();			// 文字座標取得用
 	static BetterList<int> tempIndices = new BetterList<int>();					// 文字座標取得用
@@ -101,9 +102,8 @@ public class StringTagProcessor {
 			// call left it.
 			processed = ReplaceIcon(processed, obj);
             // アイコンタグのみを空白に置き換えた文字列
-            icontag_processed_str = Translate(str, TagType.icon.ToString());
             foreach(IconPlace iconpl in obj.m_placer) {
-                icontag_processed_str = icontag_processed_str.Replace(iconpl.replacer, iconpl.replace_str);
+                icontag_processed_str = icontag_processed_str.Replace("<" + TagType.icon + "=" + iconpl.replacer + ">", iconpl.replace_str);
             }
 		}
 		return processed;
@@ -129,6 +129,7 @@ public class StringTagProcessor {
 		}
 
 		icon_names.Clear();
+		icon_starts.Clear();
 		if(str.Length <= ignore_length) {
 			return str;
 		}
@@ -149,10 +150,11 @@ public class StringTagProcessor {
 				TagType ttype = (TagType)t_idx;
 				switch(ttype) {
 				case TagType.icon:
-					// An icon tag becomes its bare name, e.g. "<icon=gold>" -> "gold". ReplaceIcon
-					// later finds that name and swaps it for spaces. Replace hits every identical
-					// tag at once.
-					str = str.Replace(m.Value, val);
+					// An icon tag becomes its bare name, e.g. "<icon=gold>" -> "gold". Where the name
+					// starts is kept, so ReplaceIcon swaps that name for spaces and not the same word
+					// earlier.
+					icon_starts.Add(str.IndexOf(m.Value));
+					str = str.Remove(icon_starts[icon_starts.Count - 1], m.Value.Length).Insert(icon_starts[icon_starts.Count - 1], val);
 					icon_names.Add(val);
 					break;
 				case TagType.param:
@@ -287,12 +289,13 @@ public class StringTagProcessor {
 			label.m_icons = new GameObject[icon_names.Count];
 		}
 	
+		int shift = 0;		// 置換済みアイコンによる位置のずれ
 		for(int i = 0; i < place.Length; i++) {
 			place[i] = new IconPlace();
 			place[i].replacer = icon_names[i];
-			// Earlier icons are already replaced by spaces, so a repeated name finds its next
-			// remaining occurrence.
-			int idx = str.IndexOf(icon_names[i]);
+			// Earlier icons are already replaced by spaces, which moves this one by their change in
+			// length.
+			int idx = icon_starts[i] + shift;
 			place[i].start_idx = idx;
 
 			GameObject iconobj = GameObject.Instantiate(icon_prefab);
@@ -319,6 +322,7 @@ public class StringTagProcessor {
 			// アイコン名を空白に置換
 			str = str.Remove(idx, icon_names[i].Length);
 			str = str.Insert(idx, s);	
+			shift += s.Length - icon_names[i].Length;
 
 		} // end for
 

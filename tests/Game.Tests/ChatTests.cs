@@ -67,6 +67,33 @@ public class ChatTests : IDisposable
 		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=12>"), out tags));
 	}
 
+	// A chat log cell writes each piece through its custom label, which places icons at their tags.
+	[Fact]
+	public void IconIsPlacedAtItsTagAndNotAtTheSameWordBefore()
+	{
+		GameObject holder = new GameObject("packed");
+		holder.SetActive(false);
+		UISprite icon = Child<UISprite>(holder, "UIIcon");
+		icon.atlas = Child<UIAtlas>(holder, "atlas");
+		icon.gameObject.AddComponent<UIIcon>();
+		Resources.Packed["Prefabs/Interfaces/UIIcon"] = icon.gameObject;
+		SetStatic(typeof(StringTagProcessor), "initialized", false);
+		try
+		{
+			UICustomLabel label = new GameObject("label").AddComponent<UICustomLabel>();
+			label.SetTagText("gold_24 for <icon=gold_24>5");
+
+			Assert.StartsWith("gold_24 for  ", label.text);
+			Assert.EndsWith(" 5", label.text);
+			Assert.StartsWith("gold_24 for  ", label.updatableTagText);
+			Assert.Equal(12, label.m_placer[0].start_idx);
+		}
+		finally
+		{
+			SetStatic(typeof(StringTagProcessor), "initialized", false);
+		}
+	}
+
 	// The chat manager through entry, start (with its block list) and one message reply.
 	ChatManager RunChat(string max_save_num, string black_list, string messages)
 	{
