@@ -48,9 +48,7 @@ public class DojoMemberList : MonoBehaviour
         {
             this.m_sort_condition = i;
             this.m_sort_list.Sort(i);
-            // The comparer always returns CompareFunc(1, 1) and ignores a and b, so the order does
-            // not depend on the members themselves.
-            m_members.Sort((a, b) => { return m_sort_list.CompareFunc(1, 1); });
+            m_members.Sort((a, b) => { return m_sort_list.CompareFunc(a.member_data.user_id, b.member_data.user_id); });
             m_dynamic_scroll.Reset(m_members.Count, 0, false);
         }
     }

@@ -49,6 +49,23 @@ public class DojoTests : IDisposable
 		SetStatic(typeof(Dojo), "s_dojo_data", null);
 		Dojo.CheckDojoData();
 		Assert.True(EngineHost.RunUntil(() => Dojo.DojoData != null, 20000), string.Join("\n", m_errors));
+		Assert.Equal(new[] { "Windmill Master" }, OpenDojoTop());
+		Assert.Empty(m_errors);
+	}
+
+	[Fact]
+	public void TheDojoTopListsTheMembersInTheSortListsUserIdOrder()
+	{
+		SvDojoMember[] members = new[] { new SvDojoMember { user_id = 302, user_name = "Cook" },
+			new SvDojoMember { user_id = 300, user_name = "Abbot" }, new SvDojoMember { user_id = 301, user_name = "Bosun" } };
+		SetStatic(typeof(Dojo), "s_dojo_data", new SvDojoData { dojo_member = members });
+		Assert.Equal(new[] { "Abbot", "Bosun", "Cook" }, OpenDojoTop());
+		Assert.Empty(m_errors);
+	}
+
+	// Opens the dojo top on Dojo.DojoData and gives the names its member list shows, in order.
+	string[] OpenDojoTop()
+	{
 		// The dojo scene root, held inactive: its Start would create the tab list from a prefab that is not here.
 		GameObject scene = new GameObject("dojo");
 		scene.SetActive(false);
@@ -86,7 +103,6 @@ public class DojoTests : IDisposable
 
 		content.Open();
 		EngineHost.RunFrames(3);
-		Assert.Equal(new[] { "Windmill Master" }, list.GetChildren().Select(c => c.transform.Find("m_member_name").GetComponent<UILabel>().text));
-		Assert.Empty(m_errors);
+		return list.GetChildren().Select(c => c.transform.Find("m_member_name").GetComponent<UILabel>().text).ToArray();
 	}
 }
