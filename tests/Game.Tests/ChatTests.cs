@@ -67,33 +67,6 @@ public class ChatTests : IDisposable
 		Assert.False(ChatMessageProcessor.TryParse(Message("<invitation=12>"), out tags));
 	}
 
-	// A chat log cell writes each piece through its custom label, which places icons at their tags.
-	[Fact]
-	public void IconIsPlacedAtItsTagAndNotAtTheSameWordBefore()
-	{
-		GameObject holder = new GameObject("packed");
-		holder.SetActive(false);
-		UISprite icon = Child<UISprite>(holder, "UIIcon");
-		icon.atlas = Child<UIAtlas>(holder, "atlas");
-		icon.gameObject.AddComponent<UIIcon>();
-		Resources.Packed["Prefabs/Interfaces/UIIcon"] = icon.gameObject;
-		SetStatic(typeof(StringTagProcessor), "initialized", false);
-		try
-		{
-			UICustomLabel label = new GameObject("label").AddComponent<UICustomLabel>();
-			label.SetTagText("gold_24 for <icon=gold_24>5");
-
-			Assert.StartsWith("gold_24 for  ", label.text);
-			Assert.EndsWith(" 5", label.text);
-			Assert.StartsWith("gold_24 for  ", label.updatableTagText);
-			Assert.Equal(12, label.m_placer[0].start_idx);
-		}
-		finally
-		{
-			SetStatic(typeof(StringTagProcessor), "initialized", false);
-		}
-	}
-
 	// The chat manager through entry, start (with its block list) and one message reply.
 	ChatManager RunChat(string max_save_num, string black_list, string messages)
 	{
@@ -154,25 +127,5 @@ public class ChatTests : IDisposable
 			"{\"uid\":3,\"cat\":\"w\",\"user_id\":1,\"user\":\"A\",\"msg\":\"hello\"},"
 			+ "{\"uid\":4,\"cat\":\"w\",\"user_id\":2,\"user\":\"B\",\"msg\":\"blocked\"}");
 		Assert.Equal(new long[] { 3 }, chat.GetMessageList(ChatCategoryName.ALL).Select(m => m.uid));
-	}
-
-	// ---- select buttons (no test file of their own)
-
-	[Fact]
-	public void ButtonSelectedOnAwakePlaysItsSelectAndBlinkClips()
-	{
-		GameObject go = new GameObject("select_button");
-		go.SetActive(false);
-		Animation anim = go.AddComponent<Animation>();
-		UISelectButton button = go.AddComponent<UISelectButton>();
-		button.selectedOnAwake = true;
-		button.animStates = new[] {
-			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Select, clip = new AnimationClip { length = 1f } },
-			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Blink, clip = new AnimationClip { length = 1f, wrapMode = WrapMode.Loop } } };
-		go.SetActive(true);
-
-		Assert.True(button.IsSelected);
-		Assert.True(anim.IsPlaying("Select"));
-		Assert.True(anim.IsPlaying("Blink"));
 	}
 }

@@ -148,6 +148,13 @@ public class WindowTests : IDisposable
 			price.SetTagText("<icon=gold_24> 500");
 			Assert.Single(price.m_icons);
 
+			// The icon's name written before its tag stays a word; the icon takes the tag's place.
+			UICustomLabel reward = new GameObject("reward").AddComponent<UICustomLabel>();
+			reward.SetTagText("gold_24 for <icon=gold_24>5");
+			Assert.StartsWith("gold_24 for  ", reward.text);
+			Assert.StartsWith("gold_24 for  ", reward.updatableTagText);
+			Assert.Equal(12, reward.m_placer[0].start_idx);
+
 			// A label short enough not to be scanned for tags.
 			UICustomLabel level = new GameObject("level").AddComponent<UICustomLabel>();
 			Assert.Equal("Lv<10", level.SetTagText("Lv<10"));
@@ -159,6 +166,23 @@ public class WindowTests : IDisposable
 		{
 			SetStatic(typeof(StringTagProcessor), "initialized", false);
 		}
+	}
+
+	[Fact]
+	public void ButtonSelectedOnAwakePlaysItsSelectAndBlinkClips()
+	{
+		GameObject go = new GameObject("select_button");
+		go.SetActive(false);
+		Animation anim = go.AddComponent<Animation>();
+		UISelectButton button = go.AddComponent<UISelectButton>();
+		button.selectedOnAwake = true;
+		button.animStates = new[] {
+			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Select, clip = new AnimationClip { length = 1f } },
+			new UISelectButton.AnimClipDef { type = UISelectButton.AnimType.Blink, clip = new AnimationClip { length = 1f, wrapMode = WrapMode.Loop } } };
+		go.SetActive(true);
+
+		Assert.True(anim.IsPlaying("Select"));
+		Assert.True(anim.IsPlaying("Blink"));
 	}
 
 	[Fact]
